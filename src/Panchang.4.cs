@@ -1,0 +1,597 @@
+using System;
+using System.Collections;
+using DallaRa;
+
+
+namespace DallaRa
+{
+    public partial class Panchang
+    {
+        public double CalculateAscTime(double MyDateTime, double EndDegree, short Dir)
+        {
+            Astronomy GetAstronomy = default(Astronomy);
+            short Loop = 0;
+
+
+            double Diff = 0;
+            double JewishDept = 0.002770083102493075;
+            try
+            {
+              GetAstronomy = new Astronomy();
+
+                if (GlobalFunction.OptAyanamsaIndex > 0)
+                {
+                    GlobalFunction.ActiveSet.Dayan = GetAstronomy.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                    AscDeg = GetAstronomy.zz(MyDateTime) + GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime) - GlobalFunction.ActiveSet.Dayan;
+                }
+                else
+                {
+                    GlobalFunction.ActiveSet.Dayan = GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime);
+                    AscDeg = GetAstronomy.zz(MyDateTime);
+                }
+                for (Int16 LoopVar = 1; LoopVar < 20; LoopVar++)
+                {
+                    Loop = (short)(Loop + 1);
+                    if (Loop >= 2)
+                    {
+                        Diff = (EndDegree - AscDeg);
+                        if (Diff > 180)
+                            Diff -= 360;
+                        else if (Diff < -180)
+                            Diff = (360 + Diff);
+                        Diff *= JewishDept;
+                    }
+                    else
+                    {
+                        if (Dir == 1)
+                            Diff = Astronomy.abb(EndDegree - AscDeg, 360) * JewishDept;
+                        else
+                            Diff = Astronomy.abb(AscDeg - EndDegree, 360) * JewishDept * -1;
+                        if (GlobalFunction.ActiveSet.Tr360 != 0)
+                            Diff = GlobalFunction.ActiveSet.Tr360 * JewishDept * Dir;
+                    }
+                    if (Math.Abs(Diff) <= 0.000001)
+                        break;
+                    MyDateTime = MyDateTime + Diff;
+                    if (GlobalFunction.OptAyanamsaIndex > 0)
+                    {
+                        GlobalFunction.ActiveSet.Dayan = GetAstronomy.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                        AscDeg = GetAstronomy.zz(MyDateTime) + GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime) - GlobalFunction.ActiveSet.Dayan;
+                    }
+                    else
+                    {
+                        GlobalFunction.ActiveSet.Dayan = GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime);
+                        AscDeg = GetAstronomy.zz(MyDateTime);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return MyDateTime;
+        }
+
+        public void CallMoonReport(DtType piday, out System.Collections.Hashtable pDayArr,
+                                           out System.Collections.Hashtable pSunRise,
+                                           out System.Collections.Hashtable pMoonRise,
+                                           out System.Collections.Hashtable pSunSet, 
+                                           out System.Collections.Hashtable pMoonSet)
+        {
+            Astronomy GetAstronomy = new Astronomy();
+            int Index;
+            string piMoonRise = string.Empty, piMoonSet = string.Empty;
+            TmType tob = new TmType();
+            int TotalIndex;
+
+            pDayArr = new Hashtable();
+            pSunRise = new Hashtable();
+            pSunSet = new Hashtable();
+            pMoonRise = new Hashtable();
+            pMoonSet = new Hashtable();
+            try
+            {
+                GetAstronomy.abe(piday.Year);
+                TotalIndex = GetAstronomy.zo[piday.Month];
+                Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
+                double Days = 0;
+                GlobalFunction.ActiveSet.OptSunRise = false;
+                GlobalFunction.Lmt1 = 10964;
+                tob.Hour = 12;
+                tob.Minute = 0;
+                tob.Second = 0;
+                
+                for (Index = 0; Index < TotalDaysOfMonth; Index++)
+                {
+                   Days = GetAstronomy.Days(piday, tob);
+                   
+                    pDayArr.Add(Index, piday.DateToStr());
+
+                    GetAstronomy.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref piMoonRise, ref piMoonSet);
+                    pMoonRise.Add(Index, piMoonRise);  
+                    
+                    pSunRise.Add(Index, GetAstronomy.SunRise(Days));
+                    pMoonSet.Add(Index, piMoonSet);                    
+                    pSunSet.Add(Index, GetAstronomy.SunSet(Days));
+                    
+                    piday = GetAstronomy.abi(piday, 1);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public int CallPanchangReport(DtType piday, out System.Collections.Hashtable pDayArr, 
+                                               out System.Collections.Hashtable pDay, 
+                                               out System.Collections.Hashtable pSunRise,
+                                               out System.Collections.Hashtable pSunSet,
+                                               out System.Collections.Hashtable pDayDuration,
+                                               out System.Collections.Hashtable pPaksh,
+                                               out System.Collections.Hashtable pTithi, 
+                                               out System.Collections.Hashtable pTithiEnding,
+                                               out System.Collections.Hashtable pNakshatra,
+                                               out System.Collections.Hashtable pNEnding,
+                                               out System.Collections.Hashtable pYoga,
+                                               out System.Collections.Hashtable pYEnding,
+                                               out System.Collections.Hashtable pKaran,
+                                               out System.Collections.Hashtable pKEnding,
+                                               out System.Collections.Hashtable pRashi,
+                                               out System.Collections.Hashtable pREnding)
+        {
+            Astronomy GetAstronomy = new Astronomy();
+
+            Int32 Index, Index1 = 0;
+            TmType tob = new TmType();
+            pDayArr = new Hashtable();
+            pDay = new Hashtable();
+            pSunRise = new Hashtable();
+            pSunSet = new Hashtable();
+            pDayDuration = new Hashtable();
+            pPaksh = new Hashtable();
+            pTithi = new Hashtable();
+            pTithiEnding = new Hashtable();
+            pNakshatra = new Hashtable();
+            pNEnding = new Hashtable();
+            pYoga = new Hashtable();
+            pYEnding = new Hashtable();
+            pKaran = new Hashtable();
+            pKEnding = new Hashtable();
+            pRashi = new Hashtable();
+            pREnding = new Hashtable();
+
+            short jdx = 0, moonSign = 0, sunSign = 0, tithiNo = 0;
+            Double sr = 0, ss = 0, dayd = 0;
+            Double deg = 0, DegDiff = 0, StartDeg = 0, Dept = 0;
+
+
+            double Days = 0;
+            GlobalFunction.ActiveSet.OptSunRise = false;
+
+            GlobalFunction.Lmt1 = 10964;
+
+            tob.Hour = 12;
+            tob.Minute = 0;
+            tob.Second = 0;
+            
+            Boolean NewCal = GlobalFunction.OptCalculationMode;
+            GlobalFunction.OptCalculationMode = true;
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            Int32 anRetVal = 0;
+
+            try
+            {
+                GetAstronomy.abe(piday.Year);
+                Int32 TotalIndex = GetAstronomy.zo[piday.Month];
+                Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
+                for (Index = 0; Index < TotalDaysOfMonth; Index++)
+                {
+                    Days = GetAstronomy.Days(piday, tob);
+
+                    atw = GetAstronomy.SunRise(Days);
+                    sr = atw;
+                    atx = GetAstronomy.SunRise(atw + 1.5);
+                    ss = GetAstronomy.SunSet(atw);
+                    dayd = GetAstronomy.TimeNum(ss) - GetAstronomy.TimeNum(sr);
+
+                    SunDeg = GetAstronomy.CalcDegreePanchang(1, atw);
+                    MonDeg = GetAstronomy.CalcDegreePanchang(2, atw);
+                    tithiNo = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                    moonSign = (short)Math.Floor(Astronomy.abb(MonDeg, 360) * 3.0 / 40);
+                    sunSign = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3.0 / 40);
+                    jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
+                    aue = (short)(tithiNo % 15 + 1);
+                    auf = (short)Astronomy.abb(moonSign + 1, 27);
+                    if (auf == 0) auf = 27;
+                    aug = (short)(sunSign + 1);
+                    auw = (short)Math.Floor(MonDeg / 30) + 1;
+                    if (jdx == 0)
+                        jdx = 10;
+                    else if (jdx > 56)
+                        jdx -= 50;
+                    else
+                        jdx = (short)((jdx - 1) % 7);
+                    auh = (short)(jdx + 1);
+                    jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                    jdx = (short)((jdx + 1) % 60);
+                    if (jdx == 0)
+                        jdx = 10;
+                    else if (jdx > 56)
+                        jdx -= 50;
+                    else
+                        jdx = (short)((jdx - 1) % 7);
+                    aui = (short)(jdx + 1);
+                    jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                    DegDiff = Astronomy.abb(MonDeg - SunDeg, 360);
+                    if (DegDiff > 180)
+                        DegDiff -= 360;
+                    StartDeg = atw;
+                    for (Int32 x = 1; x <= 10; x++)
+                    {
+                        StartDeg = StartDeg - DegDiff * 29.5 / 360.0;
+                        SunDeg = GetAstronomy.CalcDegreePanchang(1, StartDeg);
+                        MonDeg = GetAstronomy.CalcDegreePanchang(2, StartDeg);
+                        DegDiff = MonDeg - SunDeg;
+                        if (DegDiff > 180)
+                            DegDiff -= 360;
+                        else if (DegDiff < -180)
+                            DegDiff = DegDiff + 360;
+                        if (Math.Abs(DegDiff) < 0.0001) break;
+                    }
+                    DegDiff = Math.Floor(SunDeg / 30);
+                    auz = 0;
+                    Dept = SunDeg - (DegDiff * 30);
+                    if (Dept > 27)
+                    {
+                        deg = 360;
+                        for (Int32 xf = 1; xf <= 10; xf++)
+                        {
+                            StartDeg = StartDeg - deg * 29.5 / 360.0;
+                            SunDeg = GetAstronomy.CalcDegreePanchang(1, StartDeg);
+                            MonDeg = GetAstronomy.CalcDegreePanchang(2, StartDeg);
+                            deg = MonDeg - SunDeg;
+                            if (deg > 180)
+                                deg = 360 - (deg);
+                            else if (deg < -180)
+                                deg = deg + 360;
+                            if (Math.Abs(deg) < 0.0001) break;
+                        }
+                        deg = Math.Floor(SunDeg / 30);
+                        if (DegDiff == deg)
+                            auz = 1;
+                    }
+                    ava = (short)Math.Floor(tithiNo / 15.0);
+                    avb = (short)((DegDiff + 1) % 12);
+                    CallForSamvat(piday, out auu);
+                    avb++;
+                    ava++;
+                    auv = auu - 135;
+
+                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+
+                    pTithi.Add(anRetVal, aue);
+                    pDayArr.Add(anRetVal, piday.Day);
+                    pSunRise.Add(anRetVal, sr);
+                    pSunSet.Add(anRetVal, ss);
+                    pDay.Add(anRetVal, avc);
+
+                    pDayDuration.Add(anRetVal, dayd);
+                    auo = atw;
+                    aul = atw;
+                    auk = atw;
+                    aum = atw;
+                    auj = atw - 0.00001;
+
+                    DegDiff = Astronomy.abb(tithiNo + 1, 30);
+                    deg = CalculateTransit(auo, DegDiff * 12, 3, 1);
+                    auo = axf(ref deg);
+                    pPaksh.Add(anRetVal, ava - 1);
+
+                    Int32 OldP = anRetVal;
+                    if (!(deg < atx))
+                        pTithiEnding.Add(anRetVal, 0);
+                    while (deg < atx)
+                    {
+                        axe(ref auo);
+                        pTithiEnding.Add(anRetVal, auo);
+                        atw = deg;
+                        Double o1 = DegDiff;
+                        DegDiff = Astronomy.abb(DegDiff + 1, 30);
+                        deg = CalculateTransit(atw, DegDiff * 12, 3, 1);
+                        auo = axf(ref deg);
+                        if (deg < atx)
+                        {
+                            Index1 = anRetVal + 1;
+                            anRetVal += 1;
+                            if (pDayArr.Contains(anRetVal) == false)
+                            {
+                                pDayArr.Add(anRetVal, piday.Day);
+                                pDay.Add(anRetVal, avc);
+                            }
+
+                            Double o2 = (short)(o1 % 15 + 1);
+                            ava = (short)Math.Floor(o1 / 15);
+                            ava++;
+
+                            pTithi.Add(anRetVal, o2);
+                            pPaksh.Add(anRetVal, (ava - 1));
+                        }
+                    }
+                    anRetVal = OldP;
+
+
+                    pNakshatra.Add(anRetVal, (auf - 1));
+                    DegDiff = Astronomy.abb(moonSign + 1, 27);
+                    deg = CalculateTransit(aul, (DegDiff) * 40 / 3, 2, 1);
+                    aul = axf(ref deg);
+                    OldP = anRetVal;
+                    if (!(deg < atx))
+                        pNEnding.Add(anRetVal, 0);
+                    while (deg < atx)
+                    {
+                        axe(ref aul);
+                        pNEnding.Add(anRetVal, aul);
+                        atw = deg;
+                        DegDiff = Astronomy.abb(DegDiff + 1, 27);
+                        auf = (short)DegDiff;
+                        if (auf == 0) auf = 27;
+                        deg = CalculateTransit(atw, (DegDiff) * 40 / 3, 2, 1);
+                        aul = axf(ref deg);
+                        if (deg < atx)
+                        {
+                            Index1 = anRetVal + 1;
+                            anRetVal += 1;
+                            if (pDayArr.Contains(anRetVal) == false)
+                            {
+                                pDayArr.Add(anRetVal, piday.Day);
+                                pDay.Add(anRetVal, avc);
+                            }
+
+                            pNakshatra.Add(anRetVal, (auf - 1));
+                        }
+                    }
+                    anRetVal = OldP;
+
+                    DegDiff = Astronomy.abb(sunSign + 1, 27);
+
+                    deg = CalculateTransit(auk, DegDiff * 40 / 3, 4, 1);
+                    auk = axf(ref deg);
+
+                    aug = (short)DegDiff;
+                    if (aug == 0) aug = 27;
+                    pYoga.Add(anRetVal, (aug - 1));
+                    OldP = anRetVal;
+                    if (!(deg < atx))
+                        pYEnding.Add(anRetVal, 0);
+                    while (deg < atx)
+                    {
+                        axe(ref auk);
+                        pYEnding.Add(anRetVal, auk);
+                        atw = deg;
+                        DegDiff = Astronomy.abb(DegDiff + 1, 27);
+                        deg = CalculateTransit(atw, DegDiff * 40 / 3, 4, 1);
+                        auk = axf(ref deg);
+                        if (deg < atx)
+                        {
+                            Index1 = anRetVal + 1;
+                            anRetVal += 1;
+                            if (pDayArr.Contains(anRetVal) == false)
+                            {
+                                pDayArr.Add(anRetVal, piday.Day);
+                                pDay.Add(anRetVal, avc);
+                            }
+                            
+                            aug = (short)DegDiff;
+                            if (aug == 0) aug = 27;
+                            pYoga.Add(anRetVal, (aug - 1));
+                        }
+                    }
+                    anRetVal = OldP;
+
+                    DegDiff = Astronomy.abb(jdx + 1, 60);
+                    deg = CalculateTransit(aum, DegDiff * 6, 3, 1);
+                    aum = axf(ref deg);
+
+                    pKaran.Add(anRetVal, (auh - 1));
+
+                    if (deg < atx)
+                    {
+                        axe(ref aum);
+                        if (pKEnding.Contains(anRetVal) == false)
+                            pKEnding.Add(anRetVal, aum);
+                        else
+                            pKEnding[anRetVal] = aum;
+                    }
+                    else
+                    {
+                        pKEnding.Add(anRetVal, 0);
+                    }
+
+                    DegDiff = Astronomy.abb(auw, 12);
+                    deg = CalculateTransit(auj, DegDiff * 30, 2, 1);
+                    auj = axf(ref deg);
+                    int RashiNo = 0;
+                    if (deg < atx)
+                        RashiNo = auw % 12;
+                    else
+                        RashiNo = auw - 1;
+                    pRashi.Add(anRetVal, RashiNo);
+                    if (deg < atx)
+                    {
+                        axe(ref auj);
+                        pREnding.Add(anRetVal, auj);
+                    }                       
+                    else
+                        pREnding.Add(anRetVal, 0);
+                    piday = GetAstronomy.abi(piday, 1);
+                    if (Index1 > anRetVal) anRetVal = Index1;
+                    anRetVal += 1;
+                }
+                GlobalFunction.OptCalculationMode = NewCal;
+            }
+            catch (Exception)
+            {
+            }
+
+            return anRetVal;
+        }
+
+        public void CallRahuKaalReport(DtType piday, out System.Collections.Hashtable pDayArr, 
+                                               out System.Collections.Hashtable pDay, 
+                                               out System.Collections.Hashtable pSunRise,
+                                               out System.Collections.Hashtable pSunSet,
+                                               out System.Collections.Hashtable pDayDuration,
+                                               out System.Collections.Hashtable pRahuKalStart,
+                                               out System.Collections.Hashtable pRahuKalEnd,
+                                               out System.Collections.Hashtable pGulikKalStart,
+                                               out System.Collections.Hashtable pGulikKalEnd,
+                                               out System.Collections.Hashtable pYamKalStart,
+                                               out System.Collections.Hashtable pYamKalEnd)
+        {
+            Astronomy GetAstronomy = new Astronomy();
+            Int32 Index;
+            Double  rk, ynk, gk;            
+            Int16[] SubstTable = new Int16[] { 2, 7, 1, 6, 4, 5, 3, 2 };
+
+            pDayArr = new Hashtable();
+            pDay = new Hashtable();
+            pSunRise = new Hashtable();
+            pSunSet = new Hashtable();
+            pDayDuration = new Hashtable();
+            pRahuKalStart = new Hashtable();
+            pRahuKalEnd = new Hashtable();
+            pGulikKalStart = new Hashtable();
+            pGulikKalEnd = new Hashtable();
+            pYamKalStart = new Hashtable();
+            pYamKalEnd = new Hashtable();
+
+            Double Days = 0;
+
+
+            try
+            {
+                GetAstronomy.abe(piday.Year);
+                Int32 TotalIndex = GetAstronomy.zo[piday.Month];
+                Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
+
+                GlobalFunction.ActiveSet.OptSunRise = false;
+
+                GlobalFunction.Lmt1 = 10964;
+
+                bakTOB.Hour = 12;
+                bakTOB.Minute = 0;
+                bakTOB.Second = 0;
+
+                Boolean NewCal = GlobalFunction.OptCalculationMode;
+                GlobalFunction.OptCalculationMode = true;
+
+                Double RahuKalVal = 0;
+                Double YamKalVal = 0;
+                Double GulikKalVal = 0;
+                Double SunRiseVal = 0;
+                Double SunSetVal = 0;
+                Double DurationVal = 0;
+
+                for (Index = 0; Index < TotalDaysOfMonth; Index++)
+                {
+                    Days = GetAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
+                    SunRiseVal = GetAstronomy.SunRise(Days);
+                    SunSetVal = GetAstronomy.SunSet(Days);
+                    DurationVal = GetAstronomy.TimeNum(SunSetVal) - GetAstronomy.TimeNum(SunRiseVal);
+
+                    avc = (short)(Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+
+                   
+                    RahuKalVal = ((DurationVal / 8) * SubstTable[avc]) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
+                    rk = (Double)RahuKalVal + (DurationVal / 8);
+
+                    GulikKalVal = ((DurationVal / 8) * (7 - avc)) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
+                    gk = (Double)GulikKalVal + (DurationVal / 8);
+
+                    YamKalVal = ((DurationVal / 8) * ((12 - avc) % 7)) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
+                    ynk = (Double)YamKalVal + (DurationVal / 8);
+
+
+
+                    pDayArr.Add(Index, piday.Day); 
+                    pDay.Add(Index, avc-1);
+                    pSunRise.Add(Index, SunRiseVal);
+                    pSunSet.Add(Index, SunSetVal);
+                    pDayDuration.Add(Index, DurationVal);
+                    pRahuKalStart.Add(Index, RahuKalVal);
+                    pRahuKalEnd.Add(Index, rk);
+                    pGulikKalStart.Add(Index, GulikKalVal);
+                    pGulikKalEnd.Add(Index, gk);
+                    pYamKalStart.Add(Index, YamKalVal);
+                    pYamKalEnd.Add(Index, ynk);
+
+                    piday = GetAstronomy.abi(piday, 1);
+                }
+
+                GlobalFunction.OptCalculationMode = NewCal;
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void CallAscEndingReport(DtType piday, out System.Collections.Hashtable pDayArr, 
+                                                      out System.Collections.Hashtable pDay, 
+                                                      out System.Collections.Hashtable pRashiArr, 
+                                                      out Double pAyanDeg, out UInt16 pAyanIndex)
+        {
+            Astronomy GetAstronomy = new Astronomy();
+           
+            pDay = new Hashtable();
+            pDayArr = new Hashtable();
+            pRashiArr = new Hashtable();
+            Double[] Rash = new Double[12];
+            Int32 Index, index2;
+
+            Double Days = 0;
+            Int32 TotalIndex;
+
+            GetAstronomy.abe(piday.Year);
+            TotalIndex = GetAstronomy.zo[piday.Month];
+            Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
+
+            GlobalFunction.ActiveSet.OptSunRise = false;
+            GlobalFunction.Lmt1 = 10964;
+
+
+            bakTOB.Hour = 12;
+            bakTOB.Minute = 0;
+            bakTOB.Second = 0;
+            Boolean NewCal = GlobalFunction.OptCalculationMode;
+            GlobalFunction.OptCalculationMode = true;
+
+            Days = GetAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
+            pAyanIndex = GetAstronomy.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
+            if (GlobalFunction.OptAyanamsaIndex > 0)
+                pAyanDeg = GetAstronomy.aab(Days, GlobalFunction.OptAyanamsaIndex);
+            else
+                pAyanDeg = GetAstronomy.aaa(Days) + GetAstronomy.aac(Days);
+
+            for (Index = 0; Index < TotalDaysOfMonth; Index++)
+            {
+                Days = GetAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
+
+                avc = (short)Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+
+                pDayArr.Add(Index, piday.DateToStr());
+                pDay.Add(Index, avc);
+
+                Rash = null;
+                Rash = new Double[12];
+                for (index2 = 1; index2 <= 12; index2++)
+                {
+                    Rash[index2 - 1] = GetAstronomy.abh(piday, (UInt16)index2);
+                }
+                pRashiArr.Add(Index, Rash);
+                piday = GetAstronomy.abi(piday, 1);
+            }
+
+            GlobalFunction.OptCalculationMode = NewCal;
+        }
+    }
+}
