@@ -109,7 +109,7 @@ namespace DallaRa
                     pResult[i] = new double[3];            
                 }
 
-                GlobalFunction.aii.swisseph_CalcSpeed(pDay + GlobalFunction.ain, ref pResult,geoFlag,ref GlobalFunction.aij);
+                GlobalFunction.aii.swisseph_CalcSpeed(pDay + GlobalFunction.DayNumberOffset, ref pResult,geoFlag,ref GlobalFunction.aij);
 
             }
             catch (Exception)

@@ -5,7 +5,7 @@
  * and house middles come from a House_KP filled from the cusps. SHAD rows 0 to 17 are summed into
  * row 18, then scaled into rows 19 and 21 and ranked into row 22. Rows 23 and 24 combine row 0
  * with row 15. Bhava rows 0 to 2 are summed into row 3, scaled into row 4 and ranked into row 5.
- * ActiveSet.azx is set only after every step finishes, because any exception is caught and the
+ * ActiveSet.ShadBalaCalcFlag is set only after every step finishes, because any exception is caught and the
  * method returns with no further effect.
  */
 using System;
@@ -197,13 +197,13 @@ namespace DallaRa
                 // corrections adds 0.5 to DayNumber(DOB) + 7306.
                 double dayNumber = DayNumber(GlobalFunction.ActiveSet.DOB) + 7306.0;
                 dayNumber += (hour + (minute + second / 60.0) / 60.0 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15.0 + GlobalFunction.ActiveSet.TCor) / 24.0;
-                // UnitStateCalc and BhavaCalc run only when their flags azy and azz are false.
+                // UnitStateCalc and BhavaCalc run only when their flags ChartMatrixCalcFlag and FriendshipCalcFlag are false.
                 // Otherwise the values already held in ActiveSet are used as they stand.
-                if (!GlobalFunction.ActiveSet.azy)
+                if (!GlobalFunction.ActiveSet.ChartMatrixCalcFlag)
                 {
                     UnitStateCalc();
                 }
-                if (!GlobalFunction.ActiveSet.azz)
+                if (!GlobalFunction.ActiveSet.FriendshipCalcFlag)
                 {
                     BhavaCalc();
                 }
@@ -846,7 +846,7 @@ namespace DallaRa
                     }
                 }
                 // Reached only if every step above completed without an exception.
-                GlobalFunction.ActiveSet.azx = true;
+                GlobalFunction.ActiveSet.ShadBalaCalcFlag = true;
             }
             catch (Exception)
             {

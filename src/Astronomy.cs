@@ -71,7 +71,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        degree = GlobalFunction.aii.swisseph(tjd_ut + GlobalFunction.ain, (int)Plno, 3, ref GlobalFunction.aij);
+                        degree = GlobalFunction.aii.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
                             degree += this.CalcAyanamsa(tjd_ut) + this.CalcNutation(tjd_ut) - this.CalcCustomAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -100,7 +100,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        degree = GlobalFunction.aii.swisseph(tjd_ut + GlobalFunction.ain, (int)Plno, 3, ref GlobalFunction.aij);
+                        degree = GlobalFunction.aii.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
                             degree += this.CalcAyanamsa(tjd_ut) + this.CalcNutation(tjd_ut) - this.CalcCustomAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -127,7 +127,7 @@ namespace DallaRa
             {
                 try
                 {
-                    degree = GlobalFunction.aii.swisseph(julianDay + GlobalFunction.ain, (int)planetNo, 2, ref GlobalFunction.aij);
+                    degree = GlobalFunction.aii.swisseph(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 2, ref GlobalFunction.aij);
                 }
                 catch (Exception)
                 {
@@ -145,7 +145,7 @@ namespace DallaRa
             {
                 try
                 {
-                    values = GlobalFunction.aii.swissephOther(julianDay + GlobalFunction.ain, (int)planetNo, 3, ref GlobalFunction.aij);
+                    values = GlobalFunction.aii.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 3, ref GlobalFunction.aij);
                     if (GlobalFunction.ModernCalculationFlag == 1)
                     {
                         double ahargan = GlobalFunction.aik.GetAhargan(julianDay);
@@ -171,7 +171,7 @@ namespace DallaRa
             {
                 try
                 {
-                    values = GlobalFunction.aii.swissephOther(julianDay + GlobalFunction.ain, (int)planetNo, 0, ref GlobalFunction.aij);
+                    values = GlobalFunction.aii.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 0, ref GlobalFunction.aij);
                 }
                 catch (Exception)
                 {
@@ -192,7 +192,7 @@ namespace DallaRa
             {
                 try
                 {
-                    aString = GlobalFunction.aii.swissephOther(tjd_ut + GlobalFunction.ain, (int)Plno, 0, ref GlobalFunction.aij);
+                    aString = GlobalFunction.aii.swissephOther(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 0, ref GlobalFunction.aij);
                 }
                 catch (Exception)
                 {
@@ -211,7 +211,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        GlobalFunction.aii.swe_houses_ex(ref GlobalFunction.aij, julianDay + GlobalFunction.ain, "P", ref GlobalFunction.ActiveSet.Cusp, ref aString, 3);
+                        GlobalFunction.aii.swe_houses_ex(ref GlobalFunction.aij, julianDay + GlobalFunction.DayNumberOffset, "P", ref GlobalFunction.ActiveSet.Cusp, ref aString, 3);
                     }
                     else
                     {
@@ -247,7 +247,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        ayanamsa = GlobalFunction.aii.GetAyanamsa(1, julianDay + GlobalFunction.ain);
+                        ayanamsa = GlobalFunction.aii.GetAyanamsa(1, julianDay + GlobalFunction.DayNumberOffset);
                         if (ayanamsa > 180d)
                         {
                             ayanamsa -= 360d;
@@ -278,14 +278,14 @@ namespace DallaRa
             double ayanamsa = 0;
             try
             {
-                dtTypes = new DtType[GlobalFunction.aio.Length / 3];
-                for (i = 0; i < GlobalFunction.aio.Length / 3; i = (byte)(i + 1))
+                dtTypes = new DtType[GlobalFunction.AyanamsaDates.Length / 3];
+                for (i = 0; i < GlobalFunction.AyanamsaDates.Length / 3; i = (byte)(i + 1))
                 {
-                    dtTypes[i].Year = GlobalFunction.aio[i * 3];
-                    dtTypes[i].Month = GlobalFunction.aio[i * 3 + 1];
-                    dtTypes[i].Day = GlobalFunction.aio[i * 3 + 2];
+                    dtTypes[i].Year = GlobalFunction.AyanamsaDates[i * 3];
+                    dtTypes[i].Month = GlobalFunction.AyanamsaDates[i * 3 + 1];
+                    dtTypes[i].Day = GlobalFunction.AyanamsaDates[i * 3 + 2];
                 }
-                ayanamsa = ((julianDay - this.aba(dtTypes[index])) * GlobalFunction.aiq[index]) + GlobalFunction.aip[index];
+                ayanamsa = ((julianDay - this.aba(dtTypes[index])) * GlobalFunction.AyanamsaDayChange[index]) + GlobalFunction.AyanamsaBase[index];
             }
             catch (Exception)
             {
@@ -303,17 +303,17 @@ namespace DallaRa
             tDateParam = default(DtType);
             try
             {
-                dtTypes = new DtType[GlobalFunction.aio.Length / 3];
-                for (i = 0; i < GlobalFunction.aio.Length / 3; i = (byte)(i + 1))
+                dtTypes = new DtType[GlobalFunction.AyanamsaDates.Length / 3];
+                for (i = 0; i < GlobalFunction.AyanamsaDates.Length / 3; i = (byte)(i + 1))
                 {
-                    dtTypes[i].Year = GlobalFunction.aio[i * 3];
-                    dtTypes[i].Month = GlobalFunction.aio[i * 3 + 1];
-                    dtTypes[i].Day = GlobalFunction.aio[i * 3 + 2];
+                    dtTypes[i].Year = GlobalFunction.AyanamsaDates[i * 3];
+                    dtTypes[i].Month = GlobalFunction.AyanamsaDates[i * 3 + 1];
+                    dtTypes[i].Day = GlobalFunction.AyanamsaDates[i * 3 + 2];
                 }
                 dt = dtTypes[tIndex];
                 tDateParam = dt;
-                speed = GlobalFunction.aiq[tIndex];
-                offset = GlobalFunction.aip[tIndex];
+                speed = GlobalFunction.AyanamsaDayChange[tIndex];
+                offset = GlobalFunction.AyanamsaBase[tIndex];
             }
             catch (Exception)
             {
@@ -327,7 +327,7 @@ namespace DallaRa
             double nutation = 0;
             try
             {
-                nutation = GlobalFunction.aii.GetNutation(julianDay + GlobalFunction.ain);
+                nutation = GlobalFunction.aii.GetNutation(julianDay + GlobalFunction.DayNumberOffset);
             }
             catch (Exception)
             {

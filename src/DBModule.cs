@@ -25,20 +25,20 @@ namespace DallaRa
 				string[] getAya;
 				string[] getDt;
 				int count = 0;
-				GlobalFunction.ayaTaylorSectionImp = new Int16[dtExpert.Rows.Count * 3];
-				GlobalFunction.ayaValueArr = new double[dtExpert.Rows.Count];
-				GlobalFunction.ayaValueSecArr = new double[dtExpert.Rows.Count];
+				GlobalFunction.AyanamsaDates = new Int16[dtExpert.Rows.Count * 3];
+				GlobalFunction.AyanamsaBase = new double[dtExpert.Rows.Count];
+				GlobalFunction.AyanamsaDayChange = new double[dtExpert.Rows.Count];
 				for (int i = 0; i <= dtExpert.Rows.Count - 1; i++) {
 					getAya = dtExpert.Rows[i][0].ToString().Split(';');
 					getDt = getAya[1].Split('/');
-					GlobalFunction.ayaTaylorSectionImp[count] = Convert.ToInt16(getDt[2]);
+					GlobalFunction.AyanamsaDates[count] = Convert.ToInt16(getDt[2]);
 					count += 1;
-					GlobalFunction.ayaTaylorSectionImp[count] = Convert.ToInt16(getDt[1]);
+					GlobalFunction.AyanamsaDates[count] = Convert.ToInt16(getDt[1]);
 					count += 1;
-					GlobalFunction.ayaTaylorSectionImp[count] = Convert.ToInt16(getDt[0]);
+					GlobalFunction.AyanamsaDates[count] = Convert.ToInt16(getDt[0]);
 					count += 1;
-					GlobalFunction.ayaValueArr[i] = Convert.ToDouble(getAya[2]);
-					GlobalFunction.ayaValueSecArr[i] = Convert.ToDouble(getAya[3]);
+					GlobalFunction.AyanamsaBase[i] = Convert.ToDouble(getAya[2]);
+					GlobalFunction.AyanamsaDayChange[i] = Convert.ToDouble(getAya[3]);
 				}
 			} catch (Exception ex) {
 

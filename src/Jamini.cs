@@ -203,7 +203,7 @@ namespace DallaRa
                 o_teva.GetPlacement(ref sbteRasi, GlobalFunction.ActiveSet.Rasi, GlobalFunction.ActiveSet.PlanetDegree);
 
                 //start main calculation
-                if (!GlobalFunction.ActiveSet.azx)
+                if (!GlobalFunction.ActiveSet.ShadBalaCalcFlag)
                 {
                     oAstro.aap();
                 }

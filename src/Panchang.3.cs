@@ -269,7 +269,7 @@ namespace DallaRa
                 xx = new double[3][];
                 for (PlnNo = 0; PlnNo < 3; PlnNo++) { xx[PlnNo] = new double[13]; }
                 double[] Speed = new double[13];
-                GlobalFunction.aii.swisseph_CalcSpeed(days + GlobalFunction.ain, ref xx);
+                GlobalFunction.aii.swisseph_CalcSpeed(days + GlobalFunction.DayNumberOffset, ref xx);
                 for (PlnNo = 0; PlnNo < 13; PlnNo++)
                 {
                     Speed[PlnNo] = xx[2][PlnNo];
@@ -314,7 +314,7 @@ namespace DallaRa
             }
 
             short arg = 0;
-            double MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(start + GlobalFunction.ain, plnnext, ref tend, plus, GlobalFunction.OptRahu);
+            double MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(start + GlobalFunction.DayNumberOffset, plnnext, ref tend, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.aaa(start) + calc.aac(start) - calc.aab(start, GlobalFunction.OptAyanamsaIndex);
             byte EndType = 0;
@@ -392,7 +392,7 @@ namespace DallaRa
             if (plnnext == 0)
                 MonDeg1 = calc.zz(days);
             else
-                MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(days + GlobalFunction.ain, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
+                MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
             double prn = Astronomy.abb(MonDeg1 - 0.1, 360);
@@ -441,7 +441,7 @@ namespace DallaRa
             int plus = 1;
             double tmp = 0;
             short arg = 0;
-            MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(days + GlobalFunction.ain, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
+            MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
             double prn = Astronomy.abb(MonDeg1 + 0.1, 360);

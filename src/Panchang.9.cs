@@ -64,7 +64,7 @@ namespace DallaRa
 			}
 			// CalcPlanetDegreeRetro returns the degree and fills speed, whose sign decides on
 			// which side the first target is placed.
-			double targetDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.ain, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+			double targetDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 			// A positive OptAyanamsaIndex adds aaa and aac for the day and subtracts aab for that
 			// index, so every later degree sits on the same shifted scale; index 0 leaves the
 			// degree as returned.
@@ -348,7 +348,7 @@ namespace DallaRa
 						return result;
 					}
 				}
-				double targetDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.ain, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+				double targetDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
 					targetDegree = targetDegree + astronomy.aaa(transitDay) + astronomy.aac(transitDay) - astronomy.aab(transitDay, GlobalFunction.OptAyanamsaIndex);
@@ -584,7 +584,7 @@ namespace DallaRa
 			}
 			else
 			{
-				previousDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.ain, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+				previousDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 			}
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
@@ -625,7 +625,7 @@ namespace DallaRa
 			double stationDegree = 0.0;
 			double targetDegree = 0.0;
 			int mode = 1;
-			double previousDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.ain, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+			double previousDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
 				previousDegree = previousDegree + astronomy.aaa(transitDay) + astronomy.aac(transitDay) - astronomy.aab(transitDay, GlobalFunction.OptAyanamsaIndex);

@@ -158,6 +158,30 @@ public class SetClass
 
     public double Tr360;
 
+    public SetClass()
+    {
+        for (int i = 0; i < SHAD.Length; i++) SHAD[i] = new double[8];
+        for (int i = 0; i < Bhava.Length; i++) Bhava[i] = new double[12];
+        for (int i = 0; i < PPOS.Length; i++)
+        {
+            PPOS[i] = new short[10][];
+            for (int j = 0; j < 10; j++) PPOS[i][j] = new short[14];
+        }
+        for (int i = 0; i < SarvAshtak.Length; i++) SarvAshtak[i] = new int[14];
+        for (int i = 0; i < ChartMatrix.Length; i++) ChartMatrix[i] = new byte[13];
+        FriendTemporary = new int[10][];
+        FriendPermanent = new int[10][];
+        FriendFiveFold = new int[10][];
+        ttklk = new int[10][];
+        for (int i = 0; i < 10; i++)
+        {
+            FriendTemporary[i] = new int[10];
+            FriendPermanent[i] = new int[10];
+            FriendFiveFold[i] = new int[10];
+            ttklk[i] = new int[10];
+        }
+    }
+
     public void CopyInputVars(ref SetClass obj)
 	{
 		try{

@@ -945,7 +945,7 @@ namespace DallaRa
 
 				objAstro = new Astronomy();
 
-				if (GlobalFunction.ActiveSet.azz == false)
+				if (GlobalFunction.ActiveSet.FriendshipCalcFlag == false)
 					objAstro.aar();
 
 				for (i = 1; i <= 9; i++)

@@ -1340,7 +1340,7 @@ public class Yogas
 		try
 		{
 			Astronomy astronomy = new Astronomy();
-			if (!GlobalFunction.ActiveSet.azy)
+			if (!GlobalFunction.ActiveSet.ChartMatrixCalcFlag)
 			{
 				astronomy.aaq();
 			}
@@ -1497,7 +1497,7 @@ public class Yogas
 			Teva teva = new Teva();
 			teva.GetPlacement(ref placement, GlobalFunction.ActiveSet.Rasi, GlobalFunction.ActiveSet.PlanetDegree);
 			Astronomy astronomy = new Astronomy();
-			if (!GlobalFunction.ActiveSet.azx)
+			if (!GlobalFunction.ActiveSet.ShadBalaCalcFlag)
 			{
 				astronomy.aap();
 			}

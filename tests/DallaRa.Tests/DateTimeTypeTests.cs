@@ -1,0 +1,41 @@
+using DallaRa;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DallaRa.Tests
+{
+    public class DateTimeTypeTests
+    {
+        [Fact]
+        public void DayNumberTurnsIntoTheLocalDateAndClockTime()
+        {
+            GlobalFunction.ActiveSet = new SetClass { dZone = 82.5 };
+            GlobalFunction.OptCalculationMode = true;
+            // Day 0.8 is 2000-01-01 19:12 UT, which is already 00:42 on the 2nd at zone +5:30.
+            DtType date = default(DtType);
+            TmType time = default(TmType);
+            date.NumToDateType(0.8);
+            time.NumToTimeType(0.8);
+            Assert.Equal((2, 1, 2000), (date.Day, date.Month, date.Year));
+            Assert.Equal((0, 42, 0), (time.Hour, time.Minute, time.Second));
+        }
+
+        [Fact]
+        public void LatLongStringIsParsedAndAMalformedOneLeftAsItWas()
+        {
+            LatLongType place = default(LatLongType);
+            place.StrToLatLongType("28:36:30N");
+            Assert.Equal((28, 36, 30, 'N'), (place.Deg, place.Min, place.Sec, place.Direction));
+            Assert.Equal(28.6083, place.StrDeg(), 4);
+
+            LatLongType west = default(LatLongType);
+            west.StrToLatLongType("74:00:00W");
+            Assert.Equal(-74.0, west.StrDeg(), 6);
+
+            LatLongType broken = default(LatLongType);
+            broken.StrToLatLongType("ab:cd:efN");
+            Assert.Equal((0, 0, 0), (broken.Deg, broken.Min, broken.Sec));
+        }
+    }
+}
