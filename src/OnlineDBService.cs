@@ -2,6 +2,7 @@ namespace DallaRa
 {
     using System;
     using System.Collections.Generic;
+    using System.Configuration;
     using System.Data;
     using System.Data.OleDb;
     using System.Data.SqlClient;
@@ -22,7 +23,7 @@ namespace DallaRa
 
         private static string GetConnectionString()
         {
-            string str = "Data Source=db-server.example;Initial Catalog=OnlineDB;User ID=sa;Password=YOUR_PASSWORD";
+            string str = ConfigurationManager.AppSettings["OnlineDBConnectionString"] ?? "Data Source=db-server.example;Initial Catalog=OnlineDB;User ID=sa;Password=YOUR_PASSWORD";
             return str.Trim();
         }
 
@@ -382,7 +383,7 @@ namespace DallaRa
 
         public static bool GetConnectionStatus()
         {
-            string address = "http://www.software-vendor.example";
+            string address = ConfigurationManager.AppSettings["OnlineDBStatusAddress"] ?? "http://www.software-vendor.example";
             try
             {
                 using (WebClient client = new WebClient())
