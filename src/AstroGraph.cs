@@ -86,11 +86,11 @@ namespace DallaRa
 				double ayanamsa;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					ayanamsa = this.astronomy.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+					ayanamsa = this.astronomy.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
 				}
 				else
 				{
-					ayanamsa = this.astronomy.aaa(days) + this.astronomy.aac(days);
+					ayanamsa = this.astronomy.CalcAyanamsa(days) + this.astronomy.CalcNutation(days);
 				}
 				this.astronomy.aaw(time, days, ayanamsa);
 			}
@@ -664,22 +664,22 @@ namespace DallaRa
 				int planet;
 				for (planet = 0; planet <= 9; planet++)
 				{
-					degrees[planet] = this.astronomy.zf[planet];
+					degrees[planet] = this.astronomy.planetValues[planet];
 					signs[planet] = (short)(Math.Floor(degrees[planet] / 30.0) + 1.0);
 					nakshatras[planet] = (short)(Math.Floor(degrees[planet] * 3.0 / 40.0) + 1.0);
 				}
-				dashas.afx = 0;
-				dashas.afo = 0;
-				dashas.afn = 2;
-				dashas.afr = this.astronomy.Days(this.graphDate, GlobalFunction.ActiveSet.TOB);
-				dashas.agf();
-				this.mahaDashaLord = (int)dashas.afu[21];
-				dashas.afn = 3;
-				dashas.agf();
-				this.antarDashaLord = (int)dashas.afu[21];
-				dashas.afn = 4;
-				dashas.agf();
-				this.pratyantarDashaLord = (int)dashas.afu[21];
+				dashas.dashaSystem = 0;
+				dashas.pageOffset = 0;
+				dashas.dashaLevel = 2;
+				dashas.targetDay = this.astronomy.Days(this.graphDate, GlobalFunction.ActiveSet.TOB);
+				dashas.CalculateDasha();
+				this.mahaDashaLord = (int)dashas.dashaValues[21];
+				dashas.dashaLevel = 3;
+				dashas.CalculateDasha();
+				this.antarDashaLord = (int)dashas.dashaValues[21];
+				dashas.dashaLevel = 4;
+				dashas.CalculateDasha();
+				this.pratyantarDashaLord = (int)dashas.dashaValues[21];
 				float divisor;
 				float slot;
 				int distance;
@@ -945,8 +945,8 @@ namespace DallaRa
 							this.score = 0f;
 						}
 						this.graphValues[i] = (byte)Math.Ceiling((double)this.score);
-						this.astronomy.abe(this.graphDate.Year);
-						int daysInMonth = this.astronomy.zo[this.graphDate.Month];
+						this.astronomy.GregorianCalendar(this.graphDate.Year);
+						int daysInMonth = this.astronomy.daysInMonth[this.graphDate.Month];
 						this.graphDate = this.astronomy.AddDaystoDate(this.graphDate, daysInMonth);
 					}
 				}

@@ -54,9 +54,9 @@ namespace DallaRa
                 double ayaD;
                 var ayaN = Astro1.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
                 if (ayaN > 0)
-                    ayaD = Astro1.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                    ayaD = Astro1.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                 else
-                    ayaD = Astro1.aaa(GlobalFunction.ActiveSet.DayNum) + Astro1.aac(GlobalFunction.ActiveSet.DayNum);
+                    ayaD = Astro1.CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + Astro1.CalcNutation(GlobalFunction.ActiveSet.DayNum);
                 
                 pAyanIndex = ayaN;
                 pAyanDeg=ayaD;
@@ -109,7 +109,7 @@ namespace DallaRa
                     pResult[i] = new double[3];            
                 }
 
-                GlobalFunction.aii.swisseph_CalcSpeed(pDay + GlobalFunction.DayNumberOffset, ref pResult,geoFlag,ref GlobalFunction.aij);
+                GlobalFunction.Ephemeris.swisseph_CalcSpeed(pDay + GlobalFunction.DayNumberOffset, ref pResult,geoFlag,ref GlobalFunction.aij);
 
             }
             catch (Exception)
@@ -271,15 +271,15 @@ namespace DallaRa
                 GlobalFunction.aij.sec = SunRiseDayTime.Second;
                 double TempDeg;
                 if(GlobalFunction.OptAyanamsaIndex>0)
-                    TempDeg = Astro5.zz(TempDayNum)+Astro5.aaa(TempDayNum)+Astro5.aac(TempDayNum)-Astro5.aab(TempDayNum,GlobalFunction.OptAyanamsaIndex);
+                    TempDeg = Astro5.CalcHouseCusps(TempDayNum)+Astro5.CalcAyanamsa(TempDayNum)+Astro5.CalcNutation(TempDayNum)-Astro5.CalcCustomAyanamsa(TempDayNum,GlobalFunction.OptAyanamsaIndex);
                 else
-                    TempDeg = Astro5.zz(TempDayNum);
+                    TempDeg = Astro5.CalcHouseCusps(TempDayNum);
                 MandiDeg =Astronomy.abb( TempDeg,30);
                 MandiRasi = (byte)Math.Floor(TempDeg / 30);
                 GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
                 GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
                 GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
-                Astro5.zz(Astro5.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
+                Astro5.CalcHouseCusps(Astro5.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
             }
             catch (Exception)
             {
@@ -343,15 +343,15 @@ namespace DallaRa
                 GlobalFunction.aij.sec = SunRiseDayTime.Second;
                 double TempDeg;
                 if (GlobalFunction.OptAyanamsaIndex > 0)
-                    TempDeg = Astro6.zz(TempDayNum) + Astro6.aaa(TempDayNum) + Astro6.aac(TempDayNum) - Astro6.aab(TempDayNum, GlobalFunction.OptAyanamsaIndex);
+                    TempDeg = Astro6.CalcHouseCusps(TempDayNum) + Astro6.CalcAyanamsa(TempDayNum) + Astro6.CalcNutation(TempDayNum) - Astro6.CalcCustomAyanamsa(TempDayNum, GlobalFunction.OptAyanamsaIndex);
                 else
-                    TempDeg = Astro6.zz(TempDayNum);
+                    TempDeg = Astro6.CalcHouseCusps(TempDayNum);
                 UPDEGREE = Astronomy.abb(TempDeg, 30);
                 UPPlnrashi = (byte)Math.Floor(TempDeg / 30);
                 GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
                 GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
                 GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
-                Astro6.zz(Astro6.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
+                Astro6.CalcHouseCusps(Astro6.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
 
             }
             catch (Exception)
@@ -1641,7 +1641,7 @@ namespace DallaRa
             int i = 0;
             Astronomy Astro14 = new Astronomy();
             if (!GlobalFunction.ActiveSet.AshtakVargaCalcFlag)
-                Astro14.aao();
+                Astro14.CalcAshtakVarga();
             AyuDays = new double[7];
             string[] PRange = new string[] { "1", "2", "10", "6", "4", "12", "7" };
             string[] NPRange = new string[] { "7", "8", "4", "12", "10", "6", "1" };
@@ -1776,7 +1776,7 @@ namespace DallaRa
         {
             Astronomy Astro15 = new Astronomy();
             if (!GlobalFunction.ActiveSet.AshtakVargaCalcFlag)
-                Astro15.aao();
+                Astro15.CalcAshtakVarga();
             int i = 0;
             double[] AyuDays = new double[7];
 

@@ -8,7 +8,7 @@ namespace DallaRa
         {
             double zg, zf;
             double x;
-            zv();
+            InitEphemerisSettings();
             int num = 32611195;
             int maxdeg = 58510196;
             try
@@ -31,11 +31,11 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    GlobalFunction.ActiveSet.Dayan = aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                    GlobalFunction.ActiveSet.Dayan = CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    GlobalFunction.ActiveSet.Dayan = aaa(GlobalFunction.ActiveSet.DayNum) + aac(GlobalFunction.ActiveSet.DayNum);
+                    GlobalFunction.ActiveSet.Dayan = CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum);
                 }
 
                 InitCombust();
@@ -91,9 +91,9 @@ namespace DallaRa
                 }
 
 
-                GlobalFunction.ActiveSet.PlanetSpeed[0] = abb(zz(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
+                GlobalFunction.ActiveSet.PlanetSpeed[0] = abb(CalcHouseCusps(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
 
-                GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + ze, 24);
+                GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
 
                 DBModule.GetDBAyanamsaValue();
 
@@ -101,7 +101,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        GlobalFunction.ActiveSet.PlanetDegree[index] = (GlobalFunction.ActiveSet.PlanetDegree[index] + aaa(GlobalFunction.ActiveSet.DayNum) + aac(GlobalFunction.ActiveSet.DayNum) - aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex));
+                        GlobalFunction.ActiveSet.PlanetDegree[index] = (GlobalFunction.ActiveSet.PlanetDegree[index] + CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum) - CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex));
                     }
                     GlobalFunction.ActiveSet.PlanetDegree[index] = abb(GlobalFunction.ActiveSet.PlanetDegree[index], 360);
 
@@ -122,11 +122,11 @@ namespace DallaRa
 
                 #endregion
 
-                aad(GlobalFunction.ActiveSet.DayNum);
+                CalcRetrograde(GlobalFunction.ActiveSet.DayNum);
 
                 if (GlobalFunction.OptCombustionMode == 0)
                 {
-                    aaf();
+                    CalcCombustion();
                 }
                 else
                 {
@@ -147,6 +147,7 @@ namespace DallaRa
             double x;
             double[] d = new double[4];
 
+            InitEphemerisSettings();
             try
             {
 
@@ -169,11 +170,11 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    GlobalFunction.ActiveSet.Dayan = aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                    GlobalFunction.ActiveSet.Dayan = CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    GlobalFunction.ActiveSet.Dayan = aaa(GlobalFunction.ActiveSet.DayNum) + aac(GlobalFunction.ActiveSet.DayNum);
+                    GlobalFunction.ActiveSet.Dayan = CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum);
                 }
 
                 InitCombust();
@@ -182,11 +183,11 @@ namespace DallaRa
                 {
                     if (planet == 0)
                     {
-                        GlobalFunction.ActiveSet.PlanetDegree[0] = zz(GlobalFunction.ActiveSet.DayNum);
+                        GlobalFunction.ActiveSet.PlanetDegree[0] = CalcHouseCusps(GlobalFunction.ActiveSet.DayNum);
 
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            GlobalFunction.ActiveSet.PlanetDegree[0] = GlobalFunction.ActiveSet.PlanetDegree[0] + aaa(GlobalFunction.ActiveSet.DayNum) + aac(GlobalFunction.ActiveSet.DayNum) - aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                            GlobalFunction.ActiveSet.PlanetDegree[0] = GlobalFunction.ActiveSet.PlanetDegree[0] + CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum) - CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                         }
 
                         GlobalFunction.ActiveSet.PlanetDegree[0] = abb(GlobalFunction.ActiveSet.PlanetDegree[0], 360);
@@ -199,33 +200,33 @@ namespace DallaRa
                             {
                                 if (planet == 8)
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = zx(8, GlobalFunction.ActiveSet.DayNum, ref d);
+                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = CalcDegreeWithSpeed(8, GlobalFunction.ActiveSet.DayNum, ref d);
                                 }
                                 else
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(zx(8, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
+                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(CalcDegreeWithSpeed(8, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
                                 }
                             }
                             else
                             {
                                 if (planet == 8)
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = zx(9, GlobalFunction.ActiveSet.DayNum, ref d);
+                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = CalcDegreeWithSpeed(9, GlobalFunction.ActiveSet.DayNum, ref d);
                                 }
                                 else
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(zx(9, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
+                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(CalcDegreeWithSpeed(9, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
                                 }
                             }
                         }
                         else
                         {
-                            GlobalFunction.ActiveSet.PlanetDegree[planet] = zx((byte)(planet), GlobalFunction.ActiveSet.DayNum, ref d);
+                            GlobalFunction.ActiveSet.PlanetDegree[planet] = CalcDegreeWithSpeed((byte)(planet), GlobalFunction.ActiveSet.DayNum, ref d);
                         }
 
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            GlobalFunction.ActiveSet.PlanetDegree[planet] = GlobalFunction.ActiveSet.PlanetDegree[planet] + aaa(GlobalFunction.ActiveSet.DayNum) + aac(GlobalFunction.ActiveSet.DayNum) - aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                            GlobalFunction.ActiveSet.PlanetDegree[planet] = GlobalFunction.ActiveSet.PlanetDegree[planet] + CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum) - CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                         }
 
                         GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(GlobalFunction.ActiveSet.PlanetDegree[planet], 360);
@@ -235,7 +236,7 @@ namespace DallaRa
                     }
                 }
 
-                GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + ze, 24);
+                GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
 
                 for (int index = 0; index <= 12; index++)
                 {
@@ -248,9 +249,9 @@ namespace DallaRa
 
                 }
 
-                aad(GlobalFunction.ActiveSet.DayNum);
+                CalcRetrograde(GlobalFunction.ActiveSet.DayNum);
 
-                aaf();
+                CalcCombustion();
 
             }
             catch (Exception ex)

@@ -8,7 +8,7 @@
  * must stay in this order.
  */
 using System;
-using DallaRa.GlobalFunction;
+using static DallaRa.GlobalFunction;
 
 namespace DallaRa
 {
@@ -176,11 +176,11 @@ public partial class Astronomy
                 {
                     if (ActiveSet.OptAstHouse == 1)
                     {
-                        House_KP_Obj.Astrology_Chart();
+                        House_KP_Obj.CalcChalitPlanets();
 
                         for (hIdx = 0; hIdx < 13; hIdx++)
                         {
-                            x[hIdx] = House_KP_Obj.Cusp[(int)hIdx];
+                            x[hIdx] = House_KP_Obj.ChalitRasi[(int)hIdx];
                         }
                     }
                     else
@@ -193,7 +193,7 @@ public partial class Astronomy
                             // longitude divided by 30, floored), reduces with MOD against 12, and
                             // a result of 0 is mapped to 12. Example: placement 4 with cusp 1 at
                             // 95 degrees gives 4 + 3 = 7.
-                            x[hIdx] = (byte)MOD(ActiveSet.PlanetIncusp[hIdx] + System.Math.Floor(ActiveSet.Cusp[1] / 30d), 12d);
+                            x[hIdx] = (byte)abb(ActiveSet.PlanetIncusp[hIdx] + System.Math.Floor(ActiveSet.Cusp[1] / 30d), 12d);
                             if (x[hIdx] == 0)
                                 x[hIdx] = 12;
                         }

@@ -306,10 +306,10 @@ namespace DallaRa
                         double cs3;
                         double cs4;
                         double T = DayNum / 36525 + (double)1;
-                        d = PositiveMod(36000.768925 * T, 360);
+                        d = abb(36000.768925 * T, 360);
                         cs4 = (double)279.01334444444444 + d + (double).0003025 * T * T;
                         cs2 = (double)281.00000 + (double)1.71917500 * T + (double)1.63 * T * T / 3600 + (double).012 * T * T * T / 3600;
-                        d = PositiveMod(481267.88314166665 * T, 360);
+                        d = abb(481267.88314166665 * T, 360);
                         cm = (double)270.0008305555556 + d - (double)4.08 * T * T / 3600 + (double).0068 * T * T * T / 3600;
                         d = (double)4069.0340333333334 * T - Math.Floor((double)4069.0340333333334 * T / 360) * 360;
                         cs3 = (double)334.0128888888889 + d - (double).010325 * T * T - (double).045 * T * T * T / (double)3600;
@@ -545,7 +545,7 @@ namespace DallaRa
             OutLon = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(OutDay + GlobalFunction.DayNumberOffset, Body, ref Vlon1, 0, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                OutLon = OutLon + GetBaseAyanamsa(OutDay) + GetAyanamsaDrift(OutDay) - GetAyanamsaByIndex(OutDay, GlobalFunction.OptAyanamsaIndex);
+                OutLon = OutLon + CalcAyanamsa(OutDay) + CalcNutation(OutDay) - CalcCustomAyanamsa(OutDay, GlobalFunction.OptAyanamsaIndex);
             }
             Vlon2 = Vlon1;
             EndDay = OutDay;
@@ -558,7 +558,7 @@ namespace DallaRa
                 Lon2 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(EndDay + GlobalFunction.DayNumberOffset, Body, ref Vlon2, 0, GlobalFunction.OptRahu);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    Lon2 = Lon2 + GetBaseAyanamsa(EndDay) + GetAyanamsaDrift(EndDay) - GetAyanamsaByIndex(EndDay, GlobalFunction.OptAyanamsaIndex);
+                    Lon2 = Lon2 + CalcAyanamsa(EndDay) + CalcNutation(EndDay) - CalcCustomAyanamsa(EndDay, GlobalFunction.OptAyanamsaIndex);
                 }
             }
 
@@ -569,7 +569,7 @@ namespace DallaRa
                 Lon3 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(MidDay + GlobalFunction.DayNumberOffset, Body, ref Vlon3, 0, GlobalFunction.OptRahu);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    Lon3 = Lon3 + GetBaseAyanamsa(MidDay) + GetAyanamsaDrift(MidDay) - GetAyanamsaByIndex(MidDay, GlobalFunction.OptAyanamsaIndex);
+                    Lon3 = Lon3 + CalcAyanamsa(MidDay) + CalcNutation(MidDay) - CalcCustomAyanamsa(MidDay, GlobalFunction.OptAyanamsaIndex);
                 }
                 if (Vlon1 * Vlon3 >= 0)
                 {
@@ -598,7 +598,7 @@ namespace DallaRa
             OutLon = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(OutDay + GlobalFunction.DayNumberOffset, Body, ref Vlon1, 1, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                OutLon = OutLon + GetBaseAyanamsa(OutDay) + GetAyanamsaDrift(OutDay) - GetAyanamsaByIndex(OutDay, GlobalFunction.OptAyanamsaIndex);
+                OutLon = OutLon + CalcAyanamsa(OutDay) + CalcNutation(OutDay) - CalcCustomAyanamsa(OutDay, GlobalFunction.OptAyanamsaIndex);
             }
         }
         internal void CalcRetroLag(byte Body, double StartDay, ref byte FState, ref double OutDay, ref double OutLon)
@@ -636,7 +636,7 @@ namespace DallaRa
             OutLon = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(OutDay + GlobalFunction.DayNumberOffset, Body, ref Vlon1, 0, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                OutLon = OutLon + GetBaseAyanamsa(OutDay) + GetAyanamsaDrift(OutDay) - GetAyanamsaByIndex(OutDay, GlobalFunction.OptAyanamsaIndex);
+                OutLon = OutLon + CalcAyanamsa(OutDay) + CalcNutation(OutDay) - CalcCustomAyanamsa(OutDay, GlobalFunction.OptAyanamsaIndex);
             }
             Vlon2 = Vlon1;
             EndDay = OutDay;
@@ -649,7 +649,7 @@ namespace DallaRa
                 Lon2 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(EndDay + GlobalFunction.DayNumberOffset, Body, ref Vlon2, 0, GlobalFunction.OptRahu);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    Lon2 = Lon2 + GetBaseAyanamsa(EndDay) + GetAyanamsaDrift(EndDay) - GetAyanamsaByIndex(EndDay, GlobalFunction.OptAyanamsaIndex);
+                    Lon2 = Lon2 + CalcAyanamsa(EndDay) + CalcNutation(EndDay) - CalcCustomAyanamsa(EndDay, GlobalFunction.OptAyanamsaIndex);
                 }
             }
 
@@ -660,7 +660,7 @@ namespace DallaRa
                 Lon3 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(MidDay + GlobalFunction.DayNumberOffset, Body, ref Vlon3, 0, GlobalFunction.OptRahu);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    Lon3 = Lon3 + GetBaseAyanamsa(MidDay) + GetAyanamsaDrift(MidDay) - GetAyanamsaByIndex(MidDay, GlobalFunction.OptAyanamsaIndex);
+                    Lon3 = Lon3 + CalcAyanamsa(MidDay) + CalcNutation(MidDay) - CalcCustomAyanamsa(MidDay, GlobalFunction.OptAyanamsaIndex);
                 }
                 if (Vlon1 * Vlon3 >= 0)
                 {
@@ -689,20 +689,20 @@ namespace DallaRa
             OutLon = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(OutDay + GlobalFunction.DayNumberOffset, Body, ref Vlon1, 1, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                OutLon = OutLon + GetBaseAyanamsa(OutDay) + GetAyanamsaDrift(OutDay) - GetAyanamsaByIndex(OutDay, GlobalFunction.OptAyanamsaIndex);
+                OutLon = OutLon + CalcAyanamsa(OutDay) + CalcNutation(OutDay) - CalcCustomAyanamsa(OutDay, GlobalFunction.OptAyanamsaIndex);
             }
         }
         internal double DegNormalize(double Degrees, byte Nakshatra)
         {
             if (Nakshatra == 3)
             {
-                Degrees = Convert.ToInt32(PositiveMod(Degrees - 1, 360));
+                Degrees = Convert.ToInt32(abb(Degrees - 1, 360));
             }
             else
             {
-                Degrees = PositiveMod(Degrees - 1, 360);
-                double NStart = PositiveMod((int)(Degrees * 3 / 40) * 40.0 / 3, 360);
-                double Rstart = PositiveMod((int)(Degrees / 30) * 30, 360);
+                Degrees = abb(Degrees - 1, 360);
+                double NStart = abb((int)(Degrees * 3 / 40) * 40.0 / 3, 360);
+                double Rstart = abb((int)(Degrees / 30) * 30, 360);
 
                 if (Nakshatra == 0)
                 {
@@ -724,7 +724,7 @@ namespace DallaRa
 
                 if (Nakshatra == 4)
                 {
-                    Degrees = PositiveMod((int)(Degrees * 3 / 10) * 10.0 / 3, 360);
+                    Degrees = abb((int)(Degrees * 3 / 10) * 10.0 / 3, 360);
                 }
 
             }
@@ -735,13 +735,13 @@ namespace DallaRa
         {
             if (Nakshatra == 3)
             {
-                Degrees = Convert.ToInt32(PositiveMod(Degrees + 1, 360));
+                Degrees = Convert.ToInt32(abb(Degrees + 1, 360));
             }
             else
             {
-                Degrees = PositiveMod(Degrees + 1, 360);
-                double NStart = PositiveMod(((int)(Degrees * 3 / 40) + 1) * 40.0 / 3, 360);
-                double Rstart = PositiveMod(((int)(Degrees / 30) + 1) * 30, 360);
+                Degrees = abb(Degrees + 1, 360);
+                double NStart = abb(((int)(Degrees * 3 / 40) + 1) * 40.0 / 3, 360);
+                double Rstart = abb(((int)(Degrees / 30) + 1) * 30, 360);
 
                 if (Nakshatra == 0)
                 {
@@ -768,7 +768,7 @@ namespace DallaRa
                 if (Nakshatra == 4)
                 {
 
-                    Degrees = PositiveMod(((int)(Degrees * 3 / 10) + 1) * 10.0 / 3, 360);
+                    Degrees = abb(((int)(Degrees * 3 / 10) + 1) * 10.0 / 3, 360);
                 }
 
             }
@@ -787,7 +787,7 @@ namespace DallaRa
         /// <param name="Day"></param>
         /// <param name="offset">the degree to reach</param>
         /// <param name="Body"></param>
-        internal void FindDegreeDay(double StartDay, double Degree, double EndDay, double EndDeg, ref double Day, double offset, byte Body)
+        internal void FindDegreeDay(double StartDay, double Degree, double EndDay, double EndDeg, ref double Day, double offset, int Body)
         {
             Astronomy z = new Astronomy();
             double Dash = 0, si = 0;
@@ -863,7 +863,7 @@ namespace DallaRa
                     Degree = (double)GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(Day + GlobalFunction.DayNumberOffset, Body, ref Speed, 1, GlobalFunction.OptRahu);
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        Degree = Degree + GetBaseAyanamsa(Day) + GetAyanamsaDrift(Day) - GetAyanamsaByIndex(Day, GlobalFunction.OptAyanamsaIndex);
+                        Degree = Degree + CalcAyanamsa(Day) + CalcNutation(Day) - CalcCustomAyanamsa(Day, GlobalFunction.OptAyanamsaIndex);
                     }
 
                     if (Body == 8 || Body == 9)

@@ -2,6 +2,10 @@ using System;
 
 namespace DallaRa
 {
+    public enum Planets : int { Ascendant = 0, Sun = 1, Moon = 2, Mars = 3, Mercury = 4, Jupiter = 5, Venus = 6, Saturn = 7, Rahu = 8, Ketu = 9, Uranus = 10, Neptune = 11, Pluto = 12 }
+
+    public enum Signs : int { ARIES = 1, TAURUS, GEMINI, CANCER, LEO, VIRGO, LIBRA, SCORPIO, SAGITTARIUS, CAPRICORN, AQUARIUS, PISCES }
+
     public partial class Astronomy
     {
         private const double DegToRad = 0.0174532925199433;
@@ -71,7 +75,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        degree = GlobalFunction.aii.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
+                        degree = GlobalFunction.Ephemeris.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
                             degree += this.CalcAyanamsa(tjd_ut) + this.CalcNutation(tjd_ut) - this.CalcCustomAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -100,7 +104,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        degree = GlobalFunction.aii.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
+                        degree = GlobalFunction.Ephemeris.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
                             degree += this.CalcAyanamsa(tjd_ut) + this.CalcNutation(tjd_ut) - this.CalcCustomAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -127,7 +131,7 @@ namespace DallaRa
             {
                 try
                 {
-                    degree = GlobalFunction.aii.swisseph(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 2, ref GlobalFunction.aij);
+                    degree = GlobalFunction.Ephemeris.swisseph(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 2, ref GlobalFunction.aij);
                 }
                 catch (Exception)
                 {
@@ -145,7 +149,7 @@ namespace DallaRa
             {
                 try
                 {
-                    values = GlobalFunction.aii.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 3, ref GlobalFunction.aij);
+                    values = GlobalFunction.Ephemeris.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 3, ref GlobalFunction.aij);
                     if (GlobalFunction.ModernCalculationFlag == 1)
                     {
                         double ahargan = GlobalFunction.aik.GetAhargan(julianDay);
@@ -171,7 +175,7 @@ namespace DallaRa
             {
                 try
                 {
-                    values = GlobalFunction.aii.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 0, ref GlobalFunction.aij);
+                    values = GlobalFunction.Ephemeris.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 0, ref GlobalFunction.aij);
                 }
                 catch (Exception)
                 {
@@ -192,7 +196,7 @@ namespace DallaRa
             {
                 try
                 {
-                    aString = GlobalFunction.aii.swissephOther(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 0, ref GlobalFunction.aij);
+                    aString = GlobalFunction.Ephemeris.swissephOther(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 0, ref GlobalFunction.aij);
                 }
                 catch (Exception)
                 {
@@ -211,7 +215,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        GlobalFunction.aii.swe_houses_ex(ref GlobalFunction.aij, julianDay + GlobalFunction.DayNumberOffset, "P", ref GlobalFunction.ActiveSet.Cusp, ref aString, 3);
+                        GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, julianDay + GlobalFunction.DayNumberOffset, "P", ref GlobalFunction.ActiveSet.Cusp, ref aString, 3);
                     }
                     else
                     {
@@ -220,12 +224,12 @@ namespace DallaRa
                     if (GlobalFunction.gPackageType == 6)
                     {
                         House_KP house_KP = new House_KP();
-                        house_KP.amz(GlobalFunction.ActiveSet.KPNo);
+                        house_KP.CuspCal(GlobalFunction.ActiveSet.KPNo);
                     }
                     else
                     {
                         House_KP house_KP = new House_KP();
-                        house_KP.amz(0);
+                        house_KP.CuspCal(0);
                     }
                 }
                 catch (Exception)
@@ -247,7 +251,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        ayanamsa = GlobalFunction.aii.GetAyanamsa(1, julianDay + GlobalFunction.DayNumberOffset);
+                        ayanamsa = GlobalFunction.Ephemeris.GetAyanamsa(1, julianDay + GlobalFunction.DayNumberOffset);
                         if (ayanamsa > 180d)
                         {
                             ayanamsa -= 360d;
@@ -256,7 +260,7 @@ namespace DallaRa
                     else
                     {
                         double ahargan = GlobalFunction.aik.GetAhargan(julianDay);
-                        ayanamsa = GlobalFunction.aik.bab(ahargan);
+                        ayanamsa = GlobalFunction.aik.CalcAyanamsa(ahargan);
                     }
                 }
                 catch (Exception)
@@ -285,7 +289,7 @@ namespace DallaRa
                     dtTypes[i].Month = GlobalFunction.AyanamsaDates[i * 3 + 1];
                     dtTypes[i].Day = GlobalFunction.AyanamsaDates[i * 3 + 2];
                 }
-                ayanamsa = ((julianDay - this.aba(dtTypes[index])) * GlobalFunction.AyanamsaDayChange[index]) + GlobalFunction.AyanamsaBase[index];
+                ayanamsa = ((julianDay - this.DayNumber(dtTypes[index])) * GlobalFunction.AyanamsaDayChange[index]) + GlobalFunction.AyanamsaBase[index];
             }
             catch (Exception)
             {
@@ -327,7 +331,7 @@ namespace DallaRa
             double nutation = 0;
             try
             {
-                nutation = GlobalFunction.aii.GetNutation(julianDay + GlobalFunction.DayNumberOffset);
+                nutation = GlobalFunction.Ephemeris.GetNutation(julianDay + GlobalFunction.DayNumberOffset);
             }
             catch (Exception)
             {
@@ -409,7 +413,7 @@ namespace DallaRa
             planetSetDetail = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)degrees, (int)minutes, (int)seconds);
             if (sign < 0)
             {
-                GlobalFunction.aii.strpbrk(planetSetDetail, "0123456789");
+                GlobalFunction.Ephemeris.strpbrk(planetSetDetail, "0123456789");
                 planetSetDetail = string.Concat("-", planetSetDetail);
             }
             return planetSetDetail;
@@ -445,9 +449,9 @@ namespace DallaRa
             this.RiseSet[PlNo] = false;
             do
             {
-                sunOpposite = this.abb(this.CalcDegreeRaw(1, DayNum) + 180, 360);
+                sunOpposite = abb(this.CalcDegreeRaw(1, DayNum) + 180, 360);
                 planetDegree = this.CalcDegreeRaw(PlNo, DayNum);
-                elongation = this.abb(planetDegree - sunOpposite, 360);
+                elongation = abb(planetDegree - sunOpposite, 360);
                 if (PlNo == 4 || PlNo == 6)
                 {
                     if (iteration > 0)
@@ -652,14 +656,14 @@ namespace DallaRa
         internal double CalcZenithDistance(double latitude, double declination, double rightAscension)
         {
             double result;
-            double hourAngle = this.abb(((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension) + Astronomy.observerLongitude, 360);
+            double hourAngle = abb(((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension) + Astronomy.observerLongitude, 360);
             result = (Math.Acos(Math.Sin(latitude * DegToRad) * Math.Sin(declination * DegToRad) + Math.Cos(latitude * DegToRad) * Math.Cos(declination * DegToRad) * Math.Cos(hourAngle * DegToRad)) * RadToDeg);
             return result;
         }
 
         internal double CalcAzimuth(double latitude, double declination, double rightAscension)
         {
-            double hourAngle = this.abb(((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension) + Astronomy.observerLongitude, 360);
+            double hourAngle = abb(((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension) + Astronomy.observerLongitude, 360);
             double sinValue = Math.Sin(hourAngle * DegToRad);
             double denominator = (Math.Cos(hourAngle * DegToRad) * Math.Sin(latitude * DegToRad)) - (Math.Tan(declination * DegToRad) * Math.Cos(latitude * DegToRad));
             double tanValue = (Math.Atan(sinValue / denominator) * RadToDeg);
@@ -690,7 +694,7 @@ namespace DallaRa
         internal byte GetCombustFlag(int planetNo, double distance, double speed, double azimuth, double sunAzimuth)
         {
             byte flag = 0;
-            double azimuthDifference = this.abb(azimuth - sunAzimuth, 360);
+            double azimuthDifference = abb(azimuth - sunAzimuth, 360);
             if (azimuthDifference < 60 || azimuthDifference > 300)
             {
                 if (planetNo == 1)
@@ -739,6 +743,327 @@ namespace DallaRa
                 }
             }
             return flag;
+        }
+
+        /// <summary>Positive remainder of x by m, in [0, m).</summary>
+        public static double abb(double x, double m)
+        {
+            return x - m * Math.Floor(x / m);
+        }
+
+        /// <summary>Whole part of x.</summary>
+        internal double abg(double x)
+        {
+            return Math.Floor(x);
+        }
+
+        /// <summary>Lord of sign 1 to 12.</summary>
+        public static byte RLord(int sign)
+        {
+            return (byte)new Astronomy().Lord_of_Planet(sign);
+        }
+
+        /// <summary>Vimshottari lord of nakshatra n (1 Ketu, 2 Venus, 3 Sun, ...).</summary>
+        public static byte nLord(int n)
+        {
+            return new byte[] { 9, 6, 1, 2, 3, 8, 5, 7, 4 }[(int)abb(n - 1, 9)];
+        }
+
+        private static readonly double[] vimshottariYears = { 7d, 20d, 6d, 10d, 7d, 18d, 16d, 19d, 17d };
+
+        /// <summary>Lord (0 Ketu ... 8 Mercury) of the period that a point, in years of the 120-year cycle from the start of lord first's period, falls in; part keeps the rest.</summary>
+        private static int VimshottariPart(ref double part, int first)
+        {
+            int lord = first;
+            for (int k = 0; k < 8 && part >= vimshottariYears[lord]; k++)
+            {
+                part -= vimshottariYears[lord];
+                lord = (lord + 1) % 9;
+            }
+            return lord;
+        }
+
+        /// <summary>Sign lord, nakshatra lord, sub lord and sub-sub lord of a degree; sub and sub-sub split the nakshatra in the Vimshottari years.</summary>
+        internal void aaz(double degree, out byte rasiLord, out byte nakshatraLord, out byte subLord, out byte subSubLord)
+        {
+            degree = abb(degree, 360);
+            rasiLord = RLord((int)Math.Floor(degree / 30) + 1);
+            int lord = (int)abb(Math.Floor(degree * 3 / 40), 9);
+            nakshatraLord = nLord(lord + 1);
+            double part = abb(degree, 40d / 3) * 9;
+            int sub = VimshottariPart(ref part, lord);
+            subLord = nLord(sub + 1);
+            part = part * 120 / vimshottariYears[sub];
+            subSubLord = nLord(VimshottariPart(ref part, sub) + 1);
+        }
+
+        /// <summary>Days since 2000-01-01 of a date, Julian calendar before 1582-10-15.</summary>
+        internal double DayNumber(DtType date)
+        {
+            double monthCorr = Math.Floor((14 - date.Month) / 12.0);
+            double days = date.Day + Math.Floor(367.0 * (date.Month + monthCorr * 12.0 - 2.0) / 12.0) + Math.Floor(1461.0 * (date.Year + 4800 - monthCorr) / 4.0) - 32113.0;
+            if (days > 2299170.0)
+            {
+                days -= Math.Floor(3.0 * Math.Floor((date.Year + 100 - monthCorr) / 100.0) / 4.0) - 2.0;
+            }
+            return days - 2451545.0;
+        }
+
+        /// <summary>Day number of a local date and clock time at the place of ActiveSet; keeps the local mean time in hours in currentValue.</summary>
+        public double Days(DtType MyDate, TmType MyTime)
+        {
+            SetClass set = GlobalFunction.ActiveSet;
+            if (set.dLongitude == 0 && set.dZone == 0)
+            {
+                set.dZone = set.Zone.StrDeg();
+                set.dLongitude = set.Longitude.StrDeg();
+                set.dLatitude = set.Latitude.StrDeg();
+            }
+            double clock = MyTime.Hour + MyTime.Minute / 60.0 + MyTime.Second / 3600.0;
+            if (clock == 24.0)
+            {
+                clock = 23.999997222222223;
+            }
+            currentValue = clock + (set.dLongitude - set.dZone) / 15 + set.TCor;
+            return DayNumber(MyDate) + currentValue / 24.0 - set.dLongitude / 360.0;
+        }
+
+        /// <summary>Local clock time, in hours, of a day number.</summary>
+        public double TimeNum(double dayNum)
+        {
+            return 24 * abb(dayNum + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24, 1);
+        }
+
+        /// <summary>Day number of the local midnight that begins the civil date of a day number.</summary>
+        private double LocalMidnight(double dayNum)
+        {
+            double offset = GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24;
+            return Math.Floor(dayNum + offset) - offset;
+        }
+
+        /// <summary>Day number of the first rising (or setting) of the Sun or the Moon after a day number at a place; 0 when there is none.</summary>
+        private double RiseSetAfter(double dayNum, byte body, bool rise, double longitude, double latitude)
+        {
+            double jd = GlobalFunction.Ephemeris.RiseSet(dayNum + GlobalFunction.DayNumberOffset, body, rise, longitude, latitude);
+            return jd == 0 ? 0 : jd - GlobalFunction.DayNumberOffset;
+        }
+
+        /// <summary>Day number of sunrise (upper limb, with refraction) on the local date of a day number.</summary>
+        public double SunRise(double dayNum)
+        {
+            double midnight = LocalMidnight(dayNum);
+            double rise = RiseSetAfter(midnight, 1, true, GlobalFunction.ActiveSet.dLongitude, GlobalFunction.ActiveSet.dLatitude);
+            return rise == 0 ? midnight : rise;
+        }
+
+        /// <summary>Day number of sunset on the local date of a day number.</summary>
+        public double SunSet(double dayNum)
+        {
+            double midnight = LocalMidnight(dayNum);
+            double set = RiseSetAfter(midnight, 1, false, GlobalFunction.ActiveSet.dLongitude, GlobalFunction.ActiveSet.dLatitude);
+            return set == 0 ? midnight + 0.5 : set;
+        }
+
+        /// <summary>Clock time of the first moonrise (or moonset) from the local midnight of a date; past 24 hours when it falls on the next date.</summary>
+        private TmType MoonRiseSet(DtType date, bool rise, double longitude, double latitude)
+        {
+            TmType time = new TmType();
+            double midnight = DayNumber(date) - GlobalFunction.ActiveSet.dZone / 360 + GlobalFunction.ActiveSet.TCor / 24;
+            double hours = (RiseSetAfter(midnight, 2, rise, longitude, latitude) - midnight) * 24;
+            if (hours > 0)
+            {
+                double seconds = Math.Round(hours * 3600);
+                time.Hour = (int)(seconds / 3600);
+                time.Minute = (int)(seconds % 3600 / 60);
+                time.Second = (int)(seconds % 60);
+            }
+            return time;
+        }
+
+        public TmType MoonRise(DtType date)
+        {
+            return MoonRiseSet(date, true, GlobalFunction.ActiveSet.dLongitude, GlobalFunction.ActiveSet.dLatitude);
+        }
+
+        public TmType MoonSet(DtType date)
+        {
+            return MoonRiseSet(date, false, GlobalFunction.ActiveSet.dLongitude, GlobalFunction.ActiveSet.dLatitude);
+        }
+
+        /// <summary>Moonrise and moonset on a date at a place, as clock times, or "----" when the date has none.</summary>
+        public void CalcMoonRiseSet(LatLongType lat, LatLongType lon, DtType date, ref string moonRise, ref string moonSet)
+        {
+            TmType rise = MoonRiseSet(date, true, lon.StrDeg(), lat.StrDeg());
+            TmType set = MoonRiseSet(date, false, lon.StrDeg(), lat.StrDeg());
+            moonRise = rise.Hour < 24 && rise.Hour + rise.Minute + rise.Second > 0 ? rise.TimeToStr() : "----";
+            moonSet = set.Hour < 24 && set.Hour + set.Minute + set.Second > 0 ? set.TimeToStr() : "----";
+        }
+
+        /// <summary>Ghatis (1/60 day) from the sunrise before a local date and time.</summary>
+        public double TimeToGhati(DtType date, TmType time)
+        {
+            double day = Days(date, time);
+            double rise = SunRise(day);
+            if (day < rise)
+            {
+                rise = SunRise(day - 1);
+            }
+            return (day - rise) * 60;
+        }
+
+        /// <summary>Equation of time in hours (apparent less mean solar time).</summary>
+        public double EquTime(double dayNum)
+        {
+            return GlobalFunction.Ephemeris.EquationOfTime(dayNum + GlobalFunction.DayNumberOffset) * 24;
+        }
+
+        public void GregorianCalendar(int year)
+        {
+            daysInMonth[2] = GlobalFunction.LeapYear(year) ? 29 : 28;
+        }
+
+        public DtType AddDaystoDate(DtType date, int days)
+        {
+            DateTime next = new DateTime(date.Year, date.Month, date.Day).AddDays(days);
+            return new DtType { Day = next.Day, Month = next.Month, Year = next.Year };
+        }
+
+        /// <summary>Whole-day count (as DayNumber) of a day, month and year.</summary>
+        public double LDays(int day, int month, int year)
+        {
+            return DayNumber(new DtType { Day = day, Month = month, Year = year });
+        }
+
+        /// <summary>Row of an ayanamsa code in the ayanamsa table; 0 (Lahiri) for a code it does not hold.</summary>
+        public ushort GetAyanamsaIndex(char code)
+        {
+            if (GlobalFunction.AyanamsaCodes == null)
+            {
+                DBModule.GetDBAyanamsaValue();
+            }
+            int index = (GlobalFunction.AyanamsaCodes ?? string.Empty).IndexOf(code);
+            return (ushort)(index < 0 ? 0 : index);
+        }
+
+        public static char GetAyanamsaChar(int index)
+        {
+            string codes = GlobalFunction.AyanamsaCodes ?? string.Empty;
+            return index < codes.Length ? codes[index] : 'L';
+        }
+
+        /// <summary>Sidereal Ascendant, shifted to the chosen custom ayanamsa.</summary>
+        internal double SunDegreeOffset(double day)
+        {
+            double degree = CalcHouseCusps(day);
+            if (GlobalFunction.OptAyanamsaIndex > 0)
+            {
+                degree += CalcAyanamsa(day) + CalcNutation(day) - CalcCustomAyanamsa(day, GlobalFunction.OptAyanamsaIndex);
+            }
+            return abb(degree, 360);
+        }
+
+        /// <summary>
+        /// Tropical longitudes of the Ascendant (0) and bodies 1 to 12 seen from the Earth's centre (geoFlag 0), the
+        /// place (1) or the Sun (2); Rahu from the true or mean node as OptRahu says, Ketu opposite; -1 where a body
+        /// has no place (the nodes seen from the Sun).
+        /// </summary>
+        public double[] CalcPlnDegreeSayan(double day, int geoFlag)
+        {
+            double[] degrees = new double[13];
+            double[] cusps = new double[13];
+            double[] points = new double[10];
+            double julianDay = day + GlobalFunction.DayNumberOffset;
+            GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, julianDay, "P", ref cusps, ref points, 0);
+            degrees[0] = points[0];
+            for (int body = 1; body <= 12; body++)
+            {
+                degrees[body] = GlobalFunction.Ephemeris.swissephCentre(julianDay, body == 8 || body == 9 ? (GlobalFunction.OptRahu ? 8 : 9) : body, geoFlag, ref GlobalFunction.aij)[0];
+            }
+            degrees[9] = abb(degrees[8] + 180, 360);
+            if (geoFlag == 2)
+            {
+                degrees[8] = degrees[9] = -1;
+            }
+            return degrees;
+        }
+
+        /// <summary>Tropical longitudes as CalcPlnDegreeSayan, with the sign, nakshatra (both 1-based) and nakshatra lord of each, and the chart's retrograde and combust flags.</summary>
+        internal double[] aas(double day, int geoFlag, ref byte[] rasi, ref byte[] nakshatra, ref byte[] nakshatraLord, ref byte[] retro, ref byte[] combust)
+        {
+            double[] degrees = CalcPlnDegreeSayan(day, geoFlag);
+            for (int body = 0; body <= 12; body++)
+            {
+                if (degrees[body] < 0)
+                {
+                    continue;
+                }
+                rasi[body] = (byte)(Math.Floor(degrees[body] / 30) + 1);
+                nakshatra[body] = (byte)(Math.Floor(degrees[body] * 3 / 40) + 1);
+                nakshatraLord[body] = nLord(nakshatra[body]);
+                retro[body] = GlobalFunction.ActiveSet.Retro[body];
+                combust[body] = GlobalFunction.ActiveSet.Combust[body];
+            }
+            return degrees;
+        }
+
+        /// <summary>Longitudes of the Ascendant and bodies 1 to 12 at a day number, less the given ayanamsa, into planetValues.</summary>
+        internal void aaw(TmType time, double day, double ayanamsa)
+        {
+            double[] degrees = CalcPlnDegreeSayan(day, 0);
+            for (int body = 0; body <= 12; body++)
+            {
+                planetValues[body] = abb(degrees[body] - ayanamsa, 360);
+            }
+        }
+
+        /// <summary>Sign, nakshatra, sub and sub-sub lords of every body of ActiveSet from its degree.</summary>
+        internal void aax()
+        {
+            SetClass set = GlobalFunction.ActiveSet;
+            for (int body = 0; body <= 12; body++)
+            {
+                aaz(set.PlanetDegree[body], out set.RasiLord[body], out set.NakshatraLord[body], out set.SubLord[body], out set.SubSubLord[body]);
+            }
+        }
+
+        /// <summary>Local clock time, in hours, at which the Ascendant leaves sign rasi (reaches rasi x 30 degrees) after the local midnight of a date.</summary>
+        internal double abh(DtType date, ushort rasi)
+        {
+            double[] cusps = new double[13];
+            double[] points = new double[10];
+            double target = abb(rasi * 30.0, 360);
+            Func<double, double> distance = day =>
+            {
+                GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, day + GlobalFunction.DayNumberOffset, "P", ref cusps, ref points, 3);
+                double degree = points[0];
+                if (GlobalFunction.OptAyanamsaIndex > 0)
+                {
+                    degree += CalcAyanamsa(day) + CalcNutation(day) - CalcCustomAyanamsa(day, GlobalFunction.OptAyanamsaIndex);
+                }
+                return abb(degree - target + 180, 360) - 180;
+            };
+            double start = DayNumber(date) - GlobalFunction.ActiveSet.dZone / 360 + GlobalFunction.ActiveSet.TCor / 24;
+            double step = 1.0 / 96;
+            double end = start;
+            while (end < start + 1 && !(distance(end) < 0 && distance(end + step) >= 0))
+            {
+                end += step;
+            }
+            start = end;
+            end += step;
+            for (int i = 0; i < 30; i++)
+            {
+                double middle = (start + end) / 2;
+                if (distance(middle) < 0)
+                {
+                    start = middle;
+                }
+                else
+                {
+                    end = middle;
+                }
+            }
+            return TimeNum(end);
         }
     }
 }

@@ -134,7 +134,7 @@ namespace DallaRa
                     x.Day = GlobalFunction.ActiveSet.OptDashaDate.Day;
                 }
 
-                targetDay = y.aba(x);
+                targetDay = y.DayNumber(x);
 
                 CalculateDasha();
 

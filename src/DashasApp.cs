@@ -115,7 +115,7 @@ namespace DallaRa
                 date.Month = dashaDate.Month;
                 date.Day = dashaDate.Day;
 
-                dashaStartDays = astro.aba(date);
+                dashaStartDays = astro.DayNumber(date);
                 CalcDasha(planetDegrees, rasi, mode);
                 FillDashaDates(out dateList, out planetList);
                 dates = dateList;

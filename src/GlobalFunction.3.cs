@@ -15,12 +15,17 @@ using System.Web.UI.WebControls;
                 public static bool aig;
                 public static int aih;
 
+                public static SwissEph Ephemeris = new SwissEph();
+                public static SwissEph.Settings aij;
+                public static SunCalculation aik = new SunCalculation();
+
                 // Julian Day (UT) of day number 0: 2000-01-01 00:00 UT.
                 public static double DayNumberOffset = 2451544.5;
                 public static string[] aim = { "UT", "ET" };
                 public static string[] ail = { "Placidus" };
 
-                // Custom ayanamsa table: epoch date (year, month, day) of each row, its value then, and its change per day.
+                // Custom ayanamsa table: code letter of each row, its epoch date (year, month, day), its value then, and its change per day.
+                public static string AyanamsaCodes;
                 public static short[] AyanamsaDates;
                 public static double[] AyanamsaBase;
                 public static double[] AyanamsaDayChange;

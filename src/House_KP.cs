@@ -193,7 +193,7 @@ namespace DallaRa
                 pBhavaMiddle = Astronomy.abb(BhavaMiddle[10], 30);
                 pBhaveNakshatra = (byte)(Math.Floor(((BhavaMiddle[10] * 3) / 40)) + 1 - 1);
                 astronomy = new Astronomy();
-                astronomy.aay(BhavaMiddle[10], out pBhaveRasiLord, out pBhaveNakshatraLord, out pBhavaSubLord);
+                astronomy.aaz(BhavaMiddle[10], out pBhaveRasiLord, out pBhaveNakshatraLord, out pBhavaSubLord, out _);
             }
             catch (Exception exception)
             {
@@ -232,12 +232,12 @@ namespace DallaRa
                     pBhavaMiddle[i] = Astronomy.abb(BhavaMiddle[i], 30);
                     pBhaveStartNakshatra[i] = (byte)(Math.Floor(((BhavaStart[i] * 3) / 40)) + 1 - 1);
                     byte bhaveStartRasiLord, bhaveNakshatraLord, bhaveSubLord;
-                    obj.aay(BhavaStart[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord);
+                    obj.aaz(BhavaStart[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord, out _);
                     pBhavaStartRasiLord[i] = bhaveStartRasiLord;
                     pBhaveStartNakshatraLord[i] = bhaveNakshatraLord;
                     pBhavaStartSubLord[i] = bhaveSubLord;
                     pBhaveMiddleNakshatra[i] = (byte)(Math.Floor(((BhavaMiddle[i] * 3) / 40)) + 1 - 1);
-                    obj.aay(BhavaMiddle[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord);
+                    obj.aaz(BhavaMiddle[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord, out _);
                     pBhavaMiddleRasiLord[i] = bhaveStartRasiLord;
                     pBhaveMiddleNakshatraLord[i] = bhaveNakshatraLord;
                     pBhavaMiddleSubLord[i] = bhaveSubLord;
@@ -680,6 +680,27 @@ namespace DallaRa
             }
         }
 
+        /// <summary>For each planet 1 to 9, the cusps whose sign lord it is (SignLordNames) and those whose star lord it is (StarLordNames), as comma lists.</summary>
+        internal void amu()
+        {
+            CalcCuspLords();
+            for (byte planet = 1; planet <= 9; planet++)
+            {
+                SignLordNames[planet] = StarLordNames[planet] = string.Empty;
+                for (int cusp = 1; cusp <= 12; cusp++)
+                {
+                    if (CuspLord[cusp] == planet) SignLordNames[planet] += (SignLordNames[planet].Length > 0 ? "," : "") + cusp;
+                    if (CuspNakshatraLord[cusp] == planet) StarLordNames[planet] += (StarLordNames[planet].Length > 0 ? "," : "") + cusp;
+                }
+            }
+        }
+
+        /// <summary>Places the planets in the KP cusps (ActiveSet.PlanetIncusp) for the chart's KP number.</summary>
+        internal void KP_Cuspal_Chart()
+        {
+            CuspCal(GlobalFunction.gPackageType == 6 ? GlobalFunction.ActiveSet.KPNo : (short)0);
+        }
+
         public void CallOccupantsCalc(out byte[] pCusp, out byte[] pSign)
         {
             pCusp = new byte[10];
@@ -971,7 +992,7 @@ namespace DallaRa
                 pRulingPlanets[1] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[0]);
                 pRulingPlanets[2] = GlobalFunction.ActiveSet.NakshatraLord[2];
                 pRulingPlanets[3] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[2]);
-                pRulingPlanets[4] = (byte)(Astronomy.abb(astronomy.aba(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
+                pRulingPlanets[4] = (byte)(Astronomy.abb(astronomy.DayNumber(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
                 pRulingPlanets[5] = GlobalFunction.ActiveSet.SubLord[0];
                 pRulingPlanets[6] = GlobalFunction.ActiveSet.SubLord[2];
             }

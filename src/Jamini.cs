@@ -205,7 +205,7 @@ namespace DallaRa
                 //start main calculation
                 if (!GlobalFunction.ActiveSet.ShadBalaCalcFlag)
                 {
-                    oAstro.aap();
+                    oAstro.Shadvarga();
                 }
                 tKPBhav.FillBhava(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
 
@@ -266,14 +266,14 @@ namespace DallaRa
                 {
                     for (j = 0; j <= 11; j++)
                     {
-                        wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.amc[j + 1], 360D);
+                        wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaStart[j + 1], 360D);
                         wdDegGha = Astronomy.abb(tKPBhav.BhavaMiddle[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
 
                         if (wdDist <= 30 && wdDegGha <= 30)
                         {
                             fCol7[n] = Math.Floor((wdDegGha * 100) /
                                        Astronomy.abb(tKPBhav.BhavaMiddle[j + 1] -
-                                       tKPBhav.amc[j + 1], 360.0D));
+                                       tKPBhav.BhavaStart[j + 1], 360.0D));
                             break;
                         }
                         else
@@ -283,12 +283,12 @@ namespace DallaRa
 
                             if (k < 12)
                             {
-                                wdDegGha = Astronomy.abb(tKPBhav.amc[k + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
+                                wdDegGha = Astronomy.abb(tKPBhav.BhavaStart[k + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
 
                                 if (wdDist <= 30 && wdDegGha <= 30)
                                 {
                                     fCol7[n] = Math.Floor((wdDegGha * 100) /
-                                    Astronomy.abb(tKPBhav.amc[k + 1] - tKPBhav.BhavaMiddle[j + 1], 360.0D));
+                                    Astronomy.abb(tKPBhav.BhavaStart[k + 1] - tKPBhav.BhavaMiddle[j + 1], 360.0D));
                                     break;
                                 }
                             }
@@ -459,7 +459,7 @@ namespace DallaRa
                 DinLgn = ast.TimeNum(ast.SunRise(GlobalFunction.ActiveSet.DayNum));
                 dinSet = ast.TimeNum(ast.SunSet(GlobalFunction.ActiveSet.DayNum));
 
-                cfact = ast.aba(GlobalFunction.ActiveSet.DOB) + 7306.0D;
+                cfact = ast.DayNumber(GlobalFunction.ActiveSet.DOB) + 7306.0D;
                 cfact += ((GlobalFunction.ActiveSet.TOB.Hour +
                        (GlobalFunction.ActiveSet.TOB.Minute +
                        GlobalFunction.ActiveSet.TOB.Second / 60.0D) / 60.0D +
@@ -552,11 +552,11 @@ namespace DallaRa
 
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        UPdegree[k] = ast.zz(wdPas) + ast.aaa(wdPas) + ast.aac(wdPas) - ast.aab(wdPas, GlobalFunction.OptAyanamsaIndex);
+                        UPdegree[k] = ast.CalcHouseCusps(wdPas) + ast.CalcAyanamsa(wdPas) + ast.CalcNutation(wdPas) - ast.CalcCustomAyanamsa(wdPas, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
-                        UPdegree[k] = ast.zz(wdPas);
+                        UPdegree[k] = ast.CalcHouseCusps(wdPas);
                     }
                 }
 
@@ -571,11 +571,11 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    UPdegree[11] = ast.zz(wdPas) + ast.aaa(wdPas) + ast.aac(wdPas) - ast.aab(wdPas, GlobalFunction.OptAyanamsaIndex);
+                    UPdegree[11] = ast.CalcHouseCusps(wdPas) + ast.CalcAyanamsa(wdPas) + ast.CalcNutation(wdPas) - ast.CalcCustomAyanamsa(wdPas, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    UPdegree[11] = ast.zz(wdPas);
+                    UPdegree[11] = ast.CalcHouseCusps(wdPas);
                 }
                 UPdegree[12] = 0;
 
@@ -614,7 +614,7 @@ namespace DallaRa
                 GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
                 GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
                 GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
-                ast.zz(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
+                ast.CalcHouseCusps(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
 
                 return;
             }
@@ -682,7 +682,7 @@ namespace DallaRa
                 DinLgn = ast.TimeNum(ast.SunRise(GlobalFunction.ActiveSet.DayNum));
                 dinSet = ast.TimeNum(ast.SunSet(GlobalFunction.ActiveSet.DayNum));
 
-                cfact = ast.aba(GlobalFunction.ActiveSet.DOB) + 7306.0D;
+                cfact = ast.DayNumber(GlobalFunction.ActiveSet.DOB) + 7306.0D;
                 cfact += ((GlobalFunction.ActiveSet.TOB.Hour +
                        (GlobalFunction.ActiveSet.TOB.Minute +
                        GlobalFunction.ActiveSet.TOB.Second / 60.0D) / 60.0D +
@@ -774,11 +774,11 @@ namespace DallaRa
 
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        UPdegree[k] = ast.zz(wdPas) + ast.aaa(wdPas) + ast.aac(wdPas) - ast.aab(wdPas, GlobalFunction.OptAyanamsaIndex);
+                        UPdegree[k] = ast.CalcHouseCusps(wdPas) + ast.CalcAyanamsa(wdPas) + ast.CalcNutation(wdPas) - ast.CalcCustomAyanamsa(wdPas, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
-                        UPdegree[k] = ast.zz(wdPas);
+                        UPdegree[k] = ast.CalcHouseCusps(wdPas);
                     }
                 }
 
@@ -793,11 +793,11 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    UPdegree[11] = ast.zz(wdPas) + ast.aaa(wdPas) + ast.aac(wdPas) - ast.aab(wdPas, GlobalFunction.OptAyanamsaIndex);
+                    UPdegree[11] = ast.CalcHouseCusps(wdPas) + ast.CalcAyanamsa(wdPas) + ast.CalcNutation(wdPas) - ast.CalcCustomAyanamsa(wdPas, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    UPdegree[11] = ast.zz(wdPas);
+                    UPdegree[11] = ast.CalcHouseCusps(wdPas);
                 }
                 UPdegree[12] = 0;
 
@@ -837,7 +837,7 @@ namespace DallaRa
                 GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
                 GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
                 GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
-                ast.zz(ast.Days(GlobalFunction.ActiveSet.DOB,
+                ast.CalcHouseCusps(ast.Days(GlobalFunction.ActiveSet.DOB,
                                    GlobalFunction.ActiveSet.TOB));
 
                 return;

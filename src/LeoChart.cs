@@ -21,12 +21,12 @@ namespace DallaRa
 				byte[] ChartArray = new byte[13];
 				if (ChartNo == 61 || ChartNo == 62 || ChartNo == 65)
 				{
-					house1.ams();
+					house1.CalcChalitPlanets();
 				}
 				if (ChartNo >= 70 && ChartNo <= 78)
 				{
 					Astronomy a = new Astronomy();
-					if (!GlobalFunction.ActiveSet.AshtakVargaCalcFlag) a.aao();
+					if (!GlobalFunction.ActiveSet.AshtakVargaCalcFlag) a.CalcAshtakVarga();
 				}
 				if (GlobalFunction.gPackageType == 3) ShowVarshphalChart(ChartNo, out ChartArray, ref varsh);
 				else if (GlobalFunction.gPackageType == 13) ShowMundaneChart(ChartNo, out ChartArray);
@@ -133,13 +133,13 @@ namespace DallaRa
 							for (int i = 10; i <= 12; i++) ChartArray[i] = 0;
 							break;
 						case 33:
-							o.ani(convertedbavaInRasi, GlobalFunction.LKVarshYear);
+							o.GetVarshHouses(convertedbavaInRasi, GlobalFunction.LKVarshYear);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++) ChartArray[i] = convertedbavaInRasi[i];
 							for (int i = 10; i <= 12; i++) ChartArray[i] = 0;
 							break;
 						case 34:
-							o.ani(convertedbavaInRasi, GlobalFunction.LKVarshYear);
+							o.GetVarshHouses(convertedbavaInRasi, GlobalFunction.LKVarshYear);
 							int mritLK = (int)Astronomy.abb(convertedbavaInRasi[0] - convertedbavaInRasi[2], 12D);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++)
@@ -150,10 +150,10 @@ namespace DallaRa
 							}
 							break;
 						case 61:
-							for (int i = 0; i < 13; i++) ChartArray[i] = house1.ami[i];
+							for (int i = 0; i < 13; i++) ChartArray[i] = house1.ChalitRasi[i];
 							break;
 						case 62:
-							house1.amv();
+							house1.KP_Cuspal_Chart();
 							for (int i = 0; i < 13; i++)
 							{
 								ChartArray[i] = (byte)Astronomy.abb(GlobalFunction.ActiveSet.PlanetIncusp[i] + Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30D), 12D);
@@ -226,8 +226,8 @@ namespace DallaRa
 							throw new Exception("Wrong Overload used: Show Chart");
 					}
 				pChartArray = ChartArray;
-				pCUSPRASI = house1.amh;
-				pPlanetBhavaRasi = house1.ami;
+				pCUSPRASI = house1.ChalitCuspRasi;
+				pPlanetBhavaRasi = house1.ChalitRasi;
 			}
 			catch (Exception)
 			{ }
@@ -246,12 +246,12 @@ namespace DallaRa
 				byte[] ChartArray = new byte[13];
 				if (ChartNo == 61 || ChartNo == 62 || ChartNo == 65)
 				{
-					house1.ams();
+					house1.CalcChalitPlanets();
 				}
 				if (ChartNo >= 70 && ChartNo <= 78)
 				{
 					Astronomy a = new Astronomy();
-					if (!GlobalFunction.ActiveSet.AshtakVargaCalcFlag) a.aao();
+					if (!GlobalFunction.ActiveSet.AshtakVargaCalcFlag) a.CalcAshtakVarga();
 				}
 				if (GlobalFunction.gPackageType == 13) ShowMundaneChart(ChartNo, out ChartArray);
 				else
@@ -357,13 +357,13 @@ namespace DallaRa
 							for (int i = 10; i <= 12; i++) ChartArray[i] = 0;
 							break;
 						case 33:
-							o.ani(convertedbavaInRasi, GlobalFunction.LKVarshYear);
+							o.GetVarshHouses(convertedbavaInRasi, GlobalFunction.LKVarshYear);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++) ChartArray[i] = convertedbavaInRasi[i];
 							for (int i = 10; i <= 12; i++) ChartArray[i] = 0;
 							break;
 						case 34:
-							o.ani(convertedbavaInRasi, GlobalFunction.LKVarshYear);
+							o.GetVarshHouses(convertedbavaInRasi, GlobalFunction.LKVarshYear);
 							int mritLK = (int)Astronomy.abb(convertedbavaInRasi[0] - convertedbavaInRasi[2], 12D);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++)
@@ -374,10 +374,10 @@ namespace DallaRa
 							}
 							break;
 						case 61:
-							for (int i = 0; i < 13; i++) ChartArray[i] = house1.ami[i];
+							for (int i = 0; i < 13; i++) ChartArray[i] = house1.ChalitRasi[i];
 							break;
 						case 62:
-							house1.amv();
+							house1.KP_Cuspal_Chart();
 							for (int i = 0; i < 13; i++)
 							{
 								ChartArray[i] = (byte)Astronomy.abb(GlobalFunction.ActiveSet.PlanetIncusp[i] + Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30D), 12D);
@@ -450,8 +450,8 @@ namespace DallaRa
 							throw new Exception("Wrong Overload used: Show Chart");
 					}
 				pChartArray = ChartArray;
-				pCUSPRASI = house1.amh;
-				pPlanetBhavaRasi = house1.ami;
+				pCUSPRASI = house1.ChalitCuspRasi;
+				pPlanetBhavaRasi = house1.ChalitRasi;
 			}
 			catch (Exception)
 			{ }
@@ -559,7 +559,7 @@ namespace DallaRa
 				{
 					if (ChartNo == 13)
 					{
-						varshadrekkanapal = vp.bcv();
+						varshadrekkanapal = vp.CalcProgressedRasi();
 						for (byte j = 0; j <= 10; j++) chartArray[j] = (byte)varshadrekkanapal[j];
 						chartArray[11] = 0;
 						chartArray[12] = 0;

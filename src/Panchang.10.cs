@@ -111,7 +111,7 @@ namespace DallaRa
 					errMsg = 0;
 					if (errMsg == 0)
 					{
-						piday =  astronomy.abi(piday, 1);
+						piday =  astronomy.AddDaystoDate(piday, 1);
 						atw =  atx;
 						 j =  j +1;
 					}
@@ -205,7 +205,7 @@ namespace DallaRa
 						 
 						j = j + 1;
 					}
-					piday = astronomy.abi(piday, 1);
+					piday = astronomy.AddDaystoDate(piday, 1);
 					atw = atx;
 					 j = j+1;
 				}
@@ -354,7 +354,7 @@ namespace DallaRa
 						}
 					}
 
-					piday =  astronomy.abi(piday, 1);
+					piday =  astronomy.AddDaystoDate(piday, 1);
 					j =  j + 1;
 				}
 			}
@@ -542,7 +542,7 @@ namespace DallaRa
 						pYEndingDay.Add(j, avc);
 						j =j + 1;
 					}
-					piday = astronomy.abi(piday, 1);
+					piday = astronomy.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1) % 7);
 				}
@@ -679,7 +679,7 @@ namespace DallaRa
 						j = j + 1;
 					}
 
-					piday = astronomy.abi(piday, 1);
+					piday = astronomy.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1) % 7);
 				}

@@ -104,7 +104,7 @@ namespace DallaRa
 						pYEndingDay.Add(JAyu, avc);
 						JAyu++;
 					}
-					piday = ast.abi(piday, 1);
+					piday = ast.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1)%7);
 				} /* L_Day */
@@ -213,7 +213,7 @@ namespace DallaRa
 						pYEndingDay.Add(JAyu, avc);
 						JAyu++;
 					}
-					piday = ast.abi(piday, 1);
+					piday = ast.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1)%7);
 				} /* L_Day */
@@ -315,7 +315,7 @@ namespace DallaRa
 							JAyu++;
 						}
 					}
-					piday = ast.abi(piday, 1);
+					piday = ast.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1)%7);
 				} /* L_Day */
@@ -417,7 +417,7 @@ namespace DallaRa
 							JAyu++;
 						}
 					}
-					piday = ast.abi(piday, 1);
+					piday = ast.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1)%7);
 				} /* L_Day */
@@ -523,7 +523,7 @@ namespace DallaRa
 						pYEndingDay.Add(JAyu, avc);
 						JAyu++;
 					}
-					piday = ast.abi(piday, 1);
+					piday = ast.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1)%7);
 				} /* L_Day */
@@ -629,7 +629,7 @@ namespace DallaRa
 						pYEndingDay.Add(JAyu, avc);
 						JAyu++;
 					}
-					piday = ast.abi(piday, 1);
+					piday = ast.AddDaystoDate(piday, 1);
 					atw = atx;
 					avc = (short)((avc + 1)%7);
 				} /* L_Day */

@@ -82,7 +82,7 @@ namespace DallaRa
           nums = atw;
           // The weekday index is atw shifted by dZone / 360 and by -1, reduced modulo 7, and
           // truncated by the cast to short. A result of 1.3 gives avc 1.
-          avc = ( short ) Astronomy.Mod(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           // atx is SunRise evaluated 1.5 after atw. It is the latest point a window found from
           // sunrise may reach, and it is where the fallback test reads the angles.
           atx = ppp.SunRise(atw + 1.5);
@@ -97,7 +97,7 @@ namespace DallaRa
           // next two lines split the band number into a half (0 or 1) and a position 0 to 14
           // within that half. For 200 degrees, floor(200 / 12) = 16, giving tmpSunTypeTim 1 and
           // tmpMonTypeTim 1.
-          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
           // First test: the band in force at atw already matches, so the window opens at nums. The
@@ -203,7 +203,7 @@ namespace DallaRa
             SunDeg = ppp.CalcDegreePanchang(1, atx);
             MonDeg = ppp.CalcDegreePanchang(2, atx);
             // Same split into half and 0 to 14 position as above, but taken at atx.
-            tmpMonAstr = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+            tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -333,7 +333,7 @@ namespace DallaRa
 
           // piday moves one date forward; it is the value stored in pDayArr for the next day's
           // entries.
-          piday = ppp.NextDay(piday, 1);
+          piday = ppp.AddDaystoDate(piday, 1);
           atw = atx;
           avc = ( short ) ((avc + 1) % 7);
         }
@@ -398,7 +398,7 @@ namespace DallaRa
           nums = atw;
           // avc is the whole part of the atw-based value reduced modulo 7, so it is 0 to 6 for
           // each day.
-          avc = ( short ) Astronomy.Mod(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           atx = ppp.SunRise(atw + 1.5);
           SunDeg = ppp.CalcDegreePanchang(1, atw);
           MonDeg = ppp.CalcDegreePanchang(2, atw);
@@ -407,7 +407,7 @@ namespace DallaRa
           tmpSunStatus = 0;
           // Band number 0 to 29 from the 12-degree split, then half and position 0 to 14; for 100
           // degrees, band 8 gives half 0 and position 8.
-          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
           // Matching band at atw: the window opens at nums and closes at the band's upper edge or
@@ -508,7 +508,7 @@ namespace DallaRa
             // Angles are re-read at atx only when the band at atw did not match.
             SunDeg = ppp.CalcDegreePanchang(1, atx);
             MonDeg = ppp.CalcDegreePanchang(2, atx);
-            tmpMonAstr = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+            tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -625,7 +625,7 @@ namespace DallaRa
             tmpC++;
           }
 
-          piday = ppp.NextDay(piday, 1);
+          piday = ppp.AddDaystoDate(piday, 1);
           atw = atx;
           avc = ( short ) ((avc + 1) % 7);
         }
@@ -684,7 +684,7 @@ namespace DallaRa
           atw = ppp.SunRise(curjd);
           nums = atw;
           // avc decides below whether the day is examined at all.
-          avc = ( short ) Astronomy.Mod(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
 
           // For avc values other than 2 and 6 there is no matching case, so atx, SunDeg and MonDeg
           // are not recomputed on those days and no entries are added.
@@ -701,7 +701,7 @@ namespace DallaRa
                 tmpSunStatus = 0;
                 // Band number from the 12-degree split, then half and 0 to 14 position, exactly as
                 // in the other reports.
-                tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+                tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
                 tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
                 tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
                 switch (tmpMonTypeTim)
@@ -731,7 +731,7 @@ namespace DallaRa
                       // No match at atw; the angles are re-read at atx.
                       SunDeg = ppp.CalcDegreePanchang(1, atx);
                       MonDeg = ppp.CalcDegreePanchang(2, atx);
-                      tmpMonAstr = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+                      tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
                       tmpY = ( short ) (tmpMonAstr / 15);
                       tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -822,7 +822,7 @@ namespace DallaRa
           }
 
           // piday advances on every day, examined or not.
-          piday = ppp.NextDay(piday, 1);
+          piday = ppp.AddDaystoDate(piday, 1);
           atw = atx;
           avc = ( short ) ((avc + 1) % 7);
         }
@@ -878,7 +878,7 @@ namespace DallaRa
           curjd = ppp.Days(piday, jtm);
           atw = ppp.SunRise(curjd);
           nums = atw;
-          avc = ( short ) Astronomy.Mod(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           atx = ppp.SunRise(atw + 1.5);
           SunDeg = ppp.CalcDegreePanchang(1, atw);
           MonDeg = ppp.CalcDegreePanchang(2, atw);
@@ -887,7 +887,7 @@ namespace DallaRa
           tmpSunStatus = 0;
           // The 0 to 29 band number is split into half and position; band 22 gives half 1 and
           // position 7.
-          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
           // Band at atw matches: the window opens at nums, and its end is the band's upper edge or
@@ -988,7 +988,7 @@ namespace DallaRa
             // Reached only without a match at atw; the angles are re-read at atx.
             SunDeg = ppp.CalcDegreePanchang(1, atx);
             MonDeg = ppp.CalcDegreePanchang(2, atx);
-            tmpMonAstr = ( short ) Math.Floor(Astronomy.Mod(MonDeg - SunDeg, 360) / 12.0);
+            tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -1103,7 +1103,7 @@ namespace DallaRa
             tmpC++;
           }
 
-          piday = ppp.NextDay(piday, 1);
+          piday = ppp.AddDaystoDate(piday, 1);
           atw = atx;
           avc = ( short ) ((avc + 1) % 7);
         }

@@ -143,7 +143,7 @@ namespace DallaRa
 						PArrIdx = PArrIdx + 1;
 					}
 			
-					piday = mAstro.abi(piday,1);
+					piday = mAstro.AddDaystoDate(piday,1);
 					atw = atx;
 					avc = (short) ((avc + 1) % 7);
 				}
@@ -291,7 +291,7 @@ namespace DallaRa
 						PArrIdx = PArrIdx + 1;
 					}
 					
-					piday = mAstro.abi(piday,1);
+					piday = mAstro.AddDaystoDate(piday,1);
 					atw = atx;
 					avc = (short) ((avc + 1) % 7);
 				}
@@ -440,7 +440,7 @@ namespace DallaRa
 						PArrIdx = PArrIdx + 1;
 					}
 					
-					piday = mAstro.abi(piday,1);
+					piday = mAstro.AddDaystoDate(piday,1);
 					atw = atx;
 					avc = (short) ((avc + 1) % 7);
 				}
@@ -916,7 +916,7 @@ namespace DallaRa
 						PArrIdx = PArrIdx + 1;
 					}
 					
-					piday = mAstro.abi(piday,1);
+					piday = mAstro.AddDaystoDate(piday,1);
 					atw = atx;
 					avc = (short) ((avc + 1) % 7);
 				}

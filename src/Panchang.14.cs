@@ -265,7 +265,7 @@ namespace DallaRa
                     pDayArr[lpCount][2] = k; //Janma Nadi
                     pDayArr[lpCount][3] = (short)(k + 1); //Madhya Nadi
 
-                    piday = Oast.abi(piday, 1);
+                    piday = Oast.AddDaystoDate(piday, 1);
                     TrDaysToAdd++;
                     avc = (short)((avc + 1) % 7);
                     atw = atx;
@@ -423,7 +423,7 @@ namespace DallaRa
             double YDegOut = 0.0d;
             double dayoffset = 0.0d;
 
-            byte RetroVal = Oast.aag(todayout, PlnNo, ref YDegOut);
+            byte RetroVal = Oast.CalcCombustionAt(todayout, PlnNo, ref YDegOut);
 
             if (RetroVal == 1)
                 dayoffset = 25.0d;
@@ -444,7 +444,7 @@ namespace DallaRa
                 if (todayout >= selStart && todayout <= selEnd)
                 {
                     pdayNum.Add(k, todayout);
-                    pRetroFlag.Add(k, !Oast.zm[PlnNo]);
+                    pRetroFlag.Add(k, !Oast.eveningPhase[PlnNo]);
                     pRiseSet.Add(k, !Oast.RiseSet[PlnNo]);
                     k++;
 

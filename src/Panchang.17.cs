@@ -178,7 +178,7 @@ namespace DallaRa
                         j += 1;
                     }
 
-                    pidayFrom = ab.abi(pidayFrom, 1);
+                    pidayFrom = ab.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }
@@ -308,7 +308,7 @@ namespace DallaRa
                         pYEndingDay.Add(j, avc);
                         j += 1;
                     }
-                    pidayFrom = ab.abi(pidayFrom, 1);
+                    pidayFrom = ab.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }
@@ -435,7 +435,7 @@ namespace DallaRa
                         j += 1;
                     }
 
-                    pidayFrom = ab.abi(pidayFrom, 1);
+                    pidayFrom = ab.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }

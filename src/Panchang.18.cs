@@ -100,7 +100,7 @@ namespace DallaRa
                         count++;
                     }
 
-                    pidayFrom = astro.abi(pidayFrom, 1);
+                    pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }
@@ -273,7 +273,7 @@ namespace DallaRa
                             count++;
                         }
                     }
-                    pidayFrom = astro.abi(pidayFrom, 1);
+                    pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }
@@ -460,7 +460,7 @@ namespace DallaRa
                                 count++;
                             }
                         }
-                        pidayFrom = astro.abi(pidayFrom, 1);
+                        pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
                         atw = atx;
                         avc = (short)((avc + 1) % 7);
                         done = 1;
@@ -576,7 +576,7 @@ namespace DallaRa
                             count++;
                         }
                     }
-                    pidayFrom = astro.abi(pidayFrom, 1);
+                    pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }
@@ -690,7 +690,7 @@ namespace DallaRa
                             count++;
                         }
                     }
-                    pidayFrom = astro.abi(pidayFrom, 1);
+                    pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
                     atw = atx;
                     avc = (short)((avc + 1) % 7);
                 }
@@ -774,7 +774,7 @@ namespace DallaRa
                     advance = 0;
                     if (advance == 0)
                     {
-                        pidayFrom = astro.abi(pidayFrom, 1);
+                        pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
                         atw = atx;
                         count++;
                     }

@@ -231,7 +231,7 @@ namespace DallaRa
                             }
                             // The gap row is dated one day before piday through d.abi(piday, -1),
                             // and its weekday is avc - 1 passed through Astronomy.abb against 7.
-                            tday = d.abi(piday, -1);
+                            tday = d.AddDaystoDate(piday, -1);
                             val1 = tday.Day;
                             val2 = (int)Astronomy.abb(avc - 1, 7.0);
                             CalDate.Add(CMM, val1);
@@ -270,7 +270,7 @@ namespace DallaRa
                                     {
                                         tlast1 += 15;
                                     }
-                                    tday = d.abi(piday, -1);
+                                    tday = d.AddDaystoDate(piday, -1);
                                     val1 = tday.Day;
                                     val2 = (int)Astronomy.abb(avc - 1, 7.0);
                                     CalDate.Add(CMM, val1);
@@ -287,7 +287,7 @@ namespace DallaRa
                                     {
                                         curThithi = curThithi + 15;
                                     }
-                                    tday = d.abi(piday, -1);
+                                    tday = d.AddDaystoDate(piday, -1);
                                     val1 = tday.Day;
                                     val2 = (int)Astronomy.abb(avc - 1, 7.0);
                                     CalDate.Add(CMM, val1);
@@ -389,7 +389,7 @@ namespace DallaRa
                 }
                 // Advance one day: piday by d.abi(piday, 1), avc by one weekday, and CMM by one
                 // row.
-                piday = d.abi(piday, 1);
+                piday = d.AddDaystoDate(piday, 1);
                 avc = (short)((avc + 1) % 7);
                 CMM += 1;
             }
@@ -620,7 +620,7 @@ namespace DallaRa
                     // TrDaysToAdd and the weekday avc, and resume from that sunrise.
                     if (tmocnt == 0)
                     {
-                        piday = d.abi(piday, 1);
+                        piday = d.AddDaystoDate(piday, 1);
                         TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
                         avc = (short)((avc + 1) % 7);
                         dpimulpnt = atx;
@@ -752,7 +752,7 @@ namespace DallaRa
 
                     if (tmocnt == 0)
                     {
-                        piday = d.abi(piday, 1);
+                        piday = d.AddDaystoDate(piday, 1);
                         TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
                         avc = (short)((avc + 1) % 7);
                         dpimulpnt = atx;
@@ -792,7 +792,7 @@ namespace DallaRa
             int val2 = 0;
             double iRC = 0.0;
 
-            d.abe((int)piday.Year);
+            d.GregorianCalendar((int)piday.Year);
           
 
             // Sets both the array lengths and the number of days filled: 365 in a leap year,
@@ -820,11 +820,11 @@ namespace DallaRa
             iRC = d.Days(piday, GlobalFunction.ActiveSet.TOB);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
-                pAyanDeg = d.aab(iRC, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = d.CalcCustomAyanamsa(iRC, GlobalFunction.OptAyanamsaIndex);
             }
             else
             {
-                pAyanDeg = d.aaa(iRC) + d.aac(iRC);
+                pAyanDeg = d.CalcAyanamsa(iRC) + d.CalcNutation(iRC);
             }
             var xbuf = new double[4];
             val2 = 0;
@@ -950,10 +950,10 @@ namespace DallaRa
                 dtarr[val2] = dt.AddDays(val2);
                 // With a positive ayanamsa index, the degree is shifted by d.aaa + d.aac - d.aab,
                 // the difference between the two choices used for pAyanDeg.
-                pPlanetDegArr[val2] = d.zx(2, iRC, ref xbuf);
+                pPlanetDegArr[val2] = d.CalcDegreeWithSpeed(2, iRC, ref xbuf);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    pPlanetDegArr[val2] = pPlanetDegArr[val2] + d.aaa(iRC) + d.aac(iRC) - d.aab(iRC, GlobalFunction.OptAyanamsaIndex);
+                    pPlanetDegArr[val2] = pPlanetDegArr[val2] + d.CalcAyanamsa(iRC) + d.CalcNutation(iRC) - d.CalcCustomAyanamsa(iRC, GlobalFunction.OptAyanamsaIndex);
                 }
 
                 // The sign number is taken before the degree is reduced against 30, and the + 1.0
@@ -962,7 +962,7 @@ namespace DallaRa
                 pPlanetDegArr[val2] = Astronomy.abb(pPlanetDegArr[val2], 30.0);
                 // piday moves through d.abi, while dtarr counts from dt, the checked start date,
                 // by val2 days.
-                piday = d.abi(piday, 1);
+                piday = d.AddDaystoDate(piday, 1);
             }
             GlobalFunction.OptCalculationMode = CurrCalcMode;
         }
@@ -1000,7 +1000,7 @@ namespace DallaRa
             int tmf2 = piday.Year;
             try
             {
-                d.abe(piday.Year);
+                d.GregorianCalendar(piday.Year);
                 int iRan = 400;
                 rsdl = d.Days(piday, piprevtob);
                 atw = d.SunRise(rsdl);

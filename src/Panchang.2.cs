@@ -147,7 +147,7 @@ namespace DallaRa
                 ap = CalculateTransit(aul, af * 40.0 / 3.0, 2, 1);
                 aul = ToLocalHours(ref ap);
 
-                am.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
+                am.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
 
                 pVal1[6] = (short)(auf - 1);
                 if (ap < atx)
@@ -276,7 +276,7 @@ namespace DallaRa
                     pDayArr[i][1] = (short)Astronomy.abb(ty + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
                     pRiseSet[i][0] = am.SunRise(ty);
                     pRiseSet[i][1] = am.SunSet(ty);
-                    piday = am.abi(piday, 1);
+                    piday = am.AddDaystoDate(piday, 1);
                 }
             }
             catch (Exception)
@@ -314,10 +314,10 @@ namespace DallaRa
                     ty = am.Days(piday, tx);
                     pDayArr[i][0] = (short)piday.Day;
                     pDayArr[i][1] = (short)Astronomy.abb(ty + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
-                    am.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pmoonrise, ref pmoonset);
+                    am.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pmoonrise, ref pmoonset);
                     pRiseSet[i][0] = pmoonrise;
                     pRiseSet[i][1] = pmoonset;
-                    piday = am.abi(piday, 1);
+                    piday = am.AddDaystoDate(piday, 1);
                 }
             }
             catch (Exception)
@@ -450,7 +450,7 @@ namespace DallaRa
 
                     if (mq == 0)
                     {
-                        piday = am.abi(piday, 1);
+                        piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
                         avc = (short)(((avc + 1) % 7));
                         atw = atx;
@@ -544,7 +544,7 @@ namespace DallaRa
                     }
                     if (mq == 0)
                     {
-                        piday = am.abi(piday, 1);
+                        piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
                         avc = (short)(((avc + 1) % 7));
                         atw = atx;
@@ -626,7 +626,7 @@ namespace DallaRa
                     }
                     if (mq == 0)
                     {
-                        piday = am.abi(piday, 1);
+                        piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
                         avc = (short)(((avc + 1) % 7));
                         atw = atx;
@@ -716,7 +716,7 @@ namespace DallaRa
                     }
                     if (mq == 0)
                     {
-                        piday = am.abi(piday, 1);
+                        piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
                         avc = (short)(((avc + 1) % 7));
                         atw = atx;
@@ -803,7 +803,7 @@ namespace DallaRa
                     }
                     if (mq == 0)
                     {
-                        piday = am.abi(piday, 1);
+                        piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
                         avc = (short)(((avc + 1) % 7));
                         atw = atx;

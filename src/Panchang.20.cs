@@ -34,7 +34,7 @@ namespace DallaRa
             double save = 0.0;
             // When aag returns 1, the start is moved back 25 days before FirstAproxDayNum refines
             // it. Any other result starts the search from piday's own day number.
-            byte rc = r.aag(piTob, PlnNo, ref save);
+            byte rc = r.CalcCombustionAt(piTob, PlnNo, ref save);
             double pOffset = 0.0;
             if (rc == 1) pOffset = 25;
             piTob = r.FirstAproxDayNum(piTob - pOffset, PlnNo);
@@ -56,7 +56,7 @@ namespace DallaRa
             {
                 piTob = r.NextRiseSet(piTob, PlnNo);
                 pdayNum.Add(i1, piTob);
-                pRetroFlag.Add(i1, r.zm[PlnNo]);
+                pRetroFlag.Add(i1, r.eveningPhase[PlnNo]);
                 i1++;
                 // If an event comes out more than 100 days before 1 January, piTob would stay
                 // below d3 and the loop would not end. This exit stops it with the entries stored
@@ -167,8 +167,8 @@ namespace DallaRa
             TmType tob;
             Int32 i, j;
             double d;
-            r.abe(piday.Year);
-            int daysInMonth = r.zo[piday.Month];
+            r.GregorianCalendar(piday.Year);
+            int daysInMonth = r.daysInMonth[piday.Month];
             int dayNum = 76;
             Paksharr = new String[76];
             thithiarr = new String[76];
@@ -188,11 +188,11 @@ namespace DallaRa
             // that same sum is treated below as the value the raw zx longitudes already carry.
             if ((GlobalFunction.OptAyanamsaIndex > 0))
             {
-                pAyanDeg = r.aab(d, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = r.CalcCustomAyanamsa(d, GlobalFunction.OptAyanamsaIndex);
             }
             else
             {
-                pAyanDeg = r.aaa(d) + r.aac(d);
+                pAyanDeg = r.CalcAyanamsa(d) + r.CalcNutation(d);
             }
             double[] tempda = new double[4];
             int pak, th, nak, kara, mah, yog;
@@ -232,33 +232,33 @@ namespace DallaRa
                             {
                                 if ((j == 8))
                                 {
-                                    SResult[j] = r.zx(8, d, ref tempda);
+                                    SResult[j] = r.CalcDegreeWithSpeed(8, d, ref tempda);
                                 }
                                 else
                                 {
                                     // The opposite point lies 180° away and is wrapped at 360. For
                                     // example, 100 becomes -80, which wraps to 280.
-                                    SResult[j] = Astronomy.abb(r.zx(8, d, ref tempda) - 180, 360);
+                                    SResult[j] = Astronomy.abb(r.CalcDegreeWithSpeed(8, d, ref tempda) - 180, 360);
                                 }
                             }
                             else if ((j == 8))
                             {
-                                SResult[j] = r.zx(9, d, ref tempda);
+                                SResult[j] = r.CalcDegreeWithSpeed(9, d, ref tempda);
                             }
                             else
                             {
-                                SResult[j] = Astronomy.abb(r.zx(9, d, ref tempda) - 180, 360);
+                                SResult[j] = Astronomy.abb(r.CalcDegreeWithSpeed(9, d, ref tempda) - 180, 360);
                             }
                         }
                         else
                         {
-                            SResult[j] = r.zx((byte)j, d, ref tempda);
+                            SResult[j] = r.CalcDegreeWithSpeed((byte)j, d, ref tempda);
                         }
                         if ((GlobalFunction.OptAyanamsaIndex > 0))
                         {
                             // Adding aaa+aac and then subtracting the chosen aab moves the
                             // longitude from the default ayanamsa to the selected one.
-                            SResult[j] = SResult[j] + r.aaa(d) + r.aac(d) - r.aab(d, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
+                            SResult[j] = SResult[j] + r.CalcAyanamsa(d) + r.CalcNutation(d) - r.CalcCustomAyanamsa(d, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
                         }
                     }
                     // The +1 - 1 cancels out, so the sign stays 0-based: 95.5° gives 3.
@@ -270,7 +270,7 @@ namespace DallaRa
                 pPlanetDegArr.Add(i, MyPlanetDeg);
                 pRashiArr.Add(i, MyRashiArr);
                 // abi moves the date forward by 5 days for the next row.
-                piday = r.abi(piday, 5); // To increment date further step of 5
+                piday = r.AddDaystoDate(piday, 5); // To increment date further step of 5
             }
             GlobalFunction.OptCalculationMode = tmpCalFlag;
             GlobalFunction.OptCalanderMode = tmpTo2Loc;
@@ -322,8 +322,8 @@ namespace DallaRa
             TmType tob;
             Int32 i, j;
             double d;
-            r.abe(piday.Year);
-            int daysInMonth = r.zo[piday.Month];
+            r.GregorianCalendar(piday.Year);
+            int daysInMonth = r.daysInMonth[piday.Month];
             int dayNum = 12;
             Paksharr = new String[12];
             thithiarr = new String[12];
@@ -358,11 +358,11 @@ namespace DallaRa
                 // row's date.
                 if ((GlobalFunction.OptAyanamsaIndex > 0))
                 {
-                    aydeg = r.aab(d, GlobalFunction.OptAyanamsaIndex);
+                    aydeg = r.CalcCustomAyanamsa(d, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
                 {
-                    aydeg = r.aaa(d) + r.aac(d);
+                    aydeg = r.CalcAyanamsa(d) + r.CalcNutation(d);
                 }
                 pAyanDeg.Add(i, aydeg);
                 avc = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
@@ -381,20 +381,20 @@ namespace DallaRa
                         if ((j == 8))
                         {
                             GlobalFunction.OptRahu = true;
-                            SResult[j] = r.zx(8, d, ref tempda);
+                            SResult[j] = r.CalcDegreeWithSpeed(8, d, ref tempda);
                         }
                         if ((j == 9))
                         {
                             GlobalFunction.OptRahu = false;
-                            SResult[j] = r.zx(9, d, ref tempda);
+                            SResult[j] = r.CalcDegreeWithSpeed(9, d, ref tempda);
                         }
                         else
                         {
-                            SResult[j] = r.zx((byte)j, d, ref tempda);
+                            SResult[j] = r.CalcDegreeWithSpeed((byte)j, d, ref tempda);
                         }
                         if ((GlobalFunction.OptAyanamsaIndex > 0))
                         {
-                            SResult[j] = SResult[j] + r.aaa(d) + r.aac(d) - r.aab(d, GlobalFunction.OptAyanamsaIndex);  // from true to desired ayanmsa deg
+                            SResult[j] = SResult[j] + r.CalcAyanamsa(d) + r.CalcNutation(d) - r.CalcCustomAyanamsa(d, GlobalFunction.OptAyanamsaIndex);  // from true to desired ayanmsa deg
                         }
                     }
                     MyRashiArr[j] = (int)(Math.Floor(SResult[j] / 30) + 1 - 1);       // 0 based rashi value
@@ -444,7 +444,7 @@ namespace DallaRa
             double pDf;
             double RiseTime;
             double lTob;
-            asr.abe(piday.Year); // get days in month
+            asr.GregorianCalendar(piday.Year); // get days in month
             // 400 is only an upper bound on the loop; the usual exit is the weekday test below.
             int dayNum = 400;
             int totalrowprocess = dayNum;
@@ -547,17 +547,17 @@ namespace DallaRa
                 // weekday value avc is set from that time.
                 lTob = asr.Days(piday, GlobalFunction.ActiveSet.TOB);
                 avc = (short)Astronomy.abb(lTob + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
-                q1 = asr.zx(2, lTob, ref tempda);
+                q1 = asr.CalcDegreeWithSpeed(2, lTob, ref tempda);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    q1 = q1 + asr.aaa(lTob) + asr.aac(lTob) - asr.aab(lTob, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
+                    q1 = q1 + asr.CalcAyanamsa(lTob) + asr.CalcNutation(lTob) - asr.CalcCustomAyanamsa(lTob, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
                 }
                 MyRashiArr[1] = (int)(Math.Floor(q1 / 30) + 1 - 1);       // 0 based rashi value
                 MyPlanetDeg[1] = Astronomy.abb(q1, 30);
                 pRashiArr.Add(rowCount, MyRashiArr[1]);
                 pPlanetDegArr.Add(rowCount, MyPlanetDeg[1]);
                 // Moves on one day; rowCount equals the number of rows added.
-                piday = asr.abi(piday, 1); // To increment date further step of single day
+                piday = asr.AddDaystoDate(piday, 1); // To increment date further step of single day
                 rowCount = rowCount + 1;
             }
             GlobalFunction.OptCalanderMode = tmpTo2Loc1;
@@ -619,8 +619,8 @@ namespace DallaRa
             Int32 parentPos = 0;
             try
             {
-                asr.abe(piday.Year);
-                int daysInMonth = asr.zo[piday.Month];
+                asr.GregorianCalendar(piday.Year);
+                int daysInMonth = asr.daysInMonth[piday.Month];
                 // Covers the days left in the month, counting piday. For example, starting on the
                 // 20th of a 31-day month gives 12 days.
                 int dayNum = daysInMonth - piday.Day + 1;
@@ -898,7 +898,7 @@ namespace DallaRa
                     {
                         pKEnding.Add(rowCount, 0);
                     }
-                    piday = asr.abi(piday, 1);
+                    piday = asr.AddDaystoDate(piday, 1);
                     // The next day begins after the last row index reached in the loops above.
                     if ((rowCount > tmprowCount))
                         rowCount = rowCount;

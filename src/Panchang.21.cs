@@ -14,8 +14,8 @@ namespace DallaRa
             double[] rashiValues = new double[12];
             int dayIndex = 0;
             double days = 0;
-            astro.abe(piday.Year);
-            int monthDays = astro.zo[piday.Month];
+            astro.GregorianCalendar(piday.Year);
+            int monthDays = astro.daysInMonth[piday.Month];
             if (piday.Month == 2)
                 monthDays = 29;
             int dayCount = monthDays - piday.Day + 1;
@@ -28,8 +28,8 @@ namespace DallaRa
             GlobalFunction.OptCalculationMode = true;
             days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
             pAyanIndex = astro.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
-            if (GlobalFunction.OptAyanamsaIndex > 0) pAyanDeg = astro.aab(days, GlobalFunction.OptAyanamsaIndex);
-            else pAyanDeg = astro.aaa(days) + astro.aac(days);
+            if (GlobalFunction.OptAyanamsaIndex > 0) pAyanDeg = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
+            else pAyanDeg = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
 
             for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
             {
@@ -44,7 +44,7 @@ namespace DallaRa
                     rashiValues[rashi] = astro.abh(piday, (ushort)(rashi + 1));
                 }
                 pRashiArr.Add(dayIndex, rashiValues);
-                piday = astro.abi(piday, 1);
+                piday = astro.AddDaystoDate(piday, 1);
             }
             GlobalFunction.OptCalculationMode = savedCalcMode;
         }
@@ -92,7 +92,7 @@ namespace DallaRa
             double previousTithi = 0;
             double days = 0;
             double tithi = 0;
-            astro.abe(piday.Year);
+            astro.GregorianCalendar(piday.Year);
             int maxDays = 400;
             int dayIndex = 0;
 
@@ -151,9 +151,9 @@ namespace DallaRa
                 this.avc = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 double Deg = 0;
                 int SignNumber = 0;
-                Deg = astro.zx(2, days, ref moonData);
+                Deg = astro.CalcDegreeWithSpeed(2, days, ref moonData);
 
-                if (GlobalFunction.OptAyanamsaIndex > 0) Deg = Deg + astro.aaa(days) + astro.aac(days) - astro.aab(days, GlobalFunction.OptAyanamsaIndex);
+                if (GlobalFunction.OptAyanamsaIndex > 0) Deg = Deg + astro.CalcAyanamsa(days) + astro.CalcNutation(days) - astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
 
                 // Rashi
                 SignNumber = (int)(Math.Floor(Deg / 30) + 1 - 1);
@@ -163,7 +163,7 @@ namespace DallaRa
                 pPlanetDegArr.Add(dayIndex, Deg);
                 tithiarr.Add(dayIndex, avh);
                 Maharr.Add(dayIndex, (avg - 1));
-                piday = astro.abi(piday, 1);
+                piday = astro.AddDaystoDate(piday, 1);
 
                 nUtil += 1;
             }
@@ -197,7 +197,7 @@ namespace DallaRa
             double previousTithi = 0;
             double days = 0;
             double tithi = 0;
-            astro.abe(piday.Year);
+            astro.GregorianCalendar(piday.Year);
             int maxDays = 400;
             int dayIndex = 0;
 
@@ -269,9 +269,9 @@ namespace DallaRa
                 this.avc = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 double Deg = 0;
                 int SignNumber = 0;
-                Deg = astro.zx(2, days, ref moonData);
+                Deg = astro.CalcDegreeWithSpeed(2, days, ref moonData);
 
-                if (GlobalFunction.OptAyanamsaIndex > 0) Deg = Deg + astro.aaa(days) + astro.aac(days) - astro.aab(days, GlobalFunction.OptAyanamsaIndex);
+                if (GlobalFunction.OptAyanamsaIndex > 0) Deg = Deg + astro.CalcAyanamsa(days) + astro.CalcNutation(days) - astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
 
                 // Rashi
                 SignNumber = (int)(Math.Floor(Deg / 30) + 1 - 1);
@@ -283,7 +283,7 @@ namespace DallaRa
                 Maharr.Add(dayIndex, (avg - 1));
                 NepaliTithi.Add(dayIndex, nepaliTithi);
                 NepaliMah.Add(dayIndex, (nepaliMah - 1));
-                piday = astro.abi(piday, 1);
+                piday = astro.AddDaystoDate(piday, 1);
 
                 nUtil += 1;
             }
@@ -316,7 +316,7 @@ namespace DallaRa
 
             double days = 0;
             int dayIndex, planet;
-            astro.abe(piday.Year);
+            astro.GregorianCalendar(piday.Year);
             int dayCount = 76;
             Paksharr = new string[76];
             thithiarr = new string[76];
@@ -332,8 +332,8 @@ namespace DallaRa
             bool savedCalcMode = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-            if (GlobalFunction.OptAyanamsaIndex > 0) pAyanDeg = astro.aab(days, GlobalFunction.OptAyanamsaIndex);
-            else pAyanDeg = astro.aaa(days) + astro.aac(days);
+            if (GlobalFunction.OptAyanamsaIndex > 0) pAyanDeg = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
+            else pAyanDeg = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
 
             double[] planetData = new double[4];
             int paksh, tithi, samvat, saka, mah, adhik;
@@ -377,32 +377,32 @@ namespace DallaRa
                             {
                                 if (planet == 8)
                                 {
-                                    longitudes[planet] = astro.zx(8, days, ref planetData);
+                                    longitudes[planet] = astro.CalcDegreeWithSpeed(8, days, ref planetData);
                                 }
                                 else
                                 {
-                                    longitudes[planet] = Astronomy.abb(astro.zx(8, days, ref planetData) - 180, 360);
+                                    longitudes[planet] = Astronomy.abb(astro.CalcDegreeWithSpeed(8, days, ref planetData) - 180, 360);
                                 }
                             }
                             else
                             {
                                 if (planet == 8)
                                 {
-                                    longitudes[planet] = astro.zx(9, days, ref planetData);
+                                    longitudes[planet] = astro.CalcDegreeWithSpeed(9, days, ref planetData);
                                 }
                                 else
                                 {
-                                    longitudes[planet] = Astronomy.abb(astro.zx(9, days, ref planetData) - 180, 360);
+                                    longitudes[planet] = Astronomy.abb(astro.CalcDegreeWithSpeed(9, days, ref planetData) - 180, 360);
                                 }
                             }
                         }
                         else
                         {
-                            longitudes[planet] = astro.zx((byte)planet, days, ref planetData);
+                            longitudes[planet] = astro.CalcDegreeWithSpeed((byte)planet, days, ref planetData);
                         }
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            longitudes[planet] = longitudes[planet] + astro.aaa(days) + astro.aac(days) - astro.aab(days, GlobalFunction.OptAyanamsaIndex);
+                            longitudes[planet] = longitudes[planet] + astro.CalcAyanamsa(days) + astro.CalcNutation(days) - astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                         }
                     }
                     // Rashi
@@ -413,7 +413,7 @@ namespace DallaRa
                 }
                 pPlanetDegArr.Add(dayIndex, degrees);
                 pRashiArr.Add(dayIndex, signs);
-                piday = astro.abi(piday, 5);
+                piday = astro.AddDaystoDate(piday, 5);
 
             }
             GlobalFunction.OptCalculationMode = savedCalcMode;
@@ -439,7 +439,7 @@ namespace DallaRa
 
             double days = 0;
             int dayIndex, planet;
-            astro.abe(piday.Year);
+            astro.GregorianCalendar(piday.Year);
             int monthCount = 12;
             Paksharr = new string[12];
             thithiarr = new string[12];
@@ -476,8 +476,8 @@ namespace DallaRa
                 dtarr[dayIndex] = new DateTime(piday.Year, piday.Month, piday.Day);
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                if (GlobalFunction.OptAyanamsaIndex > 0) ayanDeg = astro.aab(days, GlobalFunction.OptAyanamsaIndex);
-                else ayanDeg = astro.aaa(days) + astro.aac(days);
+                if (GlobalFunction.OptAyanamsaIndex > 0) ayanDeg = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
+                else ayanDeg = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
                 pAyanDeg.Add(dayIndex, ayanDeg);
                 this.avc = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 pDayArr.Add(dayIndex, piday.Day);
@@ -500,20 +500,20 @@ namespace DallaRa
                         if (planet == 8)
                         {
                             GlobalFunction.OptRahu = true;
-                            longitudes[planet] = astro.zx(8, days, ref planetData);
+                            longitudes[planet] = astro.CalcDegreeWithSpeed(8, days, ref planetData);
                         }
                         if (planet == 9)
                         {
                             GlobalFunction.OptRahu = false;
-                            longitudes[planet] = astro.zx(9, days, ref planetData);
+                            longitudes[planet] = astro.CalcDegreeWithSpeed(9, days, ref planetData);
                         }
                         else
                         {
-                            longitudes[planet] = astro.zx((byte)planet, days, ref planetData);
+                            longitudes[planet] = astro.CalcDegreeWithSpeed((byte)planet, days, ref planetData);
                         }
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
-                            longitudes[planet] = longitudes[planet] + astro.aaa(days) + astro.aac(days) - astro.aab(days, GlobalFunction.OptAyanamsaIndex);
+                            longitudes[planet] = longitudes[planet] + astro.CalcAyanamsa(days) + astro.CalcNutation(days) - astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                         }
                     }
                     // Rashi
@@ -539,8 +539,8 @@ namespace DallaRa
             TmType noon;
             noon = new TmType();
             Astronomy astro = new Astronomy();
-            astro.abe(piday.Year);
-            int monthDays = astro.zo[piday.Month];
+            astro.GregorianCalendar(piday.Year);
+            int monthDays = astro.daysInMonth[piday.Month];
             int dayCount = monthDays - piday.Day + 1;
             pDayArr = new Hashtable();
             pRiseSet = new double[dayCount][];
@@ -562,7 +562,7 @@ namespace DallaRa
                     pRiseSet[dayIndex][0] = astro.SunRise(days);
                     pRiseSet[dayIndex][1] = astro.SunSet(days);
 
-                    piday = astro.abi(piday, 1);
+                    piday = astro.AddDaystoDate(piday, 1);
                 }
             }
             catch (System.Exception) { }

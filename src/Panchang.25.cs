@@ -379,7 +379,7 @@ namespace DallaRa
                     margin = 15 - avh;
                     currUTCDay = k.Days(aDt, ptm);
                     prevUTCDay = k.SunRise(currUTCDay + margin);
-                    avn = (int)(Astronomy.abb(k.moon1(prevUTCDay) - k.earth(prevUTCDay), 360) / 12);
+                    avn = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay) - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
                     avn = Astronomy.abb((avh - 1) + margin - avn, 15);
                     if (avn > 7.0) avn = avn - 15;
                     aDt.Day=aDt.Day+(margin +(int)avn);
@@ -387,7 +387,7 @@ namespace DallaRa
                     {
                         currUTCDay = k.Days(aDt, ptm);
                         prevUTCDay = k.SunRise(currUTCDay);
-                        avn = (int)(Astronomy.abb(k.moon1(prevUTCDay)  - k.earth(prevUTCDay), 360) / 12);
+                        avn = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay)  - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
                         avn = Astronomy.abb((avh - 1) + margin - avn, 15);
                         if (avn > 0) aDt.Day = aDt.Day - 1;
                     }

@@ -60,7 +60,7 @@ namespace DallaRa
             dd1 = Result / 8 * ((12 - day) % 7) + obj.TimeNum(SunRiseTime);
             dd2 = dd1 + Result / 8;
 
-            obj.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref strMoonRiseTime, ref strMoonSetTime);
+            obj.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref strMoonRiseTime, ref strMoonSetTime);
             double PMD1 = Astronomy.abb(obj.CalcDegreePanchang(1, SunRiseTime), 360);
             double PMD2nd = Astronomy.abb(obj.CalcDegreePanchang(2, SunRiseTime), 360);
 

@@ -30,9 +30,9 @@ namespace DallaRa
                     days = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
                     if (i == 0)
                     {
-                        degree[0] = calc.zz(days);
+                        degree[0] = calc.CalcHouseCusps(days);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
-                            degree[0] = degree[0] + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                            degree[0] = degree[0] + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
@@ -41,24 +41,24 @@ namespace DallaRa
                             if (GlobalFunction.OptRahu)
                             {
                                 if (i == 8)
-                                    degree[i] = calc.zx(8, days, ref xx);
+                                    degree[i] = calc.CalcDegreeWithSpeed(8, days, ref xx);
                                 else
-                                    degree[i] = Astronomy.abb(calc.zx(8, days, ref xx) - 180, 360);
+                                    degree[i] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, days, ref xx) - 180, 360);
                             }
                             else
                                 if (i == 8)
-                                    degree[i] = calc.zx(9, days, ref xx);
+                                    degree[i] = calc.CalcDegreeWithSpeed(9, days, ref xx);
                                 else
-                                    degree[i] = Astronomy.abb(calc.zx(9, days, ref xx) - 180, 360);
+                                    degree[i] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, days, ref xx) - 180, 360);
                         }
                         else
-                            degree[i] = calc.zx((byte)i, days, ref xx);
+                            degree[i] = calc.CalcDegreeWithSpeed((byte)i, days, ref xx);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
-                            degree[i] = degree[i] + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                            degree[i] = degree[i] + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                     }
                     Nakshatra[i] = (byte)(Math.Floor(degree[i] * 3.0d / 40.0d) + 1);
                     subLord[i] = (Astronomy.nLord((int)(Astronomy.abb(Nakshatra[i] - 1, 9) + 1)));
-                    Combust[i] = calc.aag(days, (byte)i, ref MonDeg);
+                    Combust[i] = calc.CalcCombustionAt(days, (byte)i, ref MonDeg);
                     secslp(degree, Nakshatra, ref pSubLord, ref subsubLord);
                     calcSpeed(days, ref Retro);
                     Rasi[i] = (byte)(Math.Floor(degree[i] / 30.0d) + 1 - 1);
@@ -108,9 +108,9 @@ namespace DallaRa
                     {
                         if (plnSubIndex == 0)
                         {
-                            degree[0] = calc.zz(days);
+                            degree[0] = calc.CalcHouseCusps(days);
                             if (GlobalFunction.OptAyanamsaIndex > 0)
-                                degree[0] = degree[0] + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                                degree[0] = degree[0] + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                         }
                         else
                         {
@@ -119,20 +119,20 @@ namespace DallaRa
                                 if (GlobalFunction.OptRahu)
                                 {
                                     if (plnSubIndex == 8)
-                                        degree[plnSubIndex] = calc.zx(8, days, ref xx);
+                                        degree[plnSubIndex] = calc.CalcDegreeWithSpeed(8, days, ref xx);
                                     else
-                                        degree[plnSubIndex] = Astronomy.abb(calc.zx(8, days, ref xx) - 180, 360);
+                                        degree[plnSubIndex] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, days, ref xx) - 180, 360);
                                 }
                                 else
                                     if (plnSubIndex == 8)
-                                        degree[plnSubIndex] = calc.zx(9, days, ref xx);
+                                        degree[plnSubIndex] = calc.CalcDegreeWithSpeed(9, days, ref xx);
                                     else
-                                        degree[plnSubIndex] = Astronomy.abb(calc.zx(9, days, ref xx) - 180, 360);
+                                        degree[plnSubIndex] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, days, ref xx) - 180, 360);
                             }
                             else
-                                degree[plnSubIndex] = calc.zx((byte)plnSubIndex, days, ref xx);
+                                degree[plnSubIndex] = calc.CalcDegreeWithSpeed((byte)plnSubIndex, days, ref xx);
                             if (GlobalFunction.OptAyanamsaIndex > 0)
-                                degree[plnSubIndex] = degree[plnSubIndex] + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                                degree[plnSubIndex] = degree[plnSubIndex] + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                         }
                         nak[plnSubIndex] = (byte)(Math.Floor(degree[plnSubIndex] * 3.0d / 40.0d) + 1);
                         nakSublord[plnSubIndex] = (Astronomy.nLord((int)(Astronomy.abb(nak[plnSubIndex] - 1, 9) + 1)));
@@ -141,9 +141,9 @@ namespace DallaRa
                     if ((OptSub > 0 && OptSub < 14 && x == 0) || OptSub == 14)
                     {
                         if (GlobalFunction.OptAyanamsaIndex > 0)
-                            pAyanDeg = calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                            pAyanDeg = calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                         else
-                            pAyanDeg = calc.aaa(days) + calc.aac(days);
+                            pAyanDeg = calc.CalcAyanamsa(days) + calc.CalcNutation(days);
                     }
 
                     pDate[x] = (byte)piday.Day;
@@ -153,7 +153,7 @@ namespace DallaRa
                     pNakshatra[x] = nak[plnSubIndex];
                     Charan[x] = (int)(Astronomy.abb(Math.Floor(degree[plnSubIndex] * 3.0d / 10.0d), 4) + 1);
                     pSubLord[x] = subLord[plnSubIndex];
-                    piday = calc.abi(piday, 1);
+                    piday = calc.AddDaystoDate(piday, 1);
                 }
             }
             catch (Exception e)
@@ -178,12 +178,12 @@ namespace DallaRa
                 {
                     days = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
                     if (GlobalFunction.OptAyanamsaIndex > 0)
-                        pAyanDeg[x] = calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                        pAyanDeg[x] = calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                     else
-                        pAyanDeg[x] = calc.aaa(days) + calc.aac(days);
+                        pAyanDeg[x] = calc.CalcAyanamsa(days) + calc.CalcNutation(days);
                     pDate[x] = (byte)piday.Day;
                     pDay[x] = (byte)((Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1) - 1);
-                    piday = calc.abi(piday, 1);
+                    piday = calc.AddDaystoDate(piday, 1);
                 }
             }
             catch (Exception e)
@@ -207,9 +207,9 @@ namespace DallaRa
             DegArr = new double[cnt - 2]; RetroArr = new byte[cnt - 2]; pSign = new byte[cnt - 2]; pNak = new byte[cnt - 2];
             pAyanIndex = calc.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                pAyanDeg = calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
             else
-                pAyanDeg = calc.aaa(days) + calc.aac(days);
+                pAyanDeg = calc.CalcAyanamsa(days) + calc.CalcNutation(days);
             nextpln(PlnNo, Convert.ToInt16(cnt - 2), days, ref MyDaysArr, ref DegArr, ref RetroArr, RetroFlag, RasiNakFlag);
             for (int i = 0; i < cnt - 2; i++)
             {
@@ -269,7 +269,7 @@ namespace DallaRa
                 xx = new double[3][];
                 for (PlnNo = 0; PlnNo < 3; PlnNo++) { xx[PlnNo] = new double[13]; }
                 double[] Speed = new double[13];
-                GlobalFunction.aii.swisseph_CalcSpeed(days + GlobalFunction.DayNumberOffset, ref xx);
+                GlobalFunction.Ephemeris.swisseph_CalcSpeed(days + GlobalFunction.DayNumberOffset, ref xx);
                 for (PlnNo = 0; PlnNo < 13; PlnNo++)
                 {
                     Speed[PlnNo] = xx[2][PlnNo];
@@ -314,9 +314,9 @@ namespace DallaRa
             }
 
             short arg = 0;
-            double MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(start + GlobalFunction.DayNumberOffset, plnnext, ref tend, plus, GlobalFunction.OptRahu);
+            double MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(start + GlobalFunction.DayNumberOffset, plnnext, ref tend, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                MonDeg1 = MonDeg1 + calc.aaa(start) + calc.aac(start) - calc.aab(start, GlobalFunction.OptAyanamsaIndex);
+                MonDeg1 = MonDeg1 + calc.CalcAyanamsa(start) + calc.CalcNutation(start) - calc.CalcCustomAyanamsa(start, GlobalFunction.OptAyanamsaIndex);
             byte EndType = 0;
             days = days - 1;
             dhere = MonDeg1;
@@ -326,7 +326,7 @@ namespace DallaRa
                 MonDeg1 = Astronomy.abb(MonDeg1 - 1, 360);
             while (arg < ctr)
             {
-                calc.abl(plnnext, days + 1, ref EndType, ref deg, ref foo);
+                calc.CalcRetroLag(plnnext, days + 1, ref EndType, ref deg, ref foo);
                 if (RetroFlag && RasiNakFlag > 2)
                 {
                     ResDeg[arg] = foo; ResEr[arg] = deg;
@@ -338,14 +338,14 @@ namespace DallaRa
                 }
                 if (EndType == 1)
                 {
-                    MonDeg1 = calc.abn(MonDeg1, RasiNakFlag);
+                    MonDeg1 = calc.DegUpNormalize(MonDeg1, RasiNakFlag);
                     while ((((foo - MonDeg1) > 0 && (foo - MonDeg1) < 180) || ((foo - MonDeg1) < -180)) && (((dhere - MonDeg1) < 0 && (dhere - MonDeg1) > -180) || ((dhere - MonDeg1) > 180)) || (((plnnext == 3) || (plnnext == 6)) && (deg - start) > 90))
                     {
-                        calc.abp(days, dhere, deg, foo, ref start, MonDeg1, plnnext);
+                        calc.FindDegreeDay(days, dhere, deg, foo, ref start, MonDeg1, plnnext);
                         ResDeg[arg] = MonDeg1; ResEr[arg] = start;
                         if ((plnnext == 3) || (plnnext == 6)) { dhere = MonDeg1; days = start; }
                         Retro[arg] = (byte)EndType; arg++;
-                        MonDeg1 = calc.abn(MonDeg1, RasiNakFlag);
+                        MonDeg1 = calc.DegUpNormalize(MonDeg1, RasiNakFlag);
                         if (arg >= ctr) break;
                     }
                     if (arg < ctr)
@@ -357,13 +357,13 @@ namespace DallaRa
                 }
                 else
                 {
-                    MonDeg1 = calc.abm(MonDeg1, RasiNakFlag);
+                    MonDeg1 = calc.DegNormalize(MonDeg1, RasiNakFlag);
                     while ((((foo - MonDeg1) < 0 && (foo - MonDeg1) > -180) || ((foo - MonDeg1) > 180)) && (((dhere - MonDeg1) > 0 && (dhere - MonDeg1) < 180) || ((dhere - MonDeg1) < -180)))
                     {
-                        calc.abp(days, dhere, deg, foo, ref start, MonDeg1, plnnext);
+                        calc.FindDegreeDay(days, dhere, deg, foo, ref start, MonDeg1, plnnext);
                         ResDeg[arg] = MonDeg1; ResEr[arg] = start; Retro[arg] = (byte)EndType;
                         arg++;
-                        MonDeg1 = calc.abm(MonDeg1, RasiNakFlag);
+                        MonDeg1 = calc.DegNormalize(MonDeg1, RasiNakFlag);
                         if (arg >= ctr) break;
                     }
                     if (arg < ctr)
@@ -390,17 +390,17 @@ namespace DallaRa
             double tmp = 0;
             short arg = 0;
             if (plnnext == 0)
-                MonDeg1 = calc.zz(days);
+                MonDeg1 = calc.CalcHouseCusps(days);
             else
-                MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
+                MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                MonDeg1 = MonDeg1 + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                MonDeg1 = MonDeg1 + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
             double prn = Astronomy.abb(MonDeg1 - 0.1, 360);
             for (; arg < ctr; arg++)
             {
                 prn = nextnum2(prn, RasiNakFlag);
                 ResDeg[arg] = prn;
-                calc.abp(start, MonDeg1, dhere, foo, ref days, prn, plnnext);
+                calc.FindDegreeDay(start, MonDeg1, dhere, foo, ref days, prn, plnnext);
                 ResEr[arg] = days;
                 start = days;
                 MonDeg1 = prn;
@@ -441,15 +441,15 @@ namespace DallaRa
             int plus = 1;
             double tmp = 0;
             short arg = 0;
-            MonDeg1 = GlobalFunction.aii.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
+            MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                MonDeg1 = MonDeg1 + calc.aaa(days) + calc.aac(days) - calc.aab(days, GlobalFunction.OptAyanamsaIndex);
+                MonDeg1 = MonDeg1 + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
             double prn = Astronomy.abb(MonDeg1 + 0.1, 360);
             for (; arg < ctr; arg++)
             {
                 prn = nextnum1(prn, RasiNakFlag);
                 ResDeg[arg] = prn;
-                calc.abp(start, MonDeg1, dhere, foo, ref days, prn, plnnext);
+                calc.FindDegreeDay(start, MonDeg1, dhere, foo, ref days, prn, plnnext);
                 ResEr[arg] = days;
                 start = days;
                 MonDeg1 = prn;
@@ -513,7 +513,7 @@ namespace DallaRa
             days = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
             Mercdeg = 0;
             X10 = 0;
-            byte retro = calc.aag(days, PlnNo, ref Mercdeg);
+            byte retro = calc.CalcCombustionAt(days, PlnNo, ref Mercdeg);
             if (retro == 1)
                 X10 = 25;
             days = calc.FirstAproxDayNum(days - X10, PlnNo);
@@ -523,7 +523,7 @@ namespace DallaRa
             {
                 days = calc.NextRiseSet(days, PlnNo);
                 pdayNum[i] = days;
-                pRetroFlag[i] = calc.zm[PlnNo];
+                pRetroFlag[i] = calc.eveningPhase[PlnNo];
             }
         }
 
@@ -554,7 +554,7 @@ namespace DallaRa
                     GulikKalEnd[DayOfMonth] = GulikKalStart[DayOfMonth] + fr / 8;
                     pDate[DayOfMonth] = (byte)piday.Day;
                     pDay[DayOfMonth] = (byte)(j - 1);
-                    piday = calc.abi(piday, 1);
+                    piday = calc.AddDaystoDate(piday, 1);
                 }
             }
             catch (Exception e)

@@ -90,7 +90,7 @@ namespace DallaRa
             gola = (short)(sunLongitude / 180 + 1);
             season = (short)(Astronomy.abb(sunLongitude + 90, 360) / 60 + 1);
             day = (short)(Astronomy.abb(t5 + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
-            a.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref s, ref ms);
+            a.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref s, ref ms);
             sunDegree = a.CalcDegreePanchang(1, t5);
             moonDegree = a.CalcDegreePanchang(2, t5);
             TmType tt; tt = new TmType();

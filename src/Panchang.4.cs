@@ -21,13 +21,13 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    GlobalFunction.ActiveSet.Dayan = GetAstronomy.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
-                    AscDeg = GetAstronomy.zz(MyDateTime) + GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime) - GlobalFunction.ActiveSet.Dayan;
+                    GlobalFunction.ActiveSet.Dayan = GetAstronomy.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                    AscDeg = GetAstronomy.CalcHouseCusps(MyDateTime) + GetAstronomy.CalcAyanamsa(MyDateTime) + GetAstronomy.CalcNutation(MyDateTime) - GlobalFunction.ActiveSet.Dayan;
                 }
                 else
                 {
-                    GlobalFunction.ActiveSet.Dayan = GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime);
-                    AscDeg = GetAstronomy.zz(MyDateTime);
+                    GlobalFunction.ActiveSet.Dayan = GetAstronomy.CalcAyanamsa(MyDateTime) + GetAstronomy.CalcNutation(MyDateTime);
+                    AscDeg = GetAstronomy.CalcHouseCusps(MyDateTime);
                 }
                 for (Int16 LoopVar = 1; LoopVar < 20; LoopVar++)
                 {
@@ -55,13 +55,13 @@ namespace DallaRa
                     MyDateTime = MyDateTime + Diff;
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        GlobalFunction.ActiveSet.Dayan = GetAstronomy.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
-                        AscDeg = GetAstronomy.zz(MyDateTime) + GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime) - GlobalFunction.ActiveSet.Dayan;
+                        GlobalFunction.ActiveSet.Dayan = GetAstronomy.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+                        AscDeg = GetAstronomy.CalcHouseCusps(MyDateTime) + GetAstronomy.CalcAyanamsa(MyDateTime) + GetAstronomy.CalcNutation(MyDateTime) - GlobalFunction.ActiveSet.Dayan;
                     }
                     else
                     {
-                        GlobalFunction.ActiveSet.Dayan = GetAstronomy.aaa(MyDateTime) + GetAstronomy.aac(MyDateTime);
-                        AscDeg = GetAstronomy.zz(MyDateTime);
+                        GlobalFunction.ActiveSet.Dayan = GetAstronomy.CalcAyanamsa(MyDateTime) + GetAstronomy.CalcNutation(MyDateTime);
+                        AscDeg = GetAstronomy.CalcHouseCusps(MyDateTime);
                     }
                 }
             }
@@ -90,8 +90,8 @@ namespace DallaRa
             pMoonSet = new Hashtable();
             try
             {
-                GetAstronomy.abe(piday.Year);
-                TotalIndex = GetAstronomy.zo[piday.Month];
+                GetAstronomy.GregorianCalendar(piday.Year);
+                TotalIndex = GetAstronomy.daysInMonth[piday.Month];
                 Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
                 double Days = 0;
                 GlobalFunction.ActiveSet.OptSunRise = false;
@@ -106,14 +106,14 @@ namespace DallaRa
                    
                     pDayArr.Add(Index, piday.DateToStr());
 
-                    GetAstronomy.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref piMoonRise, ref piMoonSet);
+                    GetAstronomy.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref piMoonRise, ref piMoonSet);
                     pMoonRise.Add(Index, piMoonRise);  
                     
                     pSunRise.Add(Index, GetAstronomy.SunRise(Days));
                     pMoonSet.Add(Index, piMoonSet);                    
                     pSunSet.Add(Index, GetAstronomy.SunSet(Days));
                     
-                    piday = GetAstronomy.abi(piday, 1);
+                    piday = GetAstronomy.AddDaystoDate(piday, 1);
                 }
             }
             catch (Exception)
@@ -181,8 +181,8 @@ namespace DallaRa
 
             try
             {
-                GetAstronomy.abe(piday.Year);
-                Int32 TotalIndex = GetAstronomy.zo[piday.Month];
+                GetAstronomy.GregorianCalendar(piday.Year);
+                Int32 TotalIndex = GetAstronomy.daysInMonth[piday.Month];
                 Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
                 for (Index = 0; Index < TotalDaysOfMonth; Index++)
                 {
@@ -423,7 +423,7 @@ namespace DallaRa
                     }                       
                     else
                         pREnding.Add(anRetVal, 0);
-                    piday = GetAstronomy.abi(piday, 1);
+                    piday = GetAstronomy.AddDaystoDate(piday, 1);
                     if (Index1 > anRetVal) anRetVal = Index1;
                     anRetVal += 1;
                 }
@@ -470,8 +470,8 @@ namespace DallaRa
 
             try
             {
-                GetAstronomy.abe(piday.Year);
-                Int32 TotalIndex = GetAstronomy.zo[piday.Month];
+                GetAstronomy.GregorianCalendar(piday.Year);
+                Int32 TotalIndex = GetAstronomy.daysInMonth[piday.Month];
                 Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
 
                 GlobalFunction.ActiveSet.OptSunRise = false;
@@ -525,7 +525,7 @@ namespace DallaRa
                     pYamKalStart.Add(Index, YamKalVal);
                     pYamKalEnd.Add(Index, ynk);
 
-                    piday = GetAstronomy.abi(piday, 1);
+                    piday = GetAstronomy.AddDaystoDate(piday, 1);
                 }
 
                 GlobalFunction.OptCalculationMode = NewCal;
@@ -551,8 +551,8 @@ namespace DallaRa
             Double Days = 0;
             Int32 TotalIndex;
 
-            GetAstronomy.abe(piday.Year);
-            TotalIndex = GetAstronomy.zo[piday.Month];
+            GetAstronomy.GregorianCalendar(piday.Year);
+            TotalIndex = GetAstronomy.daysInMonth[piday.Month];
             Int32 TotalDaysOfMonth = TotalIndex - piday.Day + 1;
 
             GlobalFunction.ActiveSet.OptSunRise = false;
@@ -568,9 +568,9 @@ namespace DallaRa
             Days = GetAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
             pAyanIndex = GetAstronomy.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                pAyanDeg = GetAstronomy.aab(Days, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = GetAstronomy.CalcCustomAyanamsa(Days, GlobalFunction.OptAyanamsaIndex);
             else
-                pAyanDeg = GetAstronomy.aaa(Days) + GetAstronomy.aac(Days);
+                pAyanDeg = GetAstronomy.CalcAyanamsa(Days) + GetAstronomy.CalcNutation(Days);
 
             for (Index = 0; Index < TotalDaysOfMonth; Index++)
             {
@@ -588,7 +588,7 @@ namespace DallaRa
                     Rash[index2 - 1] = GetAstronomy.abh(piday, (UInt16)index2);
                 }
                 pRashiArr.Add(Index, Rash);
-                piday = GetAstronomy.abi(piday, 1);
+                piday = GetAstronomy.AddDaystoDate(piday, 1);
             }
 
             GlobalFunction.OptCalculationMode = NewCal;

@@ -68,8 +68,8 @@ namespace DallaRa
             {
                 // abe is called with the year before zo is read. The loop then runs zo[Month] -
                 // Day + 1 times: starting on day 20 with zo giving 30, there are 11 passes.
-                pSwe.abe(piday.Year);
-                daysCount = pSwe.zo[piday.Month] - piday.Day + 1;
+                pSwe.GregorianCalendar(piday.Year);
+                daysCount = pSwe.daysInMonth[piday.Month] - piday.Day + 1;
 
 
                 for (int i = 0; i < daysCount; i++)
@@ -307,7 +307,7 @@ namespace DallaRa
                     added = added2;
 
                     // piday is moved on via abi for the next pass.
-                    piday = pSwe.abi(piday, 1);
+                    piday = pSwe.AddDaystoDate(piday, 1);
 
                     // added1 is not reset per date, but after each date added ends above it, so
                     // only rows opened on the current date can raise the counter.
@@ -392,8 +392,8 @@ namespace DallaRa
 
             try
             {
-                pSwe.abe(piday.Year);
-                daysCount = pSwe.zo[piday.Month] - piday.Day + 1;
+                pSwe.GregorianCalendar(piday.Year);
+                daysCount = pSwe.daysInMonth[piday.Month] - piday.Day + 1;
 
 
                 for (int i = 0; i < daysCount; i++)
@@ -568,7 +568,7 @@ namespace DallaRa
                     // abj takes latitude, longitude and the date and returns through AdjYear and
                     // DayInfo the strings stored as moonrise and moonset. The two locals are
                     // reused for every date.
-                    pSwe.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref AdjYear, ref DayInfo);
+                    pSwe.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref AdjYear, ref DayInfo);
                     pMoonRise.Add(added, AdjYear);
                     pMoonSet.Add(added, DayInfo);
 
@@ -762,7 +762,7 @@ namespace DallaRa
 
                     // The row counter then resumes past the highest row any of the element loops
                     // opened for this date.
-                    piday = pSwe.abi(piday, 1);
+                    piday = pSwe.AddDaystoDate(piday, 1);
 
                     if (added1 > added)
                     {
@@ -795,8 +795,8 @@ namespace DallaRa
             int daysCount;
             double tob;
 
-            pSwe.abe(piday.Year);
-            daysCount = pSwe.zo[piday.Month] - piday.Day + 1;
+            pSwe.GregorianCalendar(piday.Year);
+            daysCount = pSwe.daysInMonth[piday.Month] - piday.Day + 1;
 
             GlobalFunction.ActiveSet.OptSunRise = false;
             GlobalFunction.Lmt1 = 10964.0D;
@@ -810,9 +810,9 @@ namespace DallaRa
             // A positive OptAyanamsaIndex selects aab with that index; otherwise the ayanamsa is
             // aaa plus aac.
             if (GlobalFunction.OptAyanamsaIndex > 0)
-                pAyanDeg = pSwe.aab(tob, GlobalFunction.OptAyanamsaIndex);
+                pAyanDeg = pSwe.CalcCustomAyanamsa(tob, GlobalFunction.OptAyanamsaIndex);
             else
-                pAyanDeg = pSwe.aaa(tob) + pSwe.aac(tob);
+                pAyanDeg = pSwe.CalcAyanamsa(tob) + pSwe.CalcNutation(tob);
 
             double[] tt = new double[4];
 
@@ -840,27 +840,27 @@ namespace DallaRa
                             if (GlobalFunction.OptRahu)
                             {
                                 if (i == 8)
-                                    pPlanetDeg[i] = pSwe.zx((byte)8, tob, ref tt);
+                                    pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)8, tob, ref tt);
                                 else
-                                    pPlanetDeg[i] = Astronomy.abb(pSwe.zx((byte)8, tob, ref tt) - 180, 360);
+                                    pPlanetDeg[i] = Astronomy.abb(pSwe.CalcDegreeWithSpeed((byte)8, tob, ref tt) - 180, 360);
                             }
                             else
                             {
                                 if (i == 8)
-                                    pPlanetDeg[i] = pSwe.zx((byte)9, tob, ref tt);
+                                    pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)9, tob, ref tt);
                                 else
-                                    pPlanetDeg[i] = Astronomy.abb(pSwe.zx((byte)9, tob,ref tt) - 180, 360);
+                                    pPlanetDeg[i] = Astronomy.abb(pSwe.CalcDegreeWithSpeed((byte)9, tob,ref tt) - 180, 360);
                             }
                         }
                         else
                         {
-                            pPlanetDeg[i] = pSwe.zx((byte)i, tob, ref tt);
+                            pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)i, tob, ref tt);
                         }
                     
                         // With a selected index, each position gains aaa + aac and loses aab,
                         // swapping the default correction for the selected one.
                         if (GlobalFunction.OptAyanamsaIndex > 0)
-                            pPlanetDeg[i] = pPlanetDeg[i] + pSwe.aaa(tob) + pSwe.aac(tob) - pSwe.aab(tob, GlobalFunction.OptAyanamsaIndex);
+                            pPlanetDeg[i] = pPlanetDeg[i] + pSwe.CalcAyanamsa(tob) + pSwe.CalcNutation(tob) - pSwe.CalcCustomAyanamsa(tob, GlobalFunction.OptAyanamsaIndex);
                     
                     }
                     // The sign is the 0-based 30-degree part, and the remainder is the degree
@@ -872,7 +872,7 @@ namespace DallaRa
                 pPlanetDegArr.Add(j, pPlanetDegMin);
                 pRashiArr.Add(j, pRashiDeg);
 
-                piday = pSwe.abi(piday, 1);
+                piday = pSwe.AddDaystoDate(piday, 1);
             }
 
             // The saved calculation mode is put back so later callers see the setting they had.

@@ -43,8 +43,8 @@ namespace DallaRa
 			
 			int i = 0;
 			double jd = 0;
-			calc.abe(piday.Year);
-			int temp = calc.zo[piday.Month];
+			calc.GregorianCalendar(piday.Year);
+			int temp = calc.daysInMonth[piday.Month];
 			
 			// Mdays counts the start day itself: a start day of 10 and a value of 31 read from zo
 			// give 22 passes.
@@ -71,9 +71,9 @@ namespace DallaRa
 			// A positive index picks aab's value for that index, and zero picks the sum aaa + aac;
 			// the per-planet correction below switches between the same two choices.
 			if (GlobalFunction.OptAyanamsaIndex > 0)
-				pAyanDeg = calc.aab(jd, GlobalFunction.OptAyanamsaIndex);
+				pAyanDeg = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
 			else
-				pAyanDeg = calc.aaa(jd) + calc.aac(jd);
+				pAyanDeg = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 			
 			double[] PAry = new double[4];
 			
@@ -107,22 +107,22 @@ namespace DallaRa
 						if (GlobalFunction.OptRahu)
 						{
                             if (j == 8)
-                                p[j] = calc.zx(8, jd, ref PAry);
+                                p[j] = calc.CalcDegreeWithSpeed(8, jd, ref PAry);
                             else
-                                p[j] = Astronomy.abb(calc.zx(8, jd, ref PAry) - 180, 360);
+                                p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, jd, ref PAry) - 180, 360);
 						}
 						else if (j == 8)
-                            p[j] = calc.zx(9, jd, ref PAry);
+                            p[j] = calc.CalcDegreeWithSpeed(9, jd, ref PAry);
                         else
-                            p[j] = Astronomy.abb(calc.zx(9, jd, ref PAry) - 180, 360);
+                            p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, jd, ref PAry) - 180, 360);
 					}
 					else
-                        p[j] = calc.zx((byte)j, jd, ref PAry);
+                        p[j] = calc.CalcDegreeWithSpeed((byte)j, jd, ref PAry);
 
 					// With a chosen index, aaa + aac is added back to the position and aab for
 					// that index is taken off, swapping one correction for the other.
 					if (GlobalFunction.OptAyanamsaIndex > 0)
-						p[j] = p[j] + calc.aaa(jd) + calc.aac(jd) - calc.aab(jd, GlobalFunction.OptAyanamsaIndex);
+						p[j] = p[j] + calc.CalcAyanamsa(jd) + calc.CalcNutation(jd) - calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
 					
 					// xNak is the 0-based 30-degree sign and xAns the 1-based segment of 40/3
 					// degrees: p = 75.5 gives sign 2 and segment floor(5.6625) + 1 = 6. xNL sends
@@ -144,7 +144,7 @@ namespace DallaRa
 				pSubLordArr.Add(i, SubLord);
 				
 				// abi(piday, 1) moves to the next date, and the next pass recomputes jd from it.
-				piday = calc.abi(piday, 1);
+				piday = calc.AddDaystoDate(piday, 1);
 			}
 			GlobalFunction.OptCalculationMode = OldMode;
 		}
@@ -176,8 +176,8 @@ namespace DallaRa
 			
 			int i = 0;
 			double jd = 0;
-			calc.abe(piday.Year);
-			int temp = calc.zo[piday.Month];
+			calc.GregorianCalendar(piday.Year);
+			int temp = calc.daysInMonth[piday.Month];
 			
 			int Mdays = temp - piday.Day + 1;
 			GlobalFunction.ActiveSet.OptSunRise = false;
@@ -193,9 +193,9 @@ namespace DallaRa
 
             byte OptAyanamsaIndex = (byte)calc.GetAyanamsaIndex(pOptAyanamsaName);
 			if (OptAyanamsaIndex > 0)
-				pAyanDeg = calc.aab(jd, OptAyanamsaIndex);
+				pAyanDeg = calc.CalcCustomAyanamsa(jd, OptAyanamsaIndex);
 			else
-				pAyanDeg = calc.aaa(jd) + calc.aac(jd);
+				pAyanDeg = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 			
 			double[] PAry = new double[4];
 			
@@ -222,21 +222,21 @@ namespace DallaRa
 						if (GlobalFunction.OptRahu)
 						{
                             if (j == 8)
-                                p[j] = calc.zx(8, jd, ref PAry);
+                                p[j] = calc.CalcDegreeWithSpeed(8, jd, ref PAry);
                             else
-                                p[j] = Astronomy.abb(calc.zx(8, jd, ref PAry) - 180, 360);
+                                p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, jd, ref PAry) - 180, 360);
 						}
 						else if (j == 8)
-                            p[j] = calc.zx(9, jd, ref PAry);
+                            p[j] = calc.CalcDegreeWithSpeed(9, jd, ref PAry);
                         else
-                            p[j] = Astronomy.abb(calc.zx(9, jd, ref PAry) - 180, 360);
+                            p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, jd, ref PAry) - 180, 360);
 					}
 					else
-                        p[j] = calc.zx((byte)j, jd, ref PAry);
+                        p[j] = calc.CalcDegreeWithSpeed((byte)j, jd, ref PAry);
 
 					// Uses the local index from the name instead of the global one.
 					if (OptAyanamsaIndex > 0)
-						p[j] = p[j] + calc.aaa(jd) + calc.aac(jd) - calc.aab(jd, OptAyanamsaIndex);
+						p[j] = p[j] + calc.CalcAyanamsa(jd) + calc.CalcNutation(jd) - calc.CalcCustomAyanamsa(jd, OptAyanamsaIndex);
 					
 					xNak[j] = (byte) (System.Math.Floor((double) p[j] / 30) + 1 - 1);
 					xAns[j] = (byte) (System.Math.Floor((double) p[j] * 3 / 40) + 1);
@@ -251,7 +251,7 @@ namespace DallaRa
 				pNakLordArr.Add(i, xNL);
 				pSubLordArr.Add(i, SubLord);
 				
-				piday = calc.abi(piday, 1);
+				piday = calc.AddDaystoDate(piday, 1);
 			}
 			GlobalFunction.OptCalculationMode = OldMode;
 		}
@@ -268,11 +268,11 @@ namespace DallaRa
 			
 			double jd = 0, jd0 = 0, jd2 = 0;
 			TmType tm = GlobalFunction.ActiveSet.TOB;
-			calc.abe(piday.Year);
+			calc.GregorianCalendar(piday.Year);
 			
 			byte i = 0;
 			double temp;
-			int temp2 = calc.zo[piday.Month];
+			int temp2 = calc.daysInMonth[piday.Month];
 			int Mdays = temp2 - piday.Day + 1;
 			pDates = new string[Mdays];
 			pVal1 = new double[Mdays];
@@ -310,7 +310,7 @@ namespace DallaRa
 				temp = tm.Hour + tm.Minute / 60.0 + tm.Second / 3600.0 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
 				pVal3[i] = Astronomy.abb((jd + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
 				
-				piday = calc.abi(piday, 1);
+				piday = calc.AddDaystoDate(piday, 1);
 			}
 		}
 		
@@ -366,9 +366,9 @@ namespace DallaRa
 				
 				double Ayan = 0;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
-					Ayan = calc.aab(jd, GlobalFunction.OptAyanamsaIndex);
+					Ayan = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
 				else
-					Ayan = calc.aaa(jd) + calc.aac(jd);
+					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
 				pDeg[i] = Astronomy.abb(LonMH - Ayan, 360);
 				
@@ -429,9 +429,9 @@ namespace DallaRa
 				
 				double Ayan = 0;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
-					Ayan = calc.aab(jd, GlobalFunction.OptAyanamsaIndex);
+					Ayan = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
 				else
-					Ayan = calc.aaa(jd) + calc.aac(jd);
+					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
 				// Worked case: a sidereal time of 6 hours gives x1 = 90 and LonMH = 180, so MHS is
 				// pi and SnxDn and LatCos are about zero. The row then reads 180 degrees before
@@ -485,9 +485,9 @@ namespace DallaRa
 				
 				double Ayan = 0;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
-					Ayan = calc.aab(jd, GlobalFunction.OptAyanamsaIndex);
+					Ayan = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
 				else
-					Ayan = calc.aaa(jd) + calc.aac(jd);
+					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
 				pDeg[i] = Astronomy.abb((MHS + LatCos) * 57.2957795130824 - Ayan, 360);
 				SidTmBack = x2;
@@ -530,9 +530,9 @@ namespace DallaRa
 				
 				double Ayan = 0;
 				if (GlobalFunction.OptAyanamsaIndex > 0)
-					Ayan = calc.aab(jd, GlobalFunction.OptAyanamsaIndex);
+					Ayan = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
 				else
-					Ayan = calc.aaa(jd) + calc.aac(jd);
+					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
 				pDeg[i] = Astronomy.abb(LonMH - Ayan, 360);
 				x2 = x2 + (1 / 60.0) * 10;
@@ -553,8 +553,8 @@ namespace DallaRa
 			string SetStr = string.Empty;
 			short i = 0;
 			
-			calc.abe(piday.Year);
-			int temp = calc.zo[piday.Month];
+			calc.GregorianCalendar(piday.Year);
+			int temp = calc.daysInMonth[piday.Month];
 			int Mdays = temp - piday.Day + 1;
 			
 			pDayArr = new short[Mdays][];
@@ -583,7 +583,7 @@ namespace DallaRa
 					
 					pRiseSet[i][0] = calc.SunRise(jd);
 					pRiseSet[i][1] = calc.SunSet(jd);
-					piday = calc.abi(piday, 1);
+					piday = calc.AddDaystoDate(piday, 1);
 				}
 				
 			}
@@ -605,8 +605,8 @@ namespace DallaRa
 			TmType Dmmy = new TmType();
 			
 			
-			calc.abe(piday.Year);
-			int temp = calc.zo[piday.Month];
+			calc.GregorianCalendar(piday.Year);
+			int temp = calc.daysInMonth[piday.Month];
 			int Mdays = temp - piday.Day + 1;
 			
 			pDayArr = new short[Mdays][];
@@ -633,12 +633,12 @@ namespace DallaRa
                     pDayArr[i][1] = (short)Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 					
 					// RiseStr and SetStr are passed by ref and reused from one day to the next.
-					calc.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref RiseStr, ref SetStr);
+					calc.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref RiseStr, ref SetStr);
 					
 					pRiseSet[i][0] = RiseStr;
 					pRiseSet[i][1] = SetStr;
 					
-					piday = calc.abi(piday, 1);
+					piday = calc.AddDaystoDate(piday, 1);
 				}
 				
 			}
@@ -688,8 +688,8 @@ namespace DallaRa
 			int tithiPointer1 = 0, temptithiPointer = 0;
 			try
 			{
-				calc.abe(piday.Year);
-                int temp = calc.zo[piday.Month];
+				calc.GregorianCalendar(piday.Year);
+                int temp = calc.daysInMonth[piday.Month];
 				int Mdays = temp - piday.Day + 1;
 				
 				for (i = 0; i < Mdays; i++)
@@ -840,7 +840,7 @@ namespace DallaRa
 					
 					tithiPointer = temptithiPointer;
 					
-					piday = calc.abi(piday, 1);
+					piday = calc.AddDaystoDate(piday, 1);
 					
 					// tithiPointer1 is never reset, so it only wins when this date added extra
 					// rows. Adding one then gives the next free key: keys 0 and 1 used today make
@@ -893,8 +893,8 @@ namespace DallaRa
 			int tithiPointer1 = 0, temptithiPointer = 0;
 			try
 			{
-				calc.abe(piday.Year);
-				int temp = calc.zo[piday.Month];
+				calc.GregorianCalendar(piday.Year);
+				int temp = calc.daysInMonth[piday.Month];
 				int Mdays = temp - piday.Day + 1;
 				
 				for (i = 0; i < Mdays; i++)
@@ -969,7 +969,7 @@ namespace DallaRa
 					
 					tithiPointer = temptithiPointer;
 					
-					piday = calc.abi(piday, 1);
+					piday = calc.AddDaystoDate(piday, 1);
 					
 					// Same next-free-key rule as in CallTithiReport.
 					if (tithiPointer1 > tithiPointer)

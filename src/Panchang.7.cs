@@ -61,8 +61,8 @@ namespace DallaRa
                 // abe is called with the year before zo is indexed by month. The pass count runs
                 // from piday.Day to the month's last day inclusive; a 30-day month started on day
                 // 12 gives 30 - 12 + 1 = 19 passes.
-                astro.abe(piday.Year);
-                int daysInMonth = astro.zo[piday.Month];
+                astro.GregorianCalendar(piday.Year);
+                int daysInMonth = astro.daysInMonth[piday.Month];
                 int dayCount = daysInMonth - piday.Day + 1;
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
@@ -156,7 +156,7 @@ namespace DallaRa
                     rowIndex = dayStartRow;
                     // piday is replaced by abi(piday, 1), and Days uses the new value on the next
                     // pass.
-                    piday = astro.abi(piday, 1);
+                    piday = astro.AddDaystoDate(piday, 1);
                     if (lastRowIndex > rowIndex)
                     {
                         rowIndex = lastRowIndex;
@@ -202,8 +202,8 @@ namespace DallaRa
             int dayStartRow = 0;
             try
             {
-                astro.abe(piday.Year);
-                int daysInMonth = astro.zo[piday.Month];
+                astro.GregorianCalendar(piday.Year);
+                int daysInMonth = astro.daysInMonth[piday.Month];
                 int dayCount = daysInMonth - piday.Day + 1;
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
@@ -316,7 +316,7 @@ namespace DallaRa
                         pKEnding.Add(rowIndex, 0);
                     }
                     rowIndex = dayStartRow;
-                    piday = astro.abi(piday, 1);
+                    piday = astro.AddDaystoDate(piday, 1);
                     if (lastRowIndex > rowIndex)
                     {
                         rowIndex = lastRowIndex;
@@ -359,8 +359,8 @@ namespace DallaRa
             int dayStartRow = 0;
             try
             {
-                astro.abe(piday.Year);
-                int daysInMonth = astro.zo[piday.Month];
+                astro.GregorianCalendar(piday.Year);
+                int daysInMonth = astro.daysInMonth[piday.Month];
                 int dayCount = daysInMonth - piday.Day + 1;
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
@@ -438,7 +438,7 @@ namespace DallaRa
                         pREnding.Add(rowIndex, 0);
                     }
                     rowIndex = dayStartRow;
-                    piday = astro.abi(piday, 1);
+                    piday = astro.AddDaystoDate(piday, 1);
                     if (lastRowIndex > rowIndex)
                     {
                         rowIndex = lastRowIndex;
@@ -515,8 +515,8 @@ namespace DallaRa
             int punjabiDate = 0;
             try
             {
-                astro.abe(piday.Year);
-                int daysInMonth = astro.zo[piday.Month];
+                astro.GregorianCalendar(piday.Year);
+                int daysInMonth = astro.daysInMonth[piday.Month];
                 int dayCount = daysInMonth - piday.Day + 1;
                 // previousPaksh and currentMonth carry the paksha and month from row to row within
                 // a date. The later loops copy them into rows that the tithi loop did not open.
@@ -628,7 +628,7 @@ namespace DallaRa
                     pDayDuration.Add(rowIndex, dayDuration);
                     // abj fills moonRise and moonSet through ref for piday at the active latitude
                     // and longitude, and the strings are stored as returned.
-                    astro.abj(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref moonRise, ref moonSet);
+                    astro.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref moonRise, ref moonSet);
                     pMoonRise.Add(rowIndex, moonRise);
                     pMoonSet.Add(rowIndex, moonSet);
                     // Each element keeps its own search cursor copied from atw here. Moving atw
@@ -949,7 +949,7 @@ namespace DallaRa
                     }
                     // After all columns, the next date starts past the larger of the first row and
                     // lastRowIndex.
-                    piday = astro.abi(piday, 1);
+                    piday = astro.AddDaystoDate(piday, 1);
                     if (lastRowIndex > rowIndex)
                     {
                         rowIndex = lastRowIndex;

@@ -74,7 +74,7 @@ namespace DallaRa
             try
             {
                 ai.GregorianCalendar(piday.Year);
-                int l1 = ai.mTransitionDayTable[(int)piday.Month];
+                int l1 = ai.daysInMonth[(int)piday.Month];
                 int l6 = l1 - piday.Day + 1;
                 short l9 = 0;
                 short l7 = 0;
@@ -88,12 +88,12 @@ namespace DallaRa
                     bz = ai.TimeNum(by) - ai.TimeNum(bx);
                     SunDeg = ai.CalcDegreePanchang((int)1, atw);
                     MonDeg = ai.CalcDegreePanchang((int)2, atw);
-                    tithiIdx = (short)Math.Floor(Astronomy.Div360(MonDeg - SunDeg, 360d) / 12d);
-                    cf = (short)Math.Floor(Astronomy.Div360(MonDeg, 360d) * 3d / 40d);
-                    cb = (short)Math.Floor(Astronomy.Div360(MonDeg + SunDeg, 360d) * 3d / 40d);
-                    cc = (short)Math.Floor(Astronomy.Div360(MonDeg - SunDeg, 360d) / 6d);
+                    tithiIdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                    cf = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                    cb = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
+                    cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
                     aue = (short)((tithiIdx % 15) + 1);
-                    auf = (short)Astronomy.Div360(cf + 1d, 27d);
+                    auf = (short)Astronomy.abb(cf + 1d, 27d);
                     l5 = cf;
                     if (l5 > 20)
                     {
@@ -126,7 +126,7 @@ namespace DallaRa
                     }
                     auh = (short)(cc + 1);
 
-                    cc = (short)Math.Floor(Astronomy.Div360(MonDeg - SunDeg, 360d) / 6d);
+                    cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
                     cc = (short)((cc + 1) % 60);
 
                     if (cc == 0)
@@ -142,7 +142,7 @@ namespace DallaRa
                         cc = (short)((cc - 1) % 7);
                     }
                     aui = (short)(cc + 1);
-                    cc = (short)Math.Floor(Astronomy.Div360(MonDeg - SunDeg, 360d) / 6d);
+                    cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
 
                     auz = CalcAdhikFlag(ref pd, MonDeg, SunDeg, atw);
 
@@ -154,10 +154,10 @@ namespace DallaRa
                     ava++;
 
                     auv = auu - 135;
-                    avc = (short)Astronomy.Div360(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     short lt = 0;
                     lt = (short)(l5 - (avc * 4));
-                    lt = (short)Astronomy.Div360(lt, 28d);
+                    lt = (short)Astronomy.abb(lt, 28d);
                     pJainYoga.Add(row, lt);
 
                     //''===========================  Punjabi Tithi
@@ -168,7 +168,7 @@ namespace DallaRa
                     ltb = atw + 2.4d / 24d;
                     SunDeg = ai.CalcDegreePanchang((int)1, ltb);
                     MonDeg = ai.CalcDegreePanchang((int)2, ltb);
-                    cn = (short)Math.Floor(Astronomy.Div360(MonDeg - SunDeg, 360d) / 12d);
+                    cn = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
                     l4 = (short)((cn % 15) + 1);
                     //' jain tithi
                     pJainTithi.Add(row, l4);
@@ -183,7 +183,7 @@ namespace DallaRa
                     pSunSet.Add(row, by);
                     pDay.Add(row, avc);
                     pDayDuration.Add(row, bz);
-                    ai.CaltThreeTime(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref mr, ref ms);
+                    ai.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref mr, ref ms);
                     pMoonRise.Add(row, mr);
                     pMoonSet.Add(row, ms);
                     auo = atw;
@@ -192,7 +192,7 @@ namespace DallaRa
                     aum = atw;
                     auj = atw - 0.00001d;
 
-                    transitIdx = Astronomy.Div360(tithiIdx + 1d, 30d);
+                    transitIdx = Astronomy.abb(tithiIdx + 1d, 30d);
                     pd = CalculateTransit(auo, transitIdx * 12d, 3, 1);
                     auo = axf(ref pd);
                     pPaksh.Add(row, ava - 1);
@@ -209,7 +209,7 @@ namespace DallaRa
                         pTithiEnding.Add(row, auo);
                         atw = pd;
                         prevIdx = transitIdx;
-                        transitIdx = Astronomy.Div360(transitIdx + 1d, 30d);
+                        transitIdx = Astronomy.abb(transitIdx + 1d, 30d);
                         pd = CalculateTransit(atw, transitIdx * 12d, 3, 1);
                         auo = axf(ref pd);
                         if (pd >= atx)
@@ -248,7 +248,7 @@ namespace DallaRa
 
                     //"------------------------------  Nakshtra -------------------------------
                     pNakshatra.Add(row, auf - 1);
-                    transitIdx = Astronomy.Div360(cf + 1d, 27d);
+                    transitIdx = Astronomy.abb(cf + 1d, 27d);
                     pd = CalculateTransit(aul, transitIdx * 40d / 3d, 2, 1);
                     aul = axf(ref pd);
                     if (pd >= atx)
@@ -260,7 +260,7 @@ namespace DallaRa
                         axe(ref aul);
                         pNEnding.Add(row, aul);
                         atw = pd;
-                        transitIdx = Astronomy.Div360(transitIdx + 1d, 27d);
+                        transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
                         auf = (short)transitIdx;
                         if (auf == 0)
                         {
@@ -287,7 +287,7 @@ namespace DallaRa
                     row = l2;
 
                     // "-------------------------- Yoga -----------------------------
-                    transitIdx = Astronomy.Div360(cb + 1d, 27d);
+                    transitIdx = Astronomy.abb(cb + 1d, 27d);
                     pd = CalculateTransit(auk, transitIdx * 40d / 3d, 4, 1);
                     auk = axf(ref pd);
                     aug = (short)transitIdx;
@@ -306,7 +306,7 @@ namespace DallaRa
                         pYEnding.Add(row, auk);
 
                         atw = pd;
-                        transitIdx = Astronomy.Div360(transitIdx + 1d, 27d);
+                        transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
                         pd = CalculateTransit(atw, transitIdx * 40d / 3d, 4, 1);
                         auk = axf(ref pd);
                         if (pd >= atx)
@@ -332,7 +332,7 @@ namespace DallaRa
                     }
                     row = l2;
 
-                    transitIdx = Astronomy.Div360(cc + 1d, 60d);
+                    transitIdx = Astronomy.abb(cc + 1d, 60d);
                     pd = CalculateTransit(aum, transitIdx * 6d, 3, 1);
                     aum = axf(ref pd);
 
@@ -366,7 +366,7 @@ namespace DallaRa
                     }
                     auh = (short)(aui + 1);
 
-                    transitIdx = Astronomy.Div360(transitIdx + 1d, 60d);
+                    transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
                     pd = CalculateTransit(atw, transitIdx * 6d, 3, 1);
                     aum = axf(ref pd);
 
@@ -405,7 +405,7 @@ namespace DallaRa
                         }
                         auh = (short)(aui + 1);
 
-                        transitIdx = Astronomy.Div360(transitIdx + 1d, 60d);
+                        transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
                         pd = CalculateTransit(atw, transitIdx * 6d, 3, 1);
 
                         aum = axf(ref pd);
@@ -432,7 +432,7 @@ namespace DallaRa
                     row = l2;
 
                     //'Rashi
-                    transitIdx = Astronomy.Div360(auw, 12d);
+                    transitIdx = Astronomy.abb(auw, 12d);
                     pd = CalculateTransit(auj, transitIdx * 30d, 2, 1);
                     auj = axf(ref pd);
                     int l15 = 0;
@@ -457,7 +457,7 @@ namespace DallaRa
                         pREnding.Add(row, 0);
                     }
 
-                    piday = ai.abi(piday, 1);
+                    piday = ai.AddDaystoDate(piday, 1);
                     if (l3 > row)
                     {
                         row = l3;
@@ -473,7 +473,7 @@ namespace DallaRa
         private short CalcAdhikFlag(ref double monthNum, double moonDeg, double sunDeg, double startTime)
         {
             double tp = 0;
-            monthNum = Astronomy.Div360(moonDeg - sunDeg, 360d);
+            monthNum = Astronomy.abb(moonDeg - sunDeg, 360d);
             if (monthNum >= 180)
             {
                 monthNum = monthNum - 360d;
@@ -484,7 +484,7 @@ namespace DallaRa
 
             double time = startTime;
             ayd(ref time, ref monthNum);
-            tp = Astronomy.Div360(monthNum, 30d);
+            tp = Astronomy.abb(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
             auz = 0;
@@ -493,14 +493,14 @@ namespace DallaRa
                 shift = -360;
                 double savedTime = time;
                 ayd(ref time, ref shift);
-                if (Astronomy.Div360(shift, 30d) > 27)
+                if (Astronomy.abb(shift, 30d) > 27)
                 {
                     auz = 1;
                 }
                 time = savedTime;
                 shift = 360d;
                 ayd(ref time, ref shift);
-                if (Astronomy.Div360(shift, 30d) > 27)
+                if (Astronomy.abb(shift, 30d) > 27)
                 {
                     auz = (short)(auz + 3);
                 }
@@ -510,7 +510,7 @@ namespace DallaRa
                 shift = 360;
                 double savedTime = time;
                 ayd(ref time, ref shift);
-                if (Astronomy.Div360(shift, 30d) < 3)
+                if (Astronomy.abb(shift, 30d) < 3)
                 {
                     auz = 2;
                 }
@@ -523,10 +523,10 @@ namespace DallaRa
             double tp = 0;
             double shift; double time; double savedTime;
             short dt = 0;
-            monthNum = Astronomy.Div360(moonDeg - sunDeg, 360d);
+            monthNum = Astronomy.abb(moonDeg - sunDeg, 360d);
             time = startTime;
             ayd(ref time, ref monthNum);
-            tp = Astronomy.Div360(monthNum, 30d);
+            tp = Astronomy.abb(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
             dt = 0;
@@ -536,7 +536,7 @@ namespace DallaRa
                 savedTime = time;
 
                 ayd(ref time, ref shift);
-                if (Astronomy.Div360(shift, 30d) > 27)
+                if (Astronomy.abb(shift, 30d) > 27)
                 {
                     dt = 1;
                 }
@@ -546,7 +546,7 @@ namespace DallaRa
                 shift = 360;
                 savedTime = time;
                 ayd(ref time, ref shift);
-                if (Astronomy.Div360(shift, 30d) < 3d)
+                if (Astronomy.abb(shift, 30d) < 3d)
                 {
                     dt = 2;
                 }
@@ -554,7 +554,7 @@ namespace DallaRa
                 time = savedTime;
                 shift = -360;
                 ayd(ref time, ref shift);
-                if (Astronomy.Div360(shift, 30d) < 3d)
+                if (Astronomy.abb(shift, 30d) < 3d)
                 {
                     dt = (short)(dt + 3);
                 }
@@ -663,13 +663,13 @@ namespace DallaRa
             {
                 if (PlnNo == 8 | PlnNo == 9)
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12.0d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27.0d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12.0d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27.0d));
                 }
                 else
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12.0d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27.0d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12.0d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27.0d));
                 }
                 l2 = 0;
             }
@@ -683,7 +683,7 @@ namespace DallaRa
                     }
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
-                    pDeg[(object)l1] = Astronomy.Div360(Convert.ToDouble(pDeg[(object)l1]), 30d); 
+                    pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]), 30d); 
                 }
             }
             return l2;
@@ -730,14 +730,14 @@ namespace DallaRa
             {
                 if (PlnNo == 8 | PlnNo == 9)
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27d));
                     pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
                 }
                 else
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.Div360(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27d));
                     pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
                 }
                 l2 = 0;
@@ -753,7 +753,7 @@ namespace DallaRa
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
                     pCharanNo[(object)l1] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)l1]) - Convert.ToByte(pNak[(object)l1]) * 40 / 3) * 3d / 10d);
-                    pDeg[(object)l1] = Astronomy.Div360(Convert.ToDouble(pDeg[(object)l1]), 30d);
+                    pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]), 30d);
                 }
             }
             return l2;

@@ -64,13 +64,13 @@ namespace DallaRa
 			}
 			// CalcPlanetDegreeRetro returns the degree and fills speed, whose sign decides on
 			// which side the first target is placed.
-			double targetDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+			double targetDegree = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 			// A positive OptAyanamsaIndex adds aaa and aac for the day and subtracts aab for that
 			// index, so every later degree sits on the same shifted scale; index 0 leaves the
 			// degree as returned.
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
-				targetDegree = targetDegree + astronomy.aaa(transitDay) + astronomy.aac(transitDay) - astronomy.aab(transitDay, GlobalFunction.OptAyanamsaIndex);
+				targetDegree = targetDegree + astronomy.CalcAyanamsa(transitDay) + astronomy.CalcNutation(transitDay) - astronomy.CalcCustomAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
 			}
 			byte direction = 0;
 			// The loop searches from day+1, so stepping back one day makes the first station
@@ -91,7 +91,7 @@ namespace DallaRa
 			// reports from day+1, then moves day and previousDegree onto that station.
 			while (day < endDay)
 			{
-				astronomy.abk(planetNo, day + 1.0, ref direction, ref stationDay, ref stationDegree);
+				astronomy.CalcRetroLag2(planetNo, day + 1.0, ref direction, ref stationDay, ref stationDegree);
 				// In stations-only mode direction is flipped before the flag is written, so a
 				// station reached with direction 1 gets flag 2 and one with direction 0 gets flag
 				// 3, matching the station flags of the other branch.
@@ -138,7 +138,7 @@ namespace DallaRa
 					// Direction 1 steps targets with abn; direction 0 steps them with abm.
 					if (direction == 1)
 					{
-						targetDegree = astronomy.abn(targetDegree, step);
+						targetDegree = astronomy.DegUpNormalize(targetDegree, step);
 						// A target counts as crossed when it lies between previousDegree and
 						// stationDegree going forward, judged by signed differences so the 360°
 						// seam works: previous 350°, station 10°, target 0° gives station−target
@@ -149,7 +149,7 @@ namespace DallaRa
 						{
 							// abp is given both end points of the stretch and the target, and
 							// writes the crossing day into transitDay.
-							astronomy.abp(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
+							astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 							if (!degreeTable.Contains(count))
 							{
 								degreeTable.Add(count, targetDegree);
@@ -184,7 +184,7 @@ namespace DallaRa
 								day = transitDay;
 							}
 							count++;
-							targetDegree = astronomy.abn(targetDegree, step);
+							targetDegree = astronomy.DegUpNormalize(targetDegree, step);
 							if (day >= endDay)
 							{
 								break;
@@ -223,14 +223,14 @@ namespace DallaRa
 					}
 					else
 					{
-						targetDegree = astronomy.abm(targetDegree, step);
+						targetDegree = astronomy.DegNormalize(targetDegree, step);
 						// This is the mirror of the forward test: the target must lie between the
 						// two degrees going backward. For example, previous 5°, station 350°,
 						// target 0° gives station−target 350 (above 180) and previous−target 5
 						// (inside 0..180). This branch has no 90-day extension.
 						while (day < endDay && (((stationDegree - targetDegree < 0.0 && stationDegree - targetDegree > -180.0) || stationDegree - targetDegree > 180.0) && ((previousDegree - targetDegree > 0.0 && previousDegree - targetDegree < 180.0) || previousDegree - targetDegree < -180.0)))
 						{
-							astronomy.abp(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
+							astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 							if (!degreeTable.Contains(count))
 							{
 								degreeTable.Add(count, targetDegree);
@@ -256,7 +256,7 @@ namespace DallaRa
 								flagTable[count] = direction;
 							}
 							count++;
-							targetDegree = astronomy.abm(targetDegree, step);
+							targetDegree = astronomy.DegNormalize(targetDegree, step);
 							if (day >= endDay)
 							{
 								break;
@@ -348,10 +348,10 @@ namespace DallaRa
 						return result;
 					}
 				}
-				double targetDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+				double targetDegree = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 				{
-					targetDegree = targetDegree + astronomy.aaa(transitDay) + astronomy.aac(transitDay) - astronomy.aab(transitDay, GlobalFunction.OptAyanamsaIndex);
+					targetDegree = targetDegree + astronomy.CalcAyanamsa(transitDay) + astronomy.CalcNutation(transitDay) - astronomy.CalcCustomAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
 				}
 				byte direction = 0;
 				day -= 1.0;
@@ -368,7 +368,7 @@ namespace DallaRa
 				{
 					// abl supplies the station day, degree and direction for the stretch starting
 					// at day+1.
-					astronomy.abl(planetNo, day + 1.0, ref direction, ref stationDay, ref stationDegree);
+					astronomy.CalcRetroLag(planetNo, day + 1.0, ref direction, ref stationDay, ref stationDegree);
 					if (withStations && step > 2)
 					{
 						if (!degreeTable.Contains(count))
@@ -411,12 +411,12 @@ namespace DallaRa
 					{
 						if (direction == 1)
 						{
-							targetDegree = astronomy.abn(targetDegree, step);
+							targetDegree = astronomy.DegUpNormalize(targetDegree, step);
 							// As in axr, planets 3 and 6 keep stepping while stationDay is more
 							// than 90 days past transitDay.
 							while (day < endDay && (((((stationDegree - targetDegree > 0.0 && stationDegree - targetDegree < 180.0) || stationDegree - targetDegree < -180.0) && ((previousDegree - targetDegree < 0.0 && previousDegree - targetDegree > -180.0) || previousDegree - targetDegree > 180.0))) || (((int)planetNo == 3 || (int)planetNo == 6) && stationDay - transitDay > 90.0)))
 							{
-								astronomy.abp(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
+								astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 								if (!degreeTable.Contains(count))
 								{
 									degreeTable.Add(count, targetDegree);
@@ -447,7 +447,7 @@ namespace DallaRa
 									day = transitDay;
 								}
 								count++;
-								targetDegree = astronomy.abn(targetDegree, step);
+								targetDegree = astronomy.DegUpNormalize(targetDegree, step);
 								if (day >= endDay)
 								{
 									break;
@@ -484,10 +484,10 @@ namespace DallaRa
 						}
 						else
 						{
-							targetDegree = astronomy.abm(targetDegree, step);
+							targetDegree = astronomy.DegNormalize(targetDegree, step);
 							while (day < endDay && (((stationDegree - targetDegree < 0.0 && stationDegree - targetDegree > -180.0) || stationDegree - targetDegree > 180.0) && ((previousDegree - targetDegree > 0.0 && previousDegree - targetDegree < 180.0) || previousDegree - targetDegree < -180.0)))
 							{
-								astronomy.abp(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
+								astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 								if (!degreeTable.Contains(count))
 								{
 									degreeTable.Add(count, targetDegree);
@@ -513,7 +513,7 @@ namespace DallaRa
 									flagTable[count] = direction;
 								}
 								count++;
-								targetDegree = astronomy.abm(targetDegree, step);
+								targetDegree = astronomy.DegNormalize(targetDegree, step);
 								if (day >= endDay)
 								{
 									break;
@@ -580,15 +580,15 @@ namespace DallaRa
 			double previousDegree;
 			if (planet == 0)
 			{
-				previousDegree = astronomy.zz(transitDay);
+				previousDegree = astronomy.CalcHouseCusps(transitDay);
 			}
 			else
 			{
-				previousDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+				previousDegree = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 			}
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
-				previousDegree = previousDegree + astronomy.aaa(transitDay) + astronomy.aac(transitDay) - astronomy.aab(transitDay, GlobalFunction.OptAyanamsaIndex);
+				previousDegree = previousDegree + astronomy.CalcAyanamsa(transitDay) + astronomy.CalcNutation(transitDay) - astronomy.CalcCustomAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
 			}
 			int count = 0;
 			// The seed sits 0.1° behind the current degree before the first axk call: at 200.05°
@@ -602,7 +602,7 @@ namespace DallaRa
 				degreeTable.Add(count, targetDegree);
 				// Zero station day and degree are passed to abp here, and each found day becomes
 				// the start of the next search.
-				astronomy.abp(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
+				astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 				dayTable.Add(count, transitDay);
 				day = transitDay;
 				previousDegree = targetDegree;
@@ -625,10 +625,10 @@ namespace DallaRa
 			double stationDegree = 0.0;
 			double targetDegree = 0.0;
 			int mode = 1;
-			double previousDegree = GlobalFunction.aii.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
+			double previousDegree = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 			{
-				previousDegree = previousDegree + astronomy.aaa(transitDay) + astronomy.aac(transitDay) - astronomy.aab(transitDay, GlobalFunction.OptAyanamsaIndex);
+				previousDegree = previousDegree + astronomy.CalcAyanamsa(transitDay) + astronomy.CalcNutation(transitDay) - astronomy.CalcCustomAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
 			}
 			int count = 0;
 			int result;
@@ -637,7 +637,7 @@ namespace DallaRa
 			{
 				targetDegree = this.axm(targetDegree, step);
 				degreeTable.Add(count, targetDegree);
-				astronomy.abp(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
+				astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 				// The degree of a crossing past endDay is already written when the loop breaks, so
 				// degreeTable can hold one more key than dayTable and the returned count.
 				if (transitDay > endDay)
@@ -670,7 +670,7 @@ namespace DallaRa
 			double offset = 0.0;
 			// aag returns a flag and a degree for the start day; both are passed unchanged to
 			// every NextRiseSet call.
-			byte plnRet = astronomy.aag(dayNumber, PlnNo, out degree);
+			byte plnRet = astronomy.CalcCombustionAt(dayNumber, PlnNo, ref degree);
 			// When aag's flag is 1, the first approximation starts 25 days before the requested
 			// day.
 			if ((int)plnRet == 1)
@@ -697,9 +697,9 @@ namespace DallaRa
 			// after the end day.
 			while (Convert.ToDouble(dayNumber) < endDayNumber)
 			{
-				dayNumber = astronomy.NextRiseSet(dayNumber, plnRet, degree, PlnNo);
+				dayNumber = astronomy.NextRiseSet(dayNumber, PlnNo);
 				pdayNum.Add((object)result, (object)dayNumber);
-				pRetroFlag.Add((object)result, (object)astronomy.zm[(int)PlnNo]);
+				pRetroFlag.Add((object)result, (object)astronomy.eveningPhase[(int)PlnNo]);
 				result++;
 				// A result more than 100 days before the start ends the scan even though the end
 				// day was not reached.
@@ -913,7 +913,7 @@ namespace DallaRa
 						}
 					}
 					// abi moves piday on by one day for the next pass.
-					piday = astronomy.abi(piday, 1);
+					piday = astronomy.AddDaystoDate(piday, 1);
 					atw = this.atx;
 					this.avc = (short)((this.avc + 1) % 7);
 				}
@@ -1103,7 +1103,7 @@ namespace DallaRa
 							count++;
 						}
 					}
-					piday = astronomy.abi(piday, 1);
+					piday = astronomy.AddDaystoDate(piday, 1);
 					atw = atx;
 					this.avc = (short)((this.avc + 1) % 7);
 				}

@@ -529,7 +529,7 @@ namespace DallaRa
                 double tmHrs = Convert.ToDouble(birthTm.Hour) + Convert.ToDouble(birthTm.Minute) / 60 + Convert.ToDouble(birthTm.Second) / 3600 + lDiff + GlobalFunction.ActiveSet.TCor;
                 pVal3[month] = Astronomy.abb(((days + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + tmHrs, 24);
 
-                piday = astro.abi(piday, 1);
+                piday = astro.AddDaystoDate(piday, 1);
             }
         }
 
@@ -586,11 +586,11 @@ namespace DallaRa
 
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        ayanamsa = astro.aab(days, GlobalFunction.OptAyanamsaIndex);
+                        ayanamsa = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
-                        ayanamsa = astro.aaa(days) + astro.aac(days);
+                        ayanamsa = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
                     }
 
                     pDeg[half * 12 + row] = Astronomy.abb(mcDeg - ayanamsa, 360);
@@ -655,11 +655,11 @@ namespace DallaRa
 
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
-                        ayanamsa = astro.aab(days, GlobalFunction.OptAyanamsaIndex);
+                        ayanamsa = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                     }
                     else
                     {
-                        ayanamsa = astro.aaa(days) + astro.aac(days);
+                        ayanamsa = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
                     }
 
 

@@ -59,6 +59,7 @@ public class SetClass
     public double TotCor;
     public double dTCor;
     public double DayNum;
+    public double DayNumSun; //Day number of the Sun's return for a Varshphal
     public double Dayan;
     public double dLongitude;
     public double dLatitude;

@@ -150,9 +150,9 @@ namespace DallaRa
 					iAyan = objAstro.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
 
 					if (iAyan > 0)
-						Ayanamsa = objAstro.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+						Ayanamsa = objAstro.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
 					else
-						Ayanamsa = objAstro.aaa(GlobalFunction.ActiveSet.DayNum) + objAstro.aac(GlobalFunction.ActiveSet.DayNum);
+						Ayanamsa = objAstro.CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + objAstro.CalcNutation(GlobalFunction.ActiveSet.DayNum);
 
 					pAyanIndex = iAyan;
 					pAyanDeg = Ayanamsa;
@@ -804,9 +804,9 @@ namespace DallaRa
 				pSunPosArray[9] = (short)(Astronomy.abb(sunLongitude + 90, 360) / 60d + 1 - 1);
 
 				if (GlobalFunction.OptAyanamsaIndex > 0)
-					calcValue = objAstro.aab(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
+					calcValue = objAstro.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
 				else
-					calcValue = objAstro.aaa(GlobalFunction.ActiveSet.DayNum) + objAstro.aac(GlobalFunction.ActiveSet.DayNum);
+					calcValue = objAstro.CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + objAstro.CalcNutation(GlobalFunction.ActiveSet.DayNum);
 
 				pSunPosArray[10] = calcValue;
 				pSunPosArray[11] = objAstro.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
@@ -946,7 +946,7 @@ namespace DallaRa
 				objAstro = new Astronomy();
 
 				if (GlobalFunction.ActiveSet.FriendshipCalcFlag == false)
-					objAstro.aar();
+					objAstro.BhavaCalc();
 
 				for (i = 1; i <= 9; i++)
 				{

@@ -33,14 +33,14 @@ namespace DallaRa
 			{
 				od = this.ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);				
 				if(GlobalFunction.OptAyanamsaIndex > 0)				
-					om = ast.aab(od, GlobalFunction.OptAyanamsaIndex);				
+					om = ast.CalcCustomAyanamsa(od, GlobalFunction.OptAyanamsaIndex);				
 				else
-					om = ast.aaa(od) + ast.aac(od);				
+					om = ast.CalcAyanamsa(od) + ast.CalcNutation(od);				
 				ast.aaw(GlobalFunction.ActiveSet.TOB, od, om);
 			}
 			catch(Exception ex)
 			{}
-			pPlnDeg = ast.zf;
+			pPlnDeg = ast.planetValues;
 		}
 		/// <summary>
 		/// Transit Calculate Degree For Current Date
@@ -52,13 +52,13 @@ namespace DallaRa
 			try
 			{
 				od = this.ast.Days(this.cDOB, this.cTOB);
-				om = ast.aab(od, GlobalFunction.OptAyanamsaIndex);
+				om = ast.CalcCustomAyanamsa(od, GlobalFunction.OptAyanamsaIndex);
 				ast.aaw(this.cTOB, od, om);
 				pDayOfWeek = (short)Astronomy.abb(od + GlobalFunction.ActiveSet.dZone/360 - 1, 7);
 			}
 			catch(Exception ex)
 			{}
-			pPlnDeg = ast.zf;
+			pPlnDeg = ast.planetValues;
 		}
 		public void SetCurrentDateTime()
 		{

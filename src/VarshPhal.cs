@@ -126,9 +126,9 @@ namespace DallaRa
             GlobalFunction.ActiveSet = null;
             GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
             if (GlobalFunction.OptAyanamsaIndex > 0) {
-              GlobalFunction.VarshPhalSet.Dayan = astronomy.aab(varshDays, GlobalFunction.OptAyanamsaIndex);
+              GlobalFunction.VarshPhalSet.Dayan = astronomy.CalcCustomAyanamsa(varshDays, GlobalFunction.OptAyanamsaIndex);
             } else {
-              GlobalFunction.VarshPhalSet.Dayan = astronomy.aaa(varshDays) + astronomy.aac(varshDays);
+              GlobalFunction.VarshPhalSet.Dayan = astronomy.CalcAyanamsa(varshDays) + astronomy.CalcNutation(varshDays);
             }
             sunDiff = birthSunDeg - astronomy.CalcDegree(1, varshDays);
             estimate = varshDays + (sunDiff * solarYear) / 360;
@@ -149,6 +149,7 @@ namespace DallaRa
             GlobalFunction.ActiveSet = null;
             GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
           }
+          GlobalFunction.VarshPhalSet.DayNumSun = varshDays;
           GlobalFunction.VarshPhalSet.DOB.NumToDateType(varshDays);
           GlobalFunction.VarshPhalSet.TOB.NumToTimeType(varshDays);
           GlobalFunction.ActiveSet.PlanetDegreeCalcFlag = false;

@@ -1342,7 +1342,7 @@ public class Yogas
 			Astronomy astronomy = new Astronomy();
 			if (!GlobalFunction.ActiveSet.ChartMatrixCalcFlag)
 			{
-				astronomy.aaq();
+				astronomy.UnitStateCalc();
 			}
 			for (sbyte i = 0; i <= 9; i++)
 			{
@@ -1499,7 +1499,7 @@ public class Yogas
 			Astronomy astronomy = new Astronomy();
 			if (!GlobalFunction.ActiveSet.ShadBalaCalcFlag)
 			{
-				astronomy.aap();
+				astronomy.Shadvarga();
 			}
 			for (idx = 0; idx <= 9; idx++)
 			{
