@@ -40,7 +40,7 @@ namespace DallaRa
 
                 InitCombust();
 
-                DallaRa.CallWebDegPaidNew.Service mh = new CallWebDegPaidNew.Service();
+                DallaRa.WebHoroMultiLangService1Test.Service mh = new WebHoroMultiLangService1Test.Service();
                 int pct = 0;
 
                 if (GlobalFunction.OptRahu)

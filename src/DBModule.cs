@@ -19,7 +19,7 @@ namespace DallaRa
 		{
 			try {
 				dtExpert = new DataTable();
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				DataTable getValueFromPrg = obj.GetDBAyanamsaValue().Tables[0];
 				dtExpert = getValueFromPrg;
 				string[] getAya;
@@ -70,7 +70,7 @@ namespace DallaRa
 
 		public static string DecodeString(string InputStr)
 		{
-			string TempStr = Compression.Decompress(InputStr);
+			string TempStr = Compression.ApplyTamilDecompression(InputStr);
 
 			return TempStr;
 		}
@@ -112,7 +112,7 @@ namespace DallaRa
 			DataSet ds = new DataSet();
 			string strJoinPre = "";
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			ds = obj.GetPredictionText(TableName, intBhava, intBhavaSubIndex, intGraha, intGrahaSubIndex, varSunSign, varMoonSign, varSunNak, varMoonNak, varLagnaNak, GlobalFunction.ActiveSet.Sex, GlobalFunction.LanguageCode);
 			
 			strJoinPre = ds.Tables[0].Rows[0][0].ToString();
@@ -129,7 +129,7 @@ namespace DallaRa
 			DataSet ds = new DataSet();
 			string strText = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			ds = obj.GetShlokas(TableName, Sno, MantraNo, GlobalFunction.LanguageCode);
 
 			strText = ds.Tables[0].Rows[0][0].ToString();
@@ -146,7 +146,7 @@ namespace DallaRa
 			DataSet ds = new DataSet();
 			string strText = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			ds = obj.GetShlokasMeaning(TableName, Sno, MantraNo, GlobalFunction.LanguageCode);
 
 			strText = ds.Tables[0].Rows[0][0].ToString();
@@ -162,7 +162,7 @@ namespace DallaRa
 		internal void fillYogaNameList(string TableName, ref List<string> yogaNameList)
 		{
 			try {
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				DataSet ds = obj.GetYogaNameFromDb(TableName, GlobalFunction.LanguageCode);
 				DataTable dt = ds.Tables[0];
 				dtExpert = dt;
@@ -189,7 +189,7 @@ namespace DallaRa
 			NewString = string.Empty;
 			try {
 				strText = new string[2];
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				DataSet ds = obj.GetDetailsForYoga(yogaIndex, Snos, tempVar, GlobalFunction.LanguageCode);
 
 				strText[0] = ds.Tables[0].Rows[0][0].ToString();
@@ -211,7 +211,7 @@ namespace DallaRa
 		{
 			try {
 				dtExpert = new DataTable();
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				DataSet ds = obj.GetCategoryFromHMaster(GlobalFunction.LanguageCode);
 				dtExpert = ds.Tables[0];
 
@@ -233,7 +233,7 @@ namespace DallaRa
 		internal void fillQuestionDataGridValue(int i, ref DataTable dtValue)
 		{
 			try {
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				DataSet ds = obj.GetQuestionsFromHMaster(i, GlobalFunction.LanguageCode);
 				DataTable getValueFromPrg = ds.Tables[0];
 
@@ -265,7 +265,7 @@ namespace DallaRa
 		{
 			int getVal = 0;
 			try {
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				getVal = obj.SaveDataToHoraryMaster(Sno_Cat, Category, Question, House, Planet, chartHouse, GlobalFunction.LanguageCode);
 			} catch (Exception ex) {
 			}
@@ -280,7 +280,7 @@ namespace DallaRa
 		internal string fillUserPrediction(string v1, string v2)
 		{
 			DataSet ds = new DataSet();
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			ds = obj.GetUserPrediction(v1, v2, GlobalFunction.LanguageCode);
 
 			v1 = ds.Tables[0].Rows[0][0].ToString();
@@ -297,7 +297,7 @@ namespace DallaRa
 		{
 			string strVal = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = new DataSet();
 			ds = obj.GetSamvatsarString(indexVal, TableName, ColumnName, CouncilNo, GlobalFunction.LanguageCode);
 
@@ -316,7 +316,7 @@ namespace DallaRa
 		{
 			string strVal = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = new DataSet();
 			ds = obj.GetCloudSnakeString(TableName, ColumnName, indexVal, GlobalFunction.LanguageCode);
 
@@ -336,7 +336,7 @@ namespace DallaRa
 		{
 			string strVal = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = new DataSet();
 			ds = obj.GetSaptnadiPrediction(indexVal, subIndex, GlobalFunction.LanguageCode);
 
@@ -356,7 +356,7 @@ namespace DallaRa
 		{
 			string strVal = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = new DataSet();
 			ds = obj.GetPlanetOnRasiPrediction(PlnNo, rasiNo, GlobalFunction.LanguageCode);
 
@@ -375,7 +375,7 @@ namespace DallaRa
 		public string GetPlanetOnNakshatraPrediction(byte PlnNo, byte rasiNo)
 		{
 			string strVal = string.Empty;
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = obj.GetPlanetOnNakshatraPrediction(PlnNo, rasiNo, GlobalFunction.LanguageCode);
 
 			strVal = ds.Tables[0].Rows[0][0].ToString();
@@ -393,7 +393,7 @@ namespace DallaRa
 		{
 			string strVal = string.Empty;
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = obj.GetNakshatraData(indexVal, GlobalFunction.LanguageCode);
 
 			strVal = ds.Tables[0].Rows[0][0].ToString();
@@ -476,7 +476,7 @@ namespace DallaRa
 			string strVal = string.Empty;
 			string TableName = "WeeklyPredictionText";
 
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			DataSet ds = new DataSet();
 			ds = obj.GetPredictionText(TableName, SunSign, MoonSign, 0, 0, 0, 0, 0, 0, 0, 0, GlobalFunction.LanguageCode);
 
@@ -497,7 +497,7 @@ namespace DallaRa
             {
 				DataSet dSet = new DataSet();
 
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				dSet = obj.GetTable_Notes1(TableName, Col_Name, index, year);
 				Text = dSet.Tables[0].Rows[0][0].ToString();
 			} catch (Exception ex) {
@@ -515,7 +515,7 @@ namespace DallaRa
 			try {
 				DataSet dSet = new DataSet();
 
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				dSet = obj.GetTable_Header(Text, index, year);
 				strHeader = dSet.Tables[0].Rows[0][0].ToString();
 			} catch (Exception ex) {
@@ -532,7 +532,7 @@ namespace DallaRa
 			try {
 				DataSet dSet = new DataSet();
 
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				dSet = obj.GetTable_Header1(TableName, Col_Name, index, year);
 				Text = dSet.Tables[0].Rows[0][0].ToString();
 			} catch (Exception ex) {
@@ -549,7 +549,7 @@ namespace DallaRa
 			try {
 				DataSet dSet = new DataSet();
 
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				dSet = obj.GetTable_Notes(tableName, khandaCount, khandaValue);
 				Text = dSet.Tables[0].Rows[0][0].ToString();
 			} catch (Exception ex) {
@@ -632,7 +632,7 @@ namespace DallaRa
 			
 			int curLang = 0;
 			try {
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				 curLang = Convert.ToInt32(obj.GetExecuteScalar(str, DBName));
            
 			} catch (Exception ex) {
@@ -711,7 +711,7 @@ namespace DallaRa
 		{
 			object ReturnValue = null;
 			try {
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				ReturnValue = obj.GetExecuteScalar(str, DBName);
 			} catch (Exception ex) {
 			}
@@ -725,7 +725,7 @@ namespace DallaRa
 		public static void GetExecuteNonQuery(string str, string DBName, bool HasPassword)
 		{
 			try {
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				obj.GetExecuteNonQuery(str, DBName);
 			} catch (Exception ex) {
 			}
@@ -735,7 +735,7 @@ namespace DallaRa
 		{
 			try {
 				
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				obj.GetExecuteNonQuery(str, DBName);
 			} catch (Exception ex) {
 			}
@@ -750,7 +750,7 @@ namespace DallaRa
 				if (DBName == "LeoMaster") {
 					DBName = "NorlelioMaster";
 				}
-				CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+				WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 				DataSet ds = obj.GetDataSet(CommandText, DBName);
 				dTable = ds.Tables[0];
 			} catch (Exception ex) {
@@ -763,7 +763,7 @@ namespace DallaRa
             DataSet dSetTemp = new DataSet();
             try
             {
-                CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+                WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
                 DataSet dSetTempVar = obj.GetDataSet(CommandText, dbName);
                 dSetTemp = dSetTempVar;
 
@@ -800,11 +800,10 @@ namespace DallaRa
 
 		}
 
-		public static byte[] GetCompressedBytes(string strText)
+		// The FindRepCompress* table of the language and font of the text last read.
+		internal static string GetCompressTableName()
 		{
 			string lagSubStr = string.Empty;
-			SqlDataAdapter sqlCompress = null;
-			DataTable dTableCompress = null;
 
 			if (GlobalFunction.TableLangName == "English") {
 				if (GlobalFunction.LanguageFontCode == 2) {
@@ -846,6 +845,14 @@ namespace DallaRa
 			} else if (GlobalFunction.TableLangName == "Oriya" && GlobalFunction.LanguageFontCode == 10) {
 				lagSubStr = "FindRepCompressOriya";
 			}
+			return lagSubStr;
+		}
+
+		public static byte[] GetCompressedBytes(string strText)
+		{
+			string lagSubStr = GetCompressTableName();
+			SqlDataAdapter sqlCompress = null;
+			DataTable dTableCompress = null;
 
 			string strCompress = "Select * from [" + lagSubStr + "] Order by Length Desc";
 			sqlCompress = new SqlDataAdapter(strCompress, GlobalFunction.connLocal);
@@ -1191,7 +1198,7 @@ namespace DallaRa
 		{
 			FullString = string.Empty;
 			DataSet ds = new DataSet();
-			CallWebDegPaidNew.Service obj = new CallWebDegPaidNew.Service();
+			WebHoroMultiLangService1Test.Service obj = new WebHoroMultiLangService1Test.Service();
 			ds = obj.GetUserPrediction(v1, v2, GlobalFunction.LanguageCode);
 
 			string TempStr2 = ds.Tables[0].Rows[0][0].ToString();

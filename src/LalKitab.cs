@@ -849,7 +849,7 @@ namespace DallaRa
                         planetNo = (byte)(optSub + 1);
                         houseNo = houses[optSub + 1];
                         nekFlag = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
 
                     case 2:
@@ -862,7 +862,7 @@ namespace DallaRa
                             houseNo = houses[worstPlanet];
                             nekFlag = 0;
 
-                            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
 
                         }
                         else
@@ -882,7 +882,7 @@ namespace DallaRa
                                 nekFlag = 0;
                             }
 
-                            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, nekFlag, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, nekFlag, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         }
 
                         break;
@@ -920,7 +920,7 @@ namespace DallaRa
                         planetNo = optSubSub;
                         houseNo = 0;
 
-                        GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
 
                     case 2:
@@ -930,7 +930,7 @@ namespace DallaRa
                         planetNo = optSubSub;
                         houseNo = houses[optSubSub];
 
-                        GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
                     case 3:
 
@@ -938,13 +938,13 @@ namespace DallaRa
                         planetNo = optSubSub;
                         houseNo = 0;
 
-                        GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
                     case 4:
                         tableName = "LkVarshPredictSpecial";
                         planetNo = optSubSub;
                         houseNo = 1;
-                        GlobalFunction.gPredictionText = GlobalFunction.air.ahe(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
 
                 }// End Select
@@ -1029,7 +1029,7 @@ namespace DallaRa
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);
 
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
         }
     }
 }

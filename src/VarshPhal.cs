@@ -1163,19 +1163,19 @@ namespace DallaRa
         switch (OptSub) {
           case 0:
             text = "Muntha";
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 1:
             text = "Munthesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 2:
             text = "Varshesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 3:
             text = "Varsh_Lagnesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
         }
         GlobalFunction.PredictionFromDBFlag = true;
@@ -1194,24 +1194,24 @@ namespace DallaRa
           case 0:
             this.GetMunthaReading(1, ref house, ref lordHouse, ref nature);
             text = "Muntha";
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 1:
             this.GetMunthaReading(2, ref house, ref lordHouse, ref nature);
             text = "Munthesh";
             house = lordHouse;
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 2:
             this.GetVarsheshReading(3, ref house, ref lordHouse, ref nature);
             text = "Varshesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 3:
             this.GetVarsheshReading(4, ref house, ref lordHouse, ref nature);
             text = "Varsh_Lagnesh";
             house = lordHouse;
-            GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
         }
         GlobalFunction.PredictionFromDBFlag = true;
@@ -1741,7 +1741,7 @@ namespace DallaRa
       string text = "";
       try {
         GlobalFunction.SetLanguageChanges(currentLangCode);
-        string details = GlobalFunction.air.ahe(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
+        string details = GlobalFunction.air.fillJoinPredictionText(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
         text = details;
       } catch (Exception) {
       }
@@ -2431,7 +2431,7 @@ namespace DallaRa
         GlobalFunction.SetLanguageChanges(currentLangCode);
         text = "Monthly_Prediction";
         int monthIndex = MonthNo + 1;
-        GlobalFunction.gPredictionText = GlobalFunction.air.ahe(text, (ushort)monthIndex, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
+        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, (ushort)monthIndex, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
         GlobalFunction.PredictionFromDBFlag = true;
       } catch (Exception) {
       }

@@ -3952,7 +3952,7 @@ public class Yogas
 		{
 			yogaIdList = yogaIdList + "," + yogaIds[i].ToString();
 		}
-		GlobalFunction.air.ahh(yogaIdList, ref yogaNames);
+		GlobalFunction.air.fillYogaNameList(yogaIdList, ref yogaNames);
 		pYogaNameStr = new string[yogaNames.Count];
 		yogaNames.CopyTo(pYogaNameStr);
 	}
@@ -3961,6 +3961,6 @@ public class Yogas
 	{
 		GlobalFunction.SetLanguageChanges(currentLangCode);
 		selectedYogaId = (short)yogaIds[YogaSerialNo];
-		GlobalFunction.gPredictionText = GlobalFunction.air.ahi(ScrNo, (ushort)selectedYogaId, YogaSerialNo, out tProbability);
+		GlobalFunction.gPredictionText = GlobalFunction.air.fillYogaDetails(ScrNo, (ushort)selectedYogaId, YogaSerialNo, out tProbability);
 	}
 }
