@@ -1,0 +1,53 @@
+-- Master database of the data service (DBModule's "LeoMaster"/"NorlelioMaster"); stubs/DataService.cs makes
+-- App_Data/NorlelioMaster.db from this file and then computes the columns and rows marked "computed" from
+-- the ephemeris (stubs/Ephemeris.cs). Texts only say which row they are.
+
+-- Ayanamsas for GetDBAyanamsaValue, in the order of their indexes (GlobalFunction.OptAyanamsaIndex; 0 is the
+-- built-in Lahiri). SidMode is the Swiss Ephemeris sidereal mode; none means tropical (no ayanamsa).
+-- Computed: EpochDate (dd/mm/yyyy), Value (degrees at its start) and DayChange (degrees per day).
+create table Ayanamsa (AyanamsaIndex integer, Code text, Name text, SidMode integer, EpochDate text, Value real, DayChange real);
+insert into Ayanamsa (AyanamsaIndex, Code, Name, SidMode) values
+    (0, 'L', 'Lahiri', 1),
+    (1, 'R', 'Raman', 3),
+    (2, 'K', 'Krishnamurti', 5),
+    (3, 'F', 'Fagan/Bradley', 0),
+    (4, 'Y', 'Yukteshwar', 7),
+    (5, 'Z', 'Tropical', null);
+
+-- Span of the transit tables. Computed: StartDate and EndDate, the day numbers of 1 January of StartYear
+-- and of EndYear + 1.
+create table TransitHeader (StartYear integer, EndYear integer, StartDate real, EndDate real);
+insert into TransitHeader (StartYear, EndYear) values (1950, 2050);
+
+-- Records of the changes of the day's elements (Date a day number; Value "sun index, moon index, karan,
+-- yoga, month, eclipse, sansarp"), read by Panchang.26 and MuhurtaProcess.6.
+create table TransitMasterRec1_2000 (Sno integer, Date real, Value text);
+
+-- Planet masses (in Earth masses) for Astrology.CallForceCalc; with SelectFlag 0 it keeps its own.
+create table MassOfPlanets (SelectFlag integer, Sun real, Mon real, Mar real, Mer real, Jup real, Ven real, Sat real);
+insert into MassOfPlanets values (0, 332950, 0.0123, 0.11, 0.06, 317.8, 0.82, 95.2);
+
+-- Festival and event definitions (Panchang.15, .16, .22, .24, .25, PanchangM). EventVal packs month * 100 + day
+-- (category 1) or lunar month * 100 + tithi (category 2). Events groups them: Events lists the group rows of
+-- EventMaster, SubEvents their events, one comma list per group, '#' between groups.
+create table EventMaster (EventID integer, EventName text, EventVal real, EventText text, EventCategory integer, SpecialRule text, Place text, AdhikMahRule integer, MasikFestivalFlag integer, EventTextH text);
+insert into EventMaster values
+    (1, 'Events on fixed dates', 0, 'Events on fixed dates', 0, '', '', 0, 0, 'Hindi text: events on fixed dates'),
+    (2, 'Events on lunar dates', 0, 'Events on lunar dates', 0, '', '', 0, 0, 'Hindi text: events on lunar dates'),
+    (101, 'Event on 14 January', 114, 'Event on 14 January', 1, '', '', 0, 0, 'Hindi text: event on 14 January'),
+    (102, 'Event on 15 August', 815, 'Event on 15 August', 1, '', '', 0, 0, 'Hindi text: event on 15 August'),
+    (201, 'Event on tithi 9 of lunar month 1', 109, 'Event on tithi 9 of lunar month 1', 2, '', '', 0, 0, 'Hindi text: event on tithi 9 of lunar month 1'),
+    (202, 'Event on tithi 30 of lunar month 8', 830, 'Event on tithi 30 of lunar month 8', 2, '', '', 0, 0, 'Hindi text: event on tithi 30 of lunar month 8'),
+    (1001, 'Tithi', 0, 'Tithi <V1> till <T1><,>Tithi <V1> till <T1>, then <V2> till <T2>', 0, '', '', 0, 0, 'Hindi text: tithi <V1> till <T1><,>tithi <V1> till <T1>, then <V2> till <T2>'),
+    (1002, 'Samvatsar', 0, 'Samvatsar <V1> till <T1><,>Samvatsar <V1> till <T1>, then <V2> till <T2><,>Samvatsar <V1> till <T1>, <V2> till <T2>, then <V3> till <T3>', 0, '', '', 0, 0, 'Hindi text: samvatsar <V1> till <T1><,>samvatsar <V1> till <T1>, then <V2> till <T2><,>samvatsar <V1> till <T1>, <V2> till <T2>, then <V3> till <T3>'),
+    (1003, 'Nakshatra', 0, 'Nakshatra <V1> till <T1><,>Nakshatra <V1> till <T1>, then <V2> till <T2>', 0, '', '', 0, 0, 'Hindi text: nakshatra <V1> till <T1><,>nakshatra <V1> till <T1>, then <V2> till <T2>');
+create table Events (Name text, Events text, SubEvents text);
+insert into Events values ('Festivals', '1,2', '101,102#201,202');
+
+-- Glyph codes of the English font (code 2) for GlobalFunction.FontTable and DBModule.GetCompressedBytes: each Find
+-- text is stored as its two-character Replace code.
+create table FindRepCompress (Find text, Replace text, Length integer);
+insert into FindRepCompress values
+    ('planet ', char(14, 32), 7),
+    ('house ', char(14, 33), 6),
+    ('the ', char(14, 34), 4);
