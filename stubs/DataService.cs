@@ -20,7 +20,7 @@ namespace DataServiceStandIn
         const string MasterDB = "NorlelioMaster";
         static readonly object creating = new object();
 
-        // The SQLite file of a database, made from db/<name>.sql when it is not there yet; null when no script names it.
+        // The SQLite file of a database, made from db/<name>.sql when it is not there yet; null when neither is there.
         static string DBFile(string dbName)
         {
             if (dbName == "LeoMaster")
@@ -64,11 +64,8 @@ namespace DataServiceStandIn
 
         static SqliteCommand Command(string dbName, string sql, object[] values)
         {
-            string file = DBFile(dbName);
-            if (file == null)
-            {
-                throw new ArgumentException("No database " + dbName);
-            }
+            // A database that has no script starts empty, as SQLite makes it.
+            string file = DBFile(dbName) ?? Path.Combine(HttpRuntime.AppDomainAppPath, "App_Data", dbName + ".db");
             SqliteCommand cmd = new SqliteCommand(Adapt(sql), new SqliteConnection("Data Source=" + file));
             for (int i = 0; i < values.Length; i++)
             {
