@@ -69,11 +69,11 @@ namespace DallaRa
 					nakIndex = Astronomy.abb(nakshatra + 1, 27);
  
 					retVal = CalculateTransit(aul, nakIndex * 40 / 3, 2, 1);
-					aul = axf(ref retVal);
+					aul = ToLocalHours(ref retVal);
  
 					while (retVal < atx)
 					{
-						axe(ref aul);
+						AdjustAfterMidnight(ref aul);
  
 						if (nakIndex == 26 | nakIndex == 8 | nakIndex == 17)
 						{
@@ -98,7 +98,7 @@ namespace DallaRa
 						if (auf == 0)
 							auf = 27;
 						retVal = CalculateTransit(aul, nakIndex * 40 / 3, 2, 1);
-						aul = axf(ref retVal);
+						aul = ToLocalHours(ref retVal);
 						if (retVal < atx)
 						{
 							errMsg = 1;
@@ -178,13 +178,13 @@ namespace DallaRa
 
 					
 					retVal = CalculateTransit(auj, signIndex * 30, 2, 1);
-					auj = axf(ref retVal);
+					auj = ToLocalHours(ref retVal);
 					MonDeg = astronomy.CalcDegreePanchang(2, atx);
 					signAtNextRise = (short)(Math.Floor(MonDeg / 30) + 1);
 
 					if (auw == 10 && signAtNextRise == 11)
 					{
-						axe(ref auj);
+						AdjustAfterMidnight(ref auj);
 						
 						pDayArr.Add(j, piday);
 						pYStart.Add(j, auj);
@@ -195,7 +195,7 @@ namespace DallaRa
 
 					if (auw == 12 && signAtNextRise == 1)
 					{
-						axe(ref auj);
+						AdjustAfterMidnight(ref auj);
 			
 						
 						pDayArr.Add(j, piday);
@@ -292,12 +292,12 @@ namespace DallaRa
 
 					retVal = CalculateTransit(atw, karanaIndex * 6, 3, 1);
 
-					aum = axf(ref retVal);
+					aum = ToLocalHours(ref retVal);
 
 					while (retVal < atx)
 					{
 
-						axe(ref aum);
+						AdjustAfterMidnight(ref aum);
 						if(karanaIndex % 7 == 0 & karanaIndex > 5)
 						{
 							 
@@ -326,7 +326,7 @@ namespace DallaRa
 						retVal = CalculateTransit(atw, karanaIndex * 6, 3, 1);
 						 
 
-						aum = axf(ref retVal);
+						aum = ToLocalHours(ref retVal);
 						if (retVal >= atx)
 						{
 							 
@@ -458,7 +458,7 @@ namespace DallaRa
 
 							if ((avc == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (avc == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (avc == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (avc == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (avc == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (avc == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (avc == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
 							{
-								dayOffset = axf(ref dayStart);
+								dayOffset = ToLocalHours(ref dayStart);
 
 								if (yogaStart > 0)
 								{
@@ -517,7 +517,7 @@ namespace DallaRa
 						yogaEnd = 0;
 						yogaStart = 0;
 					}
-					dayOffset = axf(ref dayStart);
+					dayOffset = ToLocalHours(ref dayStart);
 
 					if (yogaStart > 0)
 					{
@@ -655,7 +655,7 @@ namespace DallaRa
 						}
 					}
 
-					dayOffset = axf(ref dayStart);
+					dayOffset = ToLocalHours(ref dayStart);
 
 					if (yogaStart > 0)
 					{

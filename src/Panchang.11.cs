@@ -87,7 +87,7 @@ namespace DallaRa
 							ATime = 0;
 						}
 					}
-					hour = axf(ref yd1);
+					hour = ToLocalHours(ref yd1);
 					if (ATime > 0)
 					{
 						pDayArr.Add(JAyu, piday);
@@ -196,7 +196,7 @@ namespace DallaRa
 							ATime = 0;
 						}
 					}
-					hour = axf(ref yd1);
+					hour = ToLocalHours(ref yd1);
 					if (ATime > 0)
 					{
 						pDayArr.Add(JAyu, piday);
@@ -297,7 +297,7 @@ namespace DallaRa
 								ATime = 0;
 							}
 						}
-						hour = axf(ref yd1);
+						hour = ToLocalHours(ref yd1);
 						if (ATime > 0)
 						{
 							pDayArr.Add(JAyu, piday);
@@ -399,7 +399,7 @@ namespace DallaRa
 								ATime = 0;
 							}
 						}
-						hour = axf(ref yd1);
+						hour = ToLocalHours(ref yd1);
 						if (ATime > 0)
 						{
 							pDayArr.Add(JAyu, piday);
@@ -506,7 +506,7 @@ namespace DallaRa
 							ATime = 0;
 						}
 					}
-					hour = axf(ref yd1);
+					hour = ToLocalHours(ref yd1);
 					if (ATime > 0)
 					{
 						pDayArr.Add(JAyu, piday);
@@ -612,7 +612,7 @@ namespace DallaRa
 							ATime = 0;
 						}
 					}
-					hour = axf(ref yd1);
+					hour = ToLocalHours(ref yd1);
 					if (ATime > 0)
 					{
 						pDayArr.Add(JAyu, piday);

@@ -306,7 +306,7 @@ namespace DallaRa
 
           // Digits receives nums by reference, so nums can change here. The hour conversions below
           // use nums as this call leaves it, so they must come after it.
-          rCountryLat = Digits(ref nums);
+          rCountryLat = ToLocalHours(ref nums);
           // A start and an end are stored as separate entries under consecutive keys. The start
           // goes to pYStart and pYStartDay, the end to pYEnding and pYEndingDay, and pDayArr gets
           // piday for both. Any key therefore appears in only one of pYStart and pYEnding.
@@ -605,7 +605,7 @@ namespace DallaRa
 
           // nums may be changed through the reference here, and both conversions below depend on
           // its new value.
-          rCountryLat = Digits(ref nums);
+          rCountryLat = ToLocalHours(ref nums);
           if (tmpSunStatus > 0)
           {
             // Start and end each take their own key, with piday stored in pDayArr under both.
@@ -797,7 +797,7 @@ namespace DallaRa
 
                 // This block is inside the case, so Digits and the table writes run only on days
                 // with avc 2 or 6.
-                rCountryLat = Digits(ref nums);
+                rCountryLat = ToLocalHours(ref nums);
                 if (tmpSunStatus > 0)
                 {
                   // A start and an end take consecutive keys; pDayArr holds piday under both.
@@ -1084,7 +1084,7 @@ namespace DallaRa
           }
 
           // Must run before the conversions, which use nums as this by-reference call leaves it.
-          rCountryLat = Digits(ref nums);
+          rCountryLat = ToLocalHours(ref nums);
           if (tmpSunStatus > 0)
           {
             // Start and end entries get consecutive keys, each tagged with piday and avc.

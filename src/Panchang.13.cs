@@ -125,7 +125,7 @@ namespace DallaRa
 							mYStart = 0;
 						}
 					}
-					Saray = axf(ref Saray1);
+					Saray = ToLocalHours(ref Saray1);
 					if (mYStart > 0)
 					{
 						pDayArr.Add(PArrIdx,piday);
@@ -273,7 +273,7 @@ namespace DallaRa
 							mYStart = 0;
 						}
 					}
-					Saray = axf(ref SRise1);
+					Saray = ToLocalHours(ref SRise1);
 					if (mYStart > 0)
 					{
 						pDayArr.Add(PArrIdx,piday);
@@ -421,7 +421,7 @@ namespace DallaRa
 							mYStart = 0;
 						}
 					}
-					Saray = axf(ref SRise1);
+					Saray = ToLocalHours(ref SRise1);
 					
 					if (mYStart > 0)
 					{
@@ -585,7 +585,7 @@ namespace DallaRa
 											TmpVar = 0;
 										}
 										
-										fnTmp = axf(ref mYStart);
+										fnTmp = ToLocalHours(ref mYStart);
 										
 										if (RetVal > 0)
 										{
@@ -897,7 +897,7 @@ namespace DallaRa
 						TmpVar = 0;
 						RetVal = 0;
 					}
-					fnTmp = axf(ref mYStart);
+					fnTmp = ToLocalHours(ref mYStart);
 					
 					if (RetVal > 0)
 					{

@@ -36,7 +36,7 @@ namespace DallaRa
             pSign = new Hashtable();
             pNak = new Hashtable();
             Hashtable pDegArr = new Hashtable();
-            nNums = this.CalcPlanetRasiEntry(PlnNo, todayoutEnd, todayout, ref MyDaysArr, ref pDegArr, RasiNakFlag);
+            nNums = this.axt(PlnNo, todayoutEnd, todayout, ref MyDaysArr, ref pDegArr, RasiNakFlag);
 
             if (nNums == 0)
             {
@@ -93,14 +93,14 @@ namespace DallaRa
 
             double NextSunRise = Oast.SunRise(AstSunRise + 1.5d);
 
-            AstSunRise = Modu24(ref AstSunRise);
-            AstSunSet = Modu24(ref AstSunSet);
+            AstSunRise = ToLocalHours(ref AstSunRise);
+            AstSunSet = ToLocalHours(ref AstSunSet);
 
             double mid = (AstSunRise + AstSunSet) / 2.0d;
             startTM = mid - 0.4d;
             endTM = mid + 0.4d;
 
-            NextSunRise = Modu24(ref NextSunRise);
+            NextSunRise = ToLocalHours(ref NextSunRise);
             NextSunRise += 24.0d;
 
             mid = (NextSunRise + AstSunSet) / 2.0d;
@@ -150,13 +150,13 @@ namespace DallaRa
                 double tt1 = Astronomy.abb(result + 1.0d,30.0d);  
 
                 double newnewnewJD = CalculateTransit(transSec, tt1 * 12.0d, 3, 1);
-                MyJD = Modu24(ref newnewnewJD);
+                MyJD = ToLocalHours(ref newnewnewJD);
                 
                 if (newnewnewJD < atx)
                 {
                     while ((newnewnewJD < atx))
                     {
-                        AdjustTime(ref MyJD);
+                        AdjustAfterMidnight(ref MyJD);
 
                         pTithiEnding.Add(j, MyJD);
                         pAgnivaas.Add(j, AgnShare);
@@ -166,7 +166,7 @@ namespace DallaRa
                         IndeY = (short)Astronomy.abb(transSec + loc_tdow + 3d, 4.0d);
                         tt1 = Astronomy.abb(transSec + 1.0d,30.0d);
                         newnewnewJD = CalculateTransit(sunRise, tt1 * 12.0d, 3, 1);
-                        MyJD = Modu24(ref newnewnewJD);
+                        MyJD = ToLocalHours(ref newnewnewJD);
 
                         if (newnewnewJD < atx)
                         {
@@ -195,7 +195,7 @@ namespace DallaRa
                         pAgnivaas.Remove(j - 1);
                         j -= 1;
                     }
-                    double TMDiff = Modu24(ref tmpsuMo);
+                    double TMDiff = ToLocalHours(ref tmpsuMo);
                     MyJD = ((atx - tmpsuMo) * 24.0d)  + TMDiff; 
                     pTithiEnding.Add(j, MyJD);
                     pAgnivaas.Add(j, AgnShare);
@@ -303,7 +303,7 @@ namespace DallaRa
             pSign = new Hashtable();
     
             Hashtable pDegArr = new Hashtable();
-            nNums = CallPlanetRasiEntry_FS(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);//RASI
+            nNums = axs(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);//RASI
 
             int k = 0;
             if (nNums == 0)
@@ -384,7 +384,7 @@ namespace DallaRa
             Hashtable pDegArr = new Hashtable();
             Hashtable pDays = new Hashtable();
 
-            nNums = CallPlanetRasiEntry_FS(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);
+            nNums = axr(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);
 
             int k = 0;
             for (int i = 0; i < nNums; i++)
@@ -546,7 +546,7 @@ namespace DallaRa
 
                 FillBinaryData(tPrevDt, exStartDate);
 
-                k = FillEvents(ref pidayFrom, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref tPrevDt, varPrevDate, temp3Ex, temp2Ex, temp3Ex2);
+                k = axv(ref pidayFrom, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref tPrevDt, varPrevDate, temp3Ex, temp2Ex, temp3Ex2);
 
             }
             catch (Exception)

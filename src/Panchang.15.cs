@@ -143,7 +143,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -1622,7 +1622,7 @@ namespace DallaRa
 
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ayi();
+                                RestoreLocation();
                             }
                         }
 
@@ -1635,7 +1635,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -2181,7 +2181,7 @@ namespace DallaRa
 
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ayi();
+                                RestoreLocation();
                             }
                         }
 
@@ -2196,7 +2196,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -2586,7 +2586,7 @@ namespace DallaRa
 
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ayi();
+                                RestoreLocation();
                             }
                         }
 
@@ -2608,7 +2608,7 @@ namespace DallaRa
                                 if (eventRows[eventIndex]["Place"].ToString() != "")
                                 {
                                     placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                    ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                    SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                                 }
 
                                 if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -2632,7 +2632,7 @@ namespace DallaRa
                                 // Update Ayanamsa
                                 GlobalFunction.OptAyanamsaIndex = Convert.ToByte(astro.GetAyanamsaIndex(ayanamsaChar));
                                 GlobalFunction.OptAyanamsaName = ayanamsaChar;
-                                var eventDays = Convert.ToDouble(ayg(calcDate, toDate, Convert.ToInt32(eventRows[eventIndex]["EventVal"])));
+                                var eventDays = Convert.ToDouble(findDate(calcDate, toDate, Convert.ToInt32(eventRows[eventIndex]["EventVal"])));
                                 awp = astro.SunRise(eventDays);
                                 workDate.NumToDateType(awp);
                                 if (ruleParts.Length > 0 && ruleParts[0] != "")
@@ -2888,7 +2888,7 @@ namespace DallaRa
 
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ayi();
+                                RestoreLocation();
                             }
 
                             // Restore Ayanamsa
@@ -2916,7 +2916,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -3166,7 +3166,7 @@ namespace DallaRa
                                 }
 
                                 moonSet = astro.MoonSetInDouble(workDate);
-                                sunSet = axf(ref sunSet);
+                                sunSet = ToLocalHours(ref sunSet);
                                 if (moonSet - sunSet < 45.0 + extraMinutes / 60.0)
                                 {
                                     // The Moon does not set along the night
@@ -3214,7 +3214,7 @@ namespace DallaRa
 
                                 if (eventRows[eventIndex]["Place"].ToString() != "")
                                 {
-                                    ayi();
+                                    RestoreLocation();
                                 }
 
                                 yearDate.Year += 1;
@@ -3235,7 +3235,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -3922,7 +3922,7 @@ namespace DallaRa
 
                                     if (eventRows[eventIndex]["Place"].ToString() != "")
                                     {
-                                        ayi();
+                                        RestoreLocation();
                                     }
                                 }
 
@@ -3949,7 +3949,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -4366,7 +4366,7 @@ namespace DallaRa
 
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ayi();
+                                RestoreLocation();
                             }
                         }
 
@@ -4386,7 +4386,7 @@ namespace DallaRa
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
                                 placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                ayh(placeParts[2], placeParts[3], placeParts[4]);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                             }
 
                             if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
@@ -4620,7 +4620,7 @@ namespace DallaRa
                                 }
 
                                 moonSet = astro.MoonSetInDouble(workDate);
-                                sunSet = axf(ref sunSet);
+                                sunSet = ToLocalHours(ref sunSet);
                                 if (moonSet - sunSet < 0.75d)
                                 {
                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
@@ -4708,7 +4708,7 @@ namespace DallaRa
 
                             if (eventRows[eventIndex]["Place"].ToString() != "")
                             {
-                                ayi();
+                                RestoreLocation();
                             }
                         }
                     }

@@ -317,7 +317,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         // SpecialRule is split on commas. Field 0 names the window kind or special
                         // rule, and fields 1, 2 and 3 give overlapDay, gapDay and dayOffset.
@@ -2115,7 +2115,7 @@ namespace DallaRa
                         // call at the top of the case.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
 
@@ -2135,7 +2135,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
                         {
@@ -2562,7 +2562,7 @@ namespace DallaRa
                         }
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
 
@@ -2603,7 +2603,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
                         {
@@ -3047,7 +3047,7 @@ namespace DallaRa
                         // ayi follows the search when a Place was set.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
 
@@ -3075,7 +3075,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
                         {
@@ -3420,7 +3420,7 @@ namespace DallaRa
                         }
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
 
@@ -3450,7 +3450,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
                         {
@@ -3480,7 +3480,7 @@ namespace DallaRa
                         // ayg receives rangeStart, rangeEnd and the EventMaster row's EventVal
                         // column rather than the eventVal argument; its result, converted to
                         // double, is the event moment on the day-number scale.
-                        eventTime = Convert.ToDouble(ayg(rangeStart, rangeEnd, Convert.ToInt32(eventTable.Rows[0]["EventVal"])));
+                        eventTime = Convert.ToDouble(findDate(rangeStart, rangeEnd, Convert.ToInt32(eventTable.Rows[0]["EventVal"])));
                         // curDate becomes the civil day of the SunRise value for that moment, and
                         // that day's window is tested next.
                         awp = astro.SunRise(eventTime);
@@ -3670,7 +3670,7 @@ namespace DallaRa
                         // ayi follows under the same non-empty Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         // The saved index is written back, and the name field is recomputed from
                         // it through GetAyanamsaChar.
@@ -3700,7 +3700,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         // SpecialRule supplies the window kind and fields 1 to 3, as in case 2.
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
@@ -3919,7 +3919,7 @@ namespace DallaRa
                         // MoonSetInDouble gives curDate's moonset as a number.
                         moonSetTime = astro.MoonSetInDouble(curDate);
                         // todaySunSet is replaced by axf's result before the comparison.
-                        todaySunSet = axf(ref todaySunSet);
+                        todaySunSet = ToLocalHours(ref todaySunSet);
                         // When the moonset comes less than 0.75 after that value, one more day is
                         // added.
                         if (moonSetTime - todaySunSet < 0.75)
@@ -3944,7 +3944,7 @@ namespace DallaRa
                         // ayi follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
 
@@ -3972,7 +3972,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
                         {
@@ -4460,7 +4460,7 @@ namespace DallaRa
                         // ayi follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
 
@@ -4495,7 +4495,7 @@ namespace DallaRa
                         {
                             string place = eventTable.Rows[0]["Place"].ToString();
                             placeParts = place.Split(new string[] { placeSeparator }, StringSplitOptions.None);
-                            ayh(placeParts[2], placeParts[3], placeParts[4]);
+                            SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
                         }
                         if (eventTable.Rows[0]["SpecialRule"].ToString() != "")
                         {
@@ -4809,7 +4809,7 @@ namespace DallaRa
                         // ayi follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
-                            ayi();
+                            RestoreLocation();
                         }
                         break;
                 }

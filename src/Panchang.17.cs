@@ -100,7 +100,7 @@ namespace DallaRa
                             //Sarvarth Siddhi yoga
                             if (avc == 0 && (P == 12 || P == 18 || P == 11 || P == 20 || P == 25 || P == 7 || P == 0) || avc == 1 && (P == 21 || P == 3 || P == 4 || P == 7 || P == 16) || avc == 2 && (P == 0 || P == 25 || P == 2 || P == 8) || avc == 3 && (P == 3 || P == 16 || P == 12 || P == 2 || P == 4) || avc == 4 && (P == 26 || P == 16 || P == 0 || P == 6 || P == 7) || avc == 5 && (P == 26 || P == 16 || P == 0 || P == 6 || P == 21) || avc == 6 && (P == 21 || P == 3 || P == 14))
                             {
-                                Hrs = axf(ref Dummy);
+                                Hrs = ToLocalHours(ref Dummy);
                                 if (LPry > 0)
                                 {
                                     pDayArr.Add(j, pidayFrom);
@@ -160,7 +160,7 @@ namespace DallaRa
                         y = 0.0;
                         LPry = 0.0;
                     }
-                    Hrs = axf(ref Dummy);
+                    Hrs = ToLocalHours(ref Dummy);
                     if (LPry > 0)
                     {
                         pDayArr.Add(j, pidayFrom);
@@ -289,7 +289,7 @@ namespace DallaRa
                         }
                     }
 
-                    Hrs = axf(ref Dummy);
+                    Hrs = ToLocalHours(ref Dummy);
 
 
                     if (qU > 0)
@@ -417,7 +417,7 @@ namespace DallaRa
                         }
                     }
 
-                    Hrs = axf(ref Dummy);
+                    Hrs = ToLocalHours(ref Dummy);
                     if (qU > 0)
                     {
                         pDayArr.Add(j, pidayFrom);

@@ -82,7 +82,7 @@ namespace DallaRa
                         }
                     }
 
-                    sunriseHour = axf(ref sunriseTime);
+                    sunriseHour = ToLocalHours(ref sunriseTime);
                     if (yogaStart > 0)
                     {
                         pDayArr.Add(count, pidayFrom);
@@ -254,7 +254,7 @@ namespace DallaRa
                             }
                         }
 
-                        sunriseHour = axf(ref sunriseTime);
+                        sunriseHour = ToLocalHours(ref sunriseTime);
 
                         if (yogaStart > 0)
                         {
@@ -441,7 +441,7 @@ namespace DallaRa
                                 }
                             }
 
-                            sunriseHour = axf(ref sunriseTime);
+                            sunriseHour = ToLocalHours(ref sunriseTime);
 
                             if (yogaStart > 0)
                             {
@@ -557,7 +557,7 @@ namespace DallaRa
                                 break;
                         }
 
-                        sunriseHour = axf(ref sunriseTime);
+                        sunriseHour = ToLocalHours(ref sunriseTime);
 
                         if (yogaStart > 0)
                         {
@@ -671,7 +671,7 @@ namespace DallaRa
                                 break;
                         }
 
-                        sunriseHour = axf(ref sunriseTime);
+                        sunriseHour = ToLocalHours(ref sunriseTime);
 
                         if (yogaStart > 0)
                         {
@@ -740,10 +740,10 @@ namespace DallaRa
                     aul = atw;
                     nextNakshatra = Astronomy.abb(nakshatra + 1, 27);
                     transit = CalculateTransit(aul, nextNakshatra * 40d / 3d, 2, 1);
-                    aul = axf(ref transit);
+                    aul = ToLocalHours(ref transit);
                     while (transit < atx)
                     {
-                        axe(ref aul);
+                        AdjustAfterMidnight(ref aul);
                         if (nextNakshatra == 26 || nextNakshatra == 8 || nextNakshatra == 17)
                         {
                             pDayArr.Add(count, pidayFrom);
@@ -763,7 +763,7 @@ namespace DallaRa
                         auf = (short)nextNakshatra;
                         if (auf == 0) auf = (short)27;
                         transit = CalculateTransit(aul, nextNakshatra * 40d / 3d, 2, 1);
-                        aul = axf(ref transit);
+                        aul = ToLocalHours(ref transit);
                         if (transit >= atx)
                         {
                             advance = 0;

@@ -1031,7 +1031,7 @@ namespace DallaRa
                 dal = CalculateTransit(auo, dnk * 12.0, 3, 1);
                 // auo, the value stored for each phase, is derived by axf from the crossing time
                 // found for the current target.
-                auo = axf(ref dal);
+                auo = ToLocalHours(ref dal);
                 atw = dal;
                 int dr = 0;
                 // At most 400 passes run, and the loop also ends as soon as piday's year passes
@@ -1065,7 +1065,7 @@ namespace DallaRa
                     // added.
                     if (dal < atx)
                     {
-                        axe(ref auo);
+                        AdjustAfterMidnight(ref auo);
                         if (ava == 1 && aue == 15)
                         {
                             piday.NumToDateType(d.SunRise(dal));
@@ -1097,7 +1097,7 @@ namespace DallaRa
                         atw = dal + 12;
                         dnk = Astronomy.abb(dnk + 15, 30.0);
                         dal = CalculateTransit(atw, dnk * 12.0, 3, 1);
-                        auo = axf(ref dal);
+                        auo = ToLocalHours(ref dal);
                         atw = dal;
                         if (dal < atx)
                         {

@@ -497,14 +497,14 @@ namespace DallaRa
                 aue = (short)(tit % 15 + 1);
                 // axo sets q, from which the month is derived as ((q + 1) % 12) + 1; the month and
                 // paksha are stored 0-based.
-                auz = axo(ref q, MonDeg, SunDeg, atw);
+                auz = CalcAdhikFlag(ref q, MonDeg, SunDeg, atw);
                 ava = (short)(Math.Floor(tit / 15.0));
                 avb = (short)((q + 1) % 12);
                 avb = (short)(avb + 1);
                 ava = (short)(ava + 1);
                 auv = auu - 135;
                 avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
-                avh = axq(lTob);
+                avh = CalcSolarDay(lTob);
                 Paksharr.Add(rowCount, ava - 1);
                 Maharr.Add(rowCount, avb - 1);
                 pAdhik.Add(rowCount, auz);
@@ -515,18 +515,18 @@ namespace DallaRa
                 // vara * 12 is the elongation at which the current tithi ends. In the example, tit
                 // 8 gives vara 9, so the tithi ends at 108°.
                 q = CalculateTransit(auo, vara * 12, 3, 1);
-                auo = axf(ref q);
+                auo = ToLocalHours(ref q);
                 PrevPaksh = ava;
                 // Each further tithi that ends before the next sunrise is stepped through here.
                 // When the paksha changes, auz is recomputed at that ending.
                 while (q < atx)
                 {
-                    axe(ref auo);
+                    AdjustAfterMidnight(ref auo);
                     atw = q;
                     q1 = vara;
                     vara = Astronomy.abb(vara + 1, 30);
                     q = CalculateTransit(atw, vara * 12, 3, 1);
-                    auo = axf(ref q);
+                    auo = ToLocalHours(ref q);
                     if (!(q < atx))
                     {
                         break;
@@ -538,7 +538,7 @@ namespace DallaRa
                     {
                         sunDeg = asr.CalcDegreePanchang(1, q);
                         monDeg = asr.CalcDegreePanchang(2, q);
-                        auz = axo(ref du, monDeg, sunDeg, atx);
+                        auz = CalcAdhikFlag(ref du, monDeg, sunDeg, atx);
                     }
                     PrevPaksh = ava;
                 }
@@ -676,7 +676,7 @@ namespace DallaRa
                     // kan is reset to the raw sunrise position, because the karana ending search
                     // below starts from it.
                     kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
-                    auz = axo(ref q, MonDeg, SunDeg, atw); // chn mah
+                    auz = CalcAdhikFlag(ref q, MonDeg, SunDeg, atw); // chn mah
 
                     ava = (Int16)(Math.Floor((tit / 15.0))); // pak
                     avb = (Int16)((q + 1) % 12); // chan mhn      
@@ -689,7 +689,7 @@ namespace DallaRa
                     // axp sets q, and k5 = ((q + 1) % 12) + 1 is the second month series. That
                     // month goes into pKMah and axp's result goes into pKAdhik, both 0-based where
                     // shown.
-                    yog = axp(ref q, MonDeg, SunDeg, atw);
+                    yog = CalcAdhikFlagAlt(ref q, MonDeg, SunDeg, atw);
                     Int16 k5 = (Int16)((q + 1) % 12);
                     k5 = (Int16)(k5 + 1); // 1 based sun mahana
                     SunDeg = asr.CalcDegreePanchang(1, atw);
@@ -713,7 +713,7 @@ namespace DallaRa
                     Astronomy.abb(asr.CalcDegreePanchang(1, dt) + GlobalFunction.ActiveSet.Dayan, 360);
                     vara = Astronomy.abb(tit + 1, 30);
                     q = CalculateTransit(auo, vara * 12, 3, 1); // SunMoon
-                    auo = axf(ref q);
+                    auo = ToLocalHours(ref q);
                     pPaksh.Add(rowCount, ava - 1);
                     PrevPaksh = ava; // this is for first one
                     PrevTithi = (Int16)(avb - 1);
@@ -726,14 +726,14 @@ namespace DallaRa
                     // sunrise.
                     while (q < atx)
                     {
-                        axe(ref auo);
+                        AdjustAfterMidnight(ref auo);
                         pTithiEnding.Add(rowCount, auo); // current tithi ending
 
                         atw = q;
                         q1 = vara;
                         vara = Astronomy.abb(vara + 1, 30); // next tithi
                         q = CalculateTransit(atw, vara * 12, 3, 1);
-                        auo = axf(ref q); // next to next tithi ending
+                        auo = ToLocalHours(ref q); // next to next tithi ending
                         if (!(q < atx))
                         {
                             break;
@@ -778,11 +778,11 @@ namespace DallaRa
                             }
                             sunDeg = asr.CalcDegreePanchang(1, q);
                             monDeg = asr.CalcDegreePanchang(2, q);
-                            auz = axo(ref du, monDeg, sunDeg, atx);
+                            auz = CalcAdhikFlag(ref du, monDeg, sunDeg, atx);
                             du = 0;
                             sunDeg = asr.CalcDegreePanchang(1, q);
                             monDeg = asr.CalcDegreePanchang(2, q);
-                            yog = axo(ref du, monDeg, sunDeg, atx);
+                            yog = CalcAdhikFlag(ref du, monDeg, sunDeg, atx);
                         }
                         pChMah.Add(rowCount, PrevTithi);
                         pAdhik.Add(rowCount, auz);
@@ -803,17 +803,17 @@ namespace DallaRa
                     // gives x1new 7 and an end at 106.67°, after which auf becomes 9.
                     vara = Astronomy.abb(x1new + 1, 27);
                     q = CalculateTransit(aul, vara * 40 / 3, 2, 1);
-                    aul = axf(ref q);
+                    aul = ToLocalHours(ref q);
                     while (q < atx)
                     {
-                        axe(ref aul);
+                        AdjustAfterMidnight(ref aul);
                         pNEnding.Add(rowCount, aul); // current Nak ending
                         atw = q;
                         vara = Astronomy.abb(vara + 1, 27); // next Nak
                         auf = (Int16)vara;
                         if (auf == 0) auf = 27;
                         q = CalculateTransit(atw, vara * 40 / 3, 2, 1);
-                        aul = axf(ref q);
+                        aul = ToLocalHours(ref q);
 
                         if (!(q < atx))
                         {
@@ -840,19 +840,19 @@ namespace DallaRa
                     // so the stored yoga index matches the boundary being searched.
                     vara = Astronomy.abb(x2new + 1, 27);
                     q = CalculateTransit(auk, vara * 40 / 3, 4, 1); // sun and moon, RM
-                    auk = axf(ref q);
+                    auk = ToLocalHours(ref q);
                     aug = (Int16)vara;
                     if (aug == 0)
                         aug = 27;
                     pYoga.Add(rowCount, aug - 1);
                     while (q < atx)
                     {
-                        axe(ref auk);
+                        AdjustAfterMidnight(ref auk);
                         pYEnding.Add(rowCount, auk); // current yoga ending
                         atw = q;
                         vara = Astronomy.abb(vara + 1, 27); // next yoga
                         q = CalculateTransit(atw, vara * 40 / 3, 4, 1);
-                        auk = axf(ref q);
+                        auk = ToLocalHours(ref q);
                         if (!(q < atx))
                         {
                             break;
@@ -880,11 +880,11 @@ namespace DallaRa
                     // stored in the day's first row. No extra karana rows are added.
                     vara = Astronomy.abb(kan + 1, 60);
                     q = CalculateTransit(aum, vara * 6, 3, 1);
-                    aum = axf(ref q);
+                    aum = ToLocalHours(ref q);
                     pKaran.Add(rowCount, auh - 1);
                     if (q < atx)
                     {
-                        axe(ref aum);
+                        AdjustAfterMidnight(ref aum);
                         if (!(pKEnding.Contains(rowCount)))
                         {
                             pKEnding.Add(rowCount, aum);

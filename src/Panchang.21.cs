@@ -131,16 +131,16 @@ namespace DallaRa
                 auo = this.atw;
                 tithi = Astronomy.abb(tithiIndex + 1, 30);
                 transit = this.CalculateTransit(auo, tithi * 12, 3, 1);
-                auo = this.axf(ref transit);
+                auo = this.ToLocalHours(ref transit);
                 while (transit < this.atx)
                 {
-                    this.axe(ref auo);
+                    this.AdjustAfterMidnight(ref auo);
 
                     this.atw = transit;
                     previousTithi = tithi;
                     tithi = Astronomy.abb(tithi + 1, 30);
                     transit = this.CalculateTransit(this.atw, tithi * 12, 3, 1);
-                    auo = this.axf(ref transit);
+                    auo = this.ToLocalHours(ref transit);
                     if (!(transit < this.atx))
                         break;
                     else
@@ -249,16 +249,16 @@ namespace DallaRa
                 auo = this.atw;
                 tithi = Astronomy.abb(tithiIndex + 1, 30);
                 transit = this.CalculateTransit(auo, tithi * 12, 3, 1);
-                auo = this.axf(ref transit);
+                auo = this.ToLocalHours(ref transit);
                 while (transit < this.atx)
                 {
-                    this.axe(ref auo);
+                    this.AdjustAfterMidnight(ref auo);
 
                     this.atw = transit;
                     previousTithi = tithi;
                     tithi = Astronomy.abb(tithi + 1, 30);
                     transit = this.CalculateTransit(this.atw, tithi * 12, 3, 1);
-                    auo = this.axf(ref transit);
+                    auo = this.ToLocalHours(ref transit);
                     if (!(transit < this.atx))
                         break;
                     else
@@ -704,15 +704,15 @@ namespace DallaRa
             }
             else if (GlobalFunction.OptCalanderMode <= 5)
             {
-                axz(piday, noon);
+                CalcSolarMonth(piday, noon);
             }
             else if (GlobalFunction.OptCalanderMode == 6)
             {
-                aya(piday, noon);
+                CalcPurnimantMonth(piday, noon);
             }
             else
             {
-                ayb(piday, noon);
+                CalcAmantMonth(piday, noon);
                 if (avg < 8)
                 {
                     avj = avj + 1;
@@ -747,15 +747,15 @@ namespace DallaRa
             }
             else if (GlobalFunction.OptCalanderMode <= 5)
             {
-                axz(piday, noon);
+                CalcSolarMonth(piday, noon);
             }
             else if (GlobalFunction.OptCalanderMode == 6)
             {
-                aya(piday, noon);
+                CalcPurnimantMonth(piday, noon);
             }
             else
             {
-                ayb(piday, noon);
+                CalcAmantMonth(piday, noon);
                 if (avg < 8)
                 {
                     avj = avj + 1;

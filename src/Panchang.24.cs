@@ -87,7 +87,7 @@ namespace DallaRa
                 GlobalFunction.Lmt = 12964.0;
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
 
-                String[] hut = dateString.Split(',');
+                String[] hut = awn.Split(',');
 
                 // pdfr holds the rows whose Tithi (and Mah, where used) match the event. pdfdr
                 // holds the rows of a neighbouring or secondary lookup. erfd holds the single row
@@ -99,6 +99,7 @@ namespace DallaRa
                 // same for the next day. startGap and endGap measure how far a span reaches past
                 // the two observance moments. ss1v holds the current sunset before it is copied.
                 double cm2 = 0, cm = 0, cb2 = 0, cb = 0, ss1v = 0, startGap = 0, endGap = 0;
+                double sunrise = 0;
                 // ev/ev2 and sev/sev2 are today's and the next day's sunrise and sunset. evntNo is
                 // the observance moment on the candidate day and greetq its counterpart a day
                 // later. ot1 and ot2 bound the target span. kv and nv bound a neighbouring Tithi's
@@ -120,7 +121,7 @@ namespace DallaRa
                 double startDays = 0, moonSet = 0, transitDeg = 0, transitTime = 0, endDays = 0, nakEnd = 0, aSR = 0, aSS1 = 0;
                 // Default ayanamsa letter for case 6 when SpecialRule supplies none.
                 char ayanChar = 'L';
-                festivalIndex = 0;
+                awo = 0;
                 dt = "";
                 int lunation = 0, lunarMonth = 0, MasikFestivalFlag = 0;
                 int passCount = 0, shiftDays = 0;
@@ -251,7 +252,7 @@ namespace DallaRa
                                 // Place must split into at least five parts on the separator.
                                 // Parts 2, 3 and 4 go to Change_Place; fewer parts throw into the
                                 // catch, which leaves the method with the place still unchanged.
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             // SpecialRule is comma-separated: field 0 is the rule name, followed
                             // by igap, secondSlot and eventIN as integers. Without it, retArray
@@ -1813,7 +1814,7 @@ namespace DallaRa
                             }
                             // Restores the location that was switched at the start of the case.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Case 3 matches only the Tithi (drbk), in any Mah, and uses only the
@@ -1831,7 +1832,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -2189,7 +2190,7 @@ namespace DallaRa
                             }
                             // Restores the location.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Case 4 is a Tithi in any Mah that must also fall on a given weekday.
@@ -2221,7 +2222,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -2595,7 +2596,7 @@ namespace DallaRa
                             }
                             // Restores the location.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Case 5 starts from a fixed month and day and finds the next span of a
@@ -2617,7 +2618,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -2891,7 +2892,7 @@ namespace DallaRa
                             }
                             // Restores the location.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Case 6 places the event on the day of the time GetSunTransit returns for
@@ -2914,7 +2915,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -2933,7 +2934,7 @@ namespace DallaRa
                             GlobalFunction.OptAyanamsaName = ayanChar;
                             // EventVal from the EventMaster row, not the method's eventVal, is
                             // passed to GetSunTransit. Its result is treated as a day number.
-                            transitTime = Convert.ToDouble(GetSunTransit(d2, d, Convert.ToInt32(dtEvent.Rows[0]["EventVal"])));
+                            transitTime = Convert.ToDouble(findDate(d2, d, Convert.ToInt32(dtEvent.Rows[0]["EventVal"])));
                             // di2 becomes the date of the sunrise that SunRise returns for the
                             // transit.
                             sunrise = astro.SunRise(transitTime);
@@ -3106,7 +3107,7 @@ namespace DallaRa
                             }
                             // Restores the location before the ayanamsa.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             // Restores the saved ayanamsa index and the letter that matches it.
                             GlobalFunction.OptAyanamsaIndex = Convert.ToByte(savedAyanamsa);
                             GlobalFunction.OptAyanamsaName = Astronomy.GetAyanamsaChar(GlobalFunction.OptAyanamsaIndex);
@@ -3130,7 +3131,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -3330,7 +3331,7 @@ namespace DallaRa
                             // moonSet comes from MoonSetInDouble for the candidate day. DaysToTime
                             // then converts sev in place through ref before the two are compared.
                             moonSet = astro.MoonSetInDouble(di2);
-                            sev = DaysToTime(ref sev);
+                            sev = ToLocalHours(ref sev);
                             // A moonset less than 0.75 after the converted sunset moves the day on
                             // by one.
                             if (moonSet - sev < 0.75)
@@ -3353,7 +3354,7 @@ namespace DallaRa
                             cnt++;
                             // Restores the location.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Case 8 finds the day for Mah and Tithi as in case 2's generic path. A
@@ -3377,7 +3378,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -3778,7 +3779,7 @@ namespace DallaRa
                             }
                             // Restores the location.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Case 9 finds every span of arc 4 in the window, walking forward in
@@ -3807,7 +3808,7 @@ namespace DallaRa
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
                             {
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
-                                Change_Place(hut[2], hut[3], hut[4]);
+                                SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             if (dtEvent.Rows[0]["SpecialRule"].ToString() != "")
                                 retArray = dtEvent.Rows[0]["SpecialRule"].ToString().Split(',');
@@ -4086,7 +4087,7 @@ namespace DallaRa
                             }
                             // Restores the location once the whole window has been scanned.
                             if (dtEvent.Rows[0]["Place"].ToString() != "")
-                                OldPlace();
+                                RestoreLocation();
                             break;
 
                         // Unknown categories add nothing.

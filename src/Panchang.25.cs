@@ -33,7 +33,7 @@ namespace DallaRa
                 L1.Hour = 12;
                 L1.Minute = 0;
                 L1.Second = 0;
-                aya(piday, L1);
+                CalcPurnimantMonth(piday, L1);
                 if ((avg == 1 && avm == 2 && avl == 0) && pCalendarMah > 1) avj = avj + 1;
                 if (pCalendarMah == 1 && avg > 1 && pNextMonth == 0) avj = avj - 1;
                 if (avg != pCalendarMah && avl > 1) avl = 0;
@@ -364,7 +364,7 @@ namespace DallaRa
                 preSDate = new System.DateTime(aDt.Year,aDt.Month,aDt.Day);
                 preSDate=preSDate.AddDays(-1);
                 aDt.Day = preSDate.Day; aDt.Month = preSDate.Month; aDt.Year = preSDate.Year; 
-                aya(aDt,ptm);
+                CalcPurnimantMonth(aDt,ptm);
                 aDt = CalendarLunarToGregorian(aDt,avg,0);
 
 
@@ -409,7 +409,7 @@ namespace DallaRa
                 pEndDate.Month =preEDate.Month ;
                 pEndDate.Year =preEDate.Year ;
 	
-                retValue=ayf(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
+                retValue=axv(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
 
             }
             catch (Exception)
@@ -503,7 +503,7 @@ namespace DallaRa
                 piday.Month =currDate.Month ;
                 piday.Year =currDate.Year ;
 
-                retValue=ayf(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
+                retValue=axv(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
 
             }
             catch (Exception)

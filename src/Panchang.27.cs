@@ -235,7 +235,7 @@ namespace DallaRa
                             // Parts 2, 3 and 4 go to findCoordConstants, so every sun and moon
                             // time for this event is computed with them.
                             HoursStrArr = dRowEvents[i]["Place"].ToString().Split(new string[] { hourdelimiter }, StringSplitOptions.None);
-                            findCoordConstants(HoursStrArr[2].ToString(), HoursStrArr[3].ToString(), HoursStrArr[4].ToString());
+                            SetTemporaryLocation(HoursStrArr[2].ToString(), HoursStrArr[3].ToString(), HoursStrArr[4].ToString());
                         }
                         if (!string.IsNullOrEmpty(dRowEvents[i]["SpecialRule"].ToString()))
                         {
@@ -958,7 +958,7 @@ namespace DallaRa
                         // all of that event's rows are made.
                         if (!string.IsNullOrEmpty(dRowEvents[i]["Place"].ToString()))
                         {
-                            restoreCoordConstants();
+                            RestoreLocation();
                         }
                     }
                 }

@@ -534,7 +534,7 @@ namespace DallaRa
                     // dMoonSet is compared with the sunset value after axf has replaced it. A gap
                     // below the threshold pushes the start one more day.
                     double dMoonSet = Ast.MoonSetInDouble(pryday);
-                    moonrise = axf(ref moonrise);
+                    moonrise = ToLocalHours(ref moonrise);
                     if ((dMoonSet - moonrise) < (45 + (tmpMinutes / 60)))
                     {
                         Ydate = new System.DateTime(pryday.Year, pryday.Month, pryday.Day);
@@ -604,7 +604,7 @@ namespace DallaRa
                         tmpMinutes = 12 - Convert.ToInt32(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) * 15;
                     }
                     double dMoonSet = Ast.MoonSetInDouble(pryday);
-                    moonrise = axf(ref moonrise);
+                    moonrise = ToLocalHours(ref moonrise);
                     if ((dMoonSet - moonrise) < (45 + (tmpMinutes / 60)))
                     {
                         Ydate = new System.DateTime(pryday.Year, pryday.Month, pryday.Day);
@@ -714,7 +714,7 @@ namespace DallaRa
             double[] sdr7l = new double[lst];
             // jdstart1, sdr7l and Mlend are parallel arrays, so index j refers to the same entry
             // in each.
-            axi(nakshatra, lst, jdstart, ref jdstart1, ref sdr7l, ref Mlend, false, 0);  //futurerasi
+            nextpln(nakshatra, lst, jdstart, ref jdstart1, ref sdr7l, ref Mlend, false, 0);  //futurerasi
 
             // -------------SelectedFuturerasi-----------
             for (int j = 0; j < lst; j++)

@@ -219,9 +219,9 @@ namespace DallaRa
                         if (SunSetTimeNext > Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]))
                         {
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
-                            i = TransitSunRise(ref i);
-                            TimeStr(ref i);
-                            SunRiseToDeg(i, out strRet);
+                            i = ToLocalHours(ref i);
+                            AdjustAfterMidnight(ref i);
+                            axx(i, out strRet);
 
                             Str = Str + ",";
 
@@ -265,9 +265,9 @@ namespace DallaRa
                         if (SunSetTimeNext > Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]))
                         {
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
-                            i = TransitSunRise(ref i);
-                            TimeStr(ref i);
-                            SunRiseToDeg(i, out strRet);
+                            i = ToLocalHours(ref i);
+                            AdjustAfterMidnight(ref i);
+                            axx(i, out strRet);
 
                             Str = Str + ",";
 
@@ -327,9 +327,9 @@ namespace DallaRa
                         {
                             FeFeFi = false;
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
-                            i = TransitSunRise(ref i);
-                            TimeStr(ref i);
-                            SunRiseToDeg(i, out Str);
+                            i = ToLocalHours(ref i);
+                            AdjustAfterMidnight(ref i);
+                            axx(i, out Str);
 
 
                             if (PaksharingTmp > 15)
@@ -391,9 +391,9 @@ namespace DallaRa
                         {
                             FeFeFi = false;
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
-                            i = TransitSunRise(ref i);
-                            TimeStr(ref i);
-                            SunRiseToDeg(i, out Str);
+                            i = ToLocalHours(ref i);
+                            AdjustAfterMidnight(ref i);
+                            axx(i, out Str);
 
                             //------YOGA
                             RowNumber += 1;
@@ -436,9 +436,9 @@ namespace DallaRa
                         if (SunSetTimeNext > Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]))
                         {
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
-                            i = TransitSunRise(ref i);
-                            TimeStr(ref i);
-                            SunRiseToDeg(i, out Str);
+                            i = ToLocalHours(ref i);
+                            AdjustAfterMidnight(ref i);
+                            axx(i, out Str);
 
 
                             if (KaranTmp == 0)
@@ -529,7 +529,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(Result, out Str);
+                axx(Result, out Str);
                 //-----Duration---
                 RowNumber += 1;
                 dtRow = dtPanchang.NewRow();
@@ -621,14 +621,14 @@ namespace DallaRa
                 double dPD = SunRiseTime - 0.00001;
                 double dMN = Astronomy.abb(Tmp1, 12);
                 i = CalculateTransit(dPD, dMN * 30, 2, 1);
-                dPD = TransitSunRise(ref i);
+                dPD = ToLocalHours(ref i);
                 MonDeg = obj.CalcDegreePanchang(2, SunSetTimeNext);
                 int Tmp2 = (int)(Math.Floor(MonDeg / 30) + 1);
 
                 if (Tmp1 == 10 & Tmp2 == 11)
                 {
-                    TimeStr(ref dPD);
-                    SunRiseToDeg(dPD, out Str);
+                    AdjustAfterMidnight(ref dPD);
+                    axx(dPD, out Str);
 
                     //-----PANCHAK START--
                     RowNumber += 1;
@@ -644,8 +644,8 @@ namespace DallaRa
 
                 if (Tmp1 == 12 & Tmp2 == 1)
                 {
-                    TimeStr(ref dPD);
-                    SunRiseToDeg(dPD, out Str);
+                    AdjustAfterMidnight(ref dPD);
+                    axx(dPD, out Str);
 
                     //-----PANCHAK END--
                     RowNumber += 1;
@@ -677,18 +677,18 @@ namespace DallaRa
                 dMN = Astronomy.abb(Tmp4 + 1, 60);
 
                 i = CalculateTransit(SunRiseTime, dMN * 6, 3, 1);
-                dPD = TransitSunRise(ref i);
+                dPD = ToLocalHours(ref i);
 
                 do
                 {
                     if (!(i < SunSetTimeNext))
                         break;
 
-                    TimeStr(ref dPD);
+                    AdjustAfterMidnight(ref dPD);
 
                     if (dMN % 7 == 0 & dMN > 5)
                     {
-                        SunRiseToDeg(dPD, out Str);
+                        axx(dPD, out Str);
 
                         //-----Bhadra-Start---
                         RowNumber += 1;
@@ -702,7 +702,7 @@ namespace DallaRa
                     }
                     else if (dMN % 7 == 1 & dMN > 5)
                     {
-                        SunRiseToDeg(dPD, out Str);
+                        axx(dPD, out Str);
 
                         //-----Bhadra-End---
                         RowNumber += 1;
@@ -718,7 +718,7 @@ namespace DallaRa
 
                     dMN = Astronomy.abb(dMN + 1, 60);
                     i = CalculateTransit(i, dMN * 6, 3, 1);
-                    dPD = TransitSunRise(ref i);
+                    dPD = ToLocalHours(ref i);
 
                 } while (i < SunSetTimeNext);
 
@@ -728,7 +728,7 @@ namespace DallaRa
                 dMN = Astronomy.abb(Tmp4 + 1, 27);
 
                 i = CalculateTransit(dPD, dMN * 40 / 3, 2, 1);
-                dPD = TransitSunRise(ref i);
+                dPD = ToLocalHours(ref i);
 
 
                 do
@@ -736,11 +736,11 @@ namespace DallaRa
                     if (!(i < SunSetTimeNext))
                         break;
 
-                    TimeStr(ref dPD);
+                    AdjustAfterMidnight(ref dPD);
 
                     if (dMN == 26 | dMN == 8 | dMN == 17)
                     {
-                        SunRiseToDeg(dPD, out Str);
+                        axx(dPD, out Str);
 
                         //-----Gandmool-Start
                         RowNumber += 1;
@@ -756,7 +756,7 @@ namespace DallaRa
 
                     if (dMN == 1 | dMN == 10 | dMN == 19)
                     {
-                        SunRiseToDeg(dPD, out Str);
+                        axx(dPD, out Str);
 
                         //-----Gandmool-End
                         RowNumber += 1;
@@ -785,13 +785,13 @@ namespace DallaRa
                     dPD = i;
                     dMN = Astronomy.abb(dMN + 1, 27);
                     i = CalculateTransit(dPD, dMN * 40 / 3, 2, 1);
-                    dPD = TransitSunRise(ref i);
+                    dPD = ToLocalHours(ref i);
 
                 } while (i < SunSetTimeNext);
 
 
 
-                SunRiseToDeg(dd3, out Str);
+                axx(dd3, out Str);
                 //----Rahu Kaal-Start
                 RowNumber += 1;
                 dtRow = dtPanchang.NewRow();
@@ -802,7 +802,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(dd4, out Str);
+                axx(dd4, out Str);
                 //----Rahu Kaal-End
                 RowNumber += 1;
                 dtRow = dtPanchang.NewRow();
@@ -813,7 +813,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(dd6, out Str);
+                axx(dd6, out Str);
 
                 //-----Gulik Kaal Start
                 RowNumber += 1;
@@ -825,7 +825,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(dd5, out Str);
+                axx(dd5, out Str);
 
                 //-----Gulik Kaal End
                 RowNumber += 1;
@@ -837,7 +837,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(dd1, out Str);
+                axx(dd1, out Str);
 
                 //-----Yam Kaal Start
                 RowNumber += 1;
@@ -849,7 +849,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(dd2, out Str);
+                axx(dd2, out Str);
 
                 //-----Yam Kaal End
                 RowNumber += 1;
@@ -861,7 +861,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                double da1 = TransitSunRise(ref SunRiseTime);
+                double da1 = ToLocalHours(ref SunRiseTime);
                 PMD1 = obj.CalcDegreePanchang(1, SunRiseTime);
                 PMD2nd = obj.CalcDegreePanchang(2, SunRiseTime);
                 day = (short)Astronomy.abb(SunRiseTime + GlobalFunction.ActiveSet.dZone / 360d - 1, 7);
@@ -895,7 +895,7 @@ namespace DallaRa
                     || (day == 6 & (NO1 == 21 || NO1 == 3 || NO1 == 14)))
                 {
                     startTime = SunRiseTime;
-                    if ((pYogVar == 0 & NO1 == 11) || (pYogVar == 1 & NO1 == 3) || (pYogVar == 3 & (NO1 == 2 || NO1 == 3)) || (pYogVar == 4 & (NO1 == 6 || NO1 == 26)) || (pYogVar == 5 & NO1 == 26))
+                    if ((day == 0 & NO1 == 11) || (day == 1 & NO1 == 3) || (day == 3 & (NO1 == 2 || NO1 == 3)) || (day == 4 & (NO1 == 6 || NO1 == 26)) || (day == 5 & NO1 == 26))
                     {
                         XX1 = CalculateTransit(SunRiseTime, (NO1 + 2) * 40 / 3f, 2, 1);
                     }
@@ -948,7 +948,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------SarvSiddhi
                     RowNumber += 1;
@@ -965,7 +965,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //------SarvSiddhi-END
                     RowNumber += 1;
@@ -1039,7 +1039,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------SID--- 
                     RowNumber += 1;
@@ -1055,7 +1055,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----SID END
                     RowNumber += 1;
@@ -1129,7 +1129,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Amrit
                     RowNumber += 1;
@@ -1145,7 +1145,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Amrit End 
                     RowNumber += 1;
@@ -1279,7 +1279,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Trip
                     RowNumber += 1;
@@ -1295,7 +1295,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Trip End 
                     RowNumber += 1;
@@ -1424,7 +1424,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Dwip
                     RowNumber += 1;
@@ -1440,7 +1440,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----DWIP END 
                     RowNumber += 1;
@@ -1505,7 +1505,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------AmritSiddhi 
                     RowNumber += 1;
@@ -1520,7 +1520,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----AmritSiddhi End 
                     RowNumber += 1;
@@ -1578,7 +1578,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------RaviPu
                     RowNumber += 1;
@@ -1593,7 +1593,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----RaviPu End 
                     RowNumber += 1;
@@ -1651,7 +1651,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------GuruPu
                     RowNumber += 1;
@@ -1666,7 +1666,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----GuruPu End 
                     RowNumber += 1;
@@ -1753,7 +1753,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------RajPrad
                     RowNumber += 1;
@@ -1769,7 +1769,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----RajPrad End 
                     RowNumber += 1;
@@ -1826,7 +1826,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Prashast
                     RowNumber += 1;
@@ -1842,7 +1842,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Prashast End 
                     RowNumber += 1;
@@ -1915,7 +1915,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Mrityu
                     RowNumber += 1;
@@ -1931,7 +1931,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Mrityu End 
                     RowNumber += 1;
@@ -1996,7 +1996,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------KAALYO
                     RowNumber += 1;
@@ -2012,7 +2012,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----KAALYO End 
                     RowNumber += 1;
@@ -2070,7 +2070,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Dagdha
                     RowNumber += 1;
@@ -2086,7 +2086,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Dagdha End 
                     RowNumber += 1;
@@ -2145,7 +2145,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Vish
                     RowNumber += 1;
@@ -2161,7 +2161,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Vish End 
                     RowNumber += 1;
@@ -2219,7 +2219,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Huta
                     RowNumber += 1;
@@ -2234,7 +2234,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Huta End 
                     RowNumber += 1;
@@ -2299,7 +2299,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------Yam
                     RowNumber += 1;
@@ -2315,7 +2315,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----Yam End 
                     RowNumber += 1;
@@ -2380,7 +2380,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(startTime, out Str);
+                    axx(startTime, out Str);
 
                     //------SIDHI
                     RowNumber += 1;
@@ -2396,7 +2396,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    SunRiseToDeg(endTime, out Str);
+                    axx(endTime, out Str);
 
                     //-----SIDHI End 
                     RowNumber += 1;
@@ -2414,7 +2414,7 @@ namespace DallaRa
                 double a2 = 0;
                 double b2 = 0;
                 CallAbhijitMuhurat(GlobalFunction.ActiveSet.DOB, out a1, out b1, out a2, out b2);
-                SunRiseToDeg(a1, out Str);
+                axx(a1, out Str);
 
 
                 //------Abhijit Day
@@ -2424,11 +2424,11 @@ namespace DallaRa
                 dtRow["Category"] = "Abhijit";
                 dtRow["Name"] = "Day";
                 dtRow["Value"] = Str;
-                SunRiseToDeg(b1, out Str);
+                axx(b1, out Str);
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                SunRiseToDeg(a2, out Str);
+                axx(a2, out Str);
 
                 //-----Abhijit Night 
                 RowNumber += 1;
@@ -2437,7 +2437,7 @@ namespace DallaRa
                 dtRow["Category"] = "Abhijit";
                 dtRow["Name"] = "Night";
                 dtRow["Value"] = Str;
-                SunRiseToDeg(b2, out Str);
+                axx(b2, out Str);
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
@@ -2457,7 +2457,7 @@ namespace DallaRa
                         dtRow["Category"] = "Agnivaas";
                         dtRow["Name"] = "Agnivaas";
                         dtRow["Value"] = agnivaasString[i1];
-                        SunRiseToDeg(Convert.ToDouble(agnivaasVal[i1]), out Str);
+                        axx(Convert.ToDouble(agnivaasVal[i1]), out Str);
                         dtRow["Time"] = Str;
                         dtPanchang.Rows.Add(dtRow);
                     }

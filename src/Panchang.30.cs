@@ -31,13 +31,13 @@ namespace DallaRa
                 TOB = "05:30:00";
 
             }
-            if (EncodeString(weburl) != "kcloo[k&hl")
+            if (DBModule.EncodeString(weburl) != "kcloo[k&hl")
             {
                 n = "Error-102";
                 DOB = "01/01/2015";
                 TOB = "05:30:00";
             }
-            string[] a1 = ayk();
+            string[] a1 = callSupp1();
             Boolean fh = false;
             foreach(string avx in a1)
             {
@@ -56,7 +56,7 @@ namespace DallaRa
             string uo="";
             try
             {
-                uo = aym();
+                uo = GetPCName();
             }
             catch(Exception)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections;
 
 namespace DallaRa
@@ -25,7 +26,7 @@ namespace DallaRa
                 TOB = "05:30:00";
             }
 
-            if (EncodeString(weburl) != "kcloo[k&hl")
+            if (DBModule.EncodeString(weburl) != "kcloo[k&hl")
             {
                 askey = "Error-102";
                 DOB = "01/01/2015";
@@ -210,9 +211,9 @@ namespace DallaRa
                         if (SunJay > Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]))
                         {
                             double Duration3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
-                            Duration3 = GetDeg(ref Duration3);
-                            GetTimeUnit(ref Duration3);
-                            GetTimeDig(Duration3, out string CLType);
+                            Duration3 = ToLocalHours(ref Duration3);
+                            AdjustAfterMidnight(ref Duration3);
+                            axx(Duration3, out string CLType);
                             string cls4d = cls4;
                             cl = cls4d + "MoonNakshatra@" + MoonRasi1 + ";";
                             cls4 = cl + CLType + ",";
@@ -248,9 +249,9 @@ namespace DallaRa
                         if (SunJay > Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]))
                         {
                             double Duration3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
-                            Duration3 = GetDeg(ref Duration3);
-                            GetTimeUnit(ref Duration3);
-                            GetTimeDig(Duration3, out string CLType);
+                            Duration3 = ToLocalHours(ref Duration3);
+                            AdjustAfterMidnight(ref Duration3);
+                            axx(Duration3, out string CLType);
                             string cls4d = cls4;
                             cl = cls4d + "MoonRasi@" + MoonRasi + ";";
                             cls4 = cl + CLType + ",";
@@ -293,9 +294,9 @@ namespace DallaRa
                         {
                             trueIpw = false;
                             double durat3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
-                            durat3 = GetDeg(ref durat3);
-                            GetTimeUnit(ref durat3);
-                            GetTimeDig(durat3, out string CLType);
+                            durat3 = ToLocalHours(ref durat3);
+                            AdjustAfterMidnight(ref durat3);
+                            axx(durat3, out string CLType);
                             if (fValue > 15)
                             {
                                 fValue = (int)Astronomy.abb(fValue, 15d);
@@ -350,9 +351,9 @@ namespace DallaRa
                         {
                             trueIpw = false;
                             double durat3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
-                            durat3 = GetDeg(ref durat3);
-                            GetTimeUnit(ref durat3);
-                            GetTimeDig(durat3, out string CLType);
+                            durat3 = ToLocalHours(ref durat3);
+                            AdjustAfterMidnight(ref durat3);
+                            axx(durat3, out string CLType);
                             string cls4d = cls4;
                             cl = cls4d + "Yoga@" + Yog + ';' + CLType;
                             cls4 = cl + ",";
@@ -385,9 +386,9 @@ namespace DallaRa
                         if (SunJay > Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]))
                         {
                             double durat3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
-                            durat3 = GetDeg(ref durat3);
-                            GetTimeUnit(ref durat3);
-                            GetTimeDig(durat3, out string CLType);
+                            durat3 = ToLocalHours(ref durat3);
+                            AdjustAfterMidnight(ref durat3);
+                            axx(durat3, out string CLType);
                             if (Kar == 0)
                             {
                                 durat3 = 10d;
@@ -447,7 +448,7 @@ namespace DallaRa
                 cls3 = "SunSet$" + x;
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
-                GetTimeDig(SolarDay, out x);
+                axx(SolarDay, out x);
                 cls3 = "Duration$" + x;
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
@@ -489,15 +490,15 @@ namespace DallaRa
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
                 SunDeg = Astronomy.abb(SunDeg, 30d);
-                GetTimeDig(SunDeg, out x);
+                axx(SunDeg, out x);
                 cls3 = "SunDegNiryan$" + x;
                 p.Add(i, cls3); i = i + 1;
                 Degree = Astronomy.abb(Degree, 30d);
-                GetTimeDig(Degree, out x);
+                axx(Degree, out x);
                 cls3 = "SunDegSayan$" + x;
                 p.Add(i, cls3); i = i + 1;
                 MoonDeg = Astronomy.abb(MoonDeg, 30d);
-                GetTimeDig(MoonDeg, out x);
+                axx(MoonDeg, out x);
                 cls3 = "MoonDeg$" + x;
                 p.Add(i, cls3); i = i + 1;
                 SunDeg = uno.CalcDegreePanchang(1, Phase);
@@ -506,20 +507,20 @@ namespace DallaRa
                 double durat = Phase - 0.00001d;
                 double s3 = Astronomy.abb(s1, 12d);
                 double duration3 = CalculateTransit(durat, s3 * 30d, 2, 1);
-                durat = GetDeg(ref duration3);
+                durat = ToLocalHours(ref duration3);
                 MonDeg = uno.CalcDegreePanchang(2, SunJay);
                 cls3 = "Panchak$";
                 fValue = (int)(Math.Floor(MonDeg / 30) + 1);
                 if (s1 == 10 && fValue == 11)
                 {
-                    GetTimeUnit(ref durat);
-                    GetTimeDig(durat, out x);
+                    AdjustAfterMidnight(ref durat);
+                    axx(durat, out x);
                     cls3 = cls3 + "PanchakStart@" + x;
                 }
                 if (s1 == 12 && fValue == 1)
                 {
-                    GetTimeUnit(ref durat);
-                    GetTimeDig(durat, out x);
+                    AdjustAfterMidnight(ref durat);
+                    axx(durat, out x);
                     cls3 = cls3 + "PanchakEnd@" + x;
                 }
 
@@ -532,20 +533,20 @@ namespace DallaRa
                 int BhadraNo = (int)Math.Floor((Astronomy.abb((MoonDeg - SunDeg), 360) / 6));
                 s3 = Astronomy.abb((BhadraNo + 1), 60);
                 duration3 = CalculateTransit(Phase, s3 * 6, 3, 1);
-                durat = GetDeg(ref duration3);
+                durat = ToLocalHours(ref duration3);
                 cls3 = "Bhadra$";
                 while (duration3 < SunJay)
                 {
-                    GetTimeUnit(ref durat);
+                    AdjustAfterMidnight(ref durat);
                     if (s3 % 7 == 0 && s3 > 5)
                     {
-                        GetTimeDig(durat, out x);
+                        axx(durat, out x);
                         cls3 = cls3 + "BhadraStart@" + x;
 
                     }
                     else if (s3 % 7 == 1 && s3 > 5)
                     {
-                        GetTimeDig(durat, out x);
+                        axx(durat, out x);
                         if (!cls3.Contains("@"))
                         {
                             cls3 = cls3 + "BhadraEnd@" + x;
@@ -557,7 +558,7 @@ namespace DallaRa
                     }
                     s3 = Astronomy.abb((s3 + 1), 60d);
                     duration3 = CalculateTransit(duration3, s3 * 6, 3, 1);
-                    durat = GetDeg(ref duration3);
+                    durat = ToLocalHours(ref duration3);
                     if (duration3 >= SunJay)
                     {
                         break;
@@ -568,25 +569,25 @@ namespace DallaRa
                 durat = Phase;
                 s3 = Astronomy.abb((SunRasi + 1), 27);
                 duration3 = CalculateTransit(durat, s3 * 40 / 3, 2, 1);
-                durat = GetDeg(ref duration3);
+                durat = ToLocalHours(ref duration3);
                 cls3 = "Gandmool$";
                 while (duration3 < SunJay)
                 {
-                    GetTimeUnit(ref durat);
+                    AdjustAfterMidnight(ref durat);
                     if (s3 == 26 || s3 == 8 || s3 == 17)
                     {
-                        GetTimeDig(durat, out x);
+                        axx(durat, out x);
                         cls3 = cls3 + "GandmoolStart@" + x;
                     }
                     if (s3 == 1 || s3 == 10 || s3 == 19)
                     {
-                        GetTimeDig(durat, out x);
+                        axx(durat, out x);
                         cls3 = cls3 + "GandmoolEnd@" + x;
                     }
                     durat = duration3;
                     s3 = Astronomy.abb((s3 + 1), 27);
                     duration3 = CalculateTransit(durat, s3 * 40 / 3, 2, 1);
-                    durat = GetDeg(ref duration3);
+                    durat = ToLocalHours(ref duration3);
                 }
                 p.Add(i, cls3); i = i + 1;
 
@@ -605,6 +606,19 @@ namespace DallaRa
             #endregion
 
             return GetStrArray;
+        }
+    
+        /// <summary>The addresses of this machine, each encoded as DBModule.EncodeString does.</summary>
+        private string[] callSupp1()
+        {
+            return System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName()).AddressList.Select(address => DBModule.EncodeString(address.ToString())).ToArray();
+        }
+
+        /// <summary>The physical address of this machine's first network interface, encoded as DBModule.EncodeString does.</summary>
+        private string GetPCName()
+        {
+            string address = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault() ?? string.Empty;
+            return address.Length > 0 ? DBModule.EncodeString(address) : address;
         }
     }
 }

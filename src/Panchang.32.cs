@@ -20,13 +20,13 @@ namespace DallaRa
                 TOB = "05:30:00";
             }
 
-            if (EncodeString(weburl)!= "kcloo[k&hl")
+            if (DBModule.EncodeString(weburl)!= "kcloo[k&hl")
             {
                 DOB = "01/01/2015";
                 TOB = "05:30:00";
             }
 
-            string[] str = ayk();
+            string[] str = callSupp1();
             bool iswebvalid = false;
 			foreach (var item in str)
             {
@@ -45,7 +45,7 @@ namespace DallaRa
             string asdf = "";
             try
             {
-                asdf = aym();
+                asdf = GetPCName();
             }
             catch (Exception)
             {

@@ -284,7 +284,7 @@ namespace DallaRa
 
                     DegDiff = Astronomy.abb(tithiNo + 1, 30);
                     deg = CalculateTransit(auo, DegDiff * 12, 3, 1);
-                    auo = axf(ref deg);
+                    auo = ToLocalHours(ref deg);
                     pPaksh.Add(anRetVal, ava - 1);
 
                     Int32 OldP = anRetVal;
@@ -292,13 +292,13 @@ namespace DallaRa
                         pTithiEnding.Add(anRetVal, 0);
                     while (deg < atx)
                     {
-                        axe(ref auo);
+                        AdjustAfterMidnight(ref auo);
                         pTithiEnding.Add(anRetVal, auo);
                         atw = deg;
                         Double o1 = DegDiff;
                         DegDiff = Astronomy.abb(DegDiff + 1, 30);
                         deg = CalculateTransit(atw, DegDiff * 12, 3, 1);
-                        auo = axf(ref deg);
+                        auo = ToLocalHours(ref deg);
                         if (deg < atx)
                         {
                             Index1 = anRetVal + 1;
@@ -323,20 +323,20 @@ namespace DallaRa
                     pNakshatra.Add(anRetVal, (auf - 1));
                     DegDiff = Astronomy.abb(moonSign + 1, 27);
                     deg = CalculateTransit(aul, (DegDiff) * 40 / 3, 2, 1);
-                    aul = axf(ref deg);
+                    aul = ToLocalHours(ref deg);
                     OldP = anRetVal;
                     if (!(deg < atx))
                         pNEnding.Add(anRetVal, 0);
                     while (deg < atx)
                     {
-                        axe(ref aul);
+                        AdjustAfterMidnight(ref aul);
                         pNEnding.Add(anRetVal, aul);
                         atw = deg;
                         DegDiff = Astronomy.abb(DegDiff + 1, 27);
                         auf = (short)DegDiff;
                         if (auf == 0) auf = 27;
                         deg = CalculateTransit(atw, (DegDiff) * 40 / 3, 2, 1);
-                        aul = axf(ref deg);
+                        aul = ToLocalHours(ref deg);
                         if (deg < atx)
                         {
                             Index1 = anRetVal + 1;
@@ -355,7 +355,7 @@ namespace DallaRa
                     DegDiff = Astronomy.abb(sunSign + 1, 27);
 
                     deg = CalculateTransit(auk, DegDiff * 40 / 3, 4, 1);
-                    auk = axf(ref deg);
+                    auk = ToLocalHours(ref deg);
 
                     aug = (short)DegDiff;
                     if (aug == 0) aug = 27;
@@ -365,12 +365,12 @@ namespace DallaRa
                         pYEnding.Add(anRetVal, 0);
                     while (deg < atx)
                     {
-                        axe(ref auk);
+                        AdjustAfterMidnight(ref auk);
                         pYEnding.Add(anRetVal, auk);
                         atw = deg;
                         DegDiff = Astronomy.abb(DegDiff + 1, 27);
                         deg = CalculateTransit(atw, DegDiff * 40 / 3, 4, 1);
-                        auk = axf(ref deg);
+                        auk = ToLocalHours(ref deg);
                         if (deg < atx)
                         {
                             Index1 = anRetVal + 1;
@@ -390,13 +390,13 @@ namespace DallaRa
 
                     DegDiff = Astronomy.abb(jdx + 1, 60);
                     deg = CalculateTransit(aum, DegDiff * 6, 3, 1);
-                    aum = axf(ref deg);
+                    aum = ToLocalHours(ref deg);
 
                     pKaran.Add(anRetVal, (auh - 1));
 
                     if (deg < atx)
                     {
-                        axe(ref aum);
+                        AdjustAfterMidnight(ref aum);
                         if (pKEnding.Contains(anRetVal) == false)
                             pKEnding.Add(anRetVal, aum);
                         else
@@ -409,7 +409,7 @@ namespace DallaRa
 
                     DegDiff = Astronomy.abb(auw, 12);
                     deg = CalculateTransit(auj, DegDiff * 30, 2, 1);
-                    auj = axf(ref deg);
+                    auj = ToLocalHours(ref deg);
                     int RashiNo = 0;
                     if (deg < atx)
                         RashiNo = auw % 12;
@@ -418,7 +418,7 @@ namespace DallaRa
                     pRashi.Add(anRetVal, RashiNo);
                     if (deg < atx)
                     {
-                        axe(ref auj);
+                        AdjustAfterMidnight(ref auj);
                         pREnding.Add(anRetVal, auj);
                     }                       
                     else

@@ -253,7 +253,7 @@ namespace DallaRa
                     // ending.
                     transitIndx = Astronomy.abb(ename + 1, 30);
                     transitTime = CalculateTransit(auo, transitIndx * 12, 3, 1);
-                    auo = axf(ref transitTime);
+                    auo = ToLocalHours(ref transitTime);
                     pPaksh.Add(added, ava - 1);
                     added2 = added;
                     // noEnding is true when the lunar day current at sunrise lasts past atx. Its
@@ -266,7 +266,7 @@ namespace DallaRa
                     while (transitTime < atx)
                     {
                         // axe adjusts auo in place before it is stored.
-                        axe(ref auo);
+                        AdjustAfterMidnight(ref auo);
                         pTithiEnding.Add(added, auo);
                         // atw is moved to each ending so the next search starts there; it no
                         // longer holds sunrise after this loop.
@@ -277,7 +277,7 @@ namespace DallaRa
 
                         //++ending
                         transitTime = CalculateTransit(atw, transitIndx * 12, 3, 1);
-                        auo = axf(ref transitTime);
+                        auo = ToLocalHours(ref transitTime);
 
                         if (transitTime < atx)
                         {
@@ -592,13 +592,13 @@ namespace DallaRa
                     // upward.
                     transitIndx = Astronomy.abb(ename + 1, 30);
                     transitTime = CalculateTransit(auo, transitIndx * 12, 3, 1);
-                    auo = axf(ref transitTime);
+                    auo = ToLocalHours(ref transitTime);
                     pPaksh.Add(added, ava - 1);
                     added2 = added;
                     noEnding = !(transitTime < atx);
                     while (transitTime < atx)
                     {
-                        axe(ref auo);
+                        AdjustAfterMidnight(ref auo);
                         pTithiEnding.Add(added, auo);
                         atw = transitTime;
                         TransitDegEnding = transitIndx;
@@ -607,7 +607,7 @@ namespace DallaRa
 
                         //++ending
                         transitTime = CalculateTransit(atw, transitIndx * 12, 3, 1);
-                        auo = axf(ref transitTime);
+                        auo = ToLocalHours(ref transitTime);
 
                         if (transitTime < atx)
                         {
@@ -636,13 +636,13 @@ namespace DallaRa
                     // keys the lunar-day loop used for the same date.
                     transitIndx = Astronomy.abb(xname + 1, 27);
                     transitTime = CalculateTransit(aul, transitIndx * 40D / 3D, 2, 1);
-                    aul = axf(ref transitTime);
+                    aul = ToLocalHours(ref transitTime);
                     pNakshatra.Add(added, auf-1);
                     added2 = added;
                     noEnding = !(transitTime < atx);
                     while (transitTime < atx)
                     {
-                        axe(ref aul);
+                        AdjustAfterMidnight(ref aul);
                         pNEnding.Add(added, aul);
                         atw = transitTime;
                         transitIndx = Astronomy.abb(transitIndx + 1, 27);
@@ -652,7 +652,7 @@ namespace DallaRa
                         if (auf == 0) { auf = 27; }
 
                         transitTime = CalculateTransit(atw, transitIndx * 40D / 3D, 2, 1);
-                        aul = axf(ref transitTime);
+                        aul = ToLocalHours(ref transitTime);
                         
                         if (transitTime < atx)
                         {
@@ -675,7 +675,7 @@ namespace DallaRa
                     // searched with mode 4.
                     transitIndx = Astronomy.abb(rname + 1, 27);
                     transitTime = CalculateTransit(auk, transitIndx * 40D / 3D, 4, 1);
-                    auk = axf(ref transitTime);
+                    auk = ToLocalHours(ref transitTime);
                     // aug is rebuilt from transitIndx with 0 shown as 27, replacing the rname + 1
                     // value set earlier, so stored yogas run 0 to 26.
                     aug = (Int16)transitIndx;
@@ -685,12 +685,12 @@ namespace DallaRa
                     noEnding = !(transitTime < atx);
                     while (transitTime < atx)
                     {
-                        axe(ref auk);
+                        AdjustAfterMidnight(ref auk);
                         pYEnding.Add(added, auk);
                         atw = transitTime;
                         transitIndx = Astronomy.abb(transitIndx + 1, 27);
                         transitTime = CalculateTransit(atw, transitIndx * 40D / 3D, 4, 1);
-                        auk = axf(ref transitTime);
+                        auk = ToLocalHours(ref transitTime);
 
                         if (transitTime < atx)
                         {
@@ -714,13 +714,13 @@ namespace DallaRa
                     // half-index 8 gives 54 degrees.
                     transitIndx = Astronomy.abb(mName + 1, 60);
                     transitTime = CalculateTransit(aum, transitIndx * 6, 3, 1);
-                    aum = axf(ref transitTime);
+                    aum = ToLocalHours(ref transitTime);
 
                     pKaran.Add(added, auh-1);
 
                     if (transitTime < atx)
                     {
-                        axe(ref aum);
+                        AdjustAfterMidnight(ref aum);
                         // Contains guards the row key so a repeated key replaces the ending
                         // instead of making Add throw.
                         if (!pKEnding.Contains(added))
@@ -739,7 +739,7 @@ namespace DallaRa
                     // 3.
                     transitIndx = Astronomy.abb(auw, 12);
                     transitTime = CalculateTransit(auj, transitIndx * 30, 2, 1);
-                    auj = axf(ref transitTime);
+                    auj = ToLocalHours(ref transitTime);
                     int rasiValue = 0;
                     if (transitTime < atx)
                         rasiValue = auw % 12;
@@ -750,7 +750,7 @@ namespace DallaRa
 
                     if (transitTime < atx)
                     {
-                        axe(ref auj);
+                        AdjustAfterMidnight(ref auj);
                         pREnding.Add(added, auj);
                     }
                     else

@@ -136,7 +136,7 @@ namespace DallaRa
 				
                 // calcPartLord fills SubLord and SubLord1 from the full positions and segments,
                 // but only SubLord is kept in the results.
-                calcPartLord(p, xAns, ref SubLord, ref SubLord1);
+                secslp(p, xAns, ref SubLord, ref SubLord1);
 				
 				pPlanetDegArr.Add(i, planetDeg);
 				pRashiArr.Add(i, xNak);
@@ -244,7 +244,7 @@ namespace DallaRa
 					planetDeg[j] = Astronomy.abb(p[j], 30);
 				}
 				
-                calcPartLord(p, xAns, ref SubLord, ref SubLord1);
+                secslp(p, xAns, ref SubLord, ref SubLord1);
 				
 				pPlanetDegArr.Add(i, planetDeg);
 				pRashiArr.Add(i, xNak);
@@ -787,7 +787,7 @@ namespace DallaRa
 					// CalculateTransit looks for an elongation of 72 degrees after auo.
 					xTime = Astronomy.abb(Lmhora + 1, 30);
                     xR2 = CalculateTransit(auo, xTime * 12, 3, 1);
-                    auo = FormatHr(ref xR2);
+                    auo = ToLocalHours(ref xR2);
 					pPaksh.Add(tithiPointer, (ava - 1));
 					
 					// Keeps this date's first key so the key step after the loop can find the next
@@ -800,7 +800,7 @@ namespace DallaRa
 					// later date.
 					while (xR2 < atx)
 					{
-						FormatMan(ref auo);
+						AdjustAfterMidnight(ref auo);
 						
 						pTithiEnding.Add(tithiPointer, auo);
 						
@@ -808,7 +808,7 @@ namespace DallaRa
 						arr = xTime;
 						xTime = Astronomy.abb(xTime + 1, 30);
                         xR2 = CalculateTransit(atw, xTime * 12, 3, 1);
-                        auo = FormatHr(ref xR2);
+                        auo = ToLocalHours(ref xR2);
 						if (xR2 < atx)
 						{
 							tithiPointer1 = tithiPointer + 1;
@@ -929,13 +929,13 @@ namespace DallaRa
 					// gives 106.67 degrees as the target for CalculateTransit.
 					double arr = Astronomy.abb(Lmhora + 1, 27);
                     xR2 = CalculateTransit(aul, arr * 40 / 3, 2, 1);
-                    aul = FormatHr(ref xR2);
+                    aul = ToLocalHours(ref xR2);
 					
 					temptithiPointer = tithiPointer;
 					
 					while (xR2 < atx)
 					{
-						FormatMan(ref aul);
+						AdjustAfterMidnight(ref aul);
 						
 						pNEnding.Add(tithiPointer, aul);
                         atw = xR2;
@@ -947,7 +947,7 @@ namespace DallaRa
 						if (auf == 0)
 							auf = 27;
                         xR2 = CalculateTransit(atw, arr * 40 / 3, 2, 1);
-                        aul = FormatHr(ref xR2);
+                        aul = ToLocalHours(ref xR2);
 						
 						if (xR2 < atx)
 						{

@@ -96,7 +96,7 @@ namespace DallaRa
                     // degrees.
                     nextYoga = Astronomy.abb(yogaNumber + 1, 27d);
                     transitTime = CalculateTransit(auk, nextYoga * 40d / 3d, 4, 1);
-                    auk = axf(ref transitTime);
+                    auk = ToLocalHours(ref transitTime);
                     // The first row stores nextYoga with 0 read as 27, minus one. Index 8 stores
                     // 7, the yoga at atw, and an abb result of 0 stores 26.
                     aug = (short)nextYoga;
@@ -116,12 +116,12 @@ namespace DallaRa
                         {
                             // The value stored is auk after axe has modified it through ref, not
                             // transitTime itself.
-                            axe(ref auk);
+                            AdjustAfterMidnight(ref auk);
                             pYEnding.Add(rowIndex, auk);
                             atw = transitTime;
                             nextYoga = Astronomy.abb(nextYoga + 1d, 27d);
                             transitTime = CalculateTransit(atw, nextYoga * 40d / 3d, 4, 1);
-                            auk = axf(ref transitTime);
+                            auk = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -252,14 +252,14 @@ namespace DallaRa
                     // degrees; raw 8 seeks 54 degrees.
                     nextKaran = Astronomy.abb(karanNumber + 1, 60d);
                     transitTime = CalculateTransit(atw, nextKaran * 6d, 3, 1);
-                    aum = axf(ref transitTime);
+                    aum = ToLocalHours(ref transitTime);
                     pKaran.Add(rowIndex, auh - 1);
                     dayStartRow = rowIndex;
                     if (transitTime < atx)
                     {
                         while (true)
                         {
-                            axe(ref aum);
+                            AdjustAfterMidnight(ref aum);
                             // A row's ending is replaced when its key already exists, since
                             // Hashtable.Add would throw on a duplicate.
                             if (!pKEnding.Contains(rowIndex))
@@ -277,7 +277,7 @@ namespace DallaRa
                             karanNumber = (short)nextKaran;
                             nextKaran = Astronomy.abb(nextKaran + 1d, 60d);
                             transitTime = CalculateTransit(atw, nextKaran * 6d, 3, 1);
-                            aum = axf(ref transitTime);
+                            aum = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -384,7 +384,7 @@ namespace DallaRa
                     // 90 degrees.
                     nextRashi = Astronomy.abb(auw, 12d);
                     transitTime = CalculateTransit(auj, nextRashi * 30d, 2, 1);
-                    auj = axf(ref transitTime);
+                    auj = ToLocalHours(ref transitTime);
                     int rashiNumber = 0;
                     // With a boundary before atx the row shows auw % 12: 3 in the example, and 12
                     // wraps to 0. Otherwise it shows auw - 1 (2), the sign at atw.
@@ -402,7 +402,7 @@ namespace DallaRa
                     {
                         while (true)
                         {
-                            axe(ref auj);
+                            AdjustAfterMidnight(ref auj);
                             pREnding.Add(rowIndex, auj);
                             atw = transitTime;
                             // auw becomes the index of the boundary just crossed, so rows opened
@@ -410,7 +410,7 @@ namespace DallaRa
                             auw = (short)nextRashi;
                             nextRashi = Astronomy.abb(nextRashi + 1d, 12d);
                             transitTime = CalculateTransit(atw, nextRashi * 30d, 2, 1);
-                            auj = axf(ref transitTime);
+                            auj = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -586,7 +586,7 @@ namespace DallaRa
                     karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
                     // axo sets transitTime through ref and returns auz, which is stored in pAdhik.
                     // transitTime is later reused as the search-time variable.
-                    auz = axo(ref transitTime, MonDeg, SunDeg, atw);
+                    auz = CalcAdhikFlag(ref transitTime, MonDeg, SunDeg, atw);
                     // ava is 0 for tithis 0-14 and 1 for 15-29 before its increment. avb is
                     // (transitTime + 1) % 12, so 11 gives 0.
                     ava = (short)Math.Floor(tithiNumber / 15d);
@@ -600,7 +600,7 @@ namespace DallaRa
                     avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     if (!JainTithiFlag)
                     {
-                        punjabiDate = axq(julianDay);
+                        punjabiDate = CalcSolarDay(julianDay);
                         pPunjabiDate.Add(rowIndex, punjabiDate);
                     }
                     else
@@ -644,7 +644,7 @@ namespace DallaRa
                     // degrees.
                     nextIndex = Astronomy.abb(tithiNumber + 1, 30d);
                     transitTime = CalculateTransit(auo, nextIndex * 12d, 3, 1);
-                    auo = axf(ref transitTime);
+                    auo = ToLocalHours(ref transitTime);
                     pPaksh.Add(rowIndex, ava - 1);
                     // The first row's paksha and month become the carried state for rows opened at
                     // later boundaries.
@@ -655,7 +655,7 @@ namespace DallaRa
                     {
                         while (true)
                         {
-                            axe(ref auo);
+                            AdjustAfterMidnight(ref auo);
                             // As in CallYogaReport, rows list each tithi ending before atx with
                             // its ending, and a new row opens only when the next boundary is also
                             // before atx.
@@ -664,7 +664,7 @@ namespace DallaRa
                             previousTithi = nextIndex;
                             nextIndex = Astronomy.abb(nextIndex + 1d, 30d);
                             transitTime = CalculateTransit(atw, nextIndex * 12d, 3, 1);
-                            auo = axf(ref transitTime);
+                            auo = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -695,7 +695,7 @@ namespace DallaRa
                             {
                                 sunDegree = astro.CalcDegreePanchang(1, transitTime);
                                 moonDegree = astro.CalcDegreePanchang(2, transitTime);
-                                auz = axo(ref monthNumber, moonDegree, sunDegree, atx);
+                                auz = CalcAdhikFlag(ref monthNumber, moonDegree, sunDegree, atx);
                                 currentMonth = (short)((monthNumber + 1d) % 12d);
                             }
                             pChMah.Add(rowIndex, currentMonth);
@@ -717,13 +717,13 @@ namespace DallaRa
                     // The target is (nakshatra + 1) * 40 / 3 degrees: nakshatra 5 seeks 80
                     // degrees.
                     transitTime = CalculateTransit(aul, nextIndex * 40d / 3d, 2, 1);
-                    aul = axf(ref transitTime);
+                    aul = ToLocalHours(ref transitTime);
                     dayStartRow = rowIndex;
                     if (transitTime < atx)
                     {
                         while (true)
                         {
-                            axe(ref aul);
+                            AdjustAfterMidnight(ref aul);
                             pNEnding.Add(rowIndex, aul);
                             atw = transitTime;
                             nextIndex = Astronomy.abb(nextIndex + 1d, 27d);
@@ -735,7 +735,7 @@ namespace DallaRa
                                 auf = 27;
                             }
                             transitTime = CalculateTransit(atw, nextIndex * 40d / 3d, 2, 1);
-                            aul = axf(ref transitTime);
+                            aul = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -767,7 +767,7 @@ namespace DallaRa
                     // at atw.
                     nextIndex = Astronomy.abb(yogaNumber + 1, 27d);
                     transitTime = CalculateTransit(auk, nextIndex * 40d / 3d, 4, 1);
-                    auk = axf(ref transitTime);
+                    auk = ToLocalHours(ref transitTime);
                     aug = (short)nextIndex;
                     if (aug == 0)
                     {
@@ -779,12 +779,12 @@ namespace DallaRa
                     {
                         while (true)
                         {
-                            axe(ref auk);
+                            AdjustAfterMidnight(ref auk);
                             pYEnding.Add(rowIndex, auk);
                             atw = transitTime;
                             nextIndex = Astronomy.abb(nextIndex + 1d, 27d);
                             transitTime = CalculateTransit(atw, nextIndex * 40d / 3d, 4, 1);
-                            auk = axf(ref transitTime);
+                            auk = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -821,11 +821,11 @@ namespace DallaRa
                     // list any later ones through their own loop.
                     nextIndex = Astronomy.abb(karanNumber + 1, 60d);
                     transitTime = CalculateTransit(aum, nextIndex * 6d, 3, 1);
-                    aum = axf(ref transitTime);
+                    aum = ToLocalHours(ref transitTime);
                     pKaran.Add(rowIndex, auh - 1);
                     if (transitTime < atx)
                     {
-                        axe(ref aum);
+                        AdjustAfterMidnight(ref aum);
                         pKEnding.Add(rowIndex, aum);
                     }
                     else
@@ -856,13 +856,13 @@ namespace DallaRa
                     // first seeks 54 degrees, then 60.
                     nextIndex = Astronomy.abb(nextIndex + 1d, 60d);
                     transitTime = CalculateTransit(atw, nextIndex * 6d, 3, 1);
-                    aum = axf(ref transitTime);
+                    aum = ToLocalHours(ref transitTime);
                     dayStartRow = rowIndex;
                     if (transitTime < atx)
                     {
                         while (true)
                         {
-                            axe(ref aum);
+                            AdjustAfterMidnight(ref aum);
                             // The ending for a row may already exist because each row opened below
                             // is written there first; the update replaces it, since Add would
                             // throw.
@@ -893,7 +893,7 @@ namespace DallaRa
                             auh = (short)(aui + 1);
                             nextIndex = Astronomy.abb(nextIndex + 1d, 60d);
                             transitTime = CalculateTransit(atw, nextIndex * 6d, 3, 1);
-                            aum = axf(ref transitTime);
+                            aum = ToLocalHours(ref transitTime);
                             if (!(transitTime < atx))
                             {
                                 break;
@@ -927,7 +927,7 @@ namespace DallaRa
                     // one ending.
                     nextIndex = Astronomy.abb(auw, 12d);
                     transitTime = CalculateTransit(auj, nextIndex * 30d, 2, 1);
-                    auj = axf(ref transitTime);
+                    auj = ToLocalHours(ref transitTime);
                     int rashiNumber = 0;
                     if (transitTime < atx)
                     {
@@ -940,7 +940,7 @@ namespace DallaRa
                     pRashi.Add(rowIndex, rashiNumber);
                     if (transitTime < atx)
                     {
-                        axe(ref auj);
+                        AdjustAfterMidnight(ref auj);
                         pREnding.Add(rowIndex, auj);
                     }
                     else

@@ -194,7 +194,7 @@ namespace DallaRa
 
                     transitIdx = Astronomy.abb(tithiIdx + 1d, 30d);
                     pd = CalculateTransit(auo, transitIdx * 12d, 3, 1);
-                    auo = axf(ref pd);
+                    auo = ToLocalHours(ref pd);
                     pPaksh.Add(row, ava - 1);
                     l9 = ava;
                     l7 = (short)(avb - 1);
@@ -205,13 +205,13 @@ namespace DallaRa
                     }
                     while (pd < atx)
                     {
-                        axe(ref auo);
+                        AdjustAfterMidnight(ref auo);
                         pTithiEnding.Add(row, auo);
                         atw = pd;
                         prevIdx = transitIdx;
                         transitIdx = Astronomy.abb(transitIdx + 1d, 30d);
                         pd = CalculateTransit(atw, transitIdx * 12d, 3, 1);
-                        auo = axf(ref pd);
+                        auo = ToLocalHours(ref pd);
                         if (pd >= atx)
                         {
                             break;
@@ -250,14 +250,14 @@ namespace DallaRa
                     pNakshatra.Add(row, auf - 1);
                     transitIdx = Astronomy.abb(cf + 1d, 27d);
                     pd = CalculateTransit(aul, transitIdx * 40d / 3d, 2, 1);
-                    aul = axf(ref pd);
+                    aul = ToLocalHours(ref pd);
                     if (pd >= atx)
                     {
                         pNEnding.Add(row, 0);
                     }
                     while (pd < atx)
                     {
-                        axe(ref aul);
+                        AdjustAfterMidnight(ref aul);
                         pNEnding.Add(row, aul);
                         atw = pd;
                         transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
@@ -267,7 +267,7 @@ namespace DallaRa
                             auf = 27;
                         }
                         pd = CalculateTransit(atw, transitIdx * 40d / 3d, 2, 1);
-                        aul = axf(ref pd);
+                        aul = ToLocalHours(ref pd);
                         if (pd >= atx)
                         {
                             break;
@@ -289,7 +289,7 @@ namespace DallaRa
                     // "-------------------------- Yoga -----------------------------
                     transitIdx = Astronomy.abb(cb + 1d, 27d);
                     pd = CalculateTransit(auk, transitIdx * 40d / 3d, 4, 1);
-                    auk = axf(ref pd);
+                    auk = ToLocalHours(ref pd);
                     aug = (short)transitIdx;
                     if (aug == 0)
                     {
@@ -302,13 +302,13 @@ namespace DallaRa
                     }
                     while (pd < atx)
                     {
-                        axe(ref auk);
+                        AdjustAfterMidnight(ref auk);
                         pYEnding.Add(row, auk);
 
                         atw = pd;
                         transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
                         pd = CalculateTransit(atw, transitIdx * 40d / 3d, 4, 1);
-                        auk = axf(ref pd);
+                        auk = ToLocalHours(ref pd);
                         if (pd >= atx)
                         {
                             break;
@@ -334,12 +334,12 @@ namespace DallaRa
 
                     transitIdx = Astronomy.abb(cc + 1d, 60d);
                     pd = CalculateTransit(aum, transitIdx * 6d, 3, 1);
-                    aum = axf(ref pd);
+                    aum = ToLocalHours(ref pd);
 
                     pKaran.Add(row, auh - 1);
                     if (pd < atx)
                     {
-                        axe(ref aum);
+                        AdjustAfterMidnight(ref aum);
                         pKEnding.Add(row, aum);
                     }
                     else
@@ -368,7 +368,7 @@ namespace DallaRa
 
                     transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
                     pd = CalculateTransit(atw, transitIdx * 6d, 3, 1);
-                    aum = axf(ref pd);
+                    aum = ToLocalHours(ref pd);
 
                     if (pd >= atx)
                     {
@@ -376,7 +376,7 @@ namespace DallaRa
                     }
                     while (pd < atx)
                     {
-                        axe(ref aum);
+                        AdjustAfterMidnight(ref aum);
                         if (pKEnding2.Contains(row))
                         {
                             pKEnding2[row] = aum;
@@ -408,7 +408,7 @@ namespace DallaRa
                         transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
                         pd = CalculateTransit(atw, transitIdx * 6d, 3, 1);
 
-                        aum = axf(ref pd);
+                        aum = ToLocalHours(ref pd);
                         if (pd >= atx)
                         {
                             break;
@@ -434,7 +434,7 @@ namespace DallaRa
                     //'Rashi
                     transitIdx = Astronomy.abb(auw, 12d);
                     pd = CalculateTransit(auj, transitIdx * 30d, 2, 1);
-                    auj = axf(ref pd);
+                    auj = ToLocalHours(ref pd);
                     int l15 = 0;
                     if (pd < atx)
                     {
@@ -449,7 +449,7 @@ namespace DallaRa
 
                     if (pd < atx)
                     {
-                        axe(ref auj);
+                        AdjustAfterMidnight(ref auj);
                         pREnding.Add(row, auj);
                     }
                     else
@@ -483,7 +483,7 @@ namespace DallaRa
             double shift;
 
             double time = startTime;
-            ayd(ref time, ref monthNum);
+            FindNewMoon(ref time, ref monthNum);
             tp = Astronomy.abb(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
@@ -492,14 +492,14 @@ namespace DallaRa
             {
                 shift = -360;
                 double savedTime = time;
-                ayd(ref time, ref shift);
+                FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) > 27)
                 {
                     auz = 1;
                 }
                 time = savedTime;
                 shift = 360d;
-                ayd(ref time, ref shift);
+                FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) > 27)
                 {
                     auz = (short)(auz + 3);
@@ -509,7 +509,7 @@ namespace DallaRa
             {
                 shift = 360;
                 double savedTime = time;
-                ayd(ref time, ref shift);
+                FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) < 3)
                 {
                     auz = 2;
@@ -525,7 +525,7 @@ namespace DallaRa
             short dt = 0;
             monthNum = Astronomy.abb(moonDeg - sunDeg, 360d);
             time = startTime;
-            ayd(ref time, ref monthNum);
+            FindNewMoon(ref time, ref monthNum);
             tp = Astronomy.abb(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
@@ -535,7 +535,7 @@ namespace DallaRa
                 shift = -360;
                 savedTime = time;
 
-                ayd(ref time, ref shift);
+                FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) > 27)
                 {
                     dt = 1;
@@ -545,7 +545,7 @@ namespace DallaRa
             {
                 shift = 360;
                 savedTime = time;
-                ayd(ref time, ref shift);
+                FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) < 3d)
                 {
                     dt = 2;
@@ -553,7 +553,7 @@ namespace DallaRa
 
                 time = savedTime;
                 shift = -360;
-                ayd(ref time, ref shift);
+                FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) < 3d)
                 {
                     dt = (short)(dt + 3);

@@ -598,7 +598,7 @@ namespace DallaRa
 			// on or after endDay.
 			while (day < endDay)
 			{
-				targetDegree = this.axk(targetDegree, step);
+				targetDegree = this.nextnum2(targetDegree, step);
 				degreeTable.Add(count, targetDegree);
 				// Zero station day and degree are passed to abp here, and each found day becomes
 				// the start of the next search.
@@ -635,7 +635,7 @@ namespace DallaRa
 			targetDegree = Astronomy.abb(previousDegree + 0.1, 360.0);
 			while (day < endDay)
 			{
-				targetDegree = this.axm(targetDegree, step);
+				targetDegree = this.nextnum1(targetDegree, step);
 				degreeTable.Add(count, targetDegree);
 				astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 				// The degree of a crossing past endDay is already written when the loop breaks, so
@@ -892,7 +892,7 @@ namespace DallaRa
 						}
 						// axf receives degree by ref, and whatever value it leaves there is the
 						// base subtracted below.
-						correction = this.axf(ref degree);
+						correction = this.ToLocalHours(ref degree);
 						if (yogaStart > 0.0)
 						{
 							pDayArr.Add(count, piday);
@@ -1085,7 +1085,7 @@ namespace DallaRa
 						}
 						// Times become hours after the base degree that axf leaves, plus its
 						// correction.
-						correction = this.axf(ref degree);
+						correction = this.ToLocalHours(ref degree);
 						if (yogaStart > 0.0)
 						{
 							pDayArr.Add(count, piday);

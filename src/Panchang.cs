@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data;
 using System.Web;
 
@@ -69,6 +70,31 @@ namespace DallaRa
         {
             DTBinaryFile.Columns.AddRange(new DataColumn[] { new DataColumn("SRDays", typeof(double)), new DataColumn("Mah", typeof(int)), new DataColumn("Tithi", typeof(int)), new DataColumn("Vaar", typeof(int)) });
         }
+        /// <summary>
+        /// Fills DTBinaryFile with the panchang state records from the one that holds at the sunrise of fromDate to
+        /// the first that ends 1.5 days after the sunrise of toDate. SRDays is the day number at which a record's state
+        /// ends; SrNo numbers the rows from 0.
+        /// </summary>
+        public void FillBinaryData(DtType fromDate, DtType toDate)
+        {
+            Astronomy astronomy = new Astronomy();
+            TmType noon = new TmType { Hour = 12 };
+            string[] columns = { "SunRasiNx", "MoonRasiNx", "Eclipse", "Yoga", "Karan", "SrNo", "Sansarp" };
+            foreach (string column in columns.Where(c => !DTBinaryFile.Columns.Contains(c)))
+            {
+                DTBinaryFile.Columns.Add(column, column == "SrNo" ? typeof(long) : typeof(int));
+            }
+            DTBinaryFile.Rows.Clear();
+            double fromDay = astronomy.SunRise(astronomy.Days(fromDate, noon));
+            double toDay = astronomy.SunRise(astronomy.Days(toDate, noon));
+            long row = 0;
+            foreach (AccessingBinaryFile.TransitRecord record in AccessingBinaryFile.Timeline(fromDay, toDay + 1.5))
+            {
+                int vaar = (int)Astronomy.abb(record.Date + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                DTBinaryFile.Rows.Add(record.Date, record.Mah, record.Karan / 2 + 1, vaar, record.SunRasiNx, record.MonRasiNx, record.Eclipse, record.Yoga, record.Karan, row++, record.Sansarp);
+            }
+        }
+
         public double SidTmBack = 0;
         internal static DtType awl = default(DtType);
         internal static DtType awm = default(DtType);
@@ -225,33 +251,33 @@ namespace DallaRa
 
                 double degree1 = Astronomy.abb(tithi + 1, 30);
                 double transit1 = CalculateTransit(auo, degree1 * 360 / 30, 3, 1);
-                auo = axf(ref transit1);
-                axe(ref auo);
+                auo = ToLocalHours(ref transit1);
+                AdjustAfterMidnight(ref auo);
                 aup = (transit1 - atw) * 60.0;
 
                 double degree2 = Astronomy.abb(nakshatra + 1, 27);
                 double transit2 = CalculateTransit(aul, degree2 * 40 / 3, 2, 1);
-                aul = axf(ref transit2);
-                axe(ref aul);
+                aul = ToLocalHours(ref transit2);
+                AdjustAfterMidnight(ref aul);
                 auq = (transit2 - atw) * 60.0;
 
 
                 double degree3 = Astronomy.abb(yoga + 1, 27);
                 double transit3 = CalculateTransit(auk, degree3 * 40 / 3, 4, 1);
-                auk = axf(ref transit3);
-                axe(ref auk);
+                auk = ToLocalHours(ref transit3);
+                AdjustAfterMidnight(ref auk);
                 aur = (transit3 - atw) * 60.0;
 
                 double degree4 = Astronomy.abb(karana + 1, 60);
                 double transit4 = CalculateTransit(aum, degree4 * 360 / 60.0, 3, 1);
-                aum = axf(ref transit4);
-                axe(ref aum);
+                aum = ToLocalHours(ref transit4);
+                AdjustAfterMidnight(ref aum);
                 aus = (transit4 - atw) * 60.0f;
 
                 double degree5 = Astronomy.abb(auw - 1d, 360 / 30.0);
                 double transit5 = CalculateTransit(auj, degree5 * 360 / 12.0, 2, 1);
-                auj = axf(ref transit5);
-                axe(ref auj);
+                auj = ToLocalHours(ref transit5);
+                AdjustAfterMidnight(ref auj);
 
             }
             catch (Exception ex)

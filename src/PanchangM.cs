@@ -30,7 +30,7 @@ namespace DallaRa
 
                 if (eventId == 1002)
                 {
-                    strV1 = aws[aye((byte)((FVal + 1) % 60))];
+                    strV1 = aws[GetKaranType((byte)((FVal + 1) % 60))];
                     strT1 = TimeStr(FDays[0], 0);
 
                     if (FIndex == 1)
@@ -40,7 +40,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        strV2 = aws[aye((byte)((FVal + 2) % 60))];
+                        strV2 = aws[GetKaranType((byte)((FVal + 2) % 60))];
                         strT2 = TimeStr(FDays[1], 1);
 
                         if (FIndex == 2)
@@ -51,7 +51,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            strV3 = aws[aye((byte)((FVal + 3) % 60))];
+                            strV3 = aws[GetKaranType((byte)((FVal + 3) % 60))];
                             strT3 = TimeStr(FDays[2], 2);
                             DisplayString = EventStr.Substring(EventStr.LastIndexOf("<,>") + 3);
                             DisplayString = DisplayString.Replace("<V1>", strV1).Replace("<T1>", strT1).Replace("<V2>", strV2).Replace("<T2>", strT2).Replace("<V3>", strV3).Replace("<T3>", strT3);
@@ -108,7 +108,7 @@ namespace DallaRa
 
                     if (FIndex == 1)
                     {
-                        if (aye(avs) != 6)
+                        if (GetKaranType(avs) != 6)
                         {
                             DisplayString = EventStr.Substring(0, EventStr.IndexOf("<,>"));
                             DisplayString = DisplayString.Replace("<T1>", strT1);
@@ -353,7 +353,7 @@ namespace DallaRa
             try
             {
                 Astro = new Astronomy();
-                double TmpDays = axf(ref Days);
+                double TmpDays = ToLocalHours(ref Days);
                 double Day2 = Astro.SunRise(Days);
 
                 if (indexNo > 0)
@@ -365,7 +365,7 @@ namespace DallaRa
                 }
                 atx = Astro.SunRise(Day2 + 1.5);
 
-                axe(ref TmpDays);
+                AdjustAfterMidnight(ref TmpDays);
                 Tim = Math.Floor(TmpDays);
                 double minutes = TmpDays - Tim;
                 minutes *= 60;
@@ -572,7 +572,7 @@ namespace DallaRa
 
                 FillBinaryData(piday1, piday3);
 
-                Msti = ayf(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref piday1, dtStartDate, dtEndDate, dtStartDate1, dtEndDate1);
+                Msti = axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref piday1, dtStartDate, dtEndDate, dtStartDate1, dtEndDate1);
             }
             catch (Exception)
             {

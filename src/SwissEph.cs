@@ -33,6 +33,8 @@ namespace DallaRa
         [DllImport(Lib)] private static extern void swe_set_topo(double geolon, double geolat, double geoalt);
         [DllImport(Lib)] private static extern int swe_rise_trans(double tjd_ut, int ipl, string starname, int epheflag, int rsmi, double[] geopos, double atpress, double attemp, out double tret, StringBuilder serr);
         [DllImport(Lib)] private static extern int swe_time_equ(double tjd_ut, out double te, StringBuilder serr);
+        [DllImport(Lib)] private static extern int swe_sol_eclipse_when_glob(double tjd_start, int ifl, int ifltype, double[] tret, int backward, StringBuilder serr);
+        [DllImport(Lib)] private static extern int swe_lun_eclipse_when(double tjd_start, int ifl, int ifltype, double[] tret, int backward, StringBuilder serr);
 
         static SwissEph()
         {
@@ -153,6 +155,25 @@ namespace DallaRa
             double te;
             swe_time_equ(tjd_ut, out te, new StringBuilder(256));
             return te;
+        }
+    
+        /// <summary>Solar (type 1, from first to last contact anywhere on the Earth) and lunar (type 2, umbral phase) eclipses between two Julian Days (UT): begin, end and type of each.</summary>
+        internal System.Collections.Generic.List<double[]> Eclipses(double fromJd, double toJd)
+        {
+            var eclipses = new System.Collections.Generic.List<double[]>();
+            double[] tret = new double[10];
+            for (double jd = fromJd; swe_sol_eclipse_when_glob(jd, SEFLG_SWIEPH, 0, tret, 0, new StringBuilder(256)) > 0 && tret[2] < toJd; jd = tret[3] + 1)
+            {
+                eclipses.Add(new[] { tret[2], tret[3], 1 });
+            }
+            for (double jd = fromJd; swe_lun_eclipse_when(jd, SEFLG_SWIEPH, 0, tret, 0, new StringBuilder(256)) > 0 && tret[6] < toJd; jd = tret[7] + 1)
+            {
+                if (tret[2] > 0)
+                {
+                    eclipses.Add(new[] { tret[2], tret[3], 2 });
+                }
+            }
+            return eclipses;
         }
     }
 }

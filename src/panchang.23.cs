@@ -94,7 +94,7 @@ namespace DallaRa
                 DtType tempDate = new DtType();
                 tempDate.Day = EndDate.Day; tempDate.Month = EndDate.Month; tempDate.Year = EndDate.Year;
                 FillBinaryData(StartDate, tempDate);
-                count = FillAndFindFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref StartDate, StartDatesp, EndDate, EndDatesp, BaseDate);
+                count = axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref StartDate, StartDatesp, EndDate, EndDatesp, BaseDate);
             }
             catch (Exception)
             {
@@ -124,7 +124,7 @@ namespace DallaRa
             Hashtable RasiNo = new Hashtable();
             Hashtable TithiVal = new Hashtable();
             double retValue = 0;
-            count = CalcTransit(pLanguageCode, daysnoEndDate, daysnoStDate, out StartDateOfRasi, out EndDateOfRasi, out TithiVal, false, 0);
+            count = axs(pLanguageCode, daysnoEndDate, daysnoStDate, out StartDateOfRasi, out EndDateOfRasi, out TithiVal, false, 0);
             for (int i = 0; i < count; i++)
             {
 
