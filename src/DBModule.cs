@@ -28,8 +28,10 @@ namespace DallaRa
 				GlobalFunction.AyanamsaDates = new Int16[dtExpert.Rows.Count * 3];
 				GlobalFunction.AyanamsaBase = new double[dtExpert.Rows.Count];
 				GlobalFunction.AyanamsaDayChange = new double[dtExpert.Rows.Count];
+				GlobalFunction.AyanamsaCodes = string.Empty;
 				for (int i = 0; i <= dtExpert.Rows.Count - 1; i++) {
 					getAya = dtExpert.Rows[i][0].ToString().Split(';');
+					GlobalFunction.AyanamsaCodes += getAya[0];
 					getDt = getAya[1].Split('/');
 					GlobalFunction.AyanamsaDates[count] = Convert.ToInt16(getDt[2]);
 					count += 1;

@@ -41,9 +41,20 @@ namespace DallaRa
             swe_set_sid_mode(SE_SIDM_LAHIRI, 0, 0);
         }
 
+        // libswe keeps its sidereal mode per thread: each sidereal calculation sets Lahiri on the thread that asks.
+        private static int Sidereal(int iflag)
+        {
+            if ((iflag & SEFLG_SIDEREAL) != 0)
+            {
+                swe_set_sid_mode(SE_SIDM_LAHIRI, 0, 0);
+            }
+            return iflag;
+        }
+
         private static double[] Calc(double tjd_ut, int ipl, int iflag)
         {
             double[] xx = new double[6];
+            Sidereal(iflag);
             swe_calc_ut(tjd_ut, bodies[ipl], iflag | SEFLG_SWIEPH | SEFLG_SPEED, xx, new StringBuilder(256));
             return xx;
         }
@@ -108,7 +119,7 @@ namespace DallaRa
         {
             double[] houseCusps = new double[13];
             double[] points = new double[10];
-            int result = swe_houses_ex(tjd_ut, iflag == 3 ? SEFLG_SIDEREAL : 0, Degrees(pd.lat_deg, pd.lat_min, pd.lat_sec, pd.lat_n_s, "S"), Degrees(pd.lon_deg, pd.lon_min, pd.lon_sec, pd.lon_e_w, "W"), hsys[0], houseCusps, points);
+            int result = swe_houses_ex(tjd_ut, Sidereal(iflag == 3 ? SEFLG_SIDEREAL : 0), Degrees(pd.lat_deg, pd.lat_min, pd.lat_sec, pd.lat_n_s, "S"), Degrees(pd.lon_deg, pd.lon_min, pd.lon_sec, pd.lon_e_w, "W"), hsys[0], houseCusps, points);
             Array.Copy(houseCusps, cusps, Math.Min(houseCusps.Length, cusps.Length));
             Array.Copy(points, ascmc, Math.Min(points.Length, ascmc.Length));
             return result;

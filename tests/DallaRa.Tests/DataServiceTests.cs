@@ -15,6 +15,47 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void AyanamsaTableFillsTheCustomAyanamsasAndTheirCodes()
+        {
+            GlobalFunction.AyanamsaCodes = null;
+            DBModule.GetDBAyanamsaValue();
+            Assert.Equal("LRKFYZ", GlobalFunction.AyanamsaCodes);
+            Assert.Equal(new short[] { 2000, 1, 1 }, new[] { GlobalFunction.AyanamsaDates[3], GlobalFunction.AyanamsaDates[4], GlobalFunction.AyanamsaDates[5] });
+            // Lahiri on 1 January 2000 is 23 deg 51.4 min and grows by about 50.3 seconds a year; the tropical row has none.
+            Assert.Equal(23.857, GlobalFunction.AyanamsaBase[0], 3);
+            Assert.Equal(50.3 / 3600 / 365.25, GlobalFunction.AyanamsaDayChange[0], 7);
+            Assert.Equal((0d, 0d), (GlobalFunction.AyanamsaBase[5], GlobalFunction.AyanamsaDayChange[5]));
+            Assert.Equal(2, new Astronomy().GetAyanamsaIndex('K'));
+        }
+
+        [Fact]
+        public void ChartFromTheDataServiceHasTheLongitudesThatInitialiseComputes()
+        {
+            SetClass chart = new SetClass();
+            chart.DOB = new DtType { Day = 15, Month = 8, Year = 1990 };
+            chart.TOB = new TmType { Hour = 10, Minute = 30 };
+            chart.Latitude.StrToLatLongType("28:36:00N");
+            chart.Longitude.StrToLatLongType("77:12:00E");
+            chart.Zone.StrToLatLongType("82:30:00E");
+            GlobalFunction.ActiveSet = chart;
+            GlobalFunction.OptAyanamsaIndex = 0;
+            GlobalFunction.OptRahu = false;
+            Astronomy astronomy = new Astronomy();
+            astronomy.Initialise(chart.DOB, chart.TOB, chart.Latitude, chart.Longitude, chart.Zone, 0, 'L', false);
+            double[] local = (double[])chart.PlanetDegree.Clone();
+
+            chart.PlanetDegree = new double[32];
+            chart.PlanetDegreeCalcFlag = false;
+            astronomy.SetAstroData();
+            Assert.True(chart.PlanetDegreeCalcFlag);
+            for (int body = 0; body <= 12; body++)
+            {
+                Assert.Equal(local[body], chart.PlanetDegree[body], 9);
+            }
+            Assert.Equal(180, Astronomy.abb(chart.PlanetDegree[8] - chart.PlanetDegree[9], 360), 9);
+        }
+
+        [Fact]
         public void PredictionTextOfALanguageWithoutTextsComesInEnglish()
         {
             GlobalFunction.SetLanguageChanges(1);
