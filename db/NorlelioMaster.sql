@@ -14,13 +14,15 @@ insert into Ayanamsa (AyanamsaIndex, Code, Name, SidMode) values
     (4, 'Y', 'Yukteshwar', 7),
     (5, 'Z', 'Tropical', null);
 
--- Span of the transit tables. Computed: StartDate and EndDate, the day numbers of 1 January of StartYear
--- and of EndYear + 1.
+-- Span of the transit tables, and so of the days that the festival and calendar methods serve. Computed:
+-- StartDate and EndDate, the day numbers of 1 January of StartYear and of EndYear + 1.
 create table TransitHeader (StartYear integer, EndYear integer, StartDate real, EndDate real);
-insert into TransitHeader (StartYear, EndYear) values (1950, 2050);
+insert into TransitHeader (StartYear, EndYear) values (2000, 2035);
 
--- Records of the changes of the day's elements (Date a day number; Value "sun index, moon index, karan,
--- yoga, month, eclipse, sansarp"), read by Panchang.26 and MuhurtaProcess.6.
+-- Computed: the transit master records of type 1 over that span, as AccessingBinaryFile makes them: each the
+-- state of the Sun's and the Moon's rasi-nakshatra segment, karan, yoga, lunar month, eclipse and samsarpa
+-- ("sun, moon, karan, yoga, month, eclipse, samsarpa") up to the day number Date at which it ends.
+-- Read by Panchang.26 (and MuhurtaProcess.6).
 create table TransitMasterRec1_2000 (Sno integer, Date real, Value text);
 
 -- Planet masses (in Earth masses) for Astrology.CallForceCalc; with SelectFlag 0 it keeps its own.

@@ -36,7 +36,17 @@ namespace DataServiceStandIn
                 startYear = span.GetInt64(0);
                 endYear = span.GetInt64(1);
             }
-            Execute(conn, tr, "update TransitHeader set StartDate = @p0, EndDate = @p1", DayNumber(new DateTime((int)startYear, 1, 1)), DayNumber(new DateTime((int)endYear + 1, 1, 1)));
+            double startDate = DayNumber(new DateTime((int)startYear, 1, 1));
+            double endDate = DayNumber(new DateTime((int)endYear + 1, 1, 1));
+            Execute(conn, tr, "update TransitHeader set StartDate = @p0, EndDate = @p1", startDate, endDate);
+
+            // TransitMasterRec1_2000: AccessingBinaryFile's records over the span.
+            int sno = 0;
+            foreach (AccessingBinaryFile.TransitRecord record in AccessingBinaryFile.Timeline(startDate, endDate))
+            {
+                Execute(conn, tr, "insert into TransitMasterRec1_2000 (Sno, Date, Value) values (@p0, @p1, @p2)", ++sno, record.Date,
+                    string.Join(",", record.SunRasiNx, record.MonRasiNx, record.Karan, record.Yoga, record.Mah, record.Eclipse, record.Sansarp));
+            }
 
             // Ayanamsa: each one's value on 1 January 2000 and its mean change per day over the century that follows.
             DateTime epoch = new DateTime(2000, 1, 1);
