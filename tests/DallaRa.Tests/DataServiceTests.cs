@@ -74,9 +74,11 @@ namespace DallaRa.Tests
         }
 
         [Fact]
-        public void YogaWithoutARowGivesEmptyTexts()
+        public void YogaDetailsComeWithTheirProbabilityAndAYogaWithoutARowGivesEmptyTexts()
         {
-            string text = GlobalFunction.air.fillYogaDetails(0, 6001, 0, out string probability);
+            string text = GlobalFunction.air.fillYogaDetails(1, 3022, 0, out string probability);
+            Assert.Equal(("Details of yoga 3022 (screen 1)", "Probability of yoga 3022"), (text, probability));
+            text = GlobalFunction.air.fillYogaDetails(1, 6001, 0, out probability);
             Assert.Equal(("", ""), (text, probability));
         }
 
