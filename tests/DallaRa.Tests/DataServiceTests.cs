@@ -1,12 +1,25 @@
+using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Reflection;
 using DallaRa;
 using Xunit;
 
 namespace DallaRa.Tests
 {
     // These read through the data service at the URL setting: stubs/start must be running.
-    public class DataServiceTests
+    public class DataServiceTests : IDisposable
     {
+        // On Mono the SOAP client's first read of its settings puts System.Web's configuration system in the place of
+        // the process's, which has no appSettings outside a web site; the other tests read the test's App.config.
+        static readonly FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+        static readonly object appConfig = configSystem?.GetValue(null);
+
+        public void Dispose()
+        {
+            configSystem?.SetValue(null, appConfig);
+        }
+
         [Fact]
         public void EventTextIsReadFromTheMasterDatabase()
         {
