@@ -166,7 +166,7 @@ public partial class Astronomy
                 #endregion
 
                 // OptAstHouse chooses the contributor signs: 0 takes the planets' rasi signs, 1
-                // takes the Cusp array filled by Astrology_Chart, and any other value derives
+                // takes the chalit signs that CalcChalitPlanets fills, and any other value derives
                 // signs from the KP cusp placement.
                 if (ActiveSet.OptAstHouse == 0)
                 { 

@@ -695,10 +695,11 @@ namespace DallaRa
             }
         }
 
-        /// <summary>Places the planets in the KP cusps (ActiveSet.PlanetIncusp) for the chart's KP number.</summary>
+        /// <summary>Places the Ascendant (in cusp 1) and the planets in the KP cusps (ActiveSet.PlanetIncusp) for the chart's KP number.</summary>
         internal void KP_Cuspal_Chart()
         {
             CuspCal(GlobalFunction.gPackageType == 6 ? GlobalFunction.ActiveSet.KPNo : (short)0);
+            GlobalFunction.ActiveSet.PlanetIncusp[0] = 1;
         }
 
         public void CallOccupantsCalc(out byte[] pCusp, out byte[] pSign)
