@@ -540,7 +540,10 @@ namespace DallaRa
 				int i2;
 				i2 = (int)Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, (double)7) + 1;
 				if (Tst < Nrterz)
+				{
 					Tst = Tst + 24d;
+					i2 = (int)Astronomy.abb(i2 - 2, 7d) + 1;
+				}
 
 				Tdnz = (Nrterz + 24d - Strz) / 24d;
 
@@ -610,6 +613,7 @@ namespace DallaRa
 				if (Tst < Nrterz)
 				{
 					Tst = Tst + 24d;
+					cs = (int)Astronomy.abb(hvDay - 1, 7d) + 1;
 				}
 
 				if (Tst <= Dnd)
