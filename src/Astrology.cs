@@ -535,7 +535,7 @@ namespace DallaRa
             int x1, x2, LR1;
             int CH, NR3, R3, NR5, R5;
             x2 = RasiNature[0];
-            short ccnt1 = (short)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 8 - 1, 12));
+            short ccnt1 = (short)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1);
             LrSign[1] = GlobalFunction.ActiveSet.Rasi[(Astronomy.RLord((byte)(ccnt1)))] - 1;
             RasiNature[1] = RAS(((int)(GlobalFunction.ActiveSet.PlanetDegree[(Astronomy.RLord((byte)(ccnt1)))] / 30)) + 1);
             x1 = RasiNature[1];
@@ -1289,7 +1289,7 @@ namespace DallaRa
 
             double nDay = Astro18.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
             
-            int BirthDayNum = (int)Astronomy.abb(nDay - 1, 7);
+            int BirthDayNum = (int)Astronomy.abb(nDay + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24 - 1, 7);
             double SRiseT = Astro18.SunRise(nDay);
             DateV = new TmType();
             DateV.TimeStrFull(SRiseT);
@@ -1298,7 +1298,7 @@ namespace DallaRa
                 (GlobalFunction.ActiveSet.TOB.Hour == DateV.Hour && GlobalFunction.ActiveSet.TOB.Minute == DateV.Minute
                 && GlobalFunction.ActiveSet.TOB.Second < DateV.Second))
             {
-                BirthDayNum = (int)Astronomy.abb(BirthDayNum - 1 - 1, 7);
+                BirthDayNum = (int)Astronomy.abb(BirthDayNum - 1, 7);
             }
 
             pSummaryArray = new double[(12 + 13)];

@@ -1,0 +1,41 @@
+using DallaRa;
+using Xunit;
+
+namespace DallaRa.Tests
+{
+    public class AstrologyTests : BirthChart
+    {
+        [Fact]
+        public void SayanaDegreesAndTheLongevitySummaryOfTheChart()
+        {
+            SetClass set = Cast();
+            Astrology astrology = new Astrology();
+            // The tropical Sun is the sidereal one plus the ayanamsa, 23.721: 280.581, Capricorn.
+            astrology.CallPlanetDegreeSayanCalc(0, out double[] degrees, out _, out _, out _, out double ayanamsa, out byte[] signs, out _, out _, out _, out _);
+            Assert.Equal(23.721, ayanamsa, 3);
+            Assert.Equal((9, 10.581), (signs[1], System.Math.Round(degrees[1], 3)));
+            astrology.CalcGandmool(out byte pada, out byte nakshatra);
+            Assert.Equal((4, 22), (pada, nakshatra));
+            // Monday, Moon in Aquarius.
+            astrology.CalcLongivitySummary(out double[] summary);
+            Assert.Equal((1d, 10d), (summary[0], summary[1]));
+        }
+
+        [Fact]
+        public void BirthBeforeSunriseBelongsToTheDayBefore()
+        {
+            Cast("06:00:00");
+            new Astrology().CalcLongivitySummary(out double[] summary);
+            Assert.Equal(0d, summary[0]);
+        }
+
+        [Fact]
+        public void JaiminiLongevityTakesTheLordOfThe8thFromLeoToBeJupiter()
+        {
+            // At 22:00 the Ascendant is in Leo; the 8th is Pisces, whose lord Jupiter stands in Gemini.
+            Cast("22:00:00");
+            new Astrology().CalcJaimini(out int[] nature, out int[] signs, out _);
+            Assert.Equal((2, 2), (signs[1], nature[1]));
+        }
+    }
+}
