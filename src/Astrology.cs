@@ -261,7 +261,7 @@ namespace DallaRa
                 {
                     MandiHr = MSunSet;
                 }
-                HrNum = ((Astronomy.abb(-ccnt, 7) * 4) + 2) * Growth + MandiHr;
+                HrNum = ((Astronomy.abb(6 - ccnt, 7) * 4) + 2) * Growth + MandiHr;
 
                 SunRiseDayTime.NumToTmType(HrNum);
                 double TempDayNum = Astro5.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime);

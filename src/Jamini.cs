@@ -539,6 +539,7 @@ namespace DallaRa
                 dayLord[3] = 2;
                 dayLord[4] = 4;
                 dayLord[5] = 3;
+                dayLord[6] = 6;
 
                 for (k = 1; k <= 5; k++)
                 {
@@ -761,6 +762,7 @@ namespace DallaRa
                 dayLord[3] = 2;
                 dayLord[4] = 4;
                 dayLord[5] = 3;
+                dayLord[6] = 6;
 
                 for (k = 1; k <= 5; k++)
                 {

@@ -22,6 +22,21 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void MandiRisesAfter22OfMondaysThirtyGhatisAndGulikaAtTheEndOfSaturnsEighth()
+        {
+            // Sunrise 07:14, 10.37 hours of daylight: the Ascendant at 14:50 is 38.09 (Taurus), at 15:00 40.89 (swetest).
+            Cast();
+            Astrology astrology = new Astrology();
+            astrology.CallMandi(out double mandi, out byte mandiSign);
+            astrology.CallGulika(out double gulika, out byte gulikaSign);
+            Assert.Equal((1, 1), (mandiSign, gulikaSign));
+            Assert.InRange(mandi, 7.8, 8.6);
+            Assert.InRange(gulika, 10.7, 11.1);
+            new Jamini().CallUpagrahaCalc(out double[] upagrahas, out _, out _, out _);
+            Assert.Equal((mandi, gulika), (upagrahas[11], upagrahas[1]));
+        }
+
+        [Fact]
         public void BirthBeforeSunriseBelongsToTheDayBefore()
         {
             Cast("06:00:00");
