@@ -100,7 +100,7 @@ namespace DallaRa
                     else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
-                y = L2.SunRise(d) + 1;
+                y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
                 GregorianDate.NumToDateType(y);
             }
             catch (Exception)
@@ -187,7 +187,7 @@ namespace DallaRa
                     if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
-                y = L2.SunRise(d) + 1;
+                y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
 								GregorianDate.NumToDateType(y);
                 
             }
