@@ -94,7 +94,10 @@ namespace DallaRa
                 DtType tempDate = new DtType();
                 tempDate.Day = EndDate.Day; tempDate.Month = EndDate.Month; tempDate.Year = EndDate.Year;
                 FillBinaryData(StartDate, tempDate);
+                string groups = awn;
+                awn = groupID.ToString();
                 count = axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref StartDate, StartDatesp, EndDate, EndDatesp, BaseDate);
+                awn = groups;
             }
             catch (Exception)
             {
