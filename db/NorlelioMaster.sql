@@ -29,9 +29,14 @@ create table TransitMasterRec1_2000 (Sno integer, Date real, Value text);
 create table MassOfPlanets (SelectFlag integer, Sun real, Mon real, Mar real, Mer real, Jup real, Ven real, Sat real);
 insert into MassOfPlanets values (0, 332950, 0.0123, 0.11, 0.06, 317.8, 0.82, 95.2);
 
--- Festival and event definitions (Panchang.15, .16, .22, .24, .25, PanchangM). EventVal packs month * 100 + day
--- (category 1) or lunar month * 100 + tithi (category 2). Events groups them: Events lists the group rows of
--- EventMaster, SubEvents their events, one comma list per group, '#' between groups.
+-- Festival and event definitions (Panchang.15, .16, .22, .24, .25, .27, PanchangM). EventCategory picks the rule:
+-- 1 a fixed date, EventVal month * 100 + day; 2 a tithi, EventVal lunar month (1 Chaitra) * 100 + tithi (1 to 30),
+-- on the day whose sunrise the tithi holds; 5 a weekday, EventVal month * 100 + day from which the first tithi
+-- SpecialRule field 1 is found, the event falling on weekday field 2 (0 Sunday) of that week; 6 the Sun's entry
+-- into sign EventVal (1 Mesha), on the first day whose sunrise follows it; 7 a Hijri date, EventVal Hijri month *
+-- 100 + day; 9 the Moon in Rohini, each month. SpecialRule field 0 names the part of the day that decides (SR
+-- sunrise, SS sunset, Mid midnight, ...; category 9 needs one). Events groups them: Events lists the group rows
+-- of EventMaster, SubEvents their events, one comma list per group, '#' between groups.
 create table EventMaster (EventID integer, EventName text, EventVal real, EventText text, EventCategory integer, SpecialRule text, Place text, AdhikMahRule integer, MasikFestivalFlag integer, EventTextH text);
 insert into EventMaster values
     (1, 'Events on fixed dates', 0, 'Events on fixed dates', 0, '', '', 0, 0, 'Hindi text: events on fixed dates'),
@@ -40,11 +45,22 @@ insert into EventMaster values
     (102, 'Event on 15 August', 815, 'Event on 15 August', 1, '', '', 0, 0, 'Hindi text: event on 15 August'),
     (201, 'Event on tithi 9 of lunar month 1', 109, 'Event on tithi 9 of lunar month 1', 2, '', '', 0, 0, 'Hindi text: event on tithi 9 of lunar month 1'),
     (202, 'Event on tithi 30 of lunar month 8', 830, 'Event on tithi 30 of lunar month 8', 2, '', '', 0, 0, 'Hindi text: event on tithi 30 of lunar month 8'),
+    (203, 'Event on tithi 29 of lunar month 11 at midnight', 1129, 'Event on tithi 29 of lunar month 11 at midnight', 2, 'Mid', '', 0, 0, 'Hindi text: event on tithi 29 of lunar month 11 at midnight'),
+    (3, 'Events on solar ingresses', 0, 'Events on solar ingresses', 0, '', '', 0, 0, 'Hindi text: events on solar ingresses'),
+    (301, 'Event on the Sun''s entry into sign 10', 10, 'Event on the Sun''s entry into sign 10', 6, '', '', 0, 0, 'Hindi text: event on the Sun''s entry into sign 10'),
+    (302, 'Event on the Sun''s entry into sign 1', 1, 'Event on the Sun''s entry into sign 1', 6, '', '', 0, 0, 'Hindi text: event on the Sun''s entry into sign 1'),
+    (4, 'Events on weekdays', 0, 'Events on weekdays', 0, '', '', 0, 0, 'Hindi text: events on weekdays'),
+    (401, 'Event on the Monday of the week of the first tithi 8 from 1 July', 701, 'Event on the Monday of the week of the first tithi 8 from 1 July', 5, 'SR,8,1,0', '', 0, 0, 'Hindi text: event on the Monday of the week of the first tithi 8 from 1 July'),
+    (402, 'Event on the Sunday of the week of the first tithi 14 from 1 October', 1001, 'Event on the Sunday of the week of the first tithi 14 from 1 October', 5, 'SR,14,0,0', '', 0, 0, 'Hindi text: event on the Sunday of the week of the first tithi 14 from 1 October'),
+    (5, 'Events on nakshatras', 0, 'Events on nakshatras', 0, '', '', 0, 0, 'Hindi text: events on nakshatras'),
+    (501, 'Event on the day whose sunset has the Moon in Rohini', 4, 'Event on the day whose sunset has the Moon in Rohini', 9, 'SS', '', 0, 0, 'Hindi text: event on the day whose sunset has the Moon in Rohini'),
+    (6, 'Hijri months', 0, 'Hijri months', 0, '', '', 0, 0, 'Hindi text: Hijri months'),
+    (601, 'Event on day 1 of Hijri month 1', 101, 'Event on day 1 of Hijri month 1', 7, '', '', 0, 0, 'Hindi text: event on day 1 of Hijri month 1'),
     (1001, 'Tithi', 0, 'Tithi <V1> till <T1><,>Tithi <V1> till <T1>, then <V2> till <T2>', 0, '', '', 0, 0, 'Hindi text: tithi <V1> till <T1><,>tithi <V1> till <T1>, then <V2> till <T2>'),
     (1002, 'Samvatsar', 0, 'Samvatsar <V1> till <T1><,>Samvatsar <V1> till <T1>, then <V2> till <T2><,>Samvatsar <V1> till <T1>, <V2> till <T2>, then <V3> till <T3>', 0, '', '', 0, 0, 'Hindi text: samvatsar <V1> till <T1><,>samvatsar <V1> till <T1>, then <V2> till <T2><,>samvatsar <V1> till <T1>, <V2> till <T2>, then <V3> till <T3>'),
     (1003, 'Nakshatra', 0, 'Nakshatra <V1> till <T1><,>Nakshatra <V1> till <T1>, then <V2> till <T2>', 0, '', '', 0, 0, 'Hindi text: nakshatra <V1> till <T1><,>nakshatra <V1> till <T1>, then <V2> till <T2>');
 create table Events (Name text, Events text, SubEvents text);
-insert into Events values ('Festivals', '1,2', '101,102#201,202');
+insert into Events values ('Festivals', '1,2,3,4,5', '101,102#201,202,203#301,302#401,402#501'), ('Muslim calendar', '6', '601');
 
 -- Glyph codes of the English font (code 2) for GlobalFunction.FontTable and DBModule.GetCompressedBytes: each Find
 -- text is stored as its two-character Replace code.

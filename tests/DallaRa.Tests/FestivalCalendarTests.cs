@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.Linq;
+using DallaRa;
+using Xunit;
+
+namespace DallaRa.Tests
+{
+    // These read the festival rules and the transit span through the data service: stubs/start must be running.
+    // Place: 28:36N 77:12E, zone +5:30. Reference values from swetest -sid1 (Lahiri) at that place's sunrise or sunset.
+    public class FestivalCalendarTests : IClassFixture<FestivalCalendarTests.Festivals2024>, IDisposable
+    {
+        static DtType Date(int day, int month, int year) => new DtType { Day = day, Month = month, Year = year };
+
+        static Panchang NewPanchang()
+        {
+            AstronomyTests.Chart("01/01/2024");
+            GlobalFunction.OptCalanderMode = 6;
+            return new Panchang();
+        }
+
+        // The festival report of 2024 from db/NorlelioMaster.sql's set "Festivals": "text dd/mm/yyyy weekday" lines.
+        public class Festivals2024
+        {
+            public readonly string[] Lines;
+
+            public Festivals2024()
+            {
+                // Keeps the process's configuration system for Dispose before the first call swaps it.
+                GC.KeepAlive(DataServiceTests.appConfig);
+                int count = NewPanchang().PanchangYearlyFestivalReport(Date(1, 1, 2024), "Festivals", 2, out Hashtable names, out Hashtable dates, out _, out _, out Hashtable weekdays, 0);
+                Lines = Enumerable.Range(0, count).Select(i => names[i] + " " + dates[i] + " " + weekdays[i]).ToArray();
+            }
+        }
+
+        readonly string[] festivals;
+
+        public FestivalCalendarTests(Festivals2024 year)
+        {
+            festivals = year.Lines;
+        }
+
+        public void Dispose()
+        {
+            DataServiceTests.configSystem?.SetValue(null, DataServiceTests.appConfig);
+        }
+
+        string[] DatesOf(string festival) => festivals.Where(l => l.StartsWith(festival + " ")).Select(l => l.Substring(festival.Length + 1)).ToArray();
+
+        [Fact]
+        public void TithiFestivalFallsOnTheDayWhoseSunriseHasTheTithi()
+        {
+            // Moon - Sun at sunrise: 92.46 deg (tithi 8) on 16 April, 103.68 (tithi 9) on 17 April, a Wednesday.
+            Assert.Equal(new[] { "17/04/2024 3" }, DatesOf("Event on tithi 9 of lunar month 1"));
+        }
+
+        [Fact]
+        public void SolarIngressFestivalFallsOnTheFirstDayWhoseSunriseFollowsIt()
+        {
+            // The Sun at sunrise: 269.17 deg on 14 January, 270.19 on 15 January; 359.38 on 13 April, 0.36 on 14 April.
+            Assert.Equal(new[] { "15/01/2024 1" }, DatesOf("Event on the Sun's entry into sign 10"));
+            Assert.Equal(new[] { "14/04/2024 0" }, DatesOf("Event on the Sun's entry into sign 1"));
+        }
+
+        [Fact]
+        public void WeekdayFestivalMovesToItsWeekdayInTheWeekOfItsTithi()
+        {
+            // Tithi 8 first holds at sunrise on Sunday 14 July (90.56 deg); tithi 14 on Wednesday 16 October (159.55 deg).
+            Assert.Equal(new[] { "15/07/2024 1" }, DatesOf("Event on the Monday of the week of the first tithi 8 from 1 July"));
+            Assert.Equal(new[] { "13/10/2024 0" }, DatesOf("Event on the Sunday of the week of the first tithi 14 from 1 October"));
+        }
+
+        [Fact]
+        public void NakshatraFestivalFallsOnEachDayWhoseSunsetHasTheMoonInRohini()
+        {
+            // Rohini is 40 to 53.33 deg. The Moon at sunset: 34.91 on 20 January, 47.94 on 21 January; 31.94 on
+            // 16 February, 45.15 on 17 February.
+            string[] dates = DatesOf("Event on the day whose sunset has the Moon in Rohini");
+            Assert.Equal(new[] { "21/01/2024 0", "17/02/2024 6" }, dates.Take(2));
+            Assert.Equal(13, dates.Length);
+        }
+
+        [Fact]
+        public void GroupReportListsTheFestivalsOfItsGroupOnly()
+        {
+            int count = NewPanchang().PanchangGroupWise(Date(1, 1, 2024), "Festivals", 2, 3, out Hashtable names, out Hashtable dates, out _, out _, out _, 0);
+            Assert.Equal(new[] { "15/01/2024", "14/04/2024" }, Enumerable.Range(0, count).Select(i => dates[i]));
+            Assert.Equal("Event on the Sun's entry into sign 1", names[1]);
+        }
+
+        [Fact]
+        public void YearOutsideTheTransitSpanHasNoFestivals()
+        {
+            int count = NewPanchang().PanchangYearlyFestivalReport(Date(1, 1, 2040), "Festivals", 2, out Hashtable names, out _, out _, out _, out _, 0);
+            Assert.Equal(0, count);
+            Assert.Empty(names);
+        }
+
+        [Fact]
+        public void LunarDateConvertsToTheGregorianDayAndBack()
+        {
+            Panchang panchang = NewPanchang();
+            // 26 March 2024 is Chaitra Krishna 1 (188.07 deg at sunrise). Its tithi in the next month, Vaishakha, begins
+            // at the full moon before sunrise on 24 April: 169.08 deg at sunrise on 23 April, 180.21 on 24 April.
+            DtType date = panchang.CalendarLunarToGregorian(Date(26, 3, 2024), 2, 0);
+            Assert.Equal("24/04/2024", date.DateToStr());
+            panchang.GetMah(date, out int month, out int adhik, out int tithi, out int paksh);
+            panchang.GetSamvat(date, out int samvat, out _);
+            Assert.Equal((2, 0, 1, 2, 2081), (month, adhik, tithi, paksh, samvat));
+            // Samvat 2082 begins with the first sunrise after the new moon: 354.00 deg on 29 March 2025, 8.10 on 30 March.
+            Assert.Equal("30/03/2025", panchang.GetStartDateOfSamvat(date, 2082).DateToStr());
+        }
+
+        [Fact]
+        public void LunarMonthListingSpansTheMonthFromKrishna1ToPurnima()
+        {
+            // Chaitra of Samvat 2080/2081: Krishna 1 at sunrise on 26 March (188.07 deg), Purnima on 23 April (169.08).
+            int count = NewPanchang().PanchangMahWise(Date(1, 4, 2024), "Festivals", out Hashtable names, out Hashtable dates, out _, out _, out _, out DtType start, out DtType end, 1, 0);
+            Assert.Equal(("26/03/2024", "23/04/2024"), (start.DateToStr(), end.DateToStr()));
+            Assert.Contains(Enumerable.Range(0, count), i => (string)names[i] == "Event on tithi 9 of lunar month 1" && (string)dates[i] == "17/04/2024");
+        }
+
+        [Fact]
+        public void MuslimCalendarListsTwelveMonthsOfAYear()
+        {
+            int count = NewPanchang().PanchangMuslimCalendar_1(Date(1, 1, 2024), "Muslim calendar", 2, out Hashtable months, out Hashtable dates, out Hashtable years, out _, out _, 0);
+            Assert.Equal(12, count);
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => i.ToString()), Enumerable.Range(0, 12).Select(i => months[i].ToString()));
+            Assert.All(Enumerable.Range(0, 12), i => Assert.Equal("1446", years[i]));
+            // The month begins on the first day whose sunrise has Moon - Sun past 24 deg: 12.52 on 7 July, 24.24 on 8 July.
+            Assert.Equal("08/07/2024", dates[0]);
+        }
+    }
+}
