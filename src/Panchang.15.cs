@@ -2592,9 +2592,9 @@ namespace DallaRa
 
                         if (Convert.ToInt32(eventRows[eventIndex].ItemArray[6]) == 6)
                         {
-                            yearDate.Day = startDate.Day;
-                            yearDate.Month = startDate.Month;
-                            yearDate.Year = startDate.Year;
+                            yearDate.Day = baseDate.Day;
+                            yearDate.Month = baseDate.Month;
+                            yearDate.Year = baseDate.Year;
                             while (yearDate.Year <= toDate.Year)
                             {
                                 calcDate = new DateTime(yearDate.Year, yearDate.Month, yearDate.Day);
@@ -2933,9 +2933,9 @@ namespace DallaRa
                             leftChoice = 0;
                             rightChoice = 0;
                             dayOffset = 0;
-                            yearDate.Day = startDate.Day;
-                            yearDate.Month = startDate.Month;
-                            yearDate.Year = startDate.Year;
+                            yearDate.Day = baseDate.Day;
+                            yearDate.Month = baseDate.Month;
+                            yearDate.Year = baseDate.Year;
                             while (yearDate.Year <= toDate.Year)
                             {
                                 dayNumber = astro.Days(yearDate, noonTime);

@@ -84,7 +84,7 @@ namespace DallaRa
         else if (pMonthYearFlag == 2)
           reportEnd = reportStart.AddYears(1).AddDays(-1.0);
         else if (pMonthYearFlag == 3)
-          reportEnd = reportStart.AddMonths(4).AddDays(-1.0);
+          reportEnd = reportStart.AddMonths(16).AddDays(-1.0);
         else
           reportEnd = reportStart.AddMonths(pMonthYearFlag).AddDays(-1.0);
         fromDate.Day = rangeStart.Day;

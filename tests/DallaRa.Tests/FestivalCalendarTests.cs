@@ -63,6 +63,32 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void DayReportFindsTheSolarIngressBeforeItsSunrise()
+        {
+            // The Sun enters sign 10 before sunrise on 15 January (see above); the day report searches from before it.
+            int count = NewPanchang().PanchangMonthWise(Date(15, 1, 2024), "Festivals", 0, out Hashtable names, out Hashtable dates, out _, out _, out _, 0);
+            Assert.Equal(1, count);
+            Assert.Equal(("Event on the Sun's entry into sign 10", "15/01/2024"), (names[0], dates[0]));
+        }
+
+        [Fact]
+        public void SixteenMonthReportReachesTheNextYearsFestival()
+        {
+            // Moon - Sun at sunrise on 5 and 6 April 2025: 89.15 and 101.37 deg.
+            int count = NewPanchang().PanchangYearlyFestivalReport(Date(1, 1, 2024), "Festivals", 3, out Hashtable names, out Hashtable dates, out _, out _, out _, 0);
+            Assert.Equal(new[] { "17/04/2024", "06/04/2025" }, Enumerable.Range(0, count).Where(i => (string)names[i] == "Event on tithi 9 of lunar month 1").Select(i => dates[i]));
+        }
+
+        [Fact]
+        public void HijriDateFestivalIsFoundFromTheStartOfTheReport()
+        {
+            // Day 1 of Hijri month 1 of 1446 is 8 July 2024 (see the Muslim calendar below); the report starts on 1 July.
+            int count = NewPanchang().PanchangYearlyFestivalReport(Date(15, 7, 2024), "Muslim calendar", 2, out Hashtable names, out Hashtable dates, out Hashtable years, out _, out _, 0);
+            Assert.Equal(1, count);
+            Assert.Equal(("08/07/2024", "1446"), (dates[0], years[0]));
+        }
+
+        [Fact]
         public void WeekdayFestivalMovesToItsWeekdayInTheWeekOfItsTithi()
         {
             // Tithi 8 first holds at sunrise on Sunday 14 July (90.56 deg); tithi 14 on Wednesday 16 October (159.55 deg).
