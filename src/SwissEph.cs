@@ -7,7 +7,7 @@ namespace DallaRa
     /// <summary>
     /// Class SwissEph: the Swiss Ephemeris C library (libswe.so.2) behind GlobalFunction.Ephemeris.
     /// Body numbers are the library's own: 1 Sun, 2 Moon, 3 Mars, 4 Mercury, 5 Jupiter, 6 Venus, 7 Saturn,
-    /// 8 true node, 9 mean node, 10 Uranus, 11 Neptune, 12 Pluto. Modes: 0 tropical, 2 tropical, 3 sidereal Lahiri.
+    /// 8 true node, 9 mean node, 10 Uranus, 11 Neptune, 12 Pluto. Modes: 0 tropical, 2 heliocentric, 3 sidereal Lahiri.
     /// </summary>
     public class SwissEph
     {
@@ -23,7 +23,7 @@ namespace DallaRa
 
         private const string Lib = "libswe.so.2";
         private const int SEFLG_SWIEPH = 2, SEFLG_HELCTR = 8, SEFLG_SPEED = 256, SEFLG_TOPOCTR = 32 * 1024, SEFLG_SIDEREAL = 64 * 1024;
-        private const int SE_SIDM_LAHIRI = 1, SE_ECL_NUT = -1, SE_CALC_RISE = 1, SE_CALC_SET = 2;
+        private const int SE_SIDM_LAHIRI = 1, SE_ECL_NUT = -1, SE_EARTH = 14, SE_CALC_RISE = 1, SE_CALC_SET = 2;
         private static readonly int[] bodies = { 0, 0, 1, 4, 2, 5, 3, 6, 11, 10, 7, 8, 9 };
 
         [DllImport(Lib)] private static extern int swe_calc_ut(double tjd_ut, int ipl, int iflag, double[] xx, StringBuilder serr);
@@ -61,6 +61,13 @@ namespace DallaRa
 
         public double[] swissephOther(double tjd_ut, int ipl, int iflag, ref Settings pd)
         {
+            if (iflag == 2)
+            {
+                // Mode 2 is heliocentric; there the Sun's number stands for the Earth.
+                double[] xx = new double[6];
+                swe_calc_ut(tjd_ut, ipl == 1 ? SE_EARTH : bodies[ipl], SEFLG_SWIEPH | SEFLG_HELCTR, xx, new StringBuilder(256));
+                return xx;
+            }
             return Calc(tjd_ut, ipl, iflag == 3 ? SEFLG_SIDEREAL : 0);
         }
 
