@@ -1026,9 +1026,10 @@ namespace DallaRa
             }
         }
 
-        /// <summary>Local clock time, in hours, at which the Ascendant leaves sign rasi (reaches rasi x 30 degrees) after the local midnight of a date.</summary>
+        /// <summary>Local clock time, in hours, at which the Ascendant at the place of ActiveSet leaves sign rasi (reaches rasi x 30 degrees) after the local midnight of a date.</summary>
         internal double abh(DtType date, ushort rasi)
         {
+            InitEphemerisSettings();
             double[] cusps = new double[13];
             double[] points = new double[10];
             double target = abb(rasi * 30.0, 360);
