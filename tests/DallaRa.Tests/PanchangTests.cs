@@ -6,7 +6,7 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    // Reference values from swetest -sid1 (Lahiri) at 28:36N 77:12E, zone +5:30.
+    // Reference values from swetest -sid1 (Lahiri) at 28:36N 77:12E (unless a test says otherwise), zone +5:30.
     public class PanchangTests
     {
         private static string Row(DataTable table, string category, string name, string column)
@@ -56,12 +56,14 @@ namespace DallaRa.Tests
         public void AscendantTableHasTwelveRisingSignsAtThePlace()
         {
             SetClass set = AstronomyTests.Chart("31/01/2024");
+            set.Latitude.StrToLatLongType("18:58:00N");
+            set.Longitude.StrToLatLongType("72:50:00E");
             new Panchang().CallAscEndingReport(set.DOB, out Hashtable dates, out _, out Hashtable signs, out _, out _);
             double[] endings = (double[])signs[0];
             Assert.Equal(1, dates.Count);
             Assert.Equal(12, endings.Distinct().Count());
-            // The Ascendant reaches 30.00 (Aries ends) at 06:55:37 UT.
-            Assert.Equal(12 + 25 / 60.0 + 37 / 3600.0, endings[0], 2);
+            // At 18:58N 72:50E the Ascendant reaches 30.00 (Aries ends) at 07:28:56 UT.
+            Assert.Equal(12 + 58 / 60.0 + 56 / 3600.0, endings[0], 2);
         }
 
         [Fact]
