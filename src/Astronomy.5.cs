@@ -823,7 +823,7 @@ namespace DallaRa
                 }
                 else
                 {
-                    Lok = ((EndDeg - Degree + 360) / (EndDay - StartDay));
+                    Lok = ((EndDeg - Degree - 360 * Math.Sign(EndDeg - Degree)) / (EndDay - StartDay));
                 }
 
                 if (Body == 3 && EndDay - StartDay > 90)

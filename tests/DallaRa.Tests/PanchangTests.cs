@@ -53,6 +53,18 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void IngressReportFindsARetrogradeCrossingOfAriesOnItsOwnDay()
+        {
+            SetClass set = AstronomyTests.Chart("15/03/2024");
+            new Panchang().CallPlanetRasiEntry(set.DOB, 4, false, 0, out Hashtable days, out _, out Hashtable retro, out _);
+            // Mercury reaches 0.00 going forward on 26 March 2024 and going back on 9 April at 16:11:17 UT.
+            DtType date = default(DtType);
+            date.NumToDateType((double)days[1]);
+            Assert.Equal((9, 4, 0), (date.Day, date.Month, System.Convert.ToInt32(retro[1])));
+            Assert.Equal(16 + 11 / 60.0 + 17 / 3600.0, ((double)days[1] - 8865) * 24, 2);
+        }
+
+        [Fact]
         public void AscendantTableHasTwelveRisingSignsAtThePlace()
         {
             SetClass set = AstronomyTests.Chart("31/01/2024");
