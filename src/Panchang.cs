@@ -665,7 +665,7 @@ namespace DallaRa
 
                     eastLon = Math.Atan((Math.Tan(eastDeg * (Math.PI / 180))) * Math.Cos(obliquity * (Math.PI / 180)));
 
-                    if (eastDeg >= 90 && eastDeg < 270)
+                    if (eastDeg > 90 && eastDeg <= 270)
                     {
                         eastLon += Math.PI;
                     }

@@ -79,6 +79,16 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void AscendantTableStartsAtSiderealTimeZeroInTheRightQuadrant()
+        {
+            SetClass set = AstronomyTests.Chart("01/01/2024");
+            new Panchang().CallAscTable(set.DOB, out double[] siderealTimes, out double[] ascendants);
+            // At 12:08:42 UT the ARMC is 0.03 and the Ascendant 78.07.
+            Assert.Equal(0, siderealTimes[0]);
+            Assert.InRange(ascendants[0], 77.97, 78.17);
+        }
+
+        [Fact]
         public void WebAppEntryWithAWrongVerificationCodeAnswersItsFixedDate()
         {
             string[] answer = new Panchang().CallPanchDetailsForWebApp(0, "15/07/2024", "12:00:00", "28:36:00N", "77:12:00E", "82:30:00E", 0, 'L', "wrong code", "", 0);
