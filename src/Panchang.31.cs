@@ -614,10 +614,10 @@ namespace DallaRa
             return System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName()).AddressList.Select(address => DBModule.EncodeString(address.ToString())).ToArray();
         }
 
-        /// <summary>The physical address of this machine's first network interface, encoded as DBModule.EncodeString does.</summary>
+        /// <summary>The physical address of this machine's first network interface that has one (the loopback has none), encoded as DBModule.EncodeString does.</summary>
         private string GetPCName()
         {
-            string address = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault() ?? string.Empty;
+            string address = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault(mac => mac.Length > 0) ?? string.Empty;
             return address.Length > 0 ? DBModule.EncodeString(address) : address;
         }
     }
