@@ -28,6 +28,16 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void DailyPanchangMarksAMonthWithoutASankrantiAsAdhik()
+        {
+            AstronomyTests.Chart("25/07/2023");
+            DataTable table = null;
+            new Panchang().CallPanchDetailsForDailyPanchang(ref table);
+            // The new moons of 17 July (Sun 90.75) and 16 August 2023 (Sun 119.10) both fall in Cancer: adhik Shravana.
+            Assert.Equal(("5", "1"), (Row(table, "Mah", "Mah", "Value"), Row(table, "Mah", "Mah", "Time")));
+        }
+
+        [Fact]
         public void GuruPushyaReportListsAThursdayWithTheMoonInPushyaOnly()
         {
             SetClass set = AstronomyTests.Chart("01/01/2024");
