@@ -98,6 +98,82 @@ public class Yogas
 
 	internal static short selectedYogaId;
 
+	// Planets 1 Sun .. 9 Ketu, signs 1 Aries .. 12 Pisces. groupTable's rows are the planet, house or sign sets that
+	// the rules below copy: each row as the rule that reads it needs it (its length is the count that rule passes).
+	public Yogas()
+	{
+		sun = 1; moon = 2; mars = 3; mercury = 4; jupiter = 5; venus = 6; saturn = 7; rahu = 8; ketu = 9;
+		aries = 1; taurus = 2; gemini = 3; cancer = 4; leo = 5; virgo = 6; libra = 7; scorpio = 8; sagittarius = 9; capricorn = 10; aquarius = 11; pisces = 12;
+		kendraHouses = new sbyte[] { 1, 4, 7, 10 };
+		trikonaHouses = new sbyte[] { 1, 5, 9 };
+		dusthanaHouses = new sbyte[] { 6, 8, 12 };
+		nonDusthanaHouses = new sbyte[] { 1, 2, 3, 4, 5, 7, 9, 10, 11 };
+		malefics = new sbyte[] { 1, 3, 7, 8, 9 };
+		benefics = new sbyte[] { 2, 4, 5, 6 };
+		sbyte[] kendraTrikona = { 1, 4, 7, 10, 5, 9 };
+		groupTable = new sbyte[][]
+		{
+			// 0-9: houses holding all planets (yogas 6-15): five or six signs in a row from the 1st, 4th, 7th, 10th, 2nd, 5th, 8th, 11th, then the kendras with the trikonas and the dusthanas with the 3rd, 2nd and 11th
+			new sbyte[] { 1, 2, 3, 4, 5 }, new sbyte[] { 4, 5, 6, 7, 8 }, new sbyte[] { 7, 8, 9, 10, 11 }, new sbyte[] { 10, 11, 12, 1, 2 },
+			new sbyte[] { 2, 3, 4, 5, 6 }, new sbyte[] { 5, 6, 7, 8, 9 }, new sbyte[] { 8, 9, 10, 11, 12 }, new sbyte[] { 11, 12, 1, 2, 3 },
+			kendraTrikona, new sbyte[] { 2, 3, 6, 8, 11, 12 },
+			new sbyte[] { 3, 4, 5, 6, 7, 8, 9 },    // 10: the planets but the Sun and the Moon
+			new sbyte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 },    // 11: all planets
+			null,
+			new sbyte[] { 2, 7, 1, 5 },    // 13: yoga 23's planets
+			new sbyte[] { 7, 2, 3, 4, 5 },    // 14: yoga 24's
+			new sbyte[] { 3, 6, 10, 11, 1, 7 },    // 15: houses of the malefics in yoga 56
+			new sbyte[] { 1, 4, 7 },    // 16: houses of the other planets in yoga 57
+			new sbyte[] { 5, 2, 6 },    // 17: Jupiter, Moon, Venus in the 3rd, 9th and 5th from Mars (yoga 75)
+			new sbyte[] { 3, 5, 2 },    // 18: yoga 75's planets
+			new sbyte[] { 5, 1, 7, 2, 3, 4 },    // 19: yoga 80's planets
+			new sbyte[] { 7, 1, 6, 3, 2, 4 },    // 20: yoga 88's
+			new sbyte[] { 3, 6, 10, 11 },    // 21: upachaya houses (yoga 132)
+			null,
+			new sbyte[] { 1, 5, 9, 10 },    // 23: houses of yoga 134
+			null,
+			new sbyte[] { 1, 3, 5, 7, 9, 11 },    // 25: odd signs
+			new sbyte[] { 4, 7, 10 },    // 26: kendras from the Moon
+			new sbyte[] { 6, 7, 8, 1 },    // 27: houses of the benefics from the Lagna or the Moon
+			new sbyte[] { 6, 8, 12 }, new sbyte[] { 8, 6, 12 },    // 28, 29: dusthanas
+			null, null, null,
+			new sbyte[] { 1, 2, 3, 4, 5, 6, 7 },    // 33: Sun to Saturn, and houses 1 to 7
+			new sbyte[] { 1, 2, 3, 4, 5, 6, 7 },    // 34
+			new sbyte[] { 1, 2, 3, 4 }, new sbyte[] { 4, 5, 6, 7 }, new sbyte[] { 7, 8, 9, 10 },    // 35-37: four houses in a row
+			new sbyte[] { 4, 7, 10 }, new sbyte[] { 7, 10, 1 }, new sbyte[] { 10, 1, 4 },    // 38-40: three kendras in a row
+			new sbyte[] { 3, 4, 5, 6, 7 },    // 41: Mars to Saturn
+			null, null,
+			new sbyte[] { 1, 2, 4, 6 },    // 44: yoga 675's planets
+			null,
+			kendraTrikona, kendraTrikona,    // 46, 47
+			null,
+			malefics,    // 49
+			kendraTrikona,    // 50
+			new sbyte[] { 1, 4, 7, 10, 5 },    // 51: houses no malefic holds (yoga 65)
+			null, null,
+			new sbyte[] { 6, 8, 12, 3 }, new sbyte[] { 6, 8, 12 },    // 54, 55
+			null, null,
+			new sbyte[] { 2, 3, 4, 5, 6, 7, 8, 9 },    // 58: all planets but the Sun
+			null,
+			new sbyte[] { 2, 3, 4, 5, 6, 7, 8, 9 }    // 60
+		};
+		housePos = new sbyte[13];
+		placement = new byte[13];
+		navamsaSign = new sbyte[13];
+		panchamsaSign = new sbyte[13];
+		navamsaDignity = new sbyte[13];
+		listA = new sbyte[20];
+		listB = new sbyte[20];
+		listC = new sbyte[20];
+		listD = new sbyte[20];
+		houseSet = new sbyte[20];
+		houseSet2 = new sbyte[20];
+		houseKp = new House_KP();
+		yogaIds = new List<ushort>();
+		YogaPlanetArr = new List<string>();
+		yogaNames = new List<string>();
+	}
+
 	private void FillNavamsaDignity(ref sbyte[] dignity)
 	{
 		try
