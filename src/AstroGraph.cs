@@ -668,6 +668,7 @@ namespace DallaRa
 					signs[planet] = (short)(Math.Floor(degrees[planet] / 30.0) + 1.0);
 					nakshatras[planet] = (short)(Math.Floor(degrees[planet] * 3.0 / 40.0) + 1.0);
 				}
+				dashas.LoadBirthPosition(ref this.astronomy);
 				dashas.dashaSystem = 0;
 				dashas.pageOffset = 0;
 				dashas.dashaLevel = 2;

@@ -460,7 +460,7 @@ namespace DallaRa
                             }
 
                             moonPos = Astronomy.abb(MoonDeg - shift, 360.0d);
-                            if (shift != 66.0d)
+                            if (shift != 66.66666666666667d)
                             {
                                 spans = altSpans;
                             }

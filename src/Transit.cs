@@ -52,7 +52,7 @@ namespace DallaRa
 			try
 			{
 				od = this.ast.Days(this.cDOB, this.cTOB);
-				om = ast.CalcCustomAyanamsa(od, GlobalFunction.OptAyanamsaIndex);
+				om = GlobalFunction.OptAyanamsaIndex > 0 ? ast.CalcCustomAyanamsa(od, GlobalFunction.OptAyanamsaIndex) : ast.CalcAyanamsa(od) + ast.CalcNutation(od);
 				ast.aaw(this.cTOB, od, om);
 				pDayOfWeek = (short)Astronomy.abb(od + GlobalFunction.ActiveSet.dZone/360 - 1, 7);
 			}

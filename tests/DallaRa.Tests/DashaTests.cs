@@ -1,0 +1,41 @@
+using DallaRa;
+using Xunit;
+
+namespace DallaRa.Tests
+{
+    // Charts through Astronomy.SetAstroData: stubs/start must be running.
+    public class DashaTests
+    {
+        // 1 January 1990, 12:00, Delhi: the Moon at 306.47 degrees, in Dhanishta (nakshatra 23), 0.20 degrees before its end.
+        internal static SetClass BirthChart(string date = "01/01/1990")
+        {
+            SetClass set = AstronomyTests.Chart(date);
+            GlobalFunction.MaleSet = set;
+            new Astronomy().SetAstroData();
+            return set;
+        }
+
+        [Fact]
+        public void VimshottariDashaAtBirthIsOfTheMoonsNakshatraLord()
+        {
+            BirthChart();
+            new Dashas().CallDashaCalc(0, 0, 3, 0, out double[] values, out int periods);
+            // Dhanishta's lord is Mars (3); 0.2014 of its 13.33 degrees leave 7 x 0.0151 years: 1 month 8 days.
+            Assert.Equal((9, 3, 3), (periods, (int)values[14], (int)values[15]));
+            Assert.Equal((0, 1, 8), ((int)values[6], (int)values[7], (int)values[8]));
+            // The last antardasha of Mars's dasha, the Moon's (7 x 10 / 120 years), runs at birth.
+            Assert.Equal(2, (int)values[16]);
+        }
+
+        [Fact]
+        public void AshtottariCountsFromArdraWithItsOwnLordsAndYears()
+        {
+            BirthChart();
+            GlobalFunction.OptAshtottariMode = 0;
+            new Dashas().CallDashaCalc(0, 0, 2, 3, out double[] values, out int periods);
+            // 306.47 - 66.67 = 239.80 lies in Jupiter's 40 degrees (226.67 to 266.67): 26.87 / 40 of 19 years left.
+            Assert.Equal((8, 5, 108), (periods, (int)values[14], (int)values[10]));
+            Assert.Equal((12, 9), ((int)values[6], (int)values[7]));
+        }
+    }
+}
