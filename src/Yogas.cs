@@ -99,7 +99,8 @@ public class Yogas
 	internal static short selectedYogaId;
 
 	// Planets 1 Sun .. 9 Ketu, signs 1 Aries .. 12 Pisces. groupTable's rows are the planet, house or sign sets that
-	// the rules below copy: each row as the rule that reads it needs it (its length is the count that rule passes).
+	// the rules below copy, each as long as the count its rule passes; where a rule names its planets (13, 14, 19, 20)
+	// or its kind is plain (10, 11, 25, 33-41, 58), the row follows it, and the other rows are inferred from their rules.
 	public Yogas()
 	{
 		sun = 1; moon = 2; mars = 3; mercury = 4; jupiter = 5; venus = 6; saturn = 7; rahu = 8; ketu = 9;
