@@ -1,11 +1,20 @@
+using System;
 using DallaRa;
 using Xunit;
 
 namespace DallaRa.Tests
 {
     // Charts through Astronomy.SetAstroData: stubs/start must be running.
-    public class DashaTests
+    public class DashaTests : IDisposable
     {
+        // The SOAP client takes the process's configuration system: DataServiceTests gives it back.
+        readonly DataServiceTests configuration = new DataServiceTests();
+
+        public void Dispose()
+        {
+            configuration.Dispose();
+        }
+
         // 1 January 1990, 12:00, Delhi: the Moon at 306.47 degrees, in Dhanishta (nakshatra 23), 0.20 degrees before its end.
         internal static SetClass BirthChart(string date = "01/01/1990")
         {

@@ -5,8 +5,16 @@ using Xunit;
 namespace DallaRa.Tests
 {
     // The chart jobs with the texts they read through the data service: stubs/start must be running.
-    public class PredictionTests
+    public class PredictionTests : IDisposable
     {
+        // The SOAP client takes the process's configuration system: DataServiceTests gives it back.
+        readonly DataServiceTests configuration = new DataServiceTests();
+
+        public void Dispose()
+        {
+            configuration.Dispose();
+        }
+
         [Fact]
         public void VesiYogaIsFormedAndRuchakaIsNot()
         {
