@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Data;
 using System.Linq;
@@ -6,9 +7,18 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    // Reference values from swetest -sid1 (Lahiri) at 28:36N 77:12E (unless a test says otherwise), zone +5:30.
-    public class PanchangTests
+    // Reference values from swetest -sid1 (Lahiri) at 28:36N 77:12E (unless a test says otherwise), zone +5:30. The daily
+    // panchang and the web-app entry read through the data service: stubs/start must be running.
+    public class PanchangTests : IDisposable
     {
+        // The SOAP client takes the process's configuration system: DataServiceTests gives it back.
+        readonly DataServiceTests configuration = new DataServiceTests();
+
+        public void Dispose()
+        {
+            configuration.Dispose();
+        }
+
         private static string Row(DataTable table, string category, string name, string column)
         {
             return table.Select("Category='" + category + "' and Name='" + name + "'")[0][column].ToString();
