@@ -10,7 +10,7 @@ using System.Web.UI.WebControls;
             /// <summary>
             /// Class GlobalFunction
             /// </summary>
-            partial class GlobalFunction
+            public partial class GlobalFunction
             {
                 public static byte LanguageCode;
                 public static string LanguageName;

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
             /// <summary>
             /// Class GlobalFunction
             /// </summary>
-            partial class GlobalFunction
+            public partial class GlobalFunction
             {
                 // Guards read before every ephemeris call; nothing in the library sets them.
                 public static bool aif;

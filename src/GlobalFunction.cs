@@ -10,7 +10,7 @@ using System.Data.SqlClient;
             /// <summary>
             /// Class GlobalFunction
             /// </summary>
-            partial class GlobalFunction
+            public partial class GlobalFunction
             {
                 // The chart being calculated; callers swap in MaleSet, VarshPhalSet or a set of their own.
                 public static SetClass MaleSet = new SetClass();
