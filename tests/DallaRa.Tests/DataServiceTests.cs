@@ -44,15 +44,7 @@ namespace DallaRa.Tests
         [Fact]
         public void ChartFromTheDataServiceHasTheLongitudesThatInitialiseComputes()
         {
-            SetClass chart = new SetClass();
-            chart.DOB = new DtType { Day = 15, Month = 8, Year = 1990 };
-            chart.TOB = new TmType { Hour = 10, Minute = 30 };
-            chart.Latitude.StrToLatLongType("28:36:00N");
-            chart.Longitude.StrToLatLongType("77:12:00E");
-            chart.Zone.StrToLatLongType("82:30:00E");
-            GlobalFunction.ActiveSet = chart;
-            GlobalFunction.OptAyanamsaIndex = 0;
-            GlobalFunction.OptRahu = false;
+            SetClass chart = AstronomyTests.Chart("15/08/1990", "10:30:00");
             Astronomy astronomy = new Astronomy();
             astronomy.Initialise(chart.DOB, chart.TOB, chart.Latitude, chart.Longitude, chart.Zone, 0, 'L', false);
             double[] local = (double[])chart.PlanetDegree.Clone();
