@@ -12,8 +12,8 @@ namespace DallaRa.Tests
     {
         // On Mono the SOAP client's first read of its settings puts System.Web's configuration system in the place of
         // the process's, which has no appSettings outside a web site; the other tests read the test's App.config.
-        internal static readonly FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
-        internal static readonly object appConfig = configSystem?.GetValue(null);
+        static readonly FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+        static readonly object appConfig = configSystem?.GetValue(null);
 
         public void Dispose()
         {

@@ -26,14 +26,15 @@ namespace DallaRa.Tests
 
             public Festivals2024()
             {
-                // Keeps the process's configuration system for Dispose before the first call swaps it.
-                GC.KeepAlive(DataServiceTests.appConfig);
+                // DataServiceTests keeps the process's configuration system before the first SOAP call swaps it.
+                new DataServiceTests().Dispose();
                 int count = NewPanchang().PanchangYearlyFestivalReport(Date(1, 1, 2024), "Festivals", 2, out Hashtable names, out Hashtable dates, out _, out _, out Hashtable weekdays, 0);
                 Lines = Enumerable.Range(0, count).Select(i => names[i] + " " + dates[i] + " " + weekdays[i]).ToArray();
             }
         }
 
         readonly string[] festivals;
+        readonly DataServiceTests configuration = new DataServiceTests();
 
         public FestivalCalendarTests(Festivals2024 year)
         {
@@ -42,7 +43,7 @@ namespace DallaRa.Tests
 
         public void Dispose()
         {
-            DataServiceTests.configSystem?.SetValue(null, DataServiceTests.appConfig);
+            configuration.Dispose();
         }
 
         string[] DatesOf(string festival) => festivals.Where(l => l.StartsWith(festival + " ")).Select(l => l.Substring(festival.Length + 1)).ToArray();
