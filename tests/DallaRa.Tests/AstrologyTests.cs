@@ -3,7 +3,7 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    public class AstrologyTests : BirthChart
+    public class AstrologyTests : ChartJobTests
     {
         [Fact]
         public void SayanaDegreesAndTheLongevitySummaryOfTheChart()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    public class HouseKPTests : BirthChart
+    public class HouseKPTests : ChartJobTests
     {
         [Fact]
         public void CuspsTheirLordsOccupantsAndRulingPlanetsComeFromTheChart()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    public class JaminiTests : BirthChart
+    public class JaminiTests : ChartJobTests
     {
         [Fact]
         public void KarakasFollowTheDegreesAndUpagrahasTheSun()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    public class LeoChartTests : BirthChart
+    public class LeoChartTests : ChartJobTests
     {
         static byte[] Show(byte chart)
         {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
-    public class TevaTests : BirthChart
+    public class TevaTests : ChartJobTests
     {
         [Fact]
         public void AvakhadaRahuKaalAndFriendshipsOfTheChart()
