@@ -861,11 +861,15 @@ namespace DallaRa
         {
             byte[] vargaCharts = { 0, 2, 3, 4, 7, 9, 10, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
             LeoChart leoChart = new LeoChart();
+            // The Mundane package draws other charts under these numbers: the vargas are the natal ones.
+            byte packageType = GlobalFunction.gPackageType;
+            GlobalFunction.gPackageType = packageType == 13 ? (byte)0 : packageType;
             for (int row = 0; row < vargaCharts.Length; row++)
             {
                 leoChart.ShowChart(vargaCharts[row], out byte[] chart, out _, out _);
                 Array.Copy(chart, GlobalFunction.ActiveSet.ChartMatrix[row], 13);
             }
+            GlobalFunction.gPackageType = packageType;
             GlobalFunction.ActiveSet.ChartMatrixCalcFlag = true;
         }
 
