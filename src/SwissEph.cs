@@ -36,11 +36,6 @@ namespace DallaRa
         [DllImport(Lib)] private static extern int swe_sol_eclipse_when_glob(double tjd_start, int ifl, int ifltype, double[] tret, int backward, StringBuilder serr);
         [DllImport(Lib)] private static extern int swe_lun_eclipse_when(double tjd_start, int ifl, int ifltype, double[] tret, int backward, StringBuilder serr);
 
-        static SwissEph()
-        {
-            swe_set_sid_mode(SE_SIDM_LAHIRI, 0, 0);
-        }
-
         // libswe keeps its sidereal mode per thread: each sidereal calculation sets Lahiri on the thread that asks.
         private static int Sidereal(int iflag)
         {
@@ -174,7 +169,7 @@ namespace DallaRa
             swe_time_equ(tjd_ut, out te, new StringBuilder(256));
             return te;
         }
-    
+
         /// <summary>Solar (type 1, from first to last contact anywhere on the Earth) and lunar (type 2, umbral phase) eclipses between two Julian Days (UT): begin, end and type of each.</summary>
         internal System.Collections.Generic.List<double[]> Eclipses(double fromJd, double toJd)
         {
