@@ -828,17 +828,19 @@ namespace DallaRa
             return DayNumber(MyDate) + currentValue / 24.0 - set.dLongitude / 360.0;
         }
 
+        /// <summary>Days from UT to the local clock time of ActiveSet's place.</summary>
+        private static double LocalOffset => GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24;
+
         /// <summary>Local clock time, in hours, of a day number.</summary>
         public double TimeNum(double dayNum)
         {
-            return 24 * abb(dayNum + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24, 1);
+            return 24 * abb(dayNum + LocalOffset, 1);
         }
 
         /// <summary>Day number of the local midnight that begins the civil date of a day number.</summary>
         private double LocalMidnight(double dayNum)
         {
-            double offset = GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24;
-            return Math.Floor(dayNum + offset) - offset;
+            return Math.Floor(dayNum + LocalOffset) - LocalOffset;
         }
 
         /// <summary>Day number of the first rising (or setting) of the Sun or the Moon after a day number at a place; 0 when there is none.</summary>
@@ -868,11 +870,11 @@ namespace DallaRa
         private TmType MoonRiseSet(DtType date, bool rise, double longitude, double latitude)
         {
             TmType time = new TmType();
-            double midnight = DayNumber(date) - GlobalFunction.ActiveSet.dZone / 360 + GlobalFunction.ActiveSet.TCor / 24;
-            double hours = (RiseSetAfter(midnight, 2, rise, longitude, latitude) - midnight) * 24;
-            if (hours > 0)
+            double midnight = DayNumber(date) - LocalOffset;
+            double eventDay = RiseSetAfter(midnight, 2, rise, longitude, latitude);
+            if (eventDay != 0)
             {
-                double seconds = Math.Round(hours * 3600);
+                double seconds = Math.Round((eventDay - midnight) * 86400);
                 time.Hour = (int)(seconds / 3600);
                 time.Minute = (int)(seconds % 3600 / 60);
                 time.Second = (int)(seconds % 60);
@@ -1043,7 +1045,7 @@ namespace DallaRa
                 }
                 return abb(degree - target + 180, 360) - 180;
             };
-            double start = DayNumber(date) - GlobalFunction.ActiveSet.dZone / 360 + GlobalFunction.ActiveSet.TCor / 24;
+            double start = DayNumber(date) - LocalOffset;
             double step = 1.0 / 96;
             double end = start;
             while (end < start + 1 && !(distance(end) < 0 && distance(end + step) >= 0))
