@@ -56,5 +56,16 @@ namespace DallaRa.Tests
             // The Sun's uchcha bala is a third of its distance from 190: 22.287.
             Assert.Equal(22.287, set.SHAD[0][1], 3);
         }
+
+        [Fact]
+        public void LalKitabAnnualChartMovesEachNatalHouseByTheYearsRow()
+        {
+            // At 10:30 the Ascendant is in Aquarius with the Moon (natal house 1); Venus in Capricorn is in house 12.
+            Cast("10:30:00");
+            GlobalFunction.LKVarshYear = 2005;
+            Assert.Equal(3, Show(33)[2]);
+            GlobalFunction.LKVarshYear = 1991;
+            Assert.Equal(11, Show(33)[6]);
+        }
     }
 }
