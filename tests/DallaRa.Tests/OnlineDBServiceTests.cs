@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -7,8 +10,65 @@ using Xunit;
 
 namespace DallaRa.Tests
 {
+    // The SQL Server calls go to the stand-in stubs/SqlServer.cs (App.config's OnlineDBConnectionString): stubs/start
+    // must be running. Its database lives while it runs, so each test first clears what an earlier run left.
     public class OnlineDBServiceTests
     {
+        const string Server = "SqlServer";
+
+        [Fact]
+        public void UserTableIsMadeOnTheServerFilledAndReadBack()
+        {
+            OnlineDBService.GetConnection(Server);
+            string table = OnlineDBService.CreateTableName("Accounts.db", OnlineDBService.GetSoftwareSerialNo(new[] { 1, 2, 3, 4 }));
+            OnlineDBService.GetExecuteNonQuery("drop table if exists [" + table + "]", Server);
+            OnlineDBService.GetExecuteNonQuery("delete from UserTableMaster where TableName = @TableName", new[] { "@TableName" }, new object[] { table }, Server);
+
+            string columns = OnlineDBService.GetServerQuerry("Create Table if not exists [Accounts]([SrNo] NUMERIC,[Name1] TEXT)");
+            Assert.Equal("[SrNo] numeric, [Name1] nvarchar(4000)", columns);
+            OnlineDBService.CreateTable(table, columns);
+            OnlineDBService.CreatTableDetails("1-2-3-4", "Accounts.db");
+            string insert = "insert into [" + table + "] ([SrNo], [Name1]) values (@SrNo, @Name1)";
+            string[] names = { "@SrNo", "@Name1" };
+            OnlineDBService.GetExecuteTransaction(new List<OnlineTransation> { new OnlineTransation { Querry = insert, Para = names, Values = new object[] { 1, "Ram" } } }, Server);
+            OnlineDBService.GetExecuteNonQuery(insert, names, new object[] { 2, "Shyam" }, Server);
+            DataTable rows = OnlineDBService.GetDataTable("select [SrNo], [Name1] from [" + table + "] order by [SrNo]", Server);
+            Assert.Equal(new[] { "1 Ram", "2 Shyam" }, rows.Rows.Cast<DataRow>().Select(row => row[0] + " " + row[1]));
+
+            Assert.True(OnlineDBService.IsTableExistInSchema(table));
+            Assert.True(OnlineDBService.IsTableExistInRecords(table));
+            Assert.False(OnlineDBService.IsTableExistInSchema("Other.db-1-2-3-4"));
+            Assert.False(OnlineDBService.IsTableExistInRecords("Other.db-1-2-3-4"));
+
+            OnlineDBService.GetExecuteNonQuery("update UserTableMaster set ModifyDate = @ModifyDate where TableName = @TableName",
+                new[] { "@ModifyDate", "@TableName" }, new object[] { "1/1/2000 0:0:0", table }, Server);
+            OnlineDBService.UpdateTableDetails("1-2-3-4", "Accounts.db");
+            DataTable records = OnlineDBService.GetDataTable("select TableName, ModifyDate from UserTableMaster", Server);
+            Assert.NotEqual("1/1/2000 0:0:0", records.Rows.Cast<DataRow>().Single(row => (string)row["TableName"] == table)["ModifyDate"]);
+            OnlineDBService.CloseConnection(Server);
+        }
+
+        [Fact]
+        public void TransactionWhoseSecondStatementFailsLeavesNoneOfItsRows()
+        {
+            OnlineDBService.GetConnection(Server);
+            OnlineDBService.CreateTable("RolledBack", "[SrNo] numeric");
+            OnlineDBService.GetExecuteNonQuery("delete from [RolledBack]", Server);
+            OnlineDBService.GetExecuteTransaction(new List<OnlineTransation>
+            {
+                new OnlineTransation { Querry = "insert into [RolledBack] ([SrNo]) values (@SrNo)", Para = new[] { "@SrNo" }, Values = new object[] { 1 } },
+                new OnlineTransation { Querry = "insert into [NoSuchTable] ([SrNo]) values (2)" }
+            }, Server);
+            Assert.Equal("0", OnlineDBService.GetExecuteScalar("select count(*) from [RolledBack]", Server)?.ToString());
+        }
+
+        [Fact]
+        public void ScalarOfAnEmptyResultIsNull()
+        {
+            OnlineDBService.GetConnection(Server);
+            Assert.Null(OnlineDBService.GetExecuteScalar("select SSNo from UserTableMaster where 1 = 0", Server));
+        }
+
         [Fact]
         public async Task ConnectionStatusIsTrueOnlyWhileTheConfiguredAddressAnswers()
         {
