@@ -22,18 +22,6 @@ namespace DallaRa
 				jo = (jo - yp) * 60;
 				double zz = (int) jo;
 				double zy = (int) ((jo - zz) * 60);
-				if(!GlobalFunction.OptCalculationMode)
-				{
-					if(zy > 30)
-					{
-						zz = zz + 1;
-						if(zz > 59)
-						{
-							zz = 0;
-							yp = yp + 1;
-						}
-					}
-				}
 				Hour = (int) yp;
 				Minute=(int) zz;
 				Second = (int) zy;
@@ -95,18 +83,6 @@ namespace DallaRa
 				double ds = (dcm - dm) * 60;
 				ds=Math.Floor(ds);
 
-				if(!GlobalFunction.OptCalculationMode)
-				{
-					if(ds > 30)
-					{
-						dm = dm + 1;
-						if(dm > 59)
-						{
-							dm = 0;
-							ggd = ggd + 1;
-						}
-					}
-				}
 				Hour = (int) ggd;
 				Minute=(int) dm;
 				Second = (int) ds;

@@ -22,6 +22,18 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void AMomentKeepsItsSecondsWhenTheyAreNotShown()
+        {
+            GlobalFunction.ActiveSet = new SetClass { dZone = 82.5 };
+            GlobalFunction.OptCalculationMode = false;
+            TmType time = default(TmType);
+            time.NumToTmType(13 + 14 / 60.0 + 40.5 / 3600);
+            Assert.Equal((13, 14, 40), (time.Hour, time.Minute, time.Second));
+            time.NumToTimeType(0.8 + 40.5 / 86400);
+            Assert.Equal((0, 42, 40), (time.Hour, time.Minute, time.Second));
+        }
+
+        [Fact]
         public void LatLongStringIsParsedAndAMalformedOneLeftAsItWas()
         {
             LatLongType place = default(LatLongType);

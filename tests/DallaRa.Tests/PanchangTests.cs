@@ -64,12 +64,12 @@ namespace DallaRa.Tests
         {
             SetClass set = AstronomyTests.Chart("01/01/2024");
             new Panchang().CallPlanetRasiEntry(set.DOB, 1, false, 0, out Hashtable days, out Hashtable sign, out _, out _);
-            // Sun 270.00 on 14 January 2024 at 21:14 UT, 02:44 on the 15th here.
+            // Sun 270.00 on 14 January 2024 at 21:13:45 UT, 02:43:45 on the 15th here.
             DtType date = default(DtType);
             TmType time = default(TmType);
             date.NumToDateType((double)days[0]);
             time.NumToTimeType((double)days[0]);
-            Assert.Equal((15, 1, 2, 44, (byte)9), (date.Day, date.Month, time.Hour, time.Minute, (byte)sign[0]));
+            Assert.Equal((15, 1, 2, 43, (byte)9), (date.Day, date.Month, time.Hour, time.Minute, (byte)sign[0]));
         }
 
         [Fact]
