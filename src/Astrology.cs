@@ -231,11 +231,12 @@ namespace DallaRa
                 var _with5 = GlobalFunction.ActiveSet;
                 _with5.OptSunRise = false;
 
-                MSunRise = Astro5.TimeNum(Astro5.SunRise(GlobalFunction.ActiveSet.DayNum));
-                MSunSet = Astro5.TimeNum(Astro5.SunSet(GlobalFunction.ActiveSet.DayNum));
+                double day = Astro5.DayFromSunrise();
+                MSunRise = Astro5.TimeNum(Astro5.SunRise(day));
+                MSunSet = Astro5.TimeNum(Astro5.SunSet(day));
                 GlobalFunction.Lmt = GlobalFunction.ActiveSet.TOB.Hour + (GlobalFunction.ActiveSet.TOB.Minute / 60.0) + (GlobalFunction.ActiveSet.TOB.Second / 3600.0) +
                 (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
-                if (GlobalFunction.Lmt >= MSunRise && GlobalFunction.Lmt < MSunSet)
+                if (GlobalFunction.Lmt >= MSunRise + GlobalFunction.ActiveSet.TotCor && GlobalFunction.Lmt < MSunSet + GlobalFunction.ActiveSet.TotCor)
                 {
                     cnt = 0;
                 }
@@ -249,7 +250,7 @@ namespace DallaRa
                     PrevDay = 24 - PrevDay;
                 }
                 Growth = PrevDay / 30.0;
-                ccnt = (short)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                 if (cnt == 1)
                 {
                     ccnt = (short)(Astronomy.abb(ccnt + 4, 7));
@@ -264,7 +265,7 @@ namespace DallaRa
                 HrNum = ((Astronomy.abb(6 - ccnt, 7) * 4) + 2) * Growth + MandiHr;
 
                 SunRiseDayTime.NumToTmType(HrNum);
-                double TempDayNum = Astro5.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime);
+                double TempDayNum = Astro5.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime) + day - GlobalFunction.ActiveSet.DayNum;
 
                 GlobalFunction.aij.hour = SunRiseDayTime.Hour;
                 GlobalFunction.aij.min = SunRiseDayTime.Minute;
@@ -302,11 +303,12 @@ namespace DallaRa
                 _with6.OptSunRise = false;
                 Astronomy Astro6 = new Astronomy();
 
-                MSunRise = Astro6.TimeNum(Astro6.SunRise(GlobalFunction.ActiveSet.DayNum));
-                MSunSet = Astro6.TimeNum(Astro6.SunSet(GlobalFunction.ActiveSet.DayNum));
+                double day = Astro6.DayFromSunrise();
+                MSunRise = Astro6.TimeNum(Astro6.SunRise(day));
+                MSunSet = Astro6.TimeNum(Astro6.SunSet(day));
                 GlobalFunction.Lmt = GlobalFunction.ActiveSet.TOB.Hour + (GlobalFunction.ActiveSet.TOB.Minute / 60.0) + (GlobalFunction.ActiveSet.TOB.Second / 3600.0) +
                 (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
-                if (GlobalFunction.Lmt >= MSunRise && GlobalFunction.Lmt < MSunSet)
+                if (GlobalFunction.Lmt >= MSunRise + GlobalFunction.ActiveSet.TotCor && GlobalFunction.Lmt < MSunSet + GlobalFunction.ActiveSet.TotCor)
                 {
                     cnt = 0;
                 }
@@ -320,7 +322,7 @@ namespace DallaRa
                     PrevDay = 24 - PrevDay;
                 }
                 Growth = PrevDay / 8.0;
-                ccnt = (short)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
                 if (cnt == 1)
                 {
                     ccnt = (short)(Astronomy.abb(ccnt + 4, 7));
@@ -336,7 +338,7 @@ namespace DallaRa
                 HrNum = (Astronomy.abb(6 - ccnt, 7) + 1) * Growth + MandiHr;
 
                 SunRiseDayTime.NumToTmType(HrNum);
-                double TempDayNum = Astro6.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime);
+                double TempDayNum = Astro6.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime) + day - GlobalFunction.ActiveSet.DayNum;
 
                 GlobalFunction.aij.hour = SunRiseDayTime.Hour;
                 GlobalFunction.aij.min = SunRiseDayTime.Minute;

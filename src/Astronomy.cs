@@ -866,6 +866,13 @@ namespace DallaRa
             return set == 0 ? midnight + 0.5 : set;
         }
 
+        /// <summary>Day number whose sunrise, sunset and weekday a birth's day and night parts count from: the birth's own, or the day before when it falls before sunrise.</summary>
+        internal double DayFromSunrise()
+        {
+            SetClass set = GlobalFunction.ActiveSet;
+            return set.TOB.StrToDec() < TimeNum(SunRise(set.DayNum)) ? set.DayNum - 1 : set.DayNum;
+        }
+
         /// <summary>Clock time of the first moonrise (or moonset) from the local midnight of a date; past 24 hours when it falls on the next date.</summary>
         private TmType MoonRiseSet(DtType date, bool rise, double longitude, double latitude)
         {

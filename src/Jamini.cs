@@ -456,8 +456,9 @@ namespace DallaRa
 
                 GlobalFunction.ActiveSet.OptSunRise = false;
 
-                DinLgn = ast.TimeNum(ast.SunRise(GlobalFunction.ActiveSet.DayNum));
-                dinSet = ast.TimeNum(ast.SunSet(GlobalFunction.ActiveSet.DayNum));
+                double day = ast.DayFromSunrise();
+                DinLgn = ast.TimeNum(ast.SunRise(day));
+                dinSet = ast.TimeNum(ast.SunSet(day));
 
                 cfact = ast.DayNumber(GlobalFunction.ActiveSet.DOB) + 7306.0D;
                 cfact += ((GlobalFunction.ActiveSet.TOB.Hour +
@@ -505,7 +506,7 @@ namespace DallaRa
                      GlobalFunction.ActiveSet.TOB.Second / (double)3600F + (GlobalFunction.ActiveSet.dLongitude -
                      GlobalFunction.ActiveSet.dZone) / (double)15F + GlobalFunction.ActiveSet.TCor);
 
-                if (GlobalFunction.Lmt >= DinLgn && GlobalFunction.Lmt < dinSet)
+                if (GlobalFunction.Lmt >= DinLgn + GlobalFunction.ActiveSet.TotCor && GlobalFunction.Lmt < dinSet + GlobalFunction.ActiveSet.TotCor)
                 {
                     jd = 0;
                 }
@@ -520,7 +521,7 @@ namespace DallaRa
                     dinDeg = 24.0D - dinDeg;
                 }
                 dinPart = dinDeg / 8.0D;
-                dwk = (short)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum +
+                dwk = (short)(Astronomy.abb(day +
                        (GlobalFunction.ActiveSet.dZone / 360.0D) - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
@@ -545,7 +546,7 @@ namespace DallaRa
                 {
                     upTime = (Astronomy.abb(dayLord[k] - wkday, 7) + 1) * dinPart + dinStart;
                     upTm.NumToTmType(upTime);
-                    wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm);
+                    wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
                     GlobalFunction.aij.hour = upTm.Hour;
                     GlobalFunction.aij.min = upTm.Minute;
@@ -564,7 +565,7 @@ namespace DallaRa
                 dinPart = dinDeg / 30.0D;
                 upTime = (Astronomy.abb(dayLord[k] - wkday, 7) * 4 + 2) * dinPart + dinStart;
                 upTm.NumToTmType(upTime);
-                wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm);
+                wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
                 GlobalFunction.aij.hour = upTm.Hour;
                 GlobalFunction.aij.min = upTm.Minute;
@@ -680,8 +681,9 @@ namespace DallaRa
 
                 GlobalFunction.ActiveSet.OptSunRise = false;
 
-                DinLgn = ast.TimeNum(ast.SunRise(GlobalFunction.ActiveSet.DayNum));
-                dinSet = ast.TimeNum(ast.SunSet(GlobalFunction.ActiveSet.DayNum));
+                double day = ast.DayFromSunrise();
+                DinLgn = ast.TimeNum(ast.SunRise(day));
+                dinSet = ast.TimeNum(ast.SunSet(day));
 
                 cfact = ast.DayNumber(GlobalFunction.ActiveSet.DOB) + 7306.0D;
                 cfact += ((GlobalFunction.ActiveSet.TOB.Hour +
@@ -728,7 +730,7 @@ namespace DallaRa
                      GlobalFunction.ActiveSet.TOB.Second / (double)3600F + (GlobalFunction.ActiveSet.dLongitude -
                      GlobalFunction.ActiveSet.dZone) / (double)15F + GlobalFunction.ActiveSet.TCor);
 
-                if (GlobalFunction.Lmt >= DinLgn && GlobalFunction.Lmt < dinSet)
+                if (GlobalFunction.Lmt >= DinLgn + GlobalFunction.ActiveSet.TotCor && GlobalFunction.Lmt < dinSet + GlobalFunction.ActiveSet.TotCor)
                 {
                     jd = 0;
                 }
@@ -743,7 +745,7 @@ namespace DallaRa
                     dinDeg = 24.0D - dinDeg;
                 }
                 dinPart = dinDeg / 8.0D;
-                dwk = (short)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum +
+                dwk = (short)(Astronomy.abb(day +
                        (GlobalFunction.ActiveSet.dZone / 360.0D) - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
@@ -768,7 +770,7 @@ namespace DallaRa
                 {
                     upTime = (Astronomy.abb(dayLord[k] - wkday, 7) + 1) * dinPart + dinStart;
                     upTm.NumToTmType(upTime);
-                    wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm);
+                    wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
                     GlobalFunction.aij.hour = upTm.Hour;
                     GlobalFunction.aij.min = upTm.Minute;
@@ -787,7 +789,7 @@ namespace DallaRa
                 dinPart = dinDeg / 30.0D;
                 upTime = (Astronomy.abb(dayLord[k] - wkday, 7) * 4 + 2) * dinPart + dinStart;
                 upTm.NumToTmType(upTime);
-                wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm);
+                wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
                 GlobalFunction.aij.hour = upTm.Hour;
                 GlobalFunction.aij.min = upTm.Minute;

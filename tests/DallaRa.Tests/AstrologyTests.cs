@@ -36,6 +36,43 @@ namespace DallaRa.Tests
             Assert.Equal((mandi, gulika), (upagrahas[11], upagrahas[1]));
         }
 
+        // A birth at Mumbai (19:04N 72:52E, zone +5:30), its chart cast through SetAstroData.
+        internal static SetClass Mumbai(string date, string time)
+        {
+            SetClass set = AstronomyTests.Chart(date, time);
+            set.Latitude.StrToLatLongType("19:04:00N");
+            set.Longitude.StrToLatLongType("72:52:00E");
+            new Astronomy().SetAstroData();
+            return set;
+        }
+
+        [Fact]
+        public void MandiAndGulikaBeforeSunriseRiseInTheNightBefore()
+        {
+            // 04:20 on Friday 15/08/1975 belongs to Thursday night, from sunset at 19:07:32 on the 14th: Mandi after 22
+            // of its 30 parts, Gulika at the end of its 6th eighth (libswe: Ascendant 77.02 and 79.53 then).
+            Mumbai("15/08/1975", "04:20:00");
+            Astrology astrology = new Astrology();
+            astrology.CallMandi(out double mandi, out byte mandiSign);
+            astrology.CallGulika(out double gulika, out byte gulikaSign);
+            Assert.InRange(mandiSign * 30 + mandi, 77.0, 77.1);
+            Assert.InRange(gulikaSign * 30 + gulika, 79.5, 79.6);
+            new Jamini().CallUpagrahaCalc(out double[] upagrahas, out _, out _, out _);
+            Assert.Equal((mandi, gulika), (upagrahas[11], upagrahas[1]));
+        }
+
+        [Fact]
+        public void MandiAfterSunsetRisesInTheNight()
+        {
+            // 19:25 clock time is after sunset (19:06:53) though its local mean time (18:46) is not: Friday night's Mandi,
+            // after 18 of its 30 parts (libswe: 57.32).
+            Mumbai("15/08/1975", "19:25:00");
+            new Astrology().CallMandi(out double mandi, out byte sign);
+            Assert.InRange(sign * 30 + mandi, 57.3, 57.4);
+            new Jamini().CallUpagrahaCalc(out double[] upagrahas, out _, out _, out _, out _, out _);
+            Assert.Equal(mandi, upagrahas[11]);
+        }
+
         [Fact]
         public void BirthBeforeSunriseBelongsToTheDayBefore()
         {
