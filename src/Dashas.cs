@@ -315,7 +315,7 @@ namespace DallaRa
 						cycleDays = totalYears * daysPerYear;
 						position = Astronomy.abb(360d - moonDegree, 106.66666666666667d);
 						index = (long) (position * 3d / 40d) + 1L;
-						remaining = index * 40d / 3d - position;
+						remaining = position - (index - 1L) * 40d / 3d;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
 						break;
 					case 3:
@@ -395,7 +395,7 @@ namespace DallaRa
 						SetValues(lords, 7, 1, 2, 6, 4, 5, 3, 7);
 						SetValues(years, 30d, 5d, 5d, 10d, 10d, 20d, 20d, 30d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(moonDegree + 30d, 93.33333333333333d);
+						position = Astronomy.abb(moonDegree + 40d / 3d, 93.33333333333333d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;

@@ -409,7 +409,7 @@ namespace DallaRa
                             spanDays = totalYears * yearDays;
                             moonPos = Astronomy.abb(360.0d - MoonDeg, 106.66666666666667d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
-                            remaining = (index * 40.0d) / 3.0d - moonPos;
+                            remaining = moonPos - ((index - 1) * 40.0d) / 3.0d;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
                             break;
                         }
@@ -527,7 +527,7 @@ namespace DallaRa
                             years[7] = 30.0d;
 
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(MoonDeg + 30.0d, 93.33333333333333d);
+                            moonPos = Astronomy.abb(MoonDeg + 40.0d / 3.0d, 93.33333333333333d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;

@@ -46,5 +46,32 @@ namespace DallaRa.Tests
             Assert.Equal((8, 5, 108), (periods, (int)values[14], (int)values[10]));
             Assert.Equal((12, 9), ((int)values[6], (int)values[7]));
         }
+
+        // 15/08/1975 14:20, Mumbai: the Moon at 224.11451, in Anuradha, 2.552 of its 13.333 degrees still to run.
+        private static (double[] dashas, double[] app) BalanceAtBirth(int dasha)
+        {
+            SetClass set = AstrologyTests.Mumbai("15/08/1975", "14:20:00");
+            new Dashas().CallDashaCalc(0, 0, 2, dasha, out double[] values, out _);
+            new DashasApp().CallDashaCalc(0, 0, 2, dasha, set.PlanetDegree, set.Rasi, set.DOB, set.TOB, set.DOB, 0, set.dLongitude, set.dZone, set.dLatitude, set.TCor, set.Zone, set.Longitude, set.Latitude, out double[] app, out _);
+            return (values, app);
+        }
+
+        [Fact]
+        public void ShatabdikaCountsFromRevatisStart()
+        {
+            // Revati begins at 346.67: Anuradha is the 4th of a 7-nakshatra round from it, Mercury's 10 years.
+            var (dashas, app) = BalanceAtBirth(5);
+            Assert.Equal((4, 699.13), (dashas[14], Math.Round(dashas[5], 2)));
+            Assert.Equal((4, 699.13), (app[14], Math.Round(app[5], 2)));
+        }
+
+        [Fact]
+        public void DwadashottariBalanceIsThePartOfTheNakshatraStillToRun()
+        {
+            // Counted back from Revati, Anuradha falls to Ketu (9), 11 years: 2.552 / 13.333 of them remain.
+            var (dashas, app) = BalanceAtBirth(2);
+            Assert.Equal((9, 769.05), (dashas[14], Math.Round(dashas[5], 2)));
+            Assert.Equal((9, 769.05), (app[14], Math.Round(app[5], 2)));
+        }
     }
 }
