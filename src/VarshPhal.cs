@@ -85,9 +85,9 @@ namespace DallaRa
             GlobalFunction.ActiveSet = null;
             GlobalFunction.ActiveSet = GlobalFunction.MaleSet;
             astronomy.SetAstroData();
-            GlobalFunction.ActiveSet = null;
-            GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
           }
+          GlobalFunction.ActiveSet = null;
+          GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
           GlobalFunction.ActiveSet.PlanetDegreeCalcFlag = false;
           astronomy.SetAstroData();
           double yearLength;

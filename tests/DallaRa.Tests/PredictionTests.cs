@@ -65,7 +65,6 @@ namespace DallaRa.Tests
             year.OptPredictionYear = 2020;
             year.OptVarshphalMethod = method;
             GlobalFunction.PrevVarshYear = 0;
-            GlobalFunction.ActiveSet = year;
             VarshPhal varshphal = new VarshPhal();
             varshphal.SetVarshphalDateTime();
             return varshphal;
