@@ -837,10 +837,11 @@ namespace DallaRa
             return 24 * abb(dayNum + LocalOffset, 1);
         }
 
-        /// <summary>Day number of the local midnight that begins the civil date of a day number.</summary>
+        /// <summary>Day number of the local midnight that begins the civil date of a day number; a local midnight
+        /// that rounding leaves a hair short of the whole day counts as that day.</summary>
         private double LocalMidnight(double dayNum)
         {
-            return Math.Floor(dayNum + LocalOffset) - LocalOffset;
+            return Math.Floor(dayNum + LocalOffset + 1e-9) - LocalOffset;
         }
 
         /// <summary>Day number of the first rising (or setting) of the Sun or the Moon after a day number at a place; 0 when there is none.</summary>

@@ -338,11 +338,8 @@ namespace DallaRa
                     }
                     else if ((Convert.ToDouble(pDays[i]) >= todayoutStart) && (Convert.ToDouble(pDays[i]) <= todayoutEnd))
                     {
-                        if (PlnNo < 8 && PlnNo > 9)
-                        {
-                            if ((Convert.ToInt32(pRetro[i]) == 0)) // retrogression stopper
-                                pDegArr[i] = Convert.ToDouble(pDegArr[i]) - 0.0001d;
-                        }
+                        if ((Convert.ToInt32(pRetro[i]) == 0)) // retrogression stopper
+                            pDegArr[i] = Astronomy.abb(Convert.ToDouble(pDegArr[i]) - 0.0001d, 360d);
                         RetroArr[k] = pRetro[i];
                         MyDaysArr[k] = pDays[i];
                         //TODAY'S DEGREE DATA

@@ -159,7 +159,7 @@ namespace DallaRa
             // and is stepped at the end of each pass.
             for (int month = 0; month < TotalDaysInMonth; month++)
             {
-                for (int i = 0; i < 8; i++)
+                foreach (int i in new[] { 6, 7, 0, 1, 2, 3, 4, 5 })
                 {
                     // CallAfterCalanderChange reads the global mode, so the mode must be set
                     // before each call. curDate feeds the Mah column, curThithi the Tithi column,
@@ -167,9 +167,8 @@ namespace DallaRa
                     // shifts below.
                     GlobalFunction.OptCalanderMode = Convert.ToByte(i);
                     CallAfterCalanderChange(piday, out daysCountingOption, out curThithi, out curSamvat, out curSaka, out curDate, out curOther);
-                    // Modes 0 to 5 store at CMM as it stands before mode 6 can insert a gap row.
-                    // When a gap row is inserted, their values therefore share its index, not the
-                    // index of the current day's row.
+                    // Modes 6 and 7 come first, so modes 0 to 5 store at CMM after mode 6 has
+                    // inserted any gap row: the index of the current day's own row.
                     if (i == 0)
                     {
                         NatMah.Add(CMM, curDate);
@@ -301,8 +300,9 @@ namespace DallaRa
                             }
                         }
                         // Today's own row is always written at CMM. After a gap insert, CMM has
-                        // already moved past the gap row's index.
-                        if ((daysCountingOption == 2))
+                        // already moved past the gap row's index. In the dark half 15 is added
+                        // here unless a gap branch above has added it already.
+                        if (daysCountingOption == 2 && curThithi <= 15)
                         {
                             curThithi = curThithi + 15;
                         }
@@ -370,7 +370,7 @@ namespace DallaRa
                                 }
                             }
                         }
-                        if (daysCountingOption == 2)
+                        if (daysCountingOption == 2 && curThithi <= 15)
                         {
                             curThithi = curThithi + 15;
                         }
@@ -795,9 +795,9 @@ namespace DallaRa
             d.GregorianCalendar((int)piday.Year);
           
 
-            // Sets both the array lengths and the number of days filled: 365 in a leap year,
-            // otherwise 364.
-            int doym = (DateTime.IsLeapYear(piday.Year) ? 365 : 364);
+            // Sets both the array lengths and the number of days filled: 366 in a leap year,
+            // otherwise 365.
+            int doym = (DateTime.IsLeapYear(piday.Year) ? 366 : 365);
             int ldoym = doym;
             pDay = new string[ldoym];
             pDayArr = new string[ldoym];
@@ -1065,7 +1065,6 @@ namespace DallaRa
                     // added.
                     if (dal < atx)
                     {
-                        AdjustAfterMidnight(ref auo);
                         if (ava == 1 && aue == 15)
                         {
                             piday.NumToDateType(d.SunRise(dal));

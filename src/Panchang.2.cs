@@ -347,8 +347,8 @@ namespace DallaRa
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 GlobalFunction.Lmt1 = 10964.0;
                 atw = am.Days(piday, PanchtxtTime);
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 atw = am.SunRise(atw);
+                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 SunDeg = am.CalcDegreePanchang(1, atw);
                 MonDeg = am.CalcDegreePanchang(2, atw);
                 j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);

@@ -132,8 +132,8 @@ namespace DallaRa
             {
                 for (int i = 0; i < dayNum; i++)
                 {
-                    if ((PlnNo < 8) && PlnNo > 9 && (Convert.ToInt32(RetroArr[i]) == 0)) // if it is a retro planet then
-                        MyResultArr[i] = Convert.ToDouble(MyResultArr[i]) - 0.0001;   // its closer to prev sign, left edge
+                    if (Convert.ToInt32(RetroArr[i]) == 0) // if it is a retro planet then
+                        MyResultArr[i] = Astronomy.abb(Convert.ToDouble(MyResultArr[i]) - 0.0001, 360);   // its closer to prev sign, left edge
                     // Each entry's longitude is split into a 0-based sign and nakshatra with the
                     // same floor formulas as above.
                     pSign[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyResultArr[i]) / 30));

@@ -16,8 +16,6 @@ namespace DallaRa
             double days = 0;
             astro.GregorianCalendar(piday.Year);
             int monthDays = astro.daysInMonth[piday.Month];
-            if (piday.Month == 2)
-                monthDays = 29;
             int dayCount = monthDays - piday.Day + 1;
             GlobalFunction.ActiveSet.OptSunRise = false;
             GlobalFunction.Lmt1 = 10964;

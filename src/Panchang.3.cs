@@ -213,8 +213,8 @@ namespace DallaRa
             nextpln(PlnNo, Convert.ToInt16(cnt - 2), days, ref MyDaysArr, ref DegArr, ref RetroArr, RetroFlag, RasiNakFlag);
             for (int i = 0; i < cnt - 2; i++)
             {
-                if ((PlnNo < 8 && PlnNo > 9) && RetroArr[i] == 0)
-                    DegArr[i] = DegArr[i] - 0.0001;
+                if (RetroArr[i] == 0)
+                    DegArr[i] = Astronomy.abb(DegArr[i] - 0.0001, 360);
                 pSign[i] = Convert.ToByte(Math.Floor(DegArr[i] / 30));
                 pNak[i] = Convert.ToByte(Math.Floor(DegArr[i] * 3 / 40));
                 DegArr[i] = Astronomy.abb(DegArr[i], 30);

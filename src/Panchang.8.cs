@@ -677,9 +677,9 @@ namespace DallaRa
             {
                 for (int l1 = 0; l1 < l2; l1++)
                 {
-                    if (PlnNo < 8 && PlnNo > 9 && Convert.ToInt32(RetroArr[(object)l1]) == 0)
+                    if (Convert.ToInt32(RetroArr[(object)l1]) == 0)
                     {
-                        pDeg[(object)l1] = Convert.ToDouble(pDeg[(object)l1]) - 0.0001d;
+                        pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]) - 0.0001d, 360d);
                     }
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
@@ -746,9 +746,9 @@ namespace DallaRa
             {
                 for (int l1 = 0; l1 < l2; l1++)
                 {
-                    if (PlnNo < 8 && PlnNo > 9 && Convert.ToInt32(RetroArr[(object)l1]) == 0)
+                    if (Convert.ToInt32(RetroArr[(object)l1]) == 0)
                     {
-                        pDeg[(object)l1] = Convert.ToDouble(pDeg[(object)l1]) - 0.0001d;
+                        pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]) - 0.0001d, 360d);
                     }
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
