@@ -407,7 +407,7 @@ namespace DallaRa
                 {
                     const double d2R = Math.PI / 180;
                     double latitudeRad = latitude * d2R;
-                    double obliquity = (23.45229444 - 0.00000035626283 * (29218.5 + dayNumber)) * d2R;
+                    double obliquity = (23.45229444 - 0.00000035626283 * (36524.5 + dayNumber)) * d2R;
                     double longitude = seedDegree;
                     double longitudeRad = longitude * d2R;
                     double iterations = 0.0;

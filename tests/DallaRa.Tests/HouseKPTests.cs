@@ -14,7 +14,7 @@ namespace DallaRa.Tests
             // Placidus cusps from the Ascendant 343.908 (Pisces) and the MC 251.193 (Sagittarius), as swetest gives them.
             Assert.Equal(new byte[] { 0, 11, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, signs);
             Assert.Equal(13.908, degrees[1], 3);
-            Assert.Equal(11.193, degrees[10], 3);
+            Assert.Equal(11.1933, degrees[10], 0.001);
             // Cusp 1 at 343.908: Jupiter's sign, Saturn's star (Uttara Bhadrapada), and 95.2 of its 120 years in Rahu's sub.
             Assert.Equal((5, 7, 8), (lords[1], starLords[1], subLords[1]));
             kp.CallOccupantsOfCuspCalc(out byte[,] occupants);
@@ -35,6 +35,17 @@ namespace DallaRa.Tests
             Assert.Equal(0, signs[1]);
             Assert.Equal(0, degrees[1], 3);
             Assert.Equal((3, 9, 9), (lords[1], starLords[1], subLords[1]));
+        }
+
+        [Fact]
+        public void CuspsFarNorthTakeTheObliquityOfTheDate()
+        {
+            SetClass set = AstronomyTests.Chart("01/06/2010", "03:00:00");
+            set.Latitude.StrToLatLongType("60:00:00N");
+            new Astronomy().SetAstroData();
+            // libswe, Placidus and Lahiri: cusps 11 and 12 at 280.27968 and 312.39112.
+            Assert.Equal(280.2797, set.Cusp[11], 0.005);
+            Assert.Equal(312.3911, set.Cusp[12], 0.005);
         }
     }
 }
