@@ -28,6 +28,7 @@ namespace DallaRa
                 x = GlobalFunction.ActiveSet.TOB.Second;
                 GlobalFunction.Lmt = (zg) + (zf / 60) + (x / 3600) + ((GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15) + GlobalFunction.ActiveSet.TCor;
                 GlobalFunction.ActiveSet.DayNum = Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
+                DBModule.GetDBAyanamsaValue();
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -95,8 +96,6 @@ namespace DallaRa
 
                 GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
 
-                DBModule.GetDBAyanamsaValue();
-
                 for (int index = 0; index <= 12; index++)
                 {
                     if (GlobalFunction.OptAyanamsaIndex > 0)
@@ -147,6 +146,8 @@ namespace DallaRa
             double x;
             double[] d = new double[4];
 
+            GlobalFunction.ActiveSet.Latitude = Mylatitude;
+            GlobalFunction.ActiveSet.Longitude = Mylongitude;
             InitEphemerisSettings();
             try
             {
@@ -170,6 +171,10 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
+                    if (GlobalFunction.AyanamsaCodes == null)
+                    {
+                        DBModule.GetDBAyanamsaValue();
+                    }
                     GlobalFunction.ActiveSet.Dayan = CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                 }
                 else
@@ -248,6 +253,8 @@ namespace DallaRa
 
 
                 }
+
+                new House_KP().CuspCal(GlobalFunction.gPackageType == 6 ? GlobalFunction.ActiveSet.KPNo : (short)0);
 
                 CalcRetrograde(GlobalFunction.ActiveSet.DayNum);
 

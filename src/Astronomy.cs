@@ -656,14 +656,14 @@ namespace DallaRa
         internal double CalcZenithDistance(double latitude, double declination, double rightAscension)
         {
             double result;
-            double hourAngle = abb(((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension) + Astronomy.observerLongitude, 360);
+            double hourAngle = abb((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension, 360);
             result = (Math.Acos(Math.Sin(latitude * DegToRad) * Math.Sin(declination * DegToRad) + Math.Cos(latitude * DegToRad) * Math.Cos(declination * DegToRad) * Math.Cos(hourAngle * DegToRad)) * RadToDeg);
             return result;
         }
 
         internal double CalcAzimuth(double latitude, double declination, double rightAscension)
         {
-            double hourAngle = abb(((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension) + Astronomy.observerLongitude, 360);
+            double hourAngle = abb((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension, 360);
             double sinValue = Math.Sin(hourAngle * DegToRad);
             double denominator = (Math.Cos(hourAngle * DegToRad) * Math.Sin(latitude * DegToRad)) - (Math.Tan(declination * DegToRad) * Math.Cos(latitude * DegToRad));
             double tanValue = (Math.Atan(sinValue / denominator) * RadToDeg);

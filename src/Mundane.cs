@@ -28,6 +28,7 @@ namespace DallaRa
                 double difference = Astronomy.abb(sunDegree - astronomy.CalcDegree(1, day) + 180, 360) - 180;
                 day += difference * 365.2422 / 360;
             }
+            day = Math.Ceiling(day * 86400) / 86400;
             set.DOB.NumToDateType(day);
             set.TOB.NumToTimeType(day);
             set.PlanetDegreeCalcFlag = false;

@@ -50,7 +50,7 @@ namespace DallaRa
         {
             double[] xx = new double[6];
             Sidereal(iflag);
-            swe_calc_ut(tjd_ut, bodies[ipl], iflag | SEFLG_SWIEPH | SEFLG_SPEED, xx, new StringBuilder(256));
+            swe_calc_ut(tjd_ut, ipl == 1 && (iflag & SEFLG_HELCTR) != 0 ? SE_EARTH : bodies[ipl], iflag | SEFLG_SWIEPH | SEFLG_SPEED, xx, new StringBuilder(256));
             return xx;
         }
 
@@ -77,7 +77,7 @@ namespace DallaRa
             return Calc(tjd_ut, ipl, iflag == 3 ? SEFLG_SIDEREAL : 0);
         }
 
-        /// <summary>Tropical position of a body seen from the Earth's centre (geoFlag 0), the place of pd (1) or the Sun (2).</summary>
+        /// <summary>Tropical position of a body seen from the Earth's centre (geoFlag 0), the place of pd (1) or the Sun (2, where the Sun's number stands for the Earth).</summary>
         internal double[] swissephCentre(double tjd_ut, int ipl, int geoFlag, ref Settings pd)
         {
             int flag = 0;

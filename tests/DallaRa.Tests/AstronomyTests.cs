@@ -67,10 +67,89 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void InitialiseCastsTheCuspsAtThePlaceItIsGiven()
+        {
+            SetClass set = Chart();
+            LatLongType latitude = new LatLongType(), longitude = new LatLongType();
+            latitude.StrToLatLongType("19:04:00N");
+            longitude.StrToLatLongType("72:52:00E");
+            new Astronomy().Initialise(new DtType { Day = 14, Month = 3, Year = 1978 }, new TmType { Hour = 6, Minute = 20 }, latitude, longitude, set.Zone, 0, 'L', false);
+            // libswe, Placidus and Lahiri, for 14 March 1978 06:20 at +5:30 in Mumbai.
+            Assert.Equal(319.458, set.Cusp[1], 2);
+            Assert.Equal(234.172, set.Cusp[10], 2);
+        }
+
+        [Fact]
+        public void SaturnNineDegreesFromTheSunIsCombust()
+        {
+            SetClass set = Chart("17/11/1956", "15:37:07");
+            set.Latitude.StrToLatLongType("35:00:00N");
+            set.Longitude.StrToLatLongType("128:14:24E");
+            set.Zone.StrToLatLongType("135:00:00E");
+            new Astronomy().Initialise(set.DOB, set.TOB, set.Latitude, set.Longitude, set.Zone, 0, 'L', false);
+            // Saturn 9.2 deg from the Sun, which stands 8.5 deg below the horizon when Saturn sets.
+            Assert.Equal(1, set.Combust[7]);
+        }
+
+        [Fact]
+        public void HeliocentricSunRowIsTheEarth()
+        {
+            Chart();
+            new Astrology().CallLatDistSpeedCalc(2, out double[] latitude, out double[] distance, out double[] speed);
+            // libswe: the Earth seen from the Sun, 0.98333 AU away and moving 1.0195 deg a day.
+            Assert.Equal((0d, 0.98333, 1.0195), (System.Math.Round(latitude[1], 4), System.Math.Round(distance[1], 5), System.Math.Round(speed[1], 4)));
+        }
+
+        [Fact]
         public void PositiveRemainderOfANegativeNumber()
         {
             Assert.Equal(6, Astronomy.abb(-1, 7));
             Assert.Equal(350, Astronomy.abb(-370, 360), 9);
+        }
+    }
+
+    // Charts that read the ayanamsa table or the data service.
+    public class AstronomyChartTests : ChartJobTests
+    {
+        [Fact]
+        public void FirstChartWithACustomAyanamsaReadsItsTable()
+        {
+            SetClass set = AstronomyTests.Chart("27/02/1995", "14:05:00");
+            set.Latitude.StrToLatLongType("26:12:00S");
+            set.Longitude.StrToLatLongType("28:03:00E");
+            set.Zone.StrToLatLongType("30:00:00E");
+            // Raman (index 1) in a process that has not read the table yet; libswe gives the MC at 344.359.
+            GlobalFunction.OptAyanamsaIndex = 1;
+            GlobalFunction.AyanamsaCodes = null;
+            GlobalFunction.AyanamsaDates = null;
+            new Astronomy().SetAstroData();
+            Assert.Equal(344.36, set.Cusp[10], 2);
+            GlobalFunction.AyanamsaCodes = null;
+            GlobalFunction.AyanamsaDates = null;
+            new Astronomy().Initialise(set.DOB, set.TOB, set.Latitude, set.Longitude, set.Zone, 0, 'L', false);
+            GlobalFunction.OptAyanamsaIndex = 0;
+            Assert.Equal(344.36, set.Cusp[10], 2);
+        }
+
+        [Fact]
+        public void AriesIngressChartIsCastAtOrAfterTheCrossing()
+        {
+            GlobalFunction.gPackageType = 13;
+            SetClass set = AstronomyTests.Chart("01/01/2004");
+            new LeoChart().ShowChart(1, out byte[] signs, out _, out _);
+            // libswe: the sidereal Sun enters Aries on 13 April 2004 at 12:32:20.4 UT, 18:02:20.4 at +5:30.
+            Assert.Equal((13, 4, 18, 2, 21), (set.DOB.Day, set.DOB.Month, set.TOB.Hour, set.TOB.Minute, set.TOB.Second));
+            Assert.Equal((1, 0d), ((int)signs[1], System.Math.Round(set.PlanetDegree[1], 3)));
+        }
+
+        [Fact]
+        public void CheshtaBalaTakesTheMeanPlanetsOfTheDate()
+        {
+            SetClass set = Cast();
+            new Jamini().CallRashmiCalc(out _, out _);
+            // Mean Sun 256.94 and mean Mars 217.83 (Meeus' mean elements less libswe's Lahiri 23.72), true Mars
+            // 226.118: a third of the mean Sun's distance from the middle of mean and true Mars.
+            Assert.Equal((256.94 - (217.83 + 226.118) / 2) / 3, set.SHAD[15][3], 1.0);
         }
     }
 }
