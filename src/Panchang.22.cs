@@ -384,6 +384,12 @@ namespace DallaRa
                 i.NumToDateType(x);
                 y = Astronomy.abb(avn, 30.0);
                 avn = Math.Floor(avn / 30.0);
+                if (GlobalFunction.OptCalanderMode == 6 && avh >= 15)
+                {
+                    y = 360.0;
+                    FindNewMoon(ref x, ref y);
+                    y = Astronomy.abb(y, 30.0);
+                }
                 avl = 0;
                 if (y < 3.0)
                 {

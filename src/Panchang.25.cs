@@ -45,7 +45,7 @@ namespace DallaRa
                 }
                 else
                 {
-                    d = ((avj - 2057) * 365.2564) + 290 + 30.5 * Astronomy.abb(avg - 8, 12);
+                    d = ((avj - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(avg - 1, 12);
                 }
                 avn = Astronomy.abb(avg - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
@@ -101,6 +101,7 @@ namespace DallaRa
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
+                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - avn, 360) >= 12) y = d;
                 GregorianDate.NumToDateType(y);
             }
             catch (Exception)
@@ -117,6 +118,7 @@ namespace DallaRa
             try
             {
                 Astronomy L2 = new Astronomy();
+                avg = pCalendarMah;
                 if (avg < 1)
                 {
                     avg += 12;
@@ -133,7 +135,7 @@ namespace DallaRa
                 }
                 else
                 {
-                    d = ((avj - 2057) * 365.2564) + 290 + 30.5 * Astronomy.abb(avg - 8, 12);
+                    d = ((avj - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(avg - 1, 12);
                 }
 
                 avn = Astronomy.abb(avg - 2, 12) * 30;
@@ -188,6 +190,7 @@ namespace DallaRa
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
+                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - avn, 360) >= 12) y = d;
 								GregorianDate.NumToDateType(y);
                 
             }
@@ -205,6 +208,7 @@ namespace DallaRa
             try
             {
                 Astronomy L2 = new Astronomy();
+                avg = pCalendarMah;
                 if (avg < 1)
                 {
                     avg += 12;
@@ -220,7 +224,7 @@ namespace DallaRa
                 }
                 else
                 {
-                    d = ((avj - 2057) * 365.2564) + 290 + 30.5 * Astronomy.abb(avg - 8, 12);
+                    d = ((avj - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(avg - 1, 12);
                 }
                 avn = Astronomy.abb(avg - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
@@ -482,7 +486,7 @@ namespace DallaRa
 
                 avm = 2;
                 avh = 15;
-                aDt = CalendarLunarToGregorian(avg);
+                aDt = CalendarLunarToGregorian(GlobalFunction.OptCalanderMode == 6 ? avg : 12);
                 GlobalFunction.NormalDate(ref aDt.Day, ref aDt.Month, ref aDt.Year);
                 preEDate = new System.DateTime(aDt.Year, aDt.Month, aDt.Day);
                 preSDate=currDate.AddDays(-2);

@@ -5,9 +5,9 @@
  * FillBinaryData supplies the day rows in DTBinaryFile. For each event, runs of rows with Tithi 2
  * are turned by CalculateTransit into a start and end day number, and that span is matched against
  * a daily window named by the event's SpecialRule, so that a rule can pick the calendar day.
- * Matching days become rows of awy. The first one whose Astronomy.abb(nComp, 12) is 0 fixes the
- * date range, reloads the day data and restarts the scan. Finally, rows from the previous year
- * onward are copied into the outputs in date order, and repeats are dropped.
+ * Matching days become rows of awy. In a year request, the first one whose Astronomy.abb(nComp, 12)
+ * is 0 fixes the date range, reloads the day data and restarts the scan. Finally, rows from the
+ * previous year onward are copied into the outputs in date order, and repeats are dropped.
  */
 using System;
 using System.Linq;
@@ -244,9 +244,9 @@ namespace DallaRa
                             // their 0 defaults.
                             HoursArr = dRowEvents[i]["SpecialRule"].ToString().Split(',');
                         }
-                        // Reset for each event, so every event makes its own first acceptance and
-                        // its own reload.
-                        bDateAccepted = false;
+                        // Reset for each event, so every event of a year request makes its own first
+                        // acceptance and its own reload; day and month requests take every month start.
+                        bDateAccepted = pMonthYearFlag < 2;
                         // A second pass happens only when an acceptance set bReload. Later
                         // acceptances leave bReload false, so one event runs at most two passes.
                         do
@@ -539,10 +539,10 @@ namespace DallaRa
                                                     // added. Example: a day number of 29531 gives 1000 +
                                                     // 17049 = 18049.
                                                     nComp = Convert.ToInt32(dDayNumTime / 29.531) + 9 + 17040;
-                                                    // The first day whose Astronomy.abb(nComp, 12) is 0
-                                                    // is accepted. It becomes the new range start, and
-                                                    // later days are then recorded only while that value
-                                                    // is above 0.
+                                                    // In a year request, the first day whose
+                                                    // Astronomy.abb(nComp, 12) is 0 is accepted. It becomes
+                                                    // the new range start, and later days are then
+                                                    // recorded only while that value is above 0.
                                                     if (((Convert.ToInt32(Astronomy.abb((nComp), 12))) == 0) & bDateAccepted == false)
                                                     {
                                                         bDateAccepted = true;
@@ -606,7 +606,7 @@ namespace DallaRa
                                                         // the scan restarts on the reloaded data.
                                                         bReload = true;
                                                     }
-                                                    else if (((bDateAccepted == true) & Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0))
+                                                    else if (((bDateAccepted == true) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2)))
                                                     {
                                                         dRow = awy.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
@@ -834,7 +834,7 @@ namespace DallaRa
                                                         awy.Rows.Add(dRow);
                                                         bReload = true;
                                                     }
-                                                    else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0))
+                                                    else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2))
                                                     {
                                                         dRow = awy.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
@@ -933,7 +933,7 @@ namespace DallaRa
                                                     awy.Rows.Add(dRow);
                                                     bReload = true;
                                                 }
-                                                else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0))
+                                                else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2))
                                                 {
                                                     dRow = awy.NewRow();
                                                     dRow["GroupID"] = dRowEvents[i].ItemArray[0];

@@ -499,12 +499,11 @@ namespace DallaRa
                 if (FirstMonthCalc)
                 {
                     dMoonDay = MyDayNum;
-                    // Same period count as in PanchangMuslimCalendar_2, taken from MyDayNum before
-                    // the first search.
-                    MoonMonth = Convert.ToInt32(dMoonDay / 29.531) + 9 + 17040;
-                    iFirstMonth = Convert.ToInt32(Astronomy.abb(MoonMonth, 12)) + 1;
                     Julday1 = CalculateTransit(dMoonDay, rise, 3, 1);
                     dMoonDay = Julday1;
+                    // Same period count as in the loop below, taken from the found instant.
+                    MoonMonth = Convert.ToInt32(dMoonDay / 29.531) + 9 + 17040;
+                    iFirstMonth = Convert.ToInt32(Astronomy.abb(MoonMonth, 12)) + 1;
                     pryday.NumToDateType(Julday1);
                     moonrise = Ast.SunSet(Ast.Days(pryday, TtSummerPanchang));
 
@@ -524,9 +523,9 @@ namespace DallaRa
                     double tmpMinutes = 0;
 
                     // When the value difference at sunset, run through Astronomy.abb with 360 and
-                    // truncated, is under 12, tmpMinutes raises the threshold below. Example: a
-                    // difference of 0.4 gives 12 - 0 * 15 = 12, so the threshold becomes 45 + 12 /
-                    // 60 = 45.2.
+                    // truncated, is under 12, tmpMinutes moves the threshold below. Example: a
+                    // difference of 0.4 gives 12 - 0 * 15 = 12, so the threshold becomes (45 + 12) /
+                    // 60 = 0.95 hours.
                     if ((int)(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) < 12)
                     {
                         tmpMinutes = 12 - Convert.ToInt32(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) * 15;
@@ -535,7 +534,7 @@ namespace DallaRa
                     // below the threshold pushes the start one more day.
                     double dMoonSet = Ast.MoonSetInDouble(pryday);
                     moonrise = ToLocalHours(ref moonrise);
-                    if ((dMoonSet - moonrise) < (45 + (tmpMinutes / 60)))
+                    if ((dMoonSet - moonrise) < (45 + tmpMinutes) / 60)
                     {
                         Ydate = new System.DateTime(pryday.Year, pryday.Month, pryday.Day);
                         Ydate = Ydate.AddDays(1);
@@ -605,7 +604,7 @@ namespace DallaRa
                     }
                     double dMoonSet = Ast.MoonSetInDouble(pryday);
                     moonrise = ToLocalHours(ref moonrise);
-                    if ((dMoonSet - moonrise) < (45 + (tmpMinutes / 60)))
+                    if ((dMoonSet - moonrise) < (45 + tmpMinutes) / 60)
                     {
                         Ydate = new System.DateTime(pryday.Year, pryday.Month, pryday.Day);
                         Ydate = Ydate.AddDays(1);

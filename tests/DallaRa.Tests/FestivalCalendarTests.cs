@@ -12,10 +12,11 @@ namespace DallaRa.Tests
     {
         static DtType Date(int day, int month, int year) => new DtType { Day = day, Month = month, Year = year };
 
-        static Panchang NewPanchang()
+        static Panchang NewPanchang(byte calendarMode = 6)
         {
             AstronomyTests.Chart("01/01/2024");
-            GlobalFunction.OptCalanderMode = 6;
+            new Astronomy().SetAstroData();   // as a program casts it: the sunrises read its longitude and latitude
+            GlobalFunction.OptCalanderMode = calendarMode;
             return new Panchang();
         }
 
@@ -156,6 +157,85 @@ namespace DallaRa.Tests
             Assert.All(Enumerable.Range(0, 12), i => Assert.Equal("1446", years[i]));
             // The month begins on the first day whose sunrise has Moon - Sun past 24 deg: 12.52 on 7 July, 24.24 on 8 July.
             Assert.Equal("08/07/2024", dates[0]);
+        }
+
+        [Fact]
+        public void SamvatStartAndListingFollowTheChaitraSamvatOfTheSolarMode()
+        {
+            // Mode 0 numbers the samvat from Chaitra. 2081 begins on 9 April 2024 (new moon 23:51 IST on 8 April), 2080 on
+            // 22 March 2023 (new moon 22:53 IST on 21 March); 2080 ends with Phalguna, after 8 March 2024.
+            Panchang panchang = NewPanchang(0);
+            panchang.GetSamvat(Date(9, 4, 2024), out int samvat, out _);
+            Assert.Equal((2081, "09/04/2024"), (samvat, panchang.GetStartDateOfSamvat(Date(9, 4, 2024), samvat).DateToStr()));
+            NewPanchang(0).PanchangSamvatWise("Festivals", out Hashtable names, out Hashtable dates, out _, out _, out _, out DtType start, 2080, 0);
+            Assert.Equal("22/03/2023", start.DateToStr());
+            Assert.Contains(dates.Keys.Cast<int>(), i => (string)names[i] == "Event on tithi 29 of lunar month 11 at midnight" && (string)dates[i] == "08/03/2024");
+        }
+
+        [Fact]
+        public void LunarMonthOverloadsTakeTheMonthGiven()
+        {
+            // Shukla 1 of month 5 of samvat 2081: new moon 16:43 IST on 4 August 2024, 6.21 deg at sunrise on 5 August. Of
+            // month 9: new moon 11:51 IST on 1 December 2024; the day overload gives that instant plus one day.
+            Panchang panchang = NewPanchang();
+            panchang.GetSamvat(Date(9, 4, 2024), out int samvat, out _);
+            panchang.GetStartDateOfSamvat(Date(9, 4, 2024), samvat);
+            Assert.Equal("05/08/2024", panchang.CalendarLunarToGregorian(5).DateToStr());
+            panchang.CalendarLunarToGregorian(9, out double days);
+            DtType newMoon = default;
+            newMoon.NumToDateType(days - 1);
+            Assert.Equal("01/12/2024", newMoon.DateToStr());
+        }
+
+        [Fact]
+        public void TithiThatHoldsAtNoSunriseFallsOnTheDayItRuns()
+        {
+            // Chaitra shukla 1 of samvat 2083 runs from 06:53 on 19 March 2026 (sunrise 06:27) to 04:52 on 20 March
+            // (sunrise 06:26, 12.86 deg).
+            Panchang panchang = NewPanchang();
+            panchang.GetSamvat(Date(20, 3, 2026), out int samvat, out _);
+            Assert.Equal((2083, "19/03/2026"), (samvat, panchang.GetStartDateOfSamvat(Date(20, 3, 2026), samvat).DateToStr()));
+        }
+
+        [Fact]
+        public void AdhikFlagOfADarkHalfDayIsThatOfTheAmantaMonthHoldingIt()
+        {
+            // The amanta month from the new moon of 18 July 2023 (Sun 90.75 deg) to that of 16 August (119.10) has no
+            // sankranti: adhik. 10 July (tithi 23) lies in the month before it, 5 August (tithi 19) in it.
+            Panchang panchang = NewPanchang();
+            panchang.GetMah(Date(10, 7, 2023), out int month, out int adhik, out _, out _);
+            Assert.Equal((5, 0), (month, adhik));
+            panchang.GetMah(Date(5, 8, 2023), out month, out adhik, out _, out _);
+            Assert.Equal((5, 1), (month, adhik));
+        }
+
+        static string[] MuslimMonthStarts(DtType from)
+        {
+            byte month = 0;
+            Panchang panchang = NewPanchang();
+            panchang.PanchangMuslimCalendar(new Astronomy().Days(from, new TmType { Hour = 12 }), "Muslim calendar", ref month, true, out Hashtable months, out Hashtable dates, out _, out _, out _, 0);
+            return Enumerable.Range(0, dates.Count).Select(i => months[i] + " " + dates[i]).ToArray();
+        }
+
+        [Fact]
+        public void MuslimMonthStartsTheDayAfterTheCrescentUnlessTheMoonSetsWithin45MinutesOfTheSun()
+        {
+            // Moon - Sun reaches 8 deg at 03:59 IST on 11 March 2024; that evening the Moon sets 73 minutes after the Sun.
+            Assert.Equal("8 12/03/2024", MuslimMonthStarts(Date(1, 3, 2024))[0]);
+        }
+
+        [Fact]
+        public void MuslimCalendarLabelsItsFirstRowWithTheMonthFound()
+        {
+            // The first crescent after 1 January 2025 (Rajab) is that of Sha'ban, month 7: 8 deg at 08:51 IST on 30 January.
+            Assert.Equal("7 31/01/2025", MuslimMonthStarts(Date(1, 1, 2025))[0]);
+        }
+
+        [Fact]
+        public void MuslimCalendarOfAMonthListsTheMonthStartInIt()
+        {
+            int count = NewPanchang().PanchangMuslimCalendar_1(Date(1, 3, 2024), "Muslim calendar", 1, out Hashtable months, out Hashtable dates, out _, out _, out _, 0);
+            Assert.Equal((1, "8", "12/03/2024"), (count, months[0], dates[0]));
         }
     }
 }
