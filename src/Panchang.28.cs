@@ -498,7 +498,9 @@ namespace DallaRa
                 month1 = 1;
                 if (FirstMonthCalc)
                 {
-                    dMoonDay = MyDayNum;
+                    // The search starts from Xdate, two days back, so that a month whose crescent
+                    // comes just before the day asked, and which starts on it, is found too.
+                    dMoonDay = Ast.Days(pryday, TtSummerPanchang);
                     Julday1 = CalculateTransit(dMoonDay, rise, 3, 1);
                     dMoonDay = Julday1;
                     // Same period count as in the loop below, taken from the found instant.

@@ -227,8 +227,9 @@ namespace DallaRa.Tests
         [Fact]
         public void MuslimCalendarLabelsItsFirstRowWithTheMonthFound()
         {
-            // The first crescent after 1 January 2025 (Rajab) is that of Sha'ban, month 7: 8 deg at 08:51 IST on 30 January.
-            Assert.Equal("7 31/01/2025", MuslimMonthStarts(Date(1, 1, 2025))[0]);
+            // Rajab (6): 8 deg on the evening of 31 December 2024, so it starts on 2 January; Sha'ban (7): 8 deg at 08:51 IST on
+            // 30 January.
+            Assert.Equal(new[] { "6 02/01/2025", "7 31/01/2025" }, MuslimMonthStarts(Date(1, 1, 2025)).Take(2));
         }
 
         [Fact]
