@@ -28,7 +28,6 @@ namespace DallaRa
                 x = GlobalFunction.ActiveSet.TOB.Second;
                 GlobalFunction.Lmt = (zg) + (zf / 60) + (x / 3600) + ((GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15) + GlobalFunction.ActiveSet.TCor;
                 GlobalFunction.ActiveSet.DayNum = Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
-                DBModule.GetDBAyanamsaValue();
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -95,6 +94,8 @@ namespace DallaRa
                 GlobalFunction.ActiveSet.PlanetSpeed[0] = abb(CalcHouseCusps(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
 
                 GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
+
+                DBModule.GetDBAyanamsaValue();
 
                 for (int index = 0; index <= 12; index++)
                 {
@@ -171,10 +172,6 @@ namespace DallaRa
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    if (GlobalFunction.AyanamsaCodes == null)
-                    {
-                        DBModule.GetDBAyanamsaValue();
-                    }
                     GlobalFunction.ActiveSet.Dayan = CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                 }
                 else

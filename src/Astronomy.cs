@@ -282,6 +282,10 @@ namespace DallaRa
             double ayanamsa = 0;
             try
             {
+                if (GlobalFunction.AyanamsaDates == null)
+                {
+                    DBModule.GetDBAyanamsaValue();
+                }
                 dtTypes = new DtType[GlobalFunction.AyanamsaDates.Length / 3];
                 for (i = 0; i < GlobalFunction.AyanamsaDates.Length / 3; i = (byte)(i + 1))
                 {
