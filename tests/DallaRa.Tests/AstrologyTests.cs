@@ -39,9 +39,7 @@ namespace DallaRa.Tests
         // A birth at Mumbai (19:04N 72:52E, zone +5:30), its chart cast through SetAstroData.
         internal static SetClass Mumbai(string date, string time)
         {
-            SetClass set = AstronomyTests.Chart(date, time);
-            set.Latitude.StrToLatLongType("19:04:00N");
-            set.Longitude.StrToLatLongType("72:52:00E");
+            SetClass set = AstronomyTests.Chart(date, time, "19:04:00N", "72:52:00E");
             new Astronomy().SetAstroData();
             return set;
         }

@@ -5,15 +5,15 @@ namespace DallaRa.Tests
 {
     public class AstronomyTests
     {
-        // 1 January 1990, 12:00 at zone +5:30 (06:30 UT), 28:36N 77:12E.
-        internal static SetClass Chart(string date = "01/01/1990", string time = "12:00:00")
+        // 1 January 1990, 12:00 at zone +5:30 (06:30 UT), 28:36N 77:12E, unless a test gives another date, time or place.
+        internal static SetClass Chart(string date = "01/01/1990", string time = "12:00:00", string latitude = "28:36:00N", string longitude = "77:12:00E", string zone = "82:30:00E")
         {
             SetClass set = new SetClass();
             set.DOB.StrToDtType(date);
             set.TOB.StrToTmType(time);
-            set.Latitude.StrToLatLongType("28:36:00N");
-            set.Longitude.StrToLatLongType("77:12:00E");
-            set.Zone.StrToLatLongType("82:30:00E");
+            set.Latitude.StrToLatLongType(latitude);
+            set.Longitude.StrToLatLongType(longitude);
+            set.Zone.StrToLatLongType(zone);
             GlobalFunction.ActiveSet = set;
             GlobalFunction.OptAyanamsaIndex = 0;
             GlobalFunction.OptRahu = false;
@@ -82,10 +82,7 @@ namespace DallaRa.Tests
         [Fact]
         public void SaturnNineDegreesFromTheSunIsCombust()
         {
-            SetClass set = Chart("17/11/1956", "15:37:07");
-            set.Latitude.StrToLatLongType("35:00:00N");
-            set.Longitude.StrToLatLongType("128:14:24E");
-            set.Zone.StrToLatLongType("135:00:00E");
+            SetClass set = Chart("17/11/1956", "15:37:07", "35:00:00N", "128:14:24E", "135:00:00E");
             new Astronomy().Initialise(set.DOB, set.TOB, set.Latitude, set.Longitude, set.Zone, 0, 'L', false);
             // Saturn 9.2 deg from the Sun, which stands 8.5 deg below the horizon when Saturn sets.
             Assert.Equal(1, set.Combust[7]);
@@ -114,10 +111,7 @@ namespace DallaRa.Tests
         [Fact]
         public void FirstChartWithACustomAyanamsaReadsItsTable()
         {
-            SetClass set = AstronomyTests.Chart("27/02/1995", "14:05:00");
-            set.Latitude.StrToLatLongType("26:12:00S");
-            set.Longitude.StrToLatLongType("28:03:00E");
-            set.Zone.StrToLatLongType("30:00:00E");
+            SetClass set = AstronomyTests.Chart("27/02/1995", "14:05:00", "26:12:00S", "28:03:00E", "30:00:00E");
             // Raman (index 1) in a process that has not read the table yet; libswe gives the MC at 344.359.
             GlobalFunction.OptAyanamsaIndex = 1;
             GlobalFunction.AyanamsaCodes = null;

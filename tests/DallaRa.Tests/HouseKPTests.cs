@@ -40,8 +40,7 @@ namespace DallaRa.Tests
         [Fact]
         public void CuspsFarNorthTakeTheObliquityOfTheDate()
         {
-            SetClass set = AstronomyTests.Chart("01/06/2010", "03:00:00");
-            set.Latitude.StrToLatLongType("60:00:00N");
+            SetClass set = AstronomyTests.Chart("01/06/2010", "03:00:00", "60:00:00N");
             new Astronomy().SetAstroData();
             // libswe, Placidus and Lahiri: cusps 11 and 12 at 280.27968 and 312.39112.
             Assert.Equal(280.2797, set.Cusp[11], 0.005);

@@ -24,15 +24,6 @@ namespace DallaRa.Tests
             return table.Select("Category='" + category + "' and Name='" + name + "'")[0][column].ToString();
         }
 
-        private static SetClass Place(string date, string latitude, string longitude, string zone)
-        {
-            SetClass set = AstronomyTests.Chart(date);
-            set.Latitude.StrToLatLongType(latitude);
-            set.Longitude.StrToLatLongType(longitude);
-            set.Zone.StrToLatLongType(zone);
-            return set;
-        }
-
         [Fact]
         public void DailyPanchangGivesTheTithiNakshatraAndWeekdayAtSunrise()
         {
@@ -97,7 +88,7 @@ namespace DallaRa.Tests
         public void IngressReportGivesTheSignEnteredOnABackwardCrossing()
         {
             // Bengaluru, 2031: Jupiter goes back over 240.00 on 14 June (03:27 here), mean Rahu over 210.00 on 31 July.
-            SetClass set = Place("01/01/2031", "12:58:00N", "77:35:00E", "82:30:00E");
+            SetClass set = AstronomyTests.Chart("01/01/2031", "12:00:00", "12:58:00N", "77:35:00E", "82:30:00E");
             new Panchang().CallPlanetRasiEntry(set.DOB, 5, false, 0, out _, out Hashtable jupiter, out _, out _);
             new Panchang().CallPlanetRasiEntry(set.DOB, 8, false, 0, out _, out Hashtable rahu, out _, out _);
             Assert.Equal(((byte)7, (byte)6), ((byte)jupiter[1], (byte)rahu[0]));
@@ -107,7 +98,7 @@ namespace DallaRa.Tests
         public void TithiTableStartsOnTheDateAsked()
         {
             // Chennai, Friday 12 February 2027: Shukla 6 at sunrise until Moon - Sun 72.00 at 21:29:49 UT (26:59:49 here).
-            SetClass set = Place("12/02/2027", "13:05:00N", "80:17:00E", "82:30:00E");
+            SetClass set = AstronomyTests.Chart("12/02/2027", "12:00:00", "13:05:00N", "80:17:00E", "82:30:00E");
             new Panchang().CallPanchTithi(set.DOB, out short[][] days, out double[] endings);
             Assert.Equal((12, 5, 6), (days[0][0], days[0][1], days[0][4]));
             Assert.Equal(26 + 59 / 60.0 + 49 / 3600.0, endings[0], 2);
@@ -117,7 +108,7 @@ namespace DallaRa.Tests
         public void CompleteCalendarKeepsADaysSolarValuesOnItsOwnRowAfterASkippedTithi()
         {
             // Chennai, February 2027: a tithi is skipped on the 21st; its extra row, dated the 20th, has no solar values.
-            SetClass set = Place("01/02/2027", "13:05:00N", "80:17:00E", "82:30:00E");
+            SetClass set = AstronomyTests.Chart("01/02/2027", "12:00:00", "13:05:00N", "80:17:00E", "82:30:00E");
             DataRow[] rows = new Panchang().CallPanchCompleteCalendar(set.DOB).Select("Date=20 or Date=21");
             Assert.Equal(DBNull.Value, rows[1]["NatMah"]);
             Assert.Equal((12, 2), ((int)rows[2]["NatMah"], (int)rows[2]["NatTithi"]));
@@ -127,7 +118,7 @@ namespace DallaRa.Tests
         public void CompleteCalendarCountsTheDarkHalfOnceAfterASkippedTithi()
         {
             // New York, 25 September 2019: Moon - Sun 313.20 at sunrise (10:46 UT), tithi 27, after a skipped one.
-            SetClass set = Place("01/09/2019", "40:43:00N", "74:00:00W", "75:00:00W");
+            SetClass set = AstronomyTests.Chart("01/09/2019", "12:00:00", "40:43:00N", "74:00:00W", "75:00:00W");
             DataRow row = new Panchang().CallPanchCompleteCalendar(set.DOB).Select("Date=25").Last();
             Assert.Equal((27, 27), ((int)row["ChTithi"], (int)row["KrTithi"]));
         }
@@ -136,7 +127,7 @@ namespace DallaRa.Tests
         public void NewMoonBeforeSunriseIsListedOnItsOwnDateAndHour()
         {
             // Bengaluru: Moon - Sun 0.00 on 19 June 2031 at 22:24 UT, 03:54 on the 20th here.
-            SetClass set = Place("01/01/2031", "12:58:00N", "77:35:00E", "82:30:00E");
+            SetClass set = AstronomyTests.Chart("01/01/2031", "12:00:00", "12:58:00N", "77:35:00E", "82:30:00E");
             new Panchang().CallFullMoonNewMoonReport(set.DOB, out Hashtable newMoons, out _, out Hashtable days);
             int june = newMoons.Keys.Cast<int>().Single(k => ((DtType)days[k]).Month == 6);
             Assert.Equal(20, ((DtType)days[june]).Day);
@@ -162,9 +153,7 @@ namespace DallaRa.Tests
         [Fact]
         public void AscendantTableHasTwelveRisingSignsAtThePlace()
         {
-            SetClass set = AstronomyTests.Chart("31/01/2024");
-            set.Latitude.StrToLatLongType("18:58:00N");
-            set.Longitude.StrToLatLongType("72:50:00E");
+            SetClass set = AstronomyTests.Chart("31/01/2024", "12:00:00", "18:58:00N", "72:50:00E");
             new Panchang().CallAscEndingReport(set.DOB, out Hashtable dates, out _, out Hashtable signs, out _, out _);
             double[] endings = (double[])signs[0];
             Assert.Equal(1, dates.Count);
