@@ -918,7 +918,7 @@ namespace DallaRa
 				if (this.graphType == 3)
 				{
 					this.graphDate.Day = 1;
-					this.graphValues[0] = 15;
+					this.graphValues[0] = (byte)this.monthlyGraphNoOfDays;
 					for (int i = 1; i <= this.monthlyGraphNoOfDays; i++)
 					{
 						this.score = 0f;
