@@ -653,12 +653,12 @@ namespace DallaRa
                     else if (LL[0] == 2) Total = 2;
                     CheckAy = true;
                     ImpactPlanet = new byte[2];
-                    if (LL[0] == LL[1] || LL[0] == LL[2])
+                    if (LL[0] == LL[1])
                     {
                         ImpactPlanet[0] = (Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[0]));
                         ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
                     }
-                    if (LL[0] == LL[1] || LL[0] == LL[2])
+                    if (LL[0] == LL[2])
                     {
                         ImpactPlanet[0] = 2;
                         ImpactPlanet[1] = 7;
@@ -880,7 +880,7 @@ namespace DallaRa
                             {
                                 for (int k = 0; k < RAL.Length; k += 1)
                                 {
-                                    if (RasiNum[k] == RA2[j])
+                                    if (RasiNum[RAL[k]] == RA2[j])
                                     {
                                         Check1 = true;
                                         break;
@@ -920,7 +920,7 @@ namespace DallaRa
                                 {
                                     for (int k = 0; k < RAL.Length; k += 1)
                                     {
-                                        if (RasiNum[k] == RA1[j])
+                                        if (RasiNum[RAL[k]] == RA1[j])
                                         {
                                             Check1 = true;
                                             break;
@@ -958,7 +958,7 @@ namespace DallaRa
                         {
                             for (int k = 0; k < RAL.Length; k += 1)
                             {
-                                if (RasiNum[k] == RA3[j])
+                                if (RasiNum[RAL[k]] == RA3[j])
                                 {
                                     Check1 = true;
                                     break;
@@ -2011,6 +2011,7 @@ namespace DallaRa
                         {
                             if (GlobalFunction.ActiveSet.SHAD[19][Rasi1[j7]] > TEMPP)
                             {
+                                TEMPP = GlobalFunction.ActiveSet.SHAD[19][Rasi1[j7]];
                                 Rasi1[0] = Rasi1[j7];
                             }
                         }
