@@ -508,11 +508,14 @@ namespace DallaRa
                             double share = temp / diff;
                             if (GlobalFunction.ActiveSet.PlanetDegree[other] < GlobalFunction.ActiveSet.PlanetDegree[planet])
                             {
-                                GlobalFunction.ActiveSet.SHAD[14][planet] = GlobalFunction.ActiveSet.SHAD[14][other] - share;
+                                GlobalFunction.ActiveSet.SHAD[14][planet] = GlobalFunction.ActiveSet.SHAD[14][planet] - share;
                                 GlobalFunction.ActiveSet.SHAD[14][other] = GlobalFunction.ActiveSet.SHAD[14][other] + share;
                             }
-                            GlobalFunction.ActiveSet.SHAD[14][planet] = GlobalFunction.ActiveSet.SHAD[14][planet] + share;
-                            GlobalFunction.ActiveSet.SHAD[14][other] = GlobalFunction.ActiveSet.SHAD[14][other] - share;
+                            else
+                            {
+                                GlobalFunction.ActiveSet.SHAD[14][planet] = GlobalFunction.ActiveSet.SHAD[14][planet] + share;
+                                GlobalFunction.ActiveSet.SHAD[14][other] = GlobalFunction.ActiveSet.SHAD[14][other] - share;
+                            }
                         }
                     }
                 }
