@@ -224,16 +224,17 @@ namespace DallaRa
                             {
                                 FR = (-B4 - B5) / (2.0 * B3);
                             }
-                            SRISE = K + FR + 1.0 / 120.0;
-                            HR = Math.Floor(SRISE);
-                            MN = Math.Floor((SRISE - HR) * 60);
-                            SC = Math.Floor(((SRISE - HR) * 60 - MN) * 60);
+                            double TEVENT = K + FR + 1.0 / 120.0;
+                            HR = Math.Floor(TEVENT);
+                            MN = Math.Floor((TEVENT - HR) * 60);
+                            SC = Math.Floor(((TEVENT - HR) * 60 - MN) * 60);
                             if (leapsecond == true)
                             {
                                 leapsecond = false;
                             }
                             else
                             {
+                                SRISE = TEVENT;
                                 rt.Hour = (int)HR;
                                 rt.Minute = (int)MN;
                                 rt.Second = (int)SC;
