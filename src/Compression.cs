@@ -12,6 +12,7 @@ namespace DallaRa
 			int i = 0;
 			try
 			{
+				d = (byte[])d.Clone();
 				int DataLen = d.Length;
 				DataLength = DataLen % 8;
 				int LPosition = (DataLen - DataLength) / 8;
