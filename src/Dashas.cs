@@ -216,7 +216,7 @@ namespace DallaRa
 				long quarter = 0L;
 				int pada = 0;
 				long totalYears = 120L;
-				long periodYears = 0L;
+				double periodYears = 0d;
 				long i = 0L;
 				long k = 0L;
 				long forward = 0L;
@@ -943,7 +943,7 @@ namespace DallaRa
 
 						index = (index + i - 1L) % periodCount;
 						dashaValues[14L + level] = lords[index];
-						periodYears = Convert.ToInt64(years[index] * fraction);
+						periodYears = years[index] * fraction;
 
 						if (dashaSystem == 8)
 						{
