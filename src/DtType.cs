@@ -55,17 +55,18 @@ namespace DallaRa
 
         public string DateToStrForPanchang()
         {
-            if (this.Year <= 0) return string.Format("{0:D2}.{1:D2}.{2:D2}", this.Day, this.Month, Convert.ToInt32(Convert.ToString(Math.Abs(Year)).Substring(2, 2)));
-            return string.Format("{0:D2}/{1:D2}/{2:D2}", this.Day, this.Month, Convert.ToInt32(Convert.ToString(Year).Substring(2, 2)));
+            if (this.Year <= 0) return string.Format("{0:D2}.{1:D2}.{2:D2}", this.Day, this.Month, Math.Abs(1 - Year) % 100);
+            return string.Format("{0:D2}/{1:D2}/{2:D2}", this.Day, this.Month, Year % 100);
         }
 
         public void StrToDtType(string DateStr)
         {
             string[] myDt = new string[1];
+            DtType saved = this;
 
             try
             {
-                if (DateStr.Contains('/'))
+                if (DateStr.Contains('/') || DateStr.Contains('-'))
                 {
                     myDt = DateStr.Split('/');
                     if (myDt.Length == 1)
@@ -98,7 +99,7 @@ namespace DallaRa
                     {
                         this.Day = Convert.ToInt32(myDt[0]);
                         this.Month = Convert.ToInt32(myDt[1]);
-                        this.Year = Convert.ToInt32(myDt[2]) - 1;
+                        this.Year = 1 - Convert.ToInt32(myDt[2]);
                     }
                     else
                     {
@@ -110,6 +111,7 @@ namespace DallaRa
             }
             catch (Exception)  // ignore error
             {
+                this = saved;
 
             }
         }
