@@ -554,19 +554,19 @@ namespace DallaRa
         internal void SavePlanetIncusp(short KPNum)
         {
             if (KPNum == 0)
-                GlobalFunction.ActiveSet.PlanetIncusp0 = GlobalFunction.ActiveSet.PlanetIncusp;
+                GlobalFunction.ActiveSet.PlanetIncusp0 = (byte[])GlobalFunction.ActiveSet.PlanetIncusp.Clone();
             else
             {
-                GlobalFunction.ActiveSet.PlanetIncusp249 = GlobalFunction.ActiveSet.PlanetIncusp;
+                GlobalFunction.ActiveSet.PlanetIncusp249 = (byte[])GlobalFunction.ActiveSet.PlanetIncusp.Clone();
             }
         }
 
         internal void SaveCusp(short KPNum)
         {
             if (KPNum == 0)
-                GlobalFunction.ActiveSet.Cusp0 = GlobalFunction.ActiveSet.Cusp;
+                GlobalFunction.ActiveSet.Cusp0 = (double[])GlobalFunction.ActiveSet.Cusp.Clone();
             else
-                GlobalFunction.ActiveSet.Cusp249 = GlobalFunction.ActiveSet.Cusp;
+                GlobalFunction.ActiveSet.Cusp249 = (double[])GlobalFunction.ActiveSet.Cusp.Clone();
         }
 
         public void CallCuspCalc(out byte[] pCUSPRASI, out double[] pCuspDeg, out byte[] pCuspLord, out byte[] pCuspNakshatraLord, out byte[] pCuspSub, out byte[] pCuspSubSub)
