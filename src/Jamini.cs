@@ -279,7 +279,7 @@ namespace DallaRa
                         else
                         {
                             wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaMiddle[j + 1], 360D);
-                            k = (byte)(Astronomy.abb(j, 12.0D) + 1);
+                            k = (byte)(Astronomy.abb(j + 1, 12.0D));
 
                             if (k < 12)
                             {
