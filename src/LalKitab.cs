@@ -162,6 +162,7 @@ namespace DallaRa
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -892,6 +893,7 @@ namespace DallaRa
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -952,6 +954,7 @@ namespace DallaRa
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
