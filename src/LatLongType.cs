@@ -59,6 +59,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
         }
         public void StrToLatLong(string str, int len)
