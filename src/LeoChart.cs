@@ -230,7 +230,7 @@ namespace DallaRa
 				pPlanetBhavaRasi = house1.ChalitRasi;
 			}
 			catch (Exception)
-			{ }
+			{ throw; }
 		}
 		public void ShowChart(byte ChartNo, out byte[] pChartArray, out byte[] pPlanetBhavaRasi, out byte[] pCUSPRASI)
 		{
@@ -454,7 +454,7 @@ namespace DallaRa
 				pPlanetBhavaRasi = house1.ChalitRasi;
 			}
 			catch (Exception)
-			{ }
+			{ throw; }
 		}
 
 		/// <summary>
@@ -533,7 +533,7 @@ namespace DallaRa
 				}
 			}
 			catch (Exception)
-			{ }
+			{ return false; }
 			return true;
 		}
 
@@ -578,7 +578,7 @@ namespace DallaRa
 				}
 			}
 			catch (Exception)
-			{ }
+			{ throw; }
 		}
 		internal void ShowMundaneChart(byte ChartNo, out byte[] ChartArray)
 		{
