@@ -360,7 +360,7 @@ namespace DallaRa
                             columnIndex = 0;
                             newRow[columnIndex++] = MyDegStr(previousToTime);
                             newRow[columnIndex++] = MyDegStr(Alf[index].ToTime);
-                            grade = Alf[index].Points * 100 / AlfTotMaxMarks[index];
+                            grade = AlfTotMaxMarks[index] != 0 ? Alf[index].Points * 100 / AlfTotMaxMarks[index] : 0;
                             if (grade > maxGrade)
                             {
                                 maxGrade = grade;
@@ -417,6 +417,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                pDetailRecordNo = detailRecords != null ? detailRecords.ToArray() : new int[0];
             }
             return apf;
         }
@@ -624,7 +625,7 @@ namespace DallaRa
 
                     byte vaar = 0;
                     byte sign = 0;
-                    for (int entry = 0; entry < count; entry++)
+                    for (int entry = 0; entry < records.Count; entry++)
                     {
                         record = System.Convert.ToInt32(records[entry]);
                         vaar = MuhurtaArray[record].Vaar;
