@@ -209,7 +209,7 @@ namespace DallaRa
                                 apd++;
                             }
 
-                            while (MuhurtaArray[apd].MuDayNum < h)
+                            while (MuhurtaArray[apd].MuDayNum < h && apd < Cntr)
                             {
                                 MuhurtaArray[apd].TithiGandaant = tithi;
                                 apd++;
@@ -291,12 +291,13 @@ namespace DallaRa
                     Convert.ToByte(htPercent[IIii]);
                     Ctr = Convert.ToInt32(htVisibleIndia[IIii]);
 
-                    if (Ctr == 1)
                     {
                         for (int i = Dhi + 1; i <= Cntr; i++)
                         {
                             if (Istart == MuhurtaArray[i].Vaar)
-                                MuhurtaArray[i].Full_PartialEclipse = 1;
+                            {
+                                if (Ctr == 1) MuhurtaArray[i].Full_PartialEclipse = 1;
+                            }
                             else
                             {
                                 Iend = i;
@@ -307,7 +308,9 @@ namespace DallaRa
                         for (int i = Dhi; i >= 0; i--)
                         {
                             if (Istart == MuhurtaArray[i].Vaar)
-                                MuhurtaArray[i].Full_PartialEclipse = 1;
+                            {
+                                if (Ctr == 1) MuhurtaArray[i].Full_PartialEclipse = 1;
+                            }
                             else
                             {
                                 Ibegin = i;
