@@ -70,8 +70,8 @@ namespace DallaRa
             int Nak5 = (System.Convert.ToInt32(Math.Floor(aa * 3 / 10)) % 4);
 
             md = "";
-            // apd starts at Indx and carries over from block to block, so later blocks only search
-            // forward from where the earlier one stopped; the four blocks must therefore stay in
+            // apd starts at Indx and carries over from block to block, so later blocks start their
+            // search from where the earlier one stopped; the four blocks must therefore stay in
             // time order.
             apd = Indx;
             // The first quarter (p to p2) is paired with the planet in quarter index 3 of
@@ -148,8 +148,12 @@ namespace DallaRa
 
             if ((Nak2 == 2 && System.Convert.ToByte(Math.Floor(p3 * 3 / 40)) == UnwantedNakshatra) || (Nak3 == 2 && System.Convert.ToByte(Math.Floor(p5 * 3 / 40)) == UnwantedNakshatra))
             {
-                // Unlike the first block, this one only walks forward from where apd already
-                // stands.
+                // Like the first block, this one walks back to the first entry not after p2, or to
+                // index 0, before walking forward.
+                while (MuhurtaArray[apd].MuDayNum > p2 && apd > 0)
+                {
+                    apd--;
+                }
                 while (MuhurtaArray[apd].MuDayNum < p2 && apd < Cntr - 1)
                 {
                     apd++;
@@ -351,12 +355,17 @@ namespace DallaRa
                         }
 
                         // Walks to the first entry not before ED. Cnt counts the entries stepped
-                        // over. Reaching the last entry sets k to Cntr and leaves the walk, which
-                        // ends the scan.
+                        // over. Reaching the last entry flags the entries from k + 1 to it, sets k
+                        // to Cntr and leaves the walk, which ends the scan.
                         while (ED > MuhurtaArray[apd].MuDayNum)
                         {
                             if (apd == Cntr)
                             {
+                                while (apd > k)
+                                {
+                                    MuhurtaArray[apd].KrantiSamya = 1;
+                                    apd--;
+                                }
                                 k = Cntr;
                                 break;
                             }
@@ -679,7 +688,7 @@ namespace DallaRa
             double s;
             i = 0;
             s = MuhurtaArray[Cntr].MuDayNum;
-            if ((apj.N2TD.SunDeg % 30) % 9 == 9)
+            if ((apj.N2TD.SunDeg % 30) % 9 == 0)
             {
                 while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
                 {
