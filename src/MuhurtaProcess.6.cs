@@ -187,11 +187,11 @@ namespace DallaRa
                         double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
                         DataTable tbl = this.arr(temp, temp2);
                         Yoga = Convert.ToByte(tbl.Rows[0]["Yoga"]);
-                        // When the first row already has yoga 18, the table is rebuilt from one
-                        // day earlier. The run in progress at the start then has a preceding row
+                        // When the first row already has yoga 16, 18 or 26, the table is rebuilt
+                        // from one day earlier. The run in progress at the start then has a preceding row
                         // to supply its start date; without it, the SrNo - 1 lookup would fail and
                         // the run would be skipped.
-                        if (Yoga == 18)
+                        if (Yoga == 16 || Yoga == 18 || Yoga == 26)
                         {
                             temp = aox.SunRise(MuhurtaArray[0].MuDayNum - 1);
                             tbl = this.arr(temp, temp2);
@@ -275,7 +275,7 @@ namespace DallaRa
                                                     // that entry is inserted at apd and given day number
                                                     // chk, so the flagged span ends exactly at chk. The
                                                     // copy carries the following entry's other fields.
-                                                    if (chk != MuhurtaArray[apd].MuDayNum && apd > i1)
+                                                    if (chk < MuhurtaArray[apd].MuDayNum && apd > i1)
                                                     {
                                                         MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
                                                         MuhurtaArray[apd].MuDayNum = chk;
@@ -316,7 +316,7 @@ namespace DallaRa
                         DataTable tbl = this.arr(temp, temp2);
                         Yoga = Convert.ToByte(tbl.Rows[0]["Yoga"]);
                         // If the first row's yoga belongs to this group, the table is rebuilt from
-                        // a day earlier, for the same reason as for yoga 18 above.
+                        // a day earlier, for the same reason as for the first group above.
                         switch (Yoga)
                         {
                             case 5:
@@ -670,10 +670,10 @@ namespace DallaRa
                     kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
                     i1 = aox.SunSet(kal);
                     n = aox.TimeNum(i1) - aox.TimeNum(kal);
-                    // Gulik uses slot 7 - VaarDayNum - 1. For example, VaarDayNum 3 gives slot 3,
+                    // Gulik uses slot (7 - VaarDayNum - 1 + 7) % 7. For example, VaarDayNum 3 gives slot 3,
                     // and the period starts at kal + 3 * (n / 8) / 24.
                     VaarDayNum = (byte)(Astronomy.abb(apr(kal + Zone / 360) - 2, 7) + 1);
-                    chaughariaStartDayNum = (n / 8) * (7 - VaarDayNum - 1) / 24 + kal;
+                    chaughariaStartDayNum = (n / 8) * ((7 - VaarDayNum - 1 + 7) % 7) / 24 + kal;
 
                     double ed = chaughariaStartDayNum + (n / 8) / 24;
                     apd = 0;
@@ -728,7 +728,7 @@ namespace DallaRa
                         i1 = aox.SunSet(kal);
                         n = aox.TimeNum(i1) - aox.TimeNum(kal);
                         VaarDayNum = (byte)(Astronomy.abb(apr(kal + Zone / 360) - 2, 7) + 1);
-                        chaughariaStartDayNum = (n / 8) * (7 - VaarDayNum - 1) / 24 + kal;
+                        chaughariaStartDayNum = (n / 8) * ((7 - VaarDayNum - 1 + 7) % 7) / 24 + kal;
                         ed = chaughariaStartDayNum + (n / 8) / 24;
                     }
                 }
