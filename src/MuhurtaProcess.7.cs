@@ -39,7 +39,7 @@ namespace DallaRa
 
                 nextSunRise = aox.SunRise(sunRise + Zone / 360d + 1.5d);
                 dayStart = sunRise;
-                horaLength = (dayStart + 1d - sunRise) / 24d;
+                horaLength = (nextSunRise - sunRise) / 24d;
                 apd = 0;
                 for (int index = 1; index <= Cntr; index++)
                 {
@@ -83,7 +83,7 @@ namespace DallaRa
                         dayLord = (byte)(Astronomy.abb(apr(sunRise + Zone / 360d) - 2d, 7.0d) + 1);
                         nextSunRise = aox.SunRise(sunRise + Zone / 360d + 1.5d);
                         dayStart = sunRise;
-                        horaLength = (dayStart + 1d - sunRise) / 24d;
+                        horaLength = (nextSunRise - sunRise) / 24d;
                     }
                 }
             }
@@ -319,7 +319,7 @@ namespace DallaRa
                     int entryIndex = default;
                     int rowIndex = default;
                     int stepCount = default;
-                    sSQL = "Select * from TransitJupiterInLeoSign " + " where StartDate>=" + MuFromDate.ToString(CultureInfo.InvariantCulture) + "  and EndDate<=" + MuToDate.ToString(CultureInfo.InvariantCulture) + " " + " Order By StartDate";
+                    sSQL = "Select * from TransitJupiterInLeoSign " + " where StartDate<=" + MuToDate.ToString(CultureInfo.InvariantCulture) + "  and EndDate>=" + MuFromDate.ToString(CultureInfo.InvariantCulture) + " " + " Order By StartDate";
                     dtbl = DBModule.GetDataTable(sSQL, "LeoMaster", true);
                     JupEnt = 0d;
                     JupExt = 0d;
@@ -335,7 +335,7 @@ namespace DallaRa
                             if (MuhurtaArray[entryIndex].MuDayNum >= JupEnt)
                             {
                                 apd = entryIndex;
-                                if (JupExt > MuhurtaArray[apd].MuDayNum && apd < Cntr && JupEnt < MuhurtaArray[apd].MuDayNum && JupEnt > MuhurtaArray[apd - 1].MuDayNum && (MuhurtaArray[apd].MuDayNum - JupEnt) > 0.0001d)
+                                if (JupExt > MuhurtaArray[apd].MuDayNum && apd < Cntr && apd > 0 && JupEnt < MuhurtaArray[apd].MuDayNum && JupEnt > MuhurtaArray[apd - 1].MuDayNum && (MuhurtaArray[apd].MuDayNum - JupEnt) > 0.0001d)
                                 {
                                     MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
                                     MuhurtaArray[apd].MuDayNum = JupEnt;
