@@ -396,7 +396,7 @@ namespace DallaRa
 			for (r = 1; r <= 100; r ++)
 			{
 				quo = (int) Astronomy.abb(r - 1, 9);
-				j = (int) Astronomy.abb(j + r - 1, 9);
+				j = (int) Astronomy.abb(j + (r > 1 ? 1 : 0), 9);
 				
 				psl1 = lpts[px * 9 + quo];
 				psl2 = lpts[px * 9 + j];
