@@ -23,6 +23,7 @@ namespace DallaRa
 			try {
 				var mydt = new DateTime(piday.Year, piday.Month, piday.Day);
 				var mydt1 = mydt.AddMonths(AddMonths);
+				mydt1 = mydt1.AddDays(-1);
 				TimeSpan ts;
 				ts = mydt1 - mydt;
 				int L_Siddha_Days = ts.Days + 1;
