@@ -340,6 +340,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
       // Returns the next free key. Entries use keys 2 up to the result minus 1, so 2 means nothing
       // was recorded and the entry count is the result minus 2.
@@ -632,6 +633,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
       // Next free key; the number of entries is this value minus 2.
       return tmpC;
@@ -829,6 +831,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
       // Next free key; 2 means no entries were added.
       return tmpC;
@@ -1110,6 +1113,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
 
       // Next free key; entries occupy keys 2 through this value minus 1.
