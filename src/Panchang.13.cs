@@ -151,7 +151,7 @@ namespace DallaRa
 			}
 			catch(Exception)
 			{
-			
+				throw;
 			}
 			return PArrIdx;
 		}
@@ -298,7 +298,7 @@ namespace DallaRa
 			}
 			catch(Exception)
 			{
-				
+				throw;
 			}
 			return  PArrIdx;
 		}
@@ -447,6 +447,7 @@ namespace DallaRa
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			return  PArrIdx;
 			
@@ -924,6 +925,7 @@ namespace DallaRa
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			return  PArrIdx;
 			
