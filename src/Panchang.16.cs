@@ -2156,6 +2156,10 @@ namespace DallaRa
                             }
                             else
                             {
+                                if (eventTable.Rows[0]["Place"].ToString() != "")
+                                {
+                                    RestoreLocation();
+                                }
                                 return count;
                             }
                             curDate.NumToDateType(tithiStart);
@@ -3133,6 +3137,10 @@ namespace DallaRa
                                 }
                                 else
                                 {
+                                    if (eventTable.Rows[0]["Place"].ToString() != "")
+                                    {
+                                        RestoreLocation();
+                                    }
                                     return count;
                                 }
                                 curDate.NumToDateType(tithiStart);
@@ -3156,6 +3164,10 @@ namespace DallaRa
                                 }
                                 else
                                 {
+                                    if (eventTable.Rows[0]["Place"].ToString() != "")
+                                    {
+                                        RestoreLocation();
+                                    }
                                     return count;
                                 }
                                 // The walk decides only which civil day holds the tithi; no rule
@@ -3708,7 +3720,7 @@ namespace DallaRa
                             string specialRule = eventTable.Rows[0]["SpecialRule"].ToString();
                             rule = specialRule.Split(',');
                         }
-                        // MasikFestivalFlag is read, but this case always produces exactly one
+                        // MasikFestivalFlag is read, but this case produces at most one
                         // date.
                         if ((Convert.ToInt32(eventTable.Rows[0]["MasikFestivalFlag"]) == 1))
                         {
@@ -3936,11 +3948,14 @@ namespace DallaRa
                         curDate.Day = workDate.Day;
                         curDate.Month = workDate.Month;
                         curDate.Year = workDate.Year;
-                        // This branch stores its date without comparing it with rangeStart and
+                        // This branch stores its date only when it lies between rangeStart and
                         // rangeEnd.
-                        dateText = curDate.DateToStr();
-                        strDate.Add(count, dateText);
-                        count += 1;
+                        if (rangeStart.CompareTo(workDate) <= 0 && rangeEnd.CompareTo(workDate) >= 0)
+                        {
+                            dateText = curDate.DateToStr();
+                            strDate.Add(count, dateText);
+                            count += 1;
+                        }
                         // ayi follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
