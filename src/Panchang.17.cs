@@ -277,7 +277,7 @@ namespace DallaRa
                             LPry = atx;
 
                         }
-                        else if (S - dd == 2 && (avc == 0 && (dd == 1 || dd == 6 || dd == 11) || avc == 1 && (dd == 14 || dd == 4 || dd == 9) || avc == 2 && (dd == 1 || dd == 6 || dd == 11) || avc == 3 && (dd == 0 || dd == 5 || dd == 10) || avc == 4 && (dd == 3 || dd == 8 || dd == 13) || avc == 5 && (dd == 14 || dd == 4 || dd == 9) || avc == 6 && (dd == 2 || dd == 7 || dd == 12)))
+                        else if ((S - dd + 15) % 15 == 2 && (avc == 0 && (dd == 1 || dd == 6 || dd == 11) || avc == 1 && (dd == 14 || dd == 4 || dd == 9) || avc == 2 && (dd == 1 || dd == 6 || dd == 11) || avc == 3 && (dd == 0 || dd == 5 || dd == 10) || avc == 4 && (dd == 3 || dd == 8 || dd == 13) || avc == 5 && (dd == 14 || dd == 4 || dd == 9) || avc == 6 && (dd == 2 || dd == 7 || dd == 12)))
                         {
                             qU = CalculateTransit(atw, (dd + 1 + P * 15) * 12, 3, 1);
                             LPry = CalculateTransit(qU, (S + FD * 15) * 12, 3, 1);
@@ -405,7 +405,7 @@ namespace DallaRa
                             LPry = atx;
 
                         }
-                        else if (S - dd == 2 && (avc == 0 && (dd == 3 || dd == 8 || dd == 13) || avc == 1 && (dd == 3 || dd == 8 || dd == 13) || avc == 2 && (dd == 0 || dd == 5 || dd == 10) || avc == 3 && (dd == 14 || dd == 4 || dd == 9) || avc == 4 && (dd == 1 || dd == 6 || dd == 11) || avc == 5 && (dd == 2 || dd == 7 || dd == 12) || avc == 6 && (dd == 14 || dd == 4 || dd == 9)))
+                        else if ((S - dd + 15) % 15 == 2 && (avc == 0 && (dd == 3 || dd == 8 || dd == 13) || avc == 1 && (dd == 3 || dd == 8 || dd == 13) || avc == 2 && (dd == 0 || dd == 5 || dd == 10) || avc == 3 && (dd == 14 || dd == 4 || dd == 9) || avc == 4 && (dd == 1 || dd == 6 || dd == 11) || avc == 5 && (dd == 2 || dd == 7 || dd == 12) || avc == 6 && (dd == 14 || dd == 4 || dd == 9)))
                         {
                             qU = CalculateTransit(atw, (dd + 1 + P * 15) * 12, 3, 1);
                             LPry = CalculateTransit(qU, (S + FD * 15) * 12, 3, 1);
