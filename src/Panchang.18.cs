@@ -240,6 +240,8 @@ namespace DallaRa
                                                         yogaEnd = CalculateTransit(yogaStart, (nextIndex + (nextPaksha * 15)) * 12, 3, 1);
                                                         break;
                                                     default:
+                                                        yogaEnd = 0;
+                                                        yogaStart = 0;
                                                         break;
                                                 }
                                             }
@@ -427,6 +429,8 @@ namespace DallaRa
                                                             yogaEnd = CalculateTransit(yogaStart, (nextIndex + (nextPaksha * 15)) * 12, 3, 1);
                                                             break;
                                                         default:
+                                                            yogaEnd = 0;
+                                                            yogaStart = 0;
                                                             break;
                                                     }
                                                 }
