@@ -86,7 +86,7 @@ namespace DallaRa
                         MonDeg = am.CalcDegreePanchang(2, ty);
 
                         on = MonDeg - SunDeg;
-                        if (on > 180.0) on = 360.0 - on;
+                        if (on > 180.0) on = on - 360.0;
                         else if (on < -180.0) on = on + 360.0;
 
                         if (Math.Abs(on) < 0.0001) break;
@@ -383,7 +383,7 @@ namespace DallaRa
                         MonDeg = am.CalcDegreePanchang(2, ww);
 
                         xx = MonDeg - SunDeg;
-                        if (xx > 180) xx = 360.0f - xx;
+                        if (xx > 180) xx -= 360.0f;
                         else if (xx < -180) xx += 360.0f;
 
                         if (Math.Abs(xx) < 0.0001) break;
