@@ -115,7 +115,7 @@ namespace DallaRa
                     num6 = SunDeg - (avn * 30.0);
                     if (num6 > 180.0)
                     {
-                        num6 = 360.0 - num6;
+                        num6 -= 360.0;
                     }
                     else if (num6 < -180.0)
                     {
@@ -226,7 +226,7 @@ namespace DallaRa
                     num6 = SunDeg - (avn * 30.0);
                     if (num6 > 180.0)
                     {
-                        num6 = 360.0 - num6;
+                        num6 -= 360.0;
                     }
                     else if (num6 < -180.0)
                     {
@@ -594,6 +594,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                FillSubEventFlag = false;
             }
 
             return awq;
