@@ -200,7 +200,11 @@ namespace DallaRa
                             di2.Year = piday.Year;
                             // An impossible month and day pair, such as 230, makes the DateTime
                             // constructor throw, and that ends the whole method through the catch.
-                            dv2 = new DateTime(di2.Year, di2.Month, di2.Day);
+                            // 29 February in a common year has no date, so that year's try stores nothing.
+                            if (di2.Month == 2 && di2.Day == 29 && !DateTime.IsLeapYear(di2.Year))
+                                dv2 = d1;
+                            else
+                                dv2 = new DateTime(di2.Year, di2.Month, di2.Day);
                             // Both bounds are inclusive: the date must be on or after d2 and on or
                             // before d.
                             if (d2.CompareTo(dv2) <= 0 && d.CompareTo(dv2) >= 0)
@@ -216,7 +220,10 @@ namespace DallaRa
                             // 114, 14 Jan 2024 falls before d2, so 14 Jan 2025 is the date stored
                             // for this pass.
                             di2.Year = piday.Year + 1;
-                            dv2 = new DateTime(di2.Year, di2.Month, di2.Day);
+                            if (di2.Month == 2 && di2.Day == 29 && !DateTime.IsLeapYear(di2.Year))
+                                dv2 = d1;
+                            else
+                                dv2 = new DateTime(di2.Year, di2.Month, di2.Day);
                             if (d2.CompareTo(dv2) <= 0 && d.CompareTo(dv2) >= 0)
                             {
                                 dt = di2.DateToStr();
@@ -1849,7 +1856,11 @@ namespace DallaRa
                                 if (erfd.Length > 0)
                                     ot1 = Convert.ToDouble(erfd[0]["SRDays"]);
                                 else
+                                {
+                                    if (dtEvent.Rows[0]["Place"].ToString() != "")
+                                        RestoreLocation();
                                     return cnt;
+                                }
                                 // The walk starts on the day of ot1.
                                 di2.NumToDateType(ot1);
                                 numVal = 0;
@@ -1867,7 +1878,11 @@ namespace DallaRa
                                 if (erfd.Length > 0)
                                     ot2 = Convert.ToDouble(erfd[0]["SRDays"]);
                                 else
+                                {
+                                    if (dtEvent.Rows[0]["Place"].ToString() != "")
+                                        RestoreLocation();
                                     return cnt;
+                                }
 
                                 // The same day walk as in case 2, without special rules.
                                 while (true)
@@ -2016,11 +2031,11 @@ namespace DallaRa
                                         greetq = astro.SunRise(evntNo + 1.5);
                                     }
 
-                                    if (retArray.Length >= 2)
+                                    if (retArray.Length >= 2 && retArray[1] != "")
                                         igap = Convert.ToInt32(retArray[1]);
-                                    if (retArray.Length >= 3)
+                                    if (retArray.Length >= 3 && retArray[2] != "")
                                         secondSlot = Convert.ToInt32(retArray[2]);
-                                    if (retArray.Length >= 4)
+                                    if (retArray.Length >= 4 && retArray[3] != "")
                                         eventIN = Convert.ToInt32(retArray[3]);
 
                                     // First situation as in case 2, with only eventIN applied.
@@ -2661,7 +2676,11 @@ namespace DallaRa
                                     if (erfd.Length > 0)
                                         ot1 = Convert.ToDouble(erfd[0]["SRDays"]);
                                     else
+                                    {
+                                        if (dtEvent.Rows[0]["Place"].ToString() != "")
+                                            RestoreLocation();
                                         return cnt;
+                                    }
                                     // di2 moves to ot1's day, which can lie before the fixed date
                                     // when the span started earlier.
                                     di2.NumToDateType(ot1);
@@ -2679,7 +2698,11 @@ namespace DallaRa
                                     if (erfd.Length > 0)
                                         ot2 = Convert.ToDouble(erfd[0]["SRDays"]);
                                     else
+                                    {
+                                        if (dtEvent.Rows[0]["Place"].ToString() != "")
+                                            RestoreLocation();
                                         return cnt;
+                                    }
 
                                     // Day walk. Both situations with the moment inside the span
                                     // choose today, with no igap.
@@ -3363,6 +3386,10 @@ namespace DallaRa
                         // minus shiftDays falls before it.
                         case 8:
                             MasikFestivalFlag = 0;
+                            // mahmas and drbk are taken from eventVal again, because a second
+                            // search in an earlier pass may have shifted them.
+                            mahmas = Convert.ToInt32(Math.Floor(eventVal / 100.0));
+                            drbk = Convert.ToInt32(eventVal % 100.0);
                             retArray = new string[] { "" };
                             hut = new string[] { "" };
                             eventIN = 0;
@@ -3984,6 +4011,11 @@ namespace DallaRa
                                                 greetq = sev2 + Convert.ToDouble(gHeight[0]) * cb;
                                             }
                                         }
+                                    }
+                                    else
+                                    {
+                                        evntNo = sunrise;
+                                        greetq = astro.SunRise(evntNo + 1.5);
                                     }
 
                                     if (retArray.Length >= 2 && retArray[1] != "")
