@@ -150,6 +150,7 @@ namespace DallaRa
         endSunRise = objAstronomy.SunRise(days - 1.0);
       string str = "Select * from TransitMasterRec1_2000  where Date>=" + this.awp.ToString(CultureInfo.InvariantCulture) + "  and Date<=" + endSunRise.ToString(CultureInfo.InvariantCulture) + " Order By Sno";
       DataTable dataTable = DBModule.GetDataTable(str, "LeoMaster", true);
+      bool found = false;
       for (int index = 0; index < dataTable.Rows.Count; ++index)
       {
         Convert.ToDouble(dataTable.Rows[index]["Date"]);
@@ -164,9 +165,12 @@ namespace DallaRa
         this.avt = Convert.ToByte(strArray[5]);
         this.avw = Convert.ToByte(strArray[6]);
         if (this.avp == pTithi)
+        {
+          found = true;
           break;
+        }
       }
-      return this.avq;
+      return found ? (int) this.avq : -1;
     }
   }
 }
