@@ -2466,6 +2466,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
