@@ -148,11 +148,14 @@ namespace DallaRa
 
                     pDate[x] = (byte)piday.Day;
                     pDay[x] = (byte)((Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1) - 1);
-                    Rasi[x] = (byte)(Math.Floor(degree[plnSubIndex] / 30.0d) + 1 - 1);
-                    pPlnDeg[x] = Astronomy.abb(degree[plnSubIndex], 30);
-                    pNakshatra[x] = nak[plnSubIndex];
-                    Charan[x] = (int)(Astronomy.abb(Math.Floor(degree[plnSubIndex] * 3.0d / 10.0d), 4) + 1);
-                    pSubLord[x] = subLord[plnSubIndex];
+                    if (plnSubIndex < 13)
+                    {
+                        Rasi[x] = (byte)(Math.Floor(degree[plnSubIndex] / 30.0d) + 1 - 1);
+                        pPlnDeg[x] = Astronomy.abb(degree[plnSubIndex], 30);
+                        pNakshatra[x] = nak[plnSubIndex];
+                        Charan[x] = (int)(Astronomy.abb(Math.Floor(degree[plnSubIndex] * 3.0d / 10.0d), 4) + 1);
+                        pSubLord[x] = subLord[plnSubIndex];
+                    }
                     piday = calc.AddDaystoDate(piday, 1);
                 }
             }
@@ -672,7 +675,7 @@ namespace DallaRa
                     SunDeg = calc.CalcDegreePanchang(1, days);
                     mxDeg = SunDeg - fino;
                     if (mxDeg > 180)
-                        mxDeg = 360 - mxDeg;
+                        mxDeg = mxDeg - 360;
                     else
                         if (mxDeg < -180)
                             mxDeg = mxDeg + 360;
