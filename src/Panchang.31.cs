@@ -338,7 +338,7 @@ namespace DallaRa
                 p.Add(i, cls4);
                 i = i + 1;
                 SunRasi = (byte)Math.Floor((MoonDeg * 3d / 40d));
-                SunRasi1 = (byte)((Math.Floor(((MoonDeg - SunRasi * 40 / 3) * 3d / 10d)) + 1d));
+                SunRasi1 = (byte)((Math.Floor(((MoonDeg - SunRasi * 40d / 3d) * 3d / 10d)) + 1d));
                 cls3 = "Charan$" + SunRasi1;
                 p.Add(i, cls3); i = i + 1;
                 trueIpw = true;
