@@ -9,6 +9,8 @@ namespace DallaRa
 {
     public partial class Panchang
     {
+        private static readonly object planetDegreeLock = new object();
+
         public DataTable CallPlanetDegreeForWebApp(int para1, string DOB, string TOB, string Latitude, string Longitude,
         string Zone, double TCor, char AyanCode, string vCode, string weburl, int para2)
         {
@@ -57,6 +59,8 @@ namespace DallaRa
                 TOB = "05:30:00";
             }
 
+            lock (planetDegreeLock)
+            {
             if (GlobalFunction.SetDBPath == null)
             {
                 GlobalFunction.SetDBPath = "LeoMaster";
@@ -126,6 +130,7 @@ namespace DallaRa
             }
 
             return dt;
+            }
         }
     }
 }
