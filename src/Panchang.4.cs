@@ -251,7 +251,7 @@ namespace DallaRa
                             MonDeg = GetAstronomy.CalcDegreePanchang(2, StartDeg);
                             deg = MonDeg - SunDeg;
                             if (deg > 180)
-                                deg = 360 - (deg);
+                                deg -= 360;
                             else if (deg < -180)
                                 deg = deg + 360;
                             if (Math.Abs(deg) < 0.0001) break;
