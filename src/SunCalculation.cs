@@ -1511,7 +1511,7 @@ namespace DallaRa
         private double FindAscendant(double latitude, double rad, double risingTime, double signNumber, double degreeInSign, double remaining, double ayanamsa)
         {
             double direction = 0;
-            double step = 0;
+            double step = degreeInSign;
             double correction = 0;
             double longitude = signNumber * 30;
             if (longitude < 90 | longitude >= 270)
