@@ -914,7 +914,7 @@ namespace DallaRa
 				SS = objAstro.SunSet(GlobalFunction.ActiveSet.DayNum);
 				DayDur = objAstro.TimeNum(SS) - objAstro.TimeNum(SR);
 
-				DayNumber = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d) + 1d);
+				DayNumber = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, 7d) + 1d);
 
 				RahuKalStart = DayDur / 8d * rahuKaalPart[DayNumber] + objAstro.TimeNum(objAstro.SunRise(GlobalFunction.ActiveSet.DayNum));
 				RahuKalEnd = RahuKalStart + DayDur / 8d;
@@ -1262,7 +1262,7 @@ namespace DallaRa
 					for (e = 1; e <= 12; e++)
 					{
 						k = 0;
-						if (d == e)
+						if (AType == 1 && d == e)
 						{
 							if (AType == 1)
 							{
