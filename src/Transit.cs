@@ -39,7 +39,9 @@ namespace DallaRa
 				ast.aaw(GlobalFunction.ActiveSet.TOB, od, om);
 			}
 			catch(Exception ex)
-			{}
+			{
+				throw new InvalidOperationException("Birth chart calculation failed.", ex);
+			}
 			pPlnDeg = ast.planetValues;
 		}
 		/// <summary>
@@ -57,7 +59,9 @@ namespace DallaRa
 				pDayOfWeek = (short)Astronomy.abb(od + GlobalFunction.ActiveSet.dZone/360 - 1, 7);
 			}
 			catch(Exception ex)
-			{}
+			{
+				throw new InvalidOperationException("Current transit calculation failed.", ex);
+			}
 			pPlnDeg = ast.planetValues;
 		}
 		public void SetCurrentDateTime()
