@@ -76,9 +76,9 @@ namespace DallaRa
     }
     public void SetVarshphalDateTime()
     {
+      bool savedCalcMode = GlobalFunction.OptCalculationMode;
       try {
         Astronomy astronomy = new Astronomy();
-        bool savedCalcMode = GlobalFunction.OptCalculationMode;
         GlobalFunction.OptCalculationMode = true;
         if (GlobalFunction.CurrentVarshYear != GlobalFunction.PrevVarshYear) {
           if (!GlobalFunction.MaleSet.PlanetDegreeCalcFlag) {
@@ -196,6 +196,7 @@ namespace DallaRa
         }
         GlobalFunction.OptCalculationMode = savedCalcMode;
       } catch (Exception) {
+        GlobalFunction.OptCalculationMode = savedCalcMode;
       }
     }
     private void RefreshVarshChart()
@@ -363,8 +364,8 @@ namespace DallaRa
           for (index = 0; index <= 4; index++) {
             if (degInSign >= haddaBounds[sign][index] && degInSign < haddaBounds[sign][index + 1]) {
               lord = haddaLords[sign][index];
-              sign = friendship[planet][lord];
-              pPanchb[2][planet] = (4 - sign) * 3.75f;
+              relation = friendship[planet][lord];
+              pPanchb[2][planet] = (4 - relation) * 3.75f;
             }
           }
         }
@@ -1330,6 +1331,7 @@ namespace DallaRa
         }
         this.savedFirst = this.firstPlanet;
         this.savedSecond = this.secondPlanet;
+        this.otherPlanet = 1;
         if (this.planetPlacement[this.firstPlanet] > 0 && this.planetPlacement[this.firstPlanet] < 5) {
           this.otherPlanet = 1;
           while (this.otherPlanet <= 7) {
@@ -1343,7 +1345,6 @@ namespace DallaRa
             this.otherPlanet = 7;
           }
         }
-        this.otherPlanet = 1;
         if (this.yogaFlags[15][this.otherPlanet] == 0) {
           this.savedFirst = this.firstPlanet;
           this.savedSecond = this.secondPlanet;
@@ -1653,8 +1654,8 @@ namespace DallaRa
         row = 26;
         this.otherPlanet = 1;
         while (this.otherPlanet <= 7) {
-          if (this.yogaFlags[13][this.otherPlanet] == 8) {
-            this.yogaFormed[row] = 0;
+          if (this.yogaFlags[13][this.otherPlanet] != 0) {
+            this.yogaFormed[row] = 1;
             this.secondPlanet = this.otherPlanet;
           }
           this.otherPlanet++;
@@ -1997,7 +1998,7 @@ namespace DallaRa
       this.firstPlanet = this.savedFirst;
       this.secondPlanet = 3;
       this.CheckAspect();
-      if (this.aspectFlag == 1 && (this.pointC == 180.0 | this.pointC == 90.0 | this.pointC == 270.0)) {
+      if (this.aspectFlag == 1 && this.IsMaleficAspect()) {
         this.CheckOrb();
         if (this.orbFlag == 1) {
           this.yogaFlags[7][this.savedSecond] = 3;
@@ -2008,7 +2009,7 @@ namespace DallaRa
       this.firstPlanet = this.savedFirst;
       this.secondPlanet = 7;
       this.CheckAspect();
-      if (this.aspectFlag == 1 && (this.pointC == 180.0 | this.pointC == 90.0 | this.pointC == 270.0)) {
+      if (this.aspectFlag == 1 && this.IsMaleficAspect()) {
         this.CheckOrb();
         if (this.orbFlag == 1) {
           this.yogaFlags[7][this.savedSecond] = 7;
@@ -2019,7 +2020,7 @@ namespace DallaRa
       this.firstPlanet = this.savedSecond;
       this.secondPlanet = 3;
       this.CheckAspect();
-      if (this.aspectFlag == 1 && (this.pointC == 180.0 | this.pointC == 90.0 | this.pointC == 270.0)) {
+      if (this.aspectFlag == 1 && this.IsMaleficAspect()) {
         this.CheckOrb();
         if (this.orbFlag == 1) {
           this.yogaFlags[7][this.savedSecond] = 4;
@@ -2031,7 +2032,7 @@ namespace DallaRa
       this.firstPlanet = this.savedSecond;
       this.secondPlanet = 7;
       this.CheckAspect();
-      if (this.aspectFlag == 1 && (this.pointC == 180.0 | this.pointC == 90.0 | this.pointC == 270.0)) {
+      if (this.aspectFlag == 1 && this.IsMaleficAspect()) {
         this.CheckOrb();
         if (this.orbFlag == 1) {
           this.yogaFlags[7][this.savedSecond] = 8;
@@ -2042,6 +2043,12 @@ namespace DallaRa
       }
       this.firstPlanet = this.savedFirst;
       this.secondPlanet = this.savedSecond;
+    }
+    private bool IsMaleficAspect()
+    {
+      double[] orb = new double[]{0, 15, 12, 8, 7, 9, 7, 9};
+      double halfOrb = (orb[this.secondPlanet] + orb[this.firstPlanet]) / 2.0;
+      return this.pointC >= 180.0 - halfOrb || (this.pointC >= 90.0 - halfOrb && this.pointC <= 90.0 + halfOrb);
     }
     private void CheckMoonTransfer()
     {
@@ -2063,8 +2070,8 @@ namespace DallaRa
           }
         }
         if (!applying) {
-          this.firstPlanet = this.savedFirst;
-          this.secondPlanet = this.savedSecond;
+          this.firstPlanet = this.savedSecond;
+          this.secondPlanet = 2;
           this.CheckAspect();
           if (this.aspectFlag == 1) {
             this.CheckSpeed();
@@ -2122,7 +2129,7 @@ namespace DallaRa
     {
       this.savedFirst = this.firstPlanet;
       this.savedSecond = this.secondPlanet;
-      if (this.savedFirst != 1 || this.savedSecond != 1) {
+      if (this.savedFirst != 1 && this.savedSecond != 1) {
         this.houseOffset = 0;
         if (this.firstPlanet != 1) {
           this.secondPlanet = 1;
@@ -2132,7 +2139,7 @@ namespace DallaRa
             return;
           }
         }
-        if (this.secondPlanet != 1) {
+        if (this.savedSecond != 1) {
           this.firstPlanet = 1;
           this.secondPlanet = this.savedSecond;
           this.CheckAspect();
@@ -2334,10 +2341,10 @@ namespace DallaRa
       endTime = default(TmType);
       startDate = default(DtType);
       startTime = default(TmType);
+      bool optCalculationMode = GlobalFunction.OptCalculationMode;
       try {
         Astronomy astronomy = new Astronomy();
         Panchang panchang = new Panchang();
-        bool optCalculationMode = GlobalFunction.OptCalculationMode;
         GlobalFunction.OptCalculationMode = true;
         byte optVarshphalMethod = GlobalFunction.VarshPhalSet.OptVarshphalMethod;
         switch (optVarshphalMethod) {
@@ -2423,6 +2430,7 @@ namespace DallaRa
         endTime.NumToTimeType(dayNum);
         GlobalFunction.OptCalculationMode = optCalculationMode;
       } catch (Exception) {
+        GlobalFunction.OptCalculationMode = optCalculationMode;
       }
     }
     public void CallMonthlyPredictionText(int MonthNo, int HouseNo, byte currentLangCode)
