@@ -2011,7 +2011,7 @@ public class Yogas
 			{
 				benefics.CopyTo(listA, 0);
 				houseSet[0] = house;
-				if (FilterByHouses(ref listA, 4, houseSet, 1) > 0 || FilterAspectingHouse(house, ref listA, 4) > 0)
+				if ((found = FilterByHouses(ref listA, 4, houseSet, 1)) > 0 || (found = FilterAspectingHouse(house, ref listA, 4)) > 0)
 				{
 					nonDusthanaHouses.CopyTo(houseSet, 0);
 					total = HouseLord(house);
@@ -2051,7 +2051,7 @@ public class Yogas
 			{
 				benefics.CopyTo(listA, 0);
 				houseSet[0] = house;
-				if (AllInHouse(listA, 4, house) && FilterAspectingHouse(house, ref listA, 4) > 0)
+				if (AllInHouse(listA, 4, house) && (found = FilterAspectingHouse(house, ref listA, 4)) > 0)
 				{
 					nonDusthanaHouses.CopyTo(houseSet, 0);
 					total = HouseLord(house);
@@ -2106,7 +2106,7 @@ public class Yogas
 			total = Exclude(ref single, 1, listC, 1);
 			if (AllInHouse(listA, 1, 4) && AllInHouses(listB, 1, kendraHouses, 4) && AnyAspect(listC, 1, single, total))
 			{
-				listA[0] = total;
+				listA[0] = HouseLord(9);
 				listA[1] = total2;
 				MergeUnique(ref listA, 1, listC, 1, ref total);
 				AddYoga(0, 326, listA, total);
@@ -2119,7 +2119,7 @@ public class Yogas
 			total = Exclude(ref listA, 1, listC, 1);
 			if (IsExalted(mercury) && AnyAspect(listC, 1, listA, total) && AllInHouses(listB, 1, kendraHouses, 4))
 			{
-				listA[0] = total;
+				listA[0] = HouseLord(9);
 				listA[1] = total2;
 				MergeUnique(ref listA, 1, listC, 1, ref total);
 				AddYoga(0, 327, listA, total);
@@ -2149,7 +2149,7 @@ public class Yogas
 			listB[2] = 5;
 			total = Exclude(ref listB, 3, listA, 1);
 			found = CollectAspects(listA, 1, listB, total);
-			if (found > 0 && (AllInFavourableSigns(listA, 1) || IsExalted(total)))
+			if (found > 0 && (AllInFavourableSigns(listA, 1) || IsExalted(listA[0])))
 			{
 				MergeUnique(ref listC, found, listA, 1, ref total);
 				AddYoga(0, 450, listC, total);
@@ -2240,9 +2240,9 @@ public class Yogas
 			if (IsInHouse(moon, 10) && AllInHouses(listA, 1, houseSet, 2) && AllInHouses(listB, 1, kendraHouses, 4))
 			{
 				listB[0] = total;
-				listA[1] = total2;
+				listB[1] = total2;
 				MergeUnique(ref listB, 2, listC, 1, ref total);
-				AddYoga(0, 525, listA, total);
+				AddYoga(0, 525, listB, total);
 			}
 			total = HouseLord(10);
 			listA[0] = total;
@@ -2817,7 +2817,7 @@ public class Yogas
 				}
 				else
 				{
-					listA = listB;
+					listB.CopyTo(listA, 0);
 					total = 1;
 				}
 				AddYoga(25, 16, listA, total);
@@ -3448,7 +3448,7 @@ public class Yogas
 			if (found2 > 0)
 			{
 				MergeUnique(ref listA, found2, listB, 1, ref total);
-				listD = listA;
+				listA.CopyTo(listD, 0);
 				listB[0] = HouseLord(1);
 				malefics.CopyTo(listA, 0);
 				found = Exclude(ref listA, total, listB, 1);
@@ -3569,7 +3569,7 @@ public class Yogas
 			else
 			{
 				houseSet[0] = housePos[venus];
-				found = FilterByHouses(ref listA, 5, houseSet, 0);
+				found = FilterByHouses(ref listA, 5, houseSet, 1);
 				if (found > 0)
 				{
 					MergeUnique(ref listA, found, listB, 1, ref total);
@@ -3683,7 +3683,7 @@ public class Yogas
 			}
 			listA[0] = moon;
 			listA[1] = venus;
-			if (AllInHouse(listA, 2, 6) && AllInHouse(listA, 2, 8))
+			if (AnyInHouse(listA, 2, 6) && AnyInHouse(listA, 2, 8))
 			{
 				AddYoga(100, 132, listA, 2);
 			}
@@ -3829,7 +3829,7 @@ public class Yogas
 				}
 			}
 			benefics.CopyTo(listA, 0);
-			if (AllInHouse(listA, 4, 2) && AllInHouse(listA, 4, 12))
+			if (AnyInHouse(listA, 4, 2) && AnyInHouse(listA, 4, 12))
 			{
 				houseSet[0] = 2;
 				houseSet[1] = 12;
@@ -3837,7 +3837,7 @@ public class Yogas
 				AddYoga(0, 3001, listA, found);
 			}
 			malefics.CopyTo(listA, 0);
-			if (AllInHouse(listA, 4, 2) && AllInHouse(listA, 4, 12))
+			if (AnyInHouse(listA, 4, 2) && AnyInHouse(listA, 4, 12))
 			{
 				houseSet[0] = 2;
 				houseSet[1] = 12;
@@ -3874,13 +3874,13 @@ public class Yogas
 				found2 = FilterByHouses(ref listA, 5, houseSet, 1);
 				if (found2 > 0)
 				{
-					listC = listA;
+					listA.CopyTo(listC, 0);
 					malefics.CopyTo(listA, 0);
 					houseSet[0] = 5;
 					found3 = FilterByHouses(ref listA, 5, houseSet, 1);
 					if (found3 > 0)
 					{
-						listD = listA;
+						listA.CopyTo(listD, 0);
 						malefics.CopyTo(listA, 0);
 						houseSet[0] = 4;
 						houseSet[1] = 8;
@@ -3975,7 +3975,7 @@ public class Yogas
 			groupTable[60].CopyTo(listA, 0);
 			houseSet[0] = 2;
 			houseSet[1] = 12;
-			if (AllInHouse(listA, 8, 2) && AllInHouse(listA, 8, 12))
+			if (AnyInHouse(listA, 8, 2) && AnyInHouse(listA, 8, 12))
 			{
 				found = FilterByHouses(ref listA, 8, houseSet, 2);
 				AddYoga(0, 3017, listA, found);
@@ -4023,8 +4023,8 @@ public class Yogas
 		CalcGeneralYogas();
 		CalcHouseYogas();
 		CalcHouseYogasFurther();
-		ushort firstId = yogaIds[YogaSerialNo];
-		yogaIdList = firstId.ToString();
+		ushort firstId = yogaIds.Count > 0 ? yogaIds[0] : (ushort)0;
+		yogaIdList = yogaIds.Count > 0 ? firstId.ToString() : string.Empty;
 		for (int i = 1; i < yogaIds.Count; i++)
 		{
 			yogaIdList = yogaIdList + "," + yogaIds[i].ToString();
