@@ -101,6 +101,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
             return count;
         }
@@ -131,7 +132,7 @@ namespace DallaRa
             for (int i = 0; i < count; i++)
             {
 
-                if ((pLanguageCode < 8) && (pLanguageCode > 9) && (Convert.ToInt32(TithiVal[i]) == 0))
+                if (((pLanguageCode < 8) || (pLanguageCode > 9)) && (Convert.ToInt32(TithiVal[i]) == 0))
                 {
                     EndDateOfRasi[i] = Convert.ToDouble(EndDateOfRasi[i]) - 0.0001;
                 }
