@@ -2313,6 +2313,7 @@ namespace DallaRa
                             {
                                 if (GlobalFunction.ActiveSet.SHAD[19][Rasi1[n]] > TEMPP)
                                 {
+                                    TEMPP = GlobalFunction.ActiveSet.SHAD[19][Rasi1[n]];
                                     Rasi1[0] = Rasi1[n];
                                 }
                             }
