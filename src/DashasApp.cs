@@ -289,8 +289,8 @@ namespace DallaRa
                     1L,
                     298720L
                 };
-                long index = 1L, startIndex, planetNo, quarter, totalYears = 120L, periodYears, ascending, firstSign = 0L, lastSign = 0L, i, j, k, level, step = 56952L, targetSign, dir, lordA, lordB, signA, signB, countA, countB, startOffset, signIndex, prevStep, temp;
-                double yearDays, rest, spanDays = 43830.0d, moonPos, remaining, balance = 1432.9508292798278d, shift, factor = 1.0d, baseDays = 1.0d, value, swap, lagnaSign;
+                long index = 1L, startIndex, planetNo, quarter, totalYears = 120L, ascending, firstSign = 0L, lastSign = 0L, i, j, k, level, step = 56952L, targetSign, dir, lordA, lordB, signA, signB, countA, countB, startOffset, signIndex, prevStep, temp;
+                double periodYears, yearDays, rest, spanDays = 43830.0d, moonPos, remaining, balance = 1432.9508292798278d, shift, factor = 1.0d, baseDays = 1.0d, value, swap, lagnaSign;
                 var degrees = new double[9];
                 int pada, group, sign, pos, stepDir;
                 bool conjunct, clipped, repeat, firstStronger;
@@ -1384,7 +1384,7 @@ namespace DallaRa
                         index = (index + i - 1L) % TotN;
                         DashaFillValue[14L + level] = lords[index];
                         // Antar Number
-                        periodYears = Convert.ToInt64(years[index] * factor);
+                        periodYears = years[index] * factor;
                         if (DashaName == 8)
                         {
                             if (level == 1L)
