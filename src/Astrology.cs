@@ -250,7 +250,7 @@ namespace DallaRa
                     PrevDay = 24 - PrevDay;
                 }
                 Growth = PrevDay / 30.0;
-                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 if (cnt == 1)
                 {
                     ccnt = (short)(Astronomy.abb(ccnt + 4, 7));
@@ -322,7 +322,7 @@ namespace DallaRa
                     PrevDay = 24 - PrevDay;
                 }
                 Growth = PrevDay / 8.0;
-                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - 1, 7));
+                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 if (cnt == 1)
                 {
                     ccnt = (short)(Astronomy.abb(ccnt + 4, 7));

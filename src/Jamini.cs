@@ -522,7 +522,7 @@ namespace DallaRa
                 }
                 dinPart = dinDeg / 8.0D;
                 dwk = (short)(Astronomy.abb(day +
-                       (GlobalFunction.ActiveSet.dZone / 360.0D) - 1, 7));
+                       (GlobalFunction.ActiveSet.dZone / 360.0D) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
                 {
@@ -746,7 +746,7 @@ namespace DallaRa
                 }
                 dinPart = dinDeg / 8.0D;
                 dwk = (short)(Astronomy.abb(day +
-                       (GlobalFunction.ActiveSet.dZone / 360.0D) - 1, 7));
+                       (GlobalFunction.ActiveSet.dZone / 360.0D) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
                 {
