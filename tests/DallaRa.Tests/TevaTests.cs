@@ -35,5 +35,28 @@ namespace DallaRa.Tests
             new Teva().CallRahuKaalCalc(out _, out _, out _, out _, out _, out _, out _, out _, out _, out byte hora, out byte chaugharia, out _);
             Assert.Equal((6, 4), (hora, chaugharia));
         }
+
+        [Fact]
+        public void RahuKaalTakesTheWeekdayOfTheClocksDate()
+        {
+            // 23:30 on Monday with a time correction of an hour is 00:30 on Tuesday by the zone alone: Monday's Rahu
+            // Kaal, the 2nd eighth of its day.
+            Cast("23:30:00", set => set.TCor = 1);
+            new Teva().CallRahuKaalCalc(out double rahuStart, out _, out _, out _, out _, out _, out double sunrise, out _, out double dayLength, out _, out _, out byte day);
+            Assert.Equal(2, day);
+            Assert.Equal(new Astronomy().TimeNum(sunrise) + dayLength / 8, rahuStart, 6);
+        }
+
+        [Fact]
+        public void AspectsOnCuspsCountThePlanetOfTheSameNumber()
+        {
+            // The Sun, Mars and Saturn aspect the cusp of their own number, as both overloads find.
+            Cast();
+            Teva teva = new Teva();
+            teva.CallAspectsCalc(3, out short[][] aspects);
+            teva.CallAspectsCalc(3, out short[][] withStrengths, out _, out _);
+            Assert.Equal((4, 2, 16), (withStrengths[1][1], withStrengths[3][3], withStrengths[7][7]));
+            Assert.Equal(aspects, withStrengths);
+        }
     }
 }
