@@ -87,5 +87,23 @@ namespace DallaRa.Tests
             new Astrology().CalcJaimini(out int[] nature, out int[] signs, out _);
             Assert.Equal((2, 2), (signs[1], nature[1]));
         }
+
+        [Fact]
+        public void MandiAndGulikaOfATimeCorrectionTakeTheClocksWeekday()
+        {
+            // 23:30 on Monday with a time correction of an hour is the moment of 00:30 on Tuesday without one: Monday
+            // night's Mandi and Gulika either way.
+            AstronomyTests.Chart("02/01/1990", "00:30:00");
+            new Astronomy().SetAstroData();
+            Astrology astrology = new Astrology();
+            astrology.CallMandi(out double mandi, out _);
+            astrology.CallGulika(out double gulika, out _);
+            Cast("23:30:00", set => set.TCor = 1);
+            astrology.CallGulika(out double corrected, out _);
+            Assert.Equal(gulika, corrected, 6);
+            new Jamini().CallUpagrahaCalc(out double[] upagrahas, out _, out _, out _);
+            Assert.Equal(mandi, upagrahas[11], 6);
+            Assert.Equal(gulika, upagrahas[1], 6);
+        }
     }
 }
