@@ -73,5 +73,16 @@ namespace DallaRa.Tests
             Assert.Equal((9, 769.05), (dashas[14], Math.Round(dashas[5], 2)));
             Assert.Equal((9, 769.05), (app[14], Math.Round(app[5], 2)));
         }
+
+        [Fact]
+        public void AntardashaLastsItsShareOfAYear()
+        {
+            // Mars's 7 years times the Moon's 10 / 120: 0.5833 years, 7 months.
+            SetClass set = BirthChart();
+            new Dashas().CallDashaCalc(0, 0, 3, 0, out double[] values, out _);
+            new DashasApp().CallDashaCalc(0, 0, 3, 0, set.PlanetDegree, set.Rasi, set.DOB, set.TOB, set.DOB, 0, set.dLongitude, set.dZone, set.dLatitude, set.TCor, set.Zone, set.Longitude, set.Latitude, out double[] app, out _);
+            Assert.Equal((213.06, 0, 7), (Math.Round(values[0], 2), (int)values[1], (int)values[2]));
+            Assert.Equal((213.06, 0, 7), (Math.Round(app[0], 2), (int)app[1], (int)app[2]));
+        }
     }
 }
