@@ -26,5 +26,14 @@ namespace DallaRa.Tests
             new Jamini().CallAvasthaCalc(out sbyte[] baladi, out _, out _);
             Assert.Equal((2, 1, 4), (baladi[1], baladi[2], baladi[4]));
         }
+
+        [Fact]
+        public void RashmiCountsAPlanetInTheLaterHalfOfTheTwelfthHouse()
+        {
+            // At 10:45 the Ascendant is 317.28: Rahu at 294.73 lies between the middle of the 12th house and the 1st.
+            Cast("10:45:00");
+            new Jamini().CallRashmiCalc(out _, out float[] istr);
+            Assert.Equal(62, istr[8]);
+        }
     }
 }
