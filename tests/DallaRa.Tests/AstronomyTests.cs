@@ -145,5 +145,23 @@ namespace DallaRa.Tests
             // 226.118: a third of the mean Sun's distance from the middle of mean and true Mars.
             Assert.Equal((256.94 - (217.83 + 226.118) / 2) / 3, set.SHAD[15][3], 1.0);
         }
+
+        [Fact]
+        public void MoonSetOfADayWhenTheMoonRisesAgainInTheEvening()
+        {
+            // 12 January 1990, the day after the full Moon: it sets at 08:05 (libswe) and rises after sunset.
+            Cast();
+            DtType day = new DtType();
+            day.StrToDtType("12/01/1990");
+            Assert.InRange(new Astronomy().MoonSetInDouble(day), 8.0, 8.2);
+        }
+
+        [Fact]
+        public void TraditionalAscendantOfAnAfternoonKeepsItsDegreeInTheSign()
+        {
+            // SunCalculation's Ascendant at 16:00 stays within 2 degrees of libswe's 56.11.
+            SetClass set = Cast("16:00:00");
+            Assert.InRange(GlobalFunction.aik.CalcAscendant(set.DayNum), 54.1, 58.1);
+        }
     }
 }
