@@ -30,6 +30,17 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void VenusWithRahuFormsYoga336AndASerialNumberListsEveryYoga()
+        {
+            DashaTests.BirthChart();
+            Yogas yogas = new Yogas();
+            yogas.CallYogaCalc(out string[] names, 0, 1);
+            // Venus and Rahu in the 11th: yoga 336, numbered 2336 in its group; yoga 16 stays first whatever the serial number.
+            Assert.Equal(("Yoga 16", 25), (names[0], names.Length));
+            Assert.Contains("Yoga 2336", names);
+        }
+
+        [Fact]
         public void NumerologyNumbersComeFromTheDateOfBirthAndTheName()
         {
             SetClass set = DashaTests.BirthChart();
