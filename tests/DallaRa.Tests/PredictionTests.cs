@@ -95,6 +95,16 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void VarshphalHaddaBalaTakesTheLordOfTheSunsHadda()
+        {
+            VarshPhal varshphal = Varshphal(3);
+            varshphal.CallVarshPhalPanchvargeeyaBala(out float[][] bala);
+            // The Sun at 16.86 Sagittarius is in Venus's hadda (12 to 17); Venus in Capricorn, the 2nd sign on, stands in
+            // relation 2 to it: (4 - 2) * 3.75.
+            Assert.Equal(7.5f, bala[2][1]);
+        }
+
+        [Fact]
         public void VarshphalOfAFixedYearLengthDoesNotWaitForTheSun()
         {
             Varshphal(0);
