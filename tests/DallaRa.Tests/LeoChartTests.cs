@@ -58,6 +58,13 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void AChartNumberThatNoCaseDrawsIsReportedNotLeftNull()
+        {
+            Cast();
+            Assert.ThrowsAny<System.Exception>(() => Show(99));
+        }
+
+        [Fact]
         public void LalKitabAnnualChartMovesEachNatalHouseByTheYearsRow()
         {
             // At 10:30 the Ascendant is in Aquarius with the Moon (natal house 1); Venus in Capricorn is in house 12.
