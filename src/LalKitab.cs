@@ -1024,6 +1024,7 @@ namespace DallaRa
             }
             catch (Exception ex)
             {
+                throw;
             }
 
         }
