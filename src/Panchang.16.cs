@@ -268,8 +268,16 @@ namespace DallaRa
                         curDate.Day = Convert.ToInt32((eventVal % 100));
                         curDate.Year = piday.Year;
                         // workDate is the midnight DateTime of the candidate, so the inclusive
-                        // range comparison is exact to the day.
-                        workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
+                        // range comparison is exact to the day. 29 February in a common year has
+                        // no date, so that year's try stores nothing.
+                        if (curDate.Month == 2 && curDate.Day == 29 && !DateTime.IsLeapYear(curDate.Year))
+                        {
+                            workDate = rangeStart.AddDays(-1);
+                        }
+                        else
+                        {
+                            workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
+                        }
                         if (rangeStart.CompareTo(workDate) <= 0 && rangeEnd.CompareTo(workDate) >= 0)
                         {
                             dateText = curDate.DateToStr();
