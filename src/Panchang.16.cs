@@ -2343,18 +2343,16 @@ namespace DallaRa
                                     windowStart = astro.SunRise(astro.Days(curDate, noon));
                                     windowEnd = astro.SunRise(windowStart + 1.5);
                                 }
-                                // In this case fields 1 to 3 must hold numbers whenever they are
-                                // present: there is no empty-string test, Convert.ToInt32 of an
-                                // empty field throws, and the catch then returns early.
-                                if (rule.Length >= 2)
+                                // Fields 1 to 3 are parsed when non-empty.
+                                if (rule.Length >= 2 && rule[1] != "")
                                 {
                                     overlapDay = Convert.ToInt32(rule[1]);
                                 }
-                                if (rule.Length >= 3)
+                                if (rule.Length >= 3 && rule[2] != "")
                                 {
                                     gapDay = Convert.ToInt32(rule[2]);
                                 }
-                                if (rule.Length >= 4)
+                                if (rule.Length >= 4 && rule[3] != "")
                                 {
                                     dayOffset = Convert.ToInt32(rule[3]);
                                 }
