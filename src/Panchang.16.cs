@@ -4705,6 +4705,11 @@ namespace DallaRa
                                         }
                                     }
                                 }
+                                else
+                                {
+                                    // With no field 0, the window runs from sunrise to the next sunrise.
+                                    windowEnd = astro.SunRise(windowStart + 1.5);
+                                }
                                 // Fields 1 to 3 are parsed when non-empty, on every pass.
                                 if (rule.Length >= 2 && rule[1] != "")
                                 {
