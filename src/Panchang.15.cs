@@ -105,7 +105,14 @@ namespace DallaRa
                                 workDate.Month = Convert.ToInt32(Math.Floor(eventValue / 100.0));
                                 workDate.Day = Convert.ToInt32(eventValue % 100.0);
                                 workDate.Year = yearDate.Year;
-                                calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
+                                if (workDate.Month == 2 && workDate.Day == 29 && !DateTime.IsLeapYear(workDate.Year))
+                                {
+                                    calcDate = fromDate.AddDays(-1);
+                                }
+                                else
+                                {
+                                    calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
+                                }
                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                 {
                                     newRow = awy.NewRow();
