@@ -125,6 +125,24 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void TwentyNinthOfFebruaryFallsInTheLeapYearOfTheRange()
+        {
+            // A fixed-date event (category 1) on 29 February: the year from 1 March 2023 holds 29 February 2024.
+            int count = NewPanchang().PanchangFestivalWise_Jain(Date(1, 3, 2023), 229, 1, 101, "", out Hashtable dates);
+            Assert.Equal((1, "29/02/2024"), (count, dates[0]));
+        }
+
+        [Fact]
+        public void MonthOfATithiIsMinusOneWhenTheRangeLacksIt()
+        {
+            // Tithi 9 of Chaitra (Mah 0) is 17 April 2024 (see above); Moon - Sun is 263.94 deg at sunrise on 1 May 2024
+            // and 276.89 on 2 May: tithis 22 to 24.
+            Panchang panchang = NewPanchang();
+            Assert.Equal(0, panchang.GetMahOnTithi(Date(1, 4, 2024), Date(23, 4, 2024), 9));
+            Assert.Equal(-1, panchang.GetMahOnTithi(Date(1, 5, 2024), Date(2, 5, 2024), 9));
+        }
+
+        [Fact]
         public void LunarDateConvertsToTheGregorianDayAndBack()
         {
             Panchang panchang = NewPanchang();
