@@ -34,7 +34,7 @@ namespace DallaRa.Tests
         }
 
         [Fact]
-        public void LatLongStringIsParsedAndAMalformedOneLeftAsItWas()
+        public void LatLongStringIsParsedAndAMalformedOneRefused()
         {
             LatLongType place = default(LatLongType);
             place.StrToLatLongType("28:36:30N");
@@ -46,8 +46,7 @@ namespace DallaRa.Tests
             Assert.Equal(-74.0, west.StrDeg(), 6);
 
             LatLongType broken = default(LatLongType);
-            broken.StrToLatLongType("ab:cd:efN");
-            Assert.Equal((0, 0, 0), (broken.Deg, broken.Min, broken.Sec));
+            Assert.Throws<System.FormatException>(() => broken.StrToLatLongType("ab:cd:efN"));
         }
     }
 }
