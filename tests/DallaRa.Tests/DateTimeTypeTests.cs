@@ -48,5 +48,17 @@ namespace DallaRa.Tests
             LatLongType broken = default(LatLongType);
             Assert.Throws<System.FormatException>(() => broken.StrToLatLongType("ab:cd:efN"));
         }
+
+        [Fact]
+        public void DateStringsRoundTripAcrossEraAndSeparators()
+        {
+            DtType date = new DtType { Day = 15, Month = 3, Year = -500 };
+            date.StrToDtType(date.DateToStr());
+            Assert.Equal((15, 3, -500), (date.Day, date.Month, date.Year));
+            date.StrToDtType("05-06-2024");
+            Assert.Equal((5, 6, 2024), (date.Day, date.Month, date.Year));
+            date.StrToDtType("07/08/20x4");
+            Assert.Equal((5, 6, 2024), (date.Day, date.Month, date.Year));
+        }
     }
 }
