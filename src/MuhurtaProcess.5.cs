@@ -204,6 +204,10 @@ namespace DallaRa
             // Third quarter (p4 to p6l) paired with the planet in quarter index 1.
             if ((Nak3 == 1 && System.Convert.ToByte(Math.Floor(p5 * 3 / 40)) == UnwantedNakshatra) || (Nak4 == 1 && System.Convert.ToByte(Math.Floor(aal * 3 / 40)) == UnwantedNakshatra))
             {
+                while (MuhurtaArray[apd].MuDayNum > p4 && apd > 0)
+                {
+                    apd--;
+                }
                 while (MuhurtaArray[apd].MuDayNum < p4 && apd < Cntr - 1)
                 {
                     apd++;
@@ -251,6 +255,10 @@ namespace DallaRa
             // Fourth quarter (p6l to p7) paired with the planet in quarter index 0.
             if ((Nak4 == 0 && System.Convert.ToByte(Math.Floor(aal * 3 / 40)) == UnwantedNakshatra) || (Nak5 == 0 && System.Convert.ToByte(Math.Floor(aa * 3 / 40)) == UnwantedNakshatra))
             {
+                while (MuhurtaArray[apd].MuDayNum > p6l && apd > 0)
+                {
+                    apd--;
+                }
                 while (MuhurtaArray[apd].MuDayNum < p6l && apd < Cntr - 1)
                 {
                     apd++;
