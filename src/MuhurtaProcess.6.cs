@@ -399,7 +399,7 @@ namespace DallaRa
 
                                                         counter4 = apd - i1;
                                                     }
-                                                    if (chk != MuhurtaArray[apd].MuDayNum && apd > i1)
+                                                    if (chk < MuhurtaArray[apd].MuDayNum && apd > i1)
                                                     {
                                                         MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
                                                         MuhurtaArray[apd].MuDayNum = chk;
@@ -535,7 +535,7 @@ namespace DallaRa
                                                             apd++;
                                                             counter5 = apd - i1;
                                                         }
-                                                        if (chk != MuhurtaArray[apd].MuDayNum && apd > i1)
+                                                        if (chk < MuhurtaArray[apd].MuDayNum && apd > i1)
                                                         {
                                                             MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
                                                             MuhurtaArray[apd].MuDayNum = chk;
