@@ -194,7 +194,7 @@ namespace DallaRa
                             this.MonDeg = pSwe.CalcDegreePanchang(2, TareekANow1);
 
                             TransitDegEnding = this.MonDeg - this.SunDeg;
-                            if (TransitDegEnding > 180) TransitDegEnding = 360.0D - TransitDegEnding;
+                            if (TransitDegEnding > 180) TransitDegEnding = TransitDegEnding - 360.0D;
                             else if (TransitDegEnding < -180) TransitDegEnding = TransitDegEnding + 360;
                             if (Math.Abs(TransitDegEnding) < 0.0001) break;
                         }
@@ -532,7 +532,7 @@ namespace DallaRa
                             MonDeg = pSwe.CalcDegreePanchang(2, TareekANow1);
 
                             TransitDegEnding = MonDeg - SunDeg;
-                            if (TransitDegEnding > 180) TransitDegEnding = 360.0D - TransitDegEnding;
+                            if (TransitDegEnding > 180) TransitDegEnding = TransitDegEnding - 360.0D;
                             else if (TransitDegEnding < -180) TransitDegEnding = TransitDegEnding + 360;
                             if (Math.Abs(TransitDegEnding) < 0.0001) break;
                         }
