@@ -71,7 +71,7 @@ namespace DallaRa
                         d = d - (D * 365.2564 / 360);
                         SunDeg = L2.CalcDegree(1, d);
                         D = (SunDeg - avn);
-                        if (D > 180) D = 360 - D;
+                        if (D > 180) D = D - 360;
                         else if (D < -180) D = D + 360;
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
@@ -162,7 +162,7 @@ namespace DallaRa
                         d = d - (D * 365.2564 / 360);
                         SunDeg = L2.CalcDegree(1, d);
                         D = SunDeg - avn;
-                        if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
+                        if (D > 180) D = D - 360; else if (D < -180) D = D + 360;
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
@@ -253,7 +253,7 @@ namespace DallaRa
                         d = d - (D * 365.2564 / 360);
                         SunDeg = L2.CalcDegree(1, d);
                         D = SunDeg - avn;
-                        if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
+                        if (D > 180) D = D - 360; else if (D < -180) D = D + 360;
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
