@@ -694,7 +694,7 @@ namespace DallaRa
                         SunDeg = calc.CalcDegreePanchang(1, days);
                         mxDeg = SunDeg - fino;
                         if (mxDeg > 180)
-                            mxDeg = 360 - mxDeg;
+                            mxDeg = mxDeg - 360;
                         else
                             if (mxDeg < -180)
                                 mxDeg = mxDeg + 360;
