@@ -904,7 +904,7 @@ namespace DallaRa
                         dnk = MonDeg - SunDeg;
                         if (dnk > 180)
                         {
-                            dnk = 360 - dnk;
+                            dnk = dnk - 360;
                         }
                         else if (dnk < -180)
                         {
