@@ -584,7 +584,7 @@ namespace DallaRa
                     diff = SunDeg - sign * 30d;
                     if (diff > 180)
                     {
-                        diff = 360d - diff;
+                        diff = diff - 360d;
                     }
                     else if (diff < -180)
                     {
