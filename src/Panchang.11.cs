@@ -134,6 +134,7 @@ namespace DallaRa
 			try {
 				var mydt = new DateTime(piday.Year, piday.Month, piday.Day);
 				var mydt1 = mydt.AddMonths(AddMonths);
+				mydt1 = mydt1.AddDays(-1);
 				TimeSpan ts;
 				ts = mydt1 - mydt;
 				int L_Siddha_Days = ts.Days + 1;
@@ -447,6 +448,7 @@ namespace DallaRa
 			try {
 				var mydt = new DateTime(piday.Year, piday.Month, piday.Day);
 				var mydt1 = mydt.AddMonths(AddMonths);
+				mydt1 = mydt1.AddDays(-1);
 				TimeSpan ts;
 				ts = mydt1 - mydt;
 				int L_Siddha_Days = ts.Days + 1;
@@ -553,6 +555,7 @@ namespace DallaRa
 			try {
 				var mydt = new DateTime(piday.Year, piday.Month, piday.Day);
 				var mydt1 = mydt.AddMonths(AddMonths);
+				mydt1 = mydt1.AddDays(-1);
 				TimeSpan ts;
 				ts = mydt1 - mydt;
 				int L_Siddha_Days = ts.Days + 1;
