@@ -275,7 +275,7 @@ namespace DallaRa
               }
               tmpTrans = atx;
             }
-            else if ((tmpMonAstr - tmpMonTypeTim == 2))
+            else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // Reached when the position at atx is exactly two above the position at atw,
@@ -578,7 +578,7 @@ namespace DallaRa
               }
               tmpTrans = atx;
             }
-            else if ((tmpMonAstr - tmpMonTypeTim == 2))
+            else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // Each weekday's values here are one less than the values it matches, so this tests
@@ -1060,7 +1060,7 @@ namespace DallaRa
               }
               tmpTrans = atx;
             }
-            else if ((tmpMonAstr - tmpMonTypeTim == 2))
+            else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // The listed values are one below each weekday's matching values, so this checks the
