@@ -869,14 +869,19 @@ namespace DallaRa
 								}
 								default:
 									// A qualifying tithi lying wholly inside the window, two
-									// indexes past the start one, becomes the new start and end; a
-									// gap other than 2 drops the window.
+									// indexes past the start one, becomes the new start and end; any
+									// other gap or start tithi drops the window.
 									if (endTithi - tithi == 2)
 									{
 										if (tithi == 0 || tithi == 5 || tithi == 10)
 										{
 											yogaStart = this.CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
 											yogaEnd = this.CalculateTransit(yogaStart, (endTithi + endPaksha * 15) * 12, 3, 1);
+										}
+										else
+										{
+											yogaEnd = 0.0;
+											yogaStart = 0.0;
 										}
 									}
 									else
@@ -1070,6 +1075,11 @@ namespace DallaRa
 										{
 											yogaStart = this.CalculateTransit(yogaStart, (tithi + 1 + paksha * 15) * 12, 3, 1);
 											yogaEnd = this.CalculateTransit(yogaStart, (endTithi + endPaksha * 15) * 12, 3, 1);
+										}
+										else
+										{
+											yogaEnd = 0.0;
+											yogaStart = 0.0;
 										}
 									}
 									else
