@@ -192,5 +192,45 @@ namespace DallaRa.Tests
             Assert.InRange(days[0], 8904.7 - 30, 8904.7);
             Assert.InRange(days[1], 8904.7, 8904.7 + 30);
         }
+
+        [Fact]
+        public void SiddhiNakshatraReportOfAMonthEndsOnItsLastDay()
+        {
+            // Tuesday 1 February 2028: the Moon is in Uttara Bhadrapada (346.67) until 02:13 UT, a day after January.
+            SetClass set = AstronomyTests.Chart("01/01/2028");
+            new Panchang().CallSiddhiNakshatraYogaReport(set.DOB, 1, out Hashtable days, out _, out _, out _, out _);
+            Assert.Equal(new[] { 1 }, days.Values.Cast<DtType>().Select(d => d.Month).Distinct());
+        }
+
+        [Fact]
+        public void AmritYogaReportsSeeATithiSkippedAcrossThePakshaBoundary()
+        {
+            // Saturday 22 June 2024: Purnima at sunrise ends at 01:08 UT (06:38 here), Krishna 1 at 23:45 UT, before the
+            // next sunrise.
+            SetClass set = AstronomyTests.Chart("01/06/2024");
+            new Panchang().CallAmritYogaReport(set.DOB, 1, out Hashtable days, out Hashtable start, out _, out _, out _);
+            DtType day = AstronomyTests.Chart("22/06/2024").DOB;
+            new Panchang().CallAmritYogaReport_FP(day, day, out Hashtable days1, out Hashtable start1, out _, out _, out _);
+            Assert.Equal(6 + 38 / 60.0, (double)start[days.Keys.Cast<int>().Single(k => ((DtType)days[k]).Day == 22 && start.Contains(k))], 1);
+            Assert.Equal(6 + 38 / 60.0, (double)start1.Values.Cast<object>().Single(), 1);
+        }
+
+        [Fact]
+        public void TripushkarYogaNeedsABhadraTithiInItsWindow()
+        {
+            // Tuesday 29 March 2033, Moon in Purva Bhadrapada from 00:55 UT: Krishna 13 to Amavasya, no Bhadra tithi, run then.
+            DtType day = AstronomyTests.Chart("29/03/2033").DOB;
+            new Panchang().CallTripushkarYogaReport_FP(day, day, out Hashtable days, out _, out _, out _, out _);
+            Assert.Empty(days);
+        }
+
+        [Fact]
+        public void EphemerisOfTheAyanamsaAloneListsItsTenDays()
+        {
+            SetClass set = AstronomyTests.Chart("01/01/2024");
+            new Panchang().CallEphemeriesOthers(set.DOB, 14, out _, out _, out byte[] dates, out _, out _, out _, out _, out _, out byte[] weekdays);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, dates.Take(10));
+            Assert.Equal((byte)3, weekdays[9]);
+        }
     }
 }
