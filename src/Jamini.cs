@@ -279,7 +279,7 @@ namespace DallaRa
                         else
                         {
                             wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaMiddle[j + 1], 360D);
-                            k = (byte)(Astronomy.abb(j, 12.0D) + 1);
+                            k = (byte)(Astronomy.abb(j + 1, 12.0D));
 
                             if (k < 12)
                             {
@@ -522,7 +522,7 @@ namespace DallaRa
                 }
                 dinPart = dinDeg / 8.0D;
                 dwk = (short)(Astronomy.abb(day +
-                       (GlobalFunction.ActiveSet.dZone / 360.0D) - 1, 7));
+                       (GlobalFunction.ActiveSet.dZone / 360.0D) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
                 {
@@ -746,7 +746,7 @@ namespace DallaRa
                 }
                 dinPart = dinDeg / 8.0D;
                 dwk = (short)(Astronomy.abb(day +
-                       (GlobalFunction.ActiveSet.dZone / 360.0D) - 1, 7));
+                       (GlobalFunction.ActiveSet.dZone / 360.0D) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
                 {

@@ -275,7 +275,7 @@ namespace DallaRa
               }
               tmpTrans = atx;
             }
-            else if ((tmpMonAstr - tmpMonTypeTim == 2))
+            else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // Reached when the position at atx is exactly two above the position at atw,
@@ -340,6 +340,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
       // Returns the next free key. Entries use keys 2 up to the result minus 1, so 2 means nothing
       // was recorded and the entry count is the result minus 2.
@@ -577,7 +578,7 @@ namespace DallaRa
               }
               tmpTrans = atx;
             }
-            else if ((tmpMonAstr - tmpMonTypeTim == 2))
+            else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // Each weekday's values here are one less than the values it matches, so this tests
@@ -632,6 +633,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
       // Next free key; the number of entries is this value minus 2.
       return tmpC;
@@ -829,6 +831,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
       // Next free key; 2 means no entries were added.
       return tmpC;
@@ -1057,7 +1060,7 @@ namespace DallaRa
               }
               tmpTrans = atx;
             }
-            else if ((tmpMonAstr - tmpMonTypeTim == 2))
+            else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // The listed values are one below each weekday's matching values, so this checks the
@@ -1110,6 +1113,7 @@ namespace DallaRa
       }
       catch (Exception ex)
       {
+        throw;
       }
 
       // Next free key; entries occupy keys 2 through this value minus 1.

@@ -268,8 +268,16 @@ namespace DallaRa
                         curDate.Day = Convert.ToInt32((eventVal % 100));
                         curDate.Year = piday.Year;
                         // workDate is the midnight DateTime of the candidate, so the inclusive
-                        // range comparison is exact to the day.
-                        workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
+                        // range comparison is exact to the day. 29 February in a common year has
+                        // no date, so that year's try stores nothing.
+                        if (curDate.Month == 2 && curDate.Day == 29 && !DateTime.IsLeapYear(curDate.Year))
+                        {
+                            workDate = rangeStart.AddDays(-1);
+                        }
+                        else
+                        {
+                            workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
+                        }
                         if (rangeStart.CompareTo(workDate) <= 0 && rangeEnd.CompareTo(workDate) >= 0)
                         {
                             dateText = curDate.DateToStr();
@@ -2156,6 +2164,10 @@ namespace DallaRa
                             }
                             else
                             {
+                                if (eventTable.Rows[0]["Place"].ToString() != "")
+                                {
+                                    RestoreLocation();
+                                }
                                 return count;
                             }
                             curDate.NumToDateType(tithiStart);
@@ -2331,18 +2343,16 @@ namespace DallaRa
                                     windowStart = astro.SunRise(astro.Days(curDate, noon));
                                     windowEnd = astro.SunRise(windowStart + 1.5);
                                 }
-                                // In this case fields 1 to 3 must hold numbers whenever they are
-                                // present: there is no empty-string test, Convert.ToInt32 of an
-                                // empty field throws, and the catch then returns early.
-                                if (rule.Length >= 2)
+                                // Fields 1 to 3 are parsed when non-empty.
+                                if (rule.Length >= 2 && rule[1] != "")
                                 {
                                     overlapDay = Convert.ToInt32(rule[1]);
                                 }
-                                if (rule.Length >= 3)
+                                if (rule.Length >= 3 && rule[2] != "")
                                 {
                                     gapDay = Convert.ToInt32(rule[2]);
                                 }
-                                if (rule.Length >= 4)
+                                if (rule.Length >= 4 && rule[3] != "")
                                 {
                                     dayOffset = Convert.ToInt32(rule[3]);
                                 }
@@ -3133,6 +3143,10 @@ namespace DallaRa
                                 }
                                 else
                                 {
+                                    if (eventTable.Rows[0]["Place"].ToString() != "")
+                                    {
+                                        RestoreLocation();
+                                    }
                                     return count;
                                 }
                                 curDate.NumToDateType(tithiStart);
@@ -3156,6 +3170,10 @@ namespace DallaRa
                                 }
                                 else
                                 {
+                                    if (eventTable.Rows[0]["Place"].ToString() != "")
+                                    {
+                                        RestoreLocation();
+                                    }
                                     return count;
                                 }
                                 // The walk decides only which civil day holds the tithi; no rule
@@ -3708,7 +3726,7 @@ namespace DallaRa
                             string specialRule = eventTable.Rows[0]["SpecialRule"].ToString();
                             rule = specialRule.Split(',');
                         }
-                        // MasikFestivalFlag is read, but this case always produces exactly one
+                        // MasikFestivalFlag is read, but this case produces at most one
                         // date.
                         if ((Convert.ToInt32(eventTable.Rows[0]["MasikFestivalFlag"]) == 1))
                         {
@@ -3936,11 +3954,14 @@ namespace DallaRa
                         curDate.Day = workDate.Day;
                         curDate.Month = workDate.Month;
                         curDate.Year = workDate.Year;
-                        // This branch stores its date without comparing it with rangeStart and
+                        // This branch stores its date only when it lies between rangeStart and
                         // rangeEnd.
-                        dateText = curDate.DateToStr();
-                        strDate.Add(count, dateText);
-                        count += 1;
+                        if (rangeStart.CompareTo(workDate) <= 0 && rangeEnd.CompareTo(workDate) >= 0)
+                        {
+                            dateText = curDate.DateToStr();
+                            strDate.Add(count, dateText);
+                            count += 1;
+                        }
                         // ayi follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
@@ -4683,6 +4704,11 @@ namespace DallaRa
                                             windowEnd = nextSunSet + Convert.ToDouble(ruleParts[0]) * nextNightPart;
                                         }
                                     }
+                                }
+                                else
+                                {
+                                    // With no field 0, the window runs from sunrise to the next sunrise.
+                                    windowEnd = astro.SunRise(windowStart + 1.5);
                                 }
                                 // Fields 1 to 3 are parsed when non-empty, on every pass.
                                 if (rule.Length >= 2 && rule[1] != "")

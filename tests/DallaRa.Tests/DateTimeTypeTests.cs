@@ -34,7 +34,7 @@ namespace DallaRa.Tests
         }
 
         [Fact]
-        public void LatLongStringIsParsedAndAMalformedOneLeftAsItWas()
+        public void LatLongStringIsParsedAndAMalformedOneRefused()
         {
             LatLongType place = default(LatLongType);
             place.StrToLatLongType("28:36:30N");
@@ -46,8 +46,19 @@ namespace DallaRa.Tests
             Assert.Equal(-74.0, west.StrDeg(), 6);
 
             LatLongType broken = default(LatLongType);
-            broken.StrToLatLongType("ab:cd:efN");
-            Assert.Equal((0, 0, 0), (broken.Deg, broken.Min, broken.Sec));
+            Assert.Throws<System.FormatException>(() => broken.StrToLatLongType("ab:cd:efN"));
+        }
+
+        [Fact]
+        public void DateStringsRoundTripAcrossEraAndSeparators()
+        {
+            DtType date = new DtType { Day = 15, Month = 3, Year = -500 };
+            date.StrToDtType(date.DateToStr());
+            Assert.Equal((15, 3, -500), (date.Day, date.Month, date.Year));
+            date.StrToDtType("05-06-2024");
+            Assert.Equal((5, 6, 2024), (date.Day, date.Month, date.Year));
+            date.StrToDtType("07/08/20x4");
+            Assert.Equal((5, 6, 2024), (date.Day, date.Month, date.Year));
         }
     }
 }

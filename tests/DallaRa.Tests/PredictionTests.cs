@@ -30,6 +30,17 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void VenusWithRahuFormsYoga336AndASerialNumberListsEveryYoga()
+        {
+            DashaTests.BirthChart();
+            Yogas yogas = new Yogas();
+            yogas.CallYogaCalc(out string[] names, 0, 1);
+            // Venus and Rahu in the 11th: yoga 336, numbered 2336 in its group; yoga 16 stays first whatever the serial number.
+            Assert.Equal(("Yoga 16", 25), (names[0], names.Length));
+            Assert.Contains("Yoga 2336", names);
+        }
+
+        [Fact]
         public void NumerologyNumbersComeFromTheDateOfBirthAndTheName()
         {
             SetClass set = DashaTests.BirthChart();
@@ -81,6 +92,16 @@ namespace DallaRa.Tests
             Assert.Equal((6, 8), (year.Rasi[10], year.Rasi[0]));
             varshphal.CallVPReading(0, 0);
             Assert.Equal("Varshphal: Muntha in house 11, nature 0, sex 0", GlobalFunction.gPredictionText);
+        }
+
+        [Fact]
+        public void VarshphalHaddaBalaTakesTheLordOfTheSunsHadda()
+        {
+            VarshPhal varshphal = Varshphal(3);
+            varshphal.CallVarshPhalPanchvargeeyaBala(out float[][] bala);
+            // The Sun at 16.86 Sagittarius is in Venus's hadda (12 to 17); Venus in Capricorn, the 2nd sign on, stands in
+            // relation 2 to it: (4 - 2) * 3.75.
+            Assert.Equal(7.5f, bala[2][1]);
         }
 
         [Fact]
