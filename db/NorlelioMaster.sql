@@ -22,14 +22,14 @@ insert into TransitHeader (StartYear, EndYear) values (2000, 2035);
 -- Computed: the transit master records of type 1 over that span, as AccessingBinaryFile makes them: each the
 -- state of the Sun's and the Moon's rasi-nakshatra segment, karan, yoga, lunar month, eclipse and samsarpa
 -- ("sun, moon, karan, yoga, month, eclipse, samsarpa") up to the day number Date at which it ends.
--- Read by Panchang.26 (and MuhurtaProcess.6).
+-- Read by Panchang.YearlyFestivals (and MuhurtaProcess.TransitPeriods).
 create table TransitMasterRec1_2000 (Sno integer, Date real, Value text);
 
 -- Planet masses (in Earth masses) for Astrology.CallForceCalc; with SelectFlag 0 it keeps its own.
 create table MassOfPlanets (SelectFlag integer, Sun real, Mon real, Mar real, Mer real, Jup real, Ven real, Sat real);
 insert into MassOfPlanets values (0, 332950, 0.0123, 0.11, 0.06, 317.8, 0.82, 95.2);
 
--- Festival and event definitions (Panchang.15, .16, .22, .24, .25, .27, PanchangM). EventCategory picks the rule:
+-- Festival and event definitions (Panchang.FestivalSearch, .JainFestivals, .SolarLunarMonths, .FestivalWise, .LunarToGregorian, .MuslimMonths, PanchangM). EventCategory picks the rule:
 -- 1 a fixed date, EventVal month * 100 + day; 2 a tithi, EventVal lunar month (1 Chaitra) * 100 + tithi (1 to 30),
 -- on the day whose sunrise the tithi holds; 5 a weekday, EventVal month * 100 + day from which the first tithi
 -- SpecialRule field 1 is found, the event falling on weekday field 2 (0 Sunday) of that week; 6 the Sun's entry
