@@ -1,11 +1,11 @@
 /*
- * Four report methods share one walk: for each day they take a weekday index avc and the position,
+ * Four report methods share one walk: for each day they take a weekday index weekdayIndex and the position,
  * 0 to 14, of the 12-degree band that MonDeg minus SunDeg falls in, and test the pair against a
- * table of allowed values that differs per method. A match is looked for first at atw, then at
- * atx, and finally for a band lying wholly between the two; CalculateTransit supplies the crossing
+ * table of allowed values that differs per method. A match is looked for first at searchDay, then at
+ * nextSunRiseDay, and finally for a band lying wholly between the two; CalculateTransit supplies the crossing
  * points. Start and end times are turned into hours and written into five parallel Hashtables
  * under one shared, rising integer key, and the next free key is returned. Every method overwrites
- * the fields atw, atx, avc, SunDeg and MonDeg and sets static values in GlobalFunction before the
+ * the fields searchDay, nextSunRiseDay, weekdayIndex, SunDeg and MonDeg and sets static values in GlobalFunction before the
  * walk begins.
  */
 using System;
@@ -21,8 +21,8 @@ namespace DallaRa
     /// </summary>
     public int CallAmritYogaReport(DtType piday, int AddMonths, out Hashtable pDayArr, out Hashtable pYStart, out Hashtable pYEnding, out Hashtable pYStartDay, out Hashtable pYEndingDay)
     {
-      // Allowed pairs here are avc 0 or 1 with band 4, 9 or 14; avc 2 with 1, 6, 11; avc 3 or 6
-      // with 0, 5, 10; avc 4 with 2, 7, 12; and avc 5 with 3, 8, 13. Each weekday therefore
+      // Allowed pairs here are weekdayIndex 0 or 1 with band 4, 9 or 14; weekdayIndex 2 with 1, 6, 11; weekdayIndex 3 or 6
+      // with 0, 5, 10; weekdayIndex 4 with 2, 7, 12; and weekdayIndex 5 with 3, 8, 13. Each weekday therefore
       // accepts one remainder of the band position modulo 5.
       System.DateTime ToDt;
       System.DateTime FromDt;
@@ -49,7 +49,7 @@ namespace DallaRa
       double tmpM = default( double );
       double tmpTrans = default( double );
       // tmpSunStatus and tmpTrans hold the start and end of the day's window on the same scale as
-      // atw. Zero means none was found, and both are reset at the top of every day.
+      // searchDay. Zero means none was found, and both are reset at the top of every day.
       double tmpSunStatus = default( double );
       try
       {
@@ -75,21 +75,21 @@ namespace DallaRa
         jtm.Second = 0;
         for (Days = 0; Days < NoOfDays; Days++)
         {
-          // curjd is the day number of piday at noon. SunRise turns it into atw, which is also
+          // curjd is the day number of piday at noon. SunRise turns it into searchDay, which is also
           // copied into nums, the point that all of the day's offsets are measured from.
           curjd = ppp.Days(piday, jtm);
-          atw = ppp.SunRise(curjd);
-          nums = atw;
-          // The weekday index is atw shifted by dZone / 360 and by -1, reduced modulo 7, and
-          // truncated by the cast to short. A result of 1.3 gives avc 1.
-          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
-          // atx is SunRise evaluated 1.5 after atw. It is the latest point a window found from
+          searchDay = ppp.SunRise(curjd);
+          nums = searchDay;
+          // The weekday index is searchDay shifted by dZone / 360 and by -1, reduced modulo 7, and
+          // truncated by the cast to short. A result of 1.3 gives weekdayIndex 1.
+          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          // nextSunRiseDay is SunRise evaluated 1.5 after searchDay. It is the latest point a window found from
           // sunrise may reach, and it is where the fallback test reads the angles.
-          atx = ppp.SunRise(atw + 1.5);
-          // SunDeg and MonDeg are read at atw here and are overwritten with values at atx if the
+          nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
+          // SunDeg and MonDeg are read at searchDay here and are overwritten with values at nextSunRiseDay if the
           // fallback branch runs.
-          SunDeg = ppp.CalcDegreePanchang(1, atw);
-          MonDeg = ppp.CalcDegreePanchang(2, atw);
+          SunDeg = ppp.CalcDegreePanchang(1, searchDay);
+          MonDeg = ppp.CalcDegreePanchang(2, searchDay);
 
           tmpTrans = 0;
           tmpSunStatus = 0;
@@ -100,96 +100,96 @@ namespace DallaRa
           tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
-          // First test: the band in force at atw already matches, so the window opens at nums. The
+          // First test: the band in force at searchDay already matches, so the window opens at nums. The
           // target (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12 is the upper edge of the current
           // band; in the example above it is (1 + 1 + 15) * 12 = 204 degrees.
-          if (avc == 0 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14))
+          if (weekdayIndex == 0 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            // If the band ends after atx, the window is cut at atx, so a window that opens at
-            // sunrise never ends later than atx.
-            if (tmpM > atx)
+            // If the band ends after nextSunRiseDay, the window is cut at nextSunRiseDay, so a window that opens at
+            // sunrise never ends later than nextSunRiseDay.
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if ((avc == 1 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14)))
+          else if ((weekdayIndex == 1 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14)))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if ((avc == 2 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)))
+          else if ((weekdayIndex == 2 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if ((avc == 3 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)))
+          else if ((weekdayIndex == 3 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if ((avc == 4 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)))
+          else if ((weekdayIndex == 4 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if ((avc == 5 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)))
+          else if ((weekdayIndex == 5 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if ((avc == 6 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)))
+          else if ((weekdayIndex == 6 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
@@ -198,19 +198,19 @@ namespace DallaRa
           }
           else
           {
-            // No match at atw, so the angles are recomputed at atx to see whether a matching band
+            // No match at searchDay, so the angles are recomputed at nextSunRiseDay to see whether a matching band
             // has begun by then.
-            SunDeg = ppp.CalcDegreePanchang(1, atx);
-            MonDeg = ppp.CalcDegreePanchang(2, atx);
-            // Same split into half and 0 to 14 position as above, but taken at atx.
+            SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
+            MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
+            // Same split into half and 0 to 14 position as above, but taken at nextSunRiseDay.
             tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
-            // The band in force at atx matches, so the window runs from where that band begins to
-            // atx. The target (tmpMonAstr + tmpY * 15) * 12 has no +1 and is the band's lower
+            // The band in force at nextSunRiseDay matches, so the window runs from where that band begins to
+            // nextSunRiseDay. The target (tmpMonAstr + tmpY * 15) * 12 has no +1 and is the band's lower
             // edge; band 19 gives (4 + 15) * 12 = 228 degrees.
-            if (avc == 0 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14))
+            if (weekdayIndex == 0 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               // tmpSunStatus is still 0 from the reset at the top of the day, so this keeps the
@@ -219,74 +219,74 @@ namespace DallaRa
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if ((avc == 1 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14)))
+            else if ((weekdayIndex == 1 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14)))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if ((avc == 2 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11)))
+            else if ((weekdayIndex == 2 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11)))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if ((avc == 3 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10)))
+            else if ((weekdayIndex == 3 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10)))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if ((avc == 4 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12)))
+            else if ((weekdayIndex == 4 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12)))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if ((avc == 5 && (tmpMonAstr == 3 || tmpMonAstr == 8 || tmpMonAstr == 13)))
+            else if ((weekdayIndex == 5 && (tmpMonAstr == 3 || tmpMonAstr == 8 || tmpMonAstr == 13)))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if ((avc == 6 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10)))
+            else if ((weekdayIndex == 6 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10)))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
-              // Reached when the position at atx is exactly two above the position at atw,
+              // Reached when the position at nextSunRiseDay is exactly two above the position at searchDay,
               // comparing the 0 to 14 positions only, so one band lies fully between them. Each
               // weekday's values here are one less than its matching values, so this tests whether
-              // the in-between band matches. For example, avc 0 with position 3 at atw and 5 at
-              // atx tests band 4.
-              if ((avc == 0 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)) || (avc == 1 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)) || (avc == 2 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (avc == 3 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (avc == 4 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (avc == 5 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)) || (avc == 6 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)))
+              // the in-between band matches. For example, weekdayIndex 0 with position 3 at searchDay and 5 at
+              // nextSunRiseDay tests band 4.
+              if ((weekdayIndex == 0 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)) || (weekdayIndex == 1 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)) || (weekdayIndex == 2 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (weekdayIndex == 3 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (weekdayIndex == 4 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (weekdayIndex == 5 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)) || (weekdayIndex == 6 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)))
               {
-                // The window starts where the first band ends and ends where the band at atx
-                // begins, searching from that start. Neither end is capped at atx.
+                // The window starts where the first band ends and ends where the band at nextSunRiseDay
+                // begins, searching from that start. Neither end is capped at nextSunRiseDay.
                 tmpSunStatus = CalculateTransit(nums, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
                 tmpTrans = CalculateTransit(tmpSunStatus, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               }
@@ -317,7 +317,7 @@ namespace DallaRa
             // by rCountryLat. An offset of 0.25 gives 6 plus rCountryLat.
             tmpSunStatus = (tmpSunStatus - nums) * 24 + rCountryLat;
             pYStartLocal.Add(tmpC, tmpSunStatus);
-            pYStartDayLocal.Add(tmpC, avc);
+            pYStartDayLocal.Add(tmpC, weekdayIndex);
             // Incrementing after every Add keeps keys unique; Hashtable.Add throws on a repeated
             // key.
             tmpC++;
@@ -327,15 +327,15 @@ namespace DallaRa
             pDayArrLocal.Add(tmpC, piday);
             tmpTrans = (tmpTrans - nums) * 24 + rCountryLat;
             pYEndingLocal.Add(tmpC, tmpTrans);
-            pYEndingDayLocal.Add(tmpC, avc);
+            pYEndingDayLocal.Add(tmpC, weekdayIndex);
             tmpC++;
           }
 
           // piday moves one date forward; it is the value stored in pDayArr for the next day's
           // entries.
           piday = ppp.AddDaystoDate(piday, 1);
-          atw = atx;
-          avc = ( short ) ((avc + 1) % 7);
+          searchDay = nextSunRiseDay;
+          weekdayIndex = ( short ) ((weekdayIndex + 1) % 7);
         }
       }
       catch (Exception ex)
@@ -347,9 +347,9 @@ namespace DallaRa
       return tmpC;
     }
     /// <summary>
-    /// Uses the same walk and window logic as CallAmritYogaReport with a different table: avc 0 or
-    /// 2 with bands 2, 7, 12; avc 1 or 5 with 0, 5, 10; avc 3 with 1, 6, 11; avc 4 with 4, 9, 14;
-    /// and avc 6 with 3, 8, 13. Like that method, the range ends one day before the date AddMonths
+    /// Uses the same walk and window logic as CallAmritYogaReport with a different table: weekdayIndex 0 or
+    /// 2 with bands 2, 7, 12; weekdayIndex 1 or 5 with 0, 5, 10; weekdayIndex 3 with 1, 6, 11; weekdayIndex 4 with 4, 9, 14;
+    /// and weekdayIndex 6 with 3, 8, 13. Like that method, the range ends one day before the date AddMonths
     /// reaches.
     /// </summary>
     public int CallSiddhiYogaReport(DtType piday, int AddMonths, out Hashtable pDayArr, out Hashtable pYStart, out Hashtable pYEnding, out Hashtable pYStartDay, out Hashtable pYEndingDay)
@@ -395,14 +395,14 @@ namespace DallaRa
         for (Days = 0; Days < NoOfDays; Days++)
         {
           curjd = ppp.Days(piday, jtm);
-          atw = ppp.SunRise(curjd);
-          nums = atw;
-          // avc is the whole part of the atw-based value reduced modulo 7, so it is 0 to 6 for
+          searchDay = ppp.SunRise(curjd);
+          nums = searchDay;
+          // weekdayIndex is the whole part of the searchDay-based value reduced modulo 7, so it is 0 to 6 for
           // each day.
-          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
-          atx = ppp.SunRise(atw + 1.5);
-          SunDeg = ppp.CalcDegreePanchang(1, atw);
-          MonDeg = ppp.CalcDegreePanchang(2, atw);
+          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
+          SunDeg = ppp.CalcDegreePanchang(1, searchDay);
+          MonDeg = ppp.CalcDegreePanchang(2, searchDay);
 
           tmpTrans = 0;
           tmpSunStatus = 0;
@@ -411,93 +411,93 @@ namespace DallaRa
           tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
-          // Matching band at atw: the window opens at nums and closes at the band's upper edge or
-          // at atx, whichever comes first.
-          if (avc == 0 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12))
+          // Matching band at searchDay: the window opens at nums and closes at the band's upper edge or
+          // at nextSunRiseDay, whichever comes first.
+          if (weekdayIndex == 0 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 1 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
+          else if (weekdayIndex == 1 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 2 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12))
+          else if (weekdayIndex == 2 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 3 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11))
+          else if (weekdayIndex == 3 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 4 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14))
+          else if (weekdayIndex == 4 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 5 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
+          else if (weekdayIndex == 5 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 6 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13))
+          else if (weekdayIndex == 6 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
@@ -506,88 +506,88 @@ namespace DallaRa
           }
           else
           {
-            // Angles are re-read at atx only when the band at atw did not match.
-            SunDeg = ppp.CalcDegreePanchang(1, atx);
-            MonDeg = ppp.CalcDegreePanchang(2, atx);
+            // Angles are re-read at nextSunRiseDay only when the band at searchDay did not match.
+            SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
+            MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
             tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
-            // Matching band at atx: start at that band's lower edge if the crossing is positive,
-            // and end at atx.
-            if (avc == 0 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12))
+            // Matching band at nextSunRiseDay: start at that band's lower edge if the crossing is positive,
+            // and end at nextSunRiseDay.
+            if (weekdayIndex == 0 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 1 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
+            else if (weekdayIndex == 1 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 2 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12))
+            else if (weekdayIndex == 2 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 3 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11))
+            else if (weekdayIndex == 3 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 4 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14))
+            else if (weekdayIndex == 4 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 5 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
+            else if (weekdayIndex == 5 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 6 && (tmpMonAstr == 3 || tmpMonAstr == 8 || tmpMonAstr == 13))
+            else if (weekdayIndex == 6 && (tmpMonAstr == 3 || tmpMonAstr == 8 || tmpMonAstr == 13))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // Each weekday's values here are one less than the values it matches, so this tests
-              // the band lying wholly between atw and atx. For example, avc 3 with position 0 at
-              // atw and 2 at atx tests band 1.
-              if ((avc == 0 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (avc == 1 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (avc == 2 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (avc == 3 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (avc == 4 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)) || (avc == 5 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (avc == 6 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)))
+              // the band lying wholly between searchDay and nextSunRiseDay. For example, weekdayIndex 3 with position 0 at
+              // searchDay and 2 at nextSunRiseDay tests band 1.
+              if ((weekdayIndex == 0 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (weekdayIndex == 1 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (weekdayIndex == 2 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (weekdayIndex == 3 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (weekdayIndex == 4 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)) || (weekdayIndex == 5 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (weekdayIndex == 6 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)))
               {
                 // The start is the first band's upper edge; the end is the lower edge of the band
-                // at atx, searched from that start.
+                // at nextSunRiseDay, searched from that start.
                 tmpSunStatus = CalculateTransit(nums, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
                 tmpTrans = CalculateTransit(tmpSunStatus, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               }
@@ -614,7 +614,7 @@ namespace DallaRa
             // Offset from nums times 24 gives hours, then rCountryLat is added.
             tmpSunStatus = (tmpSunStatus - nums) * 24 + rCountryLat;
             pYStartLocal.Add(tmpC, tmpSunStatus);
-            pYStartDayLocal.Add(tmpC, avc);
+            pYStartDayLocal.Add(tmpC, weekdayIndex);
             tmpC++;
           }
           if (tmpTrans > 0)
@@ -622,13 +622,13 @@ namespace DallaRa
             pDayArrLocal.Add(tmpC, piday);
             tmpTrans = (tmpTrans - nums) * 24 + rCountryLat;
             pYEndingLocal.Add(tmpC, tmpTrans);
-            pYEndingDayLocal.Add(tmpC, avc);
+            pYEndingDayLocal.Add(tmpC, weekdayIndex);
             tmpC++;
           }
 
           piday = ppp.AddDaystoDate(piday, 1);
-          atw = atx;
-          avc = ( short ) ((avc + 1) % 7);
+          searchDay = nextSunRiseDay;
+          weekdayIndex = ( short ) ((weekdayIndex + 1) % 7);
         }
       }
       catch (Exception ex)
@@ -639,7 +639,7 @@ namespace DallaRa
       return tmpC;
     }
     /// <summary>
-    /// Only days with avc 2 or 6 are examined, and both accept bands 3, 8 and 13; other days record
+    /// Only days with weekdayIndex 2 or 6 are examined, and both accept bands 3, 8 and 13; other days record
     /// nothing and skip all the angle work. Unlike the first two methods, the range is not
     /// shortened by a day, so it includes the date AddMonths reaches.
     /// </summary>
@@ -683,21 +683,21 @@ namespace DallaRa
         for (Days = 0; Days < NoOfDays; Days++)
         {
           curjd = ppp.Days(piday, jtm);
-          atw = ppp.SunRise(curjd);
-          nums = atw;
-          // avc decides below whether the day is examined at all.
-          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          searchDay = ppp.SunRise(curjd);
+          nums = searchDay;
+          // weekdayIndex decides below whether the day is examined at all.
+          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
 
-          // For avc values other than 2 and 6 there is no matching case, so atx, SunDeg and MonDeg
+          // For weekdayIndex values other than 2 and 6 there is no matching case, so nextSunRiseDay, SunDeg and MonDeg
           // are not recomputed on those days and no entries are added.
-          switch (avc)
+          switch (weekdayIndex)
           {
             case 6:
             case 2:
               {
-                atx = ppp.SunRise(atw + 1.5);
-                SunDeg = ppp.CalcDegreePanchang(1, atw);
-                MonDeg = ppp.CalcDegreePanchang(2, atw);
+                nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
+                SunDeg = ppp.CalcDegreePanchang(1, searchDay);
+                MonDeg = ppp.CalcDegreePanchang(2, searchDay);
 
                 tmpTrans = 0;
                 tmpSunStatus = 0;
@@ -708,17 +708,17 @@ namespace DallaRa
                 tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
                 switch (tmpMonTypeTim)
                 {
-                  // The band at atw matches: the window runs from nums to the band's upper edge,
-                  // capped at atx.
+                  // The band at searchDay matches: the window runs from nums to the band's upper edge,
+                  // capped at nextSunRiseDay.
                   case 3:
                   case 8:
                   case 13:
                     {
                       tmpSunStatus = nums;
                       tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-                      if (tmpM > atx)
+                      if (tmpM > nextSunRiseDay)
                       {
-                        tmpTrans = atx;
+                        tmpTrans = nextSunRiseDay;
                       }
                       else
                       {
@@ -730,17 +730,17 @@ namespace DallaRa
 
                   default:
                     {
-                      // No match at atw; the angles are re-read at atx.
-                      SunDeg = ppp.CalcDegreePanchang(1, atx);
-                      MonDeg = ppp.CalcDegreePanchang(2, atx);
+                      // No match at searchDay; the angles are re-read at nextSunRiseDay.
+                      SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
+                      MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
                       tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
                       tmpY = ( short ) (tmpMonAstr / 15);
                       tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
                       switch (tmpMonAstr)
                       {
-                        // The band at atx matches: the start is its lower edge when that crossing
-                        // is positive, and the end is atx.
+                        // The band at nextSunRiseDay matches: the start is its lower edge when that crossing
+                        // is positive, and the end is nextSunRiseDay.
                         case 3:
                         case 8:
                         case 13:
@@ -750,26 +750,26 @@ namespace DallaRa
                             {
                               tmpSunStatus = tmpM;
                             }
-                            tmpTrans = atx;
+                            tmpTrans = nextSunRiseDay;
                             break;
                           }
 
                         default:
                           {
-                            // Only the case where exactly one band lies between atw and atx is
+                            // Only the case where exactly one band lies between searchDay and nextSunRiseDay is
                             // handled further; any other gap records nothing.
                             if ((tmpMonAstr - tmpMonTypeTim == 2))
                             {
                               switch (tmpMonTypeTim)
                               {
-                                // Positions 2, 7 and 12 at atw mean the in-between band is 3, 8 or
+                                // Positions 2, 7 and 12 at searchDay mean the in-between band is 3, 8 or
                                 // 13, one of the matching ones.
                                 case 2:
                                 case 7:
                                 case 12:
                                   {
                                     // The window runs from the first band's upper edge to the
-                                    // lower edge of the band at atx.
+                                    // lower edge of the band at nextSunRiseDay.
                                     tmpSunStatus = CalculateTransit(nums, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
                                     tmpTrans = CalculateTransit(tmpSunStatus, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
                                     break;
@@ -798,7 +798,7 @@ namespace DallaRa
                 }
 
                 // This block is inside the case, so Digits and the table writes run only on days
-                // with avc 2 or 6.
+                // with weekdayIndex 2 or 6.
                 rCountryLat = ToLocalHours(ref nums);
                 if (tmpSunStatus > 0)
                 {
@@ -807,7 +807,7 @@ namespace DallaRa
                   // Days after nums times 24 give hours, plus rCountryLat.
                   tmpSunStatus = (tmpSunStatus - nums) * 24 + rCountryLat;
                   pYStartLocal.Add(tmpC, tmpSunStatus);
-                  pYStartDayLocal.Add(tmpC, avc);
+                  pYStartDayLocal.Add(tmpC, weekdayIndex);
                   tmpC++;
                 }
                 if (tmpTrans > 0)
@@ -815,7 +815,7 @@ namespace DallaRa
                   pDayArrLocal.Add(tmpC, piday);
                   tmpTrans = (tmpTrans - nums) * 24 + rCountryLat;
                   pYEndingLocal.Add(tmpC, tmpTrans);
-                  pYEndingDayLocal.Add(tmpC, avc);
+                  pYEndingDayLocal.Add(tmpC, weekdayIndex);
                   tmpC++;
                 }
 
@@ -825,8 +825,8 @@ namespace DallaRa
 
           // piday advances on every day, examined or not.
           piday = ppp.AddDaystoDate(piday, 1);
-          atw = atx;
-          avc = ( short ) ((avc + 1) % 7);
+          searchDay = nextSunRiseDay;
+          weekdayIndex = ( short ) ((weekdayIndex + 1) % 7);
         }
       }
       catch (Exception ex)
@@ -837,8 +837,8 @@ namespace DallaRa
       return tmpC;
     }
     /// <summary>
-    /// Uses the same walk and window logic as CallAmritYogaReport with this table: avc 0 or 2 with
-    /// bands 0, 5, 10; avc 1 or 5 with 1, 6, 11; avc 3 with 2, 7, 12; avc 4 with 3, 8, 13; and avc
+    /// Uses the same walk and window logic as CallAmritYogaReport with this table: weekdayIndex 0 or 2 with
+    /// bands 0, 5, 10; weekdayIndex 1 or 5 with 1, 6, 11; weekdayIndex 3 with 2, 7, 12; weekdayIndex 4 with 3, 8, 13; and weekdayIndex
     /// 6 with 4, 9, 14. Like CallRajPradYogaReport, the range includes the date AddMonths reaches.
     /// </summary>
     public int CallMrityuYogaReport(DtType piday, int AddMonths, out Hashtable pDayArr, out Hashtable pYStart, out Hashtable pYEnding, out Hashtable pYStartDay, out Hashtable pYEndingDay)
@@ -879,12 +879,12 @@ namespace DallaRa
         for (Days = 0; Days < NoOfDays; Days++)
         {
           curjd = ppp.Days(piday, jtm);
-          atw = ppp.SunRise(curjd);
-          nums = atw;
-          avc = ( short ) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
-          atx = ppp.SunRise(atw + 1.5);
-          SunDeg = ppp.CalcDegreePanchang(1, atw);
-          MonDeg = ppp.CalcDegreePanchang(2, atw);
+          searchDay = ppp.SunRise(curjd);
+          nums = searchDay;
+          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
+          SunDeg = ppp.CalcDegreePanchang(1, searchDay);
+          MonDeg = ppp.CalcDegreePanchang(2, searchDay);
 
           tmpTrans = 0;
           tmpSunStatus = 0;
@@ -893,93 +893,93 @@ namespace DallaRa
           tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
-          // Band at atw matches: the window opens at nums, and its end is the band's upper edge or
-          // atx, whichever is earlier.
-          if (avc == 0 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
+          // Band at searchDay matches: the window opens at nums, and its end is the band's upper edge or
+          // nextSunRiseDay, whichever is earlier.
+          if (weekdayIndex == 0 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 1 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11))
+          else if (weekdayIndex == 1 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 2 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
+          else if (weekdayIndex == 2 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 3 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12))
+          else if (weekdayIndex == 3 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 4 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13))
+          else if (weekdayIndex == 4 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 5 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11))
+          else if (weekdayIndex == 5 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
               tmpTrans = tmpM;
             }
           }
-          else if (avc == 6 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14))
+          else if (weekdayIndex == 6 && (tmpMonTypeTim == 4 || tmpMonTypeTim == 9 || tmpMonTypeTim == 14))
           {
             tmpSunStatus = nums;
             tmpM = CalculateTransit(tmpSunStatus, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
-            if (tmpM > atx)
+            if (tmpM > nextSunRiseDay)
             {
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else
             {
@@ -988,87 +988,87 @@ namespace DallaRa
           }
           else
           {
-            // Reached only without a match at atw; the angles are re-read at atx.
-            SunDeg = ppp.CalcDegreePanchang(1, atx);
-            MonDeg = ppp.CalcDegreePanchang(2, atx);
+            // Reached only without a match at searchDay; the angles are re-read at nextSunRiseDay.
+            SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
+            MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
             tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
-            // Band at atx matches: the window runs from that band's lower edge, if positive, to
-            // atx.
-            if (avc == 0 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
+            // Band at nextSunRiseDay matches: the window runs from that band's lower edge, if positive, to
+            // nextSunRiseDay.
+            if (weekdayIndex == 0 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 1 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11))
+            else if (weekdayIndex == 1 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 2 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
+            else if (weekdayIndex == 2 && (tmpMonAstr == 0 || tmpMonAstr == 5 || tmpMonAstr == 10))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 3 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12))
+            else if (weekdayIndex == 3 && (tmpMonAstr == 2 || tmpMonAstr == 7 || tmpMonAstr == 12))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 4 && (tmpMonAstr == 3 || tmpMonAstr == 8 || tmpMonAstr == 13))
+            else if (weekdayIndex == 4 && (tmpMonAstr == 3 || tmpMonAstr == 8 || tmpMonAstr == 13))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 5 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11))
+            else if (weekdayIndex == 5 && (tmpMonAstr == 1 || tmpMonAstr == 6 || tmpMonAstr == 11))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
-            else if (avc == 6 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14))
+            else if (weekdayIndex == 6 && (tmpMonAstr == 4 || tmpMonAstr == 9 || tmpMonAstr == 14))
             {
               tmpM = CalculateTransit(nums, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
               if (tmpSunStatus < tmpM)
               {
                 tmpSunStatus = tmpM;
               }
-              tmpTrans = atx;
+              tmpTrans = nextSunRiseDay;
             }
             else if ((tmpMonAstr - tmpMonTypeTim + 15) % 15 == 2)
             {
 
               // The listed values are one below each weekday's matching values, so this checks the
-              // band lying fully between atw and atx. For example, avc 4 with position 2 at atw
-              // and 4 at atx tests band 3.
-              if ((avc == 0 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (avc == 1 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (avc == 2 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (avc == 3 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (avc == 4 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)) || (avc == 5 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (avc == 6 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)))
+              // band lying fully between searchDay and nextSunRiseDay. For example, weekdayIndex 4 with position 2 at searchDay
+              // and 4 at nextSunRiseDay tests band 3.
+              if ((weekdayIndex == 0 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (weekdayIndex == 1 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (weekdayIndex == 2 && (tmpMonTypeTim == 14 || tmpMonTypeTim == 4 || tmpMonTypeTim == 9)) || (weekdayIndex == 3 && (tmpMonTypeTim == 1 || tmpMonTypeTim == 6 || tmpMonTypeTim == 11)) || (weekdayIndex == 4 && (tmpMonTypeTim == 2 || tmpMonTypeTim == 7 || tmpMonTypeTim == 12)) || (weekdayIndex == 5 && (tmpMonTypeTim == 0 || tmpMonTypeTim == 5 || tmpMonTypeTim == 10)) || (weekdayIndex == 6 && (tmpMonTypeTim == 3 || tmpMonTypeTim == 8 || tmpMonTypeTim == 13)))
               {
-                // The start is where the first band ends, and the end is where the band at atx
+                // The start is where the first band ends, and the end is where the band at nextSunRiseDay
                 // begins, found from that start.
                 tmpSunStatus = CalculateTransit(nums, (tmpMonTypeTim + 1 + tmpSunTypeTim * 15) * 12, 3, 1);
                 tmpTrans = CalculateTransit(tmpSunStatus, (tmpMonAstr + tmpY * 15) * 12, 3, 1);
@@ -1090,11 +1090,11 @@ namespace DallaRa
           rCountryLat = ToLocalHours(ref nums);
           if (tmpSunStatus > 0)
           {
-            // Start and end entries get consecutive keys, each tagged with piday and avc.
+            // Start and end entries get consecutive keys, each tagged with piday and weekdayIndex.
             pDayArrLocal.Add(tmpC, piday);
             tmpSunStatus = (tmpSunStatus - nums) * 24 + rCountryLat;
             pYStartLocal.Add(tmpC, tmpSunStatus);
-            pYStartDayLocal.Add(tmpC, avc);
+            pYStartDayLocal.Add(tmpC, weekdayIndex);
             tmpC++;
           }
           if (tmpTrans > 0)
@@ -1102,13 +1102,13 @@ namespace DallaRa
             pDayArrLocal.Add(tmpC, piday);
             tmpTrans = (tmpTrans - nums) * 24 + rCountryLat;
             pYEndingLocal.Add(tmpC, tmpTrans);
-            pYEndingDayLocal.Add(tmpC, avc);
+            pYEndingDayLocal.Add(tmpC, weekdayIndex);
             tmpC++;
           }
 
           piday = ppp.AddDaystoDate(piday, 1);
-          atw = atx;
-          avc = ( short ) ((avc + 1) % 7);
+          searchDay = nextSunRiseDay;
+          weekdayIndex = ( short ) ((weekdayIndex + 1) % 7);
         }
       }
       catch (Exception ex)

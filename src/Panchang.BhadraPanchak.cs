@@ -50,56 +50,56 @@ namespace DallaRa
 				for (int i = 0; i < nCntDays; i++)
 				{
 					thisdate = astronomy.Days(piday, noon);
-					atw = astronomy.SunRise(thisdate);
-					atx = astronomy.SunRise(atw + 1.5f);
-					weekDay = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1f, 7));
-					SunDeg = astronomy.CalcDegreePanchang(1, atw);
-					MonDeg = astronomy.CalcDegreePanchang(2, atw);
+					searchDay = astronomy.SunRise(thisdate);
+					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
+					weekDay = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1f, 7));
+					SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
 					moonLong = Astronomy.abb(MonDeg, 360);
 
 					//------- calculation for gand from start nakshatra 
 					nakshatra = (short)(System.Math.Floor((moonLong * 3) / 40f));
-					auf = (short)Astronomy.abb(nakshatra + 1, 27);
+					curNakshatra = (short)Astronomy.abb(nakshatra + 1, 27);
 					
-					if(auf == 0)
-						auf = 27;
-					aul = atw;
+					if(curNakshatra == 0)
+						curNakshatra = 27;
+					nakshatraEndTime = searchDay;
  
 					nakIndex = Astronomy.abb(nakshatra + 1, 27);
  
-					retVal = CalculateTransit(aul, nakIndex * 40 / 3, 2, 1);
-					aul = ToLocalHours(ref retVal);
+					retVal = CalculateTransit(nakshatraEndTime, nakIndex * 40 / 3, 2, 1);
+					nakshatraEndTime = ToLocalHours(ref retVal);
  
-					while (retVal < atx)
+					while (retVal < nextSunRiseDay)
 					{
-						AdjustAfterMidnight(ref aul);
+						AdjustAfterMidnight(ref nakshatraEndTime);
  
 						if (nakIndex == 26 | nakIndex == 8 | nakIndex == 17)
 						{
 							pDayArr.Add(j,piday);
-							pYStart.Add(j, aul);
+							pYStart.Add(j, nakshatraEndTime);
 							pYStartDay.Add(j, weekDay);
 							j =  j + 1;
 						}
 
-						if (auf == 1 | auf == 10 | auf == 19)
+						if (curNakshatra == 1 | curNakshatra == 10 | curNakshatra == 19)
 						{
 							
 							pDayArr.Add(j, piday);
-							pYEnding.Add(j, aul);
+							pYEnding.Add(j, nakshatraEndTime);
 							pYEndingDay.Add(j, weekDay);
 							j =  j + 1;
 						}
-						aul = retVal;
+						nakshatraEndTime = retVal;
 						nakIndex = Astronomy.abb(nakIndex + 1, 27);
 
-						auf = (short)nakIndex;
-						if (auf == 0)
-							auf = 27;
-						retVal = CalculateTransit(aul, nakIndex * 40 / 3, 2, 1);
-						aul = ToLocalHours(ref retVal);
-						if (retVal < atx)
+						curNakshatra = (short)nakIndex;
+						if (curNakshatra == 0)
+							curNakshatra = 27;
+						retVal = CalculateTransit(nakshatraEndTime, nakIndex * 40 / 3, 2, 1);
+						nakshatraEndTime = ToLocalHours(ref retVal);
+						if (retVal < nextSunRiseDay)
 						{
 							errMsg = 1;
 						}
@@ -112,7 +112,7 @@ namespace DallaRa
 					if (errMsg == 0)
 					{
 						piday =  astronomy.AddDaystoDate(piday, 1);
-						atw =  atx;
+						searchDay =  nextSunRiseDay;
 						 j =  j +1;
 					}
 				}
@@ -163,50 +163,50 @@ namespace DallaRa
 				{
 					thisdate = astronomy.Days(piday, noon);
 				  
-					atw = astronomy.SunRise(thisdate);
-					atx = astronomy.SunRise(atw + 1.5f);
+					searchDay = astronomy.SunRise(thisdate);
+					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
 				 
-					rahuStart = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d,7));
+					rahuStart = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d,7));
 					  
-					SunDeg = astronomy.CalcDegreePanchang(1, atw);
-					MonDeg = astronomy.CalcDegreePanchang(2, atw);
+					SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
-					auw = (short)(System.Math.Floor(MonDeg/(360.0f/12)) + 1);
+					moonRasiNo = (short)(System.Math.Floor(MonDeg/(360.0f/12)) + 1);
 
-					auj = atw -1.0e-05;
-					signIndex = Astronomy.abb(auw,12);
+					moonRasiEndTime = searchDay -1.0e-05;
+					signIndex = Astronomy.abb(moonRasiNo,12);
 
 					
-					retVal = CalculateTransit(auj, signIndex * 30, 2, 1);
-					auj = ToLocalHours(ref retVal);
-					MonDeg = astronomy.CalcDegreePanchang(2, atx);
+					retVal = CalculateTransit(moonRasiEndTime, signIndex * 30, 2, 1);
+					moonRasiEndTime = ToLocalHours(ref retVal);
+					MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
 					signAtNextRise = (short)(Math.Floor(MonDeg / 30) + 1);
 
-					if (auw == 10 && signAtNextRise == 11)
+					if (moonRasiNo == 10 && signAtNextRise == 11)
 					{
-						AdjustAfterMidnight(ref auj);
+						AdjustAfterMidnight(ref moonRasiEndTime);
 						
 						pDayArr.Add(j, piday);
-						pYStart.Add(j, auj);
+						pYStart.Add(j, moonRasiEndTime);
 						pYStartDay.Add(j, rahuStart);
 						 
 						j = j + 1;
 					}
 
-					if (auw == 12 && signAtNextRise == 1)
+					if (moonRasiNo == 12 && signAtNextRise == 1)
 					{
-						AdjustAfterMidnight(ref auj);
+						AdjustAfterMidnight(ref moonRasiEndTime);
 			
 						
 						pDayArr.Add(j, piday);
-						pYEnding.Add(j, auj);
+						pYEnding.Add(j, moonRasiEndTime);
 						
 						pYEndingDay.Add(j, rahuStart);
 						 
 						j = j + 1;
 					}
 					piday = astronomy.AddDaystoDate(piday, 1);
-					atw = atx;
+					searchDay = nextSunRiseDay;
 					 j = j+1;
 				}
 			}
@@ -259,12 +259,12 @@ namespace DallaRa
 				for (int i = 0; i < nCntDays; i++)
 				{
 					thisdate = astronomy.Days(piday, noon);
-					atw = astronomy.SunRise(thisdate);
-					atx = astronomy.SunRise(atw + 1.5f);
-					weekDay = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+					searchDay = astronomy.SunRise(thisdate);
+					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
+					weekDay = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
 
-					SunDeg = astronomy.CalcDegreePanchang(1, atw);
-					MonDeg = astronomy.CalcDegreePanchang(2, atw);
+					SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
  
 					karana = (short)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
@@ -284,24 +284,24 @@ namespace DallaRa
 					{
 						karana = (short)Astronomy.abb(karana - 1, 7);
 					}
-					auh = (short)(karana + 1);
+					curKaran = (short)(karana + 1);
 
 					karana = (short)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
 
 					karanaIndex = Astronomy.abb(karana + 1, 60);
 
-					retVal = CalculateTransit(atw, karanaIndex * 6, 3, 1);
+					retVal = CalculateTransit(searchDay, karanaIndex * 6, 3, 1);
 
-					aum = ToLocalHours(ref retVal);
+					karanEndTime = ToLocalHours(ref retVal);
 
-					while (retVal < atx)
+					while (retVal < nextSunRiseDay)
 					{
 
-						AdjustAfterMidnight(ref aum);
+						AdjustAfterMidnight(ref karanEndTime);
 						if(karanaIndex % 7 == 0 & karanaIndex > 5)
 						{
 							 
-							pYStart[j] = aum;
+							pYStart[j] = karanEndTime;
 						 
 							pDayArr.Add(j,piday);
 							 
@@ -310,24 +310,24 @@ namespace DallaRa
 						else if ( karanaIndex % 7 == 1 & karanaIndex > 5)
 						{
 						
-							pYEnding.Add(j, aum);
+							pYEnding.Add(j, karanEndTime);
 							pDayArr.Add(j, piday);
 							 
 							pYEndingDay.Add(j, weekDay);j = j + 1;
 						}
 
 						 
-						atw = retVal;
+						searchDay = retVal;
 
 						karana = (short)(karanaIndex);
 						karanaIndex = Astronomy.abb(karanaIndex + 1, 60);
 
 						
-						retVal = CalculateTransit(atw, karanaIndex * 6, 3, 1);
+						retVal = CalculateTransit(searchDay, karanaIndex * 6, 3, 1);
 						 
 
-						aum = ToLocalHours(ref retVal);
-						if (retVal >= atx)
+						karanEndTime = ToLocalHours(ref retVal);
+						if (retVal >= nextSunRiseDay)
 						{
 							 
 							break;
@@ -350,7 +350,7 @@ namespace DallaRa
 									karana = (short)Astronomy.abb(karana - 1,7);
 							}
  
-							auh = (short)(karana + 1);
+							curKaran = (short)(karana + 1);
 						}
 					}
 
@@ -418,21 +418,21 @@ namespace DallaRa
 				{
 				 
 					thisdate = astronomy.Days(piday, noon);
-					atw = astronomy.SunRise(thisdate);
-					dayStart = atw;
-					avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
-					atx =  astronomy.SunRise(atw + 1.5f);
+					searchDay = astronomy.SunRise(thisdate);
+					dayStart = searchDay;
+					weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+					nextSunRiseDay =  astronomy.SunRise(searchDay + 1.5f);
 					 
 
-					MonDeg = astronomy.CalcDegreePanchang(2, atw);
+					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 					riseNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
 					yogaEnd = 0;
 					yogaStart = 0;
 
-					if ((avc == 0) && (riseNakshatra == 12 || riseNakshatra == 18 || riseNakshatra == 11 || riseNakshatra == 20 || riseNakshatra == 25 || riseNakshatra == 7 || riseNakshatra == 0) || (avc == 1) && (riseNakshatra == 21 || riseNakshatra == 3 || riseNakshatra == 4 || riseNakshatra == 7 || riseNakshatra == 16) || (avc == 2) && (riseNakshatra == 0 || riseNakshatra == 25 || riseNakshatra == 2 || riseNakshatra == 8) || (avc == 3) && (riseNakshatra == 3 || riseNakshatra == 16 || riseNakshatra == 12 || riseNakshatra == 2 || riseNakshatra == 4) || (avc == 4) && (riseNakshatra == 26 || riseNakshatra == 16 || riseNakshatra == 0 || riseNakshatra == 6 || riseNakshatra == 7) || (avc == 5) && (riseNakshatra == 26 || riseNakshatra == 16 || riseNakshatra == 0 || riseNakshatra == 6 || riseNakshatra == 21) || (avc == 6) && (riseNakshatra == 21 || riseNakshatra == 3 || riseNakshatra == 14))
+					if ((weekdayIndex == 0) && (riseNakshatra == 12 || riseNakshatra == 18 || riseNakshatra == 11 || riseNakshatra == 20 || riseNakshatra == 25 || riseNakshatra == 7 || riseNakshatra == 0) || (weekdayIndex == 1) && (riseNakshatra == 21 || riseNakshatra == 3 || riseNakshatra == 4 || riseNakshatra == 7 || riseNakshatra == 16) || (weekdayIndex == 2) && (riseNakshatra == 0 || riseNakshatra == 25 || riseNakshatra == 2 || riseNakshatra == 8) || (weekdayIndex == 3) && (riseNakshatra == 3 || riseNakshatra == 16 || riseNakshatra == 12 || riseNakshatra == 2 || riseNakshatra == 4) || (weekdayIndex == 4) && (riseNakshatra == 26 || riseNakshatra == 16 || riseNakshatra == 0 || riseNakshatra == 6 || riseNakshatra == 7) || (weekdayIndex == 5) && (riseNakshatra == 26 || riseNakshatra == 16 || riseNakshatra == 0 || riseNakshatra == 6 || riseNakshatra == 21) || (weekdayIndex == 6) && (riseNakshatra == 21 || riseNakshatra == 3 || riseNakshatra == 14))
 					{
 						yogaStart = dayStart;
-						skipsNext = (avc == 0) && (riseNakshatra == 11) || (avc == 1) && (riseNakshatra == 3) || (avc == 3) && (riseNakshatra == 2 || riseNakshatra == 3) || (avc == 4) && (riseNakshatra == 6 || riseNakshatra == 26) || (avc == 5) && (riseNakshatra == 26);
+						skipsNext = (weekdayIndex == 0) && (riseNakshatra == 11) || (weekdayIndex == 1) && (riseNakshatra == 3) || (weekdayIndex == 3) && (riseNakshatra == 2 || riseNakshatra == 3) || (weekdayIndex == 4) && (riseNakshatra == 6 || riseNakshatra == 26) || (weekdayIndex == 5) && (riseNakshatra == 26);
 
 						if (skipsNext)
 						{
@@ -442,9 +442,9 @@ namespace DallaRa
 						{
 							retVal = CalculateTransit(dayStart, (riseNakshatra + 1) * 40f / 3f, 2, 1);
 						}
-						if ((retVal > atx))
+						if ((retVal > nextSunRiseDay))
 						{
-							yogaEnd = atx;
+							yogaEnd = nextSunRiseDay;
 						}
 						else
 						{
@@ -453,10 +453,10 @@ namespace DallaRa
 
 						if (!skipsNext)
 						{
-							MonDeg = astronomy.CalcDegreePanchang(2, atx);
+							MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
 							nextNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
 
-							if ((avc == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (avc == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (avc == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (avc == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (avc == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (avc == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (avc == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
+							if ((weekdayIndex == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (weekdayIndex == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (weekdayIndex == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (weekdayIndex == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (weekdayIndex == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (weekdayIndex == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (weekdayIndex == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
 							{
 								dayOffset = ToLocalHours(ref dayStart);
 
@@ -466,7 +466,7 @@ namespace DallaRa
 
 									pDayArr.Add(j, piday);
 									pYStart.Add(j, yogaStart);
-									pYStartDay.Add(j, avc);
+									pYStartDay.Add(j, weekdayIndex);
 									j = j + 1;
 								}
 
@@ -476,11 +476,11 @@ namespace DallaRa
 
 									pDayArr.Add(j, piday);
 									pYEnding.Add(j, yogaEnd);
-									pYEndingDay.Add(j, avc);
+									pYEndingDay.Add(j, weekdayIndex);
 									j = j + 1;
 								}
 
-								yogaEnd = atx;
+								yogaEnd = nextSunRiseDay;
 								retVal = CalculateTransit(dayStart, nextNakshatra * 40f / 3f, 2, 1);
 								yogaStart = retVal;
 							}
@@ -488,16 +488,16 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = astronomy.CalcDegreePanchang(2, atx);
+						MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
 						nextNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
 
-						if ((avc == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (avc == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (avc == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (avc == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (avc == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (avc == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (avc == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
+						if ((weekdayIndex == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (weekdayIndex == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (weekdayIndex == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (weekdayIndex == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (weekdayIndex == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (weekdayIndex == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (weekdayIndex == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
 						{
-							yogaEnd = atx;
+							yogaEnd = nextSunRiseDay;
 							retVal = CalculateTransit(dayStart, nextNakshatra * 40f / 3f, 2, 1);
 							yogaStart = retVal;
 						}
-						else if ((nextNakshatra - riseNakshatra + 27) % 27 == 2 && ((avc == 0) && (nextNakshatra == 13 || nextNakshatra == 19 || nextNakshatra == 12 || nextNakshatra == 21 || nextNakshatra == 26 || nextNakshatra == 8 || nextNakshatra == 1) || (avc == 1) && (nextNakshatra == 22 || nextNakshatra == 4 || nextNakshatra == 5 || nextNakshatra == 8 || nextNakshatra == 17) || (avc == 2) && (nextNakshatra == 1 || nextNakshatra == 26 || nextNakshatra == 3 || nextNakshatra == 9) || (avc == 3) && (nextNakshatra == 4 || nextNakshatra == 17 || nextNakshatra == 13 || nextNakshatra == 3 || nextNakshatra == 5) || (avc == 4) && (nextNakshatra == 0 || nextNakshatra == 17 || nextNakshatra == 1 || nextNakshatra == 7 || nextNakshatra == 8) || (avc == 5) && (nextNakshatra == 0 || nextNakshatra == 17 || nextNakshatra == 1 || nextNakshatra == 7 || nextNakshatra == 22) || (avc == 6) && (nextNakshatra == 22 || nextNakshatra == 4 || nextNakshatra == 15)))
+						else if ((nextNakshatra - riseNakshatra + 27) % 27 == 2 && ((weekdayIndex == 0) && (nextNakshatra == 13 || nextNakshatra == 19 || nextNakshatra == 12 || nextNakshatra == 21 || nextNakshatra == 26 || nextNakshatra == 8 || nextNakshatra == 1) || (weekdayIndex == 1) && (nextNakshatra == 22 || nextNakshatra == 4 || nextNakshatra == 5 || nextNakshatra == 8 || nextNakshatra == 17) || (weekdayIndex == 2) && (nextNakshatra == 1 || nextNakshatra == 26 || nextNakshatra == 3 || nextNakshatra == 9) || (weekdayIndex == 3) && (nextNakshatra == 4 || nextNakshatra == 17 || nextNakshatra == 13 || nextNakshatra == 3 || nextNakshatra == 5) || (weekdayIndex == 4) && (nextNakshatra == 0 || nextNakshatra == 17 || nextNakshatra == 1 || nextNakshatra == 7 || nextNakshatra == 8) || (weekdayIndex == 5) && (nextNakshatra == 0 || nextNakshatra == 17 || nextNakshatra == 1 || nextNakshatra == 7 || nextNakshatra == 22) || (weekdayIndex == 6) && (nextNakshatra == 22 || nextNakshatra == 4 || nextNakshatra == 15)))
 						{
 							retVal = CalculateTransit(dayStart, (riseNakshatra + 1) * 40f / 3f, 2, 1);
 							yogaStart = retVal;
@@ -526,7 +526,7 @@ namespace DallaRa
 						pDayArr.Add(j, piday);
 						pYStart.Add(j, yogaStart);
 						 
-						pYStartDay.Add(j, avc);
+						pYStartDay.Add(j, weekdayIndex);
 						j = j + 1;
 					}
 
@@ -539,12 +539,12 @@ namespace DallaRa
 
 						pYEnding.Add(j, yogaEnd);
 						 
-						pYEndingDay.Add(j, avc);
+						pYEndingDay.Add(j, weekdayIndex);
 						j =j + 1;
 					}
 					piday = astronomy.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -601,26 +601,26 @@ namespace DallaRa
 				for (int i = 0; i < nCntDays; i++)
 				{
 					thisdate = astronomy.Days(piday, noon);
-					atw = astronomy.SunRise(thisdate);
-					dayStart = atw;
-					avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
-					atx = astronomy.SunRise(atw + 1.5f);
+					searchDay = astronomy.SunRise(thisdate);
+					dayStart = searchDay;
+					weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
 					  
 
-					MonDeg = astronomy.CalcDegreePanchang(2, atw);
+					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
 					riseNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
 					yogaEnd = 0;
 					yogaStart = 0;
  
 
-					if ((avc == 0) && (riseNakshatra == 12) || (avc == 1) && (riseNakshatra == 4) || (avc == 2) && (riseNakshatra == 0) || (avc == 3) && (riseNakshatra == 16) || (avc == 4) && (riseNakshatra == 7) || (avc == 5) && (riseNakshatra == 26) || (avc == 6) && (riseNakshatra == 3))
+					if ((weekdayIndex == 0) && (riseNakshatra == 12) || (weekdayIndex == 1) && (riseNakshatra == 4) || (weekdayIndex == 2) && (riseNakshatra == 0) || (weekdayIndex == 3) && (riseNakshatra == 16) || (weekdayIndex == 4) && (riseNakshatra == 7) || (weekdayIndex == 5) && (riseNakshatra == 26) || (weekdayIndex == 6) && (riseNakshatra == 3))
 					{
 						yogaStart = dayStart;
 						retVal = CalculateTransit(dayStart, (riseNakshatra + 1) * 40f / 3f, 2, 1);
-						if (retVal > atx)
+						if (retVal > nextSunRiseDay)
 						{
-							yogaEnd = atx;
+							yogaEnd = nextSunRiseDay;
 						}
 						else
 						{
@@ -629,17 +629,17 @@ namespace DallaRa
 					}
 					else
 					{
-						MonDeg = astronomy.CalcDegreePanchang(2, atx);
+						MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
 						nextNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
-						if ((avc == 0) && (nextNakshatra == 12) || (avc == 1) && (nextNakshatra == 4) || (avc == 2) && (nextNakshatra == 0) || (avc == 3) && (nextNakshatra == 16) || (avc == 4) && (nextNakshatra == 7) || (avc == 5) && (nextNakshatra == 26) || (avc == 6) && (nextNakshatra == 3))
+						if ((weekdayIndex == 0) && (nextNakshatra == 12) || (weekdayIndex == 1) && (nextNakshatra == 4) || (weekdayIndex == 2) && (nextNakshatra == 0) || (weekdayIndex == 3) && (nextNakshatra == 16) || (weekdayIndex == 4) && (nextNakshatra == 7) || (weekdayIndex == 5) && (nextNakshatra == 26) || (weekdayIndex == 6) && (nextNakshatra == 3))
 						{
-							yogaEnd = atx;
+							yogaEnd = nextSunRiseDay;
 							retVal = CalculateTransit(dayStart, nextNakshatra * 40f / 3f, 2, 1);
 							yogaStart = retVal;
 						}
 						else
 						{ 
-							if ((nextNakshatra - riseNakshatra + 27) % 27 == 2 && (avc == 0 && nextNakshatra == 13 || avc == 1 && nextNakshatra == 5 || avc == 2 && nextNakshatra == 1 || avc == 3 && nextNakshatra == 17 || avc == 4 && nextNakshatra == 8 || avc == 5 && nextNakshatra == 0 || avc == 6 && nextNakshatra == 4))
+							if ((nextNakshatra - riseNakshatra + 27) % 27 == 2 && (weekdayIndex == 0 && nextNakshatra == 13 || weekdayIndex == 1 && nextNakshatra == 5 || weekdayIndex == 2 && nextNakshatra == 1 || weekdayIndex == 3 && nextNakshatra == 17 || weekdayIndex == 4 && nextNakshatra == 8 || weekdayIndex == 5 && nextNakshatra == 0 || weekdayIndex == 6 && nextNakshatra == 4))
 							{
 								retVal = CalculateTransit(dayStart, (riseNakshatra + 1) * 40f / 3f, 2, 1);
 								yogaStart = retVal;
@@ -664,7 +664,7 @@ namespace DallaRa
 						pDayArr.Add(j, piday);
 						pYStart.Add(j, yogaStart);
 					 
-						pYStartDay.Add(j, avc);
+						pYStartDay.Add(j, weekdayIndex);
 						j = j + 1;
 					}
 
@@ -675,13 +675,13 @@ namespace DallaRa
 						pDayArr.Add(j, piday);
 						pYEnding.Add(j, yogaEnd);
 						 
-						pYEndingDay.Add(j, avc);
+						pYEndingDay.Add(j, weekdayIndex);
 						j = j + 1;
 					}
 
 					piday = astronomy.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1) % 7);
 				}
 			}
 			catch (Exception)

@@ -1,9 +1,9 @@
 /*
  * Produces report tables for a run of days starting at piday. Two panchang variants key every
  * Hashtable by a shared row counter, and an ephemeris variant keys by day number. For each day the
- * panchang methods take the sunrise atw and the later sunrise atx as a window. They search back
+ * panchang methods take the sunrise searchDay and the later sunrise nextSunRiseDay as a window. They search back
  * for the preceding Sun–Moon conjunction to fix month indices, then find element endings with
- * CalculateTransit and axf until one falls past atx, opening an extra row whenever an element ends
+ * CalculateTransit and axf until one falls past nextSunRiseDay, opening an extra row whenever an element ends
  * inside the window. Intermediate values live in members of the class and in GlobalFunction
  * settings, which every call overwrites.
  */
@@ -74,31 +74,31 @@ namespace DallaRa
 
                 for (int i = 0; i < daysCount; i++)
                 {
-                    // atw becomes the sunrise found from noon, and atx the sunrise found from 1.5
-                    // days after atw. Endings are recorded only while they fall before atx.
+                    // searchDay becomes the sunrise found from noon, and nextSunRiseDay the sunrise found from 1.5
+                    // days after searchDay. Endings are recorded only while they fall before nextSunRiseDay.
                     TareekANow = pSwe.Days(piday, Tob);
-                    atw = pSwe.SunRise(TareekANow);
-                    stt = atw;
-                    atx = pSwe.SunRise(atw + 1.5);
-                    et = pSwe.SunSet(atw);
+                    searchDay = pSwe.SunRise(TareekANow);
+                    stt = searchDay;
+                    nextSunRiseDay = pSwe.SunRise(searchDay + 1.5);
+                    et = pSwe.SunSet(searchDay);
 
                     dt = pSwe.TimeNum(et) - pSwe.TimeNum(stt);
 
-                    this.SunDeg = pSwe.CalcDegreePanchang(1, atw);
-                    this.MonDeg = pSwe.CalcDegreePanchang(2, atw);
+                    this.SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
+                    this.MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
                     // Elongation divided by 12 gives the lunar-day index, and its remainder on 15
                     // plus one gives the number within the half. For example, elongation 200 gives
-                    // index 16 and aue 2.
+                    // index 16 and curTithi 2.
                     ename = (Int16)(Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360.0D) / 12));
-                    aue = (Int16)((ename % 15) + 1);
+                    curTithi = (Int16)((ename % 15) + 1);
 
                     // Adj is folded to at most ±180, so the search below steps back when the Moon
                     // leads the Sun and forward when it trails.
                     Adj = Astronomy.abb(MonDeg - SunDeg, 360);
                     if (Adj > 180) Adj -= 360;
 
-                    TareekANow1 = atw;
+                    TareekANow1 = searchDay;
                     // Each pass moves by the elongation at 29.5 days per 360 degrees (Adj 90 moves
                     // back 7.375 days), then re-measures. The loop stops once |Adj| is under
                     // 0.0001 degree or after 10 passes, leaving TareekANow1 near the conjunction.
@@ -117,10 +117,10 @@ namespace DallaRa
                     // indx is the Sun's 0-based 30-degree sign at the conjunction, e.g. SunDeg 100
                     // gives 3.
                     indx = (Int16)Math.Floor(SunDeg / 30.0D);
-                    auz = 0;
+                    adhikFlag = 0;
                     double ins = SunDeg - indx * 30;
                     // When the Sun is past 27 degrees of its sign, a second search starts with a
-                    // full 29.5-day step back, because TransitDegEnding begins at 360. auz becomes
+                    // full 29.5-day step back, because TransitDegEnding begins at 360. adhikFlag becomes
                     // 1 if the Sun is in the same sign at that earlier conjunction.
                     if (ins > 27)
                     {
@@ -138,21 +138,21 @@ namespace DallaRa
                             if (Math.Abs(TransitDegEnding) < 0.0001D) break;
                         }
                         TransitDegEnding = Math.Floor(SunDeg / 30.0D);
-                        if (indx == TransitDegEnding) auz = 1;
+                        if (indx == TransitDegEnding) adhikFlag = 1;
                     }
 
-                    // ava is 0 for ename 0–14 and 1 for 15–29. avb is the sign after indx,
+                    // curPaksh is 0 for ename 0–14 and 1 for 15–29. chaitradiMah is the sign after indx,
                     // wrapping 11 to 0 (indx 3 gives 4). Both are raised by one just below and
                     // stored minus one.
-                    ava = (Int16)Math.Floor(ename / 15.0D);
-                    avb = (Int16)((indx + 1) % 12);
+                    curPaksh = (Int16)Math.Floor(ename / 15.0D);
+                    chaitradiMah = (Int16)((indx + 1) % 12);
                     mNameEnding = (Int16)piday.Month;
-                    // CallForSamvat fills auu from the date, and auv is auu less 135.
-                    CallForSamvat(piday, out auu);
+                    // CallForSamvat fills chaitradiSamvat from the date, and chaitradiSaka is chaitradiSamvat less 135.
+                    CallForSamvat(piday, out chaitradiSamvat);
 
-                    avb = (Int16)(avb + 1);
-                    ava = (Int16)(ava + 1);
-                    auv = auu - 135;
+                    chaitradiMah = (Int16)(chaitradiMah + 1);
+                    curPaksh = (Int16)(curPaksh + 1);
+                    chaitradiSaka = chaitradiSamvat - 135;
 
 
 
@@ -160,15 +160,15 @@ namespace DallaRa
                     // calculate ending
                     //********************************************************
 
-                    SunDeg = pSwe.CalcDegreePanchang(1, atw);
+                    SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
                     // The conjunction search is repeated from sunrise for the second set of month
                     // and year columns. Here Adj is only taken through abb before the first step,
                     // not folded to ±180, so the first move uses the full abb result.
-                    this.MonDeg = pSwe.CalcDegreePanchang(2, atw);
+                    this.MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
                     Adj = Astronomy.abb(MonDeg - SunDeg, 360);
 
-                    TareekANow1 = atw;
+                    TareekANow1 = searchDay;
                     for (int j = 1; j <= 10; j++)
                     {
                         TareekANow1 -= (Adj * 29.5D) / 360;
@@ -182,7 +182,7 @@ namespace DallaRa
                     }
 
                     indx = (Int16)Math.Floor(SunDeg / 30.0D);
-                    auz = 0;
+                    adhikFlag = 0;
                     double ae = SunDeg - indx * 30;
                     if (ae > 27)
                     {
@@ -199,40 +199,40 @@ namespace DallaRa
                             if (Math.Abs(TransitDegEnding) < 0.0001) break;
                         }
                         TransitDegEnding = Math.Floor(SunDeg / 30);
-                        if (indx == TransitDegEnding) auz = 1;
+                        if (indx == TransitDegEnding) adhikFlag = 1;
                     }
 
-                    // avd and ave come from this second search the same way ava and avb did. aux
-                    // is the year plus 56, plus one more when the month is above 6 and ave, still
-                    // 0-based, is above 6. For example, month 10 with ave 8 gives Year + 57.
-                    avd = (Int16)Math.Floor(ename / 15.0D);
-                    ave = (Int16)((indx + 1) % 12);
+                    // kartikadiPaksh and kartikadiMah come from this second search the same way curPaksh and chaitradiMah did. kartikadiSamvat
+                    // is the year plus 56, plus one more when the month is above 6 and kartikadiMah, still
+                    // 0-based, is above 6. For example, month 10 with kartikadiMah 8 gives Year + 57.
+                    kartikadiPaksh = (Int16)Math.Floor(ename / 15.0D);
+                    kartikadiMah = (Int16)((indx + 1) % 12);
                     mNameEnding = (short)piday.Month;
-                    aux = piday.Year + 56;
-                    if (mNameEnding > 6 && ave > 6) aux = aux + 1;
+                    kartikadiSamvat = piday.Year + 56;
+                    if (mNameEnding > 6 && kartikadiMah > 6) kartikadiSamvat = kartikadiSamvat + 1;
 
-                    ave = (Int16)(ave + 1);
-                    avd = (Int16)(avd + 1);
-                    auy = (Int16)(aux - 135);
+                    kartikadiMah = (Int16)(kartikadiMah + 1);
+                    kartikadiPaksh = (Int16)(kartikadiPaksh + 1);
+                    kartikadiSaka = (Int16)(kartikadiSamvat - 135);
 
-                    // avc is the sunrise value shifted by dZone/360 less one, taken through abb
+                    // weekdayIndex is the sunrise value shifted by dZone/360 less one, taken through abb
                     // against 7. It is copied to every row the date opens.
-                    avc = (Int16)(Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
+                    weekdayIndex = (Int16)(Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
                     // Hashtable.Add throws on a duplicate key, and the catch below would then end
                     // the whole report, so each row key may be added only once per table.
-                    pChSamvat.Add(added, auu);
-                    pChSaka.Add(added, auv);
-                    pChMah.Add(added, avb - 1);
-                    pKSamvat.Add(added, aux);
-                    pKSaka.Add(added, auy);
-                    pKMah.Add(added, ave - 1);
-                    pTithi.Add(added, aue);
+                    pChSamvat.Add(added, chaitradiSamvat);
+                    pChSaka.Add(added, chaitradiSaka);
+                    pChMah.Add(added, chaitradiMah - 1);
+                    pKSamvat.Add(added, kartikadiSamvat);
+                    pKSaka.Add(added, kartikadiSaka);
+                    pKMah.Add(added, kartikadiMah - 1);
+                    pTithi.Add(added, curTithi);
                     pDayArr.Add(added, piday.Day);
                     pSunRise.Add(added, stt);
                     pSunSet.Add(added, et);
-                    pDay.Add(added, avc);
+                    pDay.Add(added, weekdayIndex);
 
-                    auo = atw;
+                    tithiEndTime = searchDay;
                     // alt is the Sun's longitude at noon plus Dayan, taken through abb against
                     // 360.
                     double alt = Astronomy.abb(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
@@ -252,34 +252,34 @@ namespace DallaRa
                     // below. axf receives transitTime by ref and yields the value recorded as the
                     // ending.
                     transitIndx = Astronomy.abb(ename + 1, 30);
-                    transitTime = CalculateTransit(auo, transitIndx * 12, 3, 1);
-                    auo = ToLocalHours(ref transitTime);
-                    pPaksh.Add(added, ava - 1);
+                    transitTime = CalculateTransit(tithiEndTime, transitIndx * 12, 3, 1);
+                    tithiEndTime = ToLocalHours(ref transitTime);
+                    pPaksh.Add(added, curPaksh - 1);
                     added2 = added;
-                    // noEnding is true when the lunar day current at sunrise lasts past atx. Its
+                    // noEnding is true when the lunar day current at sunrise lasts past nextSunRiseDay. Its
                     // row then gets 0 as the ending.
-                    noEnding = !(transitTime < atx);
+                    noEnding = !(transitTime < nextSunRiseDay);
                     // Each pass records the current row's ending, then finds the end of the
-                    // following lunar day. If that end also falls before atx, a new row is opened
-                    // for it, so endings at atw+0.3 and atw+0.9 with atx at atw+1 yield two rows.
-                    // A lunar day that ends after atx gets no row on this date.
-                    while (transitTime < atx)
+                    // following lunar day. If that end also falls before nextSunRiseDay, a new row is opened
+                    // for it, so endings at searchDay+0.3 and searchDay+0.9 with nextSunRiseDay at searchDay+1 yield two rows.
+                    // A lunar day that ends after nextSunRiseDay gets no row on this date.
+                    while (transitTime < nextSunRiseDay)
                     {
-                        // axe adjusts auo in place before it is stored.
-                        AdjustAfterMidnight(ref auo);
-                        pTithiEnding.Add(added, auo);
-                        // atw is moved to each ending so the next search starts there; it no
+                        // axe adjusts tithiEndTime in place before it is stored.
+                        AdjustAfterMidnight(ref tithiEndTime);
+                        pTithiEnding.Add(added, tithiEndTime);
+                        // searchDay is moved to each ending so the next search starts there; it no
                         // longer holds sunrise after this loop.
-                        atw = transitTime;
+                        searchDay = transitTime;
                         TransitDegEnding = transitIndx;
                         transitIndx = Astronomy.abb(transitIndx + 1, 30);
 
 
                         //++ending
-                        transitTime = CalculateTransit(atw, transitIndx * 12, 3, 1);
-                        auo = ToLocalHours(ref transitTime);
+                        transitTime = CalculateTransit(searchDay, transitIndx * 12, 3, 1);
+                        tithiEndTime = ToLocalHours(ref transitTime);
 
-                        if (transitTime < atx)
+                        if (transitTime < nextSunRiseDay)
                         {
                             added1 = added + 1;
                             added = added + 1;
@@ -288,16 +288,16 @@ namespace DallaRa
                             if (!pDayArr.Contains(added))
                             {
                                 pDayArr.Add(added, piday.Day);
-                                pDay.Add(added, avc);
+                                pDay.Add(added, weekdayIndex);
                             }
                             // TransitDegEnding holds the index of the lunar day just started, so
                             // its number is index % 15 + 1 and its half is index / 15. For
                             // example, index 17 gives number 3 and half 1.
                             TransitDeg = (short)((TransitDegEnding % 15.0D) + 1);
-                            ava = (Int16)Math.Floor(TransitDegEnding / 15);
-                            ava = (Int16)(ava + 1);
+                            curPaksh = (Int16)Math.Floor(TransitDegEnding / 15);
+                            curPaksh = (Int16)(curPaksh + 1);
                             pTithi.Add(added, TransitDeg);
-                            pPaksh.Add(added, ava - 1);
+                            pPaksh.Add(added, curPaksh - 1);
                         }
                     }
                     if (noEnding) pTithiEnding.Add(added, 0);
@@ -399,16 +399,16 @@ namespace DallaRa
                 for (int i = 0; i < daysCount; i++)
                 {
                     TareekANow = pSwe.Days(piday, Tob);
-                    atw = pSwe.SunRise(TareekANow);
-                    stt = atw;
-                    atx = pSwe.SunRise(atw + 1.5);
-                    et = pSwe.SunSet(atw);
+                    searchDay = pSwe.SunRise(TareekANow);
+                    stt = searchDay;
+                    nextSunRiseDay = pSwe.SunRise(searchDay + 1.5);
+                    et = pSwe.SunSet(searchDay);
 
                     // dt is the TimeNum of sunset less that of sunrise, stored as pDayDuration.
                     dt = pSwe.TimeNum(et) - pSwe.TimeNum(stt);
 
-                    SunDeg = pSwe.CalcDegreePanchang(1, atw);
-                    MonDeg = pSwe.CalcDegreePanchang(2, atw);
+                    SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
+                    MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
                     ename = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 12));
                     // Multiplying by 3/40 splits 360 degrees into 27 parts of 13.33 degrees:
@@ -417,30 +417,30 @@ namespace DallaRa
                     xname = (Int16)(Math.Floor(Astronomy.abb(MonDeg, 360.0D) * 3 / 40));
                     rname = (Int16)(Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360.0D) * 3 / 40));
                     mName = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 6));
-                    aue = (Int16)((ename % 15) + 1);
-                    // auf is xname + 1, with 0 shown as 27, so xname 26 gives 27. auf - 1 is
+                    curTithi = (Int16)((ename % 15) + 1);
+                    // curNakshatra is xname + 1, with 0 shown as 27, so xname 26 gives 27. curNakshatra - 1 is
                     // stored, giving 0 to 26.
-                    auf = (Int16)(Astronomy.abb(xname + 1, 27.0D));
-                    if (auf == 0) { auf = 27; }
-                    aug = (Int16)(rname + 1);
-                    // auw is the Moon's 1-based sign, e.g. MonDeg 95 gives 4.
-                    auw = (int)Math.Floor(this.MonDeg / 30) + 1;
+                    curNakshatra = (Int16)(Astronomy.abb(xname + 1, 27.0D));
+                    if (curNakshatra == 0) { curNakshatra = 27; }
+                    curYoga = (Int16)(rname + 1);
+                    // moonRasiNo is the Moon's 1-based sign, e.g. MonDeg 95 gives 4.
+                    moonRasiNo = (int)Math.Floor(this.MonDeg / 30) + 1;
 
                     // Half-index 0 maps to 10, and 57–59 map to 7–9. The rest cycle through 0–6 by
-                    // (mName - 1) % 7: elongation 50 gives half-index 8, then 0, so auh is 1.
+                    // (mName - 1) % 7: elongation 50 gives half-index 8, then 0, so curKaran is 1.
                     if (mName == 0) mName = 10;
                     else if (mName > 56) mName = (Int16)(mName - 50);
                     else mName = (Int16)((mName - 1) % 7);
-                    auh = (Int16)(mName + 1);
+                    curKaran = (Int16)(mName + 1);
 
                     // The same mapping applied to the following half-index, wrapping 59 to 0,
-                    // gives aui.
+                    // gives secondKaran.
                     mName = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 6));
                     mName = (Int16)((mName + 1) % 60);
                     if (mName == 0) mName = 10;
                     else if (mName > 56) mName = (Int16)(mName - 50);
                     else mName = (Int16)((mName - 1) % 7);
-                    aui = (Int16)(mName + 1);
+                    secondKaran = (Int16)(mName + 1);
 
                     // mName is reset to the raw half-index because the karana transit target below
                     // is built from it.
@@ -449,7 +449,7 @@ namespace DallaRa
                     Adj = Astronomy.abb(MonDeg - SunDeg, 360);
                     if (Adj > 180) Adj -= 360;
 
-                    TareekANow1 = atw;
+                    TareekANow1 = searchDay;
                     for (int j = 1; j <= 10; j++)
                     {
                         TareekANow1 -= ((Adj * 29.5D) / 360.0D);
@@ -463,7 +463,7 @@ namespace DallaRa
                         if (Math.Abs(Adj) < 0.0001D) break;
                     }
                     indx = (Int16)Math.Floor(SunDeg / 30.0D);
-                    auz = 0;
+                    adhikFlag = 0;
                     double ins = SunDeg - (indx * 30);
                     if (ins > 27)
                     {
@@ -481,19 +481,19 @@ namespace DallaRa
                             if (Math.Abs(TransitDegEnding) < 0.0001D) break;
                         }
                         TransitDegEnding = Math.Floor(SunDeg / 30.0D);
-                        if (indx == TransitDegEnding) auz = 1;
+                        if (indx == TransitDegEnding) adhikFlag = 1;
                     }
 
                     // Paksha, month and era values follow the same steps as in
                     // CallPanchang1Report.
-                    ava = (Int16)(Math.Floor(ename / 15.0D));
-                    avb = (Int16)((indx + 1) % 12);
+                    curPaksh = (Int16)(Math.Floor(ename / 15.0D));
+                    chaitradiMah = (Int16)((indx + 1) % 12);
                     mNameEnding = (Int16)piday.Month;
-                    CallForSamvat(piday, out auu);
+                    CallForSamvat(piday, out chaitradiSamvat);
 
-                    avb = (Int16)(avb + 1);
-                    ava = (Int16)(ava + 1);
-                    auv = (Int16)(auu - 135);
+                    chaitradiMah = (Int16)(chaitradiMah + 1);
+                    curPaksh = (Int16)(curPaksh + 1);
+                    chaitradiSaka = (Int16)(chaitradiSamvat - 135);
 
 
 
@@ -501,12 +501,12 @@ namespace DallaRa
                     // calculate ending
                     //********************************************************
 
-                    SunDeg = pSwe.CalcDegreePanchang(1, atw);
-                    MonDeg = pSwe.CalcDegreePanchang(2, atw);
+                    SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
+                    MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
                     Adj = Astronomy.abb(MonDeg - SunDeg, 360);
 
-                    TareekANow1 = atw;
+                    TareekANow1 = searchDay;
                     for (int j = 1; j <= 10; j++)
                     {
                         TareekANow1 -= (Adj * 29.5D) / 360;
@@ -520,7 +520,7 @@ namespace DallaRa
                     }
 
                     indx = (Int16)Math.Floor(SunDeg / 30.0D);
-                    auz = 0;
+                    adhikFlag = 0;
                     double ae = SunDeg - indx * 30;
                     if (ae > 27)
                     {
@@ -537,32 +537,32 @@ namespace DallaRa
                             if (Math.Abs(TransitDegEnding) < 0.0001) break;
                         }
                         TransitDegEnding = Math.Floor(SunDeg / 30);
-                        if (indx == TransitDegEnding) auz = 1;
+                        if (indx == TransitDegEnding) adhikFlag = 1;
                     }
 
                     // The second month and year columns are derived as in CallPanchang1Report.
-                    avd = (Int16)Math.Floor(ename / 15.0D);
-                    ave = (Int16)((indx + 1) % 12);
+                    kartikadiPaksh = (Int16)Math.Floor(ename / 15.0D);
+                    kartikadiMah = (Int16)((indx + 1) % 12);
                     mNameEnding = (short)piday.Month;
-                    aux = piday.Year + 56;
-                    if (mNameEnding > 6 && ave > 6) aux = aux + 1;
+                    kartikadiSamvat = piday.Year + 56;
+                    if (mNameEnding > 6 && kartikadiMah > 6) kartikadiSamvat = kartikadiSamvat + 1;
 
-                    ave = (Int16)(ave + 1);
-                    avd = (Int16)(avd + 1);
-                    auy = (Int16)(aux - 135);
+                    kartikadiMah = (Int16)(kartikadiMah + 1);
+                    kartikadiPaksh = (Int16)(kartikadiPaksh + 1);
+                    kartikadiSaka = (Int16)(kartikadiSamvat - 135);
 
-                    avc = (Int16)(Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
-                    pChSamvat.Add(added, auu);
-                    pChSaka.Add(added, auv);
-                    pChMah.Add(added, avb - 1);
-                    pKSamvat.Add(added, aux);
-                    pKSaka.Add(added, auy);
-                    pKMah.Add(added, ave - 1);
-                    pTithi.Add(added, aue);
+                    weekdayIndex = (Int16)(Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
+                    pChSamvat.Add(added, chaitradiSamvat);
+                    pChSaka.Add(added, chaitradiSaka);
+                    pChMah.Add(added, chaitradiMah - 1);
+                    pKSamvat.Add(added, kartikadiSamvat);
+                    pKSaka.Add(added, kartikadiSaka);
+                    pKMah.Add(added, kartikadiMah - 1);
+                    pTithi.Add(added, curTithi);
                     pDayArr.Add(added, piday.Day);
                     pSunRise.Add(added, stt);
                     pSunSet.Add(added, et);
-                    pDay.Add(added, avc);
+                    pDay.Add(added, weekdayIndex);
                     pDayDuration.Add(added, dt);
 
                     // abj takes latitude, longitude and the date and returns through AdjYear and
@@ -573,13 +573,13 @@ namespace DallaRa
                     pMoonSet.Add(added, DayInfo);
 
                     // Sunrise is copied into each element's start member here because the loops
-                    // below move atw.
-                    auo = atw;
-                    aul = atw;
-                    auk = atw;
-                    aum = atw;
+                    // below move searchDay.
+                    tithiEndTime = searchDay;
+                    nakshatraEndTime = searchDay;
+                    yogaEndTime = searchDay;
+                    karanEndTime = searchDay;
                     // The Moon-sign search starts 0.00001 before sunrise, unlike the others.
-                    auj = atw - 0.00001D;
+                    moonRasiEndTime = searchDay - 0.00001D;
                     double alt = Astronomy.abb(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
                     int n = Convert.ToInt32(Math.Floor(Astronomy.abb(alt + 90, 360) / 180 + 1 - 1));
                     int o = Convert.ToInt32(Math.Floor(alt / 180 + 1 - 1));
@@ -591,38 +591,38 @@ namespace DallaRa
                     // The lunar-day loop matches CallPanchang1Report and opens rows from added2
                     // upward.
                     transitIndx = Astronomy.abb(ename + 1, 30);
-                    transitTime = CalculateTransit(auo, transitIndx * 12, 3, 1);
-                    auo = ToLocalHours(ref transitTime);
-                    pPaksh.Add(added, ava - 1);
+                    transitTime = CalculateTransit(tithiEndTime, transitIndx * 12, 3, 1);
+                    tithiEndTime = ToLocalHours(ref transitTime);
+                    pPaksh.Add(added, curPaksh - 1);
                     added2 = added;
-                    noEnding = !(transitTime < atx);
-                    while (transitTime < atx)
+                    noEnding = !(transitTime < nextSunRiseDay);
+                    while (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auo);
-                        pTithiEnding.Add(added, auo);
-                        atw = transitTime;
+                        AdjustAfterMidnight(ref tithiEndTime);
+                        pTithiEnding.Add(added, tithiEndTime);
+                        searchDay = transitTime;
                         TransitDegEnding = transitIndx;
                         transitIndx = Astronomy.abb(transitIndx + 1, 30);
 
 
                         //++ending
-                        transitTime = CalculateTransit(atw, transitIndx * 12, 3, 1);
-                        auo = ToLocalHours(ref transitTime);
+                        transitTime = CalculateTransit(searchDay, transitIndx * 12, 3, 1);
+                        tithiEndTime = ToLocalHours(ref transitTime);
 
-                        if (transitTime < atx)
+                        if (transitTime < nextSunRiseDay)
                         {
                             added1 = added + 1;
                             added = added + 1;
                             if (!pDayArr.Contains(added))
                             {
                                 pDayArr.Add(added, piday.Day);
-                                pDay.Add(added, avc);
+                                pDay.Add(added, weekdayIndex);
                             }
                             TransitDeg = (short)((TransitDegEnding % 15.0D) + 1);
-                            ava = (Int16)Math.Floor(TransitDegEnding / 15);
-                            ava = (Int16)(ava + 1);
+                            curPaksh = (Int16)Math.Floor(TransitDegEnding / 15);
+                            curPaksh = (Int16)(curPaksh + 1);
                             pTithi.Add(added, TransitDeg);
-                            pPaksh.Add(added, ava - 1);
+                            pPaksh.Add(added, curPaksh - 1);
                         }
                     }
                     if (noEnding) pTithiEnding.Add(added, 0);
@@ -635,35 +635,35 @@ namespace DallaRa
                     // index 8, at 106.67 degrees of Moon longitude. Rows this loop opens reuse the
                     // keys the lunar-day loop used for the same date.
                     transitIndx = Astronomy.abb(xname + 1, 27);
-                    transitTime = CalculateTransit(aul, transitIndx * 40D / 3D, 2, 1);
-                    aul = ToLocalHours(ref transitTime);
-                    pNakshatra.Add(added, auf-1);
+                    transitTime = CalculateTransit(nakshatraEndTime, transitIndx * 40D / 3D, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref transitTime);
+                    pNakshatra.Add(added, curNakshatra-1);
                     added2 = added;
-                    noEnding = !(transitTime < atx);
-                    while (transitTime < atx)
+                    noEnding = !(transitTime < nextSunRiseDay);
+                    while (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aul);
-                        pNEnding.Add(added, aul);
-                        atw = transitTime;
+                        AdjustAfterMidnight(ref nakshatraEndTime);
+                        pNEnding.Add(added, nakshatraEndTime);
+                        searchDay = transitTime;
                         transitIndx = Astronomy.abb(transitIndx + 1, 27);
-                        // auf becomes the mansion just entered, with 0 shown as 27, before that
+                        // curNakshatra becomes the mansion just entered, with 0 shown as 27, before that
                         // mansion's end is sought.
-                        auf = (Int16)transitIndx;
-                        if (auf == 0) { auf = 27; }
+                        curNakshatra = (Int16)transitIndx;
+                        if (curNakshatra == 0) { curNakshatra = 27; }
 
-                        transitTime = CalculateTransit(atw, transitIndx * 40D / 3D, 2, 1);
-                        aul = ToLocalHours(ref transitTime);
+                        transitTime = CalculateTransit(searchDay, transitIndx * 40D / 3D, 2, 1);
+                        nakshatraEndTime = ToLocalHours(ref transitTime);
                         
-                        if (transitTime < atx)
+                        if (transitTime < nextSunRiseDay)
                         {
                             added1 = added + 1;
                             added = added + 1;
                             if (!pDayArr.Contains(added))
                             {
                                 pDayArr.Add(added, piday.Day);
-                                pDay.Add(added, avc);
+                                pDay.Add(added, weekdayIndex);
                             }
-                            pNakshatra.Add(added, auf-1);
+                            pNakshatra.Add(added, curNakshatra-1);
                         }
                     }
                     if (noEnding) pNEnding.Add(added, 0);
@@ -674,84 +674,84 @@ namespace DallaRa
                     // Yoga targets are sums of Sun and Moon longitude at 40/3-degree steps,
                     // searched with mode 4.
                     transitIndx = Astronomy.abb(rname + 1, 27);
-                    transitTime = CalculateTransit(auk, transitIndx * 40D / 3D, 4, 1);
-                    auk = ToLocalHours(ref transitTime);
-                    // aug is rebuilt from transitIndx with 0 shown as 27, replacing the rname + 1
+                    transitTime = CalculateTransit(yogaEndTime, transitIndx * 40D / 3D, 4, 1);
+                    yogaEndTime = ToLocalHours(ref transitTime);
+                    // curYoga is rebuilt from transitIndx with 0 shown as 27, replacing the rname + 1
                     // value set earlier, so stored yogas run 0 to 26.
-                    aug = (Int16)transitIndx;
-                    if (aug == 0) { aug = 27; }
-                    pYoga.Add(added, aug-1);
+                    curYoga = (Int16)transitIndx;
+                    if (curYoga == 0) { curYoga = 27; }
+                    pYoga.Add(added, curYoga-1);
                     added2 = added;
-                    noEnding = !(transitTime < atx);
-                    while (transitTime < atx)
+                    noEnding = !(transitTime < nextSunRiseDay);
+                    while (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auk);
-                        pYEnding.Add(added, auk);
-                        atw = transitTime;
+                        AdjustAfterMidnight(ref yogaEndTime);
+                        pYEnding.Add(added, yogaEndTime);
+                        searchDay = transitTime;
                         transitIndx = Astronomy.abb(transitIndx + 1, 27);
-                        transitTime = CalculateTransit(atw, transitIndx * 40D / 3D, 4, 1);
-                        auk = ToLocalHours(ref transitTime);
+                        transitTime = CalculateTransit(searchDay, transitIndx * 40D / 3D, 4, 1);
+                        yogaEndTime = ToLocalHours(ref transitTime);
 
-                        if (transitTime < atx)
+                        if (transitTime < nextSunRiseDay)
                         {
                             added1 = added + 1;
                             added = added + 1;
                             if (!pDayArr.Contains(added))
                             {
                                 pDayArr.Add(added, piday.Day);
-                                pDay.Add(added, avc);
+                                pDay.Add(added, weekdayIndex);
                             }
-                            aug = (Int16)transitIndx;
-                            if (aug == 0) { aug = 27; }
-                            pYoga.Add(added, aug-1);
+                            curYoga = (Int16)transitIndx;
+                            if (curYoga == 0) { curYoga = 27; }
+                            pYoga.Add(added, curYoga-1);
                         }
                     }
                     if (noEnding) pYEnding.Add(added, 0);
 
                     added = added2;
                     // Only the karana in force at sunrise is recorded, with its end if that falls
-                    // before atx. The target is the next half-index times 6 degrees, e.g.
+                    // before nextSunRiseDay. The target is the next half-index times 6 degrees, e.g.
                     // half-index 8 gives 54 degrees.
                     transitIndx = Astronomy.abb(mName + 1, 60);
-                    transitTime = CalculateTransit(aum, transitIndx * 6, 3, 1);
-                    aum = ToLocalHours(ref transitTime);
+                    transitTime = CalculateTransit(karanEndTime, transitIndx * 6, 3, 1);
+                    karanEndTime = ToLocalHours(ref transitTime);
 
-                    pKaran.Add(added, auh-1);
+                    pKaran.Add(added, curKaran-1);
 
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aum);
+                        AdjustAfterMidnight(ref karanEndTime);
                         // Contains guards the row key so a repeated key replaces the ending
                         // instead of making Add throw.
                         if (!pKEnding.Contains(added))
-                            pKEnding.Add(added, aum);
+                            pKEnding.Add(added, karanEndTime);
                         else
-                            pKEnding[added] = aum;
+                            pKEnding[added] = karanEndTime;
                     }
                     else
                     {
                         pKEnding.Add(added, 0);
                     }
 
-                    // The target is the end of the Moon's current sign at auw*30 degrees. If it is
-                    // reached before atx, the next sign is stored, wrapping: auw 12 gives 0.
-                    // Otherwise the current sign is stored: MonDeg 95 gives auw 4 and either 4 or
+                    // The target is the end of the Moon's current sign at moonRasiNo*30 degrees. If it is
+                    // reached before nextSunRiseDay, the next sign is stored, wrapping: moonRasiNo 12 gives 0.
+                    // Otherwise the current sign is stored: MonDeg 95 gives moonRasiNo 4 and either 4 or
                     // 3.
-                    transitIndx = Astronomy.abb(auw, 12);
-                    transitTime = CalculateTransit(auj, transitIndx * 30, 2, 1);
-                    auj = ToLocalHours(ref transitTime);
+                    transitIndx = Astronomy.abb(moonRasiNo, 12);
+                    transitTime = CalculateTransit(moonRasiEndTime, transitIndx * 30, 2, 1);
+                    moonRasiEndTime = ToLocalHours(ref transitTime);
                     int rasiValue = 0;
-                    if (transitTime < atx)
-                        rasiValue = auw % 12;
+                    if (transitTime < nextSunRiseDay)
+                        rasiValue = moonRasiNo % 12;
                     else
-                        rasiValue = auw - 1;
+                        rasiValue = moonRasiNo - 1;
 
                     pRashi.Add(added, rasiValue);
 
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auj);
-                        pREnding.Add(added, auj);
+                        AdjustAfterMidnight(ref moonRasiEndTime);
+                        pREnding.Add(added, moonRasiEndTime);
                     }
                     else
                     {
@@ -820,9 +820,9 @@ namespace DallaRa
             {
                 tob = pSwe.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-                avc = (Int16)(Astronomy.abb(tob + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+                weekdayIndex = (Int16)(Astronomy.abb(tob + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
                 pDayArr.Add(j, piday.Day);
-                pDay.Add(j, avc);
+                pDay.Add(j, weekdayIndex);
 
                 // New arrays are made each date because the Hashtables keep the array references;
                 // slot 0 stays unused.

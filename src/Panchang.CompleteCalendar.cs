@@ -5,7 +5,7 @@
  * keyed by row index, then folds them into a DataTable. The two mansion routines scan the moon's
  * boundary crossings one sunrise-to-sunrise window at a time, and the yearly reports fill per-day
  * arrays or hashtables of phase dates. Most methods overwrite global settings such as OptSunRise
- * and Lmt1 and leave fields like atw, atx and avc holding the last values they computed.
+ * and Lmt1 and leave fields like searchDay, nextSunRiseDay and weekdayIndex holding the last values they computed.
  */
 using System;
 using System.Data;
@@ -151,10 +151,10 @@ namespace DallaRa
             CMM = 0;
             int ipmb = 0;
             var tday = default(DtType);
-            // avc is the weekday index of the first day; later days step it with (avc + 1) % 7
+            // weekdayIndex is the weekday index of the first day; later days step it with (weekdayIndex + 1) % 7
             // instead of recomputing it from d.Days.
-            atw = d.Days(piday, bakTOB);
-            avc = (short)Astronomy.abb((atw + (GlobalFunction.ActiveSet.dZone / 360.0)) - 1.0, 7.0);
+            searchDay = d.Days(piday, bakTOB);
+            weekdayIndex = (short)Astronomy.abb((searchDay + (GlobalFunction.ActiveSet.dZone / 360.0)) - 1.0, 7.0);
             // Despite its name, month counts days of the span; piday is the date being processed
             // and is stepped at the end of each pass.
             for (int month = 0; month < TotalDaysInMonth; month++)
@@ -229,10 +229,10 @@ namespace DallaRa
                                 curThithi = curThithi + 15;
                             }
                             // The gap row is dated one day before piday through d.abi(piday, -1),
-                            // and its weekday is avc - 1 passed through Astronomy.abb against 7.
+                            // and its weekday is weekdayIndex - 1 passed through Astronomy.abb against 7.
                             tday = d.AddDaystoDate(piday, -1);
                             val1 = tday.Day;
-                            val2 = (int)Astronomy.abb(avc - 1, 7.0);
+                            val2 = (int)Astronomy.abb(weekdayIndex - 1, 7.0);
                             CalDate.Add(CMM, val1);
                             CalDay.Add(CMM, val2);
                             ChMah.Add(CMM, curDate);
@@ -271,7 +271,7 @@ namespace DallaRa
                                     }
                                     tday = d.AddDaystoDate(piday, -1);
                                     val1 = tday.Day;
-                                    val2 = (int)Astronomy.abb(avc - 1, 7.0);
+                                    val2 = (int)Astronomy.abb(weekdayIndex - 1, 7.0);
                                     CalDate.Add(CMM, val1);
                                     CalDay.Add(CMM, val2);
                                     ChMah.Add(CMM, prevMah);
@@ -288,7 +288,7 @@ namespace DallaRa
                                     }
                                     tday = d.AddDaystoDate(piday, -1);
                                     val1 = tday.Day;
-                                    val2 = (int)Astronomy.abb(avc - 1, 7.0);
+                                    val2 = (int)Astronomy.abb(weekdayIndex - 1, 7.0);
                                     CalDate.Add(CMM, val1);
                                     CalDay.Add(CMM, val2);
                                     ChMah.Add(CMM, curDate);
@@ -307,7 +307,7 @@ namespace DallaRa
                             curThithi = curThithi + 15;
                         }
                         CalDate.Add(CMM, piday.Day);
-                        CalDay.Add(CMM, avc);
+                        CalDay.Add(CMM, weekdayIndex);
                         ChMah.Add(CMM, curDate);
                         ChTithi.Add(CMM, curThithi);
                         ChSamvat.Add(CMM, curSamvat);
@@ -387,19 +387,19 @@ namespace DallaRa
                         }
                     }
                 }
-                // Advance one day: piday by d.abi(piday, 1), avc by one weekday, and CMM by one
+                // Advance one day: piday by d.abi(piday, 1), weekdayIndex by one weekday, and CMM by one
                 // row.
                 piday = d.AddDaystoDate(piday, 1);
-                avc = (short)((avc + 1) % 7);
+                weekdayIndex = (short)((weekdayIndex + 1) % 7);
                 CMM += 1;
             }
             // Restore the caller's mode before any table building; nothing after this point reads
             // the mode.
             GlobalFunction.OptCalanderMode = prevCalanderMode;
-            // atw and avc are fields. They are recomputed for piday, which is now the date after
+            // searchDay and weekdayIndex are fields. They are recomputed for piday, which is now the date after
             // the span, and keep those values after return.
-            atw = d.Days(piday, bakTOB);
-            avc = (short)Astronomy.abb(atw + (GlobalFunction.ActiveSet.dZone / 360.0) - 1.0, 7.0);
+            searchDay = d.Days(piday, bakTOB);
+            weekdayIndex = (short)Astronomy.abb(searchDay + (GlobalFunction.ActiveSet.dZone / 360.0) - 1.0, 7.0);
             // Rows are built in index order. A gap row therefore lands directly before the day it
             // was inserted for, and indices without a CalDate entry produce no row.
             for (ipmb = 0; ipmb < CMM; ipmb++)
@@ -468,10 +468,10 @@ namespace DallaRa
                         dr["KrSaka"] = Convert.ToInt32(KrSaka[ipmb]);
                     }
 
-                    // avc is stepped once per added row, starting from the value computed for the
+                    // weekdayIndex is stepped once per added row, starting from the value computed for the
                     // date after the span.
                     CalanderMonthTable.Rows.Add(dr);
-                    avc = (short)((avc + 1) % 7);
+                    weekdayIndex = (short)((weekdayIndex + 1) % 7);
                 }
             }
             return CalanderMonthTable;
@@ -479,7 +479,7 @@ namespace DallaRa
         /// <summary>
         /// Times the lunar mansion that holds the chart's moon. It finds the moment the moon enters
         /// that mansion and the moment it enters the next one, and returns the gap between them
-        /// multiplied by 60. While scanning, it also changes the fields MonDeg, atx, avc and
+        /// multiplied by 60. While scanning, it also changes the fields MonDeg, nextSunRiseDay, weekdayIndex and
         /// TrDaysToAdd.
         /// </summary>
         public double GetBhabhog(DtType piday)
@@ -556,25 +556,25 @@ namespace DallaRa
                     kf = 27;
                 }
 
-                // tmocnt 1 means the last crossing found lies before atx, so the next pass reuses
-                // the same day window without recomputing atx. At most ten passes run.
+                // tmocnt 1 means the last crossing found lies before nextSunRiseDay, so the next pass reuses
+                // the same day window without recomputing nextSunRiseDay. At most ten passes run.
                 tmocnt = 0;
                 int used1 = 0;
                 for (pdy = 0; pdy <= 9; pdy++)
                 {
                     if (tmocnt == 0)
                     {
-                        // atx, the sunrise returned for dpimulpnt + 1.5, closes the current day
+                        // nextSunRiseDay, the sunrise returned for dpimulpnt + 1.5, closes the current day
                         // window.
-                        atx = d.SunRise(dpimulpnt + 1.5);
+                        nextSunRiseDay = d.SunRise(dpimulpnt + 1.5);
                     }
 
-                    if (dx < atx)
+                    if (dx < nextSunRiseDay)
                     {
                         // A crossing into the mansion being sought is recorded. rownum then moves
                         // on by one, so the second recorded crossing is the exit from the chart
                         // mansion, and the loop stops once both slots of usednk are filled.
-                        if ((dt < atx && kf == rownum))
+                        if ((dt < nextSunRiseDay && kf == rownum))
                         {
                             usednk[used1] = dt;
                             used1 = used1 + 1;
@@ -602,7 +602,7 @@ namespace DallaRa
 
                         dx = CalculateTransit(dpimulpnt, dy * bg, dr, 1);
                         dt = dx;
-                        if (dx < atx)
+                        if (dx < nextSunRiseDay)
                         {
                             tmocnt = 1;
                         }
@@ -616,14 +616,14 @@ namespace DallaRa
                         tmocnt = 0;
                     }
 
-                    // No further crossing lies before atx. Step to the next day, count it in
-                    // TrDaysToAdd and the weekday avc, and resume from that sunrise.
+                    // No further crossing lies before nextSunRiseDay. Step to the next day, count it in
+                    // TrDaysToAdd and the weekday weekdayIndex, and resume from that sunrise.
                     if (tmocnt == 0)
                     {
                         piday = d.AddDaystoDate(piday, 1);
                         TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
-                        avc = (short)((avc + 1) % 7);
-                        dpimulpnt = atx;
+                        weekdayIndex = (short)((weekdayIndex + 1) % 7);
+                        dpimulpnt = nextSunRiseDay;
                     }
                 }
 
@@ -705,12 +705,12 @@ namespace DallaRa
                 {
                     if (tmocnt == 0)
                     {
-                        atx = d.SunRise(dpimulpnt + 1.5);
+                        nextSunRiseDay = d.SunRise(dpimulpnt + 1.5);
                     }
 
-                    if (dx < atx)
+                    if (dx < nextSunRiseDay)
                     {
-                        if ((dt < atx && kf == rownum))
+                        if ((dt < nextSunRiseDay && kf == rownum))
                         {
                             usednk[used1] = dt;
                             used1 = used1 + 1;
@@ -736,7 +736,7 @@ namespace DallaRa
 
                         dx = CalculateTransit(dpimulpnt, dy * bg, dr, 1);
                         dt = dx;
-                        if (dx < atx)
+                        if (dx < nextSunRiseDay)
                         {
                             tmocnt = 1;
                         }
@@ -754,8 +754,8 @@ namespace DallaRa
                     {
                         piday = d.AddDaystoDate(piday, 1);
                         TrDaysToAdd = (ushort)(TrDaysToAdd + 1);
-                        avc = (short)((avc + 1) % 7);
-                        dpimulpnt = atx;
+                        weekdayIndex = (short)((weekdayIndex + 1) % 7);
+                        dpimulpnt = nextSunRiseDay;
                     }
                 }
 
@@ -830,22 +830,22 @@ namespace DallaRa
             val2 = 0;
             for (; val2 < doym; val2++)
             {
-                // Each day is sampled at the sunrise found from noon; atx is the following
+                // Each day is sampled at the sunrise found from noon; nextSunRiseDay is the following
                 // sunrise.
                 iRC = d.Days(piday, PrevTOB);
-                atw = d.SunRise(iRC);
-                rsdr = atw;
-                atx = d.SunRise(atw + 1.5);
-                nsdr = d.SunSet(atw);
+                searchDay = d.SunRise(iRC);
+                rsdr = searchDay;
+                nextSunRiseDay = d.SunRise(searchDay + 1.5);
+                nsdr = d.SunSet(searchDay);
                 d.TimeNum(nsdr);
                 d.TimeNum(rsdr);
-                SunDeg = d.CalcDegreePanchang(1, atw);
-                MonDeg = d.CalcDegreePanchang(2, atw);
+                SunDeg = d.CalcDegreePanchang(1, searchDay);
+                MonDeg = d.CalcDegreePanchang(2, searchDay);
                 // The moon-minus-sun elongation, in 12-degree steps, gives a 0-based lunar-day
-                // number istj, and aue is its place in the fortnight, 1 to 15. Example: a reduced
-                // elongation of 200 degrees gives istj 16 and aue 2.
+                // number istj, and curTithi is its place in the fortnight, 1 to 15. Example: a reduced
+                // elongation of 200 degrees gives istj 16 and curTithi 2.
                 istj = (short)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0));
-                aue = (short)((istj % 15) + 1);
+                curTithi = (short)((istj % 15) + 1);
                 // Elongations above 180 are made negative, so the search below moves back to the
                 // previous conjunction when the moon leads by up to 180 degrees, and forward
                 // otherwise.
@@ -855,7 +855,7 @@ namespace DallaRa
                     dal = dal - 360d;
                 }
 
-                rsdl = atw;
+                rsdl = searchDay;
                 val = 1;
                 // Iterative conjunction search. Each pass moves rsdl by the remaining separation
                 // times 29.5/360 per degree, and the search stops below 0.0001 degree or after ten
@@ -885,12 +885,12 @@ namespace DallaRa
                 // dal now holds the sun's 30-degree sign number at the conjunction, and bdg is the
                 // sun's degree within that sign.
                 dal = Math.Floor(SunDeg / 30.0);
-                auz = 0;
+                adhikFlag = 0;
                 double bdg;
                 bdg = SunDeg - (dal * 30);
                 // Past 27 degrees into a sign, the previous conjunction is also searched. The
                 // first step, 360 * 29.5 / 360 = 29.5, goes back one month, and later passes
-                // refine it. If the sun sits in the same sign at both conjunctions, auz becomes 1;
+                // refine it. If the sun sits in the same sign at both conjunctions, adhikFlag becomes 1;
                 // otherwise it stays 0.
                 if (bdg > 27)
                 {
@@ -920,33 +920,33 @@ namespace DallaRa
                     dnk = Math.Floor(SunDeg / 30.0);
                     if (dal == dnk)
                     {
-                        auz = 1;
+                        adhikFlag = 1;
                     }
                 }
 
-                // ava is the fortnight, 0 for istj 0 to 14 and 1 for 15 to 29. avb is the sign
+                // curPaksh is the fortnight, 0 for istj 0 to 14 and 1 for 15 to 29. chaitradiMah is the sign
                 // after the conjunction sign, so 11 wraps to 0. Both are raised by 1 here and
                 // lowered by 1 when written out, so the arrays hold the 0-based values.
-                ava = (short)Math.Floor(istj / 15.0);
-                avb = (short)((dal + 1) % 12);
-                CallForSamvat(piday, out auu);
-                avb++;
-                ava++;
-                auv = auu - 135;
+                curPaksh = (short)Math.Floor(istj / 15.0);
+                chaitradiMah = (short)((dal + 1) % 12);
+                CallForSamvat(piday, out chaitradiSamvat);
+                chaitradiMah++;
+                curPaksh++;
+                chaitradiSaka = chaitradiSamvat - 135;
                 // Reset to the sunrise values, because the conjunction searches left SunDeg and
                 // MonDeg at conjunction times.
-                SunDeg = d.CalcDegreePanchang(1, atw);
-                MonDeg = d.CalcDegreePanchang(2, atw);
+                SunDeg = d.CalcDegreePanchang(1, searchDay);
+                MonDeg = d.CalcDegreePanchang(2, searchDay);
 
-                thithiarr[val2] = aue.ToString();
-                Maharr[val2] = (avb - 1).ToString();
+                thithiarr[val2] = curTithi.ToString();
+                Maharr[val2] = (chaitradiMah - 1).ToString();
                 // The weekday and the d.zx degree below both use the day number at ActiveSet.TOB
                 // rather than at sunrise.
                 iRC = d.Days(piday, GlobalFunction.ActiveSet.TOB);
-                avc = (short)(Astronomy.abb(iRC + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
+                weekdayIndex = (short)(Astronomy.abb(iRC + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
                 pDayArr[val2] = piday.Day.ToString();
-                pDay[val2] = avc.ToString();
-                Paksharr[val2] = (ava - 1).ToString();
+                pDay[val2] = weekdayIndex.ToString();
+                Paksharr[val2] = (curPaksh - 1).ToString();
                 dtarr[val2] = dt.AddDays(val2);
                 // With a positive ayanamsa index, the degree is shifted by d.aaa + d.aac - d.aab,
                 // the difference between the two choices used for pAyanDeg.
@@ -1003,18 +1003,18 @@ namespace DallaRa
                 d.GregorianCalendar(piday.Year);
                 int iRan = 400;
                 rsdl = d.Days(piday, piprevtob);
-                atw = d.SunRise(rsdl);
-                rsdr = atw;
-                atx = d.SunRise(atw + 1.5);
-                nsdr = d.SunSet(atw);
+                searchDay = d.SunRise(rsdl);
+                rsdr = searchDay;
+                nextSunRiseDay = d.SunRise(searchDay + 1.5);
+                nsdr = d.SunSet(searchDay);
                 d.TimeNum(nsdr);
                 d.TimeNum(rsdr);
-                SunDeg = d.CalcDegreePanchang(1, atw);
-                MonDeg = d.CalcDegreePanchang(2, atw);
+                SunDeg = d.CalcDegreePanchang(1, searchDay);
+                MonDeg = d.CalcDegreePanchang(2, searchDay);
                 istj = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);
-                ava = (short)Math.Floor(istj / 15.0);
-                ava++;
-                auo = atw;
+                curPaksh = (short)Math.Floor(istj / 15.0);
+                curPaksh++;
+                tithiEndTime = searchDay;
                 // Below lunar day 15, the first target is dnk 15, or 180 degrees, which is filed
                 // under pFullMoon. Otherwise dnk is abb(30, 30), and a dnk of 0 is filed under
                 // pNewMoon.
@@ -1028,11 +1028,11 @@ namespace DallaRa
                 }
 
                 dnk = Astronomy.abb(istj + 1, 30.0);
-                dal = CalculateTransit(auo, dnk * 12.0, 3, 1);
-                // auo, the value stored for each phase, is derived by axf from the crossing time
+                dal = CalculateTransit(tithiEndTime, dnk * 12.0, 3, 1);
+                // tithiEndTime, the value stored for each phase, is derived by axf from the crossing time
                 // found for the current target.
-                auo = ToLocalHours(ref dal);
-                atw = dal;
+                tithiEndTime = ToLocalHours(ref dal);
+                searchDay = dal;
                 int dr = 0;
                 // At most 400 passes run, and the loop also ends as soon as piday's year passes
                 // tmf2.
@@ -1045,27 +1045,27 @@ namespace DallaRa
 
                     if (dr == 0)
                     {
-                        atx = d.SunRise(atw + 1.5);
+                        nextSunRiseDay = d.SunRise(searchDay + 1.5);
                     }
 
-                    // ava selects the list for the current target. aue is fixed at 15, so only ava
+                    // curPaksh selects the list for the current target. curTithi is fixed at 15, so only curPaksh
                     // decides which branch records the entry.
                     if (dnk == 0d)
                     {
-                        ava = 2;
+                        curPaksh = 2;
                     }
                     else
                     {
-                        ava = 1;
+                        curPaksh = 1;
                     }
 
-                    aue = 15;
-                    // A crossing before atx is dated by the sunrise returned for its time through
+                    curTithi = 15;
+                    // A crossing before nextSunRiseDay is dated by the sunrise returned for its time through
                     // NumToDateType. A date in the following year ends the run before anything is
                     // added.
-                    if (dal < atx)
+                    if (dal < nextSunRiseDay)
                     {
-                        if (ava == 1 && aue == 15)
+                        if (curPaksh == 1 && curTithi == 15)
                         {
                             piday.NumToDateType(d.SunRise(dal));
                             if (piday.Year > tmf2)
@@ -1073,11 +1073,11 @@ namespace DallaRa
                                 break;
                             }
 
-                            pFullMoon.Add(val, auo);
+                            pFullMoon.Add(val, tithiEndTime);
                             pDayArr.Add(val, piday);
                             val += 1;
                         }
-                        else if (ava == 2 && aue == 15)
+                        else if (curPaksh == 2 && curTithi == 15)
                         {
                             piday.NumToDateType(d.SunRise(dal));
                             if (piday.Year > tmf2)
@@ -1085,20 +1085,20 @@ namespace DallaRa
                                 break;
                             }
 
-                            pNewMoon.Add(val, auo);
+                            pNewMoon.Add(val, tithiEndTime);
                             pDayArr.Add(val, piday);
                             val += 1;
                         }
 
                         // Move to the opposite phase: search from 12 after this crossing, with dnk
                         // raised by 15, so targets alternate. If that crossing also falls before
-                        // atx, dr 1 keeps the current atx for the next pass.
-                        atw = dal + 12;
+                        // nextSunRiseDay, dr 1 keeps the current nextSunRiseDay for the next pass.
+                        searchDay = dal + 12;
                         dnk = Astronomy.abb(dnk + 15, 30.0);
-                        dal = CalculateTransit(atw, dnk * 12.0, 3, 1);
-                        auo = ToLocalHours(ref dal);
-                        atw = dal;
-                        if (dal < atx)
+                        dal = CalculateTransit(searchDay, dnk * 12.0, 3, 1);
+                        tithiEndTime = ToLocalHours(ref dal);
+                        searchDay = dal;
+                        if (dal < nextSunRiseDay)
                         {
                             dr = 1;
                         }
@@ -1109,7 +1109,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        // No crossing before atx: dr 0 makes the next pass recompute atx from atw.
+                        // No crossing before nextSunRiseDay: dr 0 makes the next pass recompute nextSunRiseDay from searchDay.
                         dr = 0;
                     }
                 }

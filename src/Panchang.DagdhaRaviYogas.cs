@@ -55,29 +55,29 @@ namespace DallaRa
 					mDaysNo = mAstro.Days(piday,mIntervalTm);
 					mYStart=0;
 					mYEnding=0;
-					atw = mAstro.SunRise(mDaysNo);
+					searchDay = mAstro.SunRise(mDaysNo);
 				
-					Saray1 = atw;
-					avc = (short) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360 - 1,7);
-					atx = mAstro.SunRise(atw+1.5);//Sunrise Next
+					Saray1 = searchDay;
+					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					nextSunRiseDay = mAstro.SunRise(searchDay+1.5);//Sunrise Next
 					//Calculate Moon and Sun Degree
-					SunDeg = mAstro.CalcDegreePanchang(1,atw);
-					MonDeg = mAstro.CalcDegreePanchang(2,atw);
+					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
+					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 				
 					Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
 					BuildingIndex = (short) (Trash/15);
 					Trash %= 15;
 				
 					mYStart = 0;
-					if ((((((((avc == 0) && (Trash == 11)) || ((avc == 1) && (Trash == 10))) || ((avc == 2) && (Trash == 4))) || ((avc == 3) && (Trash == 2))) || ((avc == 4) && (Trash == 5))) || ((avc == 5) && (Trash == 7))) || ((avc == 6) && (Trash == 8)))
+					if ((((((((weekdayIndex == 0) && (Trash == 11)) || ((weekdayIndex == 1) && (Trash == 10))) || ((weekdayIndex == 2) && (Trash == 4))) || ((weekdayIndex == 3) && (Trash == 2))) || ((weekdayIndex == 4) && (Trash == 5))) || ((weekdayIndex == 5) && (Trash == 7))) || ((weekdayIndex == 6) && (Trash == 8)))
 					{
 						mYStart = Saray1;
 			
 						pFrktm = CalculateTransit(mYStart,((Trash + 1 + BuildingIndex * 15) * 12),3,1);
 			
-						if (pFrktm > atx)
+						if (pFrktm > nextSunRiseDay)
 						{
-							mYEnding = atx;
+							mYEnding = nextSunRiseDay;
 			
 						}
 						else
@@ -89,12 +89,12 @@ namespace DallaRa
 					}
 					else
 					{
-						SunDeg = mAstro.CalcDegreePanchang(1,atx);
-						MonDeg = mAstro.CalcDegreePanchang(2,atx);
+						SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
+						MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
 						BuildRemains = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
 						NextBuildingIndex = (short) (BuildRemains/15);
 						BuildRemains %= 15;
-						if ((((((((avc == 0) && (BuildRemains == 11)) || ((avc == 1) && (BuildRemains == 10))) || ((avc == 2) && (BuildRemains == 4))) || ((avc == 3) && (BuildRemains == 2))) || ((avc == 4) && (BuildRemains == 5))) || ((avc == 5) && (BuildRemains == 7))) || ((avc == 6) && (BuildRemains == 8)))
+						if ((((((((weekdayIndex == 0) && (BuildRemains == 11)) || ((weekdayIndex == 1) && (BuildRemains == 10))) || ((weekdayIndex == 2) && (BuildRemains == 4))) || ((weekdayIndex == 3) && (BuildRemains == 2))) || ((weekdayIndex == 4) && (BuildRemains == 5))) || ((weekdayIndex == 5) && (BuildRemains == 7))) || ((weekdayIndex == 6) && (BuildRemains == 8)))
 						{
 							pFrktm = CalculateTransit(Saray1,((BuildRemains + NextBuildingIndex * 15) * 12),3,1);
 			
@@ -102,13 +102,13 @@ namespace DallaRa
 							{
 								mYStart = pFrktm;
 							}
-							mYEnding = atx;
+							mYEnding = nextSunRiseDay;
 			
 						}
 						else if ((BuildRemains - Trash) == 2)
 						{
 			
-							if ((((((((avc == 0) && (Trash == 10)) || ((avc == 1) && (Trash == 9))) || ((avc == 2) && (Trash == 3))) || ((avc == 3) && (Trash == 1))) || ((avc == 4) && (Trash == 4))) || ((avc == 5) && (Trash == 6))) || ((avc == 6) && (Trash == 7)))
+							if ((((((((weekdayIndex == 0) && (Trash == 10)) || ((weekdayIndex == 1) && (Trash == 9))) || ((weekdayIndex == 2) && (Trash == 3))) || ((weekdayIndex == 3) && (Trash == 1))) || ((weekdayIndex == 4) && (Trash == 4))) || ((weekdayIndex == 5) && (Trash == 6))) || ((weekdayIndex == 6) && (Trash == 7)))
 							{
 								mYStart = CalculateTransit(Saray1,((Trash + 1 + BuildingIndex * 15) * 12),3,1);
 								mYEnding = CalculateTransit(mYStart,((BuildRemains + NextBuildingIndex * 15) * 12),3,1);
@@ -131,7 +131,7 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						mYStart = ((mYStart - Saray1) * 24) + Saray;
 						pYStart.Add(PArrIdx,mYStart);
-						pYStartDay.Add(PArrIdx,avc);
+						pYStartDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					if (mYEnding > 0)
@@ -139,13 +139,13 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						mYEnding = ((mYEnding - Saray1) * 24) + Saray;
 						pYEnding.Add(PArrIdx,mYEnding);
-						pYEndingDay.Add(PArrIdx,avc);
+						pYEndingDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 			
 					piday = mAstro.AddDaystoDate(piday,1);
-					atw = atx;
-					avc = (short) ((avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short) ((weekdayIndex + 1) % 7);
 				}
 			
 			}
@@ -203,29 +203,29 @@ namespace DallaRa
 					mDaysNo = mAstro.Days(piday,mIntervalTm);
 					mYStart=0;
 					mYEnding=0;
-					atw = mAstro.SunRise(mDaysNo);
+					searchDay = mAstro.SunRise(mDaysNo);
 					
-					SRise1 = atw;
-					avc = (short) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360 - 1,7);
-					atx = mAstro.SunRise(atw+1.5);//Sunrise Next
+					SRise1 = searchDay;
+					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					nextSunRiseDay = mAstro.SunRise(searchDay+1.5);//Sunrise Next
 					//Calculate Moon and Sun Degree
-					SunDeg = mAstro.CalcDegreePanchang(1,atw);
-					MonDeg = mAstro.CalcDegreePanchang(2,atw);
+					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
+					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 					
 					Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
 					BuildingIndex = (short) (Trash/15);
 					Trash %= 15;
 					
 					mYStart = 0;
-					if ((((((((avc == 0) && (Trash == 4)) || ((avc == 1) && (Trash == 5))) || ((avc == 2) && (Trash == 6))) || ((avc == 3) && (Trash == 7))) || ((avc == 4) && (Trash == 8))) || ((avc == 5) && (Trash == 9))) || ((avc == 6) && (Trash == 10)))
+					if ((((((((weekdayIndex == 0) && (Trash == 4)) || ((weekdayIndex == 1) && (Trash == 5))) || ((weekdayIndex == 2) && (Trash == 6))) || ((weekdayIndex == 3) && (Trash == 7))) || ((weekdayIndex == 4) && (Trash == 8))) || ((weekdayIndex == 5) && (Trash == 9))) || ((weekdayIndex == 6) && (Trash == 10)))
 					{
 						mYStart = SRise1;
 						
 						TmpVar = CalculateTransit(mYStart,((Trash + 1 + BuildingIndex * 15) * 12),3,1);
 						
-						if (TmpVar > atx)
+						if (TmpVar > nextSunRiseDay)
 						{
-							mYEnding = atx;
+							mYEnding = nextSunRiseDay;
 							
 						}
 						else
@@ -237,12 +237,12 @@ namespace DallaRa
 					}
 					else
 					{
-						SunDeg = mAstro.CalcDegreePanchang(1,atx);
-						MonDeg = mAstro.CalcDegreePanchang(2,atx);
+						SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
+						MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
 						BuildRemains = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
 						NextBuildingIndex = (short) (BuildRemains/15);
 						BuildRemains %= 15;
-						if ((((((((avc == 0) && (BuildRemains == 4)) || ((avc == 1) && (BuildRemains == 5))) || ((avc == 2) && (BuildRemains == 6))) || ((avc == 3) && (BuildRemains == 7))) || ((avc == 4) && (BuildRemains == 8))) || ((avc == 5) && (BuildRemains == 9))) || ((avc == 6) && (BuildRemains == 10)))
+						if ((((((((weekdayIndex == 0) && (BuildRemains == 4)) || ((weekdayIndex == 1) && (BuildRemains == 5))) || ((weekdayIndex == 2) && (BuildRemains == 6))) || ((weekdayIndex == 3) && (BuildRemains == 7))) || ((weekdayIndex == 4) && (BuildRemains == 8))) || ((weekdayIndex == 5) && (BuildRemains == 9))) || ((weekdayIndex == 6) && (BuildRemains == 10)))
 						{
 							TmpVar = CalculateTransit(SRise1,((BuildRemains + NextBuildingIndex * 15) * 12),3,1);
 							
@@ -250,13 +250,13 @@ namespace DallaRa
 							{
 								mYStart = TmpVar;
 							}
-							mYEnding = atx;
+							mYEnding = nextSunRiseDay;
 							
 						}
 						else if ((BuildRemains - Trash) == 2)
 						{
 							
-							if ((((((((avc == 0) && (Trash == 3)) || ((avc == 1) && (Trash == 4))) || ((avc == 2) && (Trash == 5))) || ((avc == 3) && (Trash == 6))) || ((avc == 4) && (Trash == 7))) || ((avc == 5) && (Trash == 8))) || ((avc == 6) && (Trash == 9)))
+							if ((((((((weekdayIndex == 0) && (Trash == 3)) || ((weekdayIndex == 1) && (Trash == 4))) || ((weekdayIndex == 2) && (Trash == 5))) || ((weekdayIndex == 3) && (Trash == 6))) || ((weekdayIndex == 4) && (Trash == 7))) || ((weekdayIndex == 5) && (Trash == 8))) || ((weekdayIndex == 6) && (Trash == 9)))
 							{
 								mYStart = CalculateTransit(SRise1,((Trash + 1 + BuildingIndex * 15) * 12),3,1);
 								mYEnding = CalculateTransit(mYStart,((BuildRemains + NextBuildingIndex * 15) * 12),3,1);
@@ -279,7 +279,7 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						mYStart = ((mYStart - SRise1) * 24) + Saray;
 						pYStart.Add(PArrIdx,mYStart);
-						pYStartDay.Add(PArrIdx,avc);
+						pYStartDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					if (mYEnding > 0)
@@ -287,13 +287,13 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						mYEnding = ((mYEnding - SRise1) * 24) + Saray;
 						pYEnding.Add(PArrIdx,mYEnding);
-						pYEndingDay.Add(PArrIdx,avc);
+						pYEndingDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					
 					piday = mAstro.AddDaystoDate(piday,1);
-					atw = atx;
-					avc = (short) ((avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short) ((weekdayIndex + 1) % 7);
 				}
 			}
 			catch(Exception)
@@ -351,29 +351,29 @@ namespace DallaRa
 					mDaysNo = mAstro.Days(piday,mIntervalTm);
 					mYStart=0;
 					mYEnding=0;
-					atw = mAstro.SunRise(mDaysNo);
+					searchDay = mAstro.SunRise(mDaysNo);
 					
-					SRise1 = atw;
-					avc = (short) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360 - 1,7);
-					atx = mAstro.SunRise(atw+1.5);//Sunrise Next
+					SRise1 = searchDay;
+					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					nextSunRiseDay = mAstro.SunRise(searchDay+1.5);//Sunrise Next
 					//Calculate Moon and Sun Degree
-					SunDeg = mAstro.CalcDegreePanchang(1,atw);
-					MonDeg = mAstro.CalcDegreePanchang(2,atw);
+					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
+					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 					
 					Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
 					BuildingIndex = (short) (Trash/15);
 					Trash %= 15;
 					
 					mYStart = 0;
-					if ((((((((avc == 0) && (Trash == 11)) || ((avc == 1) && (Trash == 5))) || ((avc == 2) && (Trash == 6))) || ((avc == 3) && (Trash == 7))) || ((avc == 4) && (Trash == 8))) || ((avc == 5) && (Trash == 9))) || ((avc == 6) && (Trash == 10)))
+					if ((((((((weekdayIndex == 0) && (Trash == 11)) || ((weekdayIndex == 1) && (Trash == 5))) || ((weekdayIndex == 2) && (Trash == 6))) || ((weekdayIndex == 3) && (Trash == 7))) || ((weekdayIndex == 4) && (Trash == 8))) || ((weekdayIndex == 5) && (Trash == 9))) || ((weekdayIndex == 6) && (Trash == 10)))
 					{
 						mYStart = SRise1;
 						
 						TmpVar = CalculateTransit(mYStart,((Trash + 1 + BuildingIndex * 15) * 12),3,1);
 						
-						if (TmpVar > atx)
+						if (TmpVar > nextSunRiseDay)
 						{
-							mYEnding = atx;
+							mYEnding = nextSunRiseDay;
 							
 						}
 						else
@@ -385,12 +385,12 @@ namespace DallaRa
 					}
 					else
 					{
-						SunDeg = mAstro.CalcDegreePanchang(1,atx);
-						MonDeg = mAstro.CalcDegreePanchang(2,atx);
+						SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
+						MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
 						BuildRemains = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
 						NextBuildingIndex = (short) (BuildRemains/15);
 						BuildRemains %= 15;
-						if ((((((((avc == 0) && (BuildRemains == 11)) || ((avc == 1) && (BuildRemains == 5))) || ((avc == 2) && (BuildRemains == 6))) || ((avc == 3) && (BuildRemains == 7))) || ((avc == 4) && (BuildRemains == 8))) || ((avc == 5) && (BuildRemains == 9))) || ((avc == 6) && (BuildRemains == 10)))
+						if ((((((((weekdayIndex == 0) && (BuildRemains == 11)) || ((weekdayIndex == 1) && (BuildRemains == 5))) || ((weekdayIndex == 2) && (BuildRemains == 6))) || ((weekdayIndex == 3) && (BuildRemains == 7))) || ((weekdayIndex == 4) && (BuildRemains == 8))) || ((weekdayIndex == 5) && (BuildRemains == 9))) || ((weekdayIndex == 6) && (BuildRemains == 10)))
 						{
 							TmpVar = CalculateTransit(SRise1,((BuildRemains + NextBuildingIndex * 15) * 12),3,1);
 							
@@ -398,13 +398,13 @@ namespace DallaRa
 							{
 								mYStart = TmpVar;
 							}
-							mYEnding = atx;
+							mYEnding = nextSunRiseDay;
 							
 						}
 						else if ((BuildRemains - Trash) == 2)
 						{
 							
-							if ((((((((avc == 0) && (Trash == 10)) || ((avc == 1) && (Trash == 4))) || ((avc == 2) && (Trash == 5))) || ((avc == 3) && (Trash == 6))) || ((avc == 4) && (Trash == 7))) || ((avc == 5) && (Trash == 8))) || ((avc == 6) && (Trash == 9)))
+							if ((((((((weekdayIndex == 0) && (Trash == 10)) || ((weekdayIndex == 1) && (Trash == 4))) || ((weekdayIndex == 2) && (Trash == 5))) || ((weekdayIndex == 3) && (Trash == 6))) || ((weekdayIndex == 4) && (Trash == 7))) || ((weekdayIndex == 5) && (Trash == 8))) || ((weekdayIndex == 6) && (Trash == 9)))
 							{
 								 mYStart = CalculateTransit(SRise1,((Trash + 1 + BuildingIndex * 15) * 12),3,1);
 								mYEnding = CalculateTransit(mYStart,((BuildRemains + NextBuildingIndex * 15) * 12),3,1);
@@ -428,7 +428,7 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						mYStart = ((mYStart - SRise1) * 24) + Saray;
 						pYStart.Add(PArrIdx,mYStart);
-						pYStartDay.Add(PArrIdx,avc);
+						pYStartDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					if (mYEnding > 0)
@@ -436,13 +436,13 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						mYEnding = ((mYEnding - SRise1) * 24) + Saray;
 						pYEnding.Add(PArrIdx,mYEnding);
-						pYEndingDay.Add(PArrIdx,avc);
+						pYEndingDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					
 					piday = mAstro.AddDaystoDate(piday,1);
-					atw = atx;
-					avc = (short) ((avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short) ((weekdayIndex + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -504,19 +504,19 @@ namespace DallaRa
 				for (mIndex = 0;mIndex<mCounter;mIndex++)
 				{
 					mDaysNo = mAstro.Days(piday,mIntervalTm);
-					atw = mAstro.SunRise(mDaysNo);
+					searchDay = mAstro.SunRise(mDaysNo);
 					
-					mYStart = atw;
-					atx = mAstro.SunRise(atw + 1.5);//Sunrise Next
+					mYStart = searchDay;
+					nextSunRiseDay = mAstro.SunRise(searchDay + 1.5);//Sunrise Next
 					
 					//Calculate Moon and Sun Degree
-					SunDeg = mAstro.CalcDegreePanchang(1,atw);
-					MonDeg = mAstro.CalcDegreePanchang(2,atw);
+					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
+					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 					
 					Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 					Day1Builds = (short) System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3d / 40d);
 					
-					avc = (short) Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
 					
 					Day1BuildsDays = (short) Astronomy.abb(Day1Builds - Day2Builds, 27);
 					
@@ -542,9 +542,9 @@ namespace DallaRa
 								mYEnding = CalculateTransit(mYStart,(Day1Builds + 1) * 40f / 3f,2,1);
 							}
 							
-							if (mYEnding > atx)
+							if (mYEnding > nextSunRiseDay)
 							{
-								TmpVar = atx;
+								TmpVar = nextSunRiseDay;
 							}
 							else
 							{
@@ -562,10 +562,10 @@ namespace DallaRa
 							}
 							//End Phases
 							
-							if ((TmpVar > 0) && (TmpVar < atx))
+							if ((TmpVar > 0) && (TmpVar < nextSunRiseDay))
 							{
-								SunDeg = mAstro.CalcDegreePanchang(1,atx);
-								MonDeg = mAstro.CalcDegreePanchang(2,atx);
+								SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
+								MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
 								Day2Trash = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 								Day1Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3d / 40d);
 								
@@ -593,7 +593,7 @@ namespace DallaRa
 											pDayArr.Add(PArrIdx,piday);
 											 RetVal = ((RetVal - mYStart)* 24) +  fnTmp;
 											pYStart.Add(PArrIdx,RetVal);
-											pYStartDay.Add(PArrIdx,avc);
+											pYStartDay.Add(PArrIdx,weekdayIndex);
 											PArrIdx = PArrIdx + 1;
 										}
 										
@@ -602,14 +602,14 @@ namespace DallaRa
 											pDayArr.Add(PArrIdx,piday);
 											 TmpVar = ((TmpVar - mYStart) *24) + fnTmp;
 											pYEnding.Add(PArrIdx,TmpVar);
-											pYEndingDay.Add(PArrIdx,avc);
+											pYEndingDay.Add(PArrIdx,weekdayIndex);
 											PArrIdx = PArrIdx + 1;
 										}
 										
 										
 										//next SRise period
 										
-										TmpVar = atx;
+										TmpVar = nextSunRiseDay;
 										
 										mYEnding = CalculateTransit(mYStart,Day1Trash * 40f / 3f,2,1);
 										if (mYEnding < TmpVar)
@@ -625,7 +625,7 @@ namespace DallaRa
 										Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 										mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 										
-										if ((RetVal < mYEnding) && (atx > mYEnding))
+										if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
 										{
 											RetVal = mYEnding;
 										}
@@ -637,8 +637,8 @@ namespace DallaRa
 							
 							break;
 						default:
-							SunDeg = mAstro.CalcDegreePanchang(1,atx);
-							MonDeg = mAstro.CalcDegreePanchang(2,atx);
+							SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
+							MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
 							Day2Trash = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 							Day1Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3d / 40d);
 							
@@ -655,7 +655,7 @@ namespace DallaRa
 								case  12:
 								case  19:
 								case   9:
-									TmpVar = atx;
+									TmpVar = nextSunRiseDay;
 									mYEnding = CalculateTransit(mYStart,Day1Trash * 40f / 3f,2,1);
 									if ((mYEnding < TmpVar) && (mYEnding > mYStart))
 									{
@@ -671,7 +671,7 @@ namespace DallaRa
 									Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 									mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 									
-									if ((RetVal < mYEnding) && (atx > mYEnding))
+									if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
 									{
 										RetVal = mYEnding;
 									}
@@ -683,9 +683,9 @@ namespace DallaRa
 									{
 										RetVal = mYStart;
 										mYEnding = CalculateTransit(mYStart,Day1Trash % 27 * 40f / 3f,2,1);
-										if (mYEnding > atx)
+										if (mYEnding > nextSunRiseDay)
 										{
-											TmpVar = atx;
+											TmpVar = nextSunRiseDay;
 										}
 										else
 										{
@@ -706,7 +706,7 @@ namespace DallaRa
 												Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 												mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 												
-												if ((RetVal < mYEnding) && (atx > mYEnding))
+												if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
 												{
 													RetVal = mYEnding;
 												}
@@ -727,7 +727,7 @@ namespace DallaRa
 														Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 														mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 														
-														if ((TmpVar > mYEnding) && (atx > mYEnding))
+														if ((TmpVar > mYEnding) && (nextSunRiseDay > mYEnding))
 														{
 															TmpVar = mYEnding;
 														}
@@ -745,12 +745,12 @@ namespace DallaRa
 									{
 										RetVal = mYStart;
 										mYEnding = CalculateTransit(mYStart, Day1Trash %27 * 40f / 3f, 2,1);
-										if ((mYEnding < atx) && (mYStart < mYEnding))
+										if ((mYEnding < nextSunRiseDay) && (mYStart < mYEnding))
 										{
 											RetVal = mYEnding;
 										}
 										
-										TmpVar = atx;
+										TmpVar = nextSunRiseDay;
 										Day1BuildsDays = (short) Astronomy.abb(Day1Builds - Day2Trash, 27);
 										Day2BuildsDays = (short) Astronomy.abb(Day1Trash - Day2Builds, 27);
 										
@@ -767,7 +767,7 @@ namespace DallaRa
 												Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 												mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 												
-												if ((RetVal < mYEnding) && (atx > mYEnding))
+												if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
 												{
 													RetVal = mYEnding;
 												}
@@ -788,7 +788,7 @@ namespace DallaRa
 														Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 														mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 														
-														if ((TmpVar > mYEnding) && (atx > mYEnding))
+														if ((TmpVar > mYEnding) && (nextSunRiseDay > mYEnding))
 														{
 															TmpVar = mYEnding;
 														}
@@ -814,15 +814,15 @@ namespace DallaRa
 												
 												mYEnding = CalculateTransit(mYStart, (Day1Builds + 1) %27 * 40f / 3f,2,1);
 												
-												if (mYEnding < atx)
+												if (mYEnding < nextSunRiseDay)
 												{
 													RetVal = mYEnding;
 												}
 												
 												mYEnding = CalculateTransit(mYStart, (Day1Trash %27) * 40f / 3f,2,1);
-												if (mYEnding > atx)
+												if (mYEnding > nextSunRiseDay)
 												{
-													TmpVar = atx;
+													TmpVar = nextSunRiseDay;
 												}
 												else
 												{
@@ -844,7 +844,7 @@ namespace DallaRa
 														Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 														mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 														
-														if ((RetVal < mYEnding) && (atx > mYEnding))
+														if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
 														{
 															RetVal = mYEnding;
 														}
@@ -863,7 +863,7 @@ namespace DallaRa
 																Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
 																mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 																
-																if ((TmpVar > mYEnding) && (atx > mYEnding))
+																if ((TmpVar > mYEnding) && (nextSunRiseDay > mYEnding))
 																{
 																	TmpVar = mYEnding;
 																}
@@ -905,7 +905,7 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						RetVal = ((RetVal - mYStart) * 24) + fnTmp;
 						pYStart.Add(PArrIdx,RetVal);
-						pYStartDay.Add(PArrIdx,avc);
+						pYStartDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					if (TmpVar > 0)
@@ -913,13 +913,13 @@ namespace DallaRa
 						pDayArr.Add(PArrIdx,piday);
 						TmpVar = ((TmpVar - mYStart) * 24) + fnTmp;
 						pYEnding.Add(PArrIdx,TmpVar);
-						pYEndingDay.Add(PArrIdx,avc);
+						pYEndingDay.Add(PArrIdx,weekdayIndex);
 						PArrIdx = PArrIdx + 1;
 					}
 					
 					piday = mAstro.AddDaystoDate(piday,1);
-					atw = atx;
-					avc = (short) ((avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short) ((weekdayIndex + 1) % 7);
 				}
 			
 			}

@@ -21,28 +21,28 @@ namespace DallaRa
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 GlobalFunction.Lmt1 = 10964.0;
                 ty = am.Days(piday, tx);
-                atw = am.SunRise(ty);
-                double x = am.SunRise(atw);
-                atx = am.SunRise(atw + 1.5);
-                double ez = am.SunSet(atw);
-                SunDeg = am.CalcDegreePanchang(1, atw);
-                MonDeg = am.CalcDegreePanchang(2, atw);
+                searchDay = am.SunRise(ty);
+                double x = am.SunRise(searchDay);
+                nextSunRiseDay = am.SunRise(searchDay + 1.5);
+                double ez = am.SunSet(searchDay);
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
+                MonDeg = am.CalcDegreePanchang(2, searchDay);
                 double af;
                 short j, jn, jy, n;
                 j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);
                 jn = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3.0 / 40.0);
                 jy = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360.0) * 3.0 / 40.0);
                 n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
-                aue = (short)(j % 15 + 1);
-                auf = (short)(jn + 1);
-                aug = (short)(jy + 1);
-                auw = (short)Math.Floor(MonDeg / 30.0) + 1;
+                curTithi = (short)(j % 15 + 1);
+                curNakshatra = (short)(jn + 1);
+                curYoga = (short)(jy + 1);
+                moonRasiNo = (short)Math.Floor(MonDeg / 30.0) + 1;
 
                 if (n == 0) n = 10;
                 else if (n > 56) n = (short)(n - 50);
                 else n = (short)((n - 1) % 7);
 
-                auh = (short)(n + 1);
+                curKaran = (short)(n + 1);
 
                 n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
                 n = (short)((n + 1) % 60);
@@ -51,13 +51,13 @@ namespace DallaRa
                 else if (n > 56) n = (short)(n - 50);
                 else n = (short)((n - 1) % 7);
 
-                aui = (short)(n + 1);
+                secondKaran = (short)(n + 1);
 
                 n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
 
                 double ap = Astronomy.abb(MonDeg - SunDeg, 360.0);
                 if (ap > 180.0) ap = ap - 360.0;
-                ty = atw;
+                ty = searchDay;
                 for (int i = 1; i <= 10; i++)
                 {
                     ty = ty - ap * 29.5 / 360.0;
@@ -74,7 +74,7 @@ namespace DallaRa
 
 
                 ap = Math.Floor(SunDeg / 30.0);
-                auz = 0;
+                adhikFlag = 0;
                 double am1 = SunDeg - ap * 30.0;
                 if (am1 > 27)
                 {
@@ -92,17 +92,17 @@ namespace DallaRa
                         if (Math.Abs(on) < 0.0001) break;
                     }
                     on = Math.Floor(SunDeg / 30.0);
-                    if (ap == on) auz = 1;
+                    if (ap == on) adhikFlag = 1;
                 }
 
 
-                ava = (short)Math.Floor(j / 15.0);
+                curPaksh = (short)Math.Floor(j / 15.0);
 
-                avb = (short)((ap + 1.0) % 12.0);
-                CallForSamvat(piday, out auu);
-                avb++;
-                ava++;
-                auv = auu - 135;
+                chaitradiMah = (short)((ap + 1.0) % 12.0);
+                CallForSamvat(piday, out chaitradiSamvat);
+                chaitradiMah++;
+                curPaksh++;
+                chaitradiSaka = chaitradiSamvat - 135;
 
 
                 GlobalFunction.ActiveSet.OptSunRise = false;
@@ -114,120 +114,120 @@ namespace DallaRa
                 pMoonRise = "";
                 pMoonSet = "";
 
-                pVal1[0] = (short)Math.Abs(auu);
-                pVal1[1] = (short)Math.Abs(auv);
-                pVal1[2] = (short)(avb - 1);
-                pVal1[3] = (short)(ava - 1);
-                pVal1[4] = aue;
+                pVal1[0] = (short)Math.Abs(chaitradiSamvat);
+                pVal1[1] = (short)Math.Abs(chaitradiSaka);
+                pVal1[2] = (short)(chaitradiMah - 1);
+                pVal1[3] = (short)(curPaksh - 1);
+                pVal1[4] = curTithi;
 
                 am.Days(piday, tx);
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
-                auo = atw;
-                aul = atw;
-                auk = atw;
-                aum = atw;
-                auj = atw - 0.00001;
+                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                tithiEndTime = searchDay;
+                nakshatraEndTime = searchDay;
+                yogaEndTime = searchDay;
+                karanEndTime = searchDay;
+                moonRasiEndTime = searchDay - 0.00001;
 
                 af = Astronomy.abb(j + 1, 30.0);
-                ap = CalculateTransit(auo, af * 12.0, 3, 1);
-                auo = ToLocalHours(ref ap);
-                if (ap < atx)
+                ap = CalculateTransit(tithiEndTime, af * 12.0, 3, 1);
+                tithiEndTime = ToLocalHours(ref ap);
+                if (ap < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref auo);
-                    pTithi[0] = auo;
+                    AdjustAfterMidnight(ref tithiEndTime);
+                    pTithi[0] = tithiEndTime;
                 }
                 else pTithi[0] = 0;
 
                 pTithi[1] = x;
                 pTithi[2] = ez;
-                pVal1[5] = avc;
+                pVal1[5] = weekdayIndex;
                 pTithi[3] = ad;
 
                 af = Astronomy.abb(jn + 1, 27.0);
-                ap = CalculateTransit(aul, af * 40.0 / 3.0, 2, 1);
-                aul = ToLocalHours(ref ap);
+                ap = CalculateTransit(nakshatraEndTime, af * 40.0 / 3.0, 2, 1);
+                nakshatraEndTime = ToLocalHours(ref ap);
 
                 am.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pMoonRise, ref pMoonSet);
 
-                pVal1[6] = (short)(auf - 1);
-                if (ap < atx)
+                pVal1[6] = (short)(curNakshatra - 1);
+                if (ap < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref aul);
-                    pTithi[4] = aul;
+                    AdjustAfterMidnight(ref nakshatraEndTime);
+                    pTithi[4] = nakshatraEndTime;
                 }
                 else pTithi[4] = 0;
 
                 af = Astronomy.abb(jy + 1, 27.0);
-                ap = CalculateTransit(auk, af * 40.0 / 3.0, 4, 1);
-                auk = ToLocalHours(ref ap);
-                pVal1[7] = (short)(aug - 1);
+                ap = CalculateTransit(yogaEndTime, af * 40.0 / 3.0, 4, 1);
+                yogaEndTime = ToLocalHours(ref ap);
+                pVal1[7] = (short)(curYoga - 1);
                 
-                if (ap < atx)
+                if (ap < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref auk);
-                    pTithi[5] = auk;
+                    AdjustAfterMidnight(ref yogaEndTime);
+                    pTithi[5] = yogaEndTime;
                 }
                 else pTithi[5] = 0;
                 af = Astronomy.abb(n + 1, 60.0);
-                ap = CalculateTransit(aum, af * 6.0, 3, 1);
-                aum = ToLocalHours(ref ap);
-                pVal1[8] = (short)(auh - 1);
-                if (ap < atx)
+                ap = CalculateTransit(karanEndTime, af * 6.0, 3, 1);
+                karanEndTime = ToLocalHours(ref ap);
+                pVal1[8] = (short)(curKaran - 1);
+                if (ap < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref aum);
-                    pTithi[6] = aum;
+                    AdjustAfterMidnight(ref karanEndTime);
+                    pTithi[6] = karanEndTime;
                 }
                 else pTithi[6] = 0;
                 af = Astronomy.abb(n + 2, 60.0);
                 ap = CalculateTransit(ap, af * 6.0, 3, 1);
-                aun = ToLocalHours(ref ap);
-                pVal1[9] = (short)(aui - 1);
-                if (ap < atx)
+                secondKaranEndTime = ToLocalHours(ref ap);
+                pVal1[9] = (short)(secondKaran - 1);
+                if (ap < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref aun);
-                    pTithi[7] = aun;
+                    AdjustAfterMidnight(ref secondKaranEndTime);
+                    pTithi[7] = secondKaranEndTime;
                 }
                 else pTithi[7] = 0;
 
-                af = Astronomy.abb(auw, 12.0);
-                ap = CalculateTransit(auj, af * 30.0, 2, 1);
-                auj = ToLocalHours(ref ap);
-                if (ap < atx )
-                    pVal1[10] = (short)(auw % 12);
+                af = Astronomy.abb(moonRasiNo, 12.0);
+                ap = CalculateTransit(moonRasiEndTime, af * 30.0, 2, 1);
+                moonRasiEndTime = ToLocalHours(ref ap);
+                if (ap < nextSunRiseDay )
+                    pVal1[10] = (short)(moonRasiNo % 12);
                 else
-                    pVal1[10] = (short)(auw - 1);
-                if (ap < atx)
+                    pVal1[10] = (short)(moonRasiNo - 1);
+                if (ap < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref auj);
-                    pTithi[8] = auj;
+                    AdjustAfterMidnight(ref moonRasiEndTime);
+                    pTithi[8] = moonRasiEndTime;
                 }
                 else pTithi[8] = 0;
-                SunDeg = am.CalcDegreePanchang(1, atx);
-                MonDeg = am.CalcDegreePanchang(2, atx);
+                SunDeg = am.CalcDegreePanchang(1, nextSunRiseDay);
+                MonDeg = am.CalcDegreePanchang(2, nextSunRiseDay);
                 n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
 
                 if (n == 0) n = 10;
                 else if (n > 56) n = (short)(n - 50);
                 else n = (short)((n - 1) % 7);
 
-                aui = (short)(n + 1);
+                secondKaran = (short)(n + 1);
 
-                if (auh == 7)
+                if (curKaran == 7)
                 {
-                    pTithi[9] = aum;
+                    pTithi[9] = karanEndTime;
                     pTithi[10] = 0;
                 }
-                else if (aui == 7)
+                else if (secondKaran == 7)
                 {
                     pTithi[9] = 0;
-                    pTithi[10] = aun;
+                    pTithi[10] = secondKaranEndTime;
                 }
                 else
                 {
-                    if (auh < 7 && (aui > 7 || aui < auh))
+                    if (curKaran < 7 && (secondKaran > 7 || secondKaran < curKaran))
                     {
-                        pTithi[9] = aum;
-                        pTithi[10] = aun;
+                        pTithi[9] = karanEndTime;
+                        pTithi[10] = secondKaranEndTime;
                     }
                     else
                     {
@@ -236,8 +236,8 @@ namespace DallaRa
                     }
                 }
                 j = (short)(Math.Floor(MonDeg / 30.0) + 1.0);
-                if (auw == 10 && j == 11 || auw == 12 && j == 1)
-                    pTithi[11] = auj;
+                if (moonRasiNo == 10 && j == 11 || moonRasiNo == 12 && j == 1)
+                    pTithi[11] = moonRasiEndTime;
                 else pTithi[11] = 0;
 
             }
@@ -346,15 +346,15 @@ namespace DallaRa
                 TrDaysToAdd = 0;
                 GlobalFunction.ActiveSet.OptSunRise = false;
                 GlobalFunction.Lmt1 = 10964.0;
-                atw = am.Days(piday, PanchtxtTime);
-                atw = am.SunRise(atw);
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
-                SunDeg = am.CalcDegreePanchang(1, atw);
-                MonDeg = am.CalcDegreePanchang(2, atw);
+                searchDay = am.Days(piday, PanchtxtTime);
+                searchDay = am.SunRise(searchDay);
+                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
+                MonDeg = am.CalcDegreePanchang(2, searchDay);
                 j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);
                 xn = Astronomy.abb(MonDeg - SunDeg, 360.0);
                 if (xn > 180) xn -= 360;
-                ww = atw;
+                ww = searchDay;
 
                 for (int i = 1; i <= 10; i++)
                 {
@@ -371,7 +371,7 @@ namespace DallaRa
 
 
                 xn = Math.Floor(SunDeg / 30.0);
-                auz = 0;
+                adhikFlag = 0;
                 xffe = SunDeg - xn * 30.0;
                 if (xffe > 27)
                 {
@@ -389,16 +389,16 @@ namespace DallaRa
                         if (Math.Abs(xx) < 0.0001) break;
                     }
                     xx = Math.Floor(SunDeg / 30);
-                    if (xn == xx) auz = 1;
+                    if (xn == xx) adhikFlag = 1;
                 }
 
 
-                ava = (short)(Math.Floor(j / 15.0));
-                avb = (short)((xn + 1) % 12.0);
-                CallForSamvat(piday, out auu);
-                avb++;
-                ava++;
-                auv = auu - 135;
+                curPaksh = (short)(Math.Floor(j / 15.0));
+                chaitradiMah = (short)((xn + 1) % 12.0);
+                CallForSamvat(piday, out chaitradiSamvat);
+                chaitradiMah++;
+                curPaksh++;
+                chaitradiSaka = chaitradiSamvat - 135;
 
                 short n, ffs;
                 uint mq;
@@ -409,7 +409,7 @@ namespace DallaRa
 
 
                 xx = Astronomy.abb(j + 1, 30.0);
-                xn = CalculateTransit(atw, xx * trmult, n, 1);
+                xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                 x = ToLocalHours(ref xn);
 
                 mq = 0;
@@ -417,29 +417,29 @@ namespace DallaRa
                 for (ushort i = 0; i < 10; i++)
                 {
                     if (mq == 0)
-                        atx = am.SunRise(atw + 1.5);
+                        nextSunRiseDay = am.SunRise(searchDay + 1.5);
                     pDayArr[i][0] = (short)piday.Day;
 
-                    pDayArr[i][1] = avc;
+                    pDayArr[i][1] = weekdayIndex;
                     if (i > 0 && xx == 16)
-                        avb = (short)((avb % 12) + 1);
-                    pDayArr[i][2] = (short)(avb - 1);
-                    if (xx > 15 || xx == 0) ava = 2; else ava = 1;
-                    pDayArr[i][3] = (short)(ava - 1);
+                        chaitradiMah = (short)((chaitradiMah % 12) + 1);
+                    pDayArr[i][2] = (short)(chaitradiMah - 1);
+                    if (xx > 15 || xx == 0) curPaksh = 2; else curPaksh = 1;
+                    pDayArr[i][3] = (short)(curPaksh - 1);
                     ffs = (short)((ffs % 15) + 1);
                     pDayArr[i][4] = ffs;
 
 
-                    if (xn < atx)
+                    if (xn < nextSunRiseDay)
                     {
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
-                        atw = xn;
+                        searchDay = xn;
                         ffs = (short)xx;
                         xx = Astronomy.abb(xx + 1, 30.0);
-                        xn = CalculateTransit(atw, xx * trmult, n, 1);
+                        xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
-                        if (xn < atx) mq = 1; else mq = 0;
+                        if (xn < nextSunRiseDay) mq = 1; else mq = 0;
                     }
                     else
                     {
@@ -452,8 +452,8 @@ namespace DallaRa
                     {
                         piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
-                        avc = (short)(((avc + 1) % 7));
-                        atw = atx;
+                        weekdayIndex = (short)(((weekdayIndex + 1) % 7));
+                        searchDay = nextSunRiseDay;
                     }
                 }
             }
@@ -464,9 +464,9 @@ namespace DallaRa
 
         void AdjustAfterMidnight(ref double d)
         {
-            if (d < ((atx + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(atx + GlobalFunction.ActiveSet.dZone / 360.0)) * 24.0))
+            if (d < ((nextSunRiseDay + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(nextSunRiseDay + GlobalFunction.ActiveSet.dZone / 360.0)) * 24.0))
             {
-                if (atx + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(atx + GlobalFunction.ActiveSet.dZone / 360.0) < 0.5)
+                if (nextSunRiseDay + GlobalFunction.ActiveSet.dZone / 360.0 - Math.Floor(nextSunRiseDay + GlobalFunction.ActiveSet.dZone / 360.0) < 0.5)
                     d = d + 24.0;
             }
         }
@@ -502,16 +502,16 @@ namespace DallaRa
                 tx.Minute = 0;
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
-                atw = am.Days(piday, tx);
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
-                atw = am.SunRise(atw);
-                SunDeg = am.CalcDegreePanchang(1, atw);
-                MonDeg = am.CalcDegreePanchang(2, atw);
+                searchDay = am.Days(piday, tx);
+                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                searchDay = am.SunRise(searchDay);
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
+                MonDeg = am.CalcDegreePanchang(2, searchDay);
                 j = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3.0 / 40.0);
                 trmult = 13.333333f;
                 n = 2;
                 xx = Astronomy.abb(j + 1, 27);
-                xn = CalculateTransit(atw, xx * 40.0 / 3.0, n, 1);
+                xn = CalculateTransit(searchDay, xx * 40.0 / 3.0, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
                 short m;
@@ -520,22 +520,22 @@ namespace DallaRa
                 for (ushort i = 0; i < 10; i++)
                 {
                     if (mq == 0)
-                        atx = am.SunRise(atw + 1.5);
+                        nextSunRiseDay = am.SunRise(searchDay + 1.5);
                     pDayArr[i][0] = (short)piday.Day;
-                    pDayArr[i][1] = avc;
+                    pDayArr[i][1] = weekdayIndex;
                     pDayArr[i][2] = m;
                     pDayArr[i][3] = (short)(m - 1);
-                    if (xn < atx)
+                    if (xn < nextSunRiseDay)
                     {
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
-                        atw = xn;
+                        searchDay = xn;
                         xx = Astronomy.abb(xx + 1, 27);
                         m = (short)xx;
                         if (m == 0) m = 27;
-                        xn = CalculateTransit(atw, xx * trmult, n, 1);
+                        xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
-                        if (xn < atx) mq = 1; else mq = 0;
+                        if (xn < nextSunRiseDay) mq = 1; else mq = 0;
                     }
                     else
                     {
@@ -546,8 +546,8 @@ namespace DallaRa
                     {
                         piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
-                        avc = (short)(((avc + 1) % 7));
-                        atw = atx;
+                        weekdayIndex = (short)(((weekdayIndex + 1) % 7));
+                        searchDay = nextSunRiseDay;
                     }
                 }
             }
@@ -580,17 +580,17 @@ namespace DallaRa
                 tx.Minute = 0;
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
-                atw = am.Days(piday, tx);
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
-                atw = am.SunRise(atw);
-                SunDeg = am.CalcDegreePanchang(1, atw);
-                MonDeg = am.CalcDegreePanchang(2, atw);
+                searchDay = am.Days(piday, tx);
+                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                searchDay = am.SunRise(searchDay);
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
+                MonDeg = am.CalcDegreePanchang(2, searchDay);
                 j = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360.0) * 3.0 / 40.0);
                 trmult = 13.333333f;
                 n = 4;
 
                 xx = Astronomy.abb(j + 1, 27);
-                xn = CalculateTransit(atw, xx * 40.0 / 3.0, n, 1);
+                xn = CalculateTransit(searchDay, xx * 40.0 / 3.0, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
                 short m;
@@ -602,22 +602,22 @@ namespace DallaRa
                 for (ushort i = 0; i < 10; i++)
                 {
                     if (mq == 0)
-                        atx = am.SunRise(atw + 1.5);
+                        nextSunRiseDay = am.SunRise(searchDay + 1.5);
                     pDayArr[i][0] = (short)piday.Day;
-                    pDayArr[i][1] = avc;
+                    pDayArr[i][1] = weekdayIndex;
                     pDayArr[i][2] = m;
                     pDayArr[i][3] = (short)(m - 1);
-                    if (xn < atx)
+                    if (xn < nextSunRiseDay)
                     {
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
-                        atw = xn;
+                        searchDay = xn;
                         xx = Astronomy.abb(xx + 1, 27);
                         m = (short)xx;
                         if (m == 0) m = 27;
-                        xn = CalculateTransit(atw, xx * trmult, n, 1);
+                        xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
-                        if (xn < atx) mq = 1; else mq = 0;
+                        if (xn < nextSunRiseDay) mq = 1; else mq = 0;
                     }
                     else
                     {
@@ -628,8 +628,8 @@ namespace DallaRa
                     {
                         piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
-                        avc = (short)(((avc + 1) % 7));
-                        atw = atx;
+                        weekdayIndex = (short)(((weekdayIndex + 1) % 7));
+                        searchDay = nextSunRiseDay;
                     }
                 }
             }
@@ -662,16 +662,16 @@ namespace DallaRa
                 tx.Minute = 0;
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
-                atw = am.Days(piday, tx);
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
-                atw = am.SunRise(atw);
-                SunDeg = am.CalcDegreePanchang(1, atw);
-                MonDeg = am.CalcDegreePanchang(2, atw);
+                searchDay = am.Days(piday, tx);
+                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                searchDay = am.SunRise(searchDay);
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
+                MonDeg = am.CalcDegreePanchang(2, searchDay);
                 j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6);
                 n = 3;
                 trmult = 6.0f;
                 xx = Astronomy.abb(j + 1, 60.0);
-                xn = CalculateTransit(atw, xx * trmult, n, 1);
+                xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
                 short m;
@@ -682,10 +682,10 @@ namespace DallaRa
                 for (ushort i = 0; i < 10; i++)
                 {
                     if (mq == 0)
-                        atx = am.SunRise(atw + 1.5);
+                        nextSunRiseDay = am.SunRise(searchDay + 1.5);
 
                     pDayArr[i][0] = (short)piday.Day;
-                    pDayArr[i][1] = avc;
+                    pDayArr[i][1] = weekdayIndex;
                     if (m == 0) m = 60;
                     pDayArr[i][2] = m;
 
@@ -698,16 +698,16 @@ namespace DallaRa
                     pDayArr[i][3] = m;
 
 
-                    if (xn < atx)
+                    if (xn < nextSunRiseDay)
                     {
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
-                        atw = xn;
+                        searchDay = xn;
                         m = (short)xx;
                         xx = Astronomy.abb(xx + 1, 60.0);
-                        xn = CalculateTransit(atw, xx * trmult, n, 1);
+                        xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
-                        if (xn < atx) mq = 1; else mq = 0;
+                        if (xn < nextSunRiseDay) mq = 1; else mq = 0;
                     }
                     else
                     {
@@ -718,8 +718,8 @@ namespace DallaRa
                     {
                         piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
-                        avc = (short)(((avc + 1) % 7));
-                        atw = atx;
+                        weekdayIndex = (short)(((weekdayIndex + 1) % 7));
+                        searchDay = nextSunRiseDay;
                     }
                 }
             }
@@ -754,19 +754,19 @@ namespace DallaRa
                 GlobalFunction.Lmt1 = 10964.0;
 
 
-                atw = am.Days(piday, tx);
-                atw = am.SunRise(atw);
-                SunDeg = am.CalcDegreePanchang(1, atw);
-                MonDeg = am.CalcDegreePanchang(2, atw);
-                auw = (short)Math.Floor(MonDeg / 30.0);
+                searchDay = am.Days(piday, tx);
+                searchDay = am.SunRise(searchDay);
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
+                MonDeg = am.CalcDegreePanchang(2, searchDay);
+                moonRasiNo = (short)Math.Floor(MonDeg / 30.0);
 
-                avc = (short)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
+                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
                 n = 2;
                 trmult = 30.0f;
 
-                j = (short)auw;
-                xx = Astronomy.abb(auw + 1, 12.0);
-                xn = CalculateTransit(atw, xx * 30.0, n, 1);
+                j = (short)moonRasiNo;
+                xx = Astronomy.abb(moonRasiNo + 1, 12.0);
+                xn = CalculateTransit(searchDay, xx * 30.0, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
                 mq = 0;
@@ -774,27 +774,27 @@ namespace DallaRa
                 for (ushort i = 0; i < 10; i++)
                 {
                     if (mq == 0)
-                        atx = am.SunRise(atw + 1.5);
+                        nextSunRiseDay = am.SunRise(searchDay + 1.5);
 
                     pDayArr[i][0] = (short)piday.Day;
-                    pDayArr[i][1] = avc;
+                    pDayArr[i][1] = weekdayIndex;
 
-                    if (xn < atx)
+                    if (xn < nextSunRiseDay)
                         j = (short)((j + 1) % 12);
 
                     pDayArr[i][2] = (short)(j + 1);
                     pDayArr[i][3] = j;
 
-                    if (xn < atx)
+                    if (xn < nextSunRiseDay)
                     {
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
-                        atw = xn;
+                        searchDay = xn;
                         j = (short)xx;
                         xx = Astronomy.abb(xx + 1, 12);
-                        xn = CalculateTransit(atw, xx * trmult, n, 1);
+                        xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
-                        if (xn < atx) mq = 1; else mq = 0;
+                        if (xn < nextSunRiseDay) mq = 1; else mq = 0;
                     }
                     else
                     {
@@ -805,8 +805,8 @@ namespace DallaRa
                     {
                         piday = am.AddDaystoDate(piday, 1);
                         TrDaysToAdd++;
-                        avc = (short)(((avc + 1) % 7));
-                        atw = atx;
+                        weekdayIndex = (short)(((weekdayIndex + 1) % 7));
+                        searchDay = nextSunRiseDay;
                     }
 
                 }
@@ -844,9 +844,9 @@ namespace DallaRa
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
                 xn = am.Days(piday, tx);
-                atw = am.SunRise(xn);
+                searchDay = am.SunRise(xn);
 
-                SunDeg = am.CalcDegreePanchang(1, atw);
+                SunDeg = am.CalcDegreePanchang(1, searchDay);
                 if (OptNo == 1)
                 {
                     xx = (int)Math.Floor(SunDeg / 30.0);
@@ -865,8 +865,8 @@ namespace DallaRa
                     xx = (int)Astronomy.abb(xx + 1, n);
                     xn = CalculateTransit(xn, xx * trmult, 1, 1);
 
-                    atw = am.SunRise(xn);
-                    b = am.TimeNum(atw) + (xn - atw) * 24.0;
+                    searchDay = am.SunRise(xn);
+                    b = am.TimeNum(searchDay) + (xn - searchDay) * 24.0;
                     piday.NumToDateType(xn - Math.Floor(b / 24.0));
 
                     pDayArr[i][0] = (short)(xx + 1);

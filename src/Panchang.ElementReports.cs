@@ -1,11 +1,11 @@
 /*
  * Builds row-per-event almanac tables for every date from piday to the end of its month. Each
  * method fills parallel Hashtables keyed by one shared row index and returns the number of rows.
- * For each date it takes atw from SunRise at the date's noon Julian day, and a bound atx from
- * SunRise 1.5 units later. It reads Sun and Moon longitudes at atw and derives the element index
- * in force then. It then asks CalculateTransit for each following boundary until one reaches atx;
+ * For each date it takes searchDay from SunRise at the date's noon Julian day, and a bound nextSunRiseDay from
+ * SunRise 1.5 units later. It reads Sun and Moon longitudes at searchDay and derives the element index
+ * in force then. It then asks CalculateTransit for each following boundary until one reaches nextSunRiseDay;
  * every boundary inside that span opens another row repeating the date columns. All methods
- * overwrite the instance fields (atw, atx, SunDeg, MonDeg and the short-named counters) and static
+ * overwrite the instance fields (searchDay, nextSunRiseDay, SunDeg, MonDeg and the short-named counters) and static
  * GlobalFunction settings, so calls on one instance must not overlap.
  */
 using System;
@@ -20,8 +20,8 @@ namespace DallaRa
     {
         /// <summary>
         /// Lists the yogas of each remaining day of piday's month. pDayArr holds the day of month,
-        /// pDay the avc value, pYoga the zero-based yoga index, and pYEnding its ending after axe,
-        /// or 0 when no boundary falls before atx. Returns one past the last row filled; the empty
+        /// pDay the weekdayIndex value, pYoga the zero-based yoga index, and pYEnding its ending after axe,
+        /// or 0 when no boundary falls before nextSunRiseDay. Returns one past the last row filled; the empty
         /// catch ends the month at the first exception and returns the row reached.
         /// </summary>
         public int CallYogaReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pYoga, out Hashtable pYEnding)
@@ -67,62 +67,62 @@ namespace DallaRa
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(piday, noonTime);
-                    // atw starts the date's search and is moved to each boundary in the loop
-                    // below. atx stays fixed as the end: only boundaries with transitTime < atx
+                    // searchDay starts the date's search and is moved to each boundary in the loop
+                    // below. nextSunRiseDay stays fixed as the end: only boundaries with transitTime < nextSunRiseDay
                     // are listed for this date.
-                    atw = astro.SunRise(julianDay);
-                    sunRise = atw;
-                    atx = astro.SunRise(atw + 1.5);
-                    sunSet = astro.SunSet(atw);
+                    searchDay = astro.SunRise(julianDay);
+                    sunRise = searchDay;
+                    nextSunRiseDay = astro.SunRise(searchDay + 1.5);
+                    sunSet = astro.SunSet(searchDay);
                     astro.TimeNum(sunSet);
                     astro.TimeNum(sunRise);
-                    // Longitudes are read at atw, with code 1 going into SunDeg and code 2 into
+                    // Longitudes are read at searchDay, with code 1 going into SunDeg and code 2 into
                     // MonDeg; every index below is built from this pair.
-                    SunDeg = astro.CalcDegreePanchang(1, atw);
-                    MonDeg = astro.CalcDegreePanchang(2, atw);
+                    SunDeg = astro.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // Yoga index from the summed longitudes in 40/3-degree steps: a sum of 100
                     // degrees after abb gives 100 * 3 / 40 = 7.5, floored to 7.
                     yogaNumber = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
-                    aug = (short)(yogaNumber + 1);
-                    // avc comes from atw offset by dZone / 360 and passed through abb with 7. It
+                    curYoga = (short)(yogaNumber + 1);
+                    // weekdayIndex comes from searchDay offset by dZone / 360 and passed through abb with 7. It
                     // is copied into pDay for every row of this date, including rows added by the
                     // loop.
-                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     pDayArr.Add(rowIndex, piday.Day);
-                    pDay.Add(rowIndex, avc);
-                    auk = atw;
+                    pDay.Add(rowIndex, weekdayIndex);
+                    yogaEndTime = searchDay;
                     // The next boundary is the yoga index + 1 passed through abb with 27, and its
                     // longitude target is that index times 40/3; yoga 7 seeks 8 * 40 / 3 ≈ 106.67
                     // degrees.
                     nextYoga = Astronomy.abb(yogaNumber + 1, 27d);
-                    transitTime = CalculateTransit(auk, nextYoga * 40d / 3d, 4, 1);
-                    auk = ToLocalHours(ref transitTime);
+                    transitTime = CalculateTransit(yogaEndTime, nextYoga * 40d / 3d, 4, 1);
+                    yogaEndTime = ToLocalHours(ref transitTime);
                     // The first row stores nextYoga with 0 read as 27, minus one. Index 8 stores
-                    // 7, the yoga at atw, and an abb result of 0 stores 26.
-                    aug = (short)nextYoga;
-                    if (aug == 0)
+                    // 7, the yoga at searchDay, and an abb result of 0 stores 26.
+                    curYoga = (short)nextYoga;
+                    if (curYoga == 0)
                     {
-                        aug = 27;
+                        curYoga = 27;
                     }
-                    pYoga.Add(rowIndex, aug - 1);
+                    pYoga.Add(rowIndex, curYoga - 1);
                     dayStartRow = rowIndex;
-                    // Each pass stores the ending of the current row, moves atw to that boundary
+                    // Each pass stores the ending of the current row, moves searchDay to that boundary
                     // and searches for the next one. A new row opens only when that next boundary
-                    // is also before atx. Rows therefore list each yoga that ends before atx; the
-                    // yoga still running at atx gets a row only when nothing ends inside the span.
-                    if (transitTime < atx)
+                    // is also before nextSunRiseDay. Rows therefore list each yoga that ends before nextSunRiseDay; the
+                    // yoga still running at nextSunRiseDay gets a row only when nothing ends inside the span.
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            // The value stored is auk after axe has modified it through ref, not
+                            // The value stored is yogaEndTime after axe has modified it through ref, not
                             // transitTime itself.
-                            AdjustAfterMidnight(ref auk);
-                            pYEnding.Add(rowIndex, auk);
-                            atw = transitTime;
+                            AdjustAfterMidnight(ref yogaEndTime);
+                            pYEnding.Add(rowIndex, yogaEndTime);
+                            searchDay = transitTime;
                             nextYoga = Astronomy.abb(nextYoga + 1d, 27d);
-                            transitTime = CalculateTransit(atw, nextYoga * 40d / 3d, 4, 1);
-                            auk = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextYoga * 40d / 3d, 4, 1);
+                            yogaEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
@@ -135,19 +135,19 @@ namespace DallaRa
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
+                                pDay.Add(rowIndex, weekdayIndex);
                             }
-                            aug = (short)nextYoga;
-                            if (aug == 0)
+                            curYoga = (short)nextYoga;
+                            if (curYoga == 0)
                             {
-                                aug = 27;
+                                curYoga = 27;
                             }
-                            pYoga.Add(rowIndex, aug - 1);
+                            pYoga.Add(rowIndex, curYoga - 1);
                         }
                     }
                     else
                     {
-                        // 0 marks a row whose yoga does not end before atx.
+                        // 0 marks a row whose yoga does not end before nextSunRiseDay.
                         pYEnding.Add(rowIndex, 0);
                     }
                     // rowIndex returns to the date's first row, then moves to lastRowIndex when
@@ -208,14 +208,14 @@ namespace DallaRa
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(piday, noonTime);
-                    atw = astro.SunRise(julianDay);
-                    sunRise = atw;
-                    atx = astro.SunRise(atw + 1.5);
-                    sunSet = astro.SunSet(atw);
+                    searchDay = astro.SunRise(julianDay);
+                    sunRise = searchDay;
+                    nextSunRiseDay = astro.SunRise(searchDay + 1.5);
+                    sunSet = astro.SunSet(searchDay);
                     astro.TimeNum(sunSet);
                     astro.TimeNum(sunRise);
-                    SunDeg = astro.CalcDegreePanchang(1, atw);
-                    MonDeg = astro.CalcDegreePanchang(2, atw);
+                    SunDeg = astro.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // Raw index 0 to 59: a difference of 50 degrees gives 50 / 6 ≈ 8.33, floored
                     // to 8.
                     karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
@@ -239,46 +239,46 @@ namespace DallaRa
                     {
                         karanNumber = (short)((karanNumber - 1) % 7);
                     }
-                    // auh is the mapped value plus one, and pKaran receives auh - 1, which is the
+                    // curKaran is the mapped value plus one, and pKaran receives curKaran - 1, which is the
                     // mapped value itself.
-                    auh = (short)(karanNumber + 1);
+                    curKaran = (short)(karanNumber + 1);
                     // The raw index is recomputed because the mapping overwrote it, and the
                     // boundary target below needs the raw 0-59 value.
                     karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
-                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     pDayArr.Add(rowIndex, piday.Day);
-                    pDay.Add(rowIndex, avc);
+                    pDay.Add(rowIndex, weekdayIndex);
                     // The next boundary is raw index + 1, passed through abb with 60, times 6
                     // degrees; raw 8 seeks 54 degrees.
                     nextKaran = Astronomy.abb(karanNumber + 1, 60d);
-                    transitTime = CalculateTransit(atw, nextKaran * 6d, 3, 1);
-                    aum = ToLocalHours(ref transitTime);
-                    pKaran.Add(rowIndex, auh - 1);
+                    transitTime = CalculateTransit(searchDay, nextKaran * 6d, 3, 1);
+                    karanEndTime = ToLocalHours(ref transitTime);
+                    pKaran.Add(rowIndex, curKaran - 1);
                     dayStartRow = rowIndex;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            AdjustAfterMidnight(ref aum);
+                            AdjustAfterMidnight(ref karanEndTime);
                             // A row's ending is replaced when its key already exists, since
                             // Hashtable.Add would throw on a duplicate.
                             if (!pKEnding.Contains(rowIndex))
                             {
-                                pKEnding.Add(rowIndex, aum);
+                                pKEnding.Add(rowIndex, karanEndTime);
                             }
                             else
                             {
-                                pKEnding[rowIndex] = aum;
+                                pKEnding[rowIndex] = karanEndTime;
                             }
-                            atw = transitTime;
+                            searchDay = transitTime;
                             // karanNumber takes the index of the boundary just crossed, the karan
                             // starting there, and the new row maps it exactly as the first row was
                             // mapped.
                             karanNumber = (short)nextKaran;
                             nextKaran = Astronomy.abb(nextKaran + 1d, 60d);
-                            transitTime = CalculateTransit(atw, nextKaran * 6d, 3, 1);
-                            aum = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextKaran * 6d, 3, 1);
+                            karanEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
@@ -287,7 +287,7 @@ namespace DallaRa
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
+                                pDay.Add(rowIndex, weekdayIndex);
                             }
                             if (karanNumber == 0)
                             {
@@ -306,13 +306,13 @@ namespace DallaRa
                             {
                                 karanNumber = (short)((karanNumber - 1) % 7);
                             }
-                            auh = (short)(karanNumber + 1);
-                            pKaran.Add(rowIndex, auh - 1);
+                            curKaran = (short)(karanNumber + 1);
+                            pKaran.Add(rowIndex, curKaran - 1);
                         }
                     }
                     else
                     {
-                        // 0 marks a row whose karan does not end before atx.
+                        // 0 marks a row whose karan does not end before nextSunRiseDay.
                         pKEnding.Add(rowIndex, 0);
                     }
                     rowIndex = dayStartRow;
@@ -332,8 +332,8 @@ namespace DallaRa
         }
 
         /// <summary>
-        /// Lists the Moon sign per row. auw is the one-based sign at atw. pRashi holds the
-        /// zero-based sign entered at a boundary before atx, or the sign at atw when none falls in
+        /// Lists the Moon sign per row. moonRasiNo is the one-based sign at searchDay. pRashi holds the
+        /// zero-based sign entered at a boundary before nextSunRiseDay, or the sign at searchDay when none falls in
         /// the span.
         /// </summary>
         public int CallRasiReport(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pRashi, out Hashtable pREnding)
@@ -365,53 +365,53 @@ namespace DallaRa
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(piday, noonTime);
-                    atw = astro.SunRise(julianDay);
-                    sunRise = atw;
-                    atx = astro.SunRise(atw + 1.5);
-                    sunSet = astro.SunSet(atw);
+                    searchDay = astro.SunRise(julianDay);
+                    sunRise = searchDay;
+                    nextSunRiseDay = astro.SunRise(searchDay + 1.5);
+                    sunSet = astro.SunSet(searchDay);
                     astro.TimeNum(sunSet);
                     astro.TimeNum(sunRise);
-                    SunDeg = astro.CalcDegreePanchang(1, atw);
-                    MonDeg = astro.CalcDegreePanchang(2, atw);
+                    SunDeg = astro.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // The Moon at 75 degrees gives floor(75 / 30) + 1 = 3.
-                    auw = (short)Math.Floor(MonDeg / 30d) + 1;
-                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    moonRasiNo = (short)Math.Floor(MonDeg / 30d) + 1;
+                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     pDayArr.Add(rowIndex, piday.Day);
-                    pDay.Add(rowIndex, avc);
-                    // The sign search starts 1e-05 before atw rather than at atw itself.
-                    auj = atw - 1e-05;
-                    // The target is auw passed through abb with 12, times 30 degrees; sign 3 seeks
+                    pDay.Add(rowIndex, weekdayIndex);
+                    // The sign search starts 1e-05 before searchDay rather than at searchDay itself.
+                    moonRasiEndTime = searchDay - 1e-05;
+                    // The target is moonRasiNo passed through abb with 12, times 30 degrees; sign 3 seeks
                     // 90 degrees.
-                    nextRashi = Astronomy.abb(auw, 12d);
-                    transitTime = CalculateTransit(auj, nextRashi * 30d, 2, 1);
-                    auj = ToLocalHours(ref transitTime);
+                    nextRashi = Astronomy.abb(moonRasiNo, 12d);
+                    transitTime = CalculateTransit(moonRasiEndTime, nextRashi * 30d, 2, 1);
+                    moonRasiEndTime = ToLocalHours(ref transitTime);
                     int rashiNumber = 0;
-                    // With a boundary before atx the row shows auw % 12: 3 in the example, and 12
-                    // wraps to 0. Otherwise it shows auw - 1 (2), the sign at atw.
-                    if (transitTime < atx)
+                    // With a boundary before nextSunRiseDay the row shows moonRasiNo % 12: 3 in the example, and 12
+                    // wraps to 0. Otherwise it shows moonRasiNo - 1 (2), the sign at searchDay.
+                    if (transitTime < nextSunRiseDay)
                     {
-                        rashiNumber = auw % 12;
+                        rashiNumber = moonRasiNo % 12;
                     }
                     else
                     {
-                        rashiNumber = auw - 1;
+                        rashiNumber = moonRasiNo - 1;
                     }
                     pRashi.Add(rowIndex, rashiNumber);
                     dayStartRow = rowIndex;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            AdjustAfterMidnight(ref auj);
-                            pREnding.Add(rowIndex, auj);
-                            atw = transitTime;
-                            // auw becomes the index of the boundary just crossed, so rows opened
-                            // below store the sign entered there as auw % 12.
-                            auw = (short)nextRashi;
+                            AdjustAfterMidnight(ref moonRasiEndTime);
+                            pREnding.Add(rowIndex, moonRasiEndTime);
+                            searchDay = transitTime;
+                            // moonRasiNo becomes the index of the boundary just crossed, so rows opened
+                            // below store the sign entered there as moonRasiNo % 12.
+                            moonRasiNo = (short)nextRashi;
                             nextRashi = Astronomy.abb(nextRashi + 1d, 12d);
-                            transitTime = CalculateTransit(atw, nextRashi * 30d, 2, 1);
-                            auj = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextRashi * 30d, 2, 1);
+                            moonRasiEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
@@ -420,15 +420,15 @@ namespace DallaRa
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
+                                pDay.Add(rowIndex, weekdayIndex);
                             }
-                            if (transitTime < atx)
+                            if (transitTime < nextSunRiseDay)
                             {
-                                rashiNumber = auw % 12;
+                                rashiNumber = moonRasiNo % 12;
                             }
                             else
                             {
-                                rashiNumber = auw - 1;
+                                rashiNumber = moonRasiNo - 1;
                             }
                             pRashi.Add(rowIndex, rashiNumber);
                         }
@@ -458,7 +458,7 @@ namespace DallaRa
         /// TimeNum values; tithi with paksha, month and the axo result; nakshatra, yoga, two karan
         /// columns and the Moon sign; samvat and samvat minus 135; and the moonrise and moonset
         /// strings. pPunjabiDate takes the axq value, or when JainTithiFlag is set, the tithi at
-        /// atw + 0.1. Each element runs its own boundary loop from the date's first row, so one row
+        /// searchDay + 0.1. Each element runs its own boundary loop from the date's first row, so one row
         /// index lines up across all tables.
         /// </summary>
         public int CallPanchang3Report(DtType piday, out Hashtable pDayArr, out Hashtable pDay, out Hashtable pSunRise, out Hashtable pSunSet, out Hashtable pDayDuration, out Hashtable pPaksh, out Hashtable pTithi, out Hashtable pTithiEnding, out Hashtable pNakshatra, out Hashtable pNEnding, out Hashtable pYoga, out Hashtable pYEnding, out Hashtable pKaran, out Hashtable pKEnding, out Hashtable pRashi, out Hashtable pREnding, out Hashtable pChSamvat, out Hashtable pChSaka, out Hashtable pChMah, out Hashtable pMoonRise, out Hashtable pMoonSet, out Hashtable pPunjabiDate, out Hashtable pAdhik, bool JainTithiFlag, out Hashtable pKaran2, out Hashtable pKEnding2)
@@ -525,13 +525,13 @@ namespace DallaRa
                 for (int dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(piday, noonTime);
-                    atw = astro.SunRise(julianDay);
-                    sunRise = atw;
-                    atx = astro.SunRise(atw + 1.5);
-                    sunSet = astro.SunSet(atw);
+                    searchDay = astro.SunRise(julianDay);
+                    sunRise = searchDay;
+                    nextSunRiseDay = astro.SunRise(searchDay + 1.5);
+                    sunSet = astro.SunSet(searchDay);
                     dayDuration = astro.TimeNum(sunSet) - astro.TimeNum(sunRise);
-                    SunDeg = astro.CalcDegreePanchang(1, atw);
-                    MonDeg = astro.CalcDegreePanchang(2, atw);
+                    SunDeg = astro.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // Index steps: tithi uses 12 degrees of Moon minus Sun (0-29), nakshatra the
                     // Moon's longitude and yoga the summed longitudes in 40/3 degrees (0-26), and
                     // karan 6 degrees (0-59).
@@ -539,17 +539,17 @@ namespace DallaRa
                     nakshatraNumber = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                     yogaNumber = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
                     karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
-                    // aue is the tithi within its half: a difference of 200 degrees gives tithi
+                    // curTithi is the tithi within its half: a difference of 200 degrees gives tithi
                     // 16, and 16 % 15 + 1 = 2.
-                    aue = (short)(tithiNumber % 15 + 1);
-                    // auf is the one-based nakshatra, with an abb result of 0 read as 27.
-                    auf = (short)Astronomy.abb(nakshatraNumber + 1, 27d);
-                    if (auf == 0)
+                    curTithi = (short)(tithiNumber % 15 + 1);
+                    // curNakshatra is the one-based nakshatra, with an abb result of 0 read as 27.
+                    curNakshatra = (short)Astronomy.abb(nakshatraNumber + 1, 27d);
+                    if (curNakshatra == 0)
                     {
-                        auf = 27;
+                        curNakshatra = 27;
                     }
-                    aug = (short)(yogaNumber + 1);
-                    auw = (short)Math.Floor(MonDeg / 30d) + 1;
+                    curYoga = (short)(yogaNumber + 1);
+                    moonRasiNo = (short)Math.Floor(MonDeg / 30d) + 1;
                     // Here raw karan 0 maps straight to 10, without the 60 step used in
                     // CallKaranReport. 57-59 become 7-9, and 1-56 become (k - 1) % 7.
                     if (karanNumber == 0)
@@ -564,8 +564,8 @@ namespace DallaRa
                     {
                         karanNumber = (short)((karanNumber - 1) % 7);
                     }
-                    auh = (short)(karanNumber + 1);
-                    // aui is the same mapping plus one, applied to the following karan (raw + 1) %
+                    curKaran = (short)(karanNumber + 1);
+                    // secondKaran is the same mapping plus one, applied to the following karan (raw + 1) %
                     // 60; raw 59 wraps to 0 and so maps to 10.
                     karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
                     karanNumber = (short)((karanNumber + 1) % 60);
@@ -581,23 +581,23 @@ namespace DallaRa
                     {
                         karanNumber = (short)((karanNumber - 1) % 7);
                     }
-                    aui = (short)(karanNumber + 1);
+                    secondKaran = (short)(karanNumber + 1);
                     // The raw index is restored for the karan boundary search further down.
                     karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
-                    // axo sets transitTime through ref and returns auz, which is stored in pAdhik.
+                    // axo sets transitTime through ref and returns adhikFlag, which is stored in pAdhik.
                     // transitTime is later reused as the search-time variable.
-                    auz = CalcAdhikFlag(ref transitTime, MonDeg, SunDeg, atw);
-                    // ava is 0 for tithis 0-14 and 1 for 15-29 before its increment. avb is
+                    adhikFlag = CalcAdhikFlag(ref transitTime, MonDeg, SunDeg, searchDay);
+                    // curPaksh is 0 for tithis 0-14 and 1 for 15-29 before its increment. chaitradiMah is
                     // (transitTime + 1) % 12, so 11 gives 0.
-                    ava = (short)Math.Floor(tithiNumber / 15d);
-                    avb = (short)((transitTime + 1d) % 12d);
+                    curPaksh = (short)Math.Floor(tithiNumber / 15d);
+                    chaitradiMah = (short)((transitTime + 1d) % 12d);
                     int samvat = 0;
                     CallForSamvat(piday, out samvat);
-                    avb++;
-                    ava++;
+                    chaitradiMah++;
+                    curPaksh++;
                     // pChSaka is samvat minus 135: a samvat of 1000 stores 865.
-                    auv = samvat - 135;
-                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    chaitradiSaka = samvat - 135;
+                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     if (!JainTithiFlag)
                     {
                         punjabiDate = CalcSolarDay(julianDay);
@@ -605,9 +605,9 @@ namespace DallaRa
                     }
                     else
                     {
-                        // The tithi is recomputed at atw + 2.4 / 24, that is 0.1 later, and SunDeg
+                        // The tithi is recomputed at searchDay + 2.4 / 24, that is 0.1 later, and SunDeg
                         // and MonDeg are overwritten with the longitudes at that time.
-                        jainTime = atw + 2.4000000000000004 / 24d;
+                        jainTime = searchDay + 2.4000000000000004 / 24d;
                         SunDeg = astro.CalcDegreePanchang(1, jainTime);
                         MonDeg = astro.CalcDegreePanchang(2, jainTime);
                         jainTithiNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
@@ -615,57 +615,57 @@ namespace DallaRa
                         pPunjabiDate.Add(rowIndex, jainTithi);
                     }
                     pChSamvat.Add(rowIndex, samvat);
-                    pChSaka.Add(rowIndex, auv);
-                    // avb - 1 and ava - 1 undo the increments, so the stored month and paksha are
+                    pChSaka.Add(rowIndex, chaitradiSaka);
+                    // chaitradiMah - 1 and curPaksh - 1 undo the increments, so the stored month and paksha are
                     // zero-based.
-                    pChMah.Add(rowIndex, avb - 1);
-                    pAdhik.Add(rowIndex, auz);
-                    pTithi.Add(rowIndex, aue);
+                    pChMah.Add(rowIndex, chaitradiMah - 1);
+                    pAdhik.Add(rowIndex, adhikFlag);
+                    pTithi.Add(rowIndex, curTithi);
                     pDayArr.Add(rowIndex, piday.Day);
                     pSunRise.Add(rowIndex, sunRise);
                     pSunSet.Add(rowIndex, sunSet);
-                    pDay.Add(rowIndex, avc);
+                    pDay.Add(rowIndex, weekdayIndex);
                     pDayDuration.Add(rowIndex, dayDuration);
                     // abj fills moonRise and moonSet through ref for piday at the active latitude
                     // and longitude, and the strings are stored as returned.
                     astro.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref moonRise, ref moonSet);
                     pMoonRise.Add(rowIndex, moonRise);
                     pMoonSet.Add(rowIndex, moonSet);
-                    // Each element keeps its own search cursor copied from atw here. Moving atw
+                    // Each element keeps its own search cursor copied from searchDay here. Moving searchDay
                     // inside one element's loop therefore does not shift where the next element's
-                    // first search begins. Only auj starts 1e-05 earlier.
-                    auo = atw;
-                    aul = atw;
-                    auk = atw;
-                    aum = atw;
-                    auj = atw - 1e-05;
+                    // first search begins. Only moonRasiEndTime starts 1e-05 earlier.
+                    tithiEndTime = searchDay;
+                    nakshatraEndTime = searchDay;
+                    yogaEndTime = searchDay;
+                    karanEndTime = searchDay;
+                    moonRasiEndTime = searchDay - 1e-05;
 
                     // The tithi boundary target is (tithi + 1) * 12 degrees: tithi 16 seeks 204
                     // degrees.
                     nextIndex = Astronomy.abb(tithiNumber + 1, 30d);
-                    transitTime = CalculateTransit(auo, nextIndex * 12d, 3, 1);
-                    auo = ToLocalHours(ref transitTime);
-                    pPaksh.Add(rowIndex, ava - 1);
+                    transitTime = CalculateTransit(tithiEndTime, nextIndex * 12d, 3, 1);
+                    tithiEndTime = ToLocalHours(ref transitTime);
+                    pPaksh.Add(rowIndex, curPaksh - 1);
                     // The first row's paksha and month become the carried state for rows opened at
                     // later boundaries.
-                    previousPaksh = ava;
-                    currentMonth = (short)(avb - 1);
+                    previousPaksh = curPaksh;
+                    currentMonth = (short)(chaitradiMah - 1);
                     dayStartRow = rowIndex;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            AdjustAfterMidnight(ref auo);
-                            // As in CallYogaReport, rows list each tithi ending before atx with
+                            AdjustAfterMidnight(ref tithiEndTime);
+                            // As in CallYogaReport, rows list each tithi ending before nextSunRiseDay with
                             // its ending, and a new row opens only when the next boundary is also
-                            // before atx.
-                            pTithiEnding.Add(rowIndex, auo);
-                            atw = transitTime;
+                            // before nextSunRiseDay.
+                            pTithiEnding.Add(rowIndex, tithiEndTime);
+                            searchDay = transitTime;
                             previousTithi = nextIndex;
                             nextIndex = Astronomy.abb(nextIndex + 1d, 30d);
-                            transitTime = CalculateTransit(atw, nextIndex * 12d, 3, 1);
-                            auo = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextIndex * 12d, 3, 1);
+                            tithiEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
@@ -674,33 +674,33 @@ namespace DallaRa
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
+                                pDay.Add(rowIndex, weekdayIndex);
                             }
                             // A new row's tithi and paksha come from previousTithi, the boundary
                             // just crossed: 16 gives tithi 16 % 15 + 1 = 2 and paksha 1.
                             tithiValue = (short)(previousTithi % 15d + 1d);
-                            ava = (short)Math.Floor(previousTithi / 15d);
-                            ava++;
+                            curPaksh = (short)Math.Floor(previousTithi / 15d);
+                            curPaksh++;
                             pTithi.Add(rowIndex, tithiValue);
-                            pPaksh.Add(rowIndex, ava - 1);
-                            // While the paksha is unchanged the month stays at avb - 1. On a
-                            // change, the month and auz are recomputed from longitudes at the
-                            // boundary and axo with atx; a monthNumber of 11 gives (11 + 1) % 12 =
+                            pPaksh.Add(rowIndex, curPaksh - 1);
+                            // While the paksha is unchanged the month stays at chaitradiMah - 1. On a
+                            // change, the month and adhikFlag are recomputed from longitudes at the
+                            // boundary and axo with nextSunRiseDay; a monthNumber of 11 gives (11 + 1) % 12 =
                             // 0.
-                            if (previousPaksh == ava)
+                            if (previousPaksh == curPaksh)
                             {
-                                currentMonth = (short)(avb - 1);
+                                currentMonth = (short)(chaitradiMah - 1);
                             }
                             else
                             {
                                 sunDegree = astro.CalcDegreePanchang(1, transitTime);
                                 moonDegree = astro.CalcDegreePanchang(2, transitTime);
-                                auz = CalcAdhikFlag(ref monthNumber, moonDegree, sunDegree, atx);
+                                adhikFlag = CalcAdhikFlag(ref monthNumber, moonDegree, sunDegree, nextSunRiseDay);
                                 currentMonth = (short)((monthNumber + 1d) % 12d);
                             }
                             pChMah.Add(rowIndex, currentMonth);
-                            pAdhik.Add(rowIndex, auz);
-                            previousPaksh = ava;
+                            pAdhik.Add(rowIndex, adhikFlag);
+                            previousPaksh = curPaksh;
                         }
                     }
                     else
@@ -711,49 +711,49 @@ namespace DallaRa
                     // from the top.
                     rowIndex = dayStartRow;
 
-                    // The first nakshatra row shows the one at atw, zero-based.
-                    pNakshatra.Add(rowIndex, auf - 1);
+                    // The first nakshatra row shows the one at searchDay, zero-based.
+                    pNakshatra.Add(rowIndex, curNakshatra - 1);
                     nextIndex = Astronomy.abb(nakshatraNumber + 1, 27d);
                     // The target is (nakshatra + 1) * 40 / 3 degrees: nakshatra 5 seeks 80
                     // degrees.
-                    transitTime = CalculateTransit(aul, nextIndex * 40d / 3d, 2, 1);
-                    aul = ToLocalHours(ref transitTime);
+                    transitTime = CalculateTransit(nakshatraEndTime, nextIndex * 40d / 3d, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref transitTime);
                     dayStartRow = rowIndex;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            AdjustAfterMidnight(ref aul);
-                            pNEnding.Add(rowIndex, aul);
-                            atw = transitTime;
+                            AdjustAfterMidnight(ref nakshatraEndTime);
+                            pNEnding.Add(rowIndex, nakshatraEndTime);
+                            searchDay = transitTime;
                             nextIndex = Astronomy.abb(nextIndex + 1d, 27d);
-                            // auf is the nakshatra entered at the boundary, with 0 read as 27, and
+                            // curNakshatra is the nakshatra entered at the boundary, with 0 read as 27, and
                             // it is stored in the row opened below.
-                            auf = (short)nextIndex;
-                            if (auf == 0)
+                            curNakshatra = (short)nextIndex;
+                            if (curNakshatra == 0)
                             {
-                                auf = 27;
+                                curNakshatra = 27;
                             }
-                            transitTime = CalculateTransit(atw, nextIndex * 40d / 3d, 2, 1);
-                            aul = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextIndex * 40d / 3d, 2, 1);
+                            nakshatraEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
                             lastRowIndex = rowIndex + 1;
                             rowIndex++;
                             // Rows not opened by the tithi loop get the date columns plus the
-                            // paksha, month and auz state left by the tithi loop, so every table
+                            // paksha, month and adhikFlag state left by the tithi loop, so every table
                             // has the same keys.
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
-                                pPaksh.Add(rowIndex, ava - 1);
+                                pDay.Add(rowIndex, weekdayIndex);
+                                pPaksh.Add(rowIndex, curPaksh - 1);
                                 pChMah.Add(rowIndex, currentMonth);
-                                pAdhik.Add(rowIndex, auz);
+                                pAdhik.Add(rowIndex, adhikFlag);
                             }
-                            pNakshatra.Add(rowIndex, auf - 1);
+                            pNakshatra.Add(rowIndex, curNakshatra - 1);
                         }
                     }
                     else
@@ -763,29 +763,29 @@ namespace DallaRa
                     // Back to the date's first row for the yoga columns.
                     rowIndex = dayStartRow;
 
-                    // Same yoga search as CallYogaReport, but starting from the auk cursor taken
-                    // at atw.
+                    // Same yoga search as CallYogaReport, but starting from the yogaEndTime cursor taken
+                    // at searchDay.
                     nextIndex = Astronomy.abb(yogaNumber + 1, 27d);
-                    transitTime = CalculateTransit(auk, nextIndex * 40d / 3d, 4, 1);
-                    auk = ToLocalHours(ref transitTime);
-                    aug = (short)nextIndex;
-                    if (aug == 0)
+                    transitTime = CalculateTransit(yogaEndTime, nextIndex * 40d / 3d, 4, 1);
+                    yogaEndTime = ToLocalHours(ref transitTime);
+                    curYoga = (short)nextIndex;
+                    if (curYoga == 0)
                     {
-                        aug = 27;
+                        curYoga = 27;
                     }
-                    pYoga.Add(rowIndex, aug - 1);
+                    pYoga.Add(rowIndex, curYoga - 1);
                     dayStartRow = rowIndex;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            AdjustAfterMidnight(ref auk);
-                            pYEnding.Add(rowIndex, auk);
-                            atw = transitTime;
+                            AdjustAfterMidnight(ref yogaEndTime);
+                            pYEnding.Add(rowIndex, yogaEndTime);
+                            searchDay = transitTime;
                             nextIndex = Astronomy.abb(nextIndex + 1d, 27d);
-                            transitTime = CalculateTransit(atw, nextIndex * 40d / 3d, 4, 1);
-                            auk = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextIndex * 40d / 3d, 4, 1);
+                            yogaEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
@@ -796,17 +796,17 @@ namespace DallaRa
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
-                                pPaksh.Add(rowIndex, ava - 1);
+                                pDay.Add(rowIndex, weekdayIndex);
+                                pPaksh.Add(rowIndex, curPaksh - 1);
                                 pChMah.Add(rowIndex, currentMonth);
-                                pAdhik.Add(rowIndex, auz);
+                                pAdhik.Add(rowIndex, adhikFlag);
                             }
-                            aug = (short)nextIndex;
-                            if (aug == 0)
+                            curYoga = (short)nextIndex;
+                            if (curYoga == 0)
                             {
-                                aug = 27;
+                                curYoga = 27;
                             }
-                            pYoga.Add(rowIndex, aug - 1);
+                            pYoga.Add(rowIndex, curYoga - 1);
                         }
                     }
                     else
@@ -816,85 +816,85 @@ namespace DallaRa
                     // Back to the date's first row for the karan columns.
                     rowIndex = dayStartRow;
 
-                    // Karans fill two table pairs. pKaran/pKEnding get only the karan at atw and
+                    // Karans fill two table pairs. pKaran/pKEnding get only the karan at searchDay and
                     // at most one ending. pKaran2/pKEnding2 start with the following karan and
                     // list any later ones through their own loop.
                     nextIndex = Astronomy.abb(karanNumber + 1, 60d);
-                    transitTime = CalculateTransit(aum, nextIndex * 6d, 3, 1);
-                    aum = ToLocalHours(ref transitTime);
-                    pKaran.Add(rowIndex, auh - 1);
-                    if (transitTime < atx)
+                    transitTime = CalculateTransit(karanEndTime, nextIndex * 6d, 3, 1);
+                    karanEndTime = ToLocalHours(ref transitTime);
+                    pKaran.Add(rowIndex, curKaran - 1);
+                    if (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aum);
-                        pKEnding.Add(rowIndex, aum);
+                        AdjustAfterMidnight(ref karanEndTime);
+                        pKEnding.Add(rowIndex, karanEndTime);
                     }
                     else
                     {
                         pKEnding.Add(rowIndex, 0);
                     }
-                    // The first pKaran2 row stores the karan after the one at atw, mapped at the
+                    // The first pKaran2 row stores the karan after the one at searchDay, mapped at the
                     // top of the pass.
-                    pKaran2.Add(rowIndex, aui - 1);
-                    // atw moves to the first karan boundary whether or not it fell before atx, and
+                    pKaran2.Add(rowIndex, secondKaran - 1);
+                    // searchDay moves to the first karan boundary whether or not it fell before nextSunRiseDay, and
                     // the second column's search continues from there.
-                    atw = transitTime;
-                    aui = (short)nextIndex;
-                    if (aui == 0)
+                    searchDay = transitTime;
+                    secondKaran = (short)nextIndex;
+                    if (secondKaran == 0)
                     {
-                        aui = 10;
+                        secondKaran = 10;
                     }
-                    else if (aui > 56)
+                    else if (secondKaran > 56)
                     {
-                        aui -= 50;
+                        secondKaran -= 50;
                     }
                     else
                     {
-                        aui = (short)((aui - 1) % 7);
+                        secondKaran = (short)((secondKaran - 1) % 7);
                     }
-                    auh = (short)(aui + 1);
+                    curKaran = (short)(secondKaran + 1);
                     // The second column's boundary is the one after the first boundary: raw 8
                     // first seeks 54 degrees, then 60.
                     nextIndex = Astronomy.abb(nextIndex + 1d, 60d);
-                    transitTime = CalculateTransit(atw, nextIndex * 6d, 3, 1);
-                    aum = ToLocalHours(ref transitTime);
+                    transitTime = CalculateTransit(searchDay, nextIndex * 6d, 3, 1);
+                    karanEndTime = ToLocalHours(ref transitTime);
                     dayStartRow = rowIndex;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
                         while (true)
                         {
-                            AdjustAfterMidnight(ref aum);
+                            AdjustAfterMidnight(ref karanEndTime);
                             // The ending for a row may already exist because each row opened below
                             // is written there first; the update replaces it, since Add would
                             // throw.
                             if (pKEnding2.Contains(rowIndex))
                             {
-                                pKEnding2[rowIndex] = aum;
+                                pKEnding2[rowIndex] = karanEndTime;
                             }
                             else
                             {
-                                pKEnding2.Add(rowIndex, aum);
+                                pKEnding2.Add(rowIndex, karanEndTime);
                             }
-                            atw = transitTime;
-                            // aui is the karan entered at the boundary just crossed, mapped as at
+                            searchDay = transitTime;
+                            // secondKaran is the karan entered at the boundary just crossed, mapped as at
                             // the top: 0 to 10, 57-59 to 7-9, others by (k - 1) % 7.
-                            aui = (short)nextIndex;
-                            if (aui == 0)
+                            secondKaran = (short)nextIndex;
+                            if (secondKaran == 0)
                             {
-                                aui = 10;
+                                secondKaran = 10;
                             }
-                            else if (aui > 56)
+                            else if (secondKaran > 56)
                             {
-                                aui -= 50;
+                                secondKaran -= 50;
                             }
                             else
                             {
-                                aui = (short)((aui - 1) % 7);
+                                secondKaran = (short)((secondKaran - 1) % 7);
                             }
-                            auh = (short)(aui + 1);
+                            curKaran = (short)(secondKaran + 1);
                             nextIndex = Astronomy.abb(nextIndex + 1d, 60d);
-                            transitTime = CalculateTransit(atw, nextIndex * 6d, 3, 1);
-                            aum = ToLocalHours(ref transitTime);
-                            if (!(transitTime < atx))
+                            transitTime = CalculateTransit(searchDay, nextIndex * 6d, 3, 1);
+                            karanEndTime = ToLocalHours(ref transitTime);
+                            if (!(transitTime < nextSunRiseDay))
                             {
                                 break;
                             }
@@ -903,45 +903,45 @@ namespace DallaRa
                             if (!pDayArr.Contains(rowIndex))
                             {
                                 pDayArr.Add(rowIndex, piday.Day);
-                                pDay.Add(rowIndex, avc);
-                                pPaksh.Add(rowIndex, ava - 1);
+                                pDay.Add(rowIndex, weekdayIndex);
+                                pPaksh.Add(rowIndex, curPaksh - 1);
                                 pChMah.Add(rowIndex, currentMonth);
-                                pAdhik.Add(rowIndex, auz);
+                                pAdhik.Add(rowIndex, adhikFlag);
                             }
-                            pKaran2.Add(rowIndex, auh - 1);
+                            pKaran2.Add(rowIndex, curKaran - 1);
                             // The row just opened gets the next raw axf result here. The following
                             // pass always runs axe on it and replaces it at the Contains check
                             // above.
-                            pKEnding2.Add(rowIndex, aum);
+                            pKEnding2.Add(rowIndex, karanEndTime);
                         }
                     }
                     else
                     {
-                        // 0 marks a date whose second karan does not end before atx.
+                        // 0 marks a date whose second karan does not end before nextSunRiseDay.
                         pKEnding2.Add(rowIndex, 0);
                     }
                     rowIndex = dayStartRow;
 
                     // The Moon sign takes a single boundary per date: the row shows the sign
-                    // entered if the boundary falls before atx, else the sign at atw, with at most
+                    // entered if the boundary falls before nextSunRiseDay, else the sign at searchDay, with at most
                     // one ending.
-                    nextIndex = Astronomy.abb(auw, 12d);
-                    transitTime = CalculateTransit(auj, nextIndex * 30d, 2, 1);
-                    auj = ToLocalHours(ref transitTime);
+                    nextIndex = Astronomy.abb(moonRasiNo, 12d);
+                    transitTime = CalculateTransit(moonRasiEndTime, nextIndex * 30d, 2, 1);
+                    moonRasiEndTime = ToLocalHours(ref transitTime);
                     int rashiNumber = 0;
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
-                        rashiNumber = auw % 12;
+                        rashiNumber = moonRasiNo % 12;
                     }
                     else
                     {
-                        rashiNumber = auw - 1;
+                        rashiNumber = moonRasiNo - 1;
                     }
                     pRashi.Add(rowIndex, rashiNumber);
-                    if (transitTime < atx)
+                    if (transitTime < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auj);
-                        pREnding.Add(rowIndex, auj);
+                        AdjustAfterMidnight(ref moonRasiEndTime);
+                        pREnding.Add(rowIndex, moonRasiEndTime);
                     }
                     else
                     {

@@ -723,7 +723,7 @@ namespace DallaRa
                     if (Math.Abs(mxDeg) < .0001)
                         i = 99;
                 }
-                aut = (byte)1;
+                skipTransitFirstStep = (byte)1;
             }
             catch (Exception e)
             {

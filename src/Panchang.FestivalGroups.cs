@@ -16,8 +16,8 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
-            awy = new DataTable();
-            awy.Columns.AddRange(new DataColumn[9] { new DataColumn("GroupID", typeof(int)), new DataColumn("GroupName", typeof(string)), new DataColumn("Day", typeof(int)), new DataColumn("Month", typeof(int)), new DataColumn("Year", typeof(int)), new DataColumn("Vaar", typeof(int)), new DataColumn("FestName", typeof(string)), new DataColumn("Rule", typeof(string)), new DataColumn("Type", typeof(string)) });
+            festivalTable = new DataTable();
+            festivalTable.Columns.AddRange(new DataColumn[9] { new DataColumn("GroupID", typeof(int)), new DataColumn("GroupName", typeof(string)), new DataColumn("Day", typeof(int)), new DataColumn("Month", typeof(int)), new DataColumn("Year", typeof(int)), new DataColumn("Vaar", typeof(int)), new DataColumn("FestName", typeof(string)), new DataColumn("Rule", typeof(string)), new DataColumn("Type", typeof(string)) });
 
             int count = 0;
             int startEventDay;
@@ -94,10 +94,10 @@ namespace DallaRa
                 DtType tempDate = new DtType();
                 tempDate.Day = EndDate.Day; tempDate.Month = EndDate.Month; tempDate.Year = EndDate.Year;
                 FillBinaryData(StartDate, tempDate);
-                string groups = awn;
-                awn = groupID.ToString();
+                string groups = eventGroupIds;
+                eventGroupIds = groupID.ToString();
                 count = axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref StartDate, StartDatesp, EndDate, EndDatesp, BaseDate);
-                awn = groups;
+                eventGroupIds = groups;
             }
             catch (Exception)
             {

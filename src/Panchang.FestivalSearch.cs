@@ -28,7 +28,7 @@ namespace DallaRa
             DataRow[] eventRows = null;
             DataRow[] tithiRows = null;
             DataRow[] srRows = null;
-            var groupIds = awn.Split(',');
+            var groupIds = eventGroupIds.Split(',');
             var masam = 0;
             var tithi = 0;
             var calcDate = DateTime.MinValue;
@@ -71,7 +71,7 @@ namespace DallaRa
             var eventValue = default(double);
             var ayanamsaChar = 'L';
             var savedAyanamsaIndex = default(byte);
-            awo = 0;
+            binaryRowIndex = 0;
             festName = "";
             var transitDegree = default(double);
             var tithiDegree = default(double);
@@ -89,7 +89,7 @@ namespace DallaRa
                 yearDate.Year = startDate.Year;
                 for (var groupIndex = 0; groupIndex < groupIds.Length; groupIndex++)
                 {
-                    eventRows = awq.Select($"GroupID={groupIds[groupIndex]}", "EventVal ASC");
+                    eventRows = subEventTable.Select($"GroupID={groupIds[groupIndex]}", "EventVal ASC");
                     for (var eventIndex = 0; eventIndex < eventRows.Length; eventIndex++)
                     {
                         eventValue = Convert.ToDouble(eventRows[eventIndex].ItemArray[4]);
@@ -115,7 +115,7 @@ namespace DallaRa
                                 }
                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                 {
-                                    newRow = awy.NewRow();
+                                    newRow = festivalTable.NewRow();
                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
@@ -132,7 +132,7 @@ namespace DallaRa
 
                                     newRow["Rule"] = eventValue;
                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                    awy.Rows.Add(newRow);
+                                    festivalTable.Rows.Add(newRow);
                                 }
 
                                 yearDate.Year += 1;
@@ -212,9 +212,9 @@ namespace DallaRa
                                             tithiEnd = Convert.ToDouble(srRows[0]["SRDays"]);
                                             while (true)
                                             {
-                                                awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                                sunRise = awp;
-                                                nextSunRise = astro.SunRise(awp + 1.5d);
+                                                scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                                sunRise = scanDaySunRise;
+                                                nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                                 todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                 sunSet = todaySunSet;
                                                 nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -222,7 +222,7 @@ namespace DallaRa
                                                 nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                 nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                 nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                windowStart = awp;
+                                                windowStart = scanDaySunRise;
                                                 if (ruleParts.Length > 0 && ruleParts[0] != "" && ruleParts[0] != "Eka" && ruleParts[0] != "Vid" && ruleParts[0] != "PVid" && ruleParts[0] != "Holika" && ruleParts[0] != "Nav" && ruleParts[0] != "Dash" && ruleParts[0] != "Janma" && ruleParts[0] != "Krish" && ruleParts[0] != "Vaman" && ruleParts[0] != "Rath" && ruleParts[0] != "SDurga" && ruleParts[0] != "SPuja" && ruleParts[0] != "SAva" && ruleParts[0] != "SBali" && ruleParts[0] != "SVisar")
                                                 {
                                                     switch (ruleParts[0])
@@ -242,14 +242,14 @@ namespace DallaRa
 
                                                         case "N":
                                                             {
-                                                                windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                                windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                                 windowEnd = windowStart + 1d;
                                                                 break;
                                                             }
 
                                                         case "Mid":
                                                             {
-                                                                windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                                windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                                 windowEnd = windowStart + 1d;
                                                                 break;
                                                             }
@@ -365,7 +365,7 @@ namespace DallaRa
                                                                     if (!ruleParts[0].EndsWith("Mu"))
                                                                     {
                                                                         ruleTokens = ruleParts[0].Split('+');
-                                                                        windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                                        windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                                         windowEnd = windowStart + 1d;
                                                                     }
                                                                     else if (ruleParts[0].StartsWith("SR+"))
@@ -390,12 +390,12 @@ namespace DallaRa
                                                 }
                                                 else if (ruleParts[0] == "Janma")
                                                 {
-                                                    windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                    windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                     windowEnd = windowStart + 1d;
                                                 }
                                                 else if (ruleParts[0] == "Krish")
                                                 {
-                                                    windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                    windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                     windowEnd = windowStart + 1d;
                                                 }
                                                 else if (ruleParts[0] == "Holika")
@@ -415,7 +415,7 @@ namespace DallaRa
                                                 }
                                                 else
                                                 {
-                                                    windowStart = awp;
+                                                    windowStart = scanDaySunRise;
                                                     windowEnd = astro.SunRise(windowStart + 1.5d);
                                                 }
 
@@ -833,7 +833,7 @@ namespace DallaRa
                                                         goto NextLoop;
                                                     }
 
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -850,7 +850,7 @@ namespace DallaRa
 
                                                     newRow["Rule"] = masam - 1;
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
 
                                                     // event found - get out of loop..
                                                     goto NextLoop;
@@ -1307,7 +1307,7 @@ namespace DallaRa
                                                         goto NextLoop;
                                                     }
 
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -1324,7 +1324,7 @@ namespace DallaRa
 
                                                     newRow["Rule"] = masam - 1;
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
 
                                                     // event found - get out of loop..
                                                     goto NextLoop;
@@ -1595,7 +1595,7 @@ namespace DallaRa
                                                 workDate.Year = calcDate.Year;
                                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                                 {
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -1612,7 +1612,7 @@ namespace DallaRa
 
                                                     newRow["Rule"] = masam - 1;
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
                                                 }
                                             }
 
@@ -1687,9 +1687,9 @@ namespace DallaRa
                                             {
                                                 if (ruleParts.Length > 0 && ruleParts[0] != "")
                                                 {
-                                                    awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                                    sunRise = awp;
-                                                    nextSunRise = astro.SunRise(awp + 1.5d);
+                                                    scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                                    sunRise = scanDaySunRise;
+                                                    nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                                     todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                     sunSet = todaySunSet;
                                                     nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -1697,7 +1697,7 @@ namespace DallaRa
                                                     nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                     nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                     nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                    windowStart = awp;
+                                                    windowStart = scanDaySunRise;
                                                     switch (ruleParts[0])
                                                     {
                                                         case "SR":
@@ -1715,14 +1715,14 @@ namespace DallaRa
 
                                                         case "N":
                                                             {
-                                                                windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                                windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                                 windowEnd = windowStart + 1d;
                                                                 break;
                                                             }
 
                                                         case "Mid":
                                                             {
-                                                                windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                                windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                                 windowEnd = windowStart + 1d;
                                                                 break;
                                                             }
@@ -1838,7 +1838,7 @@ namespace DallaRa
                                                                     if (!ruleParts[0].EndsWith("Mu"))
                                                                     {
                                                                         ruleTokens = ruleParts[0].Split('+');
-                                                                        windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                                        windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                                         windowEnd = windowStart + 1d;
                                                                     }
                                                                     else if (ruleParts[0].StartsWith("SR+"))
@@ -1894,7 +1894,7 @@ namespace DallaRa
                                                         goto NextTithi;
                                                     }
 
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -1928,7 +1928,7 @@ namespace DallaRa
                                                     }
 
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
                                                     goto NextTithi;
                                                 }
 
@@ -2074,7 +2074,7 @@ namespace DallaRa
                                                         goto NextTithi;
                                                     }
 
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -2108,7 +2108,7 @@ namespace DallaRa
                                                     }
 
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
                                                     goto NextTithi;
                                                 }
 
@@ -2141,7 +2141,7 @@ namespace DallaRa
                                                 workDate.Year = calcDate.Year;
                                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                                 {
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -2175,7 +2175,7 @@ namespace DallaRa
                                                     }
 
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
                                                 }
                                             }
                                         }
@@ -2240,11 +2240,11 @@ namespace DallaRa
                                     workDate.Year = yearDate.Year + 1;
                                 }
 
-                                awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                tithiRows = DTBinaryFile.Select("SRDays>=" + awp, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                                scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                tithiRows = DTBinaryFile.Select("SRDays>=" + scanDaySunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
                                 if (tithiRows.Length > 0)
                                 {
-                                    tithiRows = DTBinaryFile.Select("Tithi=" + tithi + " and SRDays>=" + awp, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                                    tithiRows = DTBinaryFile.Select("Tithi=" + tithi + " and SRDays>=" + scanDaySunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
                                     if (tithiRows.Length > 0)
                                     {
                                         serialNo = Convert.ToInt32(tithiRows[0]["SrNo"]) - 1;
@@ -2281,9 +2281,9 @@ namespace DallaRa
                                         {
                                             if (ruleParts.Length > 0 && ruleParts[0] != "")
                                             {
-                                                awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                                sunRise = awp;
-                                                nextSunRise = astro.SunRise(awp + 1.5d);
+                                                scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                                sunRise = scanDaySunRise;
+                                                nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                                 todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                 sunSet = todaySunSet;
                                                 nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -2291,7 +2291,7 @@ namespace DallaRa
                                                 nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                 nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                 nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                windowStart = awp;
+                                                windowStart = scanDaySunRise;
                                                 switch (ruleParts[0])
                                                 {
                                                     case "SR":
@@ -2309,14 +2309,14 @@ namespace DallaRa
 
                                                     case "N":
                                                         {
-                                                            windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                            windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                             windowEnd = windowStart + 1d;
                                                             break;
                                                         }
 
                                                     case "Mid":
                                                         {
-                                                            windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                            windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                             windowEnd = windowStart + 1d;
                                                             break;
                                                         }
@@ -2432,7 +2432,7 @@ namespace DallaRa
                                                                 if (!ruleParts[0].EndsWith("Mu"))
                                                                 {
                                                                     ruleTokens = ruleParts[0].Split('+');
-                                                                    windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                                    windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                                     windowEnd = windowStart + 1d;
                                                                 }
                                                                 else if (ruleParts[0].StartsWith("SR+"))
@@ -2565,7 +2565,7 @@ namespace DallaRa
                                             workDate.Year = calcDate.Year;
                                             if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                             {
-                                                newRow = awy.NewRow();
+                                                newRow = festivalTable.NewRow();
                                                 newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                 newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                 newRow["Day"] = workDate.Day;
@@ -2582,7 +2582,7 @@ namespace DallaRa
 
                                                 newRow["Rule"] = eventValue;
                                                 newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                awy.Rows.Add(newRow);
+                                                festivalTable.Rows.Add(newRow);
                                             }
                                         }
                                     }
@@ -2640,13 +2640,13 @@ namespace DallaRa
                                 GlobalFunction.OptAyanamsaIndex = Convert.ToByte(astro.GetAyanamsaIndex(ayanamsaChar));
                                 GlobalFunction.OptAyanamsaName = ayanamsaChar;
                                 var eventDays = Convert.ToDouble(findDate(calcDate, toDate, Convert.ToInt32(eventRows[eventIndex]["EventVal"])));
-                                awp = astro.SunRise(eventDays);
-                                workDate.NumToDateType(awp);
+                                scanDaySunRise = astro.SunRise(eventDays);
+                                workDate.NumToDateType(scanDaySunRise);
                                 if (ruleParts.Length > 0 && ruleParts[0] != "")
                                 {
-                                    awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                    sunRise = awp;
-                                    nextSunRise = astro.SunRise(awp + 1.5d);
+                                    scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                    sunRise = scanDaySunRise;
+                                    nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                     todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                     sunSet = todaySunSet;
                                     nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -2654,7 +2654,7 @@ namespace DallaRa
                                     nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                     nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                     nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                    windowStart = awp;
+                                    windowStart = scanDaySunRise;
                                     switch (ruleParts[0])
                                     {
                                         case "SR":
@@ -2672,14 +2672,14 @@ namespace DallaRa
 
                                         case "N":
                                             {
-                                                windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                 windowEnd = windowStart + 1d;
                                                 break;
                                             }
 
                                         case "Mid":
                                             {
-                                                windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                 windowEnd = windowStart + 1d;
                                                 break;
                                             }
@@ -2706,7 +2706,7 @@ namespace DallaRa
 
                                         case "NSR":
                                             {
-                                                windowStart = astro.SunRise(awp + 1.5d);
+                                                windowStart = astro.SunRise(scanDaySunRise + 1.5d);
                                                 break;
                                             }
 
@@ -2801,7 +2801,7 @@ namespace DallaRa
                                                     if (!ruleParts[0].EndsWith("Mu"))
                                                     {
                                                         ruleTokens = ruleParts[0].Split('+');
-                                                        windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                        windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                         windowEnd = windowStart + 1d;
                                                     }
                                                     else if (ruleParts[0].StartsWith("SR+"))
@@ -2839,7 +2839,7 @@ namespace DallaRa
                                     workDate.Year = calcDate.Year;
                                     if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                     {
-                                        newRow = awy.NewRow();
+                                        newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                         newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
@@ -2856,7 +2856,7 @@ namespace DallaRa
 
                                         newRow["Rule"] = eventValue;
                                         newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                        awy.Rows.Add(newRow);
+                                        festivalTable.Rows.Add(newRow);
                                     }
                                 }
                                 else
@@ -2869,7 +2869,7 @@ namespace DallaRa
                                     workDate.Year = calcDate.Year;
                                     if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                     {
-                                        newRow = awy.NewRow();
+                                        newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                         newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
@@ -2886,7 +2886,7 @@ namespace DallaRa
 
                                         newRow["Rule"] = eventValue;
                                         newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                        awy.Rows.Add(newRow);
+                                        festivalTable.Rows.Add(newRow);
                                     }
                                 }
 
@@ -2951,9 +2951,9 @@ namespace DallaRa
                                 workDate.NumToDateType(tithiStart);
                                 if (ruleParts.Length > 0 && ruleParts[0] != "")
                                 {
-                                    awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                    sunRise = awp;
-                                    nextSunRise = astro.SunRise(awp + 1.5d);
+                                    scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                    sunRise = scanDaySunRise;
+                                    nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                     todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                     sunSet = todaySunSet;
                                     nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -2961,7 +2961,7 @@ namespace DallaRa
                                     nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                     nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                     nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                    windowStart = awp;
+                                    windowStart = scanDaySunRise;
                                     switch (ruleParts[0])
                                     {
                                         case "SR":
@@ -2979,14 +2979,14 @@ namespace DallaRa
 
                                         case "N":
                                             {
-                                                windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                 windowEnd = windowStart + 1d;
                                                 break;
                                             }
 
                                         case "Mid":
                                             {
-                                                windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                 windowEnd = windowStart + 1d;
                                                 break;
                                             }
@@ -3102,7 +3102,7 @@ namespace DallaRa
                                                     if (!ruleParts[0].EndsWith("Mu"))
                                                     {
                                                         ruleTokens = ruleParts[0].Split('+');
-                                                        windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                        windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                         windowEnd = windowStart + 1d;
                                                     }
                                                     else if (ruleParts[0].StartsWith("SR+"))
@@ -3192,7 +3192,7 @@ namespace DallaRa
                                 workDate.Year = calcDate.Year;
                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                 {
-                                    newRow = awy.NewRow();
+                                    newRow = festivalTable.NewRow();
                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
@@ -3216,7 +3216,7 @@ namespace DallaRa
                                     lunarMonthCount = Convert.ToInt32(dayNumber / 29.531) + 9 + 17040;
                                     newRow["Rule"] = Convert.ToInt32(Math.Floor(lunarMonthCount / 12.0));
                                     newRow["Type"] = eventValue;
-                                    awy.Rows.Add(newRow);
+                                    festivalTable.Rows.Add(newRow);
                                 }
 
                                 if (eventRows[eventIndex]["Place"].ToString() != "")
@@ -3309,9 +3309,9 @@ namespace DallaRa
                                                 {
                                                     if (ruleParts.Length > 0 && ruleParts[0] != "" && ruleParts[0] != "Eka" && ruleParts[0] != "Vid")
                                                     {
-                                                        awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                                        sunRise = awp;
-                                                        nextSunRise = astro.SunRise(awp + 1.5d);
+                                                        scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                                        sunRise = scanDaySunRise;
+                                                        nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                                         todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         sunSet = todaySunSet;
                                                         nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -3319,7 +3319,7 @@ namespace DallaRa
                                                         nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                         nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                         nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                        windowStart = awp;
+                                                        windowStart = scanDaySunRise;
                                                         switch (ruleParts[0])
                                                         {
                                                             case "SR":
@@ -3337,14 +3337,14 @@ namespace DallaRa
 
                                                             case "N":
                                                                 {
-                                                                    windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                                    windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                                     windowEnd = windowStart + 1d;
                                                                     break;
                                                                 }
 
                                                             case "Mid":
                                                                 {
-                                                                    windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                                    windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                                     windowEnd = windowStart + 1d;
                                                                     break;
                                                                 }
@@ -3460,7 +3460,7 @@ namespace DallaRa
                                                                         if (!ruleParts[0].EndsWith("Mu"))
                                                                         {
                                                                             ruleTokens = ruleParts[0].Split('+');
-                                                                            windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                                            windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                                             windowEnd = windowStart + 1d;
                                                                         }
                                                                         else if (ruleParts[0].StartsWith("SR+"))
@@ -3485,9 +3485,9 @@ namespace DallaRa
                                                     }
                                                     else
                                                     {
-                                                        awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                                        sunRise = awp;
-                                                        nextSunRise = astro.SunRise(awp + 1.5d);
+                                                        scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                                        sunRise = scanDaySunRise;
+                                                        nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                                         todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         sunSet = todaySunSet;
                                                         nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -3495,7 +3495,7 @@ namespace DallaRa
                                                         nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                                         nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                                         nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                                        windowStart = awp;
+                                                        windowStart = scanDaySunRise;
                                                         windowEnd = astro.SunRise(windowStart + 1.5d);
                                                     }
 
@@ -3899,7 +3899,7 @@ namespace DallaRa
                                                 calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                                 {
-                                                    newRow = awy.NewRow();
+                                                    newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
@@ -3916,7 +3916,7 @@ namespace DallaRa
 
                                                     newRow["Rule"] = masam - 1;
                                                     newRow["Type"] = Convert.ToInt32(eventRows[eventIndex].ItemArray[6]);
-                                                    awy.Rows.Add(newRow);
+                                                    festivalTable.Rows.Add(newRow);
                                                 }
 
                                                 if (repeatFlag == 0)
@@ -3985,28 +3985,28 @@ namespace DallaRa
                                 nakStart = CalculateTransit(sunRise, nakStart * 40.0 / 3.0, 2, 1);
                                 var nakEnd = Astronomy.abb(nakshatra + 1, 27.0);
                                 nakEnd = CalculateTransit(sunRise, nakEnd * 40.0 / 3.0, 2, 1);
-                                awp = astro.SunRise(nakStart);
+                                scanDaySunRise = astro.SunRise(nakStart);
                                 DataRow[] transitRows = null;
                                 while (true)
                                 {
-                                    transitRows = DTBinaryFile.Select("SRDays>=" + awp, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
-                                    sunRise = awp;
-                                    nextSunRise = astro.SunRise(awp + 1.5d);
-                                    todaySunSet = astro.SunSet(awp);
+                                    transitRows = DTBinaryFile.Select("SRDays>=" + scanDaySunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                                    sunRise = scanDaySunRise;
+                                    nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
+                                    todaySunSet = astro.SunSet(scanDaySunRise);
                                     sunSet = todaySunSet;
                                     nextSunSet = astro.SunSet(todaySunSet + 1d);
                                     dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                     nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                     nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                     nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                    windowStart = awp;
+                                    windowStart = scanDaySunRise;
                                     if (ruleParts.Length > 0 && ruleParts[0] != "")
                                     {
                                         switch (ruleParts[0])
                                         {
                                             case "SR":
                                                 {
-                                                    windowStart = astro.SunRise(awp + 1.5d);
+                                                    windowStart = astro.SunRise(scanDaySunRise + 1.5d);
                                                     windowEnd = astro.SunRise(windowStart + 1.5d);
                                                     break;
                                                 }
@@ -4020,14 +4020,14 @@ namespace DallaRa
 
                                             case "N":
                                                 {
-                                                    windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                    windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                     windowEnd = windowStart + 1d;
                                                     break;
                                                 }
 
                                             case "Mid":
                                                 {
-                                                    windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                    windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                     windowEnd = windowStart + 1d;
                                                     break;
                                                 }
@@ -4143,7 +4143,7 @@ namespace DallaRa
                                                         if (!ruleParts[0].EndsWith("Mu"))
                                                         {
                                                             ruleTokens = ruleParts[0].Split('+');
-                                                            windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                            windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                             windowEnd = windowStart + 1d;
                                                         }
                                                         else if (ruleParts[0].StartsWith("SR+"))
@@ -4195,7 +4195,7 @@ namespace DallaRa
                                             goto NextTransit;
                                         }
 
-                                        newRow = awy.NewRow();
+                                        newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                         newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
@@ -4229,7 +4229,7 @@ namespace DallaRa
                                         }
 
                                         newRow["Type"] = 3;
-                                        awy.Rows.Add(newRow);
+                                        festivalTable.Rows.Add(newRow);
                                         // event found - get out of loop..
                                         goto NextTransit;
                                     }
@@ -4244,7 +4244,7 @@ namespace DallaRa
                                     workDate.Day = calcDate.Day;
                                     workDate.Month = calcDate.Month;
                                     workDate.Year = calcDate.Year;
-                                    awp = astro.SunRise(astro.Days(workDate, noonTime));
+                                    scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
                                 }
 
                                 if (nakStart > windowStart && nakEnd < windowEnd)
@@ -4265,7 +4265,7 @@ namespace DallaRa
                                     workDate.Year = calcDate.Year;
                                     if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                     {
-                                        newRow = awy.NewRow();
+                                        newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                         newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
@@ -4299,7 +4299,7 @@ namespace DallaRa
                                         }
 
                                         newRow["Type"] = 3;
-                                        awy.Rows.Add(newRow);
+                                        festivalTable.Rows.Add(newRow);
                                     }
                                 }
                                 else if (nakStart < windowStart && nakEnd > windowEnd)
@@ -4319,7 +4319,7 @@ namespace DallaRa
                                     workDate.Year = calcDate.Year;
                                     if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                     {
-                                        newRow = awy.NewRow();
+                                        newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                         newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
@@ -4353,7 +4353,7 @@ namespace DallaRa
                                         }
 
                                         newRow["Type"] = 3;
-                                        awy.Rows.Add(newRow);
+                                        festivalTable.Rows.Add(newRow);
                                     }
                                 }
 
@@ -4417,9 +4417,9 @@ namespace DallaRa
                                 workDate.NumToDateType(tithiStart);
                                 if (ruleParts.Length > 0 && ruleParts[0] != "")
                                 {
-                                    awp = astro.SunRise(astro.Days(workDate, noonTime));
-                                    sunRise = awp;
-                                    nextSunRise = astro.SunRise(awp + 1.5d);
+                                    scanDaySunRise = astro.SunRise(astro.Days(workDate, noonTime));
+                                    sunRise = scanDaySunRise;
+                                    nextSunRise = astro.SunRise(scanDaySunRise + 1.5d);
                                     todaySunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                     sunSet = todaySunSet;
                                     nextSunSet = astro.SunSet(todaySunSet + 1d);
@@ -4427,7 +4427,7 @@ namespace DallaRa
                                     nightMuhurta = (astro.TimeNum(sunRise) - astro.TimeNum(sunSet) + 24.0) / 15.0 / 24.0;
                                     nextDayMuhurta = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15.0 / 24.0;
                                     nextNightMuhurta = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24.0) / 15.0 / 24.0;
-                                    windowStart = awp;
+                                    windowStart = scanDaySunRise;
                                     switch (ruleParts[0])
                                     {
                                         case "SR":
@@ -4445,14 +4445,14 @@ namespace DallaRa
 
                                         case "N":
                                             {
-                                                windowStart = awp + 0.5d - noonTime.NumToHours(awp) / 24.0;
+                                                windowStart = scanDaySunRise + 0.5d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                 windowEnd = windowStart + 1d;
                                                 break;
                                             }
 
                                         case "Mid":
                                             {
-                                                windowStart = awp + 1d - noonTime.NumToHours(awp) / 24.0;
+                                                windowStart = scanDaySunRise + 1d - noonTime.NumToHours(scanDaySunRise) / 24.0;
                                                 windowEnd = windowStart + 1d;
                                                 break;
                                             }
@@ -4568,7 +4568,7 @@ namespace DallaRa
                                                     if (!ruleParts[0].EndsWith("Mu"))
                                                     {
                                                         ruleTokens = ruleParts[0].Split('+');
-                                                        windowStart = awp + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
+                                                        windowStart = scanDaySunRise + Convert.ToDouble(Convert.ToDouble(ruleTokens[1]) * 0.4d) / 24.0;
                                                         windowEnd = windowStart + 1d;
                                                     }
                                                     else if (ruleParts[0].StartsWith("SR+"))
@@ -4688,7 +4688,7 @@ namespace DallaRa
                                 workDate.Year = calcDate.Year;
                                 if (fromDate.CompareTo(calcDate) <= 0 && toDate.CompareTo(calcDate) >= 0)
                                 {
-                                    newRow = awy.NewRow();
+                                    newRow = festivalTable.NewRow();
                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
                                     newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
@@ -4707,7 +4707,7 @@ namespace DallaRa
                                     lunarMonthCount = Convert.ToInt32(dayNumber / 29.531) + 9 + 17040;
                                     newRow["Rule"] = Convert.ToInt32(Math.Floor(lunarMonthCount / 12.0));
                                     newRow["Type"] = 100;
-                                    awy.Rows.Add(newRow);
+                                    festivalTable.Rows.Add(newRow);
                                 }
 
                                 yearDate.Year += 1;
@@ -4725,7 +4725,7 @@ namespace DallaRa
                 // sort hashtables...
                 count = 0;
                 festName = string.Empty;
-                var sortedRows = awy.Select("Year>=" + (startDate.Year - 1), "Year ASC,Month ASC,Day ASC");
+                var sortedRows = festivalTable.Select("Year>=" + (startDate.Year - 1), "Year ASC,Month ASC,Day ASC");
                 var dateText = string.Empty;
                 for (var rowNo = 0; rowNo < sortedRows.Length; rowNo++)
                 {

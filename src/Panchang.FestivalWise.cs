@@ -87,7 +87,7 @@ namespace DallaRa
                 GlobalFunction.Lmt = 12964.0;
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
 
-                String[] hut = awn.Split(',');
+                String[] hut = eventGroupIds.Split(',');
 
                 // pdfr holds the rows whose Tithi (and Mah, where used) match the event. pdfdr
                 // holds the rows of a neighbouring or secondary lookup. erfd holds the single row
@@ -121,7 +121,7 @@ namespace DallaRa
                 double startDays = 0, moonSet = 0, transitDeg = 0, transitTime = 0, endDays = 0, nakEnd = 0, aSR = 0, aSS1 = 0;
                 // Default ayanamsa letter for case 6 when SpecialRule supplies none.
                 char ayanChar = 'L';
-                awo = 0;
+                binaryRowIndex = 0;
                 dt = "";
                 int lunation = 0, lunarMonth = 0, MasikFestivalFlag = 0;
                 int passCount = 0, shiftDays = 0;

@@ -104,7 +104,7 @@ namespace DallaRa
                 GlobalFunction.Lmt = 12964;
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
 
-                string header = awn;
+                string header = eventGroupIds;
                 DataRow[] tithiRows = null, srRows = null;
                 int month, tithi;
                 // All times below share one day-number scale: tithiStart and tithiEnd bound the
@@ -197,7 +197,7 @@ namespace DallaRa
                 // ayanamsaChar defaults to 'L'; only case 6 reads it, replacing it with
                 // SpecialRule field 4 when that field is present and non-empty.
                 ayanamsaChar = 'L';
-                awo = 0;
+                binaryRowIndex = 0;
                 dateText = "";
                 transitDegree = 0;
                 lunations = 0;
@@ -430,17 +430,17 @@ namespace DallaRa
                                         // reached the tithi.
                                         while (true)
                                         {
-                                            // awp is a class member, not a local, and is
+                                            // scanDaySunRise is a class member, not a local, and is
                                             // overwritten here on every pass with the SunRise
                                             // value for curDate's noon; it is the default window
                                             // start.
-                                            awp = astro.SunRise(astro.Days(curDate, noon));
-                                            sunRise = awp;
+                                            scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                                            sunRise = scanDaySunRise;
                                             // The next sunrise comes from asking SunRise about a
                                             // moment 1.5 days after today's sunrise, which falls
                                             // on the following day. nextSunSet is asked one day
                                             // after today's sunset in the same way.
-                                            nextSunRise = astro.SunRise(awp + 1.5);
+                                            nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                                             sunSet = astro.SunSet(astro.Days(curDate, noon));
                                             todaySunSet = sunSet;
                                             nextSunSet = astro.SunSet(sunSet + 1);
@@ -460,7 +460,7 @@ namespace DallaRa
                                             // are measured in tomorrow's own part lengths.
                                             nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                                             nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                                            windowStart = awp;
+                                            windowStart = scanDaySunRise;
                                             // The named special rules listed here (Eka, Vid, PVid,
                                             // Holika, Nav, Dash, Janma, Krish, Rath, Vaman and the
                                             // S-rules) skip the generic window kinds. Janma,
@@ -487,12 +487,12 @@ namespace DallaRa
                                                 else if ((rule[0] == "N"))
                                                 {
                                                     // N starts at noon of the sunrise's day: subtracting
-                                                    // NumToHours(awp)/24 steps back to the start of that
+                                                    // NumToHours(scanDaySunRise)/24 steps back to the start of that
                                                     // day, and 0.5 adds half a day. If NumToHours gives
                                                     // 6 for a sunrise at day number 1000.25, the start
                                                     // is 1000.25 + 0.5 − 0.25 = 1000.5. The window lasts
                                                     // exactly one day.
-                                                    windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                                    windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                                     windowEnd = windowStart + 1;
                                                 }
                                                 else if ((rule[0] == "Mid"))
@@ -500,7 +500,7 @@ namespace DallaRa
                                                     // Mid uses the same base but adds 1 instead of 0.5,
                                                     // so it starts at the next midnight: 1000.25 + 1 −
                                                     // 0.25 = 1001.0 in the same example.
-                                                    windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                                    windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                                     windowEnd = windowStart + 1;
                                                 }
                                                 else if ((rule[0] == "MR"))
@@ -620,13 +620,13 @@ namespace DallaRa
                                                     // A field 0 with a plus sign and no trailing Mu adds
                                                     // ruleParts[1] × 0.4 hours to sunrise. "SR+10" gives
                                                     // 10 × 0.4 = 4 hours, and 4/24 = 0.1667 day after
-                                                    // awp; the window then lasts one day. Only the
+                                                    // scanDaySunRise; the window then lasts one day. Only the
                                                     // number after the plus is read, so the text before
                                                     // it does not move the start.
                                                     if (!rule[0].EndsWith("Mu"))
                                                     {
                                                         ruleParts = rule[0].Split('+');
-                                                        windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                                        windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                                         windowEnd = windowStart + 1;
                                                     }
                                                     else if ((rule[0].StartsWith("SR+")))
@@ -657,14 +657,14 @@ namespace DallaRa
                                             {
                                                 // Janma takes the Mid window, from the midnight
                                                 // after the sunrise's day to the following midnight.
-                                                windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                                windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                                 windowEnd = windowStart + 1;
                                             }
                                             else if ((rule[0] == "Krish"))
                                             {
                                                 // Krish uses the same midnight-to-midnight window as
                                                 // Janma.
-                                                windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                                windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                                 windowEnd = windowStart + 1;
                                             }
                                             else if ((rule[0] == "Holika"))
@@ -693,7 +693,7 @@ namespace DallaRa
                                                 // Rules without a window of their own, and events
                                                 // with no SpecialRule, test the tithi against
                                                 // sunrise to next sunrise.
-                                                windowStart = awp;
+                                                windowStart = scanDaySunRise;
                                                 windowEnd = astro.SunRise(windowStart + 1.5);
                                             }
                                             // Fields 1 to 3 are parsed on every pass from the same
@@ -2203,9 +2203,9 @@ namespace DallaRa
                                 // a fresh SunRise call.
                                 if (rule.Length > 0 && rule[0] != "")
                                 {
-                                    awp = astro.SunRise(astro.Days(curDate, noon));
-                                    sunRise = awp;
-                                    nextSunRise = astro.SunRise(awp + 1.5);
+                                    scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                                    sunRise = scanDaySunRise;
+                                    nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                                     sunSet = astro.SunSet(astro.Days(curDate, noon));
                                     todaySunSet = sunSet;
                                     nextSunSet = astro.SunSet(sunSet + 1);
@@ -2213,7 +2213,7 @@ namespace DallaRa
                                     nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                                     nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                                     nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                                    windowStart = awp;
+                                    windowStart = scanDaySunRise;
                                     if ((rule[0] == "SR"))
                                     {
                                         windowEnd = astro.SunRise(windowStart + 1.5);
@@ -2228,12 +2228,12 @@ namespace DallaRa
                                     {
                                         // N and Mid use the same noon and midnight arithmetic as
                                         // case 2.
-                                        windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                        windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                         windowEnd = windowStart + 1;
                                     }
                                     else if ((rule[0] == "Mid"))
                                     {
-                                        windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                        windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                         windowEnd = windowStart + 1;
                                     }
                                     else if ((rule[0] == "MR"))
@@ -2317,7 +2317,7 @@ namespace DallaRa
                                         if (!rule[0].EndsWith("Mu"))
                                         {
                                             ruleParts = rule[0].Split('+');
-                                            windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                            windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                             windowEnd = windowStart + 1;
                                         }
                                         else if ((rule[0].StartsWith("SR+")))
@@ -2663,9 +2663,9 @@ namespace DallaRa
                                         // stop.
                                         while (true)
                                         {
-                                            awp = astro.SunRise(astro.Days(curDate, noon));
-                                            sunRise = awp;
-                                            nextSunRise = astro.SunRise(awp + 1.5);
+                                            scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                                            sunRise = scanDaySunRise;
+                                            nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                                             sunSet = astro.SunSet(astro.Days(curDate, noon));
                                             todaySunSet = sunSet;
                                             nextSunSet = astro.SunSet(sunSet + 1);
@@ -2673,7 +2673,7 @@ namespace DallaRa
                                             nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                                             nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                                             nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                                            windowStart = awp;
+                                            windowStart = scanDaySunRise;
                                             // Only the generic window kinds are known here; named
                                             // special rules have no effect beyond falling through
                                             // to whatever window matches.
@@ -2691,12 +2691,12 @@ namespace DallaRa
                                                 }
                                                 else if ((rule[0] == "N"))
                                                 {
-                                                    windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                                    windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                                     windowEnd = windowStart + 1;
                                                 }
                                                 else if ((rule[0] == "Mid"))
                                                 {
-                                                    windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                                    windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                                     windowEnd = windowStart + 1;
                                                 }
                                                 else if ((rule[0] == "MR"))
@@ -2780,7 +2780,7 @@ namespace DallaRa
                                                     if (!rule[0].EndsWith("Mu"))
                                                     {
                                                         ruleParts = rule[0].Split('+');
-                                                        windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                                        windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                                         windowEnd = windowStart + 1;
                                                     }
                                                     else if ((rule[0].StartsWith("SR+")))
@@ -2803,7 +2803,7 @@ namespace DallaRa
                                             {
                                                 // With no field 0 the window runs from sunrise to
                                                 // the next sunrise.
-                                                windowStart = awp;
+                                                windowStart = scanDaySunRise;
                                                 windowEnd = astro.SunRise(windowStart + 1.5);
                                             }
                                             // Fields 1 to 3 are parsed only when non-empty, as in
@@ -3122,15 +3122,15 @@ namespace DallaRa
                             curDate.Year = piday.Year + 1;
                         }
                         // The anchor's SunRise value is the lower bound for the tithi search.
-                        awp = astro.SunRise(astro.Days(curDate, noon));
+                        scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
                         // This first Select only confirms that DTBinaryFile has any row at or
                         // after the anchor sunrise; the search that follows adds the Tithi filter.
-                        tithiRows = DTBinaryFile.Select("SRDays>=" + awp, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                        tithiRows = DTBinaryFile.Select("SRDays>=" + scanDaySunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
                         if (tithiRows.Length > 0)
                         {
                             // Rows are in SRDays order, so the first match is the first occurrence
                             // at or after the anchor.
-                            tithiRows = DTBinaryFile.Select("Tithi=" + tithi + " and SRDays>=" + awp, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
+                            tithiRows = DTBinaryFile.Select("Tithi=" + tithi + " and SRDays>=" + scanDaySunRise, "SRDays ASC,Mah ASC,Tithi ASC,Vaar ASC");
                             if (tithiRows.Length > 0)
                             {
                                 // The row before the first match gives tithiStart, so a tithi that
@@ -3185,9 +3185,9 @@ namespace DallaRa
                                     // it the window is sunrise to next sunrise.
                                     if (rule.Length > 0 && rule[0] != "")
                                     {
-                                        awp = astro.SunRise(astro.Days(curDate, noon));
-                                        sunRise = awp;
-                                        nextSunRise = astro.SunRise(awp + 1.5);
+                                        scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                                        sunRise = scanDaySunRise;
+                                        nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                                         sunSet = astro.SunSet(astro.Days(curDate, noon));
                                         todaySunSet = sunSet;
                                         nextSunSet = astro.SunSet(sunSet + 1);
@@ -3195,7 +3195,7 @@ namespace DallaRa
                                         nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                                         nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                                         nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                                        windowStart = awp;
+                                        windowStart = scanDaySunRise;
                                         if ((rule[0] == "SR"))
                                         {
                                             windowEnd = astro.SunRise(windowStart + 1.5);
@@ -3208,12 +3208,12 @@ namespace DallaRa
                                         }
                                         else if ((rule[0] == "N"))
                                         {
-                                            windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                            windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                             windowEnd = windowStart + 1;
                                         }
                                         else if ((rule[0] == "Mid"))
                                         {
-                                            windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                            windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                             windowEnd = windowStart + 1;
                                         }
                                         else if ((rule[0] == "MR"))
@@ -3297,7 +3297,7 @@ namespace DallaRa
                                             if (!rule[0].EndsWith("Mu"))
                                             {
                                                 ruleParts = rule[0].Split('+');
-                                                windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                                windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                                 windowEnd = windowStart + 1;
                                             }
                                             else if ((rule[0].StartsWith("SR+")))
@@ -3501,14 +3501,14 @@ namespace DallaRa
                         eventTime = Convert.ToDouble(findDate(rangeStart, rangeEnd, Convert.ToInt32(eventTable.Rows[0]["EventVal"])));
                         // curDate becomes the civil day of the SunRise value for that moment, and
                         // that day's window is tested next.
-                        awp = astro.SunRise(eventTime);
-                        curDate.NumToDateType(awp);
+                        scanDaySunRise = astro.SunRise(eventTime);
+                        curDate.NumToDateType(scanDaySunRise);
                         // Sun times and parts are computed only when field 0 is present.
                         if (rule.Length > 0 && rule[0] != "")
                         {
-                            awp = astro.SunRise(astro.Days(curDate, noon));
-                            sunRise = awp;
-                            nextSunRise = astro.SunRise(awp + 1.5);
+                            scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                            sunRise = scanDaySunRise;
+                            nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                             sunSet = astro.SunSet(astro.Days(curDate, noon));
                             todaySunSet = sunSet;
                             nextSunSet = astro.SunSet(sunSet + 1);
@@ -3516,7 +3516,7 @@ namespace DallaRa
                             nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                             nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                             nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                            windowStart = awp;
+                            windowStart = scanDaySunRise;
                             // SR starts at that day's sunrise; the window end is not used in this
                             // case's decision.
                             if ((rule[0] == "SR"))
@@ -3530,12 +3530,12 @@ namespace DallaRa
                             }
                             else if ((rule[0] == "N"))
                             {
-                                windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                 windowEnd = windowStart + 1;
                             }
                             else if ((rule[0] == "Mid"))
                             {
-                                windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                 windowEnd = windowStart + 1;
                             }
                             else if ((rule[0] == "MR"))
@@ -3557,8 +3557,8 @@ namespace DallaRa
                             else if ((rule[0] == "NSR"))
                             {
                                 // NSR, recognised only in this case, moves the window start to the
-                                // next sunrise, found 1.5 days after awp.
-                                windowStart = astro.SunRise(awp + 1.5);
+                                // next sunrise, found 1.5 days after scanDaySunRise.
+                                windowStart = astro.SunRise(scanDaySunRise + 1.5);
                             }
                             else if ((rule[0] == "D1"))
                             {
@@ -3625,7 +3625,7 @@ namespace DallaRa
                                 if (!rule[0].EndsWith("Mu"))
                                 {
                                     ruleParts = rule[0].Split('+');
-                                    windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                    windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                     windowEnd = windowStart + 1;
                                 }
                                 else if ((rule[0].StartsWith("SR+")))
@@ -3750,9 +3750,9 @@ namespace DallaRa
                         transitDays = tithiStart;
                         // curDate takes the civil day of the first search result.
                         curDate.NumToDateType(tithiStart);
-                        awp = astro.SunRise(astro.Days(curDate, noon));
-                        sunRise = awp;
-                        nextSunRise = astro.SunRise(awp + 1.5);
+                        scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                        sunRise = scanDaySunRise;
+                        nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                         sunSet = astro.SunSet(astro.Days(curDate, noon));
                         todaySunSet = sunSet;
                         nextSunSet = astro.SunSet(sunSet + 1);
@@ -3760,7 +3760,7 @@ namespace DallaRa
                         nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                         nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                         nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                        windowStart = awp;
+                        windowStart = scanDaySunRise;
                         // The window is built from that day's sun times, using the same kinds as
                         // case 2.
                         if (rule.Length > 0 && rule[0] != "")
@@ -3777,12 +3777,12 @@ namespace DallaRa
                             }
                             else if ((rule[0] == "N"))
                             {
-                                windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                 windowEnd = windowStart + 1;
                             }
                             else if ((rule[0] == "Mid"))
                             {
-                                windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                 windowEnd = windowStart + 1;
                             }
                             else if ((rule[0] == "MR"))
@@ -3866,7 +3866,7 @@ namespace DallaRa
                                 if (!rule[0].EndsWith("Mu"))
                                 {
                                     ruleParts = rule[0].Split('+');
-                                    windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                    windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                     windowEnd = windowStart + 1;
                                 }
                                 else if ((rule[0].StartsWith("SR+")))
@@ -3888,7 +3888,7 @@ namespace DallaRa
                         else
                         {
                             // With no field 0, the window runs from sunrise to the next sunrise.
-                            windowStart = awp;
+                            windowStart = scanDaySunRise;
                             windowEnd = astro.SunRise(windowStart + 1.5);
                         }
                         // Fields 1 to 3 are parsed when non-empty; only dayOffset affects this
@@ -4071,9 +4071,9 @@ namespace DallaRa
                                             // until the outer loop ends.
                                             while (true)
                                             {
-                                                awp = astro.SunRise(astro.Days(curDate, noon));
-                                                sunRise = awp;
-                                                nextSunRise = astro.SunRise(awp + 1.5);
+                                                scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
+                                                sunRise = scanDaySunRise;
+                                                nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
                                                 sunSet = astro.SunSet(astro.Days(curDate, noon));
                                                 todaySunSet = sunSet;
                                                 nextSunSet = astro.SunSet(sunSet + 1);
@@ -4081,7 +4081,7 @@ namespace DallaRa
                                                 nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                                                 nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                                                 nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                                                windowStart = awp;
+                                                windowStart = scanDaySunRise;
                                                 // Field 0 selects the window; named special rules
                                                 // have no branches here.
                                                 if (rule.Length > 0 && rule[0] != "")
@@ -4098,12 +4098,12 @@ namespace DallaRa
                                                     }
                                                     else if ((rule[0] == "N"))
                                                     {
-                                                        windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                                        windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                                         windowEnd = windowStart + 1;
                                                     }
                                                     else if ((rule[0] == "Mid"))
                                                     {
-                                                        windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                                        windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                                         windowEnd = windowStart + 1;
                                                     }
                                                     else if ((rule[0] == "MR"))
@@ -4187,7 +4187,7 @@ namespace DallaRa
                                                         if (!rule[0].EndsWith("Mu"))
                                                         {
                                                             ruleParts = rule[0].Split('+');
-                                                            windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                                            windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                                             windowEnd = windowStart + 1;
                                                         }
                                                         else if ((rule[0].StartsWith("SR+")))
@@ -4208,7 +4208,7 @@ namespace DallaRa
                                                 }
                                                 else
                                                 {
-                                                    windowStart = awp;
+                                                    windowStart = scanDaySunRise;
                                                     windowEnd = astro.SunRise(windowStart + 1.5);
                                                 }
                                                 // Fields 1 to 3 are parsed when non-empty, and
@@ -4559,7 +4559,7 @@ namespace DallaRa
                             nextTransitTime = CalculateTransit(sunRise, nextTransitTime * 40 / 3, 2, 1);
                             // The walk starts on the sunrise day of the crossing, found through
                             // SunRise(transitTime), while curDate still holds the search point.
-                            awp = astro.SunRise(transitTime);
+                            scanDaySunRise = astro.SunRise(transitTime);
                             // dateFound separates a decided passage from the gap and overlap cases
                             // after the walk.
                             bool dateFound = false;
@@ -4567,42 +4567,42 @@ namespace DallaRa
                             // pattern as the tithi walks.
                             while (true)
                             {
-                                // Sun times are derived from awp; sunset here comes from
-                                // SunSet(awp) rather than from curDate's noon.
-                                sunRise = awp;
-                                nextSunRise = astro.SunRise(awp + 1.5);
-                                sunSet = astro.SunSet(awp);
+                                // Sun times are derived from scanDaySunRise; sunset here comes from
+                                // SunSet(scanDaySunRise) rather than from curDate's noon.
+                                sunRise = scanDaySunRise;
+                                nextSunRise = astro.SunRise(scanDaySunRise + 1.5);
+                                sunSet = astro.SunSet(scanDaySunRise);
                                 todaySunSet = sunSet;
                                 nextSunSet = astro.SunSet(sunSet + 1);
                                 dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                 nightPart = (astro.TimeNum(sunRise) - astro.TimeNum(todaySunSet) + 24d) / 15d / 24d;
                                 nextDayPart = (astro.TimeNum(nextSunSet) - astro.TimeNum(nextSunRise)) / 15d / 24d;
                                 nextNightPart = (astro.TimeNum(nextSunRise) - astro.TimeNum(nextSunSet) + 24d) / 15d / 24d;
-                                windowStart = awp;
+                                windowStart = scanDaySunRise;
                                 // Window kinds are applied only when field 0 is present.
                                 if (rule.Length > 0 && rule[0] != "")
                                 {
                                     // In this case SR starts at the next sunrise, one day after
-                                    // awp, and ends at the sunrise after that.
+                                    // scanDaySunRise, and ends at the sunrise after that.
                                     if ((rule[0] == "SR"))
                                     {
-                                        windowStart = astro.SunRise(awp + 1.5);
+                                        windowStart = astro.SunRise(scanDaySunRise + 1.5);
                                         windowEnd = astro.SunRise(windowStart + 1.5);
                                     }
                                     else if ((rule[0] == "SS"))
                                     {
-                                        // SS starts at the sunset derived from awp.
+                                        // SS starts at the sunset derived from scanDaySunRise.
                                         windowStart = todaySunSet;
                                         windowEnd = astro.SunSet(windowStart + 1);
                                     }
                                     else if ((rule[0] == "N"))
                                     {
-                                        windowStart = awp + 0.5 - noon.NumToHours(awp) / 24d;
+                                        windowStart = scanDaySunRise + 0.5 - noon.NumToHours(scanDaySunRise) / 24d;
                                         windowEnd = windowStart + 1;
                                     }
                                     else if ((rule[0] == "Mid"))
                                     {
-                                        windowStart = awp + 1 - noon.NumToHours(awp) / 24d;
+                                        windowStart = scanDaySunRise + 1 - noon.NumToHours(scanDaySunRise) / 24d;
                                         windowEnd = windowStart + 1;
                                     }
                                     else if ((rule[0] == "MR"))
@@ -4686,7 +4686,7 @@ namespace DallaRa
                                         if (!rule[0].EndsWith("Mu"))
                                         {
                                             ruleParts = rule[0].Split('+');
-                                            windowStart = awp + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
+                                            windowStart = scanDaySunRise + (Convert.ToDouble(Convert.ToDouble(ruleParts[1]) * 0.4)) / 24;
                                             windowEnd = windowStart + 1;
                                         }
                                         else if ((rule[0].StartsWith("SR+")))
@@ -4758,9 +4758,9 @@ namespace DallaRa
                                 curDate.Day = workDate.Day;
                                 curDate.Month = workDate.Month;
                                 curDate.Year = workDate.Year;
-                                // awp is recomputed from the new curDate's noon, so the next pass
+                                // scanDaySunRise is recomputed from the new curDate's noon, so the next pass
                                 // measures the following day.
-                                awp = astro.SunRise(astro.Days(curDate, noon));
+                                scanDaySunRise = astro.SunRise(astro.Days(curDate, noon));
                             }
                             // If no day was decided, the span's position relative to the last
                             // window examined chooses the result.

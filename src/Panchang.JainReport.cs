@@ -81,19 +81,19 @@ namespace DallaRa
                 for (i = 0; i < l6; i++)
                 {
                     d = ai.Days(piday, mu);
-                    atw = ai.SunRise(d);
-                    bx = atw;
-                    atx = ai.SunRise(atw + 1.5d);
-                    by = ai.SunSet(atw);
+                    searchDay = ai.SunRise(d);
+                    bx = searchDay;
+                    nextSunRiseDay = ai.SunRise(searchDay + 1.5d);
+                    by = ai.SunSet(searchDay);
                     bz = ai.TimeNum(by) - ai.TimeNum(bx);
-                    SunDeg = ai.CalcDegreePanchang((int)1, atw);
-                    MonDeg = ai.CalcDegreePanchang((int)2, atw);
+                    SunDeg = ai.CalcDegreePanchang((int)1, searchDay);
+                    MonDeg = ai.CalcDegreePanchang((int)2, searchDay);
                     tithiIdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
                     cf = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                     cb = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
                     cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
-                    aue = (short)((tithiIdx % 15) + 1);
-                    auf = (short)Astronomy.abb(cf + 1d, 27d);
+                    curTithi = (short)((tithiIdx % 15) + 1);
+                    curNakshatra = (short)Astronomy.abb(cf + 1d, 27d);
                     l5 = cf;
                     if (l5 > 20)
                     {
@@ -106,12 +106,12 @@ namespace DallaRa
                     {
                         l5 = 21;
                     }
-                    if (auf == 0)
+                    if (curNakshatra == 0)
                     {
-                        auf = 27;
+                        curNakshatra = 27;
                     }
-                    aug = (short)(cb + 1);
-                    auw = (short)Math.Floor(MonDeg / 30d) + 1;
+                    curYoga = (short)(cb + 1);
+                    moonRasiNo = (short)Math.Floor(MonDeg / 30d) + 1;
                     if (cc == 0)
                     {
                         cc = 10;
@@ -124,7 +124,7 @@ namespace DallaRa
                     {
                         cc = (short)((cc - 1) % 7);
                     }
-                    auh = (short)(cc + 1);
+                    curKaran = (short)(cc + 1);
 
                     cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
                     cc = (short)((cc + 1) % 60);
@@ -141,31 +141,31 @@ namespace DallaRa
                     {
                         cc = (short)((cc - 1) % 7);
                     }
-                    aui = (short)(cc + 1);
+                    secondKaran = (short)(cc + 1);
                     cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
 
-                    auz = CalcAdhikFlag(ref pd, MonDeg, SunDeg, atw);
+                    adhikFlag = CalcAdhikFlag(ref pd, MonDeg, SunDeg, searchDay);
 
-                    ava = (short)Math.Floor(tithiIdx / 15d);
-                    avb = (short)((pd + 1d) % 12);
+                    curPaksh = (short)Math.Floor(tithiIdx / 15d);
+                    chaitradiMah = (short)((pd + 1d) % 12);
 
-                    CallForSamvat(piday, out auu);
-                    avb++;
-                    ava++;
+                    CallForSamvat(piday, out chaitradiSamvat);
+                    chaitradiMah++;
+                    curPaksh++;
 
-                    auv = auu - 135;
-                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    chaitradiSaka = chaitradiSamvat - 135;
+                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     short lt = 0;
-                    lt = (short)(l5 - (avc * 4));
+                    lt = (short)(l5 - (weekdayIndex * 4));
                     lt = (short)Astronomy.abb(lt, 28d);
                     pJainYoga.Add(row, lt);
 
                     //''===========================  Punjabi Tithi
-                    avh = CalcSolarDay(d);
+                    calendarTithi = CalcSolarDay(d);
                     //--Set the value in hashtable
-                    pPunjabiTithi.Add(row, avh);
+                    pPunjabiTithi.Add(row, calendarTithi);
                     //''-------------------------------
-                    ltb = atw + 2.4d / 24d;
+                    ltb = searchDay + 2.4d / 24d;
                     SunDeg = ai.CalcDegreePanchang((int)1, ltb);
                     MonDeg = ai.CalcDegreePanchang((int)2, ltb);
                     cn = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
@@ -173,46 +173,46 @@ namespace DallaRa
                     //' jain tithi
                     pJainTithi.Add(row, l4);
 
-                    pChSamvat.Add(row, auu);
-                    pChSaka.Add(row, auv);
-                    pChMah.Add(row, avb - 1);
-                    pAdhik.Add(row, auz);
-                    pTithi.Add(row, aue);
+                    pChSamvat.Add(row, chaitradiSamvat);
+                    pChSaka.Add(row, chaitradiSaka);
+                    pChMah.Add(row, chaitradiMah - 1);
+                    pAdhik.Add(row, adhikFlag);
+                    pTithi.Add(row, curTithi);
                     pDayArr.Add(row, piday.Day);
                     pSunRise.Add(row, bx);
                     pSunSet.Add(row, by);
-                    pDay.Add(row, avc);
+                    pDay.Add(row, weekdayIndex);
                     pDayDuration.Add(row, bz);
                     ai.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref mr, ref ms);
                     pMoonRise.Add(row, mr);
                     pMoonSet.Add(row, ms);
-                    auo = atw;
-                    aul = atw;
-                    auk = atw;
-                    aum = atw;
-                    auj = atw - 0.00001d;
+                    tithiEndTime = searchDay;
+                    nakshatraEndTime = searchDay;
+                    yogaEndTime = searchDay;
+                    karanEndTime = searchDay;
+                    moonRasiEndTime = searchDay - 0.00001d;
 
                     transitIdx = Astronomy.abb(tithiIdx + 1d, 30d);
-                    pd = CalculateTransit(auo, transitIdx * 12d, 3, 1);
-                    auo = ToLocalHours(ref pd);
-                    pPaksh.Add(row, ava - 1);
-                    l9 = ava;
-                    l7 = (short)(avb - 1);
+                    pd = CalculateTransit(tithiEndTime, transitIdx * 12d, 3, 1);
+                    tithiEndTime = ToLocalHours(ref pd);
+                    pPaksh.Add(row, curPaksh - 1);
+                    l9 = curPaksh;
+                    l7 = (short)(chaitradiMah - 1);
                     l2 = row;
-                    if (pd >= atx)
+                    if (pd >= nextSunRiseDay)
                     {
                         pTithiEnding.Add(row, 0);
                     }
-                    while (pd < atx)
+                    while (pd < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auo);
-                        pTithiEnding.Add(row, auo);
-                        atw = pd;
+                        AdjustAfterMidnight(ref tithiEndTime);
+                        pTithiEnding.Add(row, tithiEndTime);
+                        searchDay = pd;
                         prevIdx = transitIdx;
                         transitIdx = Astronomy.abb(transitIdx + 1d, 30d);
-                        pd = CalculateTransit(atw, transitIdx * 12d, 3, 1);
-                        auo = ToLocalHours(ref pd);
-                        if (pd >= atx)
+                        pd = CalculateTransit(searchDay, transitIdx * 12d, 3, 1);
+                        tithiEndTime = ToLocalHours(ref pd);
+                        if (pd >= nextSunRiseDay)
                         {
                             break;
                         }
@@ -221,54 +221,54 @@ namespace DallaRa
                         if (!pDayArr.Contains(row))
                         {
                             pDayArr.Add(row, piday.Day);
-                            pDay.Add(row, avc);
+                            pDay.Add(row, weekdayIndex);
                         }
                         l = (short)((prevIdx % 15d) + 1);
-                        ava = (short)Math.Floor(prevIdx / 15);
-                        ava++;
+                        curPaksh = (short)Math.Floor(prevIdx / 15);
+                        curPaksh++;
                         pTithi.Add(row, l);
-                        pPaksh.Add(row, ava - 1);
+                        pPaksh.Add(row, curPaksh - 1);
 
-                        if (l9 == ava)
+                        if (l9 == curPaksh)
                         {
-                            l7 = (short)(avb - 1);
+                            l7 = (short)(chaitradiMah - 1);
                         }
                         else
                         {
                             sunRadiusDeg = ai.CalcDegreePanchang((int)1, pd);
                             monRadiusDeg = ai.CalcDegreePanchang((int)2, pd);
-                            auz = CalcAdhikFlag(ref alt, monRadiusDeg, sunRadiusDeg, atx);
+                            adhikFlag = CalcAdhikFlag(ref alt, monRadiusDeg, sunRadiusDeg, nextSunRiseDay);
                             l7 = (short)((alt + 1) % 12);
                         }
                         pChMah.Add(row, l7);
-                        pAdhik.Add(row, auz);
-                        l9 = ava;
+                        pAdhik.Add(row, adhikFlag);
+                        l9 = curPaksh;
                     }
                     row = l2;
 
                     //"------------------------------  Nakshtra -------------------------------
-                    pNakshatra.Add(row, auf - 1);
+                    pNakshatra.Add(row, curNakshatra - 1);
                     transitIdx = Astronomy.abb(cf + 1d, 27d);
-                    pd = CalculateTransit(aul, transitIdx * 40d / 3d, 2, 1);
-                    aul = ToLocalHours(ref pd);
-                    if (pd >= atx)
+                    pd = CalculateTransit(nakshatraEndTime, transitIdx * 40d / 3d, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref pd);
+                    if (pd >= nextSunRiseDay)
                     {
                         pNEnding.Add(row, 0);
                     }
-                    while (pd < atx)
+                    while (pd < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aul);
-                        pNEnding.Add(row, aul);
-                        atw = pd;
+                        AdjustAfterMidnight(ref nakshatraEndTime);
+                        pNEnding.Add(row, nakshatraEndTime);
+                        searchDay = pd;
                         transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
-                        auf = (short)transitIdx;
-                        if (auf == 0)
+                        curNakshatra = (short)transitIdx;
+                        if (curNakshatra == 0)
                         {
-                            auf = 27;
+                            curNakshatra = 27;
                         }
-                        pd = CalculateTransit(atw, transitIdx * 40d / 3d, 2, 1);
-                        aul = ToLocalHours(ref pd);
-                        if (pd >= atx)
+                        pd = CalculateTransit(searchDay, transitIdx * 40d / 3d, 2, 1);
+                        nakshatraEndTime = ToLocalHours(ref pd);
+                        if (pd >= nextSunRiseDay)
                         {
                             break;
                         }
@@ -277,39 +277,39 @@ namespace DallaRa
                         if (!pDayArr.Contains(row))
                         {
                             pDayArr.Add(row, piday.Day);
-                            pDay.Add(row, avc);
-                            pPaksh.Add(row, ava - 1);
+                            pDay.Add(row, weekdayIndex);
+                            pPaksh.Add(row, curPaksh - 1);
                             pChMah.Add(row, l7);
-                            pAdhik.Add(row, auz);
+                            pAdhik.Add(row, adhikFlag);
                         }
-                        pNakshatra.Add(row, auf - 1);
+                        pNakshatra.Add(row, curNakshatra - 1);
                     }
                     row = l2;
 
                     // "-------------------------- Yoga -----------------------------
                     transitIdx = Astronomy.abb(cb + 1d, 27d);
-                    pd = CalculateTransit(auk, transitIdx * 40d / 3d, 4, 1);
-                    auk = ToLocalHours(ref pd);
-                    aug = (short)transitIdx;
-                    if (aug == 0)
+                    pd = CalculateTransit(yogaEndTime, transitIdx * 40d / 3d, 4, 1);
+                    yogaEndTime = ToLocalHours(ref pd);
+                    curYoga = (short)transitIdx;
+                    if (curYoga == 0)
                     {
-                        aug = 27;
+                        curYoga = 27;
                     }
-                    pYoga.Add(row, aug - 1);
-                    if (pd >= atx)
+                    pYoga.Add(row, curYoga - 1);
+                    if (pd >= nextSunRiseDay)
                     {
                         pYEnding.Add(row, 0);
                     }
-                    while (pd < atx)
+                    while (pd < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auk);
-                        pYEnding.Add(row, auk);
+                        AdjustAfterMidnight(ref yogaEndTime);
+                        pYEnding.Add(row, yogaEndTime);
 
-                        atw = pd;
+                        searchDay = pd;
                         transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
-                        pd = CalculateTransit(atw, transitIdx * 40d / 3d, 4, 1);
-                        auk = ToLocalHours(ref pd);
-                        if (pd >= atx)
+                        pd = CalculateTransit(searchDay, transitIdx * 40d / 3d, 4, 1);
+                        yogaEndTime = ToLocalHours(ref pd);
+                        if (pd >= nextSunRiseDay)
                         {
                             break;
                         }
@@ -318,98 +318,98 @@ namespace DallaRa
                         if (!pDayArr.Contains(row))
                         {
                             pDayArr.Add(row, piday.Day);
-                            pDay.Add(row, avc);
-                            pPaksh.Add(row, ava - 1);
+                            pDay.Add(row, weekdayIndex);
+                            pPaksh.Add(row, curPaksh - 1);
                             pChMah.Add(row, l7);
-                            pAdhik.Add(row, auz);
+                            pAdhik.Add(row, adhikFlag);
                         }
-                        aug = (short)transitIdx;
-                        if (aug == 0)
+                        curYoga = (short)transitIdx;
+                        if (curYoga == 0)
                         {
-                            aug = 27;
+                            curYoga = 27;
                         }
-                        pYoga.Add(row, aug - 1);
+                        pYoga.Add(row, curYoga - 1);
                     }
                     row = l2;
 
                     transitIdx = Astronomy.abb(cc + 1d, 60d);
-                    pd = CalculateTransit(aum, transitIdx * 6d, 3, 1);
-                    aum = ToLocalHours(ref pd);
+                    pd = CalculateTransit(karanEndTime, transitIdx * 6d, 3, 1);
+                    karanEndTime = ToLocalHours(ref pd);
 
-                    pKaran.Add(row, auh - 1);
-                    if (pd < atx)
+                    pKaran.Add(row, curKaran - 1);
+                    if (pd < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aum);
-                        pKEnding.Add(row, aum);
+                        AdjustAfterMidnight(ref karanEndTime);
+                        pKEnding.Add(row, karanEndTime);
                     }
                     else
                     {
                         pKEnding.Add(row, 0);
                     }
 
-                    pKaran2.Add(row, aui - 1);
-                    atw = pd;
-                    aui = (short)transitIdx;
+                    pKaran2.Add(row, secondKaran - 1);
+                    searchDay = pd;
+                    secondKaran = (short)transitIdx;
 
-                    if (aui == 0)
+                    if (secondKaran == 0)
                     {
-                        aui = 10; // for vishti karan
+                        secondKaran = 10; // for vishti karan
                     }
-                    else if (aui > 56)
+                    else if (secondKaran > 56)
                     {
-                        aui = (short)(aui - 50);
+                        secondKaran = (short)(secondKaran - 50);
                     }
                     else
                     {
-                        aui = (short)((aui - 1) % 7);
+                        secondKaran = (short)((secondKaran - 1) % 7);
 
                     }
-                    auh = (short)(aui + 1);
+                    curKaran = (short)(secondKaran + 1);
 
                     transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
-                    pd = CalculateTransit(atw, transitIdx * 6d, 3, 1);
-                    aum = ToLocalHours(ref pd);
+                    pd = CalculateTransit(searchDay, transitIdx * 6d, 3, 1);
+                    karanEndTime = ToLocalHours(ref pd);
 
-                    if (pd >= atx)
+                    if (pd >= nextSunRiseDay)
                     {
                         pKEnding2.Add(row, 0);
                     }
-                    while (pd < atx)
+                    while (pd < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aum);
+                        AdjustAfterMidnight(ref karanEndTime);
                         if (pKEnding2.Contains(row))
                         {
-                            pKEnding2[row] = aum;
+                            pKEnding2[row] = karanEndTime;
                         }
                         else
                         {
-                            pKEnding2.Add(row, aum);
+                            pKEnding2.Add(row, karanEndTime);
                         }
 
-                        atw = pd;
+                        searchDay = pd;
 
-                        aui = (short)transitIdx;
+                        secondKaran = (short)transitIdx;
 
-                        if (aui == 0)
+                        if (secondKaran == 0)
                         {
-                            aui = 10;
+                            secondKaran = 10;
                         }
-                        else if (aui > 56)
+                        else if (secondKaran > 56)
                         {
-                            aui = (short)(aui - 50);
+                            secondKaran = (short)(secondKaran - 50);
                         }
                         else
                         {
-                            aui = (short)((aui - 1) % 7);
+                            secondKaran = (short)((secondKaran - 1) % 7);
 
                         }
-                        auh = (short)(aui + 1);
+                        curKaran = (short)(secondKaran + 1);
 
                         transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
-                        pd = CalculateTransit(atw, transitIdx * 6d, 3, 1);
+                        pd = CalculateTransit(searchDay, transitIdx * 6d, 3, 1);
 
-                        aum = ToLocalHours(ref pd);
-                        if (pd >= atx)
+                        karanEndTime = ToLocalHours(ref pd);
+                        if (pd >= nextSunRiseDay)
                         {
                             break;
                         }
@@ -418,39 +418,39 @@ namespace DallaRa
                         if (!pDayArr.Contains(row))
                         {
                             pDayArr.Add(row, piday.Day);
-                            pDay.Add(row, avc);
-                            pPaksh.Add(row, ava - 1);
+                            pDay.Add(row, weekdayIndex);
+                            pPaksh.Add(row, curPaksh - 1);
                             pChMah.Add(row, l7);
-                            pAdhik.Add(row, auz);
+                            pAdhik.Add(row, adhikFlag);
                         }
 
-                        pKaran2.Add(row, auh - 1);
-                        pKEnding2.Add(row, aum);
+                        pKaran2.Add(row, curKaran - 1);
+                        pKEnding2.Add(row, karanEndTime);
                     }
 
                     //'end of Karan ==========================================
                     row = l2;
 
                     //'Rashi
-                    transitIdx = Astronomy.abb(auw, 12d);
-                    pd = CalculateTransit(auj, transitIdx * 30d, 2, 1);
-                    auj = ToLocalHours(ref pd);
+                    transitIdx = Astronomy.abb(moonRasiNo, 12d);
+                    pd = CalculateTransit(moonRasiEndTime, transitIdx * 30d, 2, 1);
+                    moonRasiEndTime = ToLocalHours(ref pd);
                     int l15 = 0;
-                    if (pd < atx)
+                    if (pd < nextSunRiseDay)
                     {
-                        l15 = auw % 12;
+                        l15 = moonRasiNo % 12;
                     }
                     else
                     {
-                        l15 = auw - 1;
+                        l15 = moonRasiNo - 1;
                     }
 
                     pRashi.Add(row, l15);
 
-                    if (pd < atx)
+                    if (pd < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auj);
-                        pREnding.Add(row, auj);
+                        AdjustAfterMidnight(ref moonRasiEndTime);
+                        pREnding.Add(row, moonRasiEndTime);
                     }
                     else
                     {
@@ -487,7 +487,7 @@ namespace DallaRa
             tp = Astronomy.abb(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
-            auz = 0;
+            adhikFlag = 0;
             if (tp < 3d)
             {
                 shift = -360;
@@ -495,14 +495,14 @@ namespace DallaRa
                 FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) > 27)
                 {
-                    auz = 1;
+                    adhikFlag = 1;
                 }
                 time = savedTime;
                 shift = 360d;
                 FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) > 27)
                 {
-                    auz = (short)(auz + 3);
+                    adhikFlag = (short)(adhikFlag + 3);
                 }
             }
             else if (tp > 27d)
@@ -512,10 +512,10 @@ namespace DallaRa
                 FindNewMoon(ref time, ref shift);
                 if (Astronomy.abb(shift, 30d) < 3)
                 {
-                    auz = 2;
+                    adhikFlag = 2;
                 }
             }
-            return auz;
+            return adhikFlag;
         }
         private short CalcAdhikFlagAlt(ref double monthNum, double moonDeg, double sunDeg, double startTime)
         {

@@ -34,27 +34,27 @@ namespace DallaRa
                 L1.Minute = 0;
                 L1.Second = 0;
                 CalcPurnimantMonth(piday, L1);
-                if ((avg == 1 && avm == 2 && avl == 0) && pCalendarMah > 1) avj = avj + 1;
-                if (pCalendarMah == 1 && avg > 1 && pNextMonth == 0) avj = avj - 1;
-                if (avg != pCalendarMah && avl > 1) avl = 0;
-                avg = pCalendarMah;
+                if ((calendarMah == 1 && calendarPaksh == 2 && calendarAdhik == 0) && pCalendarMah > 1) calendarSamvat = calendarSamvat + 1;
+                if (pCalendarMah == 1 && calendarMah > 1 && pNextMonth == 0) calendarSamvat = calendarSamvat - 1;
+                if (calendarMah != pCalendarMah && calendarAdhik > 1) calendarAdhik = 0;
+                calendarMah = pCalendarMah;
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    d = ((avj - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(avg - 2, 12);
-                    if (avg == 1 && avm == 1) d = d - 365.2560;
+                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(calendarMah - 2, 12);
+                    if (calendarMah == 1 && calendarPaksh == 1) d = d - 365.2560;
                 }
                 else
                 {
-                    d = ((avj - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(avg - 1, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(calendarMah - 1, 12);
                 }
-                avn = Astronomy.abb(avg - 2, 12) * 30;
+                calendarScratch = Astronomy.abb(calendarMah - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
-                D = (SunDeg - avn);
+                D = (SunDeg - calendarScratch);
                 for (short x1 = 1; x1 <= 10; x1++)
                 {
                     d = d - (D * 365.2564 / 360);
                     SunDeg = L2.CalcDegree(1, d);
-                    D = (SunDeg - avn);
+                    D = (SunDeg - calendarScratch);
                     if (D > 180) D = D - 360;
                     else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
@@ -62,46 +62,46 @@ namespace DallaRa
                 MonDeg = L2.CalcDegree(2, d);
                 n = Astronomy.abb(MonDeg - SunDeg, 360);
                 x = d;
-                if (avl == 0 && n < 30 )
+                if (calendarAdhik == 0 && n < 30 )
                 {
-                    avn = Astronomy.abb(avn + 30, 360);
+                    calendarScratch = Astronomy.abb(calendarScratch + 30, 360);
                     D = -30;
                     for (short x1 = 1; x1 <= 10; x1++)
                     {
                         d = d - (D * 365.2564 / 360);
                         SunDeg = L2.CalcDegree(1, d);
-                        D = (SunDeg - avn);
+                        D = (SunDeg - calendarScratch);
                         if (D > 180) D = D - 360;
                         else if (D < -180) D = D + 360;
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
                     D = Astronomy.abb(MonDeg - SunDeg, 360);
-                    if (D < 60) avl = 1;
+                    if (D < 60) calendarAdhik = 1;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    avn = (avh - 1) * 12 - (avm - 1) * 180;
+                    calendarScratch = (calendarTithi - 1) * 12 - (calendarPaksh - 1) * 180;
                 }
                 else
                 {
-                    avn = (avh - 1) * 12 + (avm - 1) * 180;
+                    calendarScratch = (calendarTithi - 1) * 12 + (calendarPaksh - 1) * 180;
                 }
-                D = n - avn - 360;
-                if (avl == 2) D = D - 360;
+                D = n - calendarScratch - 360;
+                if (calendarAdhik == 2) D = D - 360;
                 d = x;
                 for (short x1 = 1; x1 <= 10; x1++)
                 {
                     d = d - (D * 29.53 / 360);
                     SunDeg = L2.CalcDegree(1, d);
                     MonDeg = L2.CalcDegree(2, d);
-                    D = -Astronomy.abb(SunDeg - MonDeg, 360) - avn;
+                    D = -Astronomy.abb(SunDeg - MonDeg, 360) - calendarScratch;
                     if (D > 180) D = 360 - D;
                     else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
-                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - avn, 360) >= 12) y = d;
+                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - calendarScratch, 360) >= 12) y = d;
                 GregorianDate.NumToDateType(y);
             }
             catch (Exception)
@@ -118,79 +118,79 @@ namespace DallaRa
             try
             {
                 Astronomy L2 = new Astronomy();
-                avg = pCalendarMah;
-                if (avg < 1)
+                calendarMah = pCalendarMah;
+                if (calendarMah < 1)
                 {
-                    avg += 12;
+                    calendarMah += 12;
                 }
-                else if (avg > 12)
+                else if (calendarMah > 12)
                 {
-                    avg -= 12;
+                    calendarMah -= 12;
                 }
                 //to calculate months based on hindu calender
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    d = ((avj - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(avg - 2, 12);
-                    if (avg == 1 && avm == 1) d = d - 365.2560;
+                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(calendarMah - 2, 12);
+                    if (calendarMah == 1 && calendarPaksh == 1) d = d - 365.2560;
                 }
                 else
                 {
-                    d = ((avj - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(avg - 1, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(calendarMah - 1, 12);
                 }
 
-                avn = Astronomy.abb(avg - 2, 12) * 30;
+                calendarScratch = Astronomy.abb(calendarMah - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
-                D = SunDeg - avn;
+                D = SunDeg - calendarScratch;
                 x1 = 1;
                 for (; x1 <= 10; x1++)
                 {
                     d = d - (D * 365.2564 / 360);
                     SunDeg = L2.CalcDegree(1, d);
-                    D = SunDeg - avn;
+                    D = SunDeg - calendarScratch;
                     if (D > 180) D = D - 360; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 MonDeg = L2.CalcDegree(2, d);
                 n = Astronomy.abb(MonDeg - SunDeg, 360);
                 x = d;
-                if (avl == 0 && n < 30)
+                if (calendarAdhik == 0 && n < 30)
                 {
-                    avn = Astronomy.abb(avn + 30, 360);
+                    calendarScratch = Astronomy.abb(calendarScratch + 30, 360);
                     D = -30; x1 = 1;
                     for (; x1 <= 10; x1++)
                     {
                         d = d - (D * 365.2564 / 360);
                         SunDeg = L2.CalcDegree(1, d);
-                        D = SunDeg - avn;
+                        D = SunDeg - calendarScratch;
                         if (D > 180) D = D - 360; else if (D < -180) D = D + 360;
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
                     D = Astronomy.abb(MonDeg - SunDeg, 360.0);
-                    if (D < 60) avl = 1;
+                    if (D < 60) calendarAdhik = 1;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    avn = (avh - 1) * 12 - (avm - 1) * 180;
+                    calendarScratch = (calendarTithi - 1) * 12 - (calendarPaksh - 1) * 180;
                 }
                 else
                 {
-                    avn = (avh - 1) * 12 + (avm - 1) * 180;
+                    calendarScratch = (calendarTithi - 1) * 12 + (calendarPaksh - 1) * 180;
                 }
-                D = n - avn - 360;
-                if (avl == 2) D = D - 360;
+                D = n - calendarScratch - 360;
+                if (calendarAdhik == 2) D = D - 360;
                 d = x;
                 for (x1 = 1; x1 <= 10; x1++)
                 {
                     d = d - (D * 29.53 / 360);
                     SunDeg = L2.CalcDegree(1, d);
                     MonDeg = L2.CalcDegree(2, d);
-                    D = -Astronomy.abb(SunDeg - MonDeg, 360.0) - avn;
+                    D = -Astronomy.abb(SunDeg - MonDeg, 360.0) - calendarScratch;
                     if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
-                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - avn, 360) >= 12) y = d;
+                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - calendarScratch, 360) >= 12) y = d;
 								GregorianDate.NumToDateType(y);
                 
             }
@@ -208,34 +208,34 @@ namespace DallaRa
             try
             {
                 Astronomy L2 = new Astronomy();
-                avg = pCalendarMah;
-                if (avg < 1)
+                calendarMah = pCalendarMah;
+                if (calendarMah < 1)
                 {
-                    avg += 12;
+                    calendarMah += 12;
                 }
-                else if (avg > 12)
+                else if (calendarMah > 12)
                 {
-                    avg -= 12;
+                    calendarMah -= 12;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    d = ((avj - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(avg - 2, 12);
-                    if (avg == 1 && avm == 1) d = d - 365.2560;
+                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(calendarMah - 2, 12);
+                    if (calendarMah == 1 && calendarPaksh == 1) d = d - 365.2560;
                 }
                 else
                 {
-                    d = ((avj - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(avg - 1, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(calendarMah - 1, 12);
                 }
-                avn = Astronomy.abb(avg - 2, 12) * 30;
+                calendarScratch = Astronomy.abb(calendarMah - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
-                D = SunDeg - avn;
+                D = SunDeg - calendarScratch;
                 x1 = 1;
                 for (; x1 <= 10; x1++)
                 {
 
                     d = d - (D * 365.2564 / 360);
                     SunDeg = L2.CalcDegree(1, d);
-                    D = SunDeg - avn;
+                    D = SunDeg - calendarScratch;
                     if (D > 180) D = D - 360; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
@@ -243,33 +243,33 @@ namespace DallaRa
                 n = Astronomy.abb(MonDeg - SunDeg, 360.0);
                 x = d;
 
-                if (avl == 0 && n < 30)
+                if (calendarAdhik == 0 && n < 30)
                 {
-                    avn = Astronomy.abb(avn + 30, 360);
+                    calendarScratch = Astronomy.abb(calendarScratch + 30, 360);
                     D = -30;
                     x1 = 1;
                     for (; x1 <= 10; x1++)
                     {
                         d = d - (D * 365.2564 / 360);
                         SunDeg = L2.CalcDegree(1, d);
-                        D = SunDeg - avn;
+                        D = SunDeg - calendarScratch;
                         if (D > 180) D = D - 360; else if (D < -180) D = D + 360;
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
                     D = Astronomy.abb(MonDeg - SunDeg, 360.0);
-                    if (D < 60) avl = 1;
+                    if (D < 60) calendarAdhik = 1;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    avn = (avh - 1) * 12 - (avm - 1) * 180;
+                    calendarScratch = (calendarTithi - 1) * 12 - (calendarPaksh - 1) * 180;
                 }
                 else
                 {
-                    avn = (avh - 1) * 12 + (avm - 1) * 180;
+                    calendarScratch = (calendarTithi - 1) * 12 + (calendarPaksh - 1) * 180;
                 }
-                D = n - avn - 360;
-                if (avl == 2) D = D - 360;
+                D = n - calendarScratch - 360;
+                if (calendarAdhik == 2) D = D - 360;
                 d = x;
                 x1 = 1;
                 for (; x1 <= 10; x1++)
@@ -277,7 +277,7 @@ namespace DallaRa
                     d = d - (D * 29.53 / 360);
                     SunDeg = L2.CalcDegree(1, d);
                     MonDeg = L2.CalcDegree(2, d);
-                    D = -Astronomy.abb(SunDeg - MonDeg, 360.0) - avn;
+                    D = -Astronomy.abb(SunDeg - MonDeg, 360.0) - calendarScratch;
                     if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
@@ -299,8 +299,8 @@ namespace DallaRa
             strFestivalVaar = new Hashtable();	
                         
 	
-            this.awy = new DataTable();
-            DataColumnCollection dataColumns =this.awy.Columns;
+            this.festivalTable = new DataTable();
+            DataColumnCollection dataColumns =this.festivalTable.Columns;
             dataColumns.AddRange(new DataColumn[9] { 
                                                     new DataColumn("GroupID" , typeof(int)), 
                                                     new DataColumn("GroupName", typeof(string)),
@@ -344,12 +344,12 @@ namespace DallaRa
 
                 int Calendarsamvat=0,Calendarsaka=0;
                 GetSamvat(piday, out Calendarsamvat, out Calendarsaka);
-                avi = Calendarsaka;
-                avj = Calendarsamvat;
-                avh = 1;
-                avm = 2;
-                avg = pCalendarMah ;
-                aDt = CalendarLunarToGregorian(avg);
+                calendarSaka = Calendarsaka;
+                calendarSamvat = Calendarsamvat;
+                calendarTithi = 1;
+                calendarPaksh = 2;
+                calendarMah = pCalendarMah ;
+                aDt = CalendarLunarToGregorian(calendarMah);
                 currDate=new System.DateTime(aDt.Year,aDt.Month,aDt.Day);
                 aDt.Day=currDate.Day;
                 aDt.Month=currDate.Month;
@@ -359,41 +359,41 @@ namespace DallaRa
                 preSDate=preSDate.AddDays(20);
                 aDt.Day = preSDate.Day; aDt.Month = preSDate.Month; aDt.Year = preSDate.Year; 
                 GetSamvat(aDt, out Calendarsamvat, out Calendarsaka);
-                avi = Calendarsaka;
-                avj = Calendarsamvat;
-                avh = 1;
-                avm = 2;
-                avg = pCalendarMah+1 ;
-                aDt = CalendarLunarToGregorian(avg);
+                calendarSaka = Calendarsaka;
+                calendarSamvat = Calendarsamvat;
+                calendarTithi = 1;
+                calendarPaksh = 2;
+                calendarMah = pCalendarMah+1 ;
+                aDt = CalendarLunarToGregorian(calendarMah);
                 preSDate = new System.DateTime(aDt.Year,aDt.Month,aDt.Day);
                 preSDate=preSDate.AddDays(-1);
                 aDt.Day = preSDate.Day; aDt.Month = preSDate.Month; aDt.Year = preSDate.Year; 
                 CalcPurnimantMonth(aDt,ptm);
-                aDt = CalendarLunarToGregorian(aDt,avg,0);
+                aDt = CalendarLunarToGregorian(aDt,calendarMah,0);
 
 
                 double currUTCDay=0,prevUTCDay=0;
-                int margin=avh;
-                if (avh == 15)
+                int margin=calendarTithi;
+                if (calendarTithi == 15)
                 {
                     preEDate = new System.DateTime(aDt.Year, aDt.Month, aDt.Day);
                 }
                 else
                 {
-                    margin = 15 - avh;
+                    margin = 15 - calendarTithi;
                     currUTCDay = k.Days(aDt, ptm);
                     prevUTCDay = k.SunRise(currUTCDay + margin);
-                    avn = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay) - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
-                    avn = Astronomy.abb((avh - 1) + margin - avn, 15);
-                    if (avn > 7.0) avn = avn - 15;
-                    aDt.Day=aDt.Day+(margin +(int)avn);
-                    if (avn == 1)
+                    calendarScratch = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay) - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
+                    calendarScratch = Astronomy.abb((calendarTithi - 1) + margin - calendarScratch, 15);
+                    if (calendarScratch > 7.0) calendarScratch = calendarScratch - 15;
+                    aDt.Day=aDt.Day+(margin +(int)calendarScratch);
+                    if (calendarScratch == 1)
                     {
                         currUTCDay = k.Days(aDt, ptm);
                         prevUTCDay = k.SunRise(currUTCDay);
-                        avn = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay)  - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
-                        avn = Astronomy.abb((avh - 1) + margin - avn, 15);
-                        if (avn > 0) aDt.Day = aDt.Day - 1;
+                        calendarScratch = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay)  - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
+                        calendarScratch = Astronomy.abb((calendarTithi - 1) + margin - calendarScratch, 15);
+                        if (calendarScratch > 0) aDt.Day = aDt.Day - 1;
                     }
                     GlobalFunction.NormalDate(ref aDt.Day, ref aDt.Month, ref aDt.Year);
                     preEDate = new System.DateTime(aDt.Year, aDt.Month, aDt.Day);
@@ -433,8 +433,8 @@ namespace DallaRa
             strFestivalType = new Hashtable();		
             strFestivalVaar = new Hashtable();		
 
-            this.awy = new DataTable();
-            DataColumnCollection dataColumns =this.awy.Columns;
+            this.festivalTable = new DataTable();
+            DataColumnCollection dataColumns =this.festivalTable.Columns;
             dataColumns.AddRange(new DataColumn[9] { 
                                                     new DataColumn("GroupID" , typeof(int)), 
                                                     new DataColumn("GroupName", typeof(string)),
@@ -461,12 +461,12 @@ namespace DallaRa
 
                 GlobalFunction.Lmt = 12964;
                 GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
-                avj = pSamvat;
-                avm = 1;
-                avg = 1;
-                avh = 1;
+                calendarSamvat = pSamvat;
+                calendarPaksh = 1;
+                calendarMah = 1;
+                calendarTithi = 1;
                 DtType sDt=new DtType();
-                sDt=CalendarLunarToGregorian(avg);
+                sDt=CalendarLunarToGregorian(calendarMah);
                 GlobalFunction.NormalDate(ref sDt.Day,ref sDt.Month,ref sDt.Year);
                 double x=k.SunRise(k.Days(sDt,ptm));
                 string s= "Select StartDate from TransitHeader";
@@ -484,9 +484,9 @@ namespace DallaRa
                 currDate=new System.DateTime(sDt.Year,sDt.Month,sDt.Day);
                 System.DateTime preSDate=new System.DateTime(),preEDate=new System.DateTime(),postEDate=new System.DateTime();
 
-                avm = 2;
-                avh = 15;
-                aDt = CalendarLunarToGregorian(GlobalFunction.OptCalanderMode == 6 ? avg : 12);
+                calendarPaksh = 2;
+                calendarTithi = 15;
+                aDt = CalendarLunarToGregorian(GlobalFunction.OptCalanderMode == 6 ? calendarMah : 12);
                 GlobalFunction.NormalDate(ref aDt.Day, ref aDt.Month, ref aDt.Year);
                 preEDate = new System.DateTime(aDt.Year, aDt.Month, aDt.Day);
                 preSDate=currDate.AddDays(-2);

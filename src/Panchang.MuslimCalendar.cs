@@ -3,7 +3,7 @@
  * months begin, and the number of days since a sign change. Both calendar methods follow one path:
  * check the day against the TransitHeader bounds, search for each month's event with
  * CalculateTransit, move that instant onto a civil date by comparing it with sunset, and add a row
- * to the shared DataTable awy. awy is then read back in date order into five Hashtables that share
+ * to the shared DataTable festivalTable. festivalTable is then read back in date order into five Hashtables that share
  * the same integer keys. The ref StartMuslimMonth and the returned day number carry the month
  * index and search position out of one call, in the form the FirstMonthCalc false branch reads on
  * the next call. Both methods set the shared GlobalFunction.Lmt values before their Astronomy
@@ -36,11 +36,11 @@ namespace DallaRa
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
 
-            // awy is a shared field and is rebuilt here, so rows from an earlier call never reach
-            // this call's output; every method that fills awy must add values for these nine
+            // festivalTable is a shared field and is rebuilt here, so rows from an earlier call never reach
+            // this call's output; every method that fills festivalTable must add values for these nine
             // columns.
-            awy = new DataTable();
-            awy.Columns.AddRange(new DataColumn[] { new DataColumn("GroupID", typeof(System.Int32)), new DataColumn("GroupName", typeof(System.String)), new DataColumn("Day", typeof(System.Int32)), new DataColumn("Month", typeof(System.Int32)), new DataColumn("Year", typeof(System.Int32)), new DataColumn("Vaar", typeof(System.Int32)), new DataColumn("FestName", typeof(string)), new DataColumn("Rule", typeof(string)), new DataColumn("Type", typeof(string)) });
+            festivalTable = new DataTable();
+            festivalTable.Columns.AddRange(new DataColumn[] { new DataColumn("GroupID", typeof(System.Int32)), new DataColumn("GroupName", typeof(System.String)), new DataColumn("Day", typeof(System.Int32)), new DataColumn("Month", typeof(System.Int32)), new DataColumn("Year", typeof(System.Int32)), new DataColumn("Vaar", typeof(System.Int32)), new DataColumn("FestName", typeof(string)), new DataColumn("Rule", typeof(string)), new DataColumn("Type", typeof(string)) });
 
             int iCount = 0;
             DataRow[] rws;
@@ -108,7 +108,7 @@ namespace DallaRa
                 strFestivalType = new Hashtable();
                 TtSummerPanchang.StrToTmType("12:00:00");
                 string Fest=string.Empty;
-                awo = 0;
+                binaryRowIndex = 0;
                 Fest = "";
                 double tjdtt = 0, rise = 0;
                 int month1 = 0;
@@ -148,7 +148,7 @@ namespace DallaRa
                     // after-loop case applies.
                     while (true)
                     {
-                        awp = Ast.SunRise(Ast.Days(pryday, TtSummerPanchang));
+                        scanDaySunRise = Ast.SunRise(Ast.Days(pryday, TtSummerPanchang));
                         // Despite its name, moonrise holds the sunset of pryday, and MoonMonth1
                         // holds the sunset of the following day.
                         moonrise = Ast.SunSet(Ast.Days(pryday, TtSummerPanchang));
@@ -166,7 +166,7 @@ namespace DallaRa
                             // kept, anything outside is dropped without error.
                             if (Ydate.CompareTo(Cdate) <= 0 && Tdate.CompareTo(Cdate) >= 0)
                             {
-                                DataRow row = awy.NewRow();
+                                DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
 
@@ -183,7 +183,7 @@ namespace DallaRa
                                 row["FestName"] = Astronomy.abb(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
-                                awy.Rows.Add(row);
+                                festivalTable.Rows.Add(row);
                             }
                             break;
                         }
@@ -199,7 +199,7 @@ namespace DallaRa
 
                             if (Ydate.CompareTo(Cdate) <= 0 && Tdate.CompareTo(Cdate) >= 0)
                             {
-                                DataRow row = awy.NewRow();
+                                DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
                                 row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -209,7 +209,7 @@ namespace DallaRa
                                 row["FestName"] = Astronomy.abb(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
-                                awy.Rows.Add(row);
+                                festivalTable.Rows.Add(row);
                             }
                             break;
                         }
@@ -240,7 +240,7 @@ namespace DallaRa
 
                         if (Ydate.CompareTo(Cdate) <= 0 && Tdate.CompareTo(Cdate) >= 0)
                         {
-                            DataRow row = awy.NewRow();
+                            DataRow row = festivalTable.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -250,7 +250,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.abb(MoonMonth2, 12);
                             row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                             row["Type"] = 100;
-                            awy.Rows.Add(row);
+                            festivalTable.Rows.Add(row);
                         }
                     }
                 }
@@ -284,7 +284,7 @@ namespace DallaRa
 
                     while (true)
                     {
-                        awp = Ast.SunRise(Ast.Days(pryday, TtSummerPanchang));
+                        scanDaySunRise = Ast.SunRise(Ast.Days(pryday, TtSummerPanchang));
                         moonrise = Ast.SunSet(Ast.Days(pryday, TtSummerPanchang));
                         MoonMonth1 = Ast.SunSet(moonrise + 1);
 
@@ -296,7 +296,7 @@ namespace DallaRa
 
                             if (Ydate.CompareTo(Cdate) <= 0 && Tdate.CompareTo(Cdate) >= 0)
                             {
-                                DataRow row = awy.NewRow();
+                                DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
                                 row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -306,7 +306,7 @@ namespace DallaRa
                                 row["FestName"] = Astronomy.abb(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
-                                awy.Rows.Add(row);
+                                festivalTable.Rows.Add(row);
                             }
                             break;
                         }
@@ -320,7 +320,7 @@ namespace DallaRa
 
                             if (Ydate.CompareTo(Cdate) <= 0 && Tdate.CompareTo(Cdate) >= 0)
                             {
-                                DataRow row = awy.NewRow();
+                                DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
                                 row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -330,7 +330,7 @@ namespace DallaRa
                                 row["FestName"] = Astronomy.abb(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
-                                awy.Rows.Add(row);
+                                festivalTable.Rows.Add(row);
                             }
                             break;
                         }
@@ -356,7 +356,7 @@ namespace DallaRa
 
                         if (Ydate.CompareTo(Cdate) <= 0 && Tdate.CompareTo(Cdate) >= 0)
                         {
-                            DataRow row = awy.NewRow();
+                            DataRow row = festivalTable.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
                             row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -366,7 +366,7 @@ namespace DallaRa
                             row["FestName"] = Astronomy.abb(MoonMonth2, 12);
                             row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                             row["Type"] = 100;
-                            awy.Rows.Add(row);
+                            festivalTable.Rows.Add(row);
                         }
                     }
 
@@ -387,7 +387,7 @@ namespace DallaRa
                 Fest = string.Empty;
                 // Keeps rows from the year before the given day onward (day in 2024 gives
                 // "Year>=2023"), sorted by date so keys follow date order.
-                rws = awy.Select("Year>=" + (thdate.Year - 1), "Year ASC,Month ASC,Day ASC");
+                rws = festivalTable.Select("Year>=" + (thdate.Year - 1), "Year ASC,Month ASC,Day ASC");
                 string tmpDate = string.Empty;
 
                 for (int i1 = 0; i1 < rws.Length; i1++)
@@ -434,8 +434,8 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
-            awy = new DataTable();
-            awy.Columns.AddRange(new DataColumn[] { new DataColumn("GroupID", typeof(System.Int32)), new DataColumn("GroupName", typeof(System.String)), new DataColumn("Day", typeof(System.Int32)), new DataColumn("Month", typeof(System.Int32)), new DataColumn("Year", typeof(System.Int32)), new DataColumn("Vaar", typeof(System.Int32)), new DataColumn("FestName", typeof(string)), new DataColumn("Rule", typeof(string)), new DataColumn("Type", typeof(string)) });
+            festivalTable = new DataTable();
+            festivalTable.Columns.AddRange(new DataColumn[] { new DataColumn("GroupID", typeof(System.Int32)), new DataColumn("GroupName", typeof(System.String)), new DataColumn("Day", typeof(System.Int32)), new DataColumn("Month", typeof(System.Int32)), new DataColumn("Year", typeof(System.Int32)), new DataColumn("Vaar", typeof(System.Int32)), new DataColumn("FestName", typeof(string)), new DataColumn("Rule", typeof(string)), new DataColumn("Type", typeof(string)) });
 
             int iCount = 0;
             string Fest = string.Empty;
@@ -489,7 +489,7 @@ namespace DallaRa
                 strFestivalEventVal = new Hashtable();
                 strFestivalType = new Hashtable();
                 TtSummerPanchang.StrToTmType("12:00:00");
-                awo = 0;
+                binaryRowIndex = 0;
                 Fest = "";
                 double MoonTithi = 0, rise = 0;
                 // rise 8 is the only search setting here, and month1 = 1 is the fixed day added to
@@ -552,7 +552,7 @@ namespace DallaRa
                     pryday.Month = Ydate.Month;
                     pryday.Year = Ydate.Year;
 
-                    DataRow row = awy.NewRow();
+                    DataRow row = festivalTable.NewRow();
                     row["GroupID"] = 1;
                     row["GroupName"] = "Muslim";
                     row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -562,7 +562,7 @@ namespace DallaRa
                     row["FestName"] = Astronomy.abb(MoonMonth, 12);
                     row["Rule"] = Convert.ToInt32((MoonMonth / 12));
                     row["Type"] = 100;
-                    awy.Rows.Add(row);
+                    festivalTable.Rows.Add(row);
                 }
 
                 if (!FirstMonthCalc)
@@ -620,7 +620,7 @@ namespace DallaRa
                     pryday.Month = Ydate.Month;
                     pryday.Year = Ydate.Year;
 
-                    DataRow row = awy.NewRow();
+                    DataRow row = festivalTable.NewRow();
                     row["GroupID"] = 1;
                     row["GroupName"] = "Muslim";
                     row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
@@ -630,7 +630,7 @@ namespace DallaRa
                     row["FestName"] = Astronomy.abb(MoonMonth, 12);
                     row["Rule"] = Convert.ToInt32((MoonMonth / 12));
                     row["Type"] = 100;
-                    awy.Rows.Add(row);
+                    festivalTable.Rows.Add(row);
 
                     // The search position advances by 15 days from the last instant found, and the
                     // month index moves on only between months.
@@ -646,7 +646,7 @@ namespace DallaRa
                 iCount = 0;
                 Fest = string.Empty;
                 // Same year filter and date ordering as in PanchangMuslimCalendar_2.
-                rws = awy.Select("Year>=" + (thdate.Year - 1), "Year ASC,Month ASC,Day ASC");
+                rws = festivalTable.Select("Year>=" + (thdate.Year - 1), "Year ASC,Month ASC,Day ASC");
                 string tmpDate = string.Empty;
                 for (int i1 = 0; i1 < rws.Length; i1++)
                 {

@@ -5,7 +5,7 @@
  * FillBinaryData supplies the day rows in DTBinaryFile. For each event, runs of rows with Tithi 2
  * are turned by CalculateTransit into a start and end day number, and that span is matched against
  * a daily window named by the event's SpecialRule, so that a rule can pick the calendar day.
- * Matching days become rows of awy. In a year request, the first one whose Astronomy.abb(nComp, 12)
+ * Matching days become rows of festivalTable. In a year request, the first one whose Astronomy.abb(nComp, 12)
  * is 0 fixes the date range, reloads the day data and restarts the scan. Finally, rows from the
  * previous year onward are copied into the outputs in date order, and repeats are dropped.
  */
@@ -41,10 +41,10 @@ namespace DallaRa
             strFestivalEventVal = new Hashtable();
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
-            // awy is rebuilt on every call. It collects the candidate rows of all events, and only
+            // festivalTable is rebuilt on every call. It collects the candidate rows of all events, and only
             // the final copy loop reads it.
-            awy = new DataTable();
-            DataColumnCollection dtEventcolmns = awy.Columns;
+            festivalTable = new DataTable();
+            DataColumnCollection dtEventcolmns = festivalTable.Columns;
             // Column order matters: the final loop reads FestName, Day, Month, Year, Rule, Type
             // and Vaar by name from these columns.
             DataColumn[] dDatacoloumn = new DataColumn[]
@@ -89,7 +89,7 @@ namespace DallaRa
                 {
                     return EventCount;
                 }
-                // Must run before the scan, which then reads awn and awq.
+                // Must run before the scan, which then reads eventGroupIds and subEventTable.
                 FillSubEvents(PanchangFestivals, langcode);
                 DtType StDate = new DtType();
                 DateTime dtstdate;
@@ -167,9 +167,9 @@ namespace DallaRa
                 TmType tRiseE;
                 DataRow dRow;
                 string[] mStrArr = null;
-                // awn is read as a comma-separated list of GroupID values. Each value drives one
+                // eventGroupIds is read as a comma-separated list of GroupID values. Each value drives one
                 // pass of the event loop.
-                mStrArr = awn.Split(',');
+                mStrArr = eventGroupIds.Split(',');
                 DataRow[] dRowEvents;
                 DataRow[] dRowTithi;
                 DataRow[] dRowDay;
@@ -209,14 +209,14 @@ namespace DallaRa
                 int i;
                 int jLen;
                 int j;
-                // awo is set to 0 before the scan starts.
-                awo = 0;
+                // binaryRowIndex is set to 0 before the scan starts.
+                binaryRowIndex = 0;
 
                 for (iEventIndex = 0; iEventIndex < mStrArr.Length; iEventIndex++)
                 {
                     // Events of one group are taken in ascending EventVal order. This order
-                    // decides which event adds its rows to awy first.
-                    dRowEvents = awq.Select(("GroupID=" + mStrArr[iEventIndex]), "EventVal ASC");
+                    // decides which event adds its rows to festivalTable first.
+                    dRowEvents = subEventTable.Select(("GroupID=" + mStrArr[iEventIndex]), "EventVal ASC");
                     for (i = 0; i < dRowEvents.Length; i++)
                     {
                         // The search always uses Tithi 2. dTithiDeg is therefore 24, and the end
@@ -328,14 +328,14 @@ namespace DallaRa
                                         {
                                             if ((HoursArr.Length > 0) && (HoursArr[0] != ""))
                                             {
-                                                awp = ast.SunRise(ast.Days(StDate, tNoon));
+                                                scanDaySunRise = ast.SunRise(ast.Days(StDate, tNoon));
                                                 // Values for the current day (Bef) and the next day
                                                 // (1) are computed in every pass, whichever key is
                                                 // used.
-                                                dSr3daysBef = awp;
-                                                // The next sunrise is looked up from awp plus 1.5,
+                                                dSr3daysBef = scanDaySunRise;
+                                                // The next sunrise is looked up from scanDaySunRise plus 1.5,
                                                 // and the next sunset from dSSTime plus 1.
-                                                dSr3daysBef1 = ast.SunRise(awp + 1.5);
+                                                dSr3daysBef1 = ast.SunRise(scanDaySunRise + 1.5);
                                                 dSSTime = ast.SunSet(ast.Days(StDate, tNoon));
                                                 dSs3daysBef = dSSTime;
                                                 dSs3daysBef1 = ast.SunSet(dSSTime + 1);
@@ -354,7 +354,7 @@ namespace DallaRa
                                                 // Sunrise is the default window start. The SR key
                                                 // keeps it and only sets the end to the next
                                                 // sunrise.
-                                                dSnDayNumTime = awp;
+                                                dSnDayNumTime = scanDaySunRise;
                                                 if ((HoursArr[0] == "SR"))
                                                 {
                                                     dSnDayNumTimeE = ast.SunRise(dSnDayNumTime + 1.5);
@@ -367,17 +367,17 @@ namespace DallaRa
                                                 }
                                                 else if ((HoursArr[0] == "N"))
                                                 {
-                                                    // Removes the hours NumToHours reads from awp and
+                                                    // Removes the hours NumToHours reads from scanDaySunRise and
                                                     // adds half a day. N therefore starts half a day
                                                     // past the point where that hour count is zero, and
                                                     // the window lasts exactly one day.
-                                                    dSnDayNumTime = (awp + 0.5 - tNoon.NumToHours(awp) / 24);
+                                                    dSnDayNumTime = (scanDaySunRise + 0.5 - tNoon.NumToHours(scanDaySunRise) / 24);
                                                     dSnDayNumTimeE = (dSnDayNumTime + 1);
                                                 }
                                                 else if ((HoursArr[0] == "Mid"))
                                                 {
                                                     // Same as N but a full day past that point.
-                                                    dSnDayNumTime = (awp + 1 - tNoon.NumToHours(awp) / 24);
+                                                    dSnDayNumTime = (scanDaySunRise + 1 - tNoon.NumToHours(scanDaySunRise) / 24);
                                                     dSnDayNumTimeE = (dSnDayNumTime + 1);
                                                 }
                                                 else if ((HoursArr[0] == "MR"))
@@ -474,9 +474,9 @@ namespace DallaRa
                                                     {
                                                         PartsArr = HoursArr[0].Split('+');
                                                         // Example: a number of 5 gives 5 * 0.4 = 2, so the
-                                                        // window starts 2 / 24 of a day after awp and lasts
+                                                        // window starts 2 / 24 of a day after scanDaySunRise and lasts
                                                         // one day.
-                                                        dSnDayNumTime = (awp + Convert.ToDouble(Convert.ToDouble(PartsArr[1]) * 0.4) / 24);
+                                                        dSnDayNumTime = (scanDaySunRise + Convert.ToDouble(Convert.ToDouble(PartsArr[1]) * 0.4) / 24);
                                                         dSnDayNumTimeE = (dSnDayNumTime + 1);
                                                     }
                                                     else if (((HoursArr[0]).StartsWith("SR+")))
@@ -581,7 +581,7 @@ namespace DallaRa
                                                         CurrEnd.Year = dtendDate.Year;
                                                         // Call function of binary file reading to fill to some days
                                                         FillBinaryData(StDate, CurrEnd);
-                                                        dRow = awy.NewRow();
+                                                        dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
                                                         // The weekday is Astronomy.abb, with divisor 7, of
@@ -601,14 +601,14 @@ namespace DallaRa
                                                         // Every row gets the type 100. It comes back through
                                                         // strFestivalType.
                                                         dRow["Type"] = 100;
-                                                        awy.Rows.Add(dRow);
+                                                        festivalTable.Rows.Add(dRow);
                                                         // Stops the for loop over this pass's Tithi rows, so
                                                         // the scan restarts on the reloaded data.
                                                         bReload = true;
                                                     }
                                                     else if (((bDateAccepted == true) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2)))
                                                     {
-                                                        dRow = awy.NewRow();
+                                                        dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
                                                         dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
@@ -618,7 +618,7 @@ namespace DallaRa
                                                         dRow["FestName"] = Astronomy.abb((nComp), 12);
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                         dRow["Type"] = 100;
-                                                        awy.Rows.Add(dRow);
+                                                        festivalTable.Rows.Add(dRow);
                                                     }
                                                 }
                                                 // The case is settled, whether or not the day lay
@@ -821,7 +821,7 @@ namespace DallaRa
                                                         CurrEnd.Year = dtendDate.Year;
                                                         // Call function of binary file reading to fill to some days
                                                         FillBinaryData(StDate, CurrEnd);
-                                                        dRow = awy.NewRow();
+                                                        dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
                                                         dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
@@ -831,12 +831,12 @@ namespace DallaRa
                                                         dRow["FestName"] = Astronomy.abb((nComp), 12);
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                         dRow["Type"] = 100;
-                                                        awy.Rows.Add(dRow);
+                                                        festivalTable.Rows.Add(dRow);
                                                         bReload = true;
                                                     }
                                                     else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2))
                                                     {
-                                                        dRow = awy.NewRow();
+                                                        dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
                                                         dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
@@ -846,7 +846,7 @@ namespace DallaRa
                                                         dRow["FestName"] = Astronomy.abb((nComp), 12);
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                         dRow["Type"] = 100;
-                                                        awy.Rows.Add(dRow);
+                                                        festivalTable.Rows.Add(dRow);
                                                     }
                                                 }
                                                 // Leaves the window loop once the rule has placed
@@ -920,7 +920,7 @@ namespace DallaRa
                                                     CurrEnd.Year = dtendDate.Year;
                                                     // Call function of binary file reading to fill to some days
                                                     FillBinaryData(StDate, CurrEnd);
-                                                    dRow = awy.NewRow();
+                                                    dRow = festivalTable.NewRow();
                                                     dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                     dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
                                                     dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
@@ -930,12 +930,12 @@ namespace DallaRa
                                                     dRow["FestName"] = Astronomy.abb((nComp), 12);
                                                     dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                     dRow["Type"] = 100;
-                                                    awy.Rows.Add(dRow);
+                                                    festivalTable.Rows.Add(dRow);
                                                     bReload = true;
                                                 }
                                                 else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2))
                                                 {
-                                                    dRow = awy.NewRow();
+                                                    dRow = festivalTable.NewRow();
                                                     dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                     dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
                                                     dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
@@ -945,7 +945,7 @@ namespace DallaRa
                                                     dRow["FestName"] = Astronomy.abb((nComp), 12);
                                                     dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                     dRow["Type"] = 100;
-                                                    awy.Rows.Add(dRow);
+                                                    festivalTable.Rows.Add(dRow);
                                                 }
                                             }
                                         }
@@ -968,7 +968,7 @@ namespace DallaRa
                 string FestivalName = string.Empty;
                 // Only rows from the year before the requested one onward are kept. They are
                 // sorted by year, month and day, so the output keys follow date order.
-                DataRow[] relFests = awy.Select("Year>=" + (piday.Year - 1), "Year ASC,Month ASC,Day ASC");
+                DataRow[] relFests = festivalTable.Select("Year>=" + (piday.Year - 1), "Year ASC,Month ASC,Day ASC");
                 string strstDate;
                 for (int g = 0; g < relFests.Length; g++)
                 {

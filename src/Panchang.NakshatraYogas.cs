@@ -36,40 +36,40 @@ namespace DallaRa
 				for (var L_Day = 0; L_Day <= L_Siddha_Days - 1; L_Day++)
 				{
 					dAyu = ast.Days(piday, objTm);
-					atw = ast.SunRise(dAyu);
-					yd1 = atw;
-					avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
-					atx = ast.SunRise(atw + 1.5);
-					MonDeg = ast.CalcDegreePanchang(2, atw);
+					searchDay = ast.SunRise(dAyu);
+					yd1 = searchDay;
+					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
+					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
 					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
-					if ((((((avc == 0 && K1 == 18) || (avc == 1 && K1 == 21)) || (avc == 2 && K1 == 25)) || (avc == 3 && K1 == 2)) || (avc == 4 && K1 == 6)) || (avc == 5 && K1 == 10)
-					    || (avc == 6 && K1 == 14))
+					if ((((((weekdayIndex == 0 && K1 == 18) || (weekdayIndex == 1 && K1 == 21)) || (weekdayIndex == 2 && K1 == 25)) || (weekdayIndex == 3 && K1 == 2)) || (weekdayIndex == 4 && K1 == 6)) || (weekdayIndex == 5 && K1 == 10)
+					    || (weekdayIndex == 6 && K1 == 14))
 					{
 						ATime = yd1;
 						DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
-						if (DeciTime > atx)
-							BTime = atx;
+						if (DeciTime > nextSunRiseDay)
+							BTime = nextSunRiseDay;
 						else
 							BTime = DeciTime;
 					}
 					else
 					{
-						MonDeg = ast.CalcDegreePanchang(2, atx);
+						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
 						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
-						if ((((((avc == 0 && K2 == 18) || (avc == 1 && K2 == 21)) || (avc == 2 && K2 == 25)) || (avc == 3 && K2 == 2)) || (avc == 4 && K2 == 6)) || (avc == 5 && K2 == 10)
-						    || (avc == 6 && K2 == 14))
+						if ((((((weekdayIndex == 0 && K2 == 18) || (weekdayIndex == 1 && K2 == 21)) || (weekdayIndex == 2 && K2 == 25)) || (weekdayIndex == 3 && K2 == 2)) || (weekdayIndex == 4 && K2 == 6)) || (weekdayIndex == 5 && K2 == 10)
+						    || (weekdayIndex == 6 && K2 == 14))
 						{
-							BTime = atx;
+							BTime = nextSunRiseDay;
 							DeciTime = CalculateTransit(yd1, K2*40/3f, 2, 1);
 							ATime = DeciTime;
 						}
 						else if ((K2 - K1 + 27)%27 == 2)
 						{
-							if ((((((avc == 0 && K2 == 19) || (avc == 1 && K2 == 22)) || (avc == 2 && K2 == 26)) || (avc == 3 && K2 == 3)) || (avc == 4 && K2 == 7)) || (avc == 5 && K2 == 11)
-							    || (avc == 6 && K2 == 15))
+							if ((((((weekdayIndex == 0 && K2 == 19) || (weekdayIndex == 1 && K2 == 22)) || (weekdayIndex == 2 && K2 == 26)) || (weekdayIndex == 3 && K2 == 3)) || (weekdayIndex == 4 && K2 == 7)) || (weekdayIndex == 5 && K2 == 11)
+							    || (weekdayIndex == 6 && K2 == 15))
 							{
 								DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
 								ATime = DeciTime;
@@ -94,7 +94,7 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						ATime = (ATime - yd1)*24 + hour;
 						pYStart.Add(JAyu, ATime);
-						pYStartDay.Add(JAyu, avc);
+						pYStartDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					if (BTime > 0)
@@ -102,12 +102,12 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						BTime = (BTime - yd1)*24 + hour;
 						pYEnding.Add(JAyu, BTime);
-						pYEndingDay.Add(JAyu, avc);
+						pYEndingDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					piday = ast.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1)%7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1)%7);
 				} /* L_Day */
 			}
 			catch (Exception)
@@ -146,40 +146,40 @@ namespace DallaRa
 				objTm.Second = 0;
 				for (var L_Day = 0; L_Day <= L_Siddha_Days - 1; L_Day++) {
 					dAyu = ast.Days(piday, objTm);
-					atw = ast.SunRise(dAyu);
-					yd1 = atw;
-					avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
-					atx = ast.SunRise(atw + 1.5);
-					MonDeg = ast.CalcDegreePanchang(2, atw);
+					searchDay = ast.SunRise(dAyu);
+					yd1 = searchDay;
+					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
+					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
 					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
-					if ((((((avc == 0 && K1 == 26) || (avc == 1 && K1 == 12)) || (avc == 2 && K1 == 7)) || (avc == 3 && K1 == 3)) || (avc == 4 && K1 == 14)) || (avc == 5 && K1 == 11)
-					    || (avc == 6 && K1 == 18))
+					if ((((((weekdayIndex == 0 && K1 == 26) || (weekdayIndex == 1 && K1 == 12)) || (weekdayIndex == 2 && K1 == 7)) || (weekdayIndex == 3 && K1 == 3)) || (weekdayIndex == 4 && K1 == 14)) || (weekdayIndex == 5 && K1 == 11)
+					    || (weekdayIndex == 6 && K1 == 18))
 					{
 						ATime = yd1;
 						DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
-						if (DeciTime > atx)
-							BTime = atx;
+						if (DeciTime > nextSunRiseDay)
+							BTime = nextSunRiseDay;
 						else
 							BTime = DeciTime;
 					}
 					else
 					{
-						MonDeg = ast.CalcDegreePanchang(2, atx);
+						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
 						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
-						if ((((((avc == 0 && K2 == 26) || (avc == 1 && K2 == 12)) || (avc == 2 && K2 == 7)) || (avc == 3 && K2 == 3)) || (avc == 4 && K2 == 14)) || (avc == 5 && K2 == 11)
-						    || (avc == 6 && K2 == 18))
+						if ((((((weekdayIndex == 0 && K2 == 26) || (weekdayIndex == 1 && K2 == 12)) || (weekdayIndex == 2 && K2 == 7)) || (weekdayIndex == 3 && K2 == 3)) || (weekdayIndex == 4 && K2 == 14)) || (weekdayIndex == 5 && K2 == 11)
+						    || (weekdayIndex == 6 && K2 == 18))
 						{
-							BTime = atx;
+							BTime = nextSunRiseDay;
 							DeciTime = CalculateTransit(yd1, K2*40/3f, 2, 1);
 							ATime = DeciTime;
 						}
 						else if ((K2 - K1 + 27)%27 == 2)
 						{
-							if ((((((avc == 0 && K2 == 0) || (avc == 1 && K2 == 13)) || (avc == 2 && K2 == 8)) || (avc == 3 && K2 == 4)) || (avc == 4 && K2 == 15)) || (avc == 5 && K2 == 12)
-							    || (avc == 6 && K2 == 19))
+							if ((((((weekdayIndex == 0 && K2 == 0) || (weekdayIndex == 1 && K2 == 13)) || (weekdayIndex == 2 && K2 == 8)) || (weekdayIndex == 3 && K2 == 4)) || (weekdayIndex == 4 && K2 == 15)) || (weekdayIndex == 5 && K2 == 12)
+							    || (weekdayIndex == 6 && K2 == 19))
 							{
 								DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
 								ATime = DeciTime;
@@ -204,7 +204,7 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						ATime = (ATime - yd1)*24 + hour;
 						pYStart.Add(JAyu, ATime);
-						pYStartDay.Add(JAyu, avc);
+						pYStartDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					if (BTime > 0)
@@ -212,12 +212,12 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						BTime = (BTime - yd1)*24 + hour;
 						pYEnding.Add(JAyu, BTime);
-						pYEndingDay.Add(JAyu, avc);
+						pYEndingDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					piday = ast.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1)%7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1)%7);
 				} /* L_Day */
 			}
 			catch (Exception)
@@ -256,13 +256,13 @@ namespace DallaRa
 				objTm.Second = 0;
 				for (var L_Day = 0; L_Day <= L_Siddha_Days - 1; L_Day++) {
 					dAyu = ast.Days(piday, objTm);
-					atw = ast.SunRise(dAyu);
-					yd1 = atw;
-					avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
-					if (avc == 0)
+					searchDay = ast.SunRise(dAyu);
+					yd1 = searchDay;
+					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					if (weekdayIndex == 0)
 					{
-						atx = ast.SunRise(atw + 1.5);
-						MonDeg = ast.CalcDegreePanchang(2, atw);
+						nextSunRiseDay = ast.SunRise(searchDay + 1.5);
+						MonDeg = ast.CalcDegreePanchang(2, searchDay);
 						// 'Now find which part(40/3 deg) of entire N
 						int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 						double BTime = 0;
@@ -271,18 +271,18 @@ namespace DallaRa
 						{
 							ATime = yd1;
 							DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
-							if (DeciTime > atx)
-								BTime = atx;
+							if (DeciTime > nextSunRiseDay)
+								BTime = nextSunRiseDay;
 							else
 								BTime = DeciTime;
 						}
 						else
 						{
-							MonDeg = ast.CalcDegreePanchang(2, atx);
+							MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
 							int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 							if (K2 == 7)
 							{
-								BTime = atx;
+								BTime = nextSunRiseDay;
 								DeciTime = CalculateTransit(yd1, K2*40/3f, 2, 1);
 								ATime = DeciTime;
 							}
@@ -305,7 +305,7 @@ namespace DallaRa
 							pDayArr.Add(JAyu, piday);
 							ATime = (ATime - yd1)*24 + hour;
 							pYStart.Add(JAyu, ATime);
-							pYStartDay.Add(JAyu, avc);
+							pYStartDay.Add(JAyu, weekdayIndex);
 							JAyu++;
 						}
 						if (BTime > 0)
@@ -313,13 +313,13 @@ namespace DallaRa
 							pDayArr.Add(JAyu, piday);
 							BTime = (BTime - yd1)*24 + hour;
 							pYEnding.Add(JAyu, BTime);
-							pYEndingDay.Add(JAyu, avc);
+							pYEndingDay.Add(JAyu, weekdayIndex);
 							JAyu++;
 						}
 					}
 					piday = ast.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1)%7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1)%7);
 				} /* L_Day */
 			}
 			catch (Exception)
@@ -358,13 +358,13 @@ namespace DallaRa
 				objTm.Second = 0;
 				for (var L_Day = 0; L_Day <= L_Siddha_Days - 1; L_Day++) {
 					dAyu = ast.Days(piday, objTm);
-					atw = ast.SunRise(dAyu);
-					yd1 = atw;
-					avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
-					if (avc == 4)
+					searchDay = ast.SunRise(dAyu);
+					yd1 = searchDay;
+					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					if (weekdayIndex == 4)
 					{
-						atx = ast.SunRise(atw + 1.5);
-						MonDeg = ast.CalcDegreePanchang(2, atw);
+						nextSunRiseDay = ast.SunRise(searchDay + 1.5);
+						MonDeg = ast.CalcDegreePanchang(2, searchDay);
 						// 'Now find which part(40/3 deg) of entire N
 						int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 						double BTime = 0;
@@ -373,18 +373,18 @@ namespace DallaRa
 						{
 							ATime = yd1;
 							DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
-							if (DeciTime > atx)
-								BTime = atx;
+							if (DeciTime > nextSunRiseDay)
+								BTime = nextSunRiseDay;
 							else
 								BTime = DeciTime;
 						}
 						else
 						{
-							MonDeg = ast.CalcDegreePanchang(2, atx);
+							MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
 							int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 							if (K2 == 7)
 							{
-								BTime = atx;
+								BTime = nextSunRiseDay;
 								DeciTime = CalculateTransit(yd1, K2*40/3f, 2, 1);
 								ATime = DeciTime;
 							}
@@ -407,7 +407,7 @@ namespace DallaRa
 							pDayArr.Add(JAyu, piday);
 							ATime = (ATime - yd1)*24 + hour;
 							pYStart.Add(JAyu, ATime);
-							pYStartDay.Add(JAyu, avc);
+							pYStartDay.Add(JAyu, weekdayIndex);
 							JAyu++;
 						}
 						if (BTime > 0)
@@ -415,13 +415,13 @@ namespace DallaRa
 							pDayArr.Add(JAyu, piday);
 							BTime = (BTime - yd1)*24 + hour;
 							pYEnding.Add(JAyu, BTime);
-							pYEndingDay.Add(JAyu, avc);
+							pYEndingDay.Add(JAyu, weekdayIndex);
 							JAyu++;
 						}
 					}
 					piday = ast.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1)%7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1)%7);
 				} /* L_Day */
 			}
 			catch (Exception)
@@ -460,37 +460,37 @@ namespace DallaRa
 				objTm.Second = 0;
 				for (var L_Day = 0; L_Day <= L_Siddha_Days - 1; L_Day++) {
 					dAyu = ast.Days(piday, objTm);
-					atw = ast.SunRise(dAyu);
-					yd1 = atw;
-					avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
-					atx = ast.SunRise(atw + 1.5);
-					MonDeg = ast.CalcDegreePanchang(2, atw);
+					searchDay = ast.SunRise(dAyu);
+					yd1 = searchDay;
+					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
+					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
 					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
-					if ((((((avc == 0 && K1 == 1) || (avc == 1 && K1 == 5)) || (avc == 2 && K1 == 9)) || (avc == 3 && K1 == 13)) || (avc == 4 && K1 == 17)) || (avc == 6 && K1 == 24))
+					if ((((((weekdayIndex == 0 && K1 == 1) || (weekdayIndex == 1 && K1 == 5)) || (weekdayIndex == 2 && K1 == 9)) || (weekdayIndex == 3 && K1 == 13)) || (weekdayIndex == 4 && K1 == 17)) || (weekdayIndex == 6 && K1 == 24))
 					{
 						ATime = yd1;
 						DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
-						if (DeciTime > atx)
-							BTime = atx;
+						if (DeciTime > nextSunRiseDay)
+							BTime = nextSunRiseDay;
 						else
 							BTime = DeciTime;
 					}
 					else
 					{
-						MonDeg = ast.CalcDegreePanchang(2, atx);
+						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
 						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
-						if ((((((avc == 0 && K2 == 1) || (avc == 1 && K2 == 5)) || (avc == 2 && K2 == 9)) || (avc == 3 && K2 == 13)) || (avc == 4 && K2 == 17)) || (avc == 6 && K2 == 24))
+						if ((((((weekdayIndex == 0 && K2 == 1) || (weekdayIndex == 1 && K2 == 5)) || (weekdayIndex == 2 && K2 == 9)) || (weekdayIndex == 3 && K2 == 13)) || (weekdayIndex == 4 && K2 == 17)) || (weekdayIndex == 6 && K2 == 24))
 						{
-							BTime = atx;
+							BTime = nextSunRiseDay;
 							DeciTime = CalculateTransit(yd1, K2*40/3f, 2, 1);
 							ATime = DeciTime;
 						}
 						else if ((K2 - K1 + 27)%27 == 2)
 						{
-							if ((((((avc == 0 && K2 == 2) || (avc == 1 && K2 == 6)) || (avc == 2 && K2 == 10)) || (avc == 3 && K2 == 14)) || (avc == 4 && K2 == 18)) || (avc == 6 && K2 == 25))
+							if ((((((weekdayIndex == 0 && K2 == 2) || (weekdayIndex == 1 && K2 == 6)) || (weekdayIndex == 2 && K2 == 10)) || (weekdayIndex == 3 && K2 == 14)) || (weekdayIndex == 4 && K2 == 18)) || (weekdayIndex == 6 && K2 == 25))
 							{
 								DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
 								ATime = DeciTime;
@@ -515,7 +515,7 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						ATime = (ATime - yd1)*24 + hour;
 						pYStart.Add(JAyu, ATime);
-						pYStartDay.Add(JAyu, avc);
+						pYStartDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					if (BTime > 0)
@@ -523,12 +523,12 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						BTime = (BTime - yd1)*24 + hour;
 						pYEnding.Add(JAyu, BTime);
-						pYEndingDay.Add(JAyu, avc);
+						pYEndingDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					piday = ast.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1)%7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1)%7);
 				} /* L_Day */
 			}
 			catch (Exception)
@@ -567,37 +567,37 @@ namespace DallaRa
 				objTm.Second = 0;
 				for (var L_Day = 0; L_Day <= L_Siddha_Days - 1; L_Day++) {
 					dAyu = ast.Days(piday, objTm);
-					atw = ast.SunRise(dAyu);
-					yd1 = atw;
-					avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
-					atx = ast.SunRise(atw + 1.5);
-					MonDeg = ast.CalcDegreePanchang(2, atw);
+					searchDay = ast.SunRise(dAyu);
+					yd1 = searchDay;
+					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
+					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
 					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
-					if ((((((avc == 0 && K1 == 9) || (avc == 1 && K1 == 15)) || (avc == 2 && K1 == 5)) || (avc == 3 && K1 == 18)) || (avc == 4 && K1 == 2)) || (avc == 5 && K1 == 3) || (avc == 6 && K1 == 12))
+					if ((((((weekdayIndex == 0 && K1 == 9) || (weekdayIndex == 1 && K1 == 15)) || (weekdayIndex == 2 && K1 == 5)) || (weekdayIndex == 3 && K1 == 18)) || (weekdayIndex == 4 && K1 == 2)) || (weekdayIndex == 5 && K1 == 3) || (weekdayIndex == 6 && K1 == 12))
 					{
 						ATime = yd1;
 						DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
-						if (DeciTime > atx)
-							BTime = atx;
+						if (DeciTime > nextSunRiseDay)
+							BTime = nextSunRiseDay;
 						else
 							BTime = DeciTime;
 					}
 					else
 					{
-						MonDeg = ast.CalcDegreePanchang(2, atx);
+						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
 						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
-						if ((((((avc == 0 && K2 == 9) || (avc == 1 && K2 == 15)) || (avc == 2 && K2 == 5)) || (avc == 3 && K2 == 18)) || (avc == 4 && K2 == 2)) || (avc == 5 && K2 == 3) || (avc == 6 && K2 == 12))
+						if ((((((weekdayIndex == 0 && K2 == 9) || (weekdayIndex == 1 && K2 == 15)) || (weekdayIndex == 2 && K2 == 5)) || (weekdayIndex == 3 && K2 == 18)) || (weekdayIndex == 4 && K2 == 2)) || (weekdayIndex == 5 && K2 == 3) || (weekdayIndex == 6 && K2 == 12))
 						{
-							BTime = atx;
+							BTime = nextSunRiseDay;
 							DeciTime = CalculateTransit(yd1, K2*40/3f, 2, 1);
 							ATime = DeciTime;
 						}
 						else if ((K2 - K1 + 27)%27 == 2)
 						{
-							if ((((((avc == 0 && K2 == 10) || (avc == 1 && K2 == 16)) || (avc == 2 && K2 == 6)) || (avc == 3 && K2 == 19)) || (avc == 4 && K2 == 3)) || (avc == 5 && K2 == 4) || (avc == 6 && K2 == 13))
+							if ((((((weekdayIndex == 0 && K2 == 10) || (weekdayIndex == 1 && K2 == 16)) || (weekdayIndex == 2 && K2 == 6)) || (weekdayIndex == 3 && K2 == 19)) || (weekdayIndex == 4 && K2 == 3)) || (weekdayIndex == 5 && K2 == 4) || (weekdayIndex == 6 && K2 == 13))
 							{
 								DeciTime = CalculateTransit(yd1, (K1 + 1)*40/3f, 2, 1);
 								ATime = DeciTime;
@@ -622,7 +622,7 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						ATime = (ATime - yd1)*24 + hour;
 						pYStart.Add(JAyu, ATime);
-						pYStartDay.Add(JAyu, avc);
+						pYStartDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					if (BTime > 0)
@@ -630,12 +630,12 @@ namespace DallaRa
 						pDayArr.Add(JAyu, piday);
 						BTime = (BTime - yd1)*24 + hour;
 						pYEnding.Add(JAyu, BTime);
-						pYEndingDay.Add(JAyu, avc);
+						pYEndingDay.Add(JAyu, weekdayIndex);
 						JAyu++;
 					}
 					piday = ast.AddDaystoDate(piday, 1);
-					atw = atx;
-					avc = (short)((avc + 1)%7);
+					searchDay = nextSunRiseDay;
+					weekdayIndex = (short)((weekdayIndex + 1)%7);
 				} /* L_Day */
 			}
 			catch (Exception)

@@ -188,30 +188,30 @@ namespace DallaRa
                 {
                     Days = GetAstronomy.Days(piday, tob);
 
-                    atw = GetAstronomy.SunRise(Days);
-                    sr = atw;
-                    atx = GetAstronomy.SunRise(atw + 1.5);
-                    ss = GetAstronomy.SunSet(atw);
+                    searchDay = GetAstronomy.SunRise(Days);
+                    sr = searchDay;
+                    nextSunRiseDay = GetAstronomy.SunRise(searchDay + 1.5);
+                    ss = GetAstronomy.SunSet(searchDay);
                     dayd = GetAstronomy.TimeNum(ss) - GetAstronomy.TimeNum(sr);
 
-                    SunDeg = GetAstronomy.CalcDegreePanchang(1, atw);
-                    MonDeg = GetAstronomy.CalcDegreePanchang(2, atw);
+                    SunDeg = GetAstronomy.CalcDegreePanchang(1, searchDay);
+                    MonDeg = GetAstronomy.CalcDegreePanchang(2, searchDay);
                     tithiNo = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
                     moonSign = (short)Math.Floor(Astronomy.abb(MonDeg, 360) * 3.0 / 40);
                     sunSign = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3.0 / 40);
                     jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
-                    aue = (short)(tithiNo % 15 + 1);
-                    auf = (short)Astronomy.abb(moonSign + 1, 27);
-                    if (auf == 0) auf = 27;
-                    aug = (short)(sunSign + 1);
-                    auw = (short)Math.Floor(MonDeg / 30) + 1;
+                    curTithi = (short)(tithiNo % 15 + 1);
+                    curNakshatra = (short)Astronomy.abb(moonSign + 1, 27);
+                    if (curNakshatra == 0) curNakshatra = 27;
+                    curYoga = (short)(sunSign + 1);
+                    moonRasiNo = (short)Math.Floor(MonDeg / 30) + 1;
                     if (jdx == 0)
                         jdx = 10;
                     else if (jdx > 56)
                         jdx -= 50;
                     else
                         jdx = (short)((jdx - 1) % 7);
-                    auh = (short)(jdx + 1);
+                    curKaran = (short)(jdx + 1);
                     jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
                     jdx = (short)((jdx + 1) % 60);
                     if (jdx == 0)
@@ -220,12 +220,12 @@ namespace DallaRa
                         jdx -= 50;
                     else
                         jdx = (short)((jdx - 1) % 7);
-                    aui = (short)(jdx + 1);
+                    secondKaran = (short)(jdx + 1);
                     jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
                     DegDiff = Astronomy.abb(MonDeg - SunDeg, 360);
                     if (DegDiff > 180)
                         DegDiff -= 360;
-                    StartDeg = atw;
+                    StartDeg = searchDay;
                     for (Int32 x = 1; x <= 10; x++)
                     {
                         StartDeg = StartDeg - DegDiff * 29.5 / 360.0;
@@ -239,7 +239,7 @@ namespace DallaRa
                         if (Math.Abs(DegDiff) < 0.0001) break;
                     }
                     DegDiff = Math.Floor(SunDeg / 30);
-                    auz = 0;
+                    adhikFlag = 0;
                     Dept = SunDeg - (DegDiff * 30);
                     if (Dept > 27)
                     {
@@ -258,168 +258,168 @@ namespace DallaRa
                         }
                         deg = Math.Floor(SunDeg / 30);
                         if (DegDiff == deg)
-                            auz = 1;
+                            adhikFlag = 1;
                     }
-                    ava = (short)Math.Floor(tithiNo / 15.0);
-                    avb = (short)((DegDiff + 1) % 12);
-                    CallForSamvat(piday, out auu);
-                    avb++;
-                    ava++;
-                    auv = auu - 135;
+                    curPaksh = (short)Math.Floor(tithiNo / 15.0);
+                    chaitradiMah = (short)((DegDiff + 1) % 12);
+                    CallForSamvat(piday, out chaitradiSamvat);
+                    chaitradiMah++;
+                    curPaksh++;
+                    chaitradiSaka = chaitradiSamvat - 135;
 
-                    avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
-                    pTithi.Add(anRetVal, aue);
+                    pTithi.Add(anRetVal, curTithi);
                     pDayArr.Add(anRetVal, piday.Day);
                     pSunRise.Add(anRetVal, sr);
                     pSunSet.Add(anRetVal, ss);
-                    pDay.Add(anRetVal, avc);
+                    pDay.Add(anRetVal, weekdayIndex);
 
                     pDayDuration.Add(anRetVal, dayd);
-                    auo = atw;
-                    aul = atw;
-                    auk = atw;
-                    aum = atw;
-                    auj = atw - 0.00001;
+                    tithiEndTime = searchDay;
+                    nakshatraEndTime = searchDay;
+                    yogaEndTime = searchDay;
+                    karanEndTime = searchDay;
+                    moonRasiEndTime = searchDay - 0.00001;
 
                     DegDiff = Astronomy.abb(tithiNo + 1, 30);
-                    deg = CalculateTransit(auo, DegDiff * 12, 3, 1);
-                    auo = ToLocalHours(ref deg);
-                    pPaksh.Add(anRetVal, ava - 1);
+                    deg = CalculateTransit(tithiEndTime, DegDiff * 12, 3, 1);
+                    tithiEndTime = ToLocalHours(ref deg);
+                    pPaksh.Add(anRetVal, curPaksh - 1);
 
                     Int32 OldP = anRetVal;
-                    if (!(deg < atx))
+                    if (!(deg < nextSunRiseDay))
                         pTithiEnding.Add(anRetVal, 0);
-                    while (deg < atx)
+                    while (deg < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auo);
-                        pTithiEnding.Add(anRetVal, auo);
-                        atw = deg;
+                        AdjustAfterMidnight(ref tithiEndTime);
+                        pTithiEnding.Add(anRetVal, tithiEndTime);
+                        searchDay = deg;
                         Double o1 = DegDiff;
                         DegDiff = Astronomy.abb(DegDiff + 1, 30);
-                        deg = CalculateTransit(atw, DegDiff * 12, 3, 1);
-                        auo = ToLocalHours(ref deg);
-                        if (deg < atx)
+                        deg = CalculateTransit(searchDay, DegDiff * 12, 3, 1);
+                        tithiEndTime = ToLocalHours(ref deg);
+                        if (deg < nextSunRiseDay)
                         {
                             Index1 = anRetVal + 1;
                             anRetVal += 1;
                             if (pDayArr.Contains(anRetVal) == false)
                             {
                                 pDayArr.Add(anRetVal, piday.Day);
-                                pDay.Add(anRetVal, avc);
+                                pDay.Add(anRetVal, weekdayIndex);
                             }
 
                             Double o2 = (short)(o1 % 15 + 1);
-                            ava = (short)Math.Floor(o1 / 15);
-                            ava++;
+                            curPaksh = (short)Math.Floor(o1 / 15);
+                            curPaksh++;
 
                             pTithi.Add(anRetVal, o2);
-                            pPaksh.Add(anRetVal, (ava - 1));
+                            pPaksh.Add(anRetVal, (curPaksh - 1));
                         }
                     }
                     anRetVal = OldP;
 
 
-                    pNakshatra.Add(anRetVal, (auf - 1));
+                    pNakshatra.Add(anRetVal, (curNakshatra - 1));
                     DegDiff = Astronomy.abb(moonSign + 1, 27);
-                    deg = CalculateTransit(aul, (DegDiff) * 40 / 3, 2, 1);
-                    aul = ToLocalHours(ref deg);
+                    deg = CalculateTransit(nakshatraEndTime, (DegDiff) * 40 / 3, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref deg);
                     OldP = anRetVal;
-                    if (!(deg < atx))
+                    if (!(deg < nextSunRiseDay))
                         pNEnding.Add(anRetVal, 0);
-                    while (deg < atx)
+                    while (deg < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aul);
-                        pNEnding.Add(anRetVal, aul);
-                        atw = deg;
+                        AdjustAfterMidnight(ref nakshatraEndTime);
+                        pNEnding.Add(anRetVal, nakshatraEndTime);
+                        searchDay = deg;
                         DegDiff = Astronomy.abb(DegDiff + 1, 27);
-                        auf = (short)DegDiff;
-                        if (auf == 0) auf = 27;
-                        deg = CalculateTransit(atw, (DegDiff) * 40 / 3, 2, 1);
-                        aul = ToLocalHours(ref deg);
-                        if (deg < atx)
+                        curNakshatra = (short)DegDiff;
+                        if (curNakshatra == 0) curNakshatra = 27;
+                        deg = CalculateTransit(searchDay, (DegDiff) * 40 / 3, 2, 1);
+                        nakshatraEndTime = ToLocalHours(ref deg);
+                        if (deg < nextSunRiseDay)
                         {
                             Index1 = anRetVal + 1;
                             anRetVal += 1;
                             if (pDayArr.Contains(anRetVal) == false)
                             {
                                 pDayArr.Add(anRetVal, piday.Day);
-                                pDay.Add(anRetVal, avc);
+                                pDay.Add(anRetVal, weekdayIndex);
                             }
 
-                            pNakshatra.Add(anRetVal, (auf - 1));
+                            pNakshatra.Add(anRetVal, (curNakshatra - 1));
                         }
                     }
                     anRetVal = OldP;
 
                     DegDiff = Astronomy.abb(sunSign + 1, 27);
 
-                    deg = CalculateTransit(auk, DegDiff * 40 / 3, 4, 1);
-                    auk = ToLocalHours(ref deg);
+                    deg = CalculateTransit(yogaEndTime, DegDiff * 40 / 3, 4, 1);
+                    yogaEndTime = ToLocalHours(ref deg);
 
-                    aug = (short)DegDiff;
-                    if (aug == 0) aug = 27;
-                    pYoga.Add(anRetVal, (aug - 1));
+                    curYoga = (short)DegDiff;
+                    if (curYoga == 0) curYoga = 27;
+                    pYoga.Add(anRetVal, (curYoga - 1));
                     OldP = anRetVal;
-                    if (!(deg < atx))
+                    if (!(deg < nextSunRiseDay))
                         pYEnding.Add(anRetVal, 0);
-                    while (deg < atx)
+                    while (deg < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auk);
-                        pYEnding.Add(anRetVal, auk);
-                        atw = deg;
+                        AdjustAfterMidnight(ref yogaEndTime);
+                        pYEnding.Add(anRetVal, yogaEndTime);
+                        searchDay = deg;
                         DegDiff = Astronomy.abb(DegDiff + 1, 27);
-                        deg = CalculateTransit(atw, DegDiff * 40 / 3, 4, 1);
-                        auk = ToLocalHours(ref deg);
-                        if (deg < atx)
+                        deg = CalculateTransit(searchDay, DegDiff * 40 / 3, 4, 1);
+                        yogaEndTime = ToLocalHours(ref deg);
+                        if (deg < nextSunRiseDay)
                         {
                             Index1 = anRetVal + 1;
                             anRetVal += 1;
                             if (pDayArr.Contains(anRetVal) == false)
                             {
                                 pDayArr.Add(anRetVal, piday.Day);
-                                pDay.Add(anRetVal, avc);
+                                pDay.Add(anRetVal, weekdayIndex);
                             }
                             
-                            aug = (short)DegDiff;
-                            if (aug == 0) aug = 27;
-                            pYoga.Add(anRetVal, (aug - 1));
+                            curYoga = (short)DegDiff;
+                            if (curYoga == 0) curYoga = 27;
+                            pYoga.Add(anRetVal, (curYoga - 1));
                         }
                     }
                     anRetVal = OldP;
 
                     DegDiff = Astronomy.abb(jdx + 1, 60);
-                    deg = CalculateTransit(aum, DegDiff * 6, 3, 1);
-                    aum = ToLocalHours(ref deg);
+                    deg = CalculateTransit(karanEndTime, DegDiff * 6, 3, 1);
+                    karanEndTime = ToLocalHours(ref deg);
 
-                    pKaran.Add(anRetVal, (auh - 1));
+                    pKaran.Add(anRetVal, (curKaran - 1));
 
-                    if (deg < atx)
+                    if (deg < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aum);
+                        AdjustAfterMidnight(ref karanEndTime);
                         if (pKEnding.Contains(anRetVal) == false)
-                            pKEnding.Add(anRetVal, aum);
+                            pKEnding.Add(anRetVal, karanEndTime);
                         else
-                            pKEnding[anRetVal] = aum;
+                            pKEnding[anRetVal] = karanEndTime;
                     }
                     else
                     {
                         pKEnding.Add(anRetVal, 0);
                     }
 
-                    DegDiff = Astronomy.abb(auw, 12);
-                    deg = CalculateTransit(auj, DegDiff * 30, 2, 1);
-                    auj = ToLocalHours(ref deg);
+                    DegDiff = Astronomy.abb(moonRasiNo, 12);
+                    deg = CalculateTransit(moonRasiEndTime, DegDiff * 30, 2, 1);
+                    moonRasiEndTime = ToLocalHours(ref deg);
                     int RashiNo = 0;
-                    if (deg < atx)
-                        RashiNo = auw % 12;
+                    if (deg < nextSunRiseDay)
+                        RashiNo = moonRasiNo % 12;
                     else
-                        RashiNo = auw - 1;
+                        RashiNo = moonRasiNo - 1;
                     pRashi.Add(anRetVal, RashiNo);
-                    if (deg < atx)
+                    if (deg < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auj);
-                        pREnding.Add(anRetVal, auj);
+                        AdjustAfterMidnight(ref moonRasiEndTime);
+                        pREnding.Add(anRetVal, moonRasiEndTime);
                     }                       
                     else
                         pREnding.Add(anRetVal, 0);
@@ -499,22 +499,22 @@ namespace DallaRa
                     SunSetVal = GetAstronomy.SunSet(Days);
                     DurationVal = GetAstronomy.TimeNum(SunSetVal) - GetAstronomy.TimeNum(SunRiseVal);
 
-                    avc = (short)(Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                    weekdayIndex = (short)(Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
 
                    
-                    RahuKalVal = ((DurationVal / 8) * SubstTable[avc]) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
+                    RahuKalVal = ((DurationVal / 8) * SubstTable[weekdayIndex]) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
                     rk = (Double)RahuKalVal + (DurationVal / 8);
 
-                    GulikKalVal = ((DurationVal / 8) * (7 - avc)) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
+                    GulikKalVal = ((DurationVal / 8) * (7 - weekdayIndex)) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
                     gk = (Double)GulikKalVal + (DurationVal / 8);
 
-                    YamKalVal = ((DurationVal / 8) * ((12 - avc) % 7)) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
+                    YamKalVal = ((DurationVal / 8) * ((12 - weekdayIndex) % 7)) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
                     ynk = (Double)YamKalVal + (DurationVal / 8);
 
 
 
                     pDayArr.Add(Index, piday.Day); 
-                    pDay.Add(Index, avc-1);
+                    pDay.Add(Index, weekdayIndex-1);
                     pSunRise.Add(Index, SunRiseVal);
                     pSunSet.Add(Index, SunSetVal);
                     pDayDuration.Add(Index, DurationVal);
@@ -576,10 +576,10 @@ namespace DallaRa
             {
                 Days = GetAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-                avc = (short)Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                 pDayArr.Add(Index, piday.DateToStr());
-                pDay.Add(Index, avc);
+                pDay.Add(Index, weekdayIndex);
 
                 Rash = null;
                 Rash = new Double[12];

@@ -134,7 +134,7 @@ namespace DallaRa
                 double JD = Oast.Days(piday, bakTOB);
                 sunRise = Oast.SunRise(JD);
                 tmpsuMo = sunRise;
-                atx = Oast.SunRise(sunRise + 1.5d);
+                nextSunRiseDay = Oast.SunRise(sunRise + 1.5d);
 
                 this.SunDeg = Oast.CalcDegreePanchang(1, sunRise);
                 this.MonDeg = Oast.CalcDegreePanchang(2, sunRise);
@@ -152,9 +152,9 @@ namespace DallaRa
                 double newnewnewJD = CalculateTransit(transSec, tt1 * 12.0d, 3, 1);
                 MyJD = ToLocalHours(ref newnewnewJD);
                 
-                if (newnewnewJD < atx)
+                if (newnewnewJD < nextSunRiseDay)
                 {
-                    while ((newnewnewJD < atx))
+                    while ((newnewnewJD < nextSunRiseDay))
                     {
                         AdjustAfterMidnight(ref MyJD);
 
@@ -168,7 +168,7 @@ namespace DallaRa
                         newnewnewJD = CalculateTransit(sunRise, tt1 * 12.0d, 3, 1);
                         MyJD = ToLocalHours(ref newnewnewJD);
 
-                        if (newnewnewJD < atx)
+                        if (newnewnewJD < nextSunRiseDay)
                         {
                             if ((AgnShare == 3) && (IndeY == 0))
                             {
@@ -196,15 +196,15 @@ namespace DallaRa
                         j -= 1;
                     }
                     double TMDiff = ToLocalHours(ref tmpsuMo);
-                    MyJD = ((atx - tmpsuMo) * 24.0d)  + TMDiff; 
+                    MyJD = ((nextSunRiseDay - tmpsuMo) * 24.0d)  + TMDiff; 
                     pTithiEnding.Add(j, MyJD);
                     pAgnivaas.Add(j, AgnShare);
                 }
 
                 SunDeg = GlobalFunction.ActiveSet.PlanetDegree[1];
                 MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
-                this.aty = SunDeg;
-                this.atz = MonDeg;
+                this.birthSunDeg = SunDeg;
+                this.birthMonDeg = MonDeg;
 
                 result = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0d);
                 AgnivaasAtBirth = (short)Astronomy.abb(result + loc_tdow + 3, 4.0d);
@@ -237,18 +237,18 @@ namespace DallaRa
                 GlobalFunction.Lmt1 = 10964d;
 
 
-                atw = Oast.Days(piday, xtob);
-                avc = (short)Astronomy.abb(atw + (GlobalFunction.ActiveSet.dZone / 360.0d) - 1.0d, 7);
+                searchDay = Oast.Days(piday, xtob);
+                weekdayIndex = (short)Astronomy.abb(searchDay + (GlobalFunction.ActiveSet.dZone / 360.0d) - 1.0d, 7);
      
 
-                atw = Oast.SunRise(atw);
+                searchDay = Oast.SunRise(searchDay);
 
                 int lpCount = 0;
                 while (lpCount < 10)
                 {
-                    atx = Oast.SunRise(atw + 1.5d);
+                    nextSunRiseDay = Oast.SunRise(searchDay + 1.5d);
 
-                    MonDeg = Oast.CalcDegreePanchang(2, atw);
+                    MonDeg = Oast.CalcDegreePanchang(2, searchDay);
                     k = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0d) * 3.0d / 40.0d);
                     j = k;
                     if (j > 20)
@@ -260,15 +260,15 @@ namespace DallaRa
                         j = 21;
 
                     pDayArr[lpCount][0] = (short)(piday.Day);
-                    pDayArr[lpCount][1] = avc;
-                    k = (short)Astronomy.abb(j - (avc * 4), 28);
+                    pDayArr[lpCount][1] = weekdayIndex;
+                    k = (short)Astronomy.abb(j - (weekdayIndex * 4), 28);
                     pDayArr[lpCount][2] = k; //Janma Nadi
                     pDayArr[lpCount][3] = (short)(k + 1); //Madhya Nadi
 
                     piday = Oast.AddDaystoDate(piday, 1);
                     TrDaysToAdd++;
-                    avc = (short)((avc + 1) % 7);
-                    atw = atx;
+                    weekdayIndex = (short)((weekdayIndex + 1) % 7);
+                    searchDay = nextSunRiseDay;
 
                     lpCount++;
                 }
@@ -466,8 +466,8 @@ namespace DallaRa
             strFestivalVaar = new Hashtable();
 
 
-            awy = new DataTable();
-            DataColumnCollection columns = awy.Columns;
+            festivalTable = new DataTable();
+            DataColumnCollection columns = festivalTable.Columns;
 
             columns.AddRange(new DataColumn[8] {
                 new DataColumn("GroupID", typeof(int)), 

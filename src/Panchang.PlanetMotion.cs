@@ -6,7 +6,7 @@
  * just step in one direction until the end day. All four fill Hashtables keyed 0, 1, 2… in time
  * order and return the row count. The two yoga reports scan day by day from sunrise to next
  * sunrise, narrowing first to a qualifying Moon part and then to a qualifying tithi, and they
- * rewrite shared GlobalFunction settings and the fields atw, atx, avc, MonDeg and SunDeg as they
+ * rewrite shared GlobalFunction settings and the fields searchDay, nextSunRiseDay, weekdayIndex, MonDeg and SunDeg as they
  * go.
  */
 using System;
@@ -711,7 +711,7 @@ namespace DallaRa
 			return result;
 		}
 		/// <summary>
-		/// Scans each day of the period whose avc index is 0, 2 or 6 for a window between sunrise
+		/// Scans each day of the period whose weekdayIndex index is 0, 2 or 6 for a window between sunrise
 		/// and next sunrise, and writes start and end as hours. Starts and ends are separate rows
 		/// under their own keys, so pYStart and pYEnding never share a key while pDayArr holds
 		/// both. Keys start at 2, so the return value is two more than the number of rows.
@@ -748,19 +748,19 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					// The noon day number of piday is passed to SunRise; the result is kept in the
-					// field atw, and a local copy in degree.
+					// field searchDay, and a local copy in degree.
 					dayNumber = astronomy.Days(piday, time);
-					atw = astronomy.SunRise(dayNumber);
-					double degree = atw;
-					// avc is the integer part of abb applied to the sunrise shifted by dZone/360
+					searchDay = astronomy.SunRise(dayNumber);
+					double degree = searchDay;
+					// weekdayIndex is the integer part of abb applied to the sunrise shifted by dZone/360
 					// less one day, against 7.
-					this.avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					if ((int)this.avc == 0 || (int)this.avc == 2 || (int)this.avc == 6)
+					this.weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					if ((int)this.weekdayIndex == 0 || (int)this.weekdayIndex == 2 || (int)this.weekdayIndex == 6)
 					{
-						// SunRise called a day and a half after this sunrise gives atx, the end of
+						// SunRise called a day and a half after this sunrise gives nextSunRiseDay, the end of
 						// the day's window.
-						this.atx = astronomy.SunRise(atw + 1.5);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, atw);
+						this.nextSunRiseDay = astronomy.SunRise(searchDay + 1.5);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 						// Moon longitude times 3/40 splits the circle into 27 parts of 13⅓°: 100°
 						// gives floor(7.5) = 7.
 						short nakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
@@ -770,15 +770,15 @@ namespace DallaRa
 						{
 						// If the Moon is already in a qualifying part at sunrise, the window opens
 						// at sunrise. It closes at whichever comes first: the Moon leaving that
-						// part, at (index+1)·13⅓°, or atx.
+						// part, at (index+1)·13⅓°, or nextSunRiseDay.
 						case 4:
 						case 13:
 						case 22:
 							yogaStart = degree;
 							transit = this.CalculateTransit(degree, (nakshatra + 1) * 40f / 3f, 2, 1);
-							if (transit > this.atx)
+							if (transit > this.nextSunRiseDay)
 							{
-								yogaEnd = this.atx;
+								yogaEnd = this.nextSunRiseDay;
 							}
 							else
 							{
@@ -787,13 +787,13 @@ namespace DallaRa
 							break;
 						default:
 						{
-							// Otherwise the part at atx decides: if the Moon enters a qualifying
-							// part during the day, the window opens at that entry and runs to atx.
-							this.MonDeg = astronomy.CalcDegreePanchang(2, this.atx);
+							// Otherwise the part at nextSunRiseDay decides: if the Moon enters a qualifying
+							// part during the day, the window opens at that entry and runs to nextSunRiseDay.
+							this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDay);
 							short nextNakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
 							if (nextNakshatra == 4 || nextNakshatra == 13 || nextNakshatra == 22)
 							{
-								yogaEnd = this.atx;
+								yogaEnd = this.nextSunRiseDay;
 								transit = this.CalculateTransit(degree, nextNakshatra * 40f / 3f, 2, 1);
 								yogaStart = transit;
 							}
@@ -801,7 +801,7 @@ namespace DallaRa
 							{
 								// A part passed through entirely shows up as one two parts on and
 								// equal to a qualifying index plus one. For example, 3 at sunrise
-								// and 5 at atx means part 4 was entered at 53.33° and left at
+								// and 5 at nextSunRiseDay means part 4 was entered at 53.33° and left at
 								// 66.67°, and those times become the start and end.
 								if ((nextNakshatra - nakshatra + 27) % 27 == 2 && (nextNakshatra == 5 || nextNakshatra == 14 || nextNakshatra == 23))
 								{
@@ -905,7 +905,7 @@ namespace DallaRa
 							// start 0.25 days after it with correction 0.5 gives 6.5.
 							yogaStart = (yogaStart - degree) * 24.0 + correction;
 							pYStart.Add(count, yogaStart);
-							pYStartDay.Add(count, this.avc);
+							pYStartDay.Add(count, this.weekdayIndex);
 							count++;
 						}
 						if (yogaEnd > 0.0)
@@ -913,14 +913,14 @@ namespace DallaRa
 							pDayArr.Add(count, piday);
 							yogaEnd = (yogaEnd - degree) * 24.0 + correction;
 							pYEnding.Add(count, yogaEnd);
-							pYEndingDay.Add(count, this.avc);
+							pYEndingDay.Add(count, this.weekdayIndex);
 							count++;
 						}
 					}
 					// abi moves piday on by one day for the next pass.
 					piday = astronomy.AddDaystoDate(piday, 1);
-					atw = this.atx;
-					this.avc = (short)((this.avc + 1) % 7);
+					searchDay = this.nextSunRiseDay;
+					this.weekdayIndex = (short)((this.weekdayIndex + 1) % 7);
 				}
 			}
 			catch (Exception)
@@ -966,20 +966,20 @@ namespace DallaRa
 				for (int i = 0; i < dayCount; i++)
 				{
 					dayNumber = astronomy.Days(piday, time);
-					atw = astronomy.SunRise(dayNumber);
-					double degree = this.atw;
-					this.avc = (short)Astronomy.abb(this.atw + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
-					if ((int)this.avc == 0 || (int)this.avc == 2 || (int)this.avc == 6)
+					searchDay = astronomy.SunRise(dayNumber);
+					double degree = this.searchDay;
+					this.weekdayIndex = (short)Astronomy.abb(this.searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					if ((int)this.weekdayIndex == 0 || (int)this.weekdayIndex == 2 || (int)this.weekdayIndex == 6)
 					{
-						this.atx = astronomy.SunRise(this.atw + 1.5);
-						this.MonDeg = astronomy.CalcDegreePanchang(2, this.atw);
+						this.nextSunRiseDay = astronomy.SunRise(this.searchDay + 1.5);
+						this.MonDeg = astronomy.CalcDegreePanchang(2, this.searchDay);
 						short nakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
 						yogaEnd = 0.0;
 						yogaStart = 0.0;
 						switch ((int)nakshatra)
 						{
 						// If the Moon is in one of the six parts at sunrise, the window runs from
-						// sunrise to the earlier of the Moon leaving that part or atx.
+						// sunrise to the earlier of the Moon leaving that part or nextSunRiseDay.
 						case 2:
 						case 6:
 						case 11:
@@ -988,9 +988,9 @@ namespace DallaRa
 						case 24:
 							yogaStart = degree;
 							transit = this.CalculateTransit(degree, (nakshatra + 1) * 40f / 3f, 2, 1);
-							if (transit > this.atx)
+							if (transit > this.nextSunRiseDay)
 							{
-								yogaEnd = this.atx;
+								yogaEnd = this.nextSunRiseDay;
 							}
 							else
 							{
@@ -999,11 +999,11 @@ namespace DallaRa
 							break;
 						default:
 						{
-							this.MonDeg = astronomy.CalcDegreePanchang(2, this.atx);
+							this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDay);
 							short nextNakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
 							if (nextNakshatra == 2 || nextNakshatra == 6 || nextNakshatra == 11 || nextNakshatra == 15 || nextNakshatra == 20 || nextNakshatra == 24)
 							{
-								yogaEnd = this.atx;
+								yogaEnd = this.nextSunRiseDay;
 								transit = this.CalculateTransit(degree, nextNakshatra * 40f / 3f, 2, 1);
 								yogaStart = transit;
 							}
@@ -1101,7 +1101,7 @@ namespace DallaRa
 							pDayArr.Add(count, piday);
 							yogaStart = (yogaStart - degree) * 24.0 + correction;
 							pYStart.Add(count, yogaStart);
-							pYStartDay.Add(count, this.avc);
+							pYStartDay.Add(count, this.weekdayIndex);
 							count++;
 						}
 						if (yogaEnd > 0.0)
@@ -1109,13 +1109,13 @@ namespace DallaRa
 							pDayArr.Add(count, piday);
 							yogaEnd = (yogaEnd - degree) * 24.0 + correction;
 							pYEnding.Add(count, yogaEnd);
-							pYEndingDay.Add(count, this.avc);
+							pYEndingDay.Add(count, this.weekdayIndex);
 							count++;
 						}
 					}
 					piday = astronomy.AddDaystoDate(piday, 1);
-					atw = atx;
-					this.avc = (short)((this.avc + 1) % 7);
+					searchDay = nextSunRiseDay;
+					this.weekdayIndex = (short)((this.weekdayIndex + 1) % 7);
 				}
 			}
 			catch (Exception)

@@ -40,34 +40,34 @@ namespace DallaRa
                 for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(pidayFrom, noon);
-                    atw = astro.SunRise(julianDay);
-                    sunriseTime = atw;
-                    avc = (short)Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    searchDay = astro.SunRise(julianDay);
+                    sunriseTime = searchDay;
+                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
 
-                    atx = astro.SunRise(atw + 1.5d);
-                    MonDeg = astro.CalcDegreePanchang(2, atw);
+                    nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
+                    MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                     yogaEnd = 0;
                     yogaStart = 0;
-                    if ((avc == 0 && nakshatra == 12) || (avc == 1 && nakshatra == 4) || (avc == 2 && nakshatra == 0) || (avc == 3 && nakshatra == 16) || (avc == 4 && nakshatra == 7) || (avc == 5 && nakshatra == 26) || (avc == 6 && nakshatra == 3))
+                    if ((weekdayIndex == 0 && nakshatra == 12) || (weekdayIndex == 1 && nakshatra == 4) || (weekdayIndex == 2 && nakshatra == 0) || (weekdayIndex == 3 && nakshatra == 16) || (weekdayIndex == 4 && nakshatra == 7) || (weekdayIndex == 5 && nakshatra == 26) || (weekdayIndex == 6 && nakshatra == 3))
                     {
                         yogaStart = sunriseTime;
                         transit = CalculateTransit(sunriseTime, (nakshatra + 1) * 40f / 3f, 2, 1);
-                        if (transit > atx) yogaEnd = atx;
+                        if (transit > nextSunRiseDay) yogaEnd = nextSunRiseDay;
                         else yogaEnd = transit;
                     }
                     else
                     {
-                        MonDeg = astro.CalcDegreePanchang(2, atx);
+                        MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
                         nextNakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
-                        if ((avc == 0 && nextNakshatra == 12) || (avc == 1 && nextNakshatra == 4) || (avc == 2 && nextNakshatra == 0) || (avc == 3 && nextNakshatra == 16) || (avc == 4 && nextNakshatra == 7) || (avc == 5 && nextNakshatra == 26) || (avc == 6 && nextNakshatra == 3))
+                        if ((weekdayIndex == 0 && nextNakshatra == 12) || (weekdayIndex == 1 && nextNakshatra == 4) || (weekdayIndex == 2 && nextNakshatra == 0) || (weekdayIndex == 3 && nextNakshatra == 16) || (weekdayIndex == 4 && nextNakshatra == 7) || (weekdayIndex == 5 && nextNakshatra == 26) || (weekdayIndex == 6 && nextNakshatra == 3))
                         {
-                            yogaEnd = atx;
+                            yogaEnd = nextSunRiseDay;
                             transit = CalculateTransit(sunriseTime, nextNakshatra * 40f / 3f, 2, 1);
                             yogaStart = transit;
                         }
-                        else if (((nextNakshatra - nakshatra + 27) % 27) == 2 && (((avc == 0 && nextNakshatra == 13) || (avc == 1 && nextNakshatra == 5) || (avc == 2 && nextNakshatra == 1) || (avc == 3 && nextNakshatra == 17) || (avc == 4 && nextNakshatra == 8) || (avc == 5 && nextNakshatra == 0) || (avc == 6 && nextNakshatra == 4))))
+                        else if (((nextNakshatra - nakshatra + 27) % 27) == 2 && (((weekdayIndex == 0 && nextNakshatra == 13) || (weekdayIndex == 1 && nextNakshatra == 5) || (weekdayIndex == 2 && nextNakshatra == 1) || (weekdayIndex == 3 && nextNakshatra == 17) || (weekdayIndex == 4 && nextNakshatra == 8) || (weekdayIndex == 5 && nextNakshatra == 0) || (weekdayIndex == 6 && nextNakshatra == 4))))
                         {
                             transit = CalculateTransit(sunriseTime, (nakshatra + 1) * 40f / 3f, 2, 1);
                             yogaStart = transit;
@@ -88,7 +88,7 @@ namespace DallaRa
                         pDayArr.Add(count, pidayFrom);
                         yogaStart = ((yogaStart - sunriseTime) * 24) + sunriseHour;
                         pYStart.Add(count, yogaStart);
-                        pYStartDay.Add(count, avc);
+                        pYStartDay.Add(count, weekdayIndex);
                         count++;
                     }
                     if (yogaEnd > 0)
@@ -96,13 +96,13 @@ namespace DallaRa
                         pDayArr.Add(count, pidayFrom);
                         yogaEnd = ((yogaEnd - sunriseTime) * 24) + sunriseHour;
                         pYEnding.Add(count, yogaEnd);
-                        pYEndingDay.Add(count, avc);
+                        pYEndingDay.Add(count, weekdayIndex);
                         count++;
                     }
 
                     pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
-                    atw = atx;
-                    avc = (short)((avc + 1) % 7);
+                    searchDay = nextSunRiseDay;
+                    weekdayIndex = (short)((weekdayIndex + 1) % 7);
                 }
             }
             catch (Exception)
@@ -139,14 +139,14 @@ namespace DallaRa
                 for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(pidayFrom, noon);
-                    atw = astro.SunRise(julianDay);
-                    sunriseTime = atw;
-                    avc = (short)Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
-                    if (avc == 0 || avc == 2 || avc == 6)
+                    searchDay = astro.SunRise(julianDay);
+                    sunriseTime = searchDay;
+                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    if (weekdayIndex == 0 || weekdayIndex == 2 || weekdayIndex == 6)
                     {
 
-                        atx = astro.SunRise(atw + 1.5d);
-                        MonDeg = astro.CalcDegreePanchang(2, atw);
+                        nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
+                        MonDeg = astro.CalcDegreePanchang(2, searchDay);
                         nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                         yogaEnd = 0;
                         yogaStart = 0;
@@ -157,17 +157,17 @@ namespace DallaRa
                             case 22:
                                 yogaStart = sunriseTime;
                                 transit = CalculateTransit(sunriseTime, (nakshatra + 1) * 40f / 3f, 2, 1);
-                                if (transit > atx) yogaEnd = atx; else yogaEnd = transit;
+                                if (transit > nextSunRiseDay) yogaEnd = nextSunRiseDay; else yogaEnd = transit;
                                 break;
                             default:
-                                MonDeg = astro.CalcDegreePanchang(2, atx);
+                                MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
                                 nextIndex = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                                 switch (nextIndex)
                                 {
                                     case 4:
                                     case 13:
                                     case 22:
-                                        yogaEnd = atx;
+                                        yogaEnd = nextSunRiseDay;
                                         transit = CalculateTransit(sunriseTime, nextIndex * 40f / 3f, 2, 1);
                                         yogaStart = transit;
                                         break;
@@ -263,7 +263,7 @@ namespace DallaRa
                             pDayArr.Add(count, pidayFrom);
                             yogaStart = ((yogaStart - sunriseTime) * 24) + sunriseHour;
                             pYStart.Add(count, yogaStart);
-                            pYStartDay.Add(count, avc);
+                            pYStartDay.Add(count, weekdayIndex);
                             count++;
                         }
                         if (yogaEnd > 0)
@@ -271,13 +271,13 @@ namespace DallaRa
                             pDayArr.Add(count, pidayFrom);
                             yogaEnd = ((yogaEnd - sunriseTime) * 24) + sunriseHour;
                             pYEnding.Add(count, yogaEnd);
-                            pYEndingDay.Add(count, avc);
+                            pYEndingDay.Add(count, weekdayIndex);
                             count++;
                         }
                     }
                     pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
-                    atw = atx;
-                    avc = (short)((avc + 1) % 7);
+                    searchDay = nextSunRiseDay;
+                    weekdayIndex = (short)((weekdayIndex + 1) % 7);
                 }
             }
             catch (Exception)
@@ -315,18 +315,18 @@ namespace DallaRa
                 {
                     done = 0;
                     julianDay = astro.Days(pidayFrom, noon);
-                    atw = astro.SunRise(julianDay);
-                    sunriseTime = atw;
-                    avc = (short)Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    searchDay = astro.SunRise(julianDay);
+                    sunriseTime = searchDay;
+                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                     while (done == 0)
                     {
-                        if (avc == 0 || avc == 2 || avc == 6)
+                        if (weekdayIndex == 0 || weekdayIndex == 2 || weekdayIndex == 6)
                         {
                             yogaEnd = 0;
                             yogaStart = 0;
 
-                            atx = astro.SunRise(atw + 1.5d);
-                            MonDeg = astro.CalcDegreePanchang(2, atw);
+                            nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
+                            MonDeg = astro.CalcDegreePanchang(2, searchDay);
                             nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
 
                             switch (nakshatra)
@@ -339,10 +339,10 @@ namespace DallaRa
                                 case 24:
                                     yogaStart = sunriseTime;
                                     transit = CalculateTransit(sunriseTime, (nakshatra + 1) * 40f / 3f, 2, 1);
-                                    if (transit > atx) yogaEnd = atx; else yogaEnd = transit;
+                                    if (transit > nextSunRiseDay) yogaEnd = nextSunRiseDay; else yogaEnd = transit;
                                     break;
                                 default:
-                                    MonDeg = astro.CalcDegreePanchang(2, atx);
+                                    MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
                                     nextIndex = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                                     switch (nextIndex)
                                     {
@@ -352,7 +352,7 @@ namespace DallaRa
                                         case 15:
                                         case 20:
                                         case 24:
-                                            yogaEnd = atx;
+                                            yogaEnd = nextSunRiseDay;
                                             transit = CalculateTransit(sunriseTime, nextIndex * 40f / 3f, 2, 1);
                                             yogaStart = transit;
                                             break;
@@ -452,7 +452,7 @@ namespace DallaRa
                                 pDayArr.Add(count, pidayFrom);
                                 yogaStart = ((yogaStart - sunriseTime) * 24) + sunriseHour;
                                 pYStart.Add(count, yogaStart);
-                                pYStartDay.Add(count, avc);
+                                pYStartDay.Add(count, weekdayIndex);
                                 count++;
                             }
                             if (yogaEnd > 0)
@@ -460,13 +460,13 @@ namespace DallaRa
                                 pDayArr.Add(count, pidayFrom);
                                 yogaEnd = ((yogaEnd - sunriseTime) * 24) + sunriseHour;
                                 pYEnding.Add(count, yogaEnd);
-                                pYEndingDay.Add(count, avc);
+                                pYEndingDay.Add(count, weekdayIndex);
                                 count++;
                             }
                         }
                         pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
-                        atw = atx;
-                        avc = (short)((avc + 1) % 7);
+                        searchDay = nextSunRiseDay;
+                        weekdayIndex = (short)((weekdayIndex + 1) % 7);
                         done = 1;
                     }
                 }
@@ -505,16 +505,16 @@ namespace DallaRa
                 for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(pidayFrom, noon);
-                    atw = astro.SunRise(julianDay);
-                    sunriseTime = atw;
-                    avc = (short)Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
-                    if (avc == 0)
+                    searchDay = astro.SunRise(julianDay);
+                    sunriseTime = searchDay;
+                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    if (weekdayIndex == 0)
                     {
                         yogaEnd = 0;
                         yogaStart = 0;
 
-                        atx = astro.SunRise(atw + 1.5d);
-                        MonDeg = astro.CalcDegreePanchang(2, atw);
+                        nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
+                        MonDeg = astro.CalcDegreePanchang(2, searchDay);
                         nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
 
                         switch (nakshatra)
@@ -522,15 +522,15 @@ namespace DallaRa
                             case 7:
                                 yogaStart = sunriseTime;
                                 transit = CalculateTransit(sunriseTime, (nakshatra + 1) * 40f / 3f, 2, 1);
-                                if (transit > atx) yogaEnd = atx; else yogaEnd = transit;
+                                if (transit > nextSunRiseDay) yogaEnd = nextSunRiseDay; else yogaEnd = transit;
                                 break;
                             default:
-                                MonDeg = astro.CalcDegreePanchang(2, atx);
+                                MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
                                 nextNakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                                 switch (nextNakshatra)
                                 {
                                     case 7:
-                                        yogaEnd = atx;
+                                        yogaEnd = nextSunRiseDay;
                                         transit = CalculateTransit(sunriseTime, nextNakshatra * 40f / 3f, 2, 1);
                                         yogaStart = transit;
                                         break;
@@ -568,7 +568,7 @@ namespace DallaRa
                             pDayArr.Add(count, pidayFrom);
                             yogaStart = ((yogaStart - sunriseTime) * 24) + sunriseHour;
                             pYStart.Add(count, yogaStart);
-                            pYStartDay.Add(count, avc);
+                            pYStartDay.Add(count, weekdayIndex);
                             count++;
                         }
                         if (yogaEnd > 0)
@@ -576,13 +576,13 @@ namespace DallaRa
                             pDayArr.Add(count, pidayFrom);
                             yogaEnd = ((yogaEnd - sunriseTime) * 24) + sunriseHour;
                             pYEnding.Add(count, yogaEnd);
-                            pYEndingDay.Add(count, avc);
+                            pYEndingDay.Add(count, weekdayIndex);
                             count++;
                         }
                     }
                     pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
-                    atw = atx;
-                    avc = (short)((avc + 1) % 7);
+                    searchDay = nextSunRiseDay;
+                    weekdayIndex = (short)((weekdayIndex + 1) % 7);
                 }
             }
             catch (Exception)
@@ -619,16 +619,16 @@ namespace DallaRa
                 for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(pidayFrom, noon);
-                    atw = astro.SunRise(julianDay);
-                    sunriseTime = atw;
-                    avc = (short)Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
-                    if (avc == 4)
+                    searchDay = astro.SunRise(julianDay);
+                    sunriseTime = searchDay;
+                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    if (weekdayIndex == 4)
                     {
                         yogaEnd = 0;
                         yogaStart = 0;
 
-                        atx = astro.SunRise(atw + 1.5d);
-                        MonDeg = astro.CalcDegreePanchang(2, atw);
+                        nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
+                        MonDeg = astro.CalcDegreePanchang(2, searchDay);
                         nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
 
                         switch (nakshatra)
@@ -636,15 +636,15 @@ namespace DallaRa
                             case 7:
                                 yogaStart = sunriseTime;
                                 transit = CalculateTransit(sunriseTime, (nakshatra + 1) * 40f / 3f, 2, 1);
-                                if (transit > atx) yogaEnd = atx; else yogaEnd = transit;
+                                if (transit > nextSunRiseDay) yogaEnd = nextSunRiseDay; else yogaEnd = transit;
                                 break;
                             default:
-                                MonDeg = astro.CalcDegreePanchang(2, atx);
+                                MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
                                 nextNakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
                                 switch (nextNakshatra)
                                 {
                                     case 7:
-                                        yogaEnd = atx;
+                                        yogaEnd = nextSunRiseDay;
                                         transit = CalculateTransit(sunriseTime, nextNakshatra * 40f / 3f, 2, 1);
                                         yogaStart = transit;
                                         break;
@@ -682,7 +682,7 @@ namespace DallaRa
                             pDayArr.Add(count, pidayFrom);
                             yogaStart = ((yogaStart - sunriseTime) * 24) + sunriseHour;
                             pYStart.Add(count, yogaStart);
-                            pYStartDay.Add(count, avc);
+                            pYStartDay.Add(count, weekdayIndex);
                             count++;
                         }
                         if (yogaEnd > 0)
@@ -690,13 +690,13 @@ namespace DallaRa
                             pDayArr.Add(count, pidayFrom);
                             yogaEnd = ((yogaEnd - sunriseTime) * 24) + sunriseHour;
                             pYEnding.Add(count, yogaEnd);
-                            pYEndingDay.Add(count, avc);
+                            pYEndingDay.Add(count, weekdayIndex);
                             count++;
                         }
                     }
                     pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
-                    atw = atx;
-                    avc = (short)((avc + 1) % 7);
+                    searchDay = nextSunRiseDay;
+                    weekdayIndex = (short)((weekdayIndex + 1) % 7);
                 }
             }
             catch (Exception)
@@ -733,42 +733,42 @@ namespace DallaRa
                 for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
                 {
                     julianDay = astro.Days(pidayFrom, noon);
-                    atw = astro.SunRise(julianDay);
-                    atx = astro.SunRise(atw + 1.5d);
-                    weekday = (short)Astronomy.abb((atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
-                    SunDeg = astro.CalcDegreePanchang(1, atw);
-                    MonDeg = astro.CalcDegreePanchang(2, atw);
+                    searchDay = astro.SunRise(julianDay);
+                    nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
+                    weekday = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    SunDeg = astro.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
-                    auf = (short)Astronomy.abb(nakshatra + 1, 27);
-                    if (auf == 0) auf = (short)27;
-                    aul = atw;
+                    curNakshatra = (short)Astronomy.abb(nakshatra + 1, 27);
+                    if (curNakshatra == 0) curNakshatra = (short)27;
+                    nakshatraEndTime = searchDay;
                     nextNakshatra = Astronomy.abb(nakshatra + 1, 27);
-                    transit = CalculateTransit(aul, nextNakshatra * 40d / 3d, 2, 1);
-                    aul = ToLocalHours(ref transit);
-                    while (transit < atx)
+                    transit = CalculateTransit(nakshatraEndTime, nextNakshatra * 40d / 3d, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref transit);
+                    while (transit < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aul);
+                        AdjustAfterMidnight(ref nakshatraEndTime);
                         if (nextNakshatra == 26 || nextNakshatra == 8 || nextNakshatra == 17)
                         {
                             pDayArr.Add(count, pidayFrom);
-                            pYStart.Add(count, aul);
+                            pYStart.Add(count, nakshatraEndTime);
                             pYStartDay.Add(count, weekday);
                             count++;
                         }
                         if (nextNakshatra == 1 || nextNakshatra == 10 || nextNakshatra == 19)
                         {
                             pDayArr.Add(count, pidayFrom);
-                            pYEnding.Add(count, aul);
+                            pYEnding.Add(count, nakshatraEndTime);
                             pYEndingDay.Add(count, weekday);
                             count++;
                         }
-                        aul = transit;
+                        nakshatraEndTime = transit;
                         nextNakshatra = Astronomy.abb(nextNakshatra + 1, 27);
-                        auf = (short)nextNakshatra;
-                        if (auf == 0) auf = (short)27;
-                        transit = CalculateTransit(aul, nextNakshatra * 40d / 3d, 2, 1);
-                        aul = ToLocalHours(ref transit);
-                        if (transit >= atx)
+                        curNakshatra = (short)nextNakshatra;
+                        if (curNakshatra == 0) curNakshatra = (short)27;
+                        transit = CalculateTransit(nakshatraEndTime, nextNakshatra * 40d / 3d, 2, 1);
+                        nakshatraEndTime = ToLocalHours(ref transit);
+                        if (transit >= nextSunRiseDay)
                         {
                             advance = 0;
                             break;
@@ -779,7 +779,7 @@ namespace DallaRa
                     if (advance == 0)
                     {
                         pidayFrom = astro.AddDaystoDate(pidayFrom, 1);
-                        atw = atx;
+                        searchDay = nextSunRiseDay;
                         count++;
                     }
                 }

@@ -32,9 +32,9 @@ namespace DallaRa
             for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
             {
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.avc = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 pDayArr.Add(dayIndex, piday.DateToStr());
-                pDay.Add(dayIndex, this.avc);
+                pDay.Add(dayIndex, this.weekdayIndex);
                 rashiValues = null;
                 rashiValues = new double[12];
                 for (int rashi = 0; rashi < 12; rashi++)
@@ -60,7 +60,7 @@ namespace DallaRa
             bool savedCalcMode = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-            this.avc = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+            this.weekdayIndex = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
             for (int rashi = 0; rashi < 12; rashi++)
             {
                 pAscDeg[rashi] = astro.abh(piday, (ushort)(rashi + 1));
@@ -111,42 +111,42 @@ namespace DallaRa
             int nUtil = 0;
             for (dayIndex = 0; dayIndex < maxDays; dayIndex++)
             {
-                if (piday.Year > startYear && this.avc == 6)
+                if (piday.Year > startYear && this.weekdayIndex == 6)
                     break;
                 days = astro.Days(piday, noon);
-                this.atw = astro.SunRise(days);
-                sunrise = this.atw;
-                this.atx = astro.SunRise(this.atw + 1.5);
-                sunset = astro.SunSet(this.atw);
+                this.searchDay = astro.SunRise(days);
+                sunrise = this.searchDay;
+                this.nextSunRiseDay = astro.SunRise(this.searchDay + 1.5);
+                sunset = astro.SunSet(this.searchDay);
                 astro.TimeNum(sunset);
                 astro.TimeNum(sunrise);
                 tithiIndex = (short)(Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360) / 12));
-                this.avc = (short)Astronomy.abb((this.atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
                 this.axy(piday);
 
                 pDayArr.Add(dayIndex, piday);
-                auo = this.atw;
+                tithiEndTime = this.searchDay;
                 tithi = Astronomy.abb(tithiIndex + 1, 30);
-                transit = this.CalculateTransit(auo, tithi * 12, 3, 1);
-                auo = this.ToLocalHours(ref transit);
-                while (transit < this.atx)
+                transit = this.CalculateTransit(tithiEndTime, tithi * 12, 3, 1);
+                tithiEndTime = this.ToLocalHours(ref transit);
+                while (transit < this.nextSunRiseDay)
                 {
-                    this.AdjustAfterMidnight(ref auo);
+                    this.AdjustAfterMidnight(ref tithiEndTime);
 
-                    this.atw = transit;
+                    this.searchDay = transit;
                     previousTithi = tithi;
                     tithi = Astronomy.abb(tithi + 1, 30);
-                    transit = this.CalculateTransit(this.atw, tithi * 12, 3, 1);
-                    auo = this.ToLocalHours(ref transit);
-                    if (!(transit < this.atx))
+                    transit = this.CalculateTransit(this.searchDay, tithi * 12, 3, 1);
+                    tithiEndTime = this.ToLocalHours(ref transit);
+                    if (!(transit < this.nextSunRiseDay))
                         break;
                     else
-                        aue = (short)((previousTithi % 15) + 1);
+                        curTithi = (short)((previousTithi % 15) + 1);
                 }
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.avc = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 double Deg = 0;
                 int SignNumber = 0;
                 Deg = astro.CalcDegreeWithSpeed(2, days, ref moonData);
@@ -159,8 +159,8 @@ namespace DallaRa
                 Deg = Astronomy.abb(Deg, 30);
                 pRashiArr.Add(dayIndex, SignNumber);
                 pPlanetDegArr.Add(dayIndex, Deg);
-                tithiarr.Add(dayIndex, avh);
-                Maharr.Add(dayIndex, (avg - 1));
+                tithiarr.Add(dayIndex, calendarTithi);
+                Maharr.Add(dayIndex, (calendarMah - 1));
                 piday = astro.AddDaystoDate(piday, 1);
 
                 nUtil += 1;
@@ -224,17 +224,17 @@ namespace DallaRa
             int nepaliAdhik = 0;
             for (dayIndex = 0; dayIndex < maxDays; dayIndex++)
             {
-                if (piday.Year > startYear && this.avc == 6)
+                if (piday.Year > startYear && this.weekdayIndex == 6)
                     break;
                 days = astro.Days(piday, noon);
-                this.atw = astro.SunRise(days);
-                sunrise = this.atw;
-                this.atx = astro.SunRise(this.atw + 1.5);
-                sunset = astro.SunSet(this.atw);
+                this.searchDay = astro.SunRise(days);
+                sunrise = this.searchDay;
+                this.nextSunRiseDay = astro.SunRise(this.searchDay + 1.5);
+                sunset = astro.SunSet(this.searchDay);
                 astro.TimeNum(sunset);
                 astro.TimeNum(sunrise);
                 tithiIndex = (short)(Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360) / 12));
-                this.avc = (short)Astronomy.abb((this.atw + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
                 // Calendar mode 5 is Nepali, 0 is Indian
                 GlobalFunction.OptCalanderMode = 5;
@@ -244,27 +244,27 @@ namespace DallaRa
                 this.axy(piday);
 
                 pDayArr.Add(dayIndex, piday);
-                auo = this.atw;
+                tithiEndTime = this.searchDay;
                 tithi = Astronomy.abb(tithiIndex + 1, 30);
-                transit = this.CalculateTransit(auo, tithi * 12, 3, 1);
-                auo = this.ToLocalHours(ref transit);
-                while (transit < this.atx)
+                transit = this.CalculateTransit(tithiEndTime, tithi * 12, 3, 1);
+                tithiEndTime = this.ToLocalHours(ref transit);
+                while (transit < this.nextSunRiseDay)
                 {
-                    this.AdjustAfterMidnight(ref auo);
+                    this.AdjustAfterMidnight(ref tithiEndTime);
 
-                    this.atw = transit;
+                    this.searchDay = transit;
                     previousTithi = tithi;
                     tithi = Astronomy.abb(tithi + 1, 30);
-                    transit = this.CalculateTransit(this.atw, tithi * 12, 3, 1);
-                    auo = this.ToLocalHours(ref transit);
-                    if (!(transit < this.atx))
+                    transit = this.CalculateTransit(this.searchDay, tithi * 12, 3, 1);
+                    tithiEndTime = this.ToLocalHours(ref transit);
+                    if (!(transit < this.nextSunRiseDay))
                         break;
                     else
-                        aue = (short)((previousTithi % 15) + 1);
+                        curTithi = (short)((previousTithi % 15) + 1);
                 }
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.avc = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 double Deg = 0;
                 int SignNumber = 0;
                 Deg = astro.CalcDegreeWithSpeed(2, days, ref moonData);
@@ -277,8 +277,8 @@ namespace DallaRa
                 Deg = Astronomy.abb(Deg, 30);
                 pRashiArr.Add(dayIndex, SignNumber);
                 pPlanetDegArr.Add(dayIndex, Deg);
-                tithiarr.Add(dayIndex, avh);
-                Maharr.Add(dayIndex, (avg - 1));
+                tithiarr.Add(dayIndex, calendarTithi);
+                Maharr.Add(dayIndex, (calendarMah - 1));
                 NepaliTithi.Add(dayIndex, nepaliTithi);
                 NepaliMah.Add(dayIndex, (nepaliMah - 1));
                 piday = astro.AddDaystoDate(piday, 1);
@@ -352,9 +352,9 @@ namespace DallaRa
                 dtarr[dayIndex] = new DateTime(piday.Year, piday.Month, piday.Day);
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.avc = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 pDayArr.Add(dayIndex, piday.Day);
-                pDay.Add(dayIndex, this.avc);
+                pDay.Add(dayIndex, this.weekdayIndex);
 
                 longitudes = null;
                 longitudes = new double[13];
@@ -477,9 +477,9 @@ namespace DallaRa
                 if (GlobalFunction.OptAyanamsaIndex > 0) ayanDeg = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                 else ayanDeg = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
                 pAyanDeg.Add(dayIndex, ayanDeg);
-                this.avc = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                this.weekdayIndex = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 pDayArr.Add(dayIndex, piday.Day);
-                pDay.Add(dayIndex, this.avc);
+                pDay.Add(dayIndex, this.weekdayIndex);
 
                 longitudes = null;
                 longitudes = new double[13];
@@ -711,20 +711,20 @@ namespace DallaRa
             else
             {
                 CalcAmantMonth(piday, noon);
-                if (avg < 8)
+                if (calendarMah < 8)
                 {
-                    avj = avj + 1;
-                    avi = avi + 1;
+                    calendarSamvat = calendarSamvat + 1;
+                    calendarSaka = calendarSaka + 1;
                 }
             }
             GlobalFunction.ActiveSet = null;
             GlobalFunction.ActiveSet = savedSet;
-            pCalendarPaksh = avm;
-            pCalendarTithi = avh;
-            pCalendarSamvat = avj;
-            pCalendarSaka = avi;
-            pCalendarMah = avg;
-            pCalendarAdhik = avl;
+            pCalendarPaksh = calendarPaksh;
+            pCalendarTithi = calendarTithi;
+            pCalendarSamvat = calendarSamvat;
+            pCalendarSaka = calendarSaka;
+            pCalendarMah = calendarMah;
+            pCalendarAdhik = calendarAdhik;
         }
 
 
@@ -754,13 +754,13 @@ namespace DallaRa
             else
             {
                 CalcAmantMonth(piday, noon);
-                if (avg < 8)
+                if (calendarMah < 8)
                 {
-                    avj = avj + 1;
-                    avi = avi + 1;
+                    calendarSamvat = calendarSamvat + 1;
+                    calendarSaka = calendarSaka + 1;
                 }
             }
-            pCalendarSamvat = avj;
+            pCalendarSamvat = calendarSamvat;
         }
 
         private void axy(DtType date)
@@ -773,33 +773,33 @@ namespace DallaRa
                     monthStartDays[0] -= 1;
                 }
 
-                this.avg = (date.Month + 9) % 12;
-                if (date.Day < monthStartDays[this.avg])
+                this.calendarMah = (date.Month + 9) % 12;
+                if (date.Day < monthStartDays[this.calendarMah])
                 {
                     GlobalFunction.CalcMonthDays(Math.Abs(date.Year));
-                    this.avh = date.Day + GlobalFunction.MonthDays[((date.Month + 10) % 12) + 1] - monthStartDays[(date.Month + 8) % 12] + 1;
-                    this.avg = ((this.avg + 11) % 12) + 1;
+                    this.calendarTithi = date.Day + GlobalFunction.MonthDays[((date.Month + 10) % 12) + 1] - monthStartDays[(date.Month + 8) % 12] + 1;
+                    this.calendarMah = ((this.calendarMah + 11) % 12) + 1;
                 }
                 else
                 {
-                    this.avh = date.Day - monthStartDays[this.avg] + 1;
-                    this.avg = this.avg + 1;
+                    this.calendarTithi = date.Day - monthStartDays[this.calendarMah] + 1;
+                    this.calendarMah = this.calendarMah + 1;
                 }
-                this.avj = date.Year + 57;
-                if ((this.avg > 6) && date.Month < 6)
+                this.calendarSamvat = date.Year + 57;
+                if ((this.calendarMah > 6) && date.Month < 6)
                 {
-                    this.avj--;
+                    this.calendarSamvat--;
                 }
-                this.avi = this.avj - 135;
-                this.avk = 30;
-                if (this.avg < 7)
+                this.calendarSaka = this.calendarSamvat - 135;
+                this.calendarMonthDays = 30;
+                if (this.calendarMah < 7)
                 {
-                    this.avk = 31;
+                    this.calendarMonthDays = 31;
                 }
 
-                if (!GlobalFunction.LeapYear(Math.Abs(date.Year)) && this.avg == 1)
+                if (!GlobalFunction.LeapYear(Math.Abs(date.Year)) && this.calendarMah == 1)
                 {
-                    this.avk = 30;
+                    this.calendarMonthDays = 30;
                 }
             }
             catch (System.Exception) { }

@@ -5,7 +5,7 @@
  * forward and fills Hashtables keyed by a 0-based row index, so all output tables of one call line
  * up row by row. The sunrise-based reports find each day's sunrise and next sunrise and read Sun
  * and Moon longitudes. They then call CalculateTransit from one boundary to the next until a
- * boundary falls after the next sunrise. Working values such as atw, atx, auo and avc are class
+ * boundary falls after the next sunrise. Working values such as searchDay, nextSunRiseDay, tithiEndTime and weekdayIndex are class
  * members rather than locals, and every day processed overwrites them.
  */
 using System;
@@ -210,11 +210,11 @@ namespace DallaRa
                 Paksharr[i] = pak.ToString();
                 dtarr[i] = new DateTime(piday.Year, piday.Month, piday.Day);
                 d = r.Days(piday, GlobalFunction.ActiveSet.TOB);
-                // avc is a class member. Each row's value is boxed into pDay, so later changes to
-                // avc do not alter stored rows.
-                avc = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                // weekdayIndex is a class member. Each row's value is boxed into pDay, so later changes to
+                // weekdayIndex do not alter stored rows.
+                weekdayIndex = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                 pDayArr.Add(i, piday.Day);
-                pDay.Add(i, avc);
+                pDay.Add(i, weekdayIndex);
                 // New arrays are made for every row, because the Hashtables store references and a
                 // reused array would make all rows show the last row's data.
                 SResult = new double[13];          // initialize array with null value
@@ -365,9 +365,9 @@ namespace DallaRa
                     aydeg = r.CalcAyanamsa(d) + r.CalcNutation(d);
                 }
                 pAyanDeg.Add(i, aydeg);
-                avc = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                weekdayIndex = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                 pDayArr.Add(i, piday.Day);
-                pDay.Add(i, avc);
+                pDay.Add(i, weekdayIndex);
                 SResult = new double[13];          // initialize array with null value
                 MyRashiArr = new Int32[13];
                 MyPlanetDeg = new double[13];
@@ -473,80 +473,80 @@ namespace DallaRa
             Int16 PrevPaksh = 0;
             for (pl = 0; pl < dayNum; pl++)
             {
-                // avc still holds the weekday value set for the previous row. The loop therefore
-                // stops on the first day past tempYear whose previous row had avc 6, and adds no
+                // weekdayIndex still holds the weekday value set for the previous row. The loop therefore
+                // stops on the first day past tempYear whose previous row had weekdayIndex 6, and adds no
                 // row for that day.
-                if (piday.Year > tempYear && avc == 6) // break at sat of next year, not coz of max limit
+                if (piday.Year > tempYear && weekdayIndex == 6) // break at sat of next year, not coz of max limit
                 {
                     break;
                 }
                 lTob = asr.Days(piday, tob);
-                // atw is the sunrise found from noon. atx is the next sunrise, found 1.5 days
+                // searchDay is the sunrise found from noon. nextSunRiseDay is the next sunrise, found 1.5 days
                 // later, and it bounds the transit search.
-                atw = asr.SunRise(lTob);
-                RiseTime = atw;
-                atx = asr.SunRise(atw + 1.5);
-                pDf = asr.SunSet(atw);
+                searchDay = asr.SunRise(lTob);
+                RiseTime = searchDay;
+                nextSunRiseDay = asr.SunRise(searchDay + 1.5);
+                pDf = asr.SunSet(searchDay);
                 asr.TimeNum(pDf);
                 asr.TimeNum(RiseTime);
-                SunDeg = asr.CalcDegreePanchang(1, atw);
-                MonDeg = asr.CalcDegreePanchang(2, atw);
+                SunDeg = asr.CalcDegreePanchang(1, searchDay);
+                MonDeg = asr.CalcDegreePanchang(2, searchDay);
                 // Each tithi spans 12° of Moon-minus-Sun elongation. For example, 100° gives tit
                 // 8, stored tithi 8 % 15 + 1 = 9, and paksha floor(8/15) + 1 = 1.
                 tit = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
-                aue = (short)(tit % 15 + 1);
+                curTithi = (short)(tit % 15 + 1);
                 // axo sets q, from which the month is derived as ((q + 1) % 12) + 1; the month and
                 // paksha are stored 0-based.
-                auz = CalcAdhikFlag(ref q, MonDeg, SunDeg, atw);
-                ava = (short)(Math.Floor(tit / 15.0));
-                avb = (short)((q + 1) % 12);
-                avb = (short)(avb + 1);
-                ava = (short)(ava + 1);
-                auv = auu - 135;
-                avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
-                avh = CalcSolarDay(lTob);
-                Paksharr.Add(rowCount, ava - 1);
-                Maharr.Add(rowCount, avb - 1);
-                pAdhik.Add(rowCount, auz);
-                tithiarr.Add(rowCount, aue);
+                adhikFlag = CalcAdhikFlag(ref q, MonDeg, SunDeg, searchDay);
+                curPaksh = (short)(Math.Floor(tit / 15.0));
+                chaitradiMah = (short)((q + 1) % 12);
+                chaitradiMah = (short)(chaitradiMah + 1);
+                curPaksh = (short)(curPaksh + 1);
+                chaitradiSaka = chaitradiSamvat - 135;
+                weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                calendarTithi = CalcSolarDay(lTob);
+                Paksharr.Add(rowCount, curPaksh - 1);
+                Maharr.Add(rowCount, chaitradiMah - 1);
+                pAdhik.Add(rowCount, adhikFlag);
+                tithiarr.Add(rowCount, curTithi);
                 pDayArr.Add(rowCount, piday);
-                auo = atw;
+                tithiEndTime = searchDay;
                 vara = Astronomy.abb(tit + 1, 30);
                 // vara * 12 is the elongation at which the current tithi ends. In the example, tit
                 // 8 gives vara 9, so the tithi ends at 108°.
-                q = CalculateTransit(auo, vara * 12, 3, 1);
-                auo = ToLocalHours(ref q);
-                PrevPaksh = ava;
+                q = CalculateTransit(tithiEndTime, vara * 12, 3, 1);
+                tithiEndTime = ToLocalHours(ref q);
+                PrevPaksh = curPaksh;
                 // Each further tithi that ends before the next sunrise is stepped through here.
-                // When the paksha changes, auz is recomputed at that ending.
-                while (q < atx)
+                // When the paksha changes, adhikFlag is recomputed at that ending.
+                while (q < nextSunRiseDay)
                 {
-                    AdjustAfterMidnight(ref auo);
-                    atw = q;
+                    AdjustAfterMidnight(ref tithiEndTime);
+                    searchDay = q;
                     q1 = vara;
                     vara = Astronomy.abb(vara + 1, 30);
-                    q = CalculateTransit(atw, vara * 12, 3, 1);
-                    auo = ToLocalHours(ref q);
-                    if (!(q < atx))
+                    q = CalculateTransit(searchDay, vara * 12, 3, 1);
+                    tithiEndTime = ToLocalHours(ref q);
+                    if (!(q < nextSunRiseDay))
                     {
                         break;
                     }
-                    aue = (short)(q1 % 15 + 1);
-                    ava = (short)Math.Floor(q1 / 15);
-                    ava = (short)(ava + 1);
-                    if (ava != PrevPaksh)
+                    curTithi = (short)(q1 % 15 + 1);
+                    curPaksh = (short)Math.Floor(q1 / 15);
+                    curPaksh = (short)(curPaksh + 1);
+                    if (curPaksh != PrevPaksh)
                     {
                         sunDeg = asr.CalcDegreePanchang(1, q);
                         monDeg = asr.CalcDegreePanchang(2, q);
-                        auz = CalcAdhikFlag(ref du, monDeg, sunDeg, atx);
+                        adhikFlag = CalcAdhikFlag(ref du, monDeg, sunDeg, nextSunRiseDay);
                     }
-                    PrevPaksh = ava;
+                    PrevPaksh = curPaksh;
                 }
 
                 // The Moon's position is taken at ActiveSet.TOB rather than at sunrise, and the
-                // weekday value avc is set from that time.
+                // weekday value weekdayIndex is set from that time.
                 lTob = asr.Days(piday, GlobalFunction.ActiveSet.TOB);
-                avc = (short)Astronomy.abb(lTob + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.abb(lTob + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 q1 = asr.CalcDegreeWithSpeed(2, lTob, ref tempda);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -630,17 +630,17 @@ namespace DallaRa
                 for (day = 0; day < dayNum; day++)
                 {
                     dt = Convert.ToDouble(asr.Days(piday, tob));
-                    // The sunrise is searched from noon of the day, and atx is the sunrise after
-                    // it. Every ending is tested against atx, so events up to the next sunrise
+                    // The sunrise is searched from noon of the day, and nextSunRiseDay is the sunrise after
+                    // it. Every ending is tested against nextSunRiseDay, so events up to the next sunrise
                     // belong to this day.
-                    atw = asr.SunRise(dt); // noon Sunrise
-                    RiseTime = atw;
-                    atx = asr.SunRise(atw + 1.5); // next day sunrise
-                    pDf = asr.SunSet(atw);
+                    searchDay = asr.SunRise(dt); // noon Sunrise
+                    RiseTime = searchDay;
+                    nextSunRiseDay = asr.SunRise(searchDay + 1.5); // next day sunrise
+                    pDf = asr.SunSet(searchDay);
                     asr.TimeNum(pDf);
                     asr.TimeNum(RiseTime);
-                    SunDeg = asr.CalcDegreePanchang(1, atw);
-                    MonDeg = asr.CalcDegreePanchang(2, atw);
+                    SunDeg = asr.CalcDegreePanchang(1, searchDay);
+                    MonDeg = asr.CalcDegreePanchang(2, searchDay);
                     tit = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
                     // The nakshatra comes from the Moon alone and the yoga from Moon+Sun, both in
                     // 40/3° spans. The karana span is 6° of elongation, which gives 60 karanas per
@@ -648,21 +648,21 @@ namespace DallaRa
                     int x1new = (int)Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40);
                     int x2new = (int)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3 / 40);
                     kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
-                    aue = (Int16)(tit % 15 + 1);
+                    curTithi = (Int16)(tit % 15 + 1);
                     // This gives a 1-based nakshatra, with the wrapped value 0 shown as 27.
-                    auf = (Int16)(Astronomy.abb(x1new + 1, 27)); // Nak diff
-                    if (auf == 0) auf = 27;
-                    aug = (Int16)(x2new + 1);
-                    auw = (Int16)(Math.Floor(MonDeg / 30) + 1); // uday rashi
+                    curNakshatra = (Int16)(Astronomy.abb(x1new + 1, 27)); // Nak diff
+                    if (curNakshatra == 0) curNakshatra = 27;
+                    curYoga = (Int16)(x2new + 1);
+                    moonRasiNo = (Int16)(Math.Floor(MonDeg / 30) + 1); // uday rashi
                     // The 60 karana positions map to 11 names. For example, 0 maps to 10, 58 maps
-                    // to 58 - 50 = 8, and 16 maps to (16 - 1) % 7 = 1. auh stores the result plus
+                    // to 58 - 50 = 8, and 16 maps to (16 - 1) % 7 = 1. curKaran stores the result plus
                     // 1.
                     if (kan == 0)
                         kan = 10;
                     else if (kan > 56) kan -= 50;
                     else
                         kan = (Int16)((kan - 1) % 7);
-                    auh = (Int16)(kan + 1);  // first ending karan
+                    curKaran = (Int16)(kan + 1);  // first ending karan
                     kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
                     // The next karana position is mapped in the same way, wrapping 59 back to 0.
                     kan = (Int16)((kan + 1) % 60);
@@ -672,51 +672,51 @@ namespace DallaRa
                         kan -= 50;
                     else
                         kan = (Int16)((kan - 1) % 7);
-                    aui = (Int16)(kan + 1); // uday karan // 0 based array problem
+                    secondKaran = (Int16)(kan + 1); // uday karan // 0 based array problem
                     // kan is reset to the raw sunrise position, because the karana ending search
                     // below starts from it.
                     kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
-                    auz = CalcAdhikFlag(ref q, MonDeg, SunDeg, atw); // chn mah
+                    adhikFlag = CalcAdhikFlag(ref q, MonDeg, SunDeg, searchDay); // chn mah
 
-                    ava = (Int16)(Math.Floor((tit / 15.0))); // pak
-                    avb = (Int16)((q + 1) % 12); // chan mhn      
-                    avb = (Int16)(avb + 1); // 1 based cho mah
-                    ava = (Int16)(ava + 1);
-                    auv = auu - 135;
+                    curPaksh = (Int16)(Math.Floor((tit / 15.0))); // pak
+                    chaitradiMah = (Int16)((q + 1) % 12); // chan mhn      
+                    chaitradiMah = (Int16)(chaitradiMah + 1); // 1 based cho mah
+                    curPaksh = (Int16)(curPaksh + 1);
+                    chaitradiSaka = chaitradiSamvat - 135;
                     q = 0.0;
-                    SunDeg = asr.CalcDegreePanchang(1, atw);
-                    MonDeg = asr.CalcDegreePanchang(2, atw);
+                    SunDeg = asr.CalcDegreePanchang(1, searchDay);
+                    MonDeg = asr.CalcDegreePanchang(2, searchDay);
                     // axp sets q, and k5 = ((q + 1) % 12) + 1 is the second month series. That
                     // month goes into pKMah and axp's result goes into pKAdhik, both 0-based where
                     // shown.
-                    yog = CalcAdhikFlagAlt(ref q, MonDeg, SunDeg, atw);
+                    yog = CalcAdhikFlagAlt(ref q, MonDeg, SunDeg, searchDay);
                     Int16 k5 = (Int16)((q + 1) % 12);
                     k5 = (Int16)(k5 + 1); // 1 based sun mahana
-                    SunDeg = asr.CalcDegreePanchang(1, atw);
-                    MonDeg = asr.CalcDegreePanchang(2, atw);
-                    avc = (Int16)(Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
-                    pChMah.Add(rowCount, avb - 1);
-                    pAdhik.Add(rowCount, auz);
-                    pTithi.Add(rowCount, aue);
+                    SunDeg = asr.CalcDegreePanchang(1, searchDay);
+                    MonDeg = asr.CalcDegreePanchang(2, searchDay);
+                    weekdayIndex = (Int16)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                    pChMah.Add(rowCount, chaitradiMah - 1);
+                    pAdhik.Add(rowCount, adhikFlag);
+                    pTithi.Add(rowCount, curTithi);
                     pDayArr.Add(rowCount, piday.Day);
-                    pDay.Add(rowCount, avc);
+                    pDay.Add(rowCount, weekdayIndex);
                     pKMah.Add(rowCount, k5 - 1);
                     pKAdhik.Add(rowCount, yog);
-                    // auo, aul, auk and aum are the separate search starts for tithi, nakshatra,
+                    // tithiEndTime, nakshatraEndTime, yogaEndTime and karanEndTime are the separate search starts for tithi, nakshatra,
                     // yoga and karana. They all begin at sunrise.
-                    auo = atw; // for looping only
-                    aul = atw;
-                    auk = atw; // first yoga ending
-                    aum = atw; // first karan ending
-                    auj = atw - 0.00001; // first tithi ending body
+                    tithiEndTime = searchDay; // for looping only
+                    nakshatraEndTime = searchDay;
+                    yogaEndTime = searchDay; // first yoga ending
+                    karanEndTime = searchDay; // first karan ending
+                    moonRasiEndTime = searchDay - 0.00001; // first tithi ending body
 
                     Astronomy.abb(asr.CalcDegreePanchang(1, dt) + GlobalFunction.ActiveSet.Dayan, 360);
                     vara = Astronomy.abb(tit + 1, 30);
-                    q = CalculateTransit(auo, vara * 12, 3, 1); // SunMoon
-                    auo = ToLocalHours(ref q);
-                    pPaksh.Add(rowCount, ava - 1);
-                    PrevPaksh = ava; // this is for first one
-                    PrevTithi = (Int16)(avb - 1);
+                    q = CalculateTransit(tithiEndTime, vara * 12, 3, 1); // SunMoon
+                    tithiEndTime = ToLocalHours(ref q);
+                    pPaksh.Add(rowCount, curPaksh - 1);
+                    PrevPaksh = curPaksh; // this is for first one
+                    PrevTithi = (Int16)(chaitradiMah - 1);
                     PrevChMah = (Int16)(k5 - 1);
                     // parentPos is this day's first row. Each element's loop restarts from it, so
                     // the nakshatra, yoga and karana rows line up with the tithi rows.
@@ -724,17 +724,17 @@ namespace DallaRa
                     // The first pass stores the current tithi's ending in the current row. A new
                     // row is opened only if the tithi after that also ends before the next
                     // sunrise.
-                    while (q < atx)
+                    while (q < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auo);
-                        pTithiEnding.Add(rowCount, auo); // current tithi ending
+                        AdjustAfterMidnight(ref tithiEndTime);
+                        pTithiEnding.Add(rowCount, tithiEndTime); // current tithi ending
 
-                        atw = q;
+                        searchDay = q;
                         q1 = vara;
                         vara = Astronomy.abb(vara + 1, 30); // next tithi
-                        q = CalculateTransit(atw, vara * 12, 3, 1);
-                        auo = ToLocalHours(ref q); // next to next tithi ending
-                        if (!(q < atx))
+                        q = CalculateTransit(searchDay, vara * 12, 3, 1);
+                        tithiEndTime = ToLocalHours(ref q); // next to next tithi ending
+                        if (!(q < nextSunRiseDay))
                         {
                             break;
                         }
@@ -746,49 +746,49 @@ namespace DallaRa
                         if (!(pDayArr.ContainsKey(rowCount)))
                         {
                             pDayArr.Add(rowCount, piday.Day);
-                            pDay.Add(rowCount, avc);
+                            pDay.Add(rowCount, weekdayIndex);
                         }
                         // q1 is the boundary just passed, so the new tithi is q1 % 15 + 1. For
                         // example, q1 = 9 gives tithi 10 in paksha 1.
                         tithi = (Int16)(q1 % 15 + 1);
-                        ava = (Int16)Math.Floor(q1 / 15);
-                        ava = (Int16)(ava + 1);
+                        curPaksh = (Int16)Math.Floor(q1 / 15);
+                        curPaksh = (Int16)(curPaksh + 1);
                         pTithi.Add(rowCount, tithi);
-                        pPaksh.Add(rowCount, ava - 1);
+                        pPaksh.Add(rowCount, curPaksh - 1);
                         // While the paksha is unchanged, both month series keep the sunrise
                         // months. When a change falls within the day, one series moves to the next
-                        // month (avb % 12 or k5 % 12, where 12 wraps to 0). Entering paksha 1
+                        // month (chaitradiMah % 12 or k5 % 12, where 12 wraps to 0). Entering paksha 1
                         // advances pKMah, and entering paksha 2 advances pChMah.
-                        if (PrevPaksh == ava)
+                        if (PrevPaksh == curPaksh)
                         {
-                            PrevTithi = (Int16)(avb - 1);
+                            PrevTithi = (Int16)(chaitradiMah - 1);
                             PrevChMah = (Int16)(k5 - 1);
                         }
                         else
                         {
-                            if ((ava == 1))
+                            if ((curPaksh == 1))
                             {
-                                PrevTithi = (Int16)(avb - 1);
+                                PrevTithi = (Int16)(chaitradiMah - 1);
                                 PrevChMah = (Int16)(k5 % 12);
                             }
                             else
                             {
-                                PrevTithi = (Int16)(avb % 12);
+                                PrevTithi = (Int16)(chaitradiMah % 12);
                                 PrevChMah = (Int16)(k5 - 1);
                             }
                             sunDeg = asr.CalcDegreePanchang(1, q);
                             monDeg = asr.CalcDegreePanchang(2, q);
-                            auz = CalcAdhikFlag(ref du, monDeg, sunDeg, atx);
+                            adhikFlag = CalcAdhikFlag(ref du, monDeg, sunDeg, nextSunRiseDay);
                             du = 0;
                             sunDeg = asr.CalcDegreePanchang(1, q);
                             monDeg = asr.CalcDegreePanchang(2, q);
-                            yog = CalcAdhikFlag(ref du, monDeg, sunDeg, atx);
+                            yog = CalcAdhikFlag(ref du, monDeg, sunDeg, nextSunRiseDay);
                         }
                         pChMah.Add(rowCount, PrevTithi);
-                        pAdhik.Add(rowCount, auz);
+                        pAdhik.Add(rowCount, adhikFlag);
                         pKMah.Add(rowCount, PrevChMah);
                         pKAdhik.Add(rowCount, yog);
-                        PrevPaksh = ava;
+                        PrevPaksh = curPaksh;
                     }
                     // A row without an ending in this table gets 0, so every row index has a key.
                     if (!(pTithiEnding.ContainsKey(rowCount)))
@@ -798,24 +798,24 @@ namespace DallaRa
 
                     // first nakshatra ending
                     rowCount = parentPos;
-                    pNakshatra.Add(rowCount, auf - 1);
+                    pNakshatra.Add(rowCount, curNakshatra - 1);
                     // The current nakshatra ends at vara * 40/3 degrees. For example, Moon 95.5°
-                    // gives x1new 7 and an end at 106.67°, after which auf becomes 9.
+                    // gives x1new 7 and an end at 106.67°, after which curNakshatra becomes 9.
                     vara = Astronomy.abb(x1new + 1, 27);
-                    q = CalculateTransit(aul, vara * 40 / 3, 2, 1);
-                    aul = ToLocalHours(ref q);
-                    while (q < atx)
+                    q = CalculateTransit(nakshatraEndTime, vara * 40 / 3, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref q);
+                    while (q < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aul);
-                        pNEnding.Add(rowCount, aul); // current Nak ending
-                        atw = q;
+                        AdjustAfterMidnight(ref nakshatraEndTime);
+                        pNEnding.Add(rowCount, nakshatraEndTime); // current Nak ending
+                        searchDay = q;
                         vara = Astronomy.abb(vara + 1, 27); // next Nak
-                        auf = (Int16)vara;
-                        if (auf == 0) auf = 27;
-                        q = CalculateTransit(atw, vara * 40 / 3, 2, 1);
-                        aul = ToLocalHours(ref q);
+                        curNakshatra = (Int16)vara;
+                        if (curNakshatra == 0) curNakshatra = 27;
+                        q = CalculateTransit(searchDay, vara * 40 / 3, 2, 1);
+                        nakshatraEndTime = ToLocalHours(ref q);
 
-                        if (!(q < atx))
+                        if (!(q < nextSunRiseDay))
                         {
                             break;
                         }
@@ -825,9 +825,9 @@ namespace DallaRa
                         if (!(pDayArr.ContainsKey(rowCount)))
                         {
                             pDayArr.Add(rowCount, piday.Day);
-                            pDay.Add(rowCount, avc);
+                            pDay.Add(rowCount, weekdayIndex);
                         }
-                        pNakshatra.Add(rowCount, auf - 1);
+                        pNakshatra.Add(rowCount, curNakshatra - 1);
                     }
                     if (!(pNEnding.ContainsKey(rowCount)))
                     {
@@ -836,24 +836,24 @@ namespace DallaRa
 
                     // first yoga ending
                     rowCount = parentPos;
-                    // The yoga search uses mode 4 with the Moon+Sun span. aug is taken from vara,
+                    // The yoga search uses mode 4 with the Moon+Sun span. curYoga is taken from vara,
                     // so the stored yoga index matches the boundary being searched.
                     vara = Astronomy.abb(x2new + 1, 27);
-                    q = CalculateTransit(auk, vara * 40 / 3, 4, 1); // sun and moon, RM
-                    auk = ToLocalHours(ref q);
-                    aug = (Int16)vara;
-                    if (aug == 0)
-                        aug = 27;
-                    pYoga.Add(rowCount, aug - 1);
-                    while (q < atx)
+                    q = CalculateTransit(yogaEndTime, vara * 40 / 3, 4, 1); // sun and moon, RM
+                    yogaEndTime = ToLocalHours(ref q);
+                    curYoga = (Int16)vara;
+                    if (curYoga == 0)
+                        curYoga = 27;
+                    pYoga.Add(rowCount, curYoga - 1);
+                    while (q < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref auk);
-                        pYEnding.Add(rowCount, auk); // current yoga ending
-                        atw = q;
+                        AdjustAfterMidnight(ref yogaEndTime);
+                        pYEnding.Add(rowCount, yogaEndTime); // current yoga ending
+                        searchDay = q;
                         vara = Astronomy.abb(vara + 1, 27); // next yoga
-                        q = CalculateTransit(atw, vara * 40 / 3, 4, 1);
-                        auk = ToLocalHours(ref q);
-                        if (!(q < atx))
+                        q = CalculateTransit(searchDay, vara * 40 / 3, 4, 1);
+                        yogaEndTime = ToLocalHours(ref q);
+                        if (!(q < nextSunRiseDay))
                         {
                             break;
                         }
@@ -862,12 +862,12 @@ namespace DallaRa
                         if (!(pDayArr.ContainsKey(rowCount)))
                         {
                             pDayArr.Add(rowCount, piday.Day);
-                            pDay.Add(rowCount, avc);
+                            pDay.Add(rowCount, weekdayIndex);
                         }
-                        aug = (Int16)(vara);
-                        if (aug == 0)
-                            aug = 27;
-                        pYoga.Add(rowCount, aug - 1);
+                        curYoga = (Int16)(vara);
+                        if (curYoga == 0)
+                            curYoga = 27;
+                        pYoga.Add(rowCount, curYoga - 1);
                     }
                     if (!(pYEnding.ContainsKey(rowCount)))
                     {
@@ -879,19 +879,19 @@ namespace DallaRa
                     // Only the first karana ending is searched, at vara * 6 degrees, and it is
                     // stored in the day's first row. No extra karana rows are added.
                     vara = Astronomy.abb(kan + 1, 60);
-                    q = CalculateTransit(aum, vara * 6, 3, 1);
-                    aum = ToLocalHours(ref q);
-                    pKaran.Add(rowCount, auh - 1);
-                    if (q < atx)
+                    q = CalculateTransit(karanEndTime, vara * 6, 3, 1);
+                    karanEndTime = ToLocalHours(ref q);
+                    pKaran.Add(rowCount, curKaran - 1);
+                    if (q < nextSunRiseDay)
                     {
-                        AdjustAfterMidnight(ref aum);
+                        AdjustAfterMidnight(ref karanEndTime);
                         if (!(pKEnding.Contains(rowCount)))
                         {
-                            pKEnding.Add(rowCount, aum);
+                            pKEnding.Add(rowCount, karanEndTime);
                         }
                         else
                         {
-                            pKEnding[rowCount] = aum;
+                            pKEnding[rowCount] = karanEndTime;
                         }
                     }
                     else

@@ -15,7 +15,7 @@ namespace DallaRa
         {
             set
             {
-                aws = value;
+                karanNames = value;
             }
         }
 
@@ -26,7 +26,7 @@ namespace DallaRa
         {
             set
             {
-                awt = value;
+                yogaNames = value;
             }
         }
 
@@ -37,7 +37,7 @@ namespace DallaRa
         {
             set
             {
-                awu = value;
+                rasiNames3 = value;
             }
         }
 
@@ -48,7 +48,7 @@ namespace DallaRa
         {
             set
             {
-                awv = value;
+                rasiNames = value;
             }
         }
 
@@ -59,7 +59,7 @@ namespace DallaRa
         {
             set
             {
-                aww = value;
+                nakshatraNames = value;
             }
         }
 
@@ -104,15 +104,15 @@ namespace DallaRa
                 }
                 double y = x;
                 SunDeg = n.CalcDegree(1, y);
-                avn = Math.Floor(SunDeg / 30.0);
+                calendarScratch = Math.Floor(SunDeg / 30.0);
                 double z;
-                double num6 = SunDeg - (avn * 30.0);
+                double num6 = SunDeg - (calendarScratch * 30.0);
                 int i;
                 for (i = 1; i <= 10; i++)
                 {
                     y -= num6 * 365.25 / 360.0;
                     SunDeg = n.CalcDegree(1, y);
-                    num6 = SunDeg - (avn * 30.0);
+                    num6 = SunDeg - (calendarScratch * 30.0);
                     if (num6 > 180.0)
                     {
                         num6 -= 360.0;
@@ -174,56 +174,56 @@ namespace DallaRa
 
                 num6 = x - y;
                 num6 = num6 + 0.5 + num7;
-                avh = Convert.ToInt32(Math.Floor(num6));
-                if (avh == 0)
+                calendarTithi = Convert.ToInt32(Math.Floor(num6));
+                if (calendarTithi == 0)
                 {
-                    avh = 1;
+                    calendarTithi = 1;
                 }
 
-                avj = d.Year + 57;
+                calendarSamvat = d.Year + 57;
                 if (GlobalFunction.OptCalanderMode == 3 || GlobalFunction.OptCalanderMode == 4)
                 {
-                    avg = Convert.ToInt32(Astronomy.abb(avn, 12.0) + 1.0);
+                    calendarMah = Convert.ToInt32(Astronomy.abb(calendarScratch, 12.0) + 1.0);
                 }
                 else
                 {
-                    avg = Convert.ToInt32(Astronomy.abb(avn + 1.0, 12.0) + 1.0);
-                    if (avg == 1)
+                    calendarMah = Convert.ToInt32(Astronomy.abb(calendarScratch + 1.0, 12.0) + 1.0);
+                    if (calendarMah == 1)
                     {
-                        avj--;
+                        calendarSamvat--;
                     }
                 }
 
-                if (d.Month < 6 && avg > 6)
+                if (d.Month < 6 && calendarMah > 6)
                 {
-                    avj--;
+                    calendarSamvat--;
                 }
 
                 if (GlobalFunction.OptCalanderMode == 4)
                 {
-                    avi = avj - 881;
-                    if (avg < 5)
+                    calendarSaka = calendarSamvat - 881;
+                    if (calendarMah < 5)
                     {
-                        avi--;
+                        calendarSaka--;
                     }
                 }
                 else if (GlobalFunction.OptCalanderMode == 2)
                 {
-                    avi = avj - 650;
+                    calendarSaka = calendarSamvat - 650;
                 }
                 else
                 {
-                    avi = avj - 135;
+                    calendarSaka = calendarSamvat - 135;
                 }
 
                 x = y;
-                avn = Math.Floor((SunDeg + 31.0) / 30.0);
-                num6 = SunDeg - (avn * 30.0);
+                calendarScratch = Math.Floor((SunDeg + 31.0) / 30.0);
+                num6 = SunDeg - (calendarScratch * 30.0);
                 for (i = 1; i <= 10; i++)
                 {
                     y -= num6 * 365.25 / 360.0;
                     SunDeg = n.CalcDegree(1, y);
-                    num6 = SunDeg - (avn * 30.0);
+                    num6 = SunDeg - (calendarScratch * 30.0);
                     if (num6 > 180.0)
                     {
                         num6 -= 360.0;
@@ -283,7 +283,7 @@ namespace DallaRa
                     }
                 }
 
-                avk = (int)(y - x + 0.5);
+                calendarMonthDays = (int)(y - x + 0.5);
             }
             catch (Exception)
             {
@@ -295,15 +295,15 @@ namespace DallaRa
             try
             {
                 CalcAmantMonth(d, e);
-                if (avg < 8)
+                if (calendarMah < 8)
                 {
-                    avj++;
-                    avi++;
+                    calendarSamvat++;
+                    calendarSaka++;
                 }
 
-                if (avm == 2)
+                if (calendarPaksh == 2)
                 {
-                    avg = (avg % 12) + 1;
+                    calendarMah = (calendarMah % 12) + 1;
                 }
             }
             catch (Exception)
@@ -326,71 +326,71 @@ namespace DallaRa
                 i = dT;
                 Panchang panchang = this;
                 int num = 0;
-                panchang.avo = num;
+                panchang.tithiRepeatKind = num;
                 double num2 = n.Days(d, e);
                 y = num2;
                 double num3 = n.SunRise(y);
                 x = num3;
                 Panchang panchang2 = this;
                 double num4 = Astronomy.abb(n.CalcDegree(2, x) - n.CalcDegree(1, x), 360.0);
-                panchang2.avn = num4;
+                panchang2.calendarScratch = num4;
                 z = x;
                 Panchang panchang3 = this;
-                double num5 = avn / 12.0;
-                panchang3.avn = num5;
+                double num5 = calendarScratch / 12.0;
+                panchang3.calendarScratch = num5;
                 Panchang panchang4 = this;
-                int num6 = Convert.ToInt32(Math.Floor(avn));
-                panchang4.avh = num6;
-                if (avn - avh < 0.2)
+                int num6 = Convert.ToInt32(Math.Floor(calendarScratch));
+                panchang4.calendarTithi = num6;
+                if (calendarScratch - calendarTithi < 0.2)
                 {
                     double num7 = n.SunRise(y + 1.0);
                     double num8 = Astronomy.abb(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
                     int num9 = Convert.ToInt32(Math.Floor(num8));
-                    if (avh == num9)
+                    if (calendarTithi == num9)
                     {
-                        avo = 1;
+                        tithiRepeatKind = 1;
                     }
                 }
-                else if (avn - avh > 0.8)
+                else if (calendarScratch - calendarTithi > 0.8)
                 {
                     double num7 = n.SunRise(y - 1.0);
                     double num8 = Astronomy.abb(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
                     int num9 = Convert.ToInt32(Math.Floor(num8));
-                    if (avh == num9)
+                    if (calendarTithi == num9)
                     {
-                        avo = 2;
+                        tithiRepeatKind = 2;
                     }
                     else
                     {
                         num7 = n.SunRise(y + 1.0);
                         num8 = Astronomy.abb(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
                         num9 = Convert.ToInt32(Math.Floor(num8));
-                        if (avh == Astronomy.abb(num9 - 2, 30.0))
+                        if (calendarTithi == Astronomy.abb(num9 - 2, 30.0))
                         {
-                            avo = 3;
+                            tithiRepeatKind = 3;
                             z += 0.5;
                             num8 = Astronomy.abb(n.CalcDegree(2, z) - n.CalcDegree(1, z), 360.0);
                         }
                     }
                 }
 
-                avn *= 12.0;
-                if (GlobalFunction.OptCalanderMode == 6 && avn >= 180.0)
+                calendarScratch *= 12.0;
+                if (GlobalFunction.OptCalanderMode == 6 && calendarScratch >= 180.0)
                 {
-                    avn -= 360.0;
+                    calendarScratch -= 360.0;
                 }
 
-                FindNewMoon(ref x, ref avn);
+                FindNewMoon(ref x, ref calendarScratch);
                 i.NumToDateType(x);
-                y = Astronomy.abb(avn, 30.0);
-                avn = Math.Floor(avn / 30.0);
-                if (GlobalFunction.OptCalanderMode == 6 && avh >= 15)
+                y = Astronomy.abb(calendarScratch, 30.0);
+                calendarScratch = Math.Floor(calendarScratch / 30.0);
+                if (GlobalFunction.OptCalanderMode == 6 && calendarTithi >= 15)
                 {
                     y = 360.0;
                     FindNewMoon(ref x, ref y);
                     y = Astronomy.abb(y, 30.0);
                 }
-                avl = 0;
+                calendarAdhik = 0;
                 if (y < 3.0)
                 {
                     double num10 = -360.0;
@@ -398,7 +398,7 @@ namespace DallaRa
                     FindNewMoon(ref x, ref num10);
                     if (Astronomy.abb(num10, 30.0) > 27.0)
                     {
-                        avl = 1;
+                        calendarAdhik = 1;
                     }
 
                     if (GlobalFunction.OptCalanderMode == 6)
@@ -408,7 +408,7 @@ namespace DallaRa
                         FindNewMoon(ref x, ref num10);
                         if (Astronomy.abb(num10, 30.0) > 27.0)
                         {
-                            avl += 3;
+                            calendarAdhik += 3;
                         }
                     }
                 }
@@ -419,7 +419,7 @@ namespace DallaRa
                     FindNewMoon(ref x, ref num10);
                     if (Astronomy.abb(num10, 30.0) < 3.0)
                     {
-                        avl = 2;
+                        calendarAdhik = 2;
                     }
 
                     if (GlobalFunction.OptCalanderMode == 7)
@@ -429,31 +429,31 @@ namespace DallaRa
                         FindNewMoon(ref x, ref num10);
                         if (Astronomy.abb(num10, 30.0) < 3.0)
                         {
-                            avl += 3;
+                            calendarAdhik += 3;
                         }
                     }
                 }
 
-                avm = Convert.ToInt32(Math.Floor(avh / 15.0));
-                avh = (avh - (avm * 15)) + 1;
-                if (GlobalFunction.OptCalanderMode == 6 && avm == 1)
+                calendarPaksh = Convert.ToInt32(Math.Floor(calendarTithi / 15.0));
+                calendarTithi = (calendarTithi - (calendarPaksh * 15)) + 1;
+                if (GlobalFunction.OptCalanderMode == 6 && calendarPaksh == 1)
                 {
-                    avg = (int)avn % 12;
+                    calendarMah = (int)calendarScratch % 12;
                 }
                 else
                 {
-                    avg = ((int)avn + 1) % 12;
+                    calendarMah = ((int)calendarScratch + 1) % 12;
                 }
 
-                avj = d.Year + 56;
-                if (avg > 6 && d.Month > 6)
+                calendarSamvat = d.Year + 56;
+                if (calendarMah > 6 && d.Month > 6)
                 {
-                    avj++;
+                    calendarSamvat++;
                 }
 
-                avg++;
-                avm++;
-                avi = avj - 135;
+                calendarMah++;
+                calendarPaksh++;
+                calendarSaka = calendarSamvat - 135;
             }
             catch (Exception)
             {
@@ -509,11 +509,11 @@ namespace DallaRa
             string text = string.Empty;
             if (FillSubEventFlag)
             {
-                return awq;
+                return subEventTable;
             }
 
-            awq = new DataTable();
-            DataColumnCollection columns2 = awq.Columns;
+            subEventTable = new DataTable();
+            DataColumnCollection columns2 = subEventTable.Columns;
             columns = new DataColumn[]
             {
                 new DataColumn("GroupID", typeof(int)),
@@ -547,7 +547,7 @@ namespace DallaRa
                     {
                         '#'
                     });
-                    awn = dataTable.Rows[num]["Events"].ToString();
+                    eventGroupIds = dataTable.Rows[num]["Events"].ToString();
                     array3 = dataTable.Rows[num]["Events"].ToString().Split(new char[]
                     {
                         ','
@@ -568,7 +568,7 @@ namespace DallaRa
                             dataTable2 = DBModule.GetDataTable(commandText, "LeoMaster", true);
                             if (dataTable2.Rows.Count > 0)
                             {
-                                DataRow dataRow = awq.NewRow();
+                                DataRow dataRow = subEventTable.NewRow();
                                 dataRow["GroupID"] = array3[i];
                                 dataRow["EventID"] = dataTable2.Rows[0]["EventID"];
                                 dataRow["GroupName"] = text;
@@ -581,7 +581,7 @@ namespace DallaRa
                                 dataRow["AdhikMahRule"] = dataTable2.Rows[0]["AdhikMahRule"];
                                 dataRow["MasikFestivalFlag"] = dataTable2.Rows[0]["MasikFestivalFlag"];
                                 dataRow["EventTextH"] = dataTable2.Rows[0]["EventTextH"];
-                                awq.Rows.Add(dataRow);
+                                subEventTable.Rows.Add(dataRow);
                                 FillSubEventFlag = true;
                             }
                         }
@@ -597,7 +597,7 @@ namespace DallaRa
                 FillSubEventFlag = false;
             }
 
-            return awq;
+            return subEventTable;
         }
 
         private byte GetKaranType(byte d)
@@ -639,91 +639,91 @@ namespace DallaRa
             Astronomy astronomy;
             try
             {
-                b = avr;
-                b2 = avs;
-                b3 = avp;
-                b4 = avt;
-                b5 = avu;
-                b6 = avv;
+                b = stateYoga;
+                b2 = stateKaran;
+                b3 = stateTithi;
+                b4 = stateEclipse;
+                b5 = stateSunRasiNx;
+                b6 = stateMonRasiNx;
                 Panchang panchang = this;
                 int num = 0;
-                panchang.awg = (byte)num;
+                panchang.tithiEndCount = (byte)num;
                 Panchang panchang2 = this;
                 int num2 = 0;
-                panchang2.awe = (byte)num2;
+                panchang2.yogaEndCount = (byte)num2;
                 Panchang panchang3 = this;
                 int num3 = 0;
-                panchang3.awc = (byte)num3;
-                awa = 0;
-                awi = 0;
-                awk = 0;
-                double num4 = awp;
+                panchang3.karanEndCount = (byte)num3;
+                monRasiNxChangeCount = 0;
+                eclipseChangeCount = 0;
+                vishtiBoundCount = 0;
+                double num4 = scanDaySunRise;
                 Astronomy astronomy2 = new Astronomy();
                 astronomy = astronomy2;
-                double num5 = astronomy.SunRise(awp + 1.5);
-                avy = new double[12];
-                avz = new double[12];
-                awb = new double[12];
-                awd = new double[12];
-                awf = new double[12];
-                awh = new double[12];
-                awj = new double[12];
+                double num5 = astronomy.SunRise(scanDaySunRise + 1.5);
+                sunRasiNxChanges = new double[12];
+                monRasiNxChanges = new double[12];
+                karanEnds = new double[12];
+                yogaEnds = new double[12];
+                tithiEnds = new double[12];
+                eclipseChanges = new double[12];
+                vishtiBounds = new double[12];
                 while (num5 > num4)
                 {
-                    awo++;
-                    if (awo >= DTBinaryFile.Rows.Count)
+                    binaryRowIndex++;
+                    if (binaryRowIndex >= DTBinaryFile.Rows.Count)
                     {
                         break;
                     }
 
-                    if (b3 != Convert.ToByte(DTBinaryFile.Rows[awo]["Tithi"]))
+                    if (b3 != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Tithi"]))
                     {
-                        awf[awg] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                        awg++;
-                        b3 = Convert.ToByte(DTBinaryFile.Rows[awo]["Tithi"]);
+                        tithiEnds[tithiEndCount] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        tithiEndCount++;
+                        b3 = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Tithi"]);
                     }
 
-                    if (b != Convert.ToByte(DTBinaryFile.Rows[awo]["Yoga"]))
+                    if (b != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Yoga"]))
                     {
-                        awd[awe] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                        awe++;
-                        b = Convert.ToByte(DTBinaryFile.Rows[awo]["Yoga"]);
+                        yogaEnds[yogaEndCount] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        yogaEndCount++;
+                        b = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Yoga"]);
                     }
 
-                    if (b2 != Convert.ToByte(DTBinaryFile.Rows[awo]["Karan"]))
+                    if (b2 != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Karan"]))
                     {
-                        awb[awc] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                        awc++;
+                        karanEnds[karanEndCount] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        karanEndCount++;
                         if (GetKaranType(b2) == 6 || GetKaranType(b2) == 5)
                         {
-                            awj[awk] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                            awk++;
+                            vishtiBounds[vishtiBoundCount] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                            vishtiBoundCount++;
                         }
 
-                        b2 = Convert.ToByte(DTBinaryFile.Rows[awo]["Karan"]);
+                        b2 = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Karan"]);
                     }
 
-                    if (b4 != Convert.ToByte(DTBinaryFile.Rows[awo]["Eclipse"]))
+                    if (b4 != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Eclipse"]))
                     {
-                        awh[awi] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                        awi++;
-                        b4 = Convert.ToByte(DTBinaryFile.Rows[awo]["Eclipse"]);
+                        eclipseChanges[eclipseChangeCount] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        eclipseChangeCount++;
+                        b4 = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["Eclipse"]);
                     }
 
-                    if (b5 != Convert.ToByte(DTBinaryFile.Rows[awo]["SunRasiNx"]))
+                    if (b5 != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["SunRasiNx"]))
                     {
-                        avy[0] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                        b5 = Convert.ToByte(DTBinaryFile.Rows[awo]["SunRasiNx"]);
+                        sunRasiNxChanges[0] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        b5 = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["SunRasiNx"]);
                     }
 
-                    if (b6 != Convert.ToByte(DTBinaryFile.Rows[awo]["MoonRasiNx"]))
+                    if (b6 != Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["MoonRasiNx"]))
                     {
-                        avz[awa] = Convert.ToDouble(DTBinaryFile.Rows[awo - 1]["SRDays"]);
-                        awa++;
-                        b6 = Convert.ToByte(DTBinaryFile.Rows[awo]["MoonRasiNx"]);
+                        monRasiNxChanges[monRasiNxChangeCount] = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex - 1]["SRDays"]);
+                        monRasiNxChangeCount++;
+                        b6 = Convert.ToByte(DTBinaryFile.Rows[binaryRowIndex]["MoonRasiNx"]);
                     }
 
-                    num4 = Convert.ToDouble(DTBinaryFile.Rows[awo]["SRDays"]);
+                    num4 = Convert.ToDouble(DTBinaryFile.Rows[binaryRowIndex]["SRDays"]);
                 }
             }
             catch (Exception)

@@ -5,7 +5,7 @@
  * longitudes across one day of sidereal time. The monthly reports set their day count with abe and
  * zo, then move the date forward with abi, taking each day's positions from a jd value returned by
  * calc.Days. Most methods first write shared GlobalFunction settings such as Lmt, Lmt1, OptSunRise
- * and OptCalculationMode, and they leave results in instance fields such as avc, atw and
+ * and OptCalculationMode, and they leave results in instance fields such as weekdayIndex, searchDay and
  * SidTmBack, so one call can change what a later call sees. CallAscTableReport stores each row's
  * sidereal time in SidTmBack, and both it and CallMidHevenTimeReport start their next table from
  * that value.
@@ -81,11 +81,11 @@ namespace DallaRa
 			{
 				jd = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
 				
-				// avc is an instance field; the stored value is jd shifted by dZone / 360 minus
+				// weekdayIndex is an instance field; the stored value is jd shifted by dZone / 360 minus
 				// one, reduced by abb with 7 and truncated to short.
-				avc = (short) (Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+				weekdayIndex = (short) (Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 				pDayArr.Add(i, piday.Day);
-				pDay.Add(i, avc);
+				pDay.Add(i, weekdayIndex);
 
                 // New arrays are needed every day because the Hashtables hold references; reusing
                 // one array would make every day's entry show the last day's values.
@@ -203,9 +203,9 @@ namespace DallaRa
 			{
 				jd = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
 				
-				avc = (short) (Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+				weekdayIndex = (short) (Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 				pDayArr.Add(i, piday.Day);
-				pDay.Add(i, avc);
+				pDay.Add(i, weekdayIndex);
 
                 p = new double[13];
                 xNak = new byte[13];
@@ -694,31 +694,31 @@ namespace DallaRa
 				
 				for (i = 0; i < Mdays; i++)
 				{
-					// atw is this date's sunrise found from noon, and atx is the sunrise found 1.5
+					// searchDay is this date's sunrise found from noon, and nextSunRiseDay is the sunrise found 1.5
 					// days later, which closes the window for the date's rows.
 					MaasDate = calc.Days(piday, tm);
-                    atw = calc.SunRise(MaasDate);
-					xR = atw;
-                    atx = calc.SunRise(atw + 1.5);
-					xR1 = calc.SunSet(atw);
+                    searchDay = calc.SunRise(MaasDate);
+					xR = searchDay;
+                    nextSunRiseDay = calc.SunRise(searchDay + 1.5);
+					xR1 = calc.SunSet(searchDay);
 					calc.TimeNum(xR1);
 					calc.TimeNum(xR);
-                    SunDeg = calc.CalcDegreePanchang(1, atw);
-                    MonDeg = calc.CalcDegreePanchang(2, atw);
+                    SunDeg = calc.CalcDegreePanchang(1, searchDay);
+                    MonDeg = calc.CalcDegreePanchang(2, searchDay);
 					
 					// Moon minus Sun, reduced by abb with 360, taken in 12-degree steps gives
-					// Lmhora from 0 to 29. aue is the 1-to-15 count within a half: an elongation
-					// of 200 gives Lmhora 16, aue 2 and a stored half of 1.
+					// Lmhora from 0 to 29. curTithi is the 1-to-15 count within a half: an elongation
+					// of 200 gives Lmhora 16, curTithi 2 and a stored half of 1.
 					Lmhora = (short) (System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0));
 					
-					aue = (short) ((Lmhora % 15) + 1);
+					curTithi = (short) ((Lmhora % 15) + 1);
 					// Folding into -180 to 180 makes the search below move toward the nearer
 					// Sun-Moon conjunction.
 					double arr = Astronomy.abb(MonDeg - SunDeg, 360);
 					if (arr > 180)
 						arr = arr - 360;
 					
-                    double xTime = atw;
+                    double xTime = searchDay;
 					// Each pass moves the time by arr at 360 degrees per 29.5 days and re-reads
 					// both positions, stopping after 10 passes or once within 0.0001 degree.
 					for (j = 1; j <= 10; j++)
@@ -737,10 +737,10 @@ namespace DallaRa
 					// arr now holds the Sun's 0-based sign at that conjunction, and xR2 holds its
 					// degree within the sign.
 					arr = System.Math.Floor(SunDeg / 30);
-					auz = 0;
+					adhikFlag = 0;
 					xR2 = SunDeg - arr * 30;
 					// Past 27 degrees, a second search starts a full 29.5 days earlier, because
-					// xDiff starts at 360. auz becomes 1 only when that earlier conjunction finds
+					// xDiff starts at 360. adhikFlag becomes 1 only when that earlier conjunction finds
 					// the Sun in the same sign.
 					if (xR2 > 27)
 					{
@@ -762,33 +762,33 @@ namespace DallaRa
 						}
 						xDiff = System.Math.Floor(SunDeg / 30);
 						if (arr == xDiff)
-							auz = 1;
+							adhikFlag = 1;
 					}
 
 
 					
-					ava = (short) (System.Math.Floor(Lmhora / 15.0));
-					// avb is the sign after the conjunction's sign, wrapping 11 to 0, plus one.
+					curPaksh = (short) (System.Math.Floor(Lmhora / 15.0));
+					// chaitradiMah is the sign after the conjunction's sign, wrapping 11 to 0, plus one.
 					// pChMah stores it less one, so Sun sign 11 at the conjunction stores 0.
-					avb = (short) ((arr + 1) % 12);
-					CallForSamvat(piday, out auu);
-					avb = (short) (avb + 1);
-					ava = (short) (ava + 1);
-                    auv = auu - 135;
-					avc = (short) (Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+					chaitradiMah = (short) ((arr + 1) % 12);
+					CallForSamvat(piday, out chaitradiSamvat);
+					chaitradiMah = (short) (chaitradiMah + 1);
+					curPaksh = (short) (curPaksh + 1);
+                    chaitradiSaka = chaitradiSamvat - 135;
+					weekdayIndex = (short) (Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 					
-					pChMah.Add(tithiPointer, (avb - 1)	);
-					pTithi.Add(tithiPointer, aue);
+					pChMah.Add(tithiPointer, (chaitradiMah - 1)	);
+					pTithi.Add(tithiPointer, curTithi);
 					pDayArr.Add(tithiPointer, piday.Day);
-					pDay.Add(tithiPointer, avc);
+					pDay.Add(tithiPointer, weekdayIndex);
 					
-					auo = atw;
+					tithiEndTime = searchDay;
 					// xTime is the index of the next 12-degree boundary: Lmhora 5 gives 6, so
-					// CalculateTransit looks for an elongation of 72 degrees after auo.
+					// CalculateTransit looks for an elongation of 72 degrees after tithiEndTime.
 					xTime = Astronomy.abb(Lmhora + 1, 30);
-                    xR2 = CalculateTransit(auo, xTime * 12, 3, 1);
-                    auo = ToLocalHours(ref xR2);
-					pPaksh.Add(tithiPointer, (ava - 1));
+                    xR2 = CalculateTransit(tithiEndTime, xTime * 12, 3, 1);
+                    tithiEndTime = ToLocalHours(ref xR2);
+					pPaksh.Add(tithiPointer, (curPaksh - 1));
 					
 					// Keeps this date's first key so the key step after the loop can find the next
 					// free one.
@@ -796,20 +796,20 @@ namespace DallaRa
 					
 					// Each pass records when the current lunar day ends, then finds when the
 					// following one ends. The following one gets its own row only if it also ends
-					// before atx; otherwise the loop stops, and it becomes the sunrise row of a
+					// before nextSunRiseDay; otherwise the loop stops, and it becomes the sunrise row of a
 					// later date.
-					while (xR2 < atx)
+					while (xR2 < nextSunRiseDay)
 					{
-						AdjustAfterMidnight(ref auo);
+						AdjustAfterMidnight(ref tithiEndTime);
 						
-						pTithiEnding.Add(tithiPointer, auo);
+						pTithiEnding.Add(tithiPointer, tithiEndTime);
 						
-                        atw = xR2;
+                        searchDay = xR2;
 						arr = xTime;
 						xTime = Astronomy.abb(xTime + 1, 30);
-                        xR2 = CalculateTransit(atw, xTime * 12, 3, 1);
-                        auo = ToLocalHours(ref xR2);
-						if (xR2 < atx)
+                        xR2 = CalculateTransit(searchDay, xTime * 12, 3, 1);
+                        tithiEndTime = ToLocalHours(ref xR2);
+						if (xR2 < nextSunRiseDay)
 						{
 							tithiPointer1 = tithiPointer + 1;
 							tithiPointer = tithiPointer + 1;
@@ -818,18 +818,18 @@ namespace DallaRa
 							if (pDayArr.Contains(tithiPointer) == false)
 							{
 								pDayArr.Add(tithiPointer, piday.Day);
-								pDay.Add(tithiPointer, avc);
+								pDay.Add(tithiPointer, weekdayIndex);
 							}
 							
 							
 							// The new row's number comes from the boundary it began at: arr 16
 							// gives lunar day 2 in half 1.
 							xDiff = (short) ((arr % 15) + 1);
-							ava = (short) (System.Math.Floor(arr / 15));
-							ava = (short) (ava + 1);
+							curPaksh = (short) (System.Math.Floor(arr / 15));
+							curPaksh = (short) (curPaksh + 1);
 							
 							pTithi.Add(tithiPointer, xDiff);
-							pPaksh.Add(tithiPointer, (ava - 1));
+							pPaksh.Add(tithiPointer, (curPaksh - 1));
 						}
 						else
 							break;
@@ -900,65 +900,65 @@ namespace DallaRa
 				for (i = 0; i < Mdays; i++)
 				{
 					MaasDate = calc.Days(piday, tm);
-                    atw = calc.SunRise(MaasDate);
-					xR = atw;
-                    atx = calc.SunRise(atw + 1.5);
-					xR1 = calc.SunSet(atw);
+                    searchDay = calc.SunRise(MaasDate);
+					xR = searchDay;
+                    nextSunRiseDay = calc.SunRise(searchDay + 1.5);
+					xR1 = calc.SunSet(searchDay);
 					calc.TimeNum(xR1);
 					calc.TimeNum(xR);
 					
-                    SunDeg = calc.CalcDegreePanchang(1, atw);
-                    MonDeg = calc.CalcDegreePanchang(2, atw);
+                    SunDeg = calc.CalcDegreePanchang(1, searchDay);
+                    MonDeg = calc.CalcDegreePanchang(2, searchDay);
 					
-					// Moon at 100 degrees gives floor(7.5) = 7, so auf is 8 and pNakshatra stores
+					// Moon at 100 degrees gives floor(7.5) = 7, so curNakshatra is 8 and pNakshatra stores
 					// 7; a zero from abb with 27 is shown as 27.
 					Lmhora = (short) (System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40.0));
-					auf = (short) (Astronomy.abb(Lmhora + 1, 27));
-					if (auf == 0)
-						auf = 27;
+					curNakshatra = (short) (Astronomy.abb(Lmhora + 1, 27));
+					if (curNakshatra == 0)
+						curNakshatra = 27;
 					
-					avc = (short) (Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+					weekdayIndex = (short) (Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 					
 					pDayArr.Add(tithiPointer, piday.Day);
-					pDay.Add(tithiPointer, avc);
+					pDay.Add(tithiPointer, weekdayIndex);
 					
-					aul = atw;
-					pNakshatra.Add(tithiPointer, (auf - 1));
+					nakshatraEndTime = searchDay;
+					pNakshatra.Add(tithiPointer, (curNakshatra - 1));
 					
 					// arr is the next segment index and arr * 40 / 3 its starting longitude: 8
 					// gives 106.67 degrees as the target for CalculateTransit.
 					double arr = Astronomy.abb(Lmhora + 1, 27);
-                    xR2 = CalculateTransit(aul, arr * 40 / 3, 2, 1);
-                    aul = ToLocalHours(ref xR2);
+                    xR2 = CalculateTransit(nakshatraEndTime, arr * 40 / 3, 2, 1);
+                    nakshatraEndTime = ToLocalHours(ref xR2);
 					
 					temptithiPointer = tithiPointer;
 					
-					while (xR2 < atx)
+					while (xR2 < nextSunRiseDay)
 					{
-						AdjustAfterMidnight(ref aul);
+						AdjustAfterMidnight(ref nakshatraEndTime);
 						
-						pNEnding.Add(tithiPointer, aul);
-                        atw = xR2;
-						// Once boundary arr is passed, arr moves on one, and auf takes the index
+						pNEnding.Add(tithiPointer, nakshatraEndTime);
+                        searchDay = xR2;
+						// Once boundary arr is passed, arr moves on one, and curNakshatra takes the index
 						// of the segment just entered under the same zero-to-27 rule; arr 9 stores
 						// 8.
 						arr = Astronomy.abb(arr + 1, 27);
-						auf = (short) arr;
-						if (auf == 0)
-							auf = 27;
-                        xR2 = CalculateTransit(atw, arr * 40 / 3, 2, 1);
-                        aul = ToLocalHours(ref xR2);
+						curNakshatra = (short) arr;
+						if (curNakshatra == 0)
+							curNakshatra = 27;
+                        xR2 = CalculateTransit(searchDay, arr * 40 / 3, 2, 1);
+                        nakshatraEndTime = ToLocalHours(ref xR2);
 						
-						if (xR2 < atx)
+						if (xR2 < nextSunRiseDay)
 						{
 							tithiPointer1 = tithiPointer + 1;
 							tithiPointer = tithiPointer + 1;
 							if (pDayArr.Contains(tithiPointer) == false)
 							{
 								pDayArr.Add(tithiPointer, piday.Day);
-								pDay.Add(tithiPointer, avc);
+								pDay.Add(tithiPointer, weekdayIndex);
 							}
-							pNakshatra.Add(tithiPointer, (auf - 1));
+							pNakshatra.Add(tithiPointer, (curNakshatra - 1));
 						}
 						else
 							break;

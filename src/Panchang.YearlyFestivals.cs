@@ -14,8 +14,8 @@ namespace DallaRa
       strFestivalEventVal = new Hashtable();
       strFestivalType = new Hashtable();
       strFestivalVaar = new Hashtable();
-      this.awy = new DataTable();
-      DataColumnCollection columns = this.awy.Columns;
+      this.festivalTable = new DataTable();
+      DataColumnCollection columns = this.festivalTable.Columns;
       DataColumn[] dataColumns = new DataColumn[9]
       {
         new DataColumn("GroupID", typeof (int)),
@@ -105,9 +105,9 @@ namespace DallaRa
 
     private void SetTemporaryLocation(string latitude, string longitude, string zone)
     {
-      this.axa = GlobalFunction.ActiveSet.Latitude.LatLongToStrFull();
-      this.axb = GlobalFunction.ActiveSet.Longitude.LatLongToStrFull();
-      this.axc = GlobalFunction.ActiveSet.Zone.LatLongToStrFull();
+      this.savedLatitude = GlobalFunction.ActiveSet.Latitude.LatLongToStrFull();
+      this.savedLongitude = GlobalFunction.ActiveSet.Longitude.LatLongToStrFull();
+      this.savedZone = GlobalFunction.ActiveSet.Zone.LatLongToStrFull();
       GlobalFunction.ActiveSet.Latitude.StrToLatLongType(latitude);
       GlobalFunction.ActiveSet.Longitude.StrToLatLongType(longitude);
       GlobalFunction.ActiveSet.Zone.StrToLatLongType(zone);
@@ -118,9 +118,9 @@ namespace DallaRa
 
     private void RestoreLocation()
     {
-      GlobalFunction.ActiveSet.Latitude.StrToLatLongType(this.axa);
-      GlobalFunction.ActiveSet.Longitude.StrToLatLongType(this.axb);
-      GlobalFunction.ActiveSet.Zone.StrToLatLongType(this.axc);
+      GlobalFunction.ActiveSet.Latitude.StrToLatLongType(this.savedLatitude);
+      GlobalFunction.ActiveSet.Longitude.StrToLatLongType(this.savedLongitude);
+      GlobalFunction.ActiveSet.Zone.StrToLatLongType(this.savedZone);
       GlobalFunction.ActiveSet.dZone = GlobalFunction.ActiveSet.Zone.StrDeg();
       GlobalFunction.ActiveSet.dLongitude = GlobalFunction.ActiveSet.Longitude.StrDeg();
       GlobalFunction.ActiveSet.dLatitude = GlobalFunction.ActiveSet.Latitude.StrDeg();
@@ -138,9 +138,9 @@ namespace DallaRa
       date.Month = piday.Month;
       date.Year = piday.Year;
       double days = objAstronomy.Days(date, pidt);
-      this.awp = objAstronomy.SunRise(days);
-      if (this.awp > days)
-        this.awp = objAstronomy.SunRise(days - 1.0);
+      this.scanDaySunRise = objAstronomy.SunRise(days);
+      if (this.scanDaySunRise > days)
+        this.scanDaySunRise = objAstronomy.SunRise(days - 1.0);
       date.Day = pEndDate.Day;
       date.Month = pEndDate.Month;
       date.Year = pEndDate.Year;
@@ -148,29 +148,29 @@ namespace DallaRa
       double endSunRise = objAstronomy.SunRise(days);
       if (endSunRise > days)
         endSunRise = objAstronomy.SunRise(days - 1.0);
-      string str = "Select * from TransitMasterRec1_2000  where Date>=" + this.awp.ToString(CultureInfo.InvariantCulture) + "  and Date<=" + endSunRise.ToString(CultureInfo.InvariantCulture) + " Order By Sno";
+      string str = "Select * from TransitMasterRec1_2000  where Date>=" + this.scanDaySunRise.ToString(CultureInfo.InvariantCulture) + "  and Date<=" + endSunRise.ToString(CultureInfo.InvariantCulture) + " Order By Sno";
       DataTable dataTable = DBModule.GetDataTable(str, "LeoMaster", true);
       bool found = false;
       for (int index = 0; index < dataTable.Rows.Count; ++index)
       {
         Convert.ToDouble(dataTable.Rows[index]["Date"]);
-        Convert.ToInt32(Astronomy.abb(this.awp + 0.25, 7.0));
+        Convert.ToInt32(Astronomy.abb(this.scanDaySunRise + 0.25, 7.0));
         string[] strArray = dataTable.Rows[index]["Value"].ToString().Split(',');
-        this.avu = Convert.ToByte(strArray[0]);
-        this.avv = Convert.ToByte(strArray[1]);
-        this.avs = Convert.ToByte(strArray[2]);
-        this.avp = (byte) (this.avs / 2 + 1);
-        this.avr = Convert.ToByte(strArray[3]);
-        this.avq = Convert.ToByte(strArray[4]);
-        this.avt = Convert.ToByte(strArray[5]);
-        this.avw = Convert.ToByte(strArray[6]);
-        if (this.avp == pTithi)
+        this.stateSunRasiNx = Convert.ToByte(strArray[0]);
+        this.stateMonRasiNx = Convert.ToByte(strArray[1]);
+        this.stateKaran = Convert.ToByte(strArray[2]);
+        this.stateTithi = (byte) (this.stateKaran / 2 + 1);
+        this.stateYoga = Convert.ToByte(strArray[3]);
+        this.stateMah = Convert.ToByte(strArray[4]);
+        this.stateEclipse = Convert.ToByte(strArray[5]);
+        this.stateSansarp = Convert.ToByte(strArray[6]);
+        if (this.stateTithi == pTithi)
         {
           found = true;
           break;
         }
       }
-      return found ? (int) this.avq : -1;
+      return found ? (int) this.stateMah : -1;
     }
   }
 }

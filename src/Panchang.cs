@@ -12,57 +12,57 @@ namespace DallaRa
         public double MonDeg;
         public double AscDeg;
         public sbyte MinNextSet = 10;
-        internal double atw = 0, atx = 0, aty = 0, atz = 0;
-        double[] avy = new double[2];
-        double[] avz = new double[3];
-        double[] awb = new double[3];
-        double[] awd = new double[2];
-        double[] awf = new double[4];
-        double[] awh = new double[3];
-        double[] awj = new double[2];
+        internal double searchDay = 0, nextSunRiseDay = 0, birthSunDeg = 0, birthMonDeg = 0;
+        double[] sunRasiNxChanges = new double[2];
+        double[] monRasiNxChanges = new double[3];
+        double[] karanEnds = new double[3];
+        double[] yogaEnds = new double[2];
+        double[] tithiEnds = new double[4];
+        double[] eclipseChanges = new double[3];
+        double[] vishtiBounds = new double[2];
         public double MyDaysBkp = 0;
-        int avj;
-        string awn = string.Empty;
-        internal short aua = 0, aub = 0, auc = 0, aud = 0, aue = 0, auf = 0, aug = 0, auh = 0, aui = 0;
-        internal static double auj;
-        internal static double auk;
-        internal static double aul;
-        internal static double aum;
-        internal static double aun;
-        internal static double auo;
-        internal static double aup;
-        internal static double auq;
-        internal static double aur;
-        internal static double aus;
+        int calendarSamvat;
+        string eventGroupIds = string.Empty;
+        internal short birthTithi = 0, birthNakshatra = 0, birthYoga = 0, birthKaran = 0, curTithi = 0, curNakshatra = 0, curYoga = 0, curKaran = 0, secondKaran = 0;
+        internal static double moonRasiEndTime;
+        internal static double yogaEndTime;
+        internal static double nakshatraEndTime;
+        internal static double karanEndTime;
+        internal static double secondKaranEndTime;
+        internal static double tithiEndTime;
+        internal static double tithiEndGhati;
+        internal static double nakshatraEndGhati;
+        internal static double yogaEndGhati;
+        internal static double karanEndGhati;
         public ushort TrDaysToAdd;
-        internal ushort aut = 0;
-        internal int auu = 0, auv = 0, auw = 0;
-        internal int aux = 0, auy = 0;
-        internal short auz = 0, ava = 0, avb = 0, avc = 0, avd = 0, ave = 0;
+        internal ushort skipTransitFirstStep = 0;
+        internal int chaitradiSamvat = 0, chaitradiSaka = 0, moonRasiNo = 0;
+        internal int kartikadiSamvat = 0, kartikadiSaka = 0;
+        internal short adhikFlag = 0, curPaksh = 0, chaitradiMah = 0, weekdayIndex = 0, kartikadiPaksh = 0, kartikadiMah = 0;
         internal byte avf = 0;
-        int avh = 0, avi = 0, avk = 0, avl = 0, avg = 0, avm = 0, avo = 0;
-        byte avp = 0, avq = 0, avr = 0, avs = 0, avt = 0, avu = 0, avv = 0, avw = 0;
-        double avx = 0, avn = 0;
-        byte awa = 0, awc = 0, awe = 0, awg = 0, awi = 0, awk = 0, awz = 0;
+        int calendarTithi = 0, calendarSaka = 0, calendarMonthDays = 0, calendarAdhik = 0, calendarMah = 0, calendarPaksh = 0, tithiRepeatKind = 0;
+        byte stateTithi = 0, stateMah = 0, stateYoga = 0, stateKaran = 0, stateEclipse = 0, stateSunRasiNx = 0, stateMonRasiNx = 0, stateSansarp = 0;
+        double stateEndDays = 0, calendarScratch = 0;
+        byte monRasiNxChangeCount = 0, karanEndCount = 0, yogaEndCount = 0, tithiEndCount = 0, eclipseChangeCount = 0, vishtiBoundCount = 0, monthYearFlag = 0;
 
         public bool FillSubEventFlag = false;
-        int awo = 0;
-        double awp = 0;
+        int binaryRowIndex = 0;
+        double scanDaySunRise = 0;
         public System.Data.DataTable DTBinaryFile = new System.Data.DataTable();
-        System.Data.DataTable awq = null;
+        System.Data.DataTable subEventTable = null;
         System.Data.DataTable awr = null;
-        string[] aws = null,
-                 awt = null,
-                 awu = null,
-                 awv = null,
-                 aww = null;
+        string[] karanNames = null,
+                 yogaNames = null,
+                 rasiNames3 = null,
+                 rasiNames = null,
+                 nakshatraNames = null;
         public DtType bakDOB;
         public TmType bakTOB;
         public TmType PanchtxtTime;
         public TmType TOBForRetro;
-        AccessingBinaryFile awx;
-        System.Data.DataTable awy = null;
-        string axa = "", axb = "", axc = "";
+        AccessingBinaryFile binaryFileReader;
+        System.Data.DataTable festivalTable = null;
+        string savedLatitude = "", savedLongitude = "", savedZone = "";
 
         public sbyte HrNextSet;
         public bool HrMinNextSetFlag;
@@ -112,8 +112,8 @@ namespace DallaRa
 
                 SunDeg = GlobalFunction.ActiveSet.PlanetDegree[1];
                 MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
-                aty = SunDeg;
-                atz = MonDeg;
+                birthSunDeg = SunDeg;
+                birthMonDeg = MonDeg;
 
                 tithi = (short)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / (180 / 15)));
 
@@ -123,13 +123,13 @@ namespace DallaRa
 
                 int karana = (int)System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
 
-                auw = (short)(System.Math.Floor(MonDeg / (360 / 12)) + 1);
+                moonRasiNo = (short)(System.Math.Floor(MonDeg / (360 / 12)) + 1);
 
-                aua = (short)(tithi % 15 + 1);
+                birthTithi = (short)(tithi % 15 + 1);
 
-                aub = (short)(nakshatra + 1);
+                birthNakshatra = (short)(nakshatra + 1);
 
-                auc = (short)(yoga + 1);
+                birthYoga = (short)(yoga + 1);
                 if (karana == 0)
                 {
                     karana = 10;
@@ -142,17 +142,17 @@ namespace DallaRa
                 {
                     karana = (short)((karana - 1) % 7);
                 }
-                aud = (short)(karana + 1);
+                birthKaran = (short)(karana + 1);
 
                 GlobalFunction.Lmt1 = 10964;
                 GlobalFunction.ActiveSet.OptSunRise = false;
-                atw = astro.SunRise(GlobalFunction.ActiveSet.DayNum);
-                sunriseTm.NumToTimeType(atw);
+                searchDay = astro.SunRise(GlobalFunction.ActiveSet.DayNum);
+                sunriseTm.NumToTimeType(searchDay);
 
-                atx = astro.SunRise(atw + 1.5);
+                nextSunRiseDay = astro.SunRise(searchDay + 1.5);
 
-                SunDeg = astro.CalcDegreePanchang(1, atw);
-                MonDeg = astro.CalcDegreePanchang(2, atw);
+                SunDeg = astro.CalcDegreePanchang(1, searchDay);
+                MonDeg = astro.CalcDegreePanchang(2, searchDay);
 
                 tithi = (short)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / (180 / 15)));
                 nakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
@@ -160,9 +160,9 @@ namespace DallaRa
 
                 karana = (int)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
 
-                aue = (short)(tithi % 15 + 1);
-                auf = (short)(nakshatra + 1);
-                aug = (short)(yoga + 1);
+                curTithi = (short)(tithi % 15 + 1);
+                curNakshatra = (short)(nakshatra + 1);
+                curYoga = (short)(yoga + 1);
                 if (karana == 0)
                 {
                     karana = 10;
@@ -175,7 +175,7 @@ namespace DallaRa
                 {
                     karana = (short)((karana - 1) % 7);
                 }
-                auh = (short)(karana + 1);
+                curKaran = (short)(karana + 1);
 
                 karana = (int)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
 
@@ -184,7 +184,7 @@ namespace DallaRa
                 {
                     angle = angle - 360;
                 }
-                double newMoonDays = atw;
+                double newMoonDays = searchDay;
                 for (short iter = 1; iter <= 10; iter++)
                 {
                     newMoonDays = newMoonDays - (angle * 29.5 / 360);
@@ -202,7 +202,7 @@ namespace DallaRa
                     if (System.Math.Abs(angle) < 0.0001) break;
                 }
                 double sunSign = System.Math.Floor(SunDeg / 30);
-                auz = 0;
+                adhikFlag = 0;
                 double signDeg = SunDeg - (sunSign * 30);
                 if (signDeg > 27)
                 {
@@ -225,59 +225,59 @@ namespace DallaRa
                     }
                     if (sunSign == System.Math.Floor(SunDeg / 30))
                     {
-                        auz = 1;
+                        adhikFlag = 1;
                     }
                 }
 
-                ava = (short)(System.Math.Floor(tithi / 15.0));
+                curPaksh = (short)(System.Math.Floor(tithi / 15.0));
 
-                avb = (short)((sunSign + 1) % 12);
+                chaitradiMah = (short)((sunSign + 1) % 12);
 
-                CallForSamvat(d, out auu);
+                CallForSamvat(d, out chaitradiSamvat);
 
-                avb = (short)(avb + 1);
-                ava = (short)(ava + 1);
+                chaitradiMah = (short)(chaitradiMah + 1);
+                curPaksh = (short)(curPaksh + 1);
 
-                auv = auu - 135;
+                chaitradiSaka = chaitradiSamvat - 135;
 
-                avc = (short)Astronomy.abb(atw + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
-                auo = atw;
-                aul = atw;
-                auk = atw;
-                aum = atw;
-                auj = atw - 0.00001;
+                tithiEndTime = searchDay;
+                nakshatraEndTime = searchDay;
+                yogaEndTime = searchDay;
+                karanEndTime = searchDay;
+                moonRasiEndTime = searchDay - 0.00001;
 
 
                 double degree1 = Astronomy.abb(tithi + 1, 30);
-                double transit1 = CalculateTransit(auo, degree1 * 360 / 30, 3, 1);
-                auo = ToLocalHours(ref transit1);
-                AdjustAfterMidnight(ref auo);
-                aup = (transit1 - atw) * 60.0;
+                double transit1 = CalculateTransit(tithiEndTime, degree1 * 360 / 30, 3, 1);
+                tithiEndTime = ToLocalHours(ref transit1);
+                AdjustAfterMidnight(ref tithiEndTime);
+                tithiEndGhati = (transit1 - searchDay) * 60.0;
 
                 double degree2 = Astronomy.abb(nakshatra + 1, 27);
-                double transit2 = CalculateTransit(aul, degree2 * 40 / 3, 2, 1);
-                aul = ToLocalHours(ref transit2);
-                AdjustAfterMidnight(ref aul);
-                auq = (transit2 - atw) * 60.0;
+                double transit2 = CalculateTransit(nakshatraEndTime, degree2 * 40 / 3, 2, 1);
+                nakshatraEndTime = ToLocalHours(ref transit2);
+                AdjustAfterMidnight(ref nakshatraEndTime);
+                nakshatraEndGhati = (transit2 - searchDay) * 60.0;
 
 
                 double degree3 = Astronomy.abb(yoga + 1, 27);
-                double transit3 = CalculateTransit(auk, degree3 * 40 / 3, 4, 1);
-                auk = ToLocalHours(ref transit3);
-                AdjustAfterMidnight(ref auk);
-                aur = (transit3 - atw) * 60.0;
+                double transit3 = CalculateTransit(yogaEndTime, degree3 * 40 / 3, 4, 1);
+                yogaEndTime = ToLocalHours(ref transit3);
+                AdjustAfterMidnight(ref yogaEndTime);
+                yogaEndGhati = (transit3 - searchDay) * 60.0;
 
                 double degree4 = Astronomy.abb(karana + 1, 60);
-                double transit4 = CalculateTransit(aum, degree4 * 360 / 60.0, 3, 1);
-                aum = ToLocalHours(ref transit4);
-                AdjustAfterMidnight(ref aum);
-                aus = (transit4 - atw) * 60.0f;
+                double transit4 = CalculateTransit(karanEndTime, degree4 * 360 / 60.0, 3, 1);
+                karanEndTime = ToLocalHours(ref transit4);
+                AdjustAfterMidnight(ref karanEndTime);
+                karanEndGhati = (transit4 - searchDay) * 60.0f;
 
-                double degree5 = Astronomy.abb(auw - 1d, 360 / 30.0);
-                double transit5 = CalculateTransit(auj, degree5 * 360 / 12.0, 2, 1);
-                auj = ToLocalHours(ref transit5);
-                AdjustAfterMidnight(ref auj);
+                double degree5 = Astronomy.abb(moonRasiNo - 1d, 360 / 30.0);
+                double transit5 = CalculateTransit(moonRasiEndTime, degree5 * 360 / 12.0, 2, 1);
+                moonRasiEndTime = ToLocalHours(ref transit5);
+                AdjustAfterMidnight(ref moonRasiEndTime);
 
             }
             catch (Exception ex)
@@ -300,11 +300,11 @@ namespace DallaRa
 
                 step = 0;
 
-                if (aut == 1)
+                if (skipTransitFirstStep == 1)
                 {
 
                     step = 1;
-                    aut = 0;
+                    skipTransitFirstStep = 0;
                 }
 
                 SunDeg = astro.CalcDegreePanchang(1, MyDateTime);
@@ -453,28 +453,28 @@ namespace DallaRa
             pPanchangArray = new double[18];
             try
             {
-                if (GlobalFunction.ActiveSet.PlanetDegree[1] != aty || GlobalFunction.ActiveSet.PlanetDegree[2] != atz)
+                if (GlobalFunction.ActiveSet.PlanetDegree[1] != birthSunDeg || GlobalFunction.ActiveSet.PlanetDegree[2] != birthMonDeg)
                 {
                     axd(piday);
                 }
-                pPanchangArray[0] = (double)Math.Abs(auu);
-                pPanchangArray[1] = (double)Math.Abs(auv); ;
-                pPanchangArray[2] = avb - 1;
-                pPanchangArray[3] = ava - 1;
-                pPanchangArray[4] = aue;
-                pPanchangArray[5] = auo;
-                pPanchangArray[6] = aua;
-                pPanchangArray[7] = avc;
+                pPanchangArray[0] = (double)Math.Abs(chaitradiSamvat);
+                pPanchangArray[1] = (double)Math.Abs(chaitradiSaka); ;
+                pPanchangArray[2] = chaitradiMah - 1;
+                pPanchangArray[3] = curPaksh - 1;
+                pPanchangArray[4] = curTithi;
+                pPanchangArray[5] = tithiEndTime;
+                pPanchangArray[6] = birthTithi;
+                pPanchangArray[7] = weekdayIndex;
                 pPanchangArray[8] = (short)Astronomy.abb((GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - GlobalFunction.ActiveSet.TCor / 24.0) - 1), 7);
-                pPanchangArray[9] = auf - 1;
-                pPanchangArray[10] = aul;
-                pPanchangArray[11] = aub - 1;
-                pPanchangArray[12] = aug - 1;
-                pPanchangArray[13] = auk;
-                pPanchangArray[14] = auc - 1;
-                pPanchangArray[15] = auh - 1;
-                pPanchangArray[16] = aum;
-                pPanchangArray[17] = aud - 1;
+                pPanchangArray[9] = curNakshatra - 1;
+                pPanchangArray[10] = nakshatraEndTime;
+                pPanchangArray[11] = birthNakshatra - 1;
+                pPanchangArray[12] = curYoga - 1;
+                pPanchangArray[13] = yogaEndTime;
+                pPanchangArray[14] = birthYoga - 1;
+                pPanchangArray[15] = curKaran - 1;
+                pPanchangArray[16] = karanEndTime;
+                pPanchangArray[17] = birthKaran - 1;
 
             }
             catch (Exception ex)
@@ -490,32 +490,32 @@ namespace DallaRa
 
             try
             {
-                if (GlobalFunction.ActiveSet.PlanetDegree[1] != aty || GlobalFunction.ActiveSet.PlanetDegree[2] != atz)
+                if (GlobalFunction.ActiveSet.PlanetDegree[1] != birthSunDeg || GlobalFunction.ActiveSet.PlanetDegree[2] != birthMonDeg)
                 {
                     axd(piday);
                 }
-                pPanchangArray[0] = (double)Math.Abs(auu);
-                pPanchangArray[1] = (double)Math.Abs(auv); ;
-                pPanchangArray[2] = avb - 1;
-                pPanchangArray[3] = ava - 1;
-                pPanchangArray[4] = aue;
-                pPanchangArray[5] = auo;
-                pPanchangArray[6] = aua;
-                pPanchangArray[7] = avc;
+                pPanchangArray[0] = (double)Math.Abs(chaitradiSamvat);
+                pPanchangArray[1] = (double)Math.Abs(chaitradiSaka); ;
+                pPanchangArray[2] = chaitradiMah - 1;
+                pPanchangArray[3] = curPaksh - 1;
+                pPanchangArray[4] = curTithi;
+                pPanchangArray[5] = tithiEndTime;
+                pPanchangArray[6] = birthTithi;
+                pPanchangArray[7] = weekdayIndex;
                 pPanchangArray[8] = (short)Astronomy.abb((GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - GlobalFunction.ActiveSet.TCor / 24.0) - 1), 7);
-                pPanchangArray[9] = auf - 1;
-                pPanchangArray[10] = aul;
-                pPanchangArray[11] = aub - 1;
-                pPanchangArray[12] = aug - 1;
-                pPanchangArray[13] = auk;
-                pPanchangArray[14] = auc - 1;
-                pPanchangArray[15] = auh - 1;
-                pPanchangArray[16] = aum;
-                pPanchangArray[17] = aud - 1;
-                pEndingGhati[0] = aup;
-                pEndingGhati[1] = auq;
-                pEndingGhati[2] = aur;
-                pEndingGhati[3] = aus;
+                pPanchangArray[9] = curNakshatra - 1;
+                pPanchangArray[10] = nakshatraEndTime;
+                pPanchangArray[11] = birthNakshatra - 1;
+                pPanchangArray[12] = curYoga - 1;
+                pPanchangArray[13] = yogaEndTime;
+                pPanchangArray[14] = birthYoga - 1;
+                pPanchangArray[15] = curKaran - 1;
+                pPanchangArray[16] = karanEndTime;
+                pPanchangArray[17] = birthKaran - 1;
+                pEndingGhati[0] = tithiEndGhati;
+                pEndingGhati[1] = nakshatraEndGhati;
+                pEndingGhati[2] = yogaEndGhati;
+                pEndingGhati[3] = karanEndGhati;
             }
             catch (Exception ex)
             {

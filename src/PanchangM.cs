@@ -30,7 +30,7 @@ namespace DallaRa
 
                 if (eventId == 1002)
                 {
-                    strV1 = aws[GetKaranType((byte)((FVal + 1) % 60))];
+                    strV1 = karanNames[GetKaranType((byte)((FVal + 1) % 60))];
                     strT1 = TimeStr(FDays[0], 0);
 
                     if (FIndex == 1)
@@ -40,7 +40,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        strV2 = aws[GetKaranType((byte)((FVal + 2) % 60))];
+                        strV2 = karanNames[GetKaranType((byte)((FVal + 2) % 60))];
                         strT2 = TimeStr(FDays[1], 1);
 
                         if (FIndex == 2)
@@ -51,7 +51,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            strV3 = aws[GetKaranType((byte)((FVal + 3) % 60))];
+                            strV3 = karanNames[GetKaranType((byte)((FVal + 3) % 60))];
                             strT3 = TimeStr(FDays[2], 2);
                             DisplayString = EventStr.Substring(EventStr.LastIndexOf("<,>") + 3);
                             DisplayString = DisplayString.Replace("<V1>", strV1).Replace("<T1>", strT1).Replace("<V2>", strV2).Replace("<T2>", strT2).Replace("<V3>", strV3).Replace("<T3>", strT3);
@@ -60,7 +60,7 @@ namespace DallaRa
                 }
                 else if (eventId == 1003)
                 {
-                    strV1 = awt[(FVal + 1) % 27];
+                    strV1 = yogaNames[(FVal + 1) % 27];
                     strT1 = TimeStr(FDays[0], 0);
 
                     if (FIndex == 1)
@@ -70,7 +70,7 @@ namespace DallaRa
                     }
                     else if (FIndex == 2)
                     {
-                        strV2 = awt[(FVal + 2) % 27];
+                        strV2 = yogaNames[(FVal + 2) % 27];
                         strT2 = TimeStr(FDays[1], 1);
                         DisplayString = EventStr.Substring(EventStr.IndexOf("<,>") + 3);
                         DisplayString = DisplayString.Replace("<V1>", strV1).Replace("<T1>", strT1).Replace("<V2>", strV2).Replace("<T2>", strT2);
@@ -108,7 +108,7 @@ namespace DallaRa
 
                     if (FIndex == 1)
                     {
-                        if (GetKaranType(avs) != 6)
+                        if (GetKaranType(stateKaran) != 6)
                         {
                             DisplayString = EventStr.Substring(0, EventStr.IndexOf("<,>"));
                             DisplayString = DisplayString.Replace("<T1>", strT1);
@@ -221,7 +221,7 @@ namespace DallaRa
                     {
                         if (indexvl * 3 == extvl)
                         {
-                            DisplayString = EventStr.Replace("<V>", awu[indexvl]).Replace("<T>", strT1) + ", ";
+                            DisplayString = EventStr.Replace("<V>", rasiNames3[indexvl]).Replace("<T>", strT1) + ", ";
                         }
                     }
 
@@ -231,7 +231,7 @@ namespace DallaRa
 
                         if (extvl % 3 != 0 || extvl % 12 == 0)
                         {
-                            DisplayString += EventStr.Replace("<V>", aww[indexvl]).Replace("<T>", strT1) + ", ";
+                            DisplayString += EventStr.Replace("<V>", nakshatraNames[indexvl]).Replace("<T>", strT1) + ", ";
                         }
                     }
                 }
@@ -249,7 +249,7 @@ namespace DallaRa
                         {
                             if (indexNo * 3 == extvl)
                             {
-                                DisplayString += EventStr.Replace("<V>", awv[indexNo]).Replace("<T>", strT1) + ", ";
+                                DisplayString += EventStr.Replace("<V>", rasiNames[indexNo]).Replace("<T>", strT1) + ", ";
                             }
                         }
                         if (eventId == 4021 || eventId == 4023)
@@ -257,7 +257,7 @@ namespace DallaRa
                             indexNo = (byte)(extvl + ((Convert.ToInt32(extvl / 12)) - (Convert.ToInt32(extvl / 3))));
                             if (extvl % 3 != 0 || extvl % 12 == 0)
                             {
-                                DisplayString += EventStr.Replace("<V>", aww[indexNo]).Replace("<T>", strT1) + ", ";
+                                DisplayString += EventStr.Replace("<V>", nakshatraNames[indexNo]).Replace("<T>", strT1) + ", ";
                             }
                         }
                     }
@@ -275,13 +275,13 @@ namespace DallaRa
                 {
                     DisplayString = "";
                     strT1 = TimeStr(FDays[0], 0);
-                    DisplayString = EventStr.Replace("<V>", awu[FVal]).Replace("<T>", strT1) + ", ";
+                    DisplayString = EventStr.Replace("<V>", rasiNames3[FVal]).Replace("<T>", strT1) + ", ";
                 }
                 else if (eventId == 5033 || eventId == 5043 || eventId == 5053 || eventId == 5063 || eventId == 5073)
                 {
                     DisplayString = "";
                     strT1 = TimeStr(FDays[0], 0);
-                    DisplayString = EventStr.Replace("<V>", aww[FVal]).Replace("<T>", strT1) + ", ";
+                    DisplayString = EventStr.Replace("<V>", nakshatraNames[FVal]).Replace("<T>", strT1) + ", ";
                 }
                 else if (eventId == 5031 || eventId == 5041 || eventId == 5051 || eventId == 5061 || eventId == 5071)
                 {
@@ -289,13 +289,13 @@ namespace DallaRa
                     {
                         DisplayString = "";
                         strT1 = TimeStr(FDays[0], 0);
-                        DisplayString = EventStr.Replace("<V>", awu[FVal]).Replace("<T>", strT1) + ", ";
+                        DisplayString = EventStr.Replace("<V>", rasiNames3[FVal]).Replace("<T>", strT1) + ", ";
                     }
                     if (FIndex == 1)
                     {
                         DisplayString = "";
                         strT1 = TimeStr(FDays[0], 0);
-                        DisplayString = EventStr.Replace("<V>", aww[FVal]).Replace("<T>", strT1) + ", ";
+                        DisplayString = EventStr.Replace("<V>", nakshatraNames[FVal]).Replace("<T>", strT1) + ", ";
                     }
                 }
                 else if ((eventId > 7000 && eventId < 8000) || eventId == 36239)
@@ -363,7 +363,7 @@ namespace DallaRa
                         Day2 = Astro.SunRise(Days - 0.5);
                     }
                 }
-                atx = Astro.SunRise(Day2 + 1.5);
+                nextSunRiseDay = Astro.SunRise(Day2 + 1.5);
 
                 AdjustAfterMidnight(ref TmpDays);
                 Tim = Math.Floor(TmpDays);
@@ -403,42 +403,42 @@ namespace DallaRa
             double LastDay;
 
             Astro = new Astronomy();
-            if (awx == null)
+            if (binaryFileReader == null)
             {
-                awx = new AccessingBinaryFile();
-                awx.ReadFileHeader();
+                binaryFileReader = new AccessingBinaryFile();
+                binaryFileReader.ReadFileHeader();
             }
 
             try
             {
-                awx.ReadForward((short)1, awp, awp + 1);
-                if (awp > awx.N1TD.Date) awx.ReadForward((short)1);
+                binaryFileReader.ReadForward((short)1, scanDaySunRise, scanDaySunRise + 1);
+                if (scanDaySunRise > binaryFileReader.N1TD.Date) binaryFileReader.ReadForward((short)1);
 
-                avx = awx.N1TD.Date;
+                stateEndDays = binaryFileReader.N1TD.Date;
 
-                LastDay = awx.N1TD.Date;
+                LastDay = binaryFileReader.N1TD.Date;
 
-                avp = (byte)((awx.N1TD.Karan / 2) + 1);
-                avr = awx.N1TD.Yoga;
-                avs = awx.N1TD.Karan;
+                stateTithi = (byte)((binaryFileReader.N1TD.Karan / 2) + 1);
+                stateYoga = binaryFileReader.N1TD.Yoga;
+                stateKaran = binaryFileReader.N1TD.Karan;
 
-                if (awx.N1TD.Mah < 12)
-                    avq = awx.N1TD.Mah;
-                else if (awx.N1TD.Mah < 24) avq = (byte)(awx.N1TD.Mah - 12);
-                else avq = (byte)(awx.N1TD.Mah - 24);
-                avt = awx.N1TD.Eclipse;
-                avu = awx.N1TD.SunRasiNx;
-                avv = awx.N1TD.MonRasiNx;
+                if (binaryFileReader.N1TD.Mah < 12)
+                    stateMah = binaryFileReader.N1TD.Mah;
+                else if (binaryFileReader.N1TD.Mah < 24) stateMah = (byte)(binaryFileReader.N1TD.Mah - 12);
+                else stateMah = (byte)(binaryFileReader.N1TD.Mah - 24);
+                stateEclipse = binaryFileReader.N1TD.Eclipse;
+                stateSunRasiNx = binaryFileReader.N1TD.SunRasiNx;
+                stateMonRasiNx = binaryFileReader.N1TD.MonRasiNx;
 
-                _ = awx.CurrRec;
+                _ = binaryFileReader.CurrRec;
 
-                double now = Astro.SunRise(awp - 0.5);
-                awx.ReadForward((short)1, now, LastDay);
-                LastDay = awx.N1TD.Date;
+                double now = Astro.SunRise(scanDaySunRise - 0.5);
+                binaryFileReader.ReadForward((short)1, now, LastDay);
+                LastDay = binaryFileReader.N1TD.Date;
 
-                double now1 = Astro.SunRise(awp + 1.5);
-                awx.ReadForward((short)1, now1, now1 + 1);
-                LastDay = awx.N1TD.Date;
+                double now1 = Astro.SunRise(scanDaySunRise + 1.5);
+                binaryFileReader.ReadForward((short)1, now1, now1 + 1);
+                LastDay = binaryFileReader.N1TD.Date;
             }
             catch (Exception)
             {
@@ -462,8 +462,8 @@ namespace DallaRa
             strFestivalType = new Hashtable();
             strFestivalVaar = new Hashtable();
 
-            awy = new DataTable();
-            DataColumnCollection dc = awy.Columns;
+            festivalTable = new DataTable();
+            DataColumnCollection dc = festivalTable.Columns;
             DataColumn[] dcc;
             dcc = new DataColumn[] {new DataColumn("GroupID",typeof(int)),
                                     new DataColumn("GroupName",typeof(string)),
@@ -531,7 +531,7 @@ namespace DallaRa
 
                 dtEndDate = new DateTime(piday1.Year, piday1.Month, piday1.Day);
 
-                awz = pMonthYearFlag;
+                monthYearFlag = pMonthYearFlag;
 
                 if (pMonthYearFlag == 1)
                     dtEndDate = dtEndDate.AddMonths(1);
