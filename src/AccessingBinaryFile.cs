@@ -118,10 +118,10 @@ namespace DallaRa
                     next = panchang.CalculateTransit(day, segmentStarts[(Segment(moon) + 1) % 36], 2, 1);
                     break;
                 case 2:
-                    next = panchang.CalculateTransit(day, Astronomy.abb((Math.Floor(Astronomy.abb(moon - sun, 360) / 6) + 1) * 6, 360), 3, 1);
+                    next = panchang.CalculateTransit(day, Astronomy.Modulo((Math.Floor(Astronomy.Modulo(moon - sun, 360) / 6) + 1) * 6, 360), 3, 1);
                     break;
                 case 3:
-                    next = panchang.CalculateTransit(day, Astronomy.abb((Math.Floor(Astronomy.abb(moon + sun, 360) * 3 / 40) + 1) * 40 / 3, 360), 4, 1);
+                    next = panchang.CalculateTransit(day, Astronomy.Modulo((Math.Floor(Astronomy.Modulo(moon + sun, 360) * 3 / 40) + 1) * 40 / 3, 360), 4, 1);
                     break;
                 default:
                     return eclipses.SelectMany(e => new[] { e[0], e[1] }).Where(d => d > day).DefaultIfEmpty(double.MaxValue).Min();
@@ -142,8 +142,8 @@ namespace DallaRa
             {
                 SunRasiNx = Segment(sun),
                 MonRasiNx = Segment(moon),
-                Karan = (byte)Math.Floor(Astronomy.abb(moon - sun, 360) / 6),
-                Yoga = (byte)Math.Floor(Astronomy.abb(moon + sun, 360) * 3 / 40),
+                Karan = (byte)Math.Floor(Astronomy.Modulo(moon - sun, 360) / 6),
+                Yoga = (byte)Math.Floor(Astronomy.Modulo(moon + sun, 360) * 3 / 40),
                 Mah = (byte)month[2],
                 Sansarp = (byte)month[3],
                 Eclipse = (byte)(eclipse == null ? 0 : eclipse[2])
@@ -157,7 +157,7 @@ namespace DallaRa
         /// </summary>
         private static double[] LunarMonth(Astronomy astronomy, Panchang panchang, double day)
         {
-            double elongation = Astronomy.abb(astronomy.CalcDegreePanchang(2, day) - astronomy.CalcDegreePanchang(1, day), 360);
+            double elongation = Astronomy.Modulo(astronomy.CalcDegreePanchang(2, day) - astronomy.CalcDegreePanchang(1, day), 360);
             double start = panchang.CalculateTransit(day - elongation / 12.19 - 2, 0, 3, 1);
             if (start > day)
             {
@@ -165,7 +165,7 @@ namespace DallaRa
             }
             double end = panchang.CalculateTransit(start + 1, 0, 3, 1);
             int kind = MonthKind(astronomy, start, end);
-            double number = Astronomy.abb(Math.Floor(astronomy.CalcDegreePanchang(1, start) / 30) + 1, 12) + 12 * kind;
+            double number = Astronomy.Modulo(Math.Floor(astronomy.CalcDegreePanchang(1, start) / 30) + 1, 12) + 12 * kind;
             double samsarpa = 0;
             double next = end;
             for (int i = 0; kind == 1 && i < 12; i++)
@@ -184,7 +184,7 @@ namespace DallaRa
         private static int MonthKind(Astronomy astronomy, double start, double end)
         {
             double passed = Math.Floor(astronomy.CalcDegreePanchang(1, end) / 30) - Math.Floor(astronomy.CalcDegreePanchang(1, start) / 30);
-            int sankrantis = (int)Astronomy.abb(passed, 12);
+            int sankrantis = (int)Astronomy.Modulo(passed, 12);
             return sankrantis == 0 ? 1 : sankrantis == 2 ? 2 : 0;
         }
     }

@@ -92,7 +92,7 @@ namespace DallaRa
 				{
 					ayanamsa = this.astronomy.CalcAyanamsa(days) + this.astronomy.CalcNutation(days);
 				}
-				this.astronomy.aaw(time, days, ayanamsa);
+				this.astronomy.CalcPlanetValues(time, days, ayanamsa);
 			}
 			catch (Exception)
 			{
@@ -695,7 +695,7 @@ namespace DallaRa
 						{
 							slot = (float)(1 + (planet - 1) * 2);
 							distance = (int)this.lordSigns[(int)slot] - (int)this.planetSigns[0];
-							house = (int)Astronomy.abb((double)distance, 12.0) + 1;
+							house = (int)Astronomy.Modulo((double)distance, 12.0) + 1;
 							if (this.lordSigns[(int)slot + 1] == 0)
 							{
 								this.score += (float)this.lagnaHouseScores[house] * (this.firstPeriodWeight / 20f);
@@ -704,7 +704,7 @@ namespace DallaRa
 							{
 								this.score += (float)this.lagnaHouseScores[house] * (this.firstPeriodWeight / 40f);
 								distance = (int)this.lordSigns[(int)slot + 1] - (int)this.planetSigns[0];
-								distance = (int)Astronomy.abb((double)distance, 12.0);
+								distance = (int)Astronomy.Modulo((double)distance, 12.0);
 								this.score += (float)this.lagnaHouseScores[distance + 1] * (this.firstPeriodWeight / 40f);
 							}
 							break;
@@ -717,7 +717,7 @@ namespace DallaRa
 				}
 				this.previousScore = this.score;
 				distance = (int)this.planetSigns[this.mahaDashaLord] - (int)this.planetSigns[0];
-				this.score += (float)this.lagnaHouseScores[(int)Astronomy.abb((double)distance, 12.0) + 1] * this.firstPeriodWeight / divisor;
+				this.score += (float)this.lagnaHouseScores[(int)Astronomy.Modulo((double)distance, 12.0) + 1] * this.firstPeriodWeight / divisor;
 				if (this.antarDashaLord <= 7)
 				{
 					divisor = 20f;
@@ -728,7 +728,7 @@ namespace DallaRa
 						{
 							slot = (float)(1 + (planet - 1) * 2);
 							distance = (int)this.lordSigns[(int)slot] - (int)this.planetSigns[0];
-							house = (int)Astronomy.abb((double)distance, 12.0) + 1;
+							house = (int)Astronomy.Modulo((double)distance, 12.0) + 1;
 							if (this.lordSigns[(int)slot + 1] == 0)
 							{
 								this.score += (float)this.lagnaHouseScores[house] * (this.secondPeriodWeight / 20f);
@@ -737,7 +737,7 @@ namespace DallaRa
 							{
 								this.score += (float)this.lagnaHouseScores[house] * (this.secondPeriodWeight / 40f);
 								distance = (int)this.lordSigns[(int)slot + 1] - (int)this.planetSigns[0];
-								this.score += (float)this.lagnaHouseScores[(int)Astronomy.abb((double)distance, 12.0) + 1] * (this.secondPeriodWeight / 40f);
+								this.score += (float)this.lagnaHouseScores[(int)Astronomy.Modulo((double)distance, 12.0) + 1] * (this.secondPeriodWeight / 40f);
 							}
 							break;
 						}
@@ -748,7 +748,7 @@ namespace DallaRa
 					divisor = 10f;
 				}
 				this.previousScore = this.score;
-				this.score += (float)this.lagnaHouseScores[(int)Astronomy.abb((double)(this.planetSigns[this.antarDashaLord] - (int)this.planetSigns[0]), 12.0) + 1] * this.secondPeriodWeight / divisor;
+				this.score += (float)this.lagnaHouseScores[(int)Astronomy.Modulo((double)(this.planetSigns[this.antarDashaLord] - (int)this.planetSigns[0]), 12.0) + 1] * this.secondPeriodWeight / divisor;
 				if (this.pratyantarDashaLord <= 7)
 				{
 					divisor = 20f;
@@ -759,7 +759,7 @@ namespace DallaRa
 						{
 							slot = (float)(1 + (planet - 1) * 2);
 							distance = (int)this.lordSigns[(int)slot] - (int)this.planetSigns[0];
-							house = (int)(Astronomy.abb((double)distance, 12.0) + 1.0);
+							house = (int)(Astronomy.Modulo((double)distance, 12.0) + 1.0);
 							if (this.lordSigns[(int)slot + 1] == 0)
 							{
 								this.score += (float)this.lagnaHouseScores[house] * (this.thirdPeriodWeight / 20f);
@@ -767,7 +767,7 @@ namespace DallaRa
 							else
 							{
 								this.score += (float)this.lagnaHouseScores[house] * (this.thirdPeriodWeight / 40f);
-								this.score += (float)this.lagnaHouseScores[(int)Astronomy.abb((double)((int)this.lordSigns[(int)slot + 1] - (int)this.planetSigns[0]), 12.0) + 1] * (this.thirdPeriodWeight / 40f);
+								this.score += (float)this.lagnaHouseScores[(int)Astronomy.Modulo((double)((int)this.lordSigns[(int)slot + 1] - (int)this.planetSigns[0]), 12.0) + 1] * (this.thirdPeriodWeight / 40f);
 							}
 							break;
 						}
@@ -779,7 +779,7 @@ namespace DallaRa
 				}
 				this.previousScore = this.score;
 				distance = (int)this.planetSigns[this.pratyantarDashaLord] - (int)this.planetSigns[0];
-				this.score += (float)this.lagnaHouseScores[(int)Astronomy.abb((double)distance, 12.0) + 1] * this.thirdPeriodWeight / divisor;
+				this.score += (float)this.lagnaHouseScores[(int)Astronomy.Modulo((double)distance, 12.0) + 1] * this.thirdPeriodWeight / divisor;
 				int weightReplaced = 0;
 				for (planet = 1; planet <= 9; planet++)
 				{
@@ -794,9 +794,9 @@ namespace DallaRa
 						continue;
 					}
 					this.previousScore = this.score;
-					this.score += (float)this.lagnaHouseScores[(int)Astronomy.abb((double)(signs[planet] - (int)this.planetSigns[0]), 12.0) + 1] * this.planetWeights[planet] / 10f;
+					this.score += (float)this.lagnaHouseScores[(int)Astronomy.Modulo((double)(signs[planet] - (int)this.planetSigns[0]), 12.0) + 1] * this.planetWeights[planet] / 10f;
 					this.previousScore = this.score;
-					this.score += (float)this.moonHouseScores[(int)Astronomy.abb((double)(signs[planet] - (int)this.planetSigns[2]), 12.0) + 1] * this.planetWeights[planet] / 20f;
+					this.score += (float)this.moonHouseScores[(int)Astronomy.Modulo((double)(signs[planet] - (int)this.planetSigns[2]), 12.0) + 1] * this.planetWeights[planet] / 20f;
 				}
 				if (weightReplaced == 1)
 				{
@@ -816,7 +816,7 @@ namespace DallaRa
 					{
 						continue;
 					}
-					this.nakshatraDistance = (int)(Astronomy.abb((double)(nakshatras[planet] - (int)this.planetNakshatras[2]), 9.0) + 1.0);
+					this.nakshatraDistance = (int)(Astronomy.Modulo((double)(nakshatras[planet] - (int)this.planetNakshatras[2]), 9.0) + 1.0);
 					this.previousScore = this.score;
 					this.score += (float)this.nakshatraScores[this.nakshatraDistance] * this.planetWeights[planet] / 10f;
 				}
@@ -830,7 +830,7 @@ namespace DallaRa
 					if (this.planetEnabled[planet] != 0)
 					{
 						this.previousScore = this.score;
-						this.score += (float)(this.houseAdjustments[(int)Astronomy.abb((double)(signs[planet] - (int)this.planetSigns[0]), 12.0) + 1] * 10);
+						this.score += (float)(this.houseAdjustments[(int)Astronomy.Modulo((double)(signs[planet] - (int)this.planetSigns[0]), 12.0) + 1] * 10);
 					}
 				}
 				this.score /= 3f;

@@ -36,7 +36,7 @@ namespace DallaRa
                 pAyanIndex = 0;
                 pAyanDeg = 0;
 
-                double[] PDaja = Astro1.aas(GlobalFunction.ActiveSet.DayNum, geoFlag, ref pRasi, ref pNakshatra, ref pNakshatraLord, ref pRetro, ref pCombust);
+                double[] PDaja = Astro1.CalcPlnDetailsSayan(GlobalFunction.ActiveSet.DayNum, geoFlag, ref pRasi, ref pNakshatra, ref pNakshatraLord, ref pRetro, ref pCombust);
                 Teva2.GetPlacement(ref PLACEMENT, GlobalFunction.ActiveSet.Rasi, GlobalFunction.ActiveSet.PlanetDegree);
 
                 for (int Q = 0; Q <= Num; Q++)
@@ -46,9 +46,9 @@ namespace DallaRa
                         continue;
                     }
                     pRasi[Q] = (byte)(pRasi[Q] - 1);
-                    pPlanetDeg[Q] = Astronomy.abb(PDaja[Q], 30);
+                    pPlanetDeg[Q] = Astronomy.Modulo(PDaja[Q], 30);
                     pNakshatra[Q] = (byte)(pNakshatra[Q] - 1);
-                    pCharan[Q] = (int)Astronomy.abb(Math.Floor(PDaja[Q] * 3.0 / 10), 4) + 1;
+                    pCharan[Q] = (int)Astronomy.Modulo(Math.Floor(PDaja[Q] * 3.0 / 10), 4) + 1;
                 }
 
                 double ayaD;
@@ -109,7 +109,7 @@ namespace DallaRa
                     pResult[i] = new double[3];            
                 }
 
-                GlobalFunction.Ephemeris.swisseph_CalcSpeed(pDay + GlobalFunction.DayNumberOffset, ref pResult,geoFlag,ref GlobalFunction.aij);
+                GlobalFunction.Ephemeris.swisseph_CalcSpeed(pDay + GlobalFunction.DayNumberOffset, ref pResult,geoFlag,ref GlobalFunction.EphemerisSettings);
 
             }
             catch (Exception)
@@ -151,8 +151,8 @@ namespace DallaRa
                     k++;
                 }
             }
-            int X1 = (int)(Astronomy.abb(Nakshatr[2] + 1, 9) - 3);
-            X1 = (int)Astronomy.abb(X1, 9);
+            int X1 = (int)(Astronomy.Modulo(Nakshatr[2] + 1, 9) - 3);
+            X1 = (int)Astronomy.Modulo(X1, 9);
             for (G = 0; G < 3; G++)
             {
                 for (G1 = 0; G1 < 12; G1++)
@@ -163,8 +163,8 @@ namespace DallaRa
                     pT[0 + 100 + (36 * G) + G1] = NPREM[X1];
                 }
             }
-            X1 = (int)(Astronomy.abb(Nakshatr[2] + 1, 9) - 8);
-            X1 = (int)Astronomy.abb(X1, 9);
+            X1 = (int)(Astronomy.Modulo(Nakshatr[2] + 1, 9) - 8);
+            X1 = (int)Astronomy.Modulo(X1, 9);
             for (G = 0; G < 3; G++)
             {
                 for ( G1 = 0; G1 < 12; G1++)
@@ -208,11 +208,11 @@ namespace DallaRa
                 PP[k] = GlobalFunction.ActiveSet.Nakshatra[k] - 1;
             }
             SS[0] = PP[2];
-            SS[1] = (int)Astronomy.abb(PP[2] + 9, 27);
-            SS[2] = (int)Astronomy.abb(PP[2] + 15, 27);
-            SS[3] = (int)Astronomy.abb(PP[2] + 24, 27);
-            SS[4] = (int)Astronomy.abb(PP[2] + 22, 27);
-            SS[5] = (int)Astronomy.abb(PP[2] + 17, 27);
+            SS[1] = (int)Astronomy.Modulo(PP[2] + 9, 27);
+            SS[2] = (int)Astronomy.Modulo(PP[2] + 15, 27);
+            SS[3] = (int)Astronomy.Modulo(PP[2] + 24, 27);
+            SS[4] = (int)Astronomy.Modulo(PP[2] + 22, 27);
+            SS[5] = (int)Astronomy.Modulo(PP[2] + 17, 27);
 
             pShannadi = SS;
         }
@@ -250,10 +250,10 @@ namespace DallaRa
                     PrevDay = 24 - PrevDay;
                 }
                 Growth = PrevDay / 30.0;
-                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
+                ccnt = (short)(Astronomy.Modulo(day + (GlobalFunction.ActiveSet.dZone / 360) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 if (cnt == 1)
                 {
-                    ccnt = (short)(Astronomy.abb(ccnt + 4, 7));
+                    ccnt = (short)(Astronomy.Modulo(ccnt + 4, 7));
                 }
                 //Night Time Hr should start!
                 double MandiHr = 0, HrNum = 0;
@@ -262,24 +262,24 @@ namespace DallaRa
                 {
                     MandiHr = MSunSet;
                 }
-                HrNum = ((Astronomy.abb(6 - ccnt, 7) * 4) + 2) * Growth + MandiHr;
+                HrNum = ((Astronomy.Modulo(6 - ccnt, 7) * 4) + 2) * Growth + MandiHr;
 
                 SunRiseDayTime.NumToTmType(HrNum);
                 double TempDayNum = Astro5.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime) + day - GlobalFunction.ActiveSet.DayNum;
 
-                GlobalFunction.aij.hour = SunRiseDayTime.Hour;
-                GlobalFunction.aij.min = SunRiseDayTime.Minute;
-                GlobalFunction.aij.sec = SunRiseDayTime.Second;
+                GlobalFunction.EphemerisSettings.hour = SunRiseDayTime.Hour;
+                GlobalFunction.EphemerisSettings.min = SunRiseDayTime.Minute;
+                GlobalFunction.EphemerisSettings.sec = SunRiseDayTime.Second;
                 double TempDeg;
                 if(GlobalFunction.OptAyanamsaIndex>0)
                     TempDeg = Astro5.CalcHouseCusps(TempDayNum)+Astro5.CalcAyanamsa(TempDayNum)+Astro5.CalcNutation(TempDayNum)-Astro5.CalcCustomAyanamsa(TempDayNum,GlobalFunction.OptAyanamsaIndex);
                 else
                     TempDeg = Astro5.CalcHouseCusps(TempDayNum);
-                MandiDeg =Astronomy.abb( TempDeg,30);
+                MandiDeg =Astronomy.Modulo( TempDeg,30);
                 MandiRasi = (byte)Math.Floor(TempDeg / 30);
-                GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
-                GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
-                GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
+                GlobalFunction.EphemerisSettings.hour = GlobalFunction.ActiveSet.TOB.Hour;
+                GlobalFunction.EphemerisSettings.min = GlobalFunction.ActiveSet.TOB.Minute;
+                GlobalFunction.EphemerisSettings.sec = GlobalFunction.ActiveSet.TOB.Second;
                 Astro5.CalcHouseCusps(Astro5.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
             }
             catch (Exception)
@@ -322,10 +322,10 @@ namespace DallaRa
                     PrevDay = 24 - PrevDay;
                 }
                 Growth = PrevDay / 8.0;
-                ccnt = (short)(Astronomy.abb(day + (GlobalFunction.ActiveSet.dZone / 360) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
+                ccnt = (short)(Astronomy.Modulo(day + (GlobalFunction.ActiveSet.dZone / 360) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 if (cnt == 1)
                 {
-                    ccnt = (short)(Astronomy.abb(ccnt + 4, 7));
+                    ccnt = (short)(Astronomy.Modulo(ccnt + 4, 7));
                 }
                 //Night Time Hr should start!
                 double MandiHr, HrNum;
@@ -335,24 +335,24 @@ namespace DallaRa
                 {
                     MandiHr = MSunSet;
                 }
-                HrNum = (Astronomy.abb(6 - ccnt, 7) + 1) * Growth + MandiHr;
+                HrNum = (Astronomy.Modulo(6 - ccnt, 7) + 1) * Growth + MandiHr;
 
                 SunRiseDayTime.NumToTmType(HrNum);
                 double TempDayNum = Astro6.Days(GlobalFunction.ActiveSet.DOB,SunRiseDayTime) + day - GlobalFunction.ActiveSet.DayNum;
 
-                GlobalFunction.aij.hour = SunRiseDayTime.Hour;
-                GlobalFunction.aij.min = SunRiseDayTime.Minute;
-                GlobalFunction.aij.sec = SunRiseDayTime.Second;
+                GlobalFunction.EphemerisSettings.hour = SunRiseDayTime.Hour;
+                GlobalFunction.EphemerisSettings.min = SunRiseDayTime.Minute;
+                GlobalFunction.EphemerisSettings.sec = SunRiseDayTime.Second;
                 double TempDeg;
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                     TempDeg = Astro6.CalcHouseCusps(TempDayNum) + Astro6.CalcAyanamsa(TempDayNum) + Astro6.CalcNutation(TempDayNum) - Astro6.CalcCustomAyanamsa(TempDayNum, GlobalFunction.OptAyanamsaIndex);
                 else
                     TempDeg = Astro6.CalcHouseCusps(TempDayNum);
-                UPDEGREE = Astronomy.abb(TempDeg, 30);
+                UPDEGREE = Astronomy.Modulo(TempDeg, 30);
                 UPPlnrashi = (byte)Math.Floor(TempDeg / 30);
-                GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
-                GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
-                GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
+                GlobalFunction.EphemerisSettings.hour = GlobalFunction.ActiveSet.TOB.Hour;
+                GlobalFunction.EphemerisSettings.min = GlobalFunction.ActiveSet.TOB.Minute;
+                GlobalFunction.EphemerisSettings.sec = GlobalFunction.ActiveSet.TOB.Second;
                 Astro6.CalcHouseCusps(Astro6.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
 
             }
@@ -513,7 +513,7 @@ namespace DallaRa
 
                 for (int X = 1; X <= 9; X++)
                 {
-                    pLong[X] = Astronomy.abb(pTemp2[X], 360);
+                    pLong[X] = Astronomy.Modulo(pTemp2[X], 360);
                     if (!((geoFlag == 2) && (X == 8 || X == 9)))
                     {
                         pLatitude[X] = pTemp[X][0];
@@ -537,7 +537,7 @@ namespace DallaRa
             int x1, x2, LR1;
             int CH, NR3, R3, NR5, R5;
             x2 = RasiNature[0];
-            short ccnt1 = (short)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1);
+            short ccnt1 = (short)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1);
             LrSign[1] = GlobalFunction.ActiveSet.Rasi[(Astronomy.RLord((byte)(ccnt1)))] - 1;
             RasiNature[1] = RAS(((int)(GlobalFunction.ActiveSet.PlanetDegree[(Astronomy.RLord((byte)(ccnt1)))] / 30)) + 1);
             x1 = RasiNature[1];
@@ -558,7 +558,7 @@ namespace DallaRa
             LrSign[5] = zxc;
             NR5 = RasiNature[5];
             R5 = PRM(x2, NR5);
-            if ((int)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[2] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1) == 7)
+            if ((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[2] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1) == 7)
             {
                 Longevity = (int)(R3);
                 return;
@@ -605,8 +605,8 @@ namespace DallaRa
             L3 = GlobalFunction.ActiveSet.Rasi[7];
             Lastreach = GlobalFunction.ActiveSet.PlanetDegree[2];
             L4 = GlobalFunction.ActiveSet.Rasi[2];
-            Lastreach = GlobalFunction.ActiveSet.PlanetDegree[(Astronomy.RLord((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)))];
-            L5 = GlobalFunction.ActiveSet.Rasi[(Astronomy.RLord((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)))];
+            Lastreach = GlobalFunction.ActiveSet.PlanetDegree[(Astronomy.RLord((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)))];
+            L5 = GlobalFunction.ActiveSet.Rasi[(Astronomy.RLord((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)))];
             double D = 0;
             ADK1(ref L6, ref D);
             byte aaa = (byte)2;
@@ -618,10 +618,10 @@ namespace DallaRa
                 bbb = aaa;
                 for (int j = 0; j < 12; j++)
                 {
-                    bbb = (byte)Astronomy.abb(bbb + 1, 3);
+                    bbb = (byte)Astronomy.Modulo(bbb + 1, 3);
                     ar[i][j] = bbb;
                 }
-                aaa = (byte)Astronomy.abb(aaa + 1, 3);
+                aaa = (byte)Astronomy.Modulo(aaa + 1, 3);
             }
             byte[] LL = new byte[3];
             LL[0] = ar[L1 - 1][L6 - 1];
@@ -638,7 +638,7 @@ namespace DallaRa
 
                 ImpactPlanet = new byte[4];
                 ImpactPlanet[0] = (Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[0]));
-                ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
+                ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
                 ImpactPlanet[2] = 2;
                 ImpactPlanet[3] = 7;
                 CheckAy = true;
@@ -656,7 +656,7 @@ namespace DallaRa
                     if (LL[0] == LL[1])
                     {
                         ImpactPlanet[0] = (Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[0]));
-                        ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
+                        ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
                     }
                     if (LL[0] == LL[2])
                     {
@@ -672,12 +672,12 @@ namespace DallaRa
 
                     ImpactPlanet = new byte[4];
                     ImpactPlanet[0] = (Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[0]));
-                    ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
+                    ImpactPlanet[1] = (Astronomy.RLord((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)));
                     ImpactPlanet[2] = 2;
                     ImpactPlanet[3] = 7;
                 }
             }
-            else if ((byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[2], 12) + 1) == 1 || (byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[2], 12) + 1) == 7)
+            else if ((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[2], 12) + 1) == 1 || (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[2], 12) + 1) == 7)
             {
                 if (LL[2] == 0) Total = 7;
                 else if (LL[2] == 1) Total = 4;
@@ -720,7 +720,7 @@ namespace DallaRa
                     II++;
                     if (II <= 1)
                     {
-                        I1 = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[5], 12) + 1);
+                        I1 = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[5], 12) + 1);
                         if (I1 == 1 || I1 == 7)
                         {
 
@@ -783,12 +783,12 @@ namespace DallaRa
             double Vv = 0;
             for (int i = 0; i < ImpactPlanet.Length; i += 1)
             {
-                Vv = Vv + Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[ImpactPlanet[i]], 30);
+                Vv = Vv + Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[ImpactPlanet[i]], 30);
             }
             if (CheckAy)
             {
-                Vv = Vv + Astronomy.abb(D, 30);
-                Vv = Vv + Astronomy.abb(Constel, 30);
+                Vv = Vv + Astronomy.Modulo(D, 30);
+                Vv = Vv + Astronomy.Modulo(Constel, 30);
 
 
             }
@@ -1075,9 +1075,9 @@ namespace DallaRa
             }
 
             double ADD = Da * 12.0;
-            ADD = Astronomy.abb(ADD + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.abb(P12R[0] + 1, 2)], 360);
+            ADD = Astronomy.Modulo(ADD + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.Modulo(P12R[0] + 1, 2)], 360);
             Rashi = ((byte)(Math.Floor(ADD / 30)));
-            degs = ((Astronomy.abb(ADD, 30)));
+            degs = ((Astronomy.Modulo(ADD, 30)));
 
         }
 
@@ -1093,7 +1093,7 @@ namespace DallaRa
             }
 
             double ADD = Da * 12.0;
-            ADD = Astronomy.abb(ADD + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.abb(P12R[0] + 1, 2)], 360);
+            ADD = Astronomy.Modulo(ADD + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.Modulo(P12R[0] + 1, 2)], 360);
             Rashi = (byte)(Math.Floor(ADD / 30) + 1);
             degs = ((ADD));
 
@@ -1148,7 +1148,7 @@ namespace DallaRa
 
             for (k = 0; k < 7; k++)
             {
-                DD = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[k + 1] - NKStart[k], 360);
+                DD = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[k + 1] - NKStart[k], 360);
                 if (DD < 180)
                 {
                     DD = 360.0 - DD;
@@ -1248,7 +1248,7 @@ namespace DallaRa
 
             for (k = 0; k < 7; k++)
             {
-                DD = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[k + 1] - NKStart[k], 360);
+                DD = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[k + 1] - NKStart[k], 360);
                 if (DD < 180)
                 {
                     DD = 360.0 - DD;
@@ -1278,7 +1278,7 @@ namespace DallaRa
 
         public void CalcGandmool(out byte pCharan, out byte pNakshatra)
         {
-            pCharan = (byte)(Astronomy.abb(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[2] * 3.0 / 10), 4) + 1);
+            pCharan = (byte)(Astronomy.Modulo(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[2] * 3.0 / 10), 4) + 1);
             pNakshatra=(byte)(GlobalFunction.ActiveSet.Nakshatra[2]-1);
 
         }
@@ -1291,7 +1291,7 @@ namespace DallaRa
 
             double nDay = Astro18.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
             
-            int BirthDayNum = (int)Astronomy.abb(nDay + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24 - 1, 7);
+            int BirthDayNum = (int)Astronomy.Modulo(nDay + GlobalFunction.ActiveSet.dZone / 360 - GlobalFunction.ActiveSet.TCor / 24 - 1, 7);
             double SRiseT = Astro18.SunRise(nDay);
             DateV = new TmType();
             DateV.TimeStrFull(SRiseT);
@@ -1300,7 +1300,7 @@ namespace DallaRa
                 (GlobalFunction.ActiveSet.TOB.Hour == DateV.Hour && GlobalFunction.ActiveSet.TOB.Minute == DateV.Minute
                 && GlobalFunction.ActiveSet.TOB.Second < DateV.Second))
             {
-                BirthDayNum = (int)Astronomy.abb(BirthDayNum - 1, 7);
+                BirthDayNum = (int)Astronomy.Modulo(BirthDayNum - 1, 7);
             }
 
             pSummaryArray = new double[(12 + 13)];
@@ -1349,7 +1349,7 @@ namespace DallaRa
 
             for (i = 0; i < 4; i++)
             {
-                Fourrasis[i] = (int)Astronomy.abb(GlobalFunction.ActiveSet.Rasi[(0)] + Fourrasis1[i] - 1, 12);
+                Fourrasis[i] = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[(0)] + Fourrasis1[i] - 1, 12);
                 if (Fourrasis[i] == 0)
                     Fourrasis[i] = 12;
 
@@ -1412,7 +1412,7 @@ namespace DallaRa
 
             x11 = (x11 % 360);
 
-            double x12 = Astronomy.abb(x11 - GlobalFunction.ActiveSet.PlanetDegree[(7)], 360) * 29.46 / 360;
+            double x12 = Astronomy.Modulo(x11 - GlobalFunction.ActiveSet.PlanetDegree[(7)], 360) * 29.46 / 360;
             double x13 = x12 + 29.46;
             double x14 = x12 + 58.92;
 
@@ -1469,7 +1469,7 @@ namespace DallaRa
 
             for (i = 0; i < 6; i++)
             {
-                PP1[i] = (int)Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + QQ1[i] - 1, 12);
+                PP1[i] = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + QQ1[i] - 1, 12);
                 if (PP1[i] == 0)
                     PP1[i] = 12;
                 CalcDayAge4a += PP1[i];
@@ -1517,7 +1517,7 @@ namespace DallaRa
             j = 0;
             for (i = 1; i <= 7; i++)
             {
-                PP[i - 1] = (int)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 9.0 / 30), 12) + 1);
+                PP[i - 1] = (int)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 9.0 / 30), 12) + 1);
                 j = j + PP[i - 1];
 
             }
@@ -1581,7 +1581,7 @@ namespace DallaRa
             NetTotalAge = 0;
             for (i = 0; i < 8; i++)
             {
-                j = (int)Astronomy.abb(GlobalFunction.ActiveSet.Rasi[i] + 7, 12);
+                j = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[i] + 7, 12);
                 if (j == 0)
                     j = 12;
 
@@ -1628,7 +1628,7 @@ namespace DallaRa
             D = 0;
             for (i = 1; i <= 7; i++)
             {
-                PP[i - 1] = (int)Astronomy.abb(GlobalFunction.ActiveSet.Rasi[i] + 7, 12);
+                PP[i - 1] = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[i] + 7, 12);
                 if (PP[i - 1] == 0)
                     PP[i - 1] = 12;
                 D = D + (byte)GlobalFunction.ActiveSet.PPOS[i][8][PP[i - 1]];
@@ -1694,7 +1694,7 @@ namespace DallaRa
             double DD;
             for (i = 0; i < 7; i++)
             {
-                DD = (Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - NKStart[i], 360));
+                DD = (Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - NKStart[i], 360));
                 if (DD < 180)
                 {
                     DD = 360.0 - DD;
@@ -1751,7 +1751,7 @@ namespace DallaRa
             int[] NKStart = new int[] { 10, 33, 298, 165, 95, 357, 200 };
             for (i = 0; i < 7; i++)
             {
-                PP1 = (Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - NKStart[i], 360));
+                PP1 = (Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - NKStart[i], 360));
                 if (PP1 < 180)
                 {
                     PP1 = 360.0 - PP1;
@@ -1793,7 +1793,7 @@ namespace DallaRa
             for (i = 0; i < 7; i++)
             {
 
-                AyuDays[i] = (Astronomy.abb((GlobalFunction.ActiveSet.SHODYAPINDA[i + 1] * 7) / 27.0, 27));
+                AyuDays[i] = (Astronomy.Modulo((GlobalFunction.ActiveSet.SHODYAPINDA[i + 1] * 7) / 27.0, 27));
                 AyuDays1[i] = AyuDays[i];
                 TotalAge = TotalAge + AyuDays1[i];
             }
@@ -1836,7 +1836,7 @@ namespace DallaRa
             TotalAge = 0;
             for (i = 0; i < 7; i++)
             {
-                DD = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - KRM[i], 360);
+                DD = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - KRM[i], 360);
 
                 if (DD <= (360) / 4)
                 {
@@ -1844,18 +1844,18 @@ namespace DallaRa
                 }
                 else if (DD > (360) / 4 && DD <= (360) / 2)
                 {
-                    DD1 = (Astronomy.abb((360) / 2 - DD, 360));
+                    DD1 = (Astronomy.Modulo((360) / 2 - DD, 360));
                 }
                 else if (DD > (360) / 2 && DD <= ((360) / 2 + (360) / 4))
                 {
-                    DD1 = (Astronomy.abb(DD - (360) / 2, 360));
+                    DD1 = (Astronomy.Modulo(DD - (360) / 2, 360));
                 }
                 else if (DD > (360) / 2 + (360) / 4)
                 {
-                    DD1 = (Astronomy.abb((360) - DD, 360));
+                    DD1 = (Astronomy.Modulo((360) - DD, 360));
                 }
 
-                DD2 = (Astronomy.abb(90 - DD1, 360));
+                DD2 = (Astronomy.Modulo(90 - DD1, 360));
                 AyuDays[i] = DD2 * PRM[i] * 4;
 
                 if (DD > (360) / 4 && DD <= ((360) / 2 + (360) / 4))
@@ -1911,7 +1911,7 @@ namespace DallaRa
 
             for (i = 0; i < 7; i++)
             {
-                DD = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - KRM[i], 360);
+                DD = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i + 1] - KRM[i], 360);
 
                 if (DD <= (360) / 4)
                 {
@@ -1919,18 +1919,18 @@ namespace DallaRa
                 }
                 else if (DD > (360) / 4 && DD <= (360) / 2)
                 {
-                    DD1 = (Astronomy.abb((360) / 2 - DD, 360));
+                    DD1 = (Astronomy.Modulo((360) / 2 - DD, 360));
                 }
                 else if (DD > (360) / 2 && DD <= ((360) / 2 + (360) / 4))
                 {
-                    DD1 = (Astronomy.abb(DD - (360) / 2, 360));
+                    DD1 = (Astronomy.Modulo(DD - (360) / 2, 360));
                 }
                 else if (DD > (360) / 2 + (360) / 4)
                 {
-                    DD1 = (Astronomy.abb((360) - DD, 360));
+                    DD1 = (Astronomy.Modulo((360) - DD, 360));
                 }
 
-                DD2 = (Astronomy.abb(90 - DD1, 360));
+                DD2 = (Astronomy.Modulo(90 - DD1, 360));
                 AyuDays[i] = DD2 * PRM[i] * 4;
 
                 if (DD > (360) / 4 && DD <= ((360) / 2 + (360) / 4))
@@ -1983,7 +1983,7 @@ namespace DallaRa
 
             for (j = 7; j <= (12); j++)
             {
-                Rasi3[j] = (int)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + j - 1, 12));
+                Rasi3[j] = (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + j - 1, 12));
                 if (Rasi3[j] == 0)
                     Rasi3[j] = 12;
                 for (int j7 = k; j7 <= 7; j7++)
@@ -2180,9 +2180,9 @@ namespace DallaRa
                         }
                         else
                         {
-                            Rasi4 = (int)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 5, 12) + 1);
+                            Rasi4 = (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 5, 12) + 1);
 
-                            if (Rasi4 == GlobalFunction.ActiveSet.Rasi[2] || Rasi4 == GlobalFunction.ActiveSet.Rasi[4] || Rasi4 == GlobalFunction.ActiveSet.Rasi[5] || Rasi4 == GlobalFunction.ActiveSet.Rasi[6] || GlobalFunction.ActiveSet.Rasi[5] == (int)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 3, 12) + 1) || GlobalFunction.ActiveSet.Rasi[5] == (int)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + 7, 12) + 1))
+                            if (Rasi4 == GlobalFunction.ActiveSet.Rasi[2] || Rasi4 == GlobalFunction.ActiveSet.Rasi[4] || Rasi4 == GlobalFunction.ActiveSet.Rasi[5] || Rasi4 == GlobalFunction.ActiveSet.Rasi[6] || GlobalFunction.ActiveSet.Rasi[5] == (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 3, 12) + 1) || GlobalFunction.ActiveSet.Rasi[5] == (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 7, 12) + 1))
                             {
                                 LagnaLoss = LagnaLoss / 2;
                             }
@@ -2216,7 +2216,7 @@ namespace DallaRa
                 Loss = 0;
                 TempStr = "";
                 PlanetRasi = GlobalFunction.ActiveSet.Rasi[i];
-                House = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[i], 12) + 1);
+                House = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] - GlobalFunction.ActiveSet.Rasi[i], 12) + 1);
                 if (GlobalFunction.ActiveSet.Combust[i] == 1 && i != 6 && i != 7)
                 {
                     LossFlag = true;
@@ -2425,12 +2425,12 @@ namespace DallaRa
             byte[] AAA1 = new byte[13];
             for (j1 = 0; j1 <= 12; j1 += 1)
             {
-                AAA1[j1] = (byte)(Astronomy.abb((GlobalFunction.ActiveSet.Rasi[j1] - 1) + (4 * (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[j1], 30) / 10)), 12) + 1);
+                AAA1[j1] = (byte)(Astronomy.Modulo((GlobalFunction.ActiveSet.Rasi[j1] - 1) + (4 * (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[j1], 30) / 10)), 12) + 1);
             }
 
             for (j1 = 0; j1 <= 12; j1 += 1)
             {
-                AAA[j1] = (byte)(Astronomy.abb((int)((GlobalFunction.ActiveSet.PlanetDegree[j1] * 9) / 30), 12) + 1);
+                AAA[j1] = (byte)(Astronomy.Modulo((int)((GlobalFunction.ActiveSet.PlanetDegree[j1] * 9) / 30), 12) + 1);
             }
 
             int j7 = 0;

@@ -193,7 +193,7 @@ public partial class Astronomy
                             // longitude divided by 30, floored), reduces with MOD against 12, and
                             // a result of 0 is mapped to 12. Example: placement 4 with cusp 1 at
                             // 95 degrees gives 4 + 3 = 7.
-                            x[hIdx] = (byte)abb(ActiveSet.PlanetIncusp[hIdx] + System.Math.Floor(ActiveSet.Cusp[1] / 30d), 12d);
+                            x[hIdx] = (byte)Modulo(ActiveSet.PlanetIncusp[hIdx] + System.Math.Floor(ActiveSet.Cusp[1] / 30d), 12d);
                             if (x[hIdx] == 0)
                                 x[hIdx] = 12;
                         }

@@ -4,7 +4,7 @@ namespace DallaRa
 {
     public partial class Astronomy
     {
-        private void aan()
+        private void CalcChartFromService()
         {
             double zg, zf;
             double x;
@@ -91,9 +91,9 @@ namespace DallaRa
                 }
 
 
-                GlobalFunction.ActiveSet.PlanetSpeed[0] = abb(CalcHouseCusps(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
+                GlobalFunction.ActiveSet.PlanetSpeed[0] = Modulo(CalcHouseCusps(GlobalFunction.ActiveSet.DayNum + 0.001) - GlobalFunction.ActiveSet.PlanetDegree[0], 360) * 1000;
 
-                GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
+                GlobalFunction.ActiveSet.Rlst = Modulo((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
 
                 DBModule.GetDBAyanamsaValue();
 
@@ -103,7 +103,7 @@ namespace DallaRa
                     {
                         GlobalFunction.ActiveSet.PlanetDegree[index] = (GlobalFunction.ActiveSet.PlanetDegree[index] + CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum) - CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex));
                     }
-                    GlobalFunction.ActiveSet.PlanetDegree[index] = abb(GlobalFunction.ActiveSet.PlanetDegree[index], 360);
+                    GlobalFunction.ActiveSet.PlanetDegree[index] = Modulo(GlobalFunction.ActiveSet.PlanetDegree[index], 360);
 
                 }
 
@@ -113,9 +113,9 @@ namespace DallaRa
 
                     GlobalFunction.ActiveSet.Nakshatra[index] = System.Convert.ToByte(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[index] * 3 / 40) + 1);
 
-                    GlobalFunction.ActiveSet.NakshatraLord[index] = nLord(System.Convert.ToInt32(abb(GlobalFunction.ActiveSet.Nakshatra[index] - 1, 9)) + 1);
+                    GlobalFunction.ActiveSet.NakshatraLord[index] = nLord(System.Convert.ToInt32(Modulo(GlobalFunction.ActiveSet.Nakshatra[index] - 1, 9)) + 1);
 
-                    aaz(GlobalFunction.ActiveSet.PlanetDegree[index], out GlobalFunction.ActiveSet.RasiLord[index], out GlobalFunction.ActiveSet.NakshatraLord[index], out GlobalFunction.ActiveSet.SubLord[index], out GlobalFunction.ActiveSet.SubSubLord[index]);
+                    CalcDegreeLords(GlobalFunction.ActiveSet.PlanetDegree[index], out GlobalFunction.ActiveSet.RasiLord[index], out GlobalFunction.ActiveSet.NakshatraLord[index], out GlobalFunction.ActiveSet.SubLord[index], out GlobalFunction.ActiveSet.SubSubLord[index]);
 
 
                 }
@@ -192,7 +192,7 @@ namespace DallaRa
                             GlobalFunction.ActiveSet.PlanetDegree[0] = GlobalFunction.ActiveSet.PlanetDegree[0] + CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum) - CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                         }
 
-                        GlobalFunction.ActiveSet.PlanetDegree[0] = abb(GlobalFunction.ActiveSet.PlanetDegree[0], 360);
+                        GlobalFunction.ActiveSet.PlanetDegree[0] = Modulo(GlobalFunction.ActiveSet.PlanetDegree[0], 360);
                     }
                     else
                     {
@@ -206,7 +206,7 @@ namespace DallaRa
                                 }
                                 else
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(CalcDegreeWithSpeed(8, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
+                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = Modulo(CalcDegreeWithSpeed(8, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
                                 }
                             }
                             else
@@ -217,7 +217,7 @@ namespace DallaRa
                                 }
                                 else
                                 {
-                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(CalcDegreeWithSpeed(9, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
+                                    GlobalFunction.ActiveSet.PlanetDegree[planet] = Modulo(CalcDegreeWithSpeed(9, GlobalFunction.ActiveSet.DayNum, ref d) - 180, 360);
                                 }
                             }
                         }
@@ -231,14 +231,14 @@ namespace DallaRa
                             GlobalFunction.ActiveSet.PlanetDegree[planet] = GlobalFunction.ActiveSet.PlanetDegree[planet] + CalcAyanamsa(GlobalFunction.ActiveSet.DayNum) + CalcNutation(GlobalFunction.ActiveSet.DayNum) - CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
                         }
 
-                        GlobalFunction.ActiveSet.PlanetDegree[planet] = abb(GlobalFunction.ActiveSet.PlanetDegree[planet], 360);
+                        GlobalFunction.ActiveSet.PlanetDegree[planet] = Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet], 360);
                         GlobalFunction.ActiveSet.PlanetLat[planet] = d[1];
                         GlobalFunction.ActiveSet.PlanetDistance[planet] = d[2];
                         GlobalFunction.ActiveSet.PlanetSpeed[planet] = d[3];
                     }
                 }
 
-                GlobalFunction.ActiveSet.Rlst = abb((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
+                GlobalFunction.ActiveSet.Rlst = Modulo((GlobalFunction.ActiveSet.DayNum + 1) / 365.2422 * 24 - 17.401211 + currentValue, 24);
 
                 for (int index = 0; index <= 12; index++)
                 {
@@ -246,7 +246,7 @@ namespace DallaRa
 
                     GlobalFunction.ActiveSet.Nakshatra[index] = System.Convert.ToByte(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[index] * 3 / 40) + 1);
 
-                    aaz(GlobalFunction.ActiveSet.PlanetDegree[index], out GlobalFunction.ActiveSet.RasiLord[index], out GlobalFunction.ActiveSet.NakshatraLord[index], out GlobalFunction.ActiveSet.SubLord[index], out GlobalFunction.ActiveSet.SubSubLord[index]);
+                    CalcDegreeLords(GlobalFunction.ActiveSet.PlanetDegree[index], out GlobalFunction.ActiveSet.RasiLord[index], out GlobalFunction.ActiveSet.NakshatraLord[index], out GlobalFunction.ActiveSet.SubLord[index], out GlobalFunction.ActiveSet.SubSubLord[index]);
 
 
                 }
@@ -271,7 +271,7 @@ namespace DallaRa
             {
                 if (GlobalFunction.ActiveSet.PlanetDegreeCalcFlag == false)
                 {
-                    aan();
+                    CalcChartFromService();
 
                     GlobalFunction.ActiveSet.ForceCalcFlag = false;
                 }

@@ -307,10 +307,10 @@ namespace DallaRa
                         double cs3;
                         double cs4;
                         double T = DayNum / 36525 + (double)1;
-                        d = abb(36000.768925 * T, 360);
+                        d = Modulo(36000.768925 * T, 360);
                         cs4 = (double)279.01334444444444 + d + (double).0003025 * T * T;
                         cs2 = (double)281.00000 + (double)1.71917500 * T + (double)1.63 * T * T / 3600 + (double).012 * T * T * T / 3600;
-                        d = abb(481267.88314166665 * T, 360);
+                        d = Modulo(481267.88314166665 * T, 360);
                         cm = (double)270.0008305555556 + d - (double)4.08 * T * T / 3600 + (double).0068 * T * T * T / 3600;
                         d = (double)4069.0340333333334 * T - Math.Floor((double)4069.0340333333334 * T / 360) * 360;
                         cs3 = (double)334.0128888888889 + d - (double).010325 * T * T - (double).045 * T * T * T / (double)3600;
@@ -697,13 +697,13 @@ namespace DallaRa
         {
             if (Nakshatra == 3)
             {
-                Degrees = Convert.ToInt32(abb(Degrees - 1, 360));
+                Degrees = Convert.ToInt32(Modulo(Degrees - 1, 360));
             }
             else
             {
-                Degrees = abb(Degrees - 1, 360);
-                double NStart = abb((int)(Degrees * 3 / 40) * 40.0 / 3, 360);
-                double Rstart = abb((int)(Degrees / 30) * 30, 360);
+                Degrees = Modulo(Degrees - 1, 360);
+                double NStart = Modulo((int)(Degrees * 3 / 40) * 40.0 / 3, 360);
+                double Rstart = Modulo((int)(Degrees / 30) * 30, 360);
 
                 if (Nakshatra == 0)
                 {
@@ -725,7 +725,7 @@ namespace DallaRa
 
                 if (Nakshatra == 4)
                 {
-                    Degrees = abb((int)(Degrees * 3 / 10) * 10.0 / 3, 360);
+                    Degrees = Modulo((int)(Degrees * 3 / 10) * 10.0 / 3, 360);
                 }
 
             }
@@ -736,13 +736,13 @@ namespace DallaRa
         {
             if (Nakshatra == 3)
             {
-                Degrees = Convert.ToInt32(abb(Degrees + 1, 360));
+                Degrees = Convert.ToInt32(Modulo(Degrees + 1, 360));
             }
             else
             {
-                Degrees = abb(Degrees + 1, 360);
-                double NStart = abb(((int)(Degrees * 3 / 40) + 1) * 40.0 / 3, 360);
-                double Rstart = abb(((int)(Degrees / 30) + 1) * 30, 360);
+                Degrees = Modulo(Degrees + 1, 360);
+                double NStart = Modulo(((int)(Degrees * 3 / 40) + 1) * 40.0 / 3, 360);
+                double Rstart = Modulo(((int)(Degrees / 30) + 1) * 30, 360);
 
                 if (Nakshatra == 0)
                 {
@@ -769,7 +769,7 @@ namespace DallaRa
                 if (Nakshatra == 4)
                 {
 
-                    Degrees = abb(((int)(Degrees * 3 / 10) + 1) * 10.0 / 3, 360);
+                    Degrees = Modulo(((int)(Degrees * 3 / 10) + 1) * 10.0 / 3, 360);
                 }
 
             }

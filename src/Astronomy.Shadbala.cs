@@ -265,14 +265,14 @@ namespace DallaRa
                     // gives 3 mod 2 = 1, which scores.
                     if (planet == 2 || planet == 6)
                     {
-                        if (abb(GlobalFunction.ActiveSet.ChartMatrix[0][planet] - 1, 2.0) != 0.0)
+                        if (Modulo(GlobalFunction.ActiveSet.ChartMatrix[0][planet] - 1, 2.0) != 0.0)
                         {
                             GlobalFunction.ActiveSet.SHAD[2][planet] += 15.0;
                         }
                     }
                     if (planet == 2 || planet == 6)
                     {
-                        if (abb(GlobalFunction.ActiveSet.ChartMatrix[5][planet] - 1, 2.0) != 0.0)
+                        if (Modulo(GlobalFunction.ActiveSet.ChartMatrix[5][planet] - 1, 2.0) != 0.0)
                         {
                             GlobalFunction.ActiveSet.SHAD[2][planet] += 15.0;
                         }
@@ -285,7 +285,7 @@ namespace DallaRa
                     case 6:
                         break;
                     default:
-                        if (abb(GlobalFunction.ActiveSet.ChartMatrix[0][planet] - 1, 2.0) == 0.0)
+                        if (Modulo(GlobalFunction.ActiveSet.ChartMatrix[0][planet] - 1, 2.0) == 0.0)
                         {
                             GlobalFunction.ActiveSet.SHAD[2][planet] += 15.0;
                         }
@@ -297,7 +297,7 @@ namespace DallaRa
                     case 6:
                         break;
                     default:
-                        if (abb(GlobalFunction.ActiveSet.ChartMatrix[5][planet] - 1, 2.0) == 0.0)
+                        if (Modulo(GlobalFunction.ActiveSet.ChartMatrix[5][planet] - 1, 2.0) == 0.0)
                         {
                             GlobalFunction.ActiveSet.SHAD[2][planet] += 15.0;
                         }
@@ -306,7 +306,7 @@ namespace DallaRa
                     // Row 3 uses the sign offset from rasi[0], taken modulo 3: 0 gives 60, 1 gives
                     // 30, 2 gives 15, and any other value adds nothing. Example: rasi 4 against
                     // rasi[0] = 0 gives 1, so 30.
-                    double position = (byte)abb((double)rasi[planet] - (double)rasi[0], 3.0);
+                    double position = (byte)Modulo((double)rasi[planet] - (double)rasi[0], 3.0);
                     if (position == 0.0)
                     {
                         GlobalFunction.ActiveSet.SHAD[3][planet] += 60.0;
@@ -321,7 +321,7 @@ namespace DallaRa
                     }
                     // Finds which 10° third of its sign the planet is in. Example: 47° gives 17 /
                     // 10, truncated to 1, so planets 4 and 7 would get 15 in row 4.
-                    position = (byte)(abb(GlobalFunction.ActiveSet.PlanetDegree[planet], 30.0) / 10.0);
+                    position = (byte)(Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet], 30.0) / 10.0);
                     if (position == 0.0)
                     {
                         if (planet == 1 || planet == 3 || planet == 5)
@@ -345,7 +345,7 @@ namespace DallaRa
                     }
                     // Row 5 is the distance from the chosen house middle, folded to 0–180 and
                     // divided by 3, so it runs from 0 to 60.
-                    value = abb(GlobalFunction.ActiveSet.PlanetDegree[planet] - house_KP.BhavaMiddle[weakestHouse[planet] + 1], 360.0);
+                    value = Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet] - house_KP.BhavaMiddle[weakestHouse[planet] + 1], 360.0);
                     if (value > 180.0)
                     {
                         value = 360.0 - value;
@@ -355,7 +355,7 @@ namespace DallaRa
                 // Measured from midnight, 0 h and 24 h give angle 0 and 12 h gives 180. The day
                 // value is therefore 60 at midday and 0 at midnight, and the night value is its
                 // complement. Example: 18 h gives 270, folded to 90, so both values are 30.
-                double angle = abb(localTime + equationOfTime, 24.0) * 15.0;
+                double angle = Modulo(localTime + equationOfTime, 24.0) * 15.0;
                 if (angle > 180.0)
                 {
                     angle = 360.0 - angle;
@@ -373,7 +373,7 @@ namespace DallaRa
                 GlobalFunction.ActiveSet.SHAD[6][7] = nightStrength;
                 // Sets malefic[2] from the Sun–Moon separation. It is 0 when 90 ≤ span < 270 and 1
                 // otherwise, and must be set before the planet 4 check below, which reads it.
-                double span = abb(GlobalFunction.ActiveSet.PlanetDegree[1] - GlobalFunction.ActiveSet.PlanetDegree[2], 360.0);
+                double span = Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] - GlobalFunction.ActiveSet.PlanetDegree[2], 360.0);
                 malefic[2] = 1;
                 if (span >= 90.0 && span < 270.0)
                 {
@@ -392,7 +392,7 @@ namespace DallaRa
                 }
                 // Moon minus Sun, divided by 3, falls in 0–120 and is folded to 0–60. Example: a
                 // gap of 150° gives 50, and a gap of 300° gives 100, folded to 20.
-                value = abb(GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360.0) / 3.0;
+                value = Modulo(GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360.0) / 3.0;
                 if (value > 60.0)
                 {
                     value = 120.0 - value;
@@ -447,19 +447,19 @@ namespace DallaRa
                 // midnight. Rows 9, 10 and 11 then mark one planet each, with 15, 30 and 45, from
                 // counts of 360-day, 30-day and 1-day periods.
                 temp = Math.Floor((dayNumber - sunrise / 24.0 + 321.0) / 360.0);
-                temp = abb(temp * 3.0 + 3.0, 7.0);
+                temp = Modulo(temp * 3.0 + 3.0, 7.0);
                 GlobalFunction.ActiveSet.SHAD[9][(int)temp + 1] = 15.0;
                 temp = Math.Floor((dayNumber - sunrise / 24.0 + 21.0) / 30.0);
-                temp = abb(temp * 2.0 + 2.0, 7.0);
+                temp = Modulo(temp * 2.0 + 2.0, 7.0);
                 GlobalFunction.ActiveSet.SHAD[10][(int)temp + 1] = 30.0;
-                temp = abb(Math.Floor(dayNumber - sunrise / 24.0) + 1.0, 7.0);
+                temp = Modulo(Math.Floor(dayNumber - sunrise / 24.0) + 1.0, 7.0);
                 GlobalFunction.ActiveSet.SHAD[11][(int)temp + 1] = 45.0;
                 // Row 12 counts whole hours since sunrise, and each hour moves the chosen index on
                 // by 5, modulo 7. Example: 2 hours after sunrise adds 10 to the day count before
                 // the mod.
-                span = Math.Floor(abb(localTime - sunrise, 24.0));
+                span = Math.Floor(Modulo(localTime - sunrise, 24.0));
                 span = Math.Floor(dayNumber - sunrise / 24.0 + span * 5.0);
-                span = abb(span + 1.0, 7.0) + 1.0;
+                span = Modulo(span + 1.0, 7.0) + 1.0;
                 GlobalFunction.ActiveSet.SHAD[12][(int)span] = 60.0;
                 for (byte planet = 1; planet <= 7; planet++)
                 {
@@ -527,7 +527,7 @@ namespace DallaRa
                 temp += diff;
                 for (byte planet = 1; planet <= 7; planet += 2)
                 {
-                    totals[planet] = abb(epochLongitude[planet] + meanMotion[planet] * temp / 100.0, 360.0);
+                    totals[planet] = Modulo(epochLongitude[planet] + meanMotion[planet] * temp / 100.0, 360.0);
                 }
                 // Planets 3, 5 and 7 compare planet 1's mean longitude with the average of their
                 // own mean and their true degree. Planets 4 and 6 compare their own mean with the
@@ -537,14 +537,14 @@ namespace DallaRa
                 longitudes[3] = totals[1];
                 longitudes[5] = totals[1];
                 longitudes[7] = totals[1];
-                longitudes[4] = abb(epochLongitude[4] + meanMotion[4] * temp / 100.0, 360.0);
-                longitudes[6] = abb(epochLongitude[6] + meanMotion[6] * temp / 100.0, 360.0);
+                longitudes[4] = Modulo(epochLongitude[4] + meanMotion[4] * temp / 100.0, 360.0);
+                longitudes[6] = Modulo(epochLongitude[6] + meanMotion[6] * temp / 100.0, 360.0);
                 for (byte planet = 3; planet <= 7; planet++)
                 {
                     // The difference is divided by 3, wrapped into 0–120 and folded to 0–60. Row
                     // 15 stays 0 for planets 1 and 2, which get sunValue and moonValue in its
                     // place in rows 23 and 24.
-                    GlobalFunction.ActiveSet.SHAD[15][planet] = abb((longitudes[planet] - (totals[planet] + GlobalFunction.ActiveSet.PlanetDegree[planet]) / 2.0) / 3.0, 120.0);
+                    GlobalFunction.ActiveSet.SHAD[15][planet] = Modulo((longitudes[planet] - (totals[planet] + GlobalFunction.ActiveSet.PlanetDegree[planet]) / 2.0) / 3.0, 120.0);
                     if (GlobalFunction.ActiveSet.SHAD[15][planet] > 60.0)
                     {
                         GlobalFunction.ActiveSet.SHAD[15][planet] = 120.0 - GlobalFunction.ActiveSet.SHAD[15][planet];
@@ -566,7 +566,7 @@ namespace DallaRa
                 {
                     for (byte other = 1; other <= 7; other++)
                     {
-                        span = abb(GlobalFunction.ActiveSet.PlanetDegree[planet] - GlobalFunction.ActiveSet.PlanetDegree[other], 360.0);
+                        span = Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet] - GlobalFunction.ActiveSet.PlanetDegree[other], 360.0);
                         temp = 0.0;
                         if (span > 30.0 && span <= 60.0)
                         {
@@ -654,7 +654,7 @@ namespace DallaRa
                     {
                         span = 4.0;
                     }
-                    temp = Math.Floor(abb(span - house - 1.0, 12.0));
+                    temp = Math.Floor(Modulo(span - house - 1.0, 12.0));
                     if (temp > 6.0)
                     {
                         temp = 12.0 - temp;
@@ -671,7 +671,7 @@ namespace DallaRa
                     GlobalFunction.ActiveSet.Bhava[3][house] = 0.0;
                     for (byte planet = 1; planet <= 7; planet++)
                     {
-                        span = abb(house_KP.BhavaMiddle[house + 1] - GlobalFunction.ActiveSet.PlanetDegree[planet], 360.0);
+                        span = Modulo(house_KP.BhavaMiddle[house + 1] - GlobalFunction.ActiveSet.PlanetDegree[planet], 360.0);
                         temp = 0.0;
                         if (span > 30.0 && span <= 60.0)
                         {
@@ -772,13 +772,13 @@ namespace DallaRa
                 // sunValue is (90 + Sun degree + Dayan), folded to 0–180 and divided by 3.
                 // moonValue is the Moon–Sun separation, folded the same way and divided by 3.
                 // These stand in for row 15 for planets 1 and 2.
-                value = abb(90.0 + GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.Dayan, 360.0);
+                value = Modulo(90.0 + GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.Dayan, 360.0);
                 if (value > 180.0)
                 {
                     value = 360.0 - value;
                 }
                 double sunValue = value / 3.0;
-                value = abb(GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360.0);
+                value = Modulo(GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360.0);
                 if (value > 180.0)
                 {
                     value = 360.0 - value;
@@ -902,7 +902,7 @@ namespace DallaRa
             {
                 for (int b = 1; b <= 9; b++)
                 {
-                    int distance = (int)abb(set.Rasi[a] - set.Rasi[b], 12) + 1;
+                    int distance = (int)Modulo(set.Rasi[a] - set.Rasi[b], 12) + 1;
                     int temporary = (distance >= 2 && distance <= 4) || distance >= 10 ? 1 : -1;
                     set.FriendPermanent[a][b] = natural[b - 1, a - 1];
                     set.ttklk[a][b] = temporary + 2;

@@ -47,19 +47,19 @@ namespace DallaRa
         {
             try
             {
-                GlobalFunction.aij.lon_deg = GlobalFunction.ActiveSet.Longitude.Deg;
-                GlobalFunction.aij.lon_min = GlobalFunction.ActiveSet.Longitude.Min;
-                GlobalFunction.aij.lon_sec = GlobalFunction.ActiveSet.Longitude.Sec;
-                GlobalFunction.aij.lat_deg = GlobalFunction.ActiveSet.Latitude.Deg;
-                GlobalFunction.aij.lat_min = GlobalFunction.ActiveSet.Latitude.Min;
-                GlobalFunction.aij.lat_sec = GlobalFunction.ActiveSet.Latitude.Sec;
-                GlobalFunction.aij.ephe = "Swiss Ephemeris";
-                GlobalFunction.aij.plansel = "main planets";
-                GlobalFunction.aij.ctr = "sidereal Lahiri";
-                GlobalFunction.aij.etut = GlobalFunction.aim[0];
-                GlobalFunction.aij.lon_e_w = GlobalFunction.ActiveSet.Longitude.Direction.ToString();
-                GlobalFunction.aij.lat_n_s = GlobalFunction.ActiveSet.Latitude.Direction.ToString();
-                GlobalFunction.aij.hsysname = GlobalFunction.ail[0];
+                GlobalFunction.EphemerisSettings.lon_deg = GlobalFunction.ActiveSet.Longitude.Deg;
+                GlobalFunction.EphemerisSettings.lon_min = GlobalFunction.ActiveSet.Longitude.Min;
+                GlobalFunction.EphemerisSettings.lon_sec = GlobalFunction.ActiveSet.Longitude.Sec;
+                GlobalFunction.EphemerisSettings.lat_deg = GlobalFunction.ActiveSet.Latitude.Deg;
+                GlobalFunction.EphemerisSettings.lat_min = GlobalFunction.ActiveSet.Latitude.Min;
+                GlobalFunction.EphemerisSettings.lat_sec = GlobalFunction.ActiveSet.Latitude.Sec;
+                GlobalFunction.EphemerisSettings.ephe = "Swiss Ephemeris";
+                GlobalFunction.EphemerisSettings.plansel = "main planets";
+                GlobalFunction.EphemerisSettings.ctr = "sidereal Lahiri";
+                GlobalFunction.EphemerisSettings.etut = GlobalFunction.TimeScaleNames[0];
+                GlobalFunction.EphemerisSettings.lon_e_w = GlobalFunction.ActiveSet.Longitude.Direction.ToString();
+                GlobalFunction.EphemerisSettings.lat_n_s = GlobalFunction.ActiveSet.Latitude.Direction.ToString();
+                GlobalFunction.EphemerisSettings.hsysname = GlobalFunction.HouseSystemNames[0];
             }
             catch (Exception)
             {
@@ -75,7 +75,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        degree = GlobalFunction.Ephemeris.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
+                        degree = GlobalFunction.Ephemeris.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.EphemerisSettings);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
                             degree += this.CalcAyanamsa(tjd_ut) + this.CalcNutation(tjd_ut) - this.CalcCustomAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -83,8 +83,8 @@ namespace DallaRa
                     }
                     else
                     {
-                        double ahargan = GlobalFunction.aik.GetAhargan(tjd_ut);
-                        degree = GlobalFunction.aik.CalPlanetDegree(ahargan, Plno);
+                        double ahargan = GlobalFunction.SunCalculator.GetAhargan(tjd_ut);
+                        degree = GlobalFunction.SunCalculator.CalPlanetDegree(ahargan, Plno);
                     }
                 }
                 catch (Exception)
@@ -104,7 +104,7 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        degree = GlobalFunction.Ephemeris.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.aij);
+                        degree = GlobalFunction.Ephemeris.swisseph(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 3, ref GlobalFunction.EphemerisSettings);
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                         {
                             degree += this.CalcAyanamsa(tjd_ut) + this.CalcNutation(tjd_ut) - this.CalcCustomAyanamsa(tjd_ut, GlobalFunction.OptAyanamsaIndex);
@@ -112,8 +112,8 @@ namespace DallaRa
                     }
                     else
                     {
-                        double ahargan = GlobalFunction.aik.GetAhargan(tjd_ut);
-                        degree = GlobalFunction.aik.CalPlanetDegree(ahargan, Plno);
+                        double ahargan = GlobalFunction.SunCalculator.GetAhargan(tjd_ut);
+                        degree = GlobalFunction.SunCalculator.CalPlanetDegree(ahargan, Plno);
                     }
                 }
                 catch (Exception)
@@ -131,7 +131,7 @@ namespace DallaRa
             {
                 try
                 {
-                    degree = GlobalFunction.Ephemeris.swisseph(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 2, ref GlobalFunction.aij);
+                    degree = GlobalFunction.Ephemeris.swisseph(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 2, ref GlobalFunction.EphemerisSettings);
                 }
                 catch (Exception)
                 {
@@ -149,11 +149,11 @@ namespace DallaRa
             {
                 try
                 {
-                    values = GlobalFunction.Ephemeris.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 3, ref GlobalFunction.aij);
+                    values = GlobalFunction.Ephemeris.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 3, ref GlobalFunction.EphemerisSettings);
                     if (GlobalFunction.ModernCalculationFlag == 1)
                     {
-                        double ahargan = GlobalFunction.aik.GetAhargan(julianDay);
-                        values[0] = GlobalFunction.aik.CalPlanetDegree(ahargan, planetNo);
+                        double ahargan = GlobalFunction.SunCalculator.GetAhargan(julianDay);
+                        values[0] = GlobalFunction.SunCalculator.CalPlanetDegree(ahargan, planetNo);
                     }
                 }
                 catch (Exception)
@@ -175,7 +175,7 @@ namespace DallaRa
             {
                 try
                 {
-                    values = GlobalFunction.Ephemeris.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 0, ref GlobalFunction.aij);
+                    values = GlobalFunction.Ephemeris.swissephOther(julianDay + GlobalFunction.DayNumberOffset, (int)planetNo, 0, ref GlobalFunction.EphemerisSettings);
                 }
                 catch (Exception)
                 {
@@ -196,7 +196,7 @@ namespace DallaRa
             {
                 try
                 {
-                    aString = GlobalFunction.Ephemeris.swissephOther(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 0, ref GlobalFunction.aij);
+                    aString = GlobalFunction.Ephemeris.swissephOther(tjd_ut + GlobalFunction.DayNumberOffset, (int)Plno, 0, ref GlobalFunction.EphemerisSettings);
                 }
                 catch (Exception)
                 {
@@ -215,11 +215,11 @@ namespace DallaRa
                 {
                     if (GlobalFunction.ModernCalculationFlag == 0)
                     {
-                        GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, julianDay + GlobalFunction.DayNumberOffset, "P", ref GlobalFunction.ActiveSet.Cusp, ref aString, 3);
+                        GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.EphemerisSettings, julianDay + GlobalFunction.DayNumberOffset, "P", ref GlobalFunction.ActiveSet.Cusp, ref aString, 3);
                     }
                     else
                     {
-                        aString[0] = GlobalFunction.aik.CalcAscendant(julianDay);
+                        aString[0] = GlobalFunction.SunCalculator.CalcAscendant(julianDay);
                     }
                     if (GlobalFunction.gPackageType == 6)
                     {
@@ -259,8 +259,8 @@ namespace DallaRa
                     }
                     else
                     {
-                        double ahargan = GlobalFunction.aik.GetAhargan(julianDay);
-                        ayanamsa = GlobalFunction.aik.CalcAyanamsa(ahargan);
+                        double ahargan = GlobalFunction.SunCalculator.GetAhargan(julianDay);
+                        ayanamsa = GlobalFunction.SunCalculator.CalcAyanamsa(ahargan);
                     }
                 }
                 catch (Exception)
@@ -354,7 +354,7 @@ namespace DallaRa
                 {
                     aTempSpeed[i] = new double[13];
                 }
-                double ahargan = GlobalFunction.aik.GetAhargan(julianDay);
+                double ahargan = GlobalFunction.SunCalculator.GetAhargan(julianDay);
                 for (i = 0; i < 13; i = (byte)(i + 1))
                 {
                     GlobalFunction.ActiveSet.RetroDegree[i] = GlobalFunction.ActiveSet.PlanetSpeed[i];
@@ -371,7 +371,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        GlobalFunction.ActiveSet.Retro[i] = GlobalFunction.aik.CalRetro(ahargan, i);
+                        GlobalFunction.ActiveSet.Retro[i] = GlobalFunction.SunCalculator.CalRetro(ahargan, i);
                     }
                 }
             }
@@ -453,9 +453,9 @@ namespace DallaRa
             this.RiseSet[PlNo] = false;
             do
             {
-                sunOpposite = abb(this.CalcDegreeRaw(1, DayNum) + 180, 360);
+                sunOpposite = Modulo(this.CalcDegreeRaw(1, DayNum) + 180, 360);
                 planetDegree = this.CalcDegreeRaw(PlNo, DayNum);
-                elongation = abb(planetDegree - sunOpposite, 360);
+                elongation = Modulo(planetDegree - sunOpposite, 360);
                 if (PlNo == 4 || PlNo == 6)
                 {
                     if (iteration > 0)
@@ -660,14 +660,14 @@ namespace DallaRa
         internal double CalcZenithDistance(double latitude, double declination, double rightAscension)
         {
             double result;
-            double hourAngle = abb((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension, 360);
+            double hourAngle = Modulo((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension, 360);
             result = (Math.Acos(Math.Sin(latitude * DegToRad) * Math.Sin(declination * DegToRad) + Math.Cos(latitude * DegToRad) * Math.Cos(declination * DegToRad) * Math.Cos(hourAngle * DegToRad)) * RadToDeg);
             return result;
         }
 
         internal double CalcAzimuth(double latitude, double declination, double rightAscension)
         {
-            double hourAngle = abb((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension, 360);
+            double hourAngle = Modulo((GlobalFunction.ActiveSet.Rlst * 15) - rightAscension, 360);
             double sinValue = Math.Sin(hourAngle * DegToRad);
             double denominator = (Math.Cos(hourAngle * DegToRad) * Math.Sin(latitude * DegToRad)) - (Math.Tan(declination * DegToRad) * Math.Cos(latitude * DegToRad));
             double tanValue = (Math.Atan(sinValue / denominator) * RadToDeg);
@@ -698,7 +698,7 @@ namespace DallaRa
         internal byte GetCombustFlag(int planetNo, double distance, double speed, double azimuth, double sunAzimuth)
         {
             byte flag = 0;
-            double azimuthDifference = abb(azimuth - sunAzimuth, 360);
+            double azimuthDifference = Modulo(azimuth - sunAzimuth, 360);
             if (azimuthDifference < 60 || azimuthDifference > 300)
             {
                 if (planetNo == 1)
@@ -750,13 +750,13 @@ namespace DallaRa
         }
 
         /// <summary>Positive remainder of x by m, in [0, m).</summary>
-        public static double abb(double x, double m)
+        public static double Modulo(double x, double m)
         {
             return x - m * Math.Floor(x / m);
         }
 
         /// <summary>Whole part of x.</summary>
-        internal double abg(double x)
+        internal double IntegerPart(double x)
         {
             return Math.Floor(x);
         }
@@ -770,7 +770,7 @@ namespace DallaRa
         /// <summary>Vimshottari lord of nakshatra n (1 Ketu, 2 Venus, 3 Sun, ...).</summary>
         public static byte nLord(int n)
         {
-            return new byte[] { 9, 6, 1, 2, 3, 8, 5, 7, 4 }[(int)abb(n - 1, 9)];
+            return new byte[] { 9, 6, 1, 2, 3, 8, 5, 7, 4 }[(int)Modulo(n - 1, 9)];
         }
 
         private static readonly double[] vimshottariYears = { 7d, 20d, 6d, 10d, 7d, 18d, 16d, 19d, 17d };
@@ -788,13 +788,13 @@ namespace DallaRa
         }
 
         /// <summary>Sign lord, nakshatra lord, sub lord and sub-sub lord of a degree; sub and sub-sub split the nakshatra in the Vimshottari years.</summary>
-        internal void aaz(double degree, out byte rasiLord, out byte nakshatraLord, out byte subLord, out byte subSubLord)
+        internal void CalcDegreeLords(double degree, out byte rasiLord, out byte nakshatraLord, out byte subLord, out byte subSubLord)
         {
-            degree = abb(degree, 360);
+            degree = Modulo(degree, 360);
             rasiLord = RLord((int)Math.Floor(degree / 30) + 1);
-            int lord = (int)abb(Math.Floor(degree * 3 / 40), 9);
+            int lord = (int)Modulo(Math.Floor(degree * 3 / 40), 9);
             nakshatraLord = nLord(lord + 1);
-            double part = abb(degree, 40d / 3) * 9;
+            double part = Modulo(degree, 40d / 3) * 9;
             int sub = VimshottariPart(ref part, lord);
             subLord = nLord(sub + 1);
             part = part * 120 / vimshottariYears[sub];
@@ -838,7 +838,7 @@ namespace DallaRa
         /// <summary>Local clock time, in hours, of a day number.</summary>
         public double TimeNum(double dayNum)
         {
-            return 24 * abb(dayNum + LocalOffset, 1);
+            return 24 * Modulo(dayNum + LocalOffset, 1);
         }
 
         /// <summary>Day number of the local midnight that begins the civil date of a day number; a local midnight
@@ -973,7 +973,7 @@ namespace DallaRa
             {
                 degree += CalcAyanamsa(day) + CalcNutation(day) - CalcCustomAyanamsa(day, GlobalFunction.OptAyanamsaIndex);
             }
-            return abb(degree, 360);
+            return Modulo(degree, 360);
         }
 
         /// <summary>
@@ -987,13 +987,13 @@ namespace DallaRa
             double[] cusps = new double[13];
             double[] points = new double[10];
             double julianDay = day + GlobalFunction.DayNumberOffset;
-            GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, julianDay, "P", ref cusps, ref points, 0);
+            GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.EphemerisSettings, julianDay, "P", ref cusps, ref points, 0);
             degrees[0] = points[0];
             for (int body = 1; body <= 12; body++)
             {
-                degrees[body] = GlobalFunction.Ephemeris.swissephCentre(julianDay, body == 8 || body == 9 ? (GlobalFunction.OptRahu ? 8 : 9) : body, geoFlag, ref GlobalFunction.aij)[0];
+                degrees[body] = GlobalFunction.Ephemeris.swissephCentre(julianDay, body == 8 || body == 9 ? (GlobalFunction.OptRahu ? 8 : 9) : body, geoFlag, ref GlobalFunction.EphemerisSettings)[0];
             }
-            degrees[9] = abb(degrees[8] + 180, 360);
+            degrees[9] = Modulo(degrees[8] + 180, 360);
             if (geoFlag == 2)
             {
                 degrees[8] = degrees[9] = -1;
@@ -1002,7 +1002,7 @@ namespace DallaRa
         }
 
         /// <summary>Tropical longitudes as CalcPlnDegreeSayan, with the sign, nakshatra (both 1-based) and nakshatra lord of each, and the chart's retrograde and combust flags.</summary>
-        internal double[] aas(double day, int geoFlag, ref byte[] rasi, ref byte[] nakshatra, ref byte[] nakshatraLord, ref byte[] retro, ref byte[] combust)
+        internal double[] CalcPlnDetailsSayan(double day, int geoFlag, ref byte[] rasi, ref byte[] nakshatra, ref byte[] nakshatraLord, ref byte[] retro, ref byte[] combust)
         {
             double[] degrees = CalcPlnDegreeSayan(day, geoFlag);
             for (int body = 0; body <= 12; body++)
@@ -1021,41 +1021,41 @@ namespace DallaRa
         }
 
         /// <summary>Longitudes of the Ascendant and bodies 1 to 12 at a day number, less the given ayanamsa, into planetValues.</summary>
-        internal void aaw(TmType time, double day, double ayanamsa)
+        internal void CalcPlanetValues(TmType time, double day, double ayanamsa)
         {
             double[] degrees = CalcPlnDegreeSayan(day, 0);
             for (int body = 0; body <= 12; body++)
             {
-                planetValues[body] = abb(degrees[body] - ayanamsa, 360);
+                planetValues[body] = Modulo(degrees[body] - ayanamsa, 360);
             }
         }
 
         /// <summary>Sign, nakshatra, sub and sub-sub lords of every body of ActiveSet from its degree.</summary>
-        internal void aax()
+        internal void CalcActiveSetLords()
         {
             SetClass set = GlobalFunction.ActiveSet;
             for (int body = 0; body <= 12; body++)
             {
-                aaz(set.PlanetDegree[body], out set.RasiLord[body], out set.NakshatraLord[body], out set.SubLord[body], out set.SubSubLord[body]);
+                CalcDegreeLords(set.PlanetDegree[body], out set.RasiLord[body], out set.NakshatraLord[body], out set.SubLord[body], out set.SubSubLord[body]);
             }
         }
 
         /// <summary>Local clock time, in hours, at which the Ascendant at the place of ActiveSet leaves sign rasi (reaches rasi x 30 degrees) after the local midnight of a date.</summary>
-        internal double abh(DtType date, ushort rasi)
+        internal double AscendantSignEndTime(DtType date, ushort rasi)
         {
             InitEphemerisSettings();
             double[] cusps = new double[13];
             double[] points = new double[10];
-            double target = abb(rasi * 30.0, 360);
+            double target = Modulo(rasi * 30.0, 360);
             Func<double, double> distance = day =>
             {
-                GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, day + GlobalFunction.DayNumberOffset, "P", ref cusps, ref points, 3);
+                GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.EphemerisSettings, day + GlobalFunction.DayNumberOffset, "P", ref cusps, ref points, 3);
                 double degree = points[0];
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
                     degree += CalcAyanamsa(day) + CalcNutation(day) - CalcCustomAyanamsa(day, GlobalFunction.OptAyanamsaIndex);
                 }
-                return abb(degree - target + 180, 360) - 180;
+                return Modulo(degree - target + 180, 360) - 180;
             };
             double start = DayNumber(date) - LocalOffset;
             double step = 1.0 / 96;

@@ -291,7 +291,7 @@ namespace DallaRa
 						SetValues(lords, 4, 9, 6, 1, 2, 3, 8, 5, 7, 4);
 						SetValues(years, 17d, 7d, 20d, 6d, 10d, 7d, 18d, 16d, 19d, 17d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(moonDegree, 120d);
+						position = Astronomy.Modulo(moonDegree, 120d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
@@ -302,7 +302,7 @@ namespace DallaRa
 						SetValues(lords, 6, 1, 3, 5, 7, 9, 2, 4, 6);
 						SetValues(years, 18d, 11d, 12d, 13d, 14d, 15d, 16d, 17d, 18d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(moonDegree - 93.333333d, 106.666667d);
+						position = Astronomy.Modulo(moonDegree - 93.333333d, 106.666667d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
@@ -313,7 +313,7 @@ namespace DallaRa
 						SetValues(lords, 2, 1, 5, 9, 4, 8, 3, 7, 2);
 						SetValues(years, 21d, 7d, 9d, 11d, 13d, 15d, 17d, 19d, 21d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(360d - moonDegree, 106.66666666666667d);
+						position = Astronomy.Modulo(360d - moonDegree, 106.66666666666667d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = position - (index - 1L) * 40d / 3d;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
@@ -362,7 +362,7 @@ namespace DallaRa
 							}
 						}
 
-                        position = Astronomy.abb(moonDegree - ashtottariOffset, 360d);
+                        position = Astronomy.Modulo(moonDegree - ashtottariOffset, 360d);
 
                         if (ashtottariOffset != 66.66666666666667d)
                         {
@@ -384,7 +384,7 @@ namespace DallaRa
 						SetValues(lords, 5, 1, 4, 7, 3, 6, 2, 5);
 						SetValues(years, 18d, 12d, 13d, 14d, 15d, 16d, 17d, 18d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(moonDegree - 213.33333333333334d, 93.33333333333333d);
+						position = Astronomy.Modulo(moonDegree - 213.33333333333334d, 93.33333333333333d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
@@ -395,7 +395,7 @@ namespace DallaRa
 						SetValues(lords, 7, 1, 2, 6, 4, 5, 3, 7);
 						SetValues(years, 30d, 5d, 5d, 10d, 10d, 20d, 20d, 30d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(moonDegree + 40d / 3d, 93.33333333333333d);
+						position = Astronomy.Modulo(moonDegree + 40d / 3d, 93.33333333333333d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
@@ -406,7 +406,7 @@ namespace DallaRa
 						SetValues(lords, 4, 9, 6, 1, 2, 3, 8, 5, 7, 4);
 						SetValues(years, 11.333333333333334d, 4.666666666666667d, 13.333333333333334d, 4d, 6.666666666666667d, 4.666666666666667d, 12d, 10.666666666666666d, 12.666666666666666d, 11.333333333333334d);
 						cycleDays = totalYears * daysPerYear;
-						position = Astronomy.abb(moonDegree, 120d);
+						position = Astronomy.Modulo(moonDegree, 120d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						balanceDays = remaining * 3d / 40d * years[index] * daysPerYear;
@@ -417,7 +417,7 @@ namespace DallaRa
 						SetValues(lords, 8, 1, 2, 3, 4, 5, 6, 7, 8);
 						SetValues(years, 8d, 1d, 2d, 3d, 4d, 5d, 6d, 7d, 8d);
 						cycleDays = totalYears * daysPerYear * 3d;
-						position = Astronomy.abb(moonDegree, 360d);
+						position = Astronomy.Modulo(moonDegree, 360d);
 						index = (long) (position * 3d / 40d) + 1L;
 						remaining = index * 40d / 3d - position;
 						index = (3L + index) % periodCount;
@@ -485,7 +485,7 @@ namespace DallaRa
 										}
 									}
 
-									if (firstCount > secondCount || firstCount == secondCount && Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[firstRuler], 30d) > Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[secondRuler], 30d))
+									if (firstCount > secondCount || firstCount == secondCount && Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[firstRuler], 30d) > Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[secondRuler], 30d))
 									{
 										replace = false;
 									}
@@ -550,9 +550,9 @@ namespace DallaRa
 					case 9:
 						periodCount = 9;
 						SetValues(years, 10d, 7d, 16d, 9d, 21d, 5d, 9d, 16d, 7d, 10d);
-						position = Astronomy.abb(moonDegree, 80d);
+						position = Astronomy.Modulo(moonDegree, 80d);
 						quarter = (long) (position * 3d / 40d);
-						pada = (int) (Astronomy.abb(position * 3d / 10d, 4d) + 1d);
+						pada = (int) (Astronomy.Modulo(position * 3d / 10d, 4d) + 1d);
 
 						if (quarter == 0L || quarter == 2L)
 						{
@@ -571,7 +571,7 @@ namespace DallaRa
 							sequenceNo = 3;
 						}
 
-						sequenceNo = sequenceNo * 4 + (int) Math.Floor(Astronomy.abb(moonDegree, 13.333333333333334d) * 3d / 10d) + 1;
+						sequenceNo = sequenceNo * 4 + (int) Math.Floor(Astronomy.Modulo(moonDegree, 13.333333333333334d) * 3d / 10d) + 1;
 
 						switch (sequenceNo)
 						{
@@ -635,7 +635,7 @@ namespace DallaRa
 
 						years[0] = years[9];
 						cycleDays = totalYears * daysPerYear;
-						remaining = Astronomy.abb(moonDegree, 3.3333333333333335d);
+						remaining = Astronomy.Modulo(moonDegree, 3.3333333333333335d);
 						balanceDays = remaining * totalYears * 3d / 10d;
 
 						for (index = 1L; years[index] < balanceDays; balanceDays -= years[index], index++)
@@ -778,7 +778,7 @@ namespace DallaRa
 					
 						for (i = 0L; i <= 7L; i++)
 						{
-							degrees[i + 1L] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30d);
+							degrees[i + 1L] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30d);
 						}
 					
 						for (i = 1L; i <= 7L; i++)
@@ -1314,16 +1314,16 @@ namespace DallaRa
 			double[] n = new double[3];
 			int[] pn = new int[] {7, 20, 6, 10, 7, 18, 16, 19, 17};
 			double DegTMoon = GlobalFunction.ActiveSet.PlanetDegree[2];
-			short naxNo = (short) Math.Floor(Astronomy.abb(DegTMoon, 360.0d) * 3d / 40d);
+			short naxNo = (short) Math.Floor(Astronomy.Modulo(DegTMoon, 360.0d) * 3d / 40d);
 			double start = naxNo * 40 / 3d;
-			double end = Astronomy.abb(naxNo + 1, 27d) * 40d / 3d;
+			double end = Astronomy.Modulo(naxNo + 1, 27d) * 40d / 3d;
 			double cntTransitDayNum = GlobalFunction.ActiveSet.DayNum - 2.0d;
 			cntTransitDayNum = pvalue.CalculateTransit(cntTransitDayNum, start, 2, 1);
 			double cntJalmahaTransitDayNum = cntTransitDayNum;
 			cntJalmahaTransitDayNum = pvalue.CalculateTransit(cntJalmahaTransitDayNum, end, 2, 1);
 			double bhuxTransitDayNum = (GlobalFunction.ActiveSet.DayNum - cntTransitDayNum) * 60d;
 			double bhoxTransitDayNum = (cntJalmahaTransitDayNum - cntTransitDayNum) * 60d;
-			double longTransitDayNum = (bhoxTransitDayNum - bhuxTransitDayNum) * pn[(int) Astronomy.abb(naxNo, 9d)] / bhoxTransitDayNum;
+			double longTransitDayNum = (bhoxTransitDayNum - bhuxTransitDayNum) * pn[(int) Astronomy.Modulo(naxNo, 9d)] / bhoxTransitDayNum;
 			n[0] = (int) (longTransitDayNum);
 			double nmt = (longTransitDayNum - n[0]) * 12;
 			n[1] = (int) nmt;
@@ -1356,7 +1356,7 @@ namespace DallaRa
 			pv4[7] = 16;
 			pv4[8] = 19;
 			pv4[9] = 17;
-			double anl = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[2], 120);
+			double anl = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[2], 120);
 			long dblidx = (long) (anl * 3 / 40) + 1 % maxser;
 			double anlmn = dblidx * 40.0d / 3 - anl;
 			double entrdashavalue = anlmn * 3 / 40 * pv4[dblidx] * 365.25d;

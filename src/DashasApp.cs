@@ -346,7 +346,7 @@ namespace DallaRa
                             years[8] = 19.0d;
                             years[9] = 17.0d;
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(MoonDeg, 120.0d);
+                            moonPos = Astronomy.Modulo(MoonDeg, 120.0d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
@@ -377,7 +377,7 @@ namespace DallaRa
                             years[7] = 17.0d;
                             years[8] = 18.0d;
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(MoonDeg - 93.333333d, 106.666667d);
+                            moonPos = Astronomy.Modulo(MoonDeg - 93.333333d, 106.666667d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
@@ -407,7 +407,7 @@ namespace DallaRa
                             years[7] = 19.0d;
                             years[8] = 21.0d;
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(360.0d - MoonDeg, 106.66666666666667d);
+                            moonPos = Astronomy.Modulo(360.0d - MoonDeg, 106.66666666666667d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = moonPos - ((index - 1) * 40.0d) / 3.0d;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
@@ -459,7 +459,7 @@ namespace DallaRa
                                     shift = 26.666666666666668d;
                             }
 
-                            moonPos = Astronomy.abb(MoonDeg - shift, 360.0d);
+                            moonPos = Astronomy.Modulo(MoonDeg - shift, 360.0d);
                             if (shift != 66.66666666666667d)
                             {
                                 spans = altSpans;
@@ -498,7 +498,7 @@ namespace DallaRa
                             years[7] = 18.0d;
 
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(MoonDeg - 213.33333333333334d, 93.33333333333333d);
+                            moonPos = Astronomy.Modulo(MoonDeg - 213.33333333333334d, 93.33333333333333d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
@@ -527,7 +527,7 @@ namespace DallaRa
                             years[7] = 30.0d;
 
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(MoonDeg + 40.0d / 3.0d, 93.33333333333333d);
+                            moonPos = Astronomy.Modulo(MoonDeg + 40.0d / 3.0d, 93.33333333333333d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
@@ -560,7 +560,7 @@ namespace DallaRa
                             years[9] = 11.333333333333334d;
 
                             spanDays = totalYears * yearDays;
-                            moonPos = Astronomy.abb(MoonDeg, 120.0d);
+                            moonPos = Astronomy.Modulo(MoonDeg, 120.0d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1 % TotN;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             balance = ((remaining * 3.0d) / 40.0d) * years[index] * yearDays;
@@ -591,7 +591,7 @@ namespace DallaRa
                             years[7] = 7.0d;
                             years[8] = 8.0d;
                             spanDays = (totalYears * yearDays) * 3.0d;
-                            moonPos = Astronomy.abb(MoonDeg, 360.0d);
+                            moonPos = Astronomy.Modulo(MoonDeg, 360.0d);
                             index = (long)((moonPos * 3.0d) / 40.0d) + 1L;
                             remaining = (index * 40.0d) / 3.0d - moonPos;
                             index = (3L + index) % TotN;
@@ -668,7 +668,7 @@ namespace DallaRa
                                                 countB += 1L;
                                         }
 
-                                        firstStronger = countA > countB || (countA == countB && Astronomy.abb(planetDegrees[lordA], 30.0d) > Astronomy.abb(planetDegrees[lordB], 30.0d));
+                                        firstStronger = countA > countB || (countA == countB && Astronomy.Modulo(planetDegrees[lordA], 30.0d) > Astronomy.Modulo(planetDegrees[lordB], 30.0d));
                                     }
 
                                     if (!firstStronger)
@@ -719,9 +719,9 @@ namespace DallaRa
                             years[7] = 16.0d;
                             years[8] = 7.0d;
                             years[9] = 10.0d;
-                            moonPos = Astronomy.abb(MoonDeg, 80.0d);
+                            moonPos = Astronomy.Modulo(MoonDeg, 80.0d);
                             quarter = (long)((moonPos * 3.0d) / 40.0d);
-                            pada = (int)(Astronomy.abb((moonPos * 3.0d) / 10.0d, 4.0d) + 1.0d);
+                            pada = (int)(Astronomy.Modulo((moonPos * 3.0d) / 10.0d, 4.0d) + 1.0d);
                             if (quarter == 0L || quarter == 2L)
                                 group = 0;
                             else if (quarter == 1L)
@@ -731,7 +731,7 @@ namespace DallaRa
                             else
                                 group = 3;
 
-                            group = group * 4 + (int)Math.Floor(Astronomy.abb(MoonDeg, 13.333333333333334d) * 3.0d / 10.0d) + 1;
+                            group = group * 4 + (int)Math.Floor(Astronomy.Modulo(MoonDeg, 13.333333333333334d) * 3.0d / 10.0d) + 1;
                             switch (group)
                             {
                                 case 1:
@@ -984,7 +984,7 @@ namespace DallaRa
 
                             years[0] = years[9];
                             spanDays = totalYears * yearDays;
-                            remaining = Astronomy.abb(MoonDeg, 3.3333333333333335d);
+                            remaining = Astronomy.Modulo(MoonDeg, 3.3333333333333335d);
                             balance = remaining * totalYears * 3.0d / 10.0d;
                             index = 1L;
                             while (years[index] < balance)
@@ -1237,7 +1237,7 @@ namespace DallaRa
                             years[7] = 6.0d;
                             years[8] = 7.0d;
                             for (i = 0L; i <= 7L; i += 1L)
-                                degrees[i + 1L] = Astronomy.abb(planetDegrees[i], 30.0d);
+                                degrees[i + 1L] = Astronomy.Modulo(planetDegrees[i], 30.0d);
                             for (i = 1L; i <= 7L; i += 1L)
                             {
                                 for (j = i + 1L; j <= 8L; j += 1L)
@@ -1785,14 +1785,14 @@ namespace DallaRa
             var result = new double[3];
             var numtemp = new int[9] { 7, 20, 6, 10, 7, 18, 16, 19, 17 };
             double m_MoonDeg = moondeg;
-            var index = (short)Math.Floor(Astronomy.abb(m_MoonDeg, 360.0d) * 3.0d / 40.0d);
-            double loBound = index * 40 / 3d, hiBound = Astronomy.abb(index + 1, 27.0d) * 40d / 3d;
+            var index = (short)Math.Floor(Astronomy.Modulo(m_MoonDeg, 360.0d) * 3.0d / 40.0d);
+            double loBound = index * 40 / 3d, hiBound = Astronomy.Modulo(index + 1, 27.0d) * 40d / 3d;
             var stAry = pan.CalculateTransit(DayNum - 2, loBound, 2, 1);
             var edAry = stAry;
             edAry = pan.CalculateTransit(edAry, hiBound, 2, 1);
             var difSt = (DayNum - stAry) * 60.0d;
             var dif = (edAry - stAry) * 60.0d;
-            var balance = (dif - difSt) * numtemp[(int)Astronomy.abb(index, 9.0d)] / dif;
+            var balance = (dif - difSt) * numtemp[(int)Astronomy.Modulo(index, 9.0d)] / dif;
             result[0] = (int)balance;
             balance = (balance - result[0]) * 12.0d;
             result[1] = (int)balance;
@@ -1825,7 +1825,7 @@ namespace DallaRa
             years[7] = 16.0d;
             years[8] = 19.0d;
             years[9] = 17.0d;
-            var moonPos = Astronomy.abb(moondeg, 120.0d);
+            var moonPos = Astronomy.Modulo(moondeg, 120.0d);
             var index = (long)(moonPos * 3.0d / 40.0d) + 1 % count;
             var remaining = index * 40.0d / 3.0d - moonPos;
             var balance = remaining * 3.0d / 40.0d * years[index] * 365.25d;

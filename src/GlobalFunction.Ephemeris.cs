@@ -16,13 +16,13 @@ using System.Web.UI.WebControls;
                 public static int aih;
 
                 public static SwissEph Ephemeris = new SwissEph();
-                public static SwissEph.Settings aij;
-                public static SunCalculation aik = new SunCalculation();
+                public static SwissEph.Settings EphemerisSettings;
+                public static SunCalculation SunCalculator = new SunCalculation();
 
                 // Julian Day (UT) of day number 0: 2000-01-01 00:00 UT.
                 public static double DayNumberOffset = 2451544.5;
-                public static string[] aim = { "UT", "ET" };
-                public static string[] ail = { "Placidus" };
+                public static string[] TimeScaleNames = { "UT", "ET" };
+                public static string[] HouseSystemNames = { "Placidus" };
 
                 // Custom ayanamsa table: code letter of each row, its epoch date (year, month, day), its value then, and its change per day.
                 public static string AyanamsaCodes;

@@ -32,7 +32,7 @@ using System.Web.UI.WebControls;
                 public static string PredictionUpdateQueryStr;
 
                 // Reads the prediction, yoga and other texts for the Call*Prediction entry points.
-                public static DBModule air = new DBModule();
+                public static DBModule PredictionDB = new DBModule();
 
                 // Language of the texts read next; its name is the language part of its database's name.
                 public static void SetLanguageChanges(byte langCode)

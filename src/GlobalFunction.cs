@@ -164,7 +164,7 @@ using System.Data.SqlClient;
                 public static short CurrentVarshYear => VarshPhalSet.OptPredictionYear;
                 public static short PrevVarshYear;
                 public static bool VarshPhalLocalDateFlag;
-                public static int aiy;
+                public static int SahamYearOffset;
                 public static bool DBMassOfPlanetChanged;
 
                 public static int[] MonthDays = { 0, 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };

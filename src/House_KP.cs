@@ -45,8 +45,8 @@ namespace DallaRa
 
                     pBhavaStartRasi[i] = (byte)(Math.Floor((BhavaStart[i] / 30)) + 1 - 1);
                     pBhavaMiddleRasi[i] = (byte)(Math.Floor((BhavaMiddle[i] / 30)) + 1 - 1);
-                    pBhavaStart[i] = Astronomy.abb(BhavaStart[i], 30);
-                    pBhavaMiddle[i] = Astronomy.abb(BhavaMiddle[i], 30);
+                    pBhavaStart[i] = Astronomy.Modulo(BhavaStart[i], 30);
+                    pBhavaMiddle[i] = Astronomy.Modulo(BhavaMiddle[i], 30);
                 }
             }
             catch (Exception exception)
@@ -83,29 +83,29 @@ namespace DallaRa
                 BhavaMiddle = new double[13];
                 BhavaStart = new double[13];
 
-                bhavaDifference = Astronomy.abb((BHAVA1 - Bhava10), 360) / 6;
-                BhavaStart[1] = Astronomy.abb(BHAVA1 - bhavaDifference, 360);
-                BhavaMiddle[1] = Astronomy.abb(BHAVA1, 360);
+                bhavaDifference = Astronomy.Modulo((BHAVA1 - Bhava10), 360) / 6;
+                BhavaStart[1] = Astronomy.Modulo(BHAVA1 - bhavaDifference, 360);
+                BhavaMiddle[1] = Astronomy.Modulo(BHAVA1, 360);
 
-                BhavaStart[2] = Astronomy.abb((BHAVA1 + 30) - bhavaDifference, 360);
-                BhavaMiddle[2] = Astronomy.abb((BhavaStart[2] + 30) - bhavaDifference, 360);
+                BhavaStart[2] = Astronomy.Modulo((BHAVA1 + 30) - bhavaDifference, 360);
+                BhavaMiddle[2] = Astronomy.Modulo((BhavaStart[2] + 30) - bhavaDifference, 360);
 
-                BhavaStart[3] = Astronomy.abb((BhavaMiddle[2] + 30) - bhavaDifference, 360);
-                BhavaMiddle[3] = Astronomy.abb((BhavaStart[3] + 30) - bhavaDifference, 360);
+                BhavaStart[3] = Astronomy.Modulo((BhavaMiddle[2] + 30) - bhavaDifference, 360);
+                BhavaMiddle[3] = Astronomy.Modulo((BhavaStart[3] + 30) - bhavaDifference, 360);
 
-                BhavaStart[4] = Astronomy.abb((BhavaMiddle[3] + 30) - bhavaDifference, 360);
-                BhavaMiddle[4] = Astronomy.abb(Bhava10 + 180, 360);
+                BhavaStart[4] = Astronomy.Modulo((BhavaMiddle[3] + 30) - bhavaDifference, 360);
+                BhavaMiddle[4] = Astronomy.Modulo(Bhava10 + 180, 360);
 
-                BhavaStart[5] = Astronomy.abb((BhavaMiddle[4] + bhavaDifference), 360);
-                BhavaMiddle[5] = Astronomy.abb((BhavaStart[5] + bhavaDifference), 360);
+                BhavaStart[5] = Astronomy.Modulo((BhavaMiddle[4] + bhavaDifference), 360);
+                BhavaMiddle[5] = Astronomy.Modulo((BhavaStart[5] + bhavaDifference), 360);
 
-                BhavaStart[6] = Astronomy.abb((BhavaMiddle[5] + bhavaDifference), 360);
-                BhavaMiddle[6] = Astronomy.abb((BhavaStart[6] + bhavaDifference), 360);
+                BhavaStart[6] = Astronomy.Modulo((BhavaMiddle[5] + bhavaDifference), 360);
+                BhavaMiddle[6] = Astronomy.Modulo((BhavaStart[6] + bhavaDifference), 360);
 
                 for (i = 7; i <= 12; i++)
                 {
-                    BhavaStart[i] = Astronomy.abb(BhavaStart[i - 6] + 180, 360);
-                    BhavaMiddle[i] = Astronomy.abb(BhavaMiddle[i - 6] + 180, 360);
+                    BhavaStart[i] = Astronomy.Modulo(BhavaStart[i - 6] + 180, 360);
+                    BhavaMiddle[i] = Astronomy.Modulo(BhavaMiddle[i - 6] + 180, 360);
                 }
             }
             catch (Exception exception)
@@ -136,7 +136,7 @@ namespace DallaRa
 
                 for (i = 1; i <= (12); i++)
                 {
-                    tmpHSE = (int)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[i] - tmpDyu, 12) + 1);
+                    tmpHSE = (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[i] - tmpDyu, 12) + 1);
                     degdiff1 = GlobalFunction.ActiveSet.PlanetDegree[i] - BhavaStart[tmpHSE];
                     j = tmpHSE + 1;
                     if (j > 12)
@@ -169,7 +169,7 @@ namespace DallaRa
                         ChalitRasi[i] = GlobalFunction.ActiveSet.Rasi[i];
                     }
 
-                    ChalitCuspRasi[i] = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetIncusp[i] + GlobalFunction.ActiveSet.Rasi[0] - 2, 12) + 1);
+                    ChalitCuspRasi[i] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetIncusp[i] + GlobalFunction.ActiveSet.Rasi[0] - 2, 12) + 1);
                 }
             }
             catch (Exception exception)
@@ -190,10 +190,10 @@ namespace DallaRa
             {
                 FillBhava(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
                 pBhavaMiddleRasi = (byte)((Math.Floor((BhavaMiddle[10] / 30))) + 1 - 1);
-                pBhavaMiddle = Astronomy.abb(BhavaMiddle[10], 30);
+                pBhavaMiddle = Astronomy.Modulo(BhavaMiddle[10], 30);
                 pBhaveNakshatra = (byte)(Math.Floor(((BhavaMiddle[10] * 3) / 40)) + 1 - 1);
                 astronomy = new Astronomy();
-                astronomy.aaz(BhavaMiddle[10], out pBhaveRasiLord, out pBhaveNakshatraLord, out pBhavaSubLord, out _);
+                astronomy.CalcDegreeLords(BhavaMiddle[10], out pBhaveRasiLord, out pBhaveNakshatraLord, out pBhavaSubLord, out _);
             }
             catch (Exception exception)
             {
@@ -228,16 +228,16 @@ namespace DallaRa
                 {
                     pBhavaStartRasi[i] = (byte)(Math.Floor((BhavaStart[i] / 30)) + 1 - 1);
                     pBhavaMiddleRasi[i] = (byte)(Math.Floor((BhavaMiddle[i] / 30)) + 1 - 1);
-                    pBhavaStart[i] = Astronomy.abb(BhavaStart[i], 30);
-                    pBhavaMiddle[i] = Astronomy.abb(BhavaMiddle[i], 30);
+                    pBhavaStart[i] = Astronomy.Modulo(BhavaStart[i], 30);
+                    pBhavaMiddle[i] = Astronomy.Modulo(BhavaMiddle[i], 30);
                     pBhaveStartNakshatra[i] = (byte)(Math.Floor(((BhavaStart[i] * 3) / 40)) + 1 - 1);
                     byte bhaveStartRasiLord, bhaveNakshatraLord, bhaveSubLord;
-                    obj.aaz(BhavaStart[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord, out _);
+                    obj.CalcDegreeLords(BhavaStart[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord, out _);
                     pBhavaStartRasiLord[i] = bhaveStartRasiLord;
                     pBhaveStartNakshatraLord[i] = bhaveNakshatraLord;
                     pBhavaStartSubLord[i] = bhaveSubLord;
                     pBhaveMiddleNakshatra[i] = (byte)(Math.Floor(((BhavaMiddle[i] * 3) / 40)) + 1 - 1);
-                    obj.aaz(BhavaMiddle[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord, out _);
+                    obj.CalcDegreeLords(BhavaMiddle[i], out bhaveStartRasiLord, out bhaveNakshatraLord, out bhaveSubLord, out _);
                     pBhavaMiddleRasiLord[i] = bhaveStartRasiLord;
                     pBhaveMiddleNakshatraLord[i] = bhaveNakshatraLord;
                     pBhavaMiddleSubLord[i] = bhaveSubLord;
@@ -336,12 +336,12 @@ namespace DallaRa
                 }
 
                 CuspRasi[0] = GlobalFunction.ActiveSet.Rasi[0];
-                astronomy.aaz(GlobalFunction.ActiveSet.PlanetDegree[0], out this.CuspLord[0], out this.CuspNakshatraLord[0], out this.CuspSub[0], out this.CuspSubSub[0]);
+                astronomy.CalcDegreeLords(GlobalFunction.ActiveSet.PlanetDegree[0], out this.CuspLord[0], out this.CuspNakshatraLord[0], out this.CuspSub[0], out this.CuspSubSub[0]);
                 for (j = 1; j <= 12; ++j)
                 {
                     CuspRasi[j] = (byte)(Math.Floor((GlobalFunction.ActiveSet.Cusp[j] / 30)) + 1);
                     b[j] = (byte)(Math.Floor((GlobalFunction.ActiveSet.Cusp[j] * 3 / 40f)) + 1);
-                    astronomy.aaz(GlobalFunction.ActiveSet.Cusp[j], out CuspLord[j], out CuspNakshatraLord[j], out CuspSub[j], out CuspSubSub[j]);
+                    astronomy.CalcDegreeLords(GlobalFunction.ActiveSet.Cusp[j], out CuspLord[j], out CuspNakshatraLord[j], out CuspSub[j], out CuspSubSub[j]);
                 }
             }
             catch (Exception exception)
@@ -370,7 +370,7 @@ namespace DallaRa
                     for (j = 1; j <= 12; ++j)
                     {
                         pdeg = GlobalFunction.ActiveSet.PlanetDegree[i];
-                        k = (int)Astronomy.abb(j, 12) + 1;
+                        k = (int)Astronomy.Modulo(j, 12) + 1;
                         double dmax = GlobalFunction.ActiveSet.Cusp[j];
                         double dmin = GlobalFunction.ActiveSet.Cusp[k];
                         if (GlobalFunction.ActiveSet.Cusp[j] > GlobalFunction.ActiveSet.Cusp[k])
@@ -381,11 +381,11 @@ namespace DallaRa
                         }
                         if (pdeg >= dmax && pdeg <= dmin)
                         {
-                            GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)Astronomy.abb(j - 1 + GlobalFunction.ActiveSet.Rasi[0], 12);
+                            GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)Astronomy.Modulo(j - 1 + GlobalFunction.ActiveSet.Rasi[0], 12);
                             j = 12;
                         }
                     }
-                    GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetIncusp[i] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
+                    GlobalFunction.ActiveSet.PlanetIncusp[i] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetIncusp[i] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
                 }
                 SavePlanetIncusp(KPNo);
             }
@@ -400,7 +400,7 @@ namespace DallaRa
             int cuspStep;
             try
             {
-                GlobalFunction.ActiveSet.Cusp[1] = Astronomy.abb(startDegree + ayanamsa, 360);
+                GlobalFunction.ActiveSet.Cusp[1] = Astronomy.Modulo(startDegree + ayanamsa, 360);
                 seedDegree = GlobalFunction.ActiveSet.Cusp[1];
                 cuspStep = 0;
                 while (true)
@@ -420,7 +420,7 @@ namespace DallaRa
                         if (longitudeRad > Math.PI / 2 && longitudeRad <= 3 * Math.PI / 2)
                         {
                             rightAscension += 180;
-                            rightAscension = Astronomy.abb(rightAscension, 360);
+                            rightAscension = Astronomy.Modulo(rightAscension, 360);
                         }
                         sinValue = Math.Tan(latitudeRad) * Math.Tan(declination * Math.PI / 180);
                         sinValue = Math.Atan(sinValue / Math.Sqrt(1.0 - sinValue * sinValue));
@@ -428,7 +428,7 @@ namespace DallaRa
                         double semiArc = ascensionalDifference + 90;
                         if (cuspStep == 0)
                         {
-                            computedDegree = Astronomy.abb(rightAscension - semiArc, 360);
+                            computedDegree = Astronomy.Modulo(rightAscension - semiArc, 360);
                             if (computedDegree == 90)
                                 longitude = 22877331.4;
                             else if (computedDegree == 270)
@@ -438,7 +438,7 @@ namespace DallaRa
                             longitude = Math.Atan(longitude / Math.Cos(obliquity)) * 180 / Math.PI;
                             if (computedDegree > 90 && computedDegree < 270)
                                 longitude += 180;
-                            longitude = Astronomy.abb(longitude, 360);
+                            longitude = Astronomy.Modulo(longitude, 360);
                             targetDegree = computedDegree;
                             GlobalFunction.ActiveSet.Cusp[10] = longitude;
                             break;
@@ -452,7 +452,7 @@ namespace DallaRa
                             case 4: computedDegree = rightAscension - semiArc / 3 - 120; break;
                         }
 
-                        computedDegree = Astronomy.abb(computedDegree, 360);
+                        computedDegree = Astronomy.Modulo(computedDegree, 360);
                         double difference = Math.Abs(computedDegree - targetDegree);
                         if (difference > 180)
                             difference = 360 - difference;
@@ -462,7 +462,7 @@ namespace DallaRa
                             {
                                 previousDegree = computedDegree;
                                 iterations = 1;
-                                longitude = Astronomy.abb((longitude + targetDegree) - computedDegree, 360);
+                                longitude = Astronomy.Modulo((longitude + targetDegree) - computedDegree, 360);
                                 longitudeRad = longitude * d2R;
                             }
                             else
@@ -474,7 +474,7 @@ namespace DallaRa
                                 double stepDifference = Math.Abs(previousDegree - computedDegree);
                                 if (stepDifference > 180)
                                     stepDifference = 360 - stepDifference;
-                                longitude = Astronomy.abb(longitude + (targetDegree - computedDegree) * previousDifference / stepDifference, 360);
+                                longitude = Astronomy.Modulo(longitude + (targetDegree - computedDegree) * previousDifference / stepDifference, 360);
                                 previousDegree = computedDegree;
                                 longitudeRad = longitude * d2R;
                             }
@@ -486,37 +486,37 @@ namespace DallaRa
                     switch (cuspStep)
                     {
                         case 0:
-                            seedDegree = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[10] + 30, 360);
+                            seedDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[10] + 30, 360);
                             cuspStep = 1;
                             break;
                         case 1:
                             GlobalFunction.ActiveSet.Cusp[11] = longitude;
-                            seedDegree = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[11] + 30, 360);
+                            seedDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[11] + 30, 360);
                             cuspStep = 2;
                             break;
                         case 2:
                             GlobalFunction.ActiveSet.Cusp[12] = longitude;
-                            seedDegree = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[1] + 30, 360);
+                            seedDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[1] + 30, 360);
                             cuspStep = 3;
                             break;
                         case 3:
                             GlobalFunction.ActiveSet.Cusp[2] = longitude;
-                            seedDegree = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[2] + 30, 360);
+                            seedDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[2] + 30, 360);
                             cuspStep = 4;
                             break;
                         case 4:
                             GlobalFunction.ActiveSet.Cusp[3] = longitude;
                             for (int i = 1; i <= 6; ++i)
                             {
-                                var ti = (int)Astronomy.abb(i + 8, 12) + 1;
-                                GlobalFunction.ActiveSet.Cusp[ti] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[ti] - ayanamsa, 360);
+                                var ti = (int)Astronomy.Modulo(i + 8, 12) + 1;
+                                GlobalFunction.ActiveSet.Cusp[ti] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[ti] - ayanamsa, 360);
                             }
-                            GlobalFunction.ActiveSet.Cusp[4] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[10] + 180, 360);
-                            GlobalFunction.ActiveSet.Cusp[5] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[11] + 180, 360);
-                            GlobalFunction.ActiveSet.Cusp[6] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[12] + 180, 360);
-                            GlobalFunction.ActiveSet.Cusp[7] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[1] + 180, 360);
-                            GlobalFunction.ActiveSet.Cusp[8] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[2] + 180, 360);
-                            GlobalFunction.ActiveSet.Cusp[9] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[3] + 180, 360);
+                            GlobalFunction.ActiveSet.Cusp[4] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[10] + 180, 360);
+                            GlobalFunction.ActiveSet.Cusp[5] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[11] + 180, 360);
+                            GlobalFunction.ActiveSet.Cusp[6] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[12] + 180, 360);
+                            GlobalFunction.ActiveSet.Cusp[7] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[1] + 180, 360);
+                            GlobalFunction.ActiveSet.Cusp[8] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[2] + 180, 360);
+                            GlobalFunction.ActiveSet.Cusp[9] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[3] + 180, 360);
                             return;
                     }
                 }
@@ -537,7 +537,7 @@ namespace DallaRa
                 tarr = strbrth;
                 direct_m = (short)Math.Floor((pKPNo - 1) / 83d);
                 short pdd;
-                int pmm = (int)Astronomy.abb(pKPNo - 1, 83);
+                int pmm = (int)Astronomy.Modulo(pKPNo - 1, 83);
                 pdd = tarr[pmm * 3];
                 short ppm = tarr[pmm * 3 + 1];
                 short pss = tarr[pmm * 3 + 2];
@@ -584,7 +584,7 @@ namespace DallaRa
                 for (i = 1; i <= 12; i++)
                 {
                     pCUSPRASI[i] = (byte)(CuspRasi[i] - 1);
-                    pCuspDeg[i] = Astronomy.abb(GlobalFunction.ActiveSet.Cusp[i], 30);
+                    pCuspDeg[i] = Astronomy.Modulo(GlobalFunction.ActiveSet.Cusp[i], 30);
                     pCuspLord[i] = CuspLord[i];
                     pCuspNakshatraLord[i] = CuspNakshatraLord[i];
                     pCuspSub[i] = CuspSub[i];
@@ -671,7 +671,7 @@ namespace DallaRa
             pCuspSignLord = pCuspStarLord = null;
             try
             {
-                amu();
+                CalcCuspLordNames();
                 pCuspSignLord = SignLordNames;
                 pCuspStarLord = StarLordNames;
             }
@@ -681,7 +681,7 @@ namespace DallaRa
         }
 
         /// <summary>For each planet 1 to 9, the cusps whose sign lord it is (SignLordNames) and those whose star lord it is (StarLordNames), as comma lists.</summary>
-        internal void amu()
+        internal void CalcCuspLordNames()
         {
             CalcCuspLords();
             for (byte planet = 1; planet <= 9; planet++)
@@ -727,7 +727,7 @@ namespace DallaRa
             pPlanetIncusp = new string[10];
             try
             {
-                amu();
+                CalcCuspLordNames();
                 for (int i = 1; i <= 9; i++)
                 {
                     pCuspSignLord[i] = SignLordNames[GlobalFunction.ActiveSet.NakshatraLord[i]];
@@ -748,7 +748,7 @@ namespace DallaRa
             pPlanetIncusp = new string[10];
             try
             {
-                amu();
+                CalcCuspLordNames();
                 for (int i = 1; i <= 9; i++)
                 {
                     pCuspSignLord[i] = SignLordNames[GlobalFunction.ActiveSet.SubLord[i]];
@@ -972,7 +972,7 @@ namespace DallaRa
                 for (i = 1; i <= 12; i++)
                 {
                     pRasi[i] = (byte)(GlobalFunction.ActiveSet.Rasi[i] - 1);
-                    pPlnDeg[i] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30);
+                    pPlnDeg[i] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30);
                     pRasiLord[i] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[i]);
                 }
             }
@@ -993,7 +993,7 @@ namespace DallaRa
                 pRulingPlanets[1] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[0]);
                 pRulingPlanets[2] = GlobalFunction.ActiveSet.NakshatraLord[2];
                 pRulingPlanets[3] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[2]);
-                pRulingPlanets[4] = (byte)(Astronomy.abb(astronomy.DayNumber(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
+                pRulingPlanets[4] = (byte)(Astronomy.Modulo(astronomy.DayNumber(GlobalFunction.ActiveSet.DOB) - 1, 7) + 1);
                 pRulingPlanets[5] = GlobalFunction.ActiveSet.SubLord[0];
                 pRulingPlanets[6] = GlobalFunction.ActiveSet.SubLord[2];
             }
@@ -1055,7 +1055,7 @@ namespace DallaRa
                 e = e + d * 120;
                 i = (int)(e / 30);
                 d = Astronomy.RLord((byte)(e / 30 + 1));
-                e = Astronomy.abb(e, 30);
+                e = Astronomy.Modulo(e, 30);
                 pVal1[j] = (int)d;
                 pVal2[j] = (int)pb[(int)g];
                 pVal3[j] = (int)pb[(int)f];
@@ -1095,7 +1095,7 @@ namespace DallaRa
                 e = e + d * 120;
                 i = (int)(e / 30);
                 d = Astronomy.RLord((byte)(e / 30 + 1));
-                e = Astronomy.abb(e, 30);
+                e = Astronomy.Modulo(e, 30);
                 pToDeg[j] = e;
             }
         }
@@ -1106,8 +1106,8 @@ namespace DallaRa
             fortunaDeg = 0;
             fortunaRasi = 0;
 
-            double FortunaATM = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360);
-            fortunaDeg = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 30);
+            double FortunaATM = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360);
+            fortunaDeg = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[0] + GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 30);
             fortunaRasi = (byte)(Math.Floor(FortunaATM / 30) + 1);
         }
     }

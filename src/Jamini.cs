@@ -18,7 +18,7 @@ namespace DallaRa
                 //        KARAKA CALCULATION
                 for (n = 1; n <= 7; n++)
                 {
-                    WDKaraka[n] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n], 30.0D);
+                    WDKaraka[n] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[n], 30.0D);
                 }
                 for (n = 1; n <= 7; n++)
                 {
@@ -70,7 +70,7 @@ namespace DallaRa
                 //    BALADI CALCULATION
                 for (k = 1; k <= 9; k++)
                 {
-                    wdDegPla[k] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[k], 30.0D);
+                    wdDegPla[k] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[k], 30.0D);
                 }
 
                 for (k = 1; k <= 9; k++)
@@ -117,7 +117,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        j = (System.SByte)(Astronomy.abb((GlobalFunction.ActiveSet.Rasi[k] - GlobalFunction.ActiveSet.Rasi[0]), 12.0D) + 1.0D);
+                        j = (System.SByte)(Astronomy.Modulo((GlobalFunction.ActiveSet.Rasi[k] - GlobalFunction.ActiveSet.Rasi[0]), 12.0D) + 1.0D);
 
                         switch (j)
                         {
@@ -161,7 +161,7 @@ namespace DallaRa
                     n = (System.SByte)GlobalFunction.ActiveSet.Nakshatra[k];
                     j = k;
                     p = (System.SByte)System.Math.Floor((wdDegPla[k] / 3.333333) + 1);
-                    n = (System.SByte)Astronomy.abb((n * j * p + m + wdTime + sbteMiti - 1), 12);
+                    n = (System.SByte)Astronomy.Modulo((n * j * p + m + wdTime + sbteMiti - 1), 12);
                     pSayanadi[k] = n;
                 }
                 //end of SAYANADI CALCULATION
@@ -233,7 +233,7 @@ namespace DallaRa
 
                 for (n = 1; n <= 7; n++)
                 {
-                    wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - fCol2[n], 360D);
+                    wdDist = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[n] - fCol2[n], 360D);
                     if (wdDist > 180)
                     {
                         wdDist = 360 - wdDist;
@@ -266,29 +266,29 @@ namespace DallaRa
                 {
                     for (j = 0; j <= 11; j++)
                     {
-                        wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaStart[j + 1], 360D);
-                        wdDegGha = Astronomy.abb(tKPBhav.BhavaMiddle[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
+                        wdDist = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaStart[j + 1], 360D);
+                        wdDegGha = Astronomy.Modulo(tKPBhav.BhavaMiddle[j + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
 
                         if (wdDist <= 30 && wdDegGha <= 30)
                         {
                             fCol7[n] = Math.Floor((wdDegGha * 100) /
-                                       Astronomy.abb(tKPBhav.BhavaMiddle[j + 1] -
+                                       Astronomy.Modulo(tKPBhav.BhavaMiddle[j + 1] -
                                        tKPBhav.BhavaStart[j + 1], 360.0D));
                             break;
                         }
                         else
                         {
-                            wdDist = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaMiddle[j + 1], 360D);
-                            k = (byte)(Astronomy.abb(j + 1, 12.0D));
+                            wdDist = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[n] - tKPBhav.BhavaMiddle[j + 1], 360D);
+                            k = (byte)(Astronomy.Modulo(j + 1, 12.0D));
 
                             if (k < 12)
                             {
-                                wdDegGha = Astronomy.abb(tKPBhav.BhavaStart[k + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
+                                wdDegGha = Astronomy.Modulo(tKPBhav.BhavaStart[k + 1] - GlobalFunction.ActiveSet.PlanetDegree[n], 360D);
 
                                 if (wdDist <= 30 && wdDegGha <= 30)
                                 {
                                     fCol7[n] = Math.Floor((wdDegGha * 100) /
-                                    Astronomy.abb(tKPBhav.BhavaStart[k + 1] - tKPBhav.BhavaMiddle[j + 1], 360.0D));
+                                    Astronomy.Modulo(tKPBhav.BhavaStart[k + 1] - tKPBhav.BhavaMiddle[j + 1], 360.0D));
                                     break;
                                 }
                             }
@@ -342,16 +342,16 @@ namespace DallaRa
 
                 wdHighLong = wdTime * 12;
 
-                wdHighLong = Astronomy.abb(wdHighLong + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.abb(rasi[0] + 1, 2.0D)], 360.0D);
+                wdHighLong = Astronomy.Modulo(wdHighLong + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.Modulo(rasi[0] + 1, 2.0D)], 360.0D);
 
                 pHLRasi[4] = (byte)System.Math.Floor(wdHighLong / 30);
-                pHLDeg[4] = Astronomy.abb(wdHighLong, 30.0D);
+                pHLDeg[4] = Astronomy.Modulo(wdHighLong, 30.0D);
 
-                if (Astronomy.abb(pHLRasi[4], 2.0D) == 1)
+                if (Astronomy.Modulo(pHLRasi[4], 2.0D) == 1)
                 {
                     wdHighLong = 360 - wdHighLong;
                 }
-                if (Astronomy.abb(rasi[0], 2.0D) == 1)
+                if (Astronomy.Modulo(rasi[0], 2.0D) == 1)
                 {
                     wdDeg = 360 - GlobalFunction.ActiveSet.PlanetDegree[0];
                 }
@@ -360,59 +360,59 @@ namespace DallaRa
                     wdDeg = GlobalFunction.ActiveSet.PlanetDegree[0];
                 }
 
-                if (Astronomy.abb(pHLRasi[4], 2.0D) + Astronomy.abb(rasi[0], 2.0D) == 1)
+                if (Astronomy.Modulo(pHLRasi[4], 2.0D) + Astronomy.Modulo(rasi[0], 2.0D) == 1)
                 {
-                    wdHighLong = Astronomy.abb(wdHighLong - wdDeg, 360.0D);
+                    wdHighLong = Astronomy.Modulo(wdHighLong - wdDeg, 360.0D);
                 }
                 else
                 {
-                    wdHighLong = Astronomy.abb(wdHighLong + wdDeg, 360.0D);
+                    wdHighLong = Astronomy.Modulo(wdHighLong + wdDeg, 360.0D);
                 }
 
-                if (Astronomy.abb(System.Math.Floor(wdHighLong / 30), 2.0D) == 1)
+                if (Astronomy.Modulo(System.Math.Floor(wdHighLong / 30), 2.0D) == 1)
                 {
                     wdHighLong = 360 - wdHighLong;
                 }
 
                 pHLRasi[5] = (byte)System.Math.Floor(wdHighLong / 30);
-                pHLDeg[5] = Astronomy.abb(wdHighLong, 30.0D);
+                pHLDeg[5] = Astronomy.Modulo(wdHighLong, 30.0D);
 
                 //      bhrigu+++++++++++++++++
                 wdHighLong = wdTime * 6;
-                wdHighLong = Astronomy.abb(wdHighLong + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.abb(rasi[0] + 1, 2.0D)], 360.0D);
+                wdHighLong = Astronomy.Modulo(wdHighLong + GlobalFunction.ActiveSet.PlanetDegree[(short)Astronomy.Modulo(rasi[0] + 1, 2.0D)], 360.0D);
 
                 pHLRasi[1] = (byte)System.Math.Floor(wdHighLong / 30);
-                pHLDeg[1] = Astronomy.abb(wdHighLong, 30.0D);
+                pHLDeg[1] = Astronomy.Modulo(wdHighLong, 30.0D);
 
                 //      trisphuta++++++++++++++
                 wdHighLong = wdTime * 30;
-                wdHighLong = Astronomy.abb(wdHighLong + GlobalFunction.ActiveSet.PlanetDegree[1], 360.0D);
+                wdHighLong = Astronomy.Modulo(wdHighLong + GlobalFunction.ActiveSet.PlanetDegree[1], 360.0D);
 
                 pHLRasi[2] = (byte)System.Math.Floor(wdHighLong / 30);
-                pHLDeg[2] = Astronomy.abb(wdHighLong, 30.0D);
+                pHLDeg[2] = Astronomy.Modulo(wdHighLong, 30.0D);
 
                 //      chatusphuta+++++++++++++
-                wdHighLong = Astronomy.abb((wdTime * 120) + GlobalFunction.ActiveSet.PlanetDegree[1] + 120 *
-                             (3 - Astronomy.abb(rasi[1], 3.0D)), 360.0D);
+                wdHighLong = Astronomy.Modulo((wdTime * 120) + GlobalFunction.ActiveSet.PlanetDegree[1] + 120 *
+                             (3 - Astronomy.Modulo(rasi[1], 3.0D)), 360.0D);
 
                 pHLRasi[0] = (byte)System.Math.Floor(wdHighLong / 30);
-                pHLDeg[0] = Astronomy.abb(wdHighLong, 30.0D);
+                pHLDeg[0] = Astronomy.Modulo(wdHighLong, 30.0D);
 
                 wdHighLong = 0;
 
                 for (n = 1; n <= 8; n++)
                 {
-                    if (Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n], 30.0D) > wdHighLong)
+                    if (Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[n], 30.0D) > wdHighLong)
                     {
-                        wdHighLong = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[n], 30.0D);
+                        wdHighLong = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[n], 30.0D);
                         wdDeg = GlobalFunction.ActiveSet.PlanetDegree[n];
                     }
                 }
 
-                wdHighLong = Astronomy.abb(wdDeg * 9, 360.0D);
+                wdHighLong = Astronomy.Modulo(wdDeg * 9, 360.0D);
 
                 pHLRasi[3] = (byte)System.Math.Floor(wdHighLong / 30);
-                pHLDeg[3] = Astronomy.abb(wdHighLong, 30.0D);
+                pHLDeg[3] = Astronomy.Modulo(wdHighLong, 30.0D);
 
                 return;
             }
@@ -473,12 +473,12 @@ namespace DallaRa
                 }
 
                 UPdegree[0] = GlobalFunction.ActiveSet.PlanetDegree[0];
-                UPdegree[6] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[1] +
+                UPdegree[6] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] +
                                             133.33333333, 360);
-                UPdegree[7] = Astronomy.abb(360 - UPdegree[6], 360);
-                UPdegree[8] = Astronomy.abb(180 + UPdegree[7], 360);
-                UPdegree[9] = Astronomy.abb(360 - UPdegree[8], 360);
-                UPdegree[10] = Astronomy.abb(16.66666666 + UPdegree[9], 360);
+                UPdegree[7] = Astronomy.Modulo(360 - UPdegree[6], 360);
+                UPdegree[8] = Astronomy.Modulo(180 + UPdegree[7], 360);
+                UPdegree[9] = Astronomy.Modulo(360 - UPdegree[8], 360);
+                UPdegree[10] = Astronomy.Modulo(16.66666666 + UPdegree[9], 360);
 
                 for (k = 0; k <= 5; k++)
                 {
@@ -521,12 +521,12 @@ namespace DallaRa
                     dinDeg = 24.0D - dinDeg;
                 }
                 dinPart = dinDeg / 8.0D;
-                dwk = (short)(Astronomy.abb(day +
+                dwk = (short)(Astronomy.Modulo(day +
                        (GlobalFunction.ActiveSet.dZone / 360.0D) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
                 {
-                    wkday = (short)Astronomy.abb(dwk + 4, 7);
+                    wkday = (short)Astronomy.Modulo(dwk + 4, 7);
                 }
 
                 dinStart = DinLgn;
@@ -544,13 +544,13 @@ namespace DallaRa
 
                 for (k = 1; k <= 5; k++)
                 {
-                    upTime = (Astronomy.abb(dayLord[k] - wkday, 7) + 1) * dinPart + dinStart;
+                    upTime = (Astronomy.Modulo(dayLord[k] - wkday, 7) + 1) * dinPart + dinStart;
                     upTm.NumToTmType(upTime);
                     wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
-                    GlobalFunction.aij.hour = upTm.Hour;
-                    GlobalFunction.aij.min = upTm.Minute;
-                    GlobalFunction.aij.sec = upTm.Second;
+                    GlobalFunction.EphemerisSettings.hour = upTm.Hour;
+                    GlobalFunction.EphemerisSettings.min = upTm.Minute;
+                    GlobalFunction.EphemerisSettings.sec = upTm.Second;
 
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
@@ -563,13 +563,13 @@ namespace DallaRa
                 }
 
                 dinPart = dinDeg / 30.0D;
-                upTime = (Astronomy.abb(dayLord[k] - wkday, 7) * 4 + 2) * dinPart + dinStart;
+                upTime = (Astronomy.Modulo(dayLord[k] - wkday, 7) * 4 + 2) * dinPart + dinStart;
                 upTm.NumToTmType(upTime);
                 wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
-                GlobalFunction.aij.hour = upTm.Hour;
-                GlobalFunction.aij.min = upTm.Minute;
-                GlobalFunction.aij.sec = upTm.Second;
+                GlobalFunction.EphemerisSettings.hour = upTm.Hour;
+                GlobalFunction.EphemerisSettings.min = upTm.Minute;
+                GlobalFunction.EphemerisSettings.sec = upTm.Second;
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -583,7 +583,7 @@ namespace DallaRa
 
                 for (k = 0; k <= 12; k++)
                 {
-                    UPDEGREE[k] = Astronomy.abb(UPdegree[k], 30);
+                    UPDEGREE[k] = Astronomy.Modulo(UPdegree[k], 30);
                     UPPlnrashi[k] = (byte)Math.Floor(UPdegree[k] / 30);
                 }
 
@@ -613,9 +613,9 @@ namespace DallaRa
                 }
 
                 //Re-set global hour values
-                GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
-                GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
-                GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
+                GlobalFunction.EphemerisSettings.hour = GlobalFunction.ActiveSet.TOB.Hour;
+                GlobalFunction.EphemerisSettings.min = GlobalFunction.ActiveSet.TOB.Minute;
+                GlobalFunction.EphemerisSettings.sec = GlobalFunction.ActiveSet.TOB.Second;
                 ast.CalcHouseCusps(ast.Days(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB));
 
                 return;
@@ -628,7 +628,7 @@ namespace DallaRa
         }
 
         //               UPNao UP_plnrashi
-        internal void ane(out byte[] d)
+        internal void CalcUpagrahaRasi(out byte[] d)
         {
             double[] UPdegree = new double[13];
             byte[] upplnrashi = new byte[13];
@@ -698,11 +698,11 @@ namespace DallaRa
                 }
 
                 UPdegree[0] = GlobalFunction.ActiveSet.PlanetDegree[0];
-                UPdegree[6] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[1] + 133.33333333, 360);
-                UPdegree[7] = Astronomy.abb(360 - UPdegree[6], 360);
-                UPdegree[8] = Astronomy.abb(180 + UPdegree[7], 360);
-                UPdegree[9] = Astronomy.abb(360 - UPdegree[8], 360);
-                UPdegree[10] = Astronomy.abb(16.66666666 + UPdegree[9], 360);
+                UPdegree[6] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] + 133.33333333, 360);
+                UPdegree[7] = Astronomy.Modulo(360 - UPdegree[6], 360);
+                UPdegree[8] = Astronomy.Modulo(180 + UPdegree[7], 360);
+                UPdegree[9] = Astronomy.Modulo(360 - UPdegree[8], 360);
+                UPdegree[10] = Astronomy.Modulo(16.66666666 + UPdegree[9], 360);
 
                 for (k = 0; k <= 5; k++)
                 {
@@ -745,12 +745,12 @@ namespace DallaRa
                     dinDeg = 24.0D - dinDeg;
                 }
                 dinPart = dinDeg / 8.0D;
-                dwk = (short)(Astronomy.abb(day +
+                dwk = (short)(Astronomy.Modulo(day +
                        (GlobalFunction.ActiveSet.dZone / 360.0D) - GlobalFunction.ActiveSet.TCor / 24 - 1, 7));
                 wkday = dwk;
                 if (jd == 1)
                 {
-                    wkday = (short)Astronomy.abb(dwk + 4, 7);
+                    wkday = (short)Astronomy.Modulo(dwk + 4, 7);
                 }
 
                 dinStart = DinLgn;
@@ -768,13 +768,13 @@ namespace DallaRa
 
                 for (k = 1; k <= 5; k++)
                 {
-                    upTime = (Astronomy.abb(dayLord[k] - wkday, 7) + 1) * dinPart + dinStart;
+                    upTime = (Astronomy.Modulo(dayLord[k] - wkday, 7) + 1) * dinPart + dinStart;
                     upTm.NumToTmType(upTime);
                     wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
-                    GlobalFunction.aij.hour = upTm.Hour;
-                    GlobalFunction.aij.min = upTm.Minute;
-                    GlobalFunction.aij.sec = upTm.Second;
+                    GlobalFunction.EphemerisSettings.hour = upTm.Hour;
+                    GlobalFunction.EphemerisSettings.min = upTm.Minute;
+                    GlobalFunction.EphemerisSettings.sec = upTm.Second;
 
                     if (GlobalFunction.OptAyanamsaIndex > 0)
                     {
@@ -787,13 +787,13 @@ namespace DallaRa
                 }
 
                 dinPart = dinDeg / 30.0D;
-                upTime = (Astronomy.abb(dayLord[k] - wkday, 7) * 4 + 2) * dinPart + dinStart;
+                upTime = (Astronomy.Modulo(dayLord[k] - wkday, 7) * 4 + 2) * dinPart + dinStart;
                 upTm.NumToTmType(upTime);
                 wdPas = ast.Days(GlobalFunction.ActiveSet.DOB, upTm) + day - GlobalFunction.ActiveSet.DayNum;
 
-                GlobalFunction.aij.hour = upTm.Hour;
-                GlobalFunction.aij.min = upTm.Minute;
-                GlobalFunction.aij.sec = upTm.Second;
+                GlobalFunction.EphemerisSettings.hour = upTm.Hour;
+                GlobalFunction.EphemerisSettings.min = upTm.Minute;
+                GlobalFunction.EphemerisSettings.sec = upTm.Second;
 
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
@@ -807,10 +807,10 @@ namespace DallaRa
 
                 for (k = 0; k <= 12; k++)
                 {
-                    UPDEGREE[k] = Astronomy.abb(UPdegree[k], 30);
+                    UPDEGREE[k] = Astronomy.Modulo(UPdegree[k], 30);
                     UPPlnrashi[k] = (byte)Math.Floor(UPdegree[k] / 30);
                     UPNak[k] = (byte)(Math.Floor(UPdegree[k] * 3 / 40) + 1);
-                    UPCharan[k] = (int)Astronomy.abb(Math.Floor(UPdegree[k] * 3 / 10), 4) + 1;
+                    UPCharan[k] = (int)Astronomy.Modulo(Math.Floor(UPdegree[k] * 3 / 10), 4) + 1;
                 }
 
                 for (k = 0; k <= 10; k++)
@@ -838,9 +838,9 @@ namespace DallaRa
                 }
 
                 //Re-set global hour values
-                GlobalFunction.aij.hour = GlobalFunction.ActiveSet.TOB.Hour;
-                GlobalFunction.aij.min = GlobalFunction.ActiveSet.TOB.Minute;
-                GlobalFunction.aij.sec = GlobalFunction.ActiveSet.TOB.Second;
+                GlobalFunction.EphemerisSettings.hour = GlobalFunction.ActiveSet.TOB.Hour;
+                GlobalFunction.EphemerisSettings.min = GlobalFunction.ActiveSet.TOB.Minute;
+                GlobalFunction.EphemerisSettings.sec = GlobalFunction.ActiveSet.TOB.Second;
                 ast.CalcHouseCusps(ast.Days(GlobalFunction.ActiveSet.DOB,
                                    GlobalFunction.ActiveSet.TOB));
 

@@ -31,7 +31,7 @@ namespace DallaRa
             {
                 for (planet = 0; planet <= 9; planet++)
                 {
-                    houses[planet] = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
+                    houses[planet] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
                 } // Next
             }
             catch (Exception ex)
@@ -58,7 +58,7 @@ namespace DallaRa
                 placementTable = table;
                 for (planet = 0; planet <= 9; planet++)
                 {
-                    degrees[planet] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[planet], 30);
+                    degrees[planet] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet], 30);
                 } // Next
 
                 tableIndex = 0;
@@ -141,7 +141,7 @@ namespace DallaRa
                 birthHouses = houses;
                 for (planet = 0; planet <= 9; planet++)
                 {
-                    birthHouses[planet] = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
+                    birthHouses[planet] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[0], 12) + 1);
                 } // Next
 
                 if (GlobalFunction.ActiveSet.BCFlag == true)
@@ -283,7 +283,7 @@ namespace DallaRa
                     {
                         if (planet != other)
                         {
-                            distance = (byte)(Astronomy.abb(pLkPlanet[other] - pLkPlanet[planet], 12) + 1);
+                            distance = (byte)(Astronomy.Modulo(pLkPlanet[other] - pLkPlanet[planet], 12) + 1);
 
 
                             if (pLkPlanet[planet] == 1 && distance == 7)
@@ -366,7 +366,7 @@ namespace DallaRa
                     badCount[1] += 1;
                 }
 
-                if (Astronomy.abb((houses[7] - houses[1]), 12) + 1 == 7)
+                if (Astronomy.Modulo((houses[7] - houses[1]), 12) + 1 == 7)
                 {
                     nekManda[1] = 0;
                     badCount[1] += 2;
@@ -407,7 +407,7 @@ namespace DallaRa
                     nekManda[6] = 0;
                     badCount[6] += 1;
                 }
-                if (nekManda[7] == 0 || (Astronomy.abb((houses[7] - houses[1]), 12) + 1) == 7)
+                if (nekManda[7] == 0 || (Astronomy.Modulo((houses[7] - houses[1]), 12) + 1) == 7)
                 {
                     nekManda[6] = 0;
                     badCount[6] += 1;
@@ -850,7 +850,7 @@ namespace DallaRa
                         planetNo = (byte)(optSub + 1);
                         houseNo = houses[optSub + 1];
                         nekFlag = 0;
-                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
 
                     case 2:
@@ -863,7 +863,7 @@ namespace DallaRa
                             houseNo = houses[worstPlanet];
                             nekFlag = 0;
 
-                            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
 
                         }
                         else
@@ -883,7 +883,7 @@ namespace DallaRa
                                 nekFlag = 0;
                             }
 
-                            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, nekFlag, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, nekFlag, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         }
 
                         break;
@@ -922,7 +922,7 @@ namespace DallaRa
                         planetNo = optSubSub;
                         houseNo = 0;
 
-                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
 
                     case 2:
@@ -932,7 +932,7 @@ namespace DallaRa
                         planetNo = optSubSub;
                         houseNo = houses[optSubSub];
 
-                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
                     case 3:
 
@@ -940,13 +940,13 @@ namespace DallaRa
                         planetNo = optSubSub;
                         houseNo = 0;
 
-                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
                     case 4:
                         tableName = "LkVarshPredictSpecial";
                         planetNo = optSubSub;
                         houseNo = 1;
-                        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
+                        GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(tableName, 0, houseNo, planetNo, 0, 0, 0, 0, 0, 0);
                         break;
 
                 }// End Select
@@ -1033,7 +1033,7 @@ namespace DallaRa
         {
             GlobalFunction.SetLanguageChanges(currentLangCode);
 
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText("LKDebts", debtNo, tCase, 0, 0, 0, 0, 0, 0, 0);
         }
     }
 }

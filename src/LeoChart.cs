@@ -41,52 +41,52 @@ namespace DallaRa
 							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)((GlobalFunction.ActiveSet.PlanetDegree[i] - (int)((GlobalFunction.ActiveSet.PlanetDegree[i] + 45D) / 60D) * 60 + 45D) / 30D + 4D);
 							break;// Hora - 2
 						case 3:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + 4 * (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) / 10D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + 4 * (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) / 10D), 12D) + 1D);
 							break;// Drekkana - 3
 						case 4:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + 3 * (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 4D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + 3 * (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 4D / 30D), 12D) + 1D);
 							break;// Chaaturthamsa - 4
 						case 5:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 5D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 6 : 1), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 5D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 6 : 1), 12D) + 1D);
 							break;// Panchamsa - 5
 						case 6:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 6D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 6D / 30D), 12D) + 1D);
 							break;// Shashtamsa - 6
 						case 7:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 7D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 7D / 30D), 12D) + 1D);
 							break;// Saptamsha - 7
 						case 8:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 8D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 8D / 30D), 12D) + 1D);
 							break;// Ashtamamsha - 8
 						case 9:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 9D / 30D), 12D) + 1D);
-							if (GlobalFunction.gPackageType == 6 && GlobalFunction.ActiveSet.KPNo != 0) ChartArray[0] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.Cusp[1] * 9D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 9D / 30D), 12D) + 1D);
+							if (GlobalFunction.gPackageType == 6 && GlobalFunction.ActiveSet.KPNo != 0) ChartArray[0] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.Cusp[1] * 9D / 30D), 12D) + 1D);
 							break;// Navamsha - 9, 0 = Lagna
 						case 10:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 10D / 30D) + (DefaultRasi[i] - 1) % 2 * 8 + (DefaultRasi[i] - 1), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 10D / 30D) + (DefaultRasi[i] - 1) % 2 * 8 + (DefaultRasi[i] - 1), 12D) + 1D);
 							break;// DaSamsha - 10
 						case 11:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 11D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 11D / 30D), 12D) + 1D);
 							break;// Ekadasamsa - 11
 						case 12:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 12D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 12D / 30D), 12D) + 1D);
 							break;// DwaDasamsa - 12
 						case 13:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 16D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 16D / 30D), 12D) + 1D);
 							break;// Shodasamsha - 16
 						case 14:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 20D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 20D / 30D), 12D) + 1D);
 							break;// VimSamsa - 20
 						case 15:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 24D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 4 : 3), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 24D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 4 : 3), 12D) + 1D);
 							break;// ChaturVimSamsa - 24
 						case 16:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 27D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 27D / 30D), 12D) + 1D);
 							break;// Bhasamsha, Saptavimsamsa - 27
 						case 17:
 							for (int i = 0; i <= 12; i++)
 							{
-								double degree = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D);
+								double degree = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D);
 								int rasi = DefaultRasi[i] - 1;
 								int rtn;
 								if (rasi % 2 == 0)
@@ -109,24 +109,24 @@ namespace DallaRa
 							}
 							break;// Trimsamsa - 30
 						case 18:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 40D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 0 : 6), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 40D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 0 : 6), 12D) + 1D);
 							break;// Khavedamsha - 40
 						case 19:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 45D / 30D) + ((DefaultRasi[i] - 1) % 3 * 4), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 45D / 30D) + ((DefaultRasi[i] - 1) % 3 * 4), 12D) + 1D);
 							break;// Akshavedamsha - 45
 						case 20:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 2D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 2D), 12D) + 1D);
 							break;// Shashtyamsa - 60
 						case 31:
-							for (int i = 0; i <= 9; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - DefaultRasi[0], 12D) + 1D);
+							for (int i = 0; i <= 9; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - DefaultRasi[0], 12D) + 1D);
 							for (int i = 10; i <= 12; i++) ChartArray[i] = 0;
 							break;
 						case 32:
-							int mrit = (int)Astronomy.abb(DefaultRasi[0] - DefaultRasi[2], 12D);
+							int mrit = (int)Astronomy.Modulo(DefaultRasi[0] - DefaultRasi[2], 12D);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++)
 							{
-								int rasi = (int)Astronomy.abb(DefaultRasi[i] + mrit, 12D);
+								int rasi = (int)Astronomy.Modulo(DefaultRasi[i] + mrit, 12D);
 								if (rasi == 0) rasi = 12;
 								ChartArray[i] = (byte)rasi;
 							}
@@ -140,11 +140,11 @@ namespace DallaRa
 							break;
 						case 34:
 							o.GetVarshHouses(convertedbavaInRasi, GlobalFunction.LKVarshYear);
-							int mritLK = (int)Astronomy.abb(convertedbavaInRasi[0] - convertedbavaInRasi[2], 12D);
+							int mritLK = (int)Astronomy.Modulo(convertedbavaInRasi[0] - convertedbavaInRasi[2], 12D);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++)
 							{
-								int rasi = (int)Astronomy.abb(convertedbavaInRasi[i] + mritLK, 12D);
+								int rasi = (int)Astronomy.Modulo(convertedbavaInRasi[i] + mritLK, 12D);
 								if (rasi == 0) rasi = 12;
 								ChartArray[i] = (byte)rasi;
 							}
@@ -156,7 +156,7 @@ namespace DallaRa
 							house1.KP_Cuspal_Chart();
 							for (int i = 0; i < 13; i++)
 							{
-								ChartArray[i] = (byte)Astronomy.abb(GlobalFunction.ActiveSet.PlanetIncusp[i] + Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30D), 12D);
+								ChartArray[i] = (byte)Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetIncusp[i] + Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30D), 12D);
 								if (ChartArray[i] == 0) ChartArray[i] = 12;
 							}
 							break;
@@ -176,15 +176,15 @@ namespace DallaRa
 							ChartArray[0] = DefaultRasi[0];
 							for (int i = 1; i <= 12; i++)
 							{
-								int rasi = (int)Astronomy.abb(DefaultRasi[0] - 1 + i - 1, 12D);
+								int rasi = (int)Astronomy.Modulo(DefaultRasi[0] - 1 + i - 1, 12D);
 								rasi = Astronomy.RLord((byte)(rasi + 1));
-								int distance = (int)Astronomy.abb(DefaultRasi[rasi] - (DefaultRasi[0] + i - 1), 12D);
-								ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[rasi] - 1 + distance, 12D) + 1D);
+								int distance = (int)Astronomy.Modulo(DefaultRasi[rasi] - (DefaultRasi[0] + i - 1), 12D);
+								ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[rasi] - 1 + distance, 12D) + 1D);
 							}
 							break;
 						case 82:
 							Jamini j = new Jamini();
-							j.ane(out ChartArray);
+							j.CalcUpagrahaRasi(out ChartArray);
 							break;
 						case 70:
 							for (int i = 1; i <= 12; i++) ChartArray[i] = (byte)GlobalFunction.ActiveSet.SarvAshtak[8][i];
@@ -265,52 +265,52 @@ namespace DallaRa
 							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)((GlobalFunction.ActiveSet.PlanetDegree[i] - (int)((GlobalFunction.ActiveSet.PlanetDegree[i] + 45D) / 60D) * 60 + 45D) / 30D + 4D);
 							break;// Hora - 2
 						case 3:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + 4 * (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) / 10D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + 4 * (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) / 10D), 12D) + 1D);
 							break;// Drekkana - 3
 						case 4:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + 3 * (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 4D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + 3 * (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 4D / 30D), 12D) + 1D);
 							break;// Chaaturthamsa - 4
 						case 5:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 5D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 6 : 1), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 5D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 6 : 1), 12D) + 1D);
 							break;// Panchamsa - 5
 						case 6:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 6D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 6D / 30D), 12D) + 1D);
 							break;// Shashtamsa - 6
 						case 7:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 7D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 7D / 30D), 12D) + 1D);
 							break;// Saptamsha - 7
 						case 8:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 8D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 8D / 30D), 12D) + 1D);
 							break;// Ashtamamsha - 8
 						case 9:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 9D / 30D), 12D) + 1D);
-							if (GlobalFunction.gPackageType == 6 && GlobalFunction.ActiveSet.KPNo != 0) ChartArray[0] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.Cusp[1] * 9D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 9D / 30D), 12D) + 1D);
+							if (GlobalFunction.gPackageType == 6 && GlobalFunction.ActiveSet.KPNo != 0) ChartArray[0] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.Cusp[1] * 9D / 30D), 12D) + 1D);
 							break;// Navamsha - 9, 0 = Lagna
 						case 10:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 10D / 30D) + (DefaultRasi[i] - 1) % 2 * 8 + (DefaultRasi[i] - 1), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 10D / 30D) + (DefaultRasi[i] - 1) % 2 * 8 + (DefaultRasi[i] - 1), 12D) + 1D);
 							break;// DaSamsha - 10
 						case 11:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 11D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 11D / 30D), 12D) + 1D);
 							break;// Ekadasamsa - 11
 						case 12:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 12D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 12D / 30D), 12D) + 1D);
 							break;// DwaDasamsa - 12
 						case 13:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 16D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 16D / 30D), 12D) + 1D);
 							break;// Shodasamsha - 16
 						case 14:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 20D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 20D / 30D), 12D) + 1D);
 							break;// VimSamsa - 20
 						case 15:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 24D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 4 : 3), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 24D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 4 : 3), 12D) + 1D);
 							break;// ChaturVimSamsa - 24
 						case 16:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 27D / 30D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(GlobalFunction.ActiveSet.PlanetDegree[i] * 27D / 30D), 12D) + 1D);
 							break;// Bhasamsha, Saptavimsamsa - 27
 						case 17:
 							for (int i = 0; i <= 12; i++)
 							{
-								double degree = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D);
+								double degree = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D);
 								int rasi = DefaultRasi[i] - 1;
 								int rtn;
 								if (rasi % 2 == 0)
@@ -333,24 +333,24 @@ namespace DallaRa
 							}
 							break;// Trimsamsa - 30
 						case 18:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 40D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 0 : 6), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 40D / 30D) + (((DefaultRasi[i] - 1) % 2 == 0) ? 0 : 6), 12D) + 1D);
 							break;// Khavedamsha - 40
 						case 19:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb((int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 45D / 30D) + ((DefaultRasi[i] - 1) % 3 * 4), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo((int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 45D / 30D) + ((DefaultRasi[i] - 1) % 3 * 4), 12D) + 1D);
 							break;// Akshavedamsha - 45
 						case 20:
-							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - 1 + (int)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 2D), 12D) + 1D);
+							for (int i = 0; i <= 12; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - 1 + (int)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[i], 30D) * 2D), 12D) + 1D);
 							break;// Shashtyamsa - 60
 						case 31:
-							for (int i = 0; i <= 9; i++) ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[i] - DefaultRasi[0], 12D) + 1D);
+							for (int i = 0; i <= 9; i++) ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[i] - DefaultRasi[0], 12D) + 1D);
 							for (int i = 10; i <= 12; i++) ChartArray[i] = 0;
 							break;
 						case 32:
-							int mrit = (int)Astronomy.abb(DefaultRasi[0] - DefaultRasi[2], 12D);
+							int mrit = (int)Astronomy.Modulo(DefaultRasi[0] - DefaultRasi[2], 12D);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++)
 							{
-								int rasi = (int)Astronomy.abb(DefaultRasi[i] + mrit, 12D);
+								int rasi = (int)Astronomy.Modulo(DefaultRasi[i] + mrit, 12D);
 								if (rasi == 0) rasi = 12;
 								ChartArray[i] = (byte)rasi;
 							}
@@ -364,11 +364,11 @@ namespace DallaRa
 							break;
 						case 34:
 							o.GetVarshHouses(convertedbavaInRasi, GlobalFunction.LKVarshYear);
-							int mritLK = (int)Astronomy.abb(convertedbavaInRasi[0] - convertedbavaInRasi[2], 12D);
+							int mritLK = (int)Astronomy.Modulo(convertedbavaInRasi[0] - convertedbavaInRasi[2], 12D);
 							ChartArray[0] = 1;
 							for (int i = 1; i <= 9; i++)
 							{
-								int rasi = (int)Astronomy.abb(convertedbavaInRasi[i] + mritLK, 12D);
+								int rasi = (int)Astronomy.Modulo(convertedbavaInRasi[i] + mritLK, 12D);
 								if (rasi == 0) rasi = 12;
 								ChartArray[i] = (byte)rasi;
 							}
@@ -380,7 +380,7 @@ namespace DallaRa
 							house1.KP_Cuspal_Chart();
 							for (int i = 0; i < 13; i++)
 							{
-								ChartArray[i] = (byte)Astronomy.abb(GlobalFunction.ActiveSet.PlanetIncusp[i] + Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30D), 12D);
+								ChartArray[i] = (byte)Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetIncusp[i] + Math.Floor(GlobalFunction.ActiveSet.Cusp[1] / 30D), 12D);
 								if (ChartArray[i] == 0) ChartArray[i] = 12;
 							}
 							break;
@@ -400,15 +400,15 @@ namespace DallaRa
 							ChartArray[0] = DefaultRasi[0];
 							for (int i = 1; i <= 12; i++)
 							{
-								int rasi = (int)Astronomy.abb(DefaultRasi[0] - 1 + i - 1, 12D);
+								int rasi = (int)Astronomy.Modulo(DefaultRasi[0] - 1 + i - 1, 12D);
 								rasi = Astronomy.RLord((byte)(rasi + 1));
-								int distance = (int)Astronomy.abb(DefaultRasi[rasi] - (DefaultRasi[0] + i - 1), 12D);
-								ChartArray[i] = (byte)(Astronomy.abb(DefaultRasi[rasi] - 1 + distance, 12D) + 1D);
+								int distance = (int)Astronomy.Modulo(DefaultRasi[rasi] - (DefaultRasi[0] + i - 1), 12D);
+								ChartArray[i] = (byte)(Astronomy.Modulo(DefaultRasi[rasi] - 1 + distance, 12D) + 1D);
 							}
 							break;
 						case 82:
 							Jamini j = new Jamini();
-							j.ane(out ChartArray);
+							j.CalcUpagrahaRasi(out ChartArray);
 							break;
 						case 70:
 							for (int i = 1; i <= 12; i++) ChartArray[i] = (byte)GlobalFunction.ActiveSet.SarvAshtak[8][i];
@@ -586,13 +586,13 @@ namespace DallaRa
 			byte[] chartArray = new byte[13];
 			Mundane mu = new Mundane();
 			if (ChartNo == 1)
-				mu.ata();
+				mu.CastAriesIngress();
 			else if (ChartNo == 2)
-				mu.atb();
+				mu.CastCancerIngress();
 			else if (ChartNo == 3)
-				mu.ath();
+				mu.CastLibraIngress();
 			else if (ChartNo == 4)
-				mu.ati();
+				mu.CastCapricornIngress();
 			for (int i = 0; i <= 12; i++)
 				chartArray[i] = GlobalFunction.ActiveSet.Rasi[i];
 			ChartArray = chartArray;

@@ -51,7 +51,7 @@ namespace DallaRa
                     if (Input.BirthNak1 >= 0)
 
                     {
-                        MyTarabala = (int) Astronomy.abb(MuhurtaArray[Dntr].Nakshatra[2] - Input.BirthNak1, 9.0);
+                        MyTarabala = (int) Astronomy.Modulo(MuhurtaArray[Dntr].Nakshatra[2] - Input.BirthNak1, 9.0);
                         apu(mmTara[9], mmTara[MyTarabala], (byte) MyTarabala, 5, Dntr);
                     }
                 }
@@ -61,7 +61,7 @@ namespace DallaRa
                     if (Input.BirthNak2 >= 0)
 
                     {
-                        MyTarabala = (int) Astronomy.abb(MuhurtaArray[Dntr].Nakshatra[2] - Input.BirthNak2, 9.0);
+                        MyTarabala = (int) Astronomy.Modulo(MuhurtaArray[Dntr].Nakshatra[2] - Input.BirthNak2, 9.0);
                         apu(mmTara[9], mmTara[MyTarabala], (byte) MyTarabala, 6, Dntr);
                     }
                 }
@@ -71,7 +71,7 @@ namespace DallaRa
                     if (Input.BirthRasi1 >= 0)
 
                     {
-                        MyChandrabala = (int) Astronomy.abb(MuhurtaArray[Dntr].Rasi[2] - Input.BirthRasi1, 12.0);
+                        MyChandrabala = (int) Astronomy.Modulo(MuhurtaArray[Dntr].Rasi[2] - Input.BirthRasi1, 12.0);
                         apu(mmMoonfromMoon[12], mmMoonfromMoon[MyChandrabala], (byte) MyChandrabala, 7, Dntr);
                     }
                 }
@@ -81,7 +81,7 @@ namespace DallaRa
                     if (Input.BirthRasi2 >= 0)
 
                     {
-                        MyChandrabala = (int) Astronomy.abb(MuhurtaArray[Dntr].Rasi[2] - Input.BirthRasi2, 12.0);
+                        MyChandrabala = (int) Astronomy.Modulo(MuhurtaArray[Dntr].Rasi[2] - Input.BirthRasi2, 12.0);
                         apu(mmMoonfromMoon[12], mmMoonfromMoon[MyChandrabala], (byte) MyChandrabala, 8, Dntr);
                     }
                 }
@@ -91,7 +91,7 @@ namespace DallaRa
                     if (Input.BirthRasi1 >= 0)
 
                     {
-                        MyTarabala = (int) Astronomy.abb(MuhurtaArray[Dntr].Rasi[1] - Input.BirthRasi1, 12.0);
+                        MyTarabala = (int) Astronomy.Modulo(MuhurtaArray[Dntr].Rasi[1] - Input.BirthRasi1, 12.0);
                         apu(mmSunfromMoon[12], mmSunfromMoon[MyTarabala], (byte) MyTarabala, 9, Dntr);
                     }
                 }
@@ -101,7 +101,7 @@ namespace DallaRa
                     if (Input.BirthRasi2 >= 0)
 
                     {
-                        MyTarabala = (int) Astronomy.abb(MuhurtaArray[Dntr].Rasi[1] - Input.BirthRasi2, 12.0);
+                        MyTarabala = (int) Astronomy.Modulo(MuhurtaArray[Dntr].Rasi[1] - Input.BirthRasi2, 12.0);
                         apu(mmSunfromMoon[12], mmSunfromMoon[MyTarabala], (byte) MyTarabala, 10, Dntr);
                     }
                 }
@@ -617,7 +617,7 @@ namespace DallaRa
                 if (MuhurtaArray[gg].Vaar == MuhurtaArray[gg - 1].Vaar && mToTime < mFromTime)
                     mToTime = mToTime + 24;
                 else if (MuhurtaArray[gg].Vaar != MuhurtaArray[gg - 1].Vaar && mToTime < mFromTime)
-                    mFromTime = Astronomy.abb(mFromTime, 24);
+                    mFromTime = Astronomy.Modulo(mFromTime, 24);
 
 
                 if (!(mToTime > MuFt && mToTime < MuTt))
@@ -681,7 +681,7 @@ namespace DallaRa
             var lpara = 0.01745329277777778;
             var mPara = 57.29577866666166;
 
-            var c2 = Astronomy.abb(signDeg + GlobalFunction.ActiveSet.Dayan, 360.0);
+            var c2 = Astronomy.Modulo(signDeg + GlobalFunction.ActiveSet.Dayan, 360.0);
             var c6 = 23.4522944 - 0.0130125 * c1;
             var bet2 = Mlat.StrDeg() * lpara;
             var c31 = System.Math.Atan(System.Math.Tan(c2 * lpara) * System.Math.Cos(c6 * lpara));
@@ -719,11 +719,11 @@ namespace DallaRa
 
             var mh1 = 17.411472 - di9 / 365.2422 * 24.0;
 
-            var mh10 = Astronomy.abb(mh1, 24);
+            var mh10 = Astronomy.Modulo(mh1, 24);
 
             var stime = (GC3 + GC4 * 0.002738 + mh10 - d1 * 0.0657098) / 1.002738;
 
-            var stime1 = Astronomy.abb(
+            var stime1 = Astronomy.Modulo(
                 System.Math.Floor(stime / 24) * 0.0657098 / 1.002738 + stime -
                 ((Mlongi.StrDeg() - Zone) / 15.0 + Input.TCor), 24);
 
@@ -734,16 +734,16 @@ namespace DallaRa
         public string MyDegStr(double mDeg)
         {
             var md = System.Math.Abs(mDeg);
-            var ad1 = aox.abg(md);
+            var ad1 = aox.IntegerPart(md);
             var md1 = md - ad1;
             md1 = (md1 + 0.0) * 60;
-            var sd = aox.abg(md1);
+            var sd = aox.IntegerPart(md1);
 
             var sd1 = md1 - sd;
 
             sd1 = sd1 * 60.0;
 
-            var sd2 = aox.abg(sd1);
+            var sd2 = aox.IntegerPart(sd1);
 
             if (GlobalFunction.OptCalculationMode)
 

@@ -35,7 +35,7 @@ namespace DallaRa
                 double dayStart = default;
 
                 sunRise = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                dayLord = (byte)(Astronomy.abb(apr(sunRise + Zone / 360d) - 2d, 7d) + 1);
+                dayLord = (byte)(Astronomy.Modulo(apr(sunRise + Zone / 360d) - 2d, 7d) + 1);
 
                 nextSunRise = aox.SunRise(sunRise + Zone / 360d + 1.5d);
                 dayStart = sunRise;
@@ -49,7 +49,7 @@ namespace DallaRa
                         {
                             horaLord = hour;
                             sunRise = sunRise + horaLength;
-                            horaLord = (byte)Astronomy.abb(dayLord + 5 * (horaLord - 1), 7.0d);
+                            horaLord = (byte)Astronomy.Modulo(dayLord + 5 * (horaLord - 1), 7.0d);
                             while (sunRise >= MuhurtaArray[apd].MuDayNum && apd < index)
                             {
                                 MuhurtaArray[apd].Hora = (byte)(horaLord + 1);
@@ -80,7 +80,7 @@ namespace DallaRa
                         }
                         apd = index;
                         sunRise = aox.SunRise(MuhurtaArray[index].MuDayNum + 0.001d);
-                        dayLord = (byte)(Astronomy.abb(apr(sunRise + Zone / 360d) - 2d, 7.0d) + 1);
+                        dayLord = (byte)(Astronomy.Modulo(apr(sunRise + Zone / 360d) - 2d, 7.0d) + 1);
                         nextSunRise = aox.SunRise(sunRise + Zone / 360d + 1.5d);
                         dayStart = sunRise;
                         horaLength = (nextSunRise - sunRise) / 24d;

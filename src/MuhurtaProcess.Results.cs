@@ -578,7 +578,7 @@ namespace DallaRa
                     {
                         if (nextVaar != MuhurtaArray[i].Vaar)
                         {
-                            if (Astronomy.abb(MuhurtaArray[i - 1].Tithi - previousTithi, 30) > 1)
+                            if (Astronomy.Modulo(MuhurtaArray[i - 1].Tithi - previousTithi, 30) > 1)
                             {
                                 for (k = apd; k < i; k++)
                                     MuhurtaArray[k].TithiAdhik_Kshay = 2;

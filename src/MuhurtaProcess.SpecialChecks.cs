@@ -74,7 +74,7 @@ namespace DallaRa
                 {
                     byte nb = 0;
                     for (int i = 0; i <= Cntr; i++)
-                        if (Astronomy.abb(MuhurtaArray[i].Nakshatra[1] + (MuhurtaArray[i].Nakshatra[2]), 27d) == 8)
+                        if (Astronomy.Modulo(MuhurtaArray[i].Nakshatra[1] + (MuhurtaArray[i].Nakshatra[2]), 27d) == 8)
                         {
                             nb = MuhurtaArray[i].Nakshatra[2];
                             for (; nb == MuhurtaArray[i].Nakshatra[2] && i < Cntr; i++)

@@ -60,10 +60,10 @@ namespace DallaRa
             for (int row = 0; row < dyn_tbl.Rows.Count; row++)
             {
                 // Vaar is taken from the sunrise computed for the record's Date, passed to
-                // Astronomy.abb with 7. It is not taken from the Date itself.
+                // Astronomy.Modulo with 7. It is not taken from the Date itself.
                 double DSR = Convert.ToDouble(dyn_tbl.Rows[row]["Date"]);
                 double temp = aox.SunRise(DSR);
-                Vaar = Convert.ToInt32(Astronomy.abb(temp, 7));
+                Vaar = Convert.ToInt32(Astronomy.Modulo(temp, 7));
                 // Value is read by position: 0 sun index, 1 moon index, 2 karan, 3 yoga, 4 the
                 // value stored as Mah, 5 eclipse, 6 Sansarp. Fewer than seven parts throws
                 // IndexOutOfRangeException, and a part above 255 makes Convert.ToByte throw
@@ -592,7 +592,7 @@ namespace DallaRa
                     // The day length is taken as the difference of TimeNum values, and n / 8 / 24
                     // is the eighth-part that is added to day numbers.
                     n = aox.TimeNum(i1) - aox.TimeNum(kal);
-                    VaarDayNum = (byte)(Astronomy.abb(kal + Zone / 360, 7));
+                    VaarDayNum = (byte)(Astronomy.Modulo(kal + Zone / 360, 7));
                     chaughariaStartDayNum = (n / 8) * vaar[VaarDayNum] / 24 + kal;
                     double ed = chaughariaStartDayNum + (n / 8) / 24;
                     apd = 0;
@@ -659,7 +659,7 @@ namespace DallaRa
                         kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
                         i1 = aox.SunSet(kal);
                         n = aox.TimeNum(i1) - aox.TimeNum(kal);
-                        VaarDayNum = (byte)(Astronomy.abb(kal + Zone / 360, 7));
+                        VaarDayNum = (byte)(Astronomy.Modulo(kal + Zone / 360, 7));
                         chaughariaStartDayNum = (n / 8) * vaar[VaarDayNum] / 24 + kal;
                         ed = chaughariaStartDayNum + (n / 8) / 24;
                     }
@@ -672,7 +672,7 @@ namespace DallaRa
                     n = aox.TimeNum(i1) - aox.TimeNum(kal);
                     // Gulik uses slot (7 - VaarDayNum - 1 + 7) % 7. For example, VaarDayNum 3 gives slot 3,
                     // and the period starts at kal + 3 * (n / 8) / 24.
-                    VaarDayNum = (byte)(Astronomy.abb(apr(kal + Zone / 360) - 2, 7) + 1);
+                    VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
                     chaughariaStartDayNum = (n / 8) * ((7 - VaarDayNum - 1 + 7) % 7) / 24 + kal;
 
                     double ed = chaughariaStartDayNum + (n / 8) / 24;
@@ -727,7 +727,7 @@ namespace DallaRa
                         kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
                         i1 = aox.SunSet(kal);
                         n = aox.TimeNum(i1) - aox.TimeNum(kal);
-                        VaarDayNum = (byte)(Astronomy.abb(apr(kal + Zone / 360) - 2, 7) + 1);
+                        VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
                         chaughariaStartDayNum = (n / 8) * ((7 - VaarDayNum - 1 + 7) % 7) / 24 + kal;
                         ed = chaughariaStartDayNum + (n / 8) / 24;
                     }
@@ -740,7 +740,7 @@ namespace DallaRa
 
                     temp3 = aox.SunSet(temp);
                     temp3 = aox.TimeNum(temp3) - aox.TimeNum(temp);
-                    VaarDayNum = (byte)(Astronomy.abb(apr(temp + Zone / 360) - 2, 7) + 1);
+                    VaarDayNum = (byte)(Astronomy.Modulo(apr(temp + Zone / 360) - 2, 7) + 1);
                     double startTime1;
 
                     // Here the slot is (12 - VaarDayNum - 1) % 7. For example, VaarDayNum 3 gives
@@ -802,7 +802,7 @@ namespace DallaRa
 
                         temp3 = aox.SunSet(temp);
                         temp3 = aox.TimeNum(temp3) - aox.TimeNum(temp);
-                        VaarDayNum = (byte)(Astronomy.abb(apr(temp + Zone / 360) - 2, 7) + 1);
+                        VaarDayNum = (byte)(Astronomy.Modulo(apr(temp + Zone / 360) - 2, 7) + 1);
                         startTime1 = temp3 / 8 * ((12 - VaarDayNum - 1) % 7) / 24;
 
                         chaughariaStartDayNum = startTime1 + temp;
@@ -821,7 +821,7 @@ namespace DallaRa
                     double inc = 0;
                     kal = aox.SunRise(MuhurtaArray[0].MuDayNum);
                     i1 = aox.SunSet(kal);
-                    VaarDayNum = (byte)(Astronomy.abb(apr(kal + Zone / 360) - 2, 7) + 1);
+                    VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
                     kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
                     double kal1 = kal;
                     apd = 0;
@@ -833,7 +833,7 @@ namespace DallaRa
                         for (int z = 0; z < 2; z++)
                         {
                             // Daytime parts use step 5. Nighttime parts restart from sunset with
-                            // step 4 and a VaarDayNum shifted through Astronomy.abb; a result of 0
+                            // step 4 and a VaarDayNum shifted through Astronomy.Modulo; a result of 0
                             // is replaced by 7.
                             if (z == 0)
                             {
@@ -848,7 +848,7 @@ namespace DallaRa
                                 inc = (kal1 + 1 - i1) / 8;
                                 kal = i1;
                                 ch = 4;
-                                VaarDayNum = (byte)Astronomy.abb(VaarDayNum - 3, 7);
+                                VaarDayNum = (byte)Astronomy.Modulo(VaarDayNum - 3, 7);
                                 if (VaarDayNum == 0)
                                     VaarDayNum = 7;
                             }
@@ -857,10 +857,10 @@ namespace DallaRa
                                 EndVar = chCounter;
                                 // kal moves forward one part on each pass, so
                                 // chaughariaStartDayNum is the end of part chCounter. Its label is
-                                // VaarDayNum + ch * (chCounter - 1) passed through Astronomy.abb
+                                // VaarDayNum + ch * (chCounter - 1) passed through Astronomy.Modulo
                                 // with 7; for example, daytime part 3 uses VaarDayNum + 10.
                                 chaughariaStartDayNum = kal + inc;
-                                EndVar = (byte)Astronomy.abb(VaarDayNum + ch * (EndVar - 1), 7);
+                                EndVar = (byte)Astronomy.Modulo(VaarDayNum + ch * (EndVar - 1), 7);
                                 kal = chaughariaStartDayNum;
                                 // Entries up to the part's end, and below index i, get the stored
                                 // label EndVar + 1. Entries after i are left for the next day's
@@ -910,7 +910,7 @@ namespace DallaRa
                         apd = i;
                         kal = aox.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
                         i1 = aox.SunSet(kal);
-                        VaarDayNum = (byte)(Astronomy.abb(apr(kal + Zone / 360) - 2, 7) + 1);
+                        VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
                         kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
                         kal1 = kal;
                     }

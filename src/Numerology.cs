@@ -99,7 +99,7 @@ namespace DallaRa
 				y = (ushort) (mDOB.Year % 9);
 				if (y == 0)
 					y = 9;
-				y = (ushort) (Astronomy.abb((9 - y) + radicalno, 9) + 9);
+				y = (ushort) (Astronomy.Modulo((9 - y) + radicalno, 9) + 9);
 				s = (ushort) (mDOB.Year + y);
 				for (num = 0; num <= 7; num++)
 					ShubhYears[num] = (ushort) (s + num * 9);
@@ -295,19 +295,19 @@ namespace DallaRa
 				case 0: 
 					// Radical 
 					varpredictionName = "Num_Redical";
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) GlobalFunction.ActiveSet.DOB.Day, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) GlobalFunction.ActiveSet.DOB.Day, 0, 0, 0, 0, 0, 0, 0, 0);
 					break;
 				case 1: 
 					varpredictionName = "Num_Name";
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) NaamankTotal, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) NaamankTotal, 0, 0, 0, 0, 0, 0, 0, 0);
 					break;
 				case 2: 
 					varpredictionName = "Num_Bhagyank";
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0, 0);
 					break;
 				case 3: 
 					varpredictionName = "Num_Lucky";
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0);
 					break;
 					
 				case 4: 
@@ -322,7 +322,7 @@ namespace DallaRa
 					
 					
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0);
 					break;
 			}
 			
@@ -338,7 +338,7 @@ namespace DallaRa
 			{
 				case 1: 
 					varpredictionName = "Num_Name";
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) NaamankTotal, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) NaamankTotal, 0, 0, 0, 0, 0, 0, 0, 0);
 					break;
 					
 				case 4: 
@@ -346,7 +346,7 @@ namespace DallaRa
 					
 					varpredictionName = "Num_NameChange";
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) luckyno, 0, 0, 0, 0, 0, 0, 0);
 					break;
 			}
 			
@@ -358,7 +358,7 @@ namespace DallaRa
 			GlobalFunction.SetLanguageChanges(currentLangCode);
 			string varpredictionName = string.Empty;
 			varpredictionName = "Num_Remedies";
-			GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) optSub, 0, 0, 0, 0, 0, 0, 0);
+			GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) radicalno, (byte) optSub, 0, 0, 0, 0, 0, 0, 0);
 			
 			GlobalFunction.PredictionFromDBFlag = true;
 		}
@@ -386,17 +386,17 @@ namespace DallaRa
 
 			AstroPoints = new int[101]; // spare one position as '0' so age=index
 			
-			px = (int) Astronomy.abb(GlobalFunction.ActiveSet.DOB.Day, 9);
-			py = (int) Astronomy.abb(GlobalFunction.ActiveSet.DOB.Day + GlobalFunction.ActiveSet.DOB.Month + GlobalFunction.ActiveSet.DOB.Year, 9);
+			px = (int) Astronomy.Modulo(GlobalFunction.ActiveSet.DOB.Day, 9);
+			py = (int) Astronomy.Modulo(GlobalFunction.ActiveSet.DOB.Day + GlobalFunction.ActiveSet.DOB.Month + GlobalFunction.ActiveSet.DOB.Year, 9);
 
-			j = (int) Astronomy.abb(GlobalFunction.ActiveSet.DOB.Year, 9);
+			j = (int) Astronomy.Modulo(GlobalFunction.ActiveSet.DOB.Year, 9);
 			if (GlobalFunction.ActiveSet.DOB.Month < 7)
-				j = (int) Astronomy.abb(j + 8, 9);
+				j = (int) Astronomy.Modulo(j + 8, 9);
 			
 			for (r = 1; r <= 100; r ++)
 			{
-				quo = (int) Astronomy.abb(r - 1, 9);
-				j = (int) Astronomy.abb(j + (r > 1 ? 1 : 0), 9);
+				quo = (int) Astronomy.Modulo(r - 1, 9);
+				j = (int) Astronomy.Modulo(j + (r > 1 ? 1 : 0), 9);
 				
 				psl1 = lpts[px * 9 + quo];
 				psl2 = lpts[px * 9 + j];
@@ -411,7 +411,7 @@ namespace DallaRa
 				
 				do 
 				{
-					digit = (int) Astronomy.abb(k, 10);
+					digit = (int) Astronomy.Modulo(k, 10);
 					if (digit != 0)
 						atri += lpts[px * 9 + digit - 1];
 					
@@ -427,7 +427,7 @@ namespace DallaRa
 				
 				do 
 				{
-					digit = (int) Astronomy.abb(k, 10);
+					digit = (int) Astronomy.Modulo(k, 10);
 					if (digit != 0)
 						point += lpts[px * 9 + digit - 1];
 					
@@ -443,7 +443,7 @@ namespace DallaRa
 				
 				do 
 				{
-					digit = (int) Astronomy.abb(k, 10);
+					digit = (int) Astronomy.Modulo(k, 10);
 					if (digit != 0)
 						psum += lpts[py * 9 + digit - 1];
 					
@@ -460,7 +460,7 @@ namespace DallaRa
 				
 				do 
 				{
-					digit = (int) Astronomy.abb(k, 10);
+					digit = (int) Astronomy.Modulo(k, 10);
 					if (digit != 0)
 						ppoint += lpts[py * 9 + digit - 1];
 					
@@ -568,7 +568,7 @@ namespace DallaRa
 			{
 				//index
 				varpredictionValue = 0;
-				GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+				GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				return;
 			}
 			else if (CaseType == 1)
@@ -603,7 +603,7 @@ namespace DallaRa
 					else
 						varpredictionValue = cnt + 5;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 					return;
 				}
 				else
@@ -611,7 +611,7 @@ namespace DallaRa
 					
 					varpredictionValue = cnt;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 					return;
 				}
 				
@@ -641,12 +641,12 @@ namespace DallaRa
 				{
 					varpredictionValue = 63 + _index;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else if (cnt == 0)
 				{
 					varpredictionValue = 73 + _index;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				
 				//Horizontal Side
@@ -675,12 +675,12 @@ namespace DallaRa
 				{
 					varpredictionValue = 55 + _index;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else if (cnt == 0)
 				{
 					varpredictionValue = 65 + _index;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				
 				//vertical side
@@ -709,12 +709,12 @@ namespace DallaRa
 				{
 					varpredictionValue = 58 + _index;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else if (cnt == 0)
 				{
 					varpredictionValue = 68 + _index;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 			}
 			else if (CaseType == 5)
@@ -742,12 +742,12 @@ namespace DallaRa
 				{
 					varpredictionValue = 61 + _index;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else if (cnt == 0)
 				{
 					varpredictionValue = 71 + _index;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				//Raghu Tithi
 			}
@@ -769,12 +769,12 @@ namespace DallaRa
 				if (isAvail)
 				{
 					varpredictionValue = 75;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else
 				{
 					varpredictionValue = 80;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				//Thirthyaga tithi
 			}
@@ -801,12 +801,12 @@ namespace DallaRa
 				{
 					varpredictionValue = 76;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else
 				{
 					varpredictionValue = 81;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 			}
 			else if (CaseType == 8)
@@ -832,13 +832,13 @@ namespace DallaRa
 				{
 					varpredictionValue = 77;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 					
 				}
 				else
 				{
 					varpredictionValue = 82;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				
 			}
@@ -866,13 +866,13 @@ namespace DallaRa
 				{
 					varpredictionValue = 78;
 					
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 					
 				}
 				else
 				{
 					varpredictionValue = 83;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				
 			}
@@ -898,12 +898,12 @@ namespace DallaRa
 				if (isAvail)
 				{
 					varpredictionValue = 79;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 				else
 				{
 					varpredictionValue = 84;
-					GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
+					GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(varpredictionName, (byte) varpredictionValue, 0, 0, 0, 0, 0, 0, 0, 0);
 				}
 			}
 		}

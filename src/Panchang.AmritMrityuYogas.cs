@@ -82,7 +82,7 @@ namespace DallaRa
           nums = searchDay;
           // The weekday index is searchDay shifted by dZone / 360 and by -1, reduced modulo 7, and
           // truncated by the cast to short. A result of 1.3 gives weekdayIndex 1.
-          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          weekdayIndex = ( short ) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           // nextSunRiseDay is SunRise evaluated 1.5 after searchDay. It is the latest point a window found from
           // sunrise may reach, and it is where the fallback test reads the angles.
           nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
@@ -97,7 +97,7 @@ namespace DallaRa
           // next two lines split the band number into a half (0 or 1) and a position 0 to 14
           // within that half. For 200 degrees, floor(200 / 12) = 16, giving tmpSunTypeTim 1 and
           // tmpMonTypeTim 1.
-          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
           // First test: the band in force at searchDay already matches, so the window opens at nums. The
@@ -203,7 +203,7 @@ namespace DallaRa
             SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
             MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
             // Same split into half and 0 to 14 position as above, but taken at nextSunRiseDay.
-            tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+            tmpMonAstr = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -399,7 +399,7 @@ namespace DallaRa
           nums = searchDay;
           // weekdayIndex is the whole part of the searchDay-based value reduced modulo 7, so it is 0 to 6 for
           // each day.
-          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          weekdayIndex = ( short ) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
           SunDeg = ppp.CalcDegreePanchang(1, searchDay);
           MonDeg = ppp.CalcDegreePanchang(2, searchDay);
@@ -408,7 +408,7 @@ namespace DallaRa
           tmpSunStatus = 0;
           // Band number 0 to 29 from the 12-degree split, then half and position 0 to 14; for 100
           // degrees, band 8 gives half 0 and position 8.
-          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
           // Matching band at searchDay: the window opens at nums and closes at the band's upper edge or
@@ -509,7 +509,7 @@ namespace DallaRa
             // Angles are re-read at nextSunRiseDay only when the band at searchDay did not match.
             SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
             MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
-            tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+            tmpMonAstr = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -686,7 +686,7 @@ namespace DallaRa
           searchDay = ppp.SunRise(curjd);
           nums = searchDay;
           // weekdayIndex decides below whether the day is examined at all.
-          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          weekdayIndex = ( short ) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
 
           // For weekdayIndex values other than 2 and 6 there is no matching case, so nextSunRiseDay, SunDeg and MonDeg
           // are not recomputed on those days and no entries are added.
@@ -703,7 +703,7 @@ namespace DallaRa
                 tmpSunStatus = 0;
                 // Band number from the 12-degree split, then half and 0 to 14 position, exactly as
                 // in the other reports.
-                tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+                tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
                 tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
                 tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
                 switch (tmpMonTypeTim)
@@ -733,7 +733,7 @@ namespace DallaRa
                       // No match at searchDay; the angles are re-read at nextSunRiseDay.
                       SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
                       MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
-                      tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+                      tmpMonAstr = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
                       tmpY = ( short ) (tmpMonAstr / 15);
                       tmpMonAstr = ( short ) (tmpMonAstr % 15);
 
@@ -881,7 +881,7 @@ namespace DallaRa
           curjd = ppp.Days(piday, jtm);
           searchDay = ppp.SunRise(curjd);
           nums = searchDay;
-          weekdayIndex = ( short ) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+          weekdayIndex = ( short ) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
           nextSunRiseDay = ppp.SunRise(searchDay + 1.5);
           SunDeg = ppp.CalcDegreePanchang(1, searchDay);
           MonDeg = ppp.CalcDegreePanchang(2, searchDay);
@@ -890,7 +890,7 @@ namespace DallaRa
           tmpSunStatus = 0;
           // The 0 to 29 band number is split into half and position; band 22 gives half 1 and
           // position 7.
-          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+          tmpMonTypeTim = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
           tmpSunTypeTim = ( short ) (tmpMonTypeTim / 15);
           tmpMonTypeTim = ( short ) (tmpMonTypeTim % 15);
           // Band at searchDay matches: the window opens at nums, and its end is the band's upper edge or
@@ -991,7 +991,7 @@ namespace DallaRa
             // Reached only without a match at searchDay; the angles are re-read at nextSunRiseDay.
             SunDeg = ppp.CalcDegreePanchang(1, nextSunRiseDay);
             MonDeg = ppp.CalcDegreePanchang(2, nextSunRiseDay);
-            tmpMonAstr = ( short ) Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0);
+            tmpMonAstr = ( short ) Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0);
             tmpY = ( short ) (tmpMonAstr / 15);
             tmpMonAstr = ( short ) (tmpMonAstr % 15);
 

@@ -52,21 +52,21 @@ namespace DallaRa
 					thisdate = astronomy.Days(piday, noon);
 					searchDay = astronomy.SunRise(thisdate);
 					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
-					weekDay = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1f, 7));
+					weekDay = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1f, 7));
 					SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
 					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
-					moonLong = Astronomy.abb(MonDeg, 360);
+					moonLong = Astronomy.Modulo(MonDeg, 360);
 
 					//------- calculation for gand from start nakshatra 
 					nakshatra = (short)(System.Math.Floor((moonLong * 3) / 40f));
-					curNakshatra = (short)Astronomy.abb(nakshatra + 1, 27);
+					curNakshatra = (short)Astronomy.Modulo(nakshatra + 1, 27);
 					
 					if(curNakshatra == 0)
 						curNakshatra = 27;
 					nakshatraEndTime = searchDay;
  
-					nakIndex = Astronomy.abb(nakshatra + 1, 27);
+					nakIndex = Astronomy.Modulo(nakshatra + 1, 27);
  
 					retVal = CalculateTransit(nakshatraEndTime, nakIndex * 40 / 3, 2, 1);
 					nakshatraEndTime = ToLocalHours(ref retVal);
@@ -92,7 +92,7 @@ namespace DallaRa
 							j =  j + 1;
 						}
 						nakshatraEndTime = retVal;
-						nakIndex = Astronomy.abb(nakIndex + 1, 27);
+						nakIndex = Astronomy.Modulo(nakIndex + 1, 27);
 
 						curNakshatra = (short)nakIndex;
 						if (curNakshatra == 0)
@@ -166,7 +166,7 @@ namespace DallaRa
 					searchDay = astronomy.SunRise(thisdate);
 					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
 				 
-					rahuStart = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d,7));
+					rahuStart = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d,7));
 					  
 					SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
 					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
@@ -174,7 +174,7 @@ namespace DallaRa
 					moonRasiNo = (short)(System.Math.Floor(MonDeg/(360.0f/12)) + 1);
 
 					moonRasiEndTime = searchDay -1.0e-05;
-					signIndex = Astronomy.abb(moonRasiNo,12);
+					signIndex = Astronomy.Modulo(moonRasiNo,12);
 
 					
 					retVal = CalculateTransit(moonRasiEndTime, signIndex * 30, 2, 1);
@@ -261,13 +261,13 @@ namespace DallaRa
 					thisdate = astronomy.Days(piday, noon);
 					searchDay = astronomy.SunRise(thisdate);
 					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
-					weekDay = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+					weekDay = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
 
 					SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
 					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
  
-					karana = (short)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
+					karana = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 					if (karana == 0)
 					{
 						karana = 60;
@@ -282,13 +282,13 @@ namespace DallaRa
 					}
 					else
 					{
-						karana = (short)Astronomy.abb(karana - 1, 7);
+						karana = (short)Astronomy.Modulo(karana - 1, 7);
 					}
 					curKaran = (short)(karana + 1);
 
-					karana = (short)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
+					karana = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 
-					karanaIndex = Astronomy.abb(karana + 1, 60);
+					karanaIndex = Astronomy.Modulo(karana + 1, 60);
 
 					retVal = CalculateTransit(searchDay, karanaIndex * 6, 3, 1);
 
@@ -320,7 +320,7 @@ namespace DallaRa
 						searchDay = retVal;
 
 						karana = (short)(karanaIndex);
-						karanaIndex = Astronomy.abb(karanaIndex + 1, 60);
+						karanaIndex = Astronomy.Modulo(karanaIndex + 1, 60);
 
 						
 						retVal = CalculateTransit(searchDay, karanaIndex * 6, 3, 1);
@@ -347,7 +347,7 @@ namespace DallaRa
 								if(karana > 56)
 									karana = (short)(karana -50);
 								else
-									karana = (short)Astronomy.abb(karana - 1,7);
+									karana = (short)Astronomy.Modulo(karana - 1,7);
 							}
  
 							curKaran = (short)(karana + 1);
@@ -420,12 +420,12 @@ namespace DallaRa
 					thisdate = astronomy.Days(piday, noon);
 					searchDay = astronomy.SunRise(thisdate);
 					dayStart = searchDay;
-					weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+					weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
 					nextSunRiseDay =  astronomy.SunRise(searchDay + 1.5f);
 					 
 
 					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
-					riseNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
+					riseNakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
 					yogaEnd = 0;
 					yogaStart = 0;
 
@@ -454,7 +454,7 @@ namespace DallaRa
 						if (!skipsNext)
 						{
 							MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
-							nextNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
+							nextNakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
 
 							if ((weekdayIndex == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (weekdayIndex == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (weekdayIndex == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (weekdayIndex == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (weekdayIndex == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (weekdayIndex == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (weekdayIndex == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
 							{
@@ -489,7 +489,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
-						nextNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
+						nextNakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
 
 						if ((weekdayIndex == 0) && (nextNakshatra == 12 || nextNakshatra == 18 || nextNakshatra == 11 || nextNakshatra == 20 || nextNakshatra == 25 || nextNakshatra == 7 || nextNakshatra == 0) || (weekdayIndex == 1) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 4 || nextNakshatra == 7 || nextNakshatra == 16) || (weekdayIndex == 2) && (nextNakshatra == 0 || nextNakshatra == 25 || nextNakshatra == 2 || nextNakshatra == 8) || (weekdayIndex == 3) && (nextNakshatra == 3 || nextNakshatra == 16 || nextNakshatra == 12 || nextNakshatra == 2 || nextNakshatra == 4) || (weekdayIndex == 4) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 7) || (weekdayIndex == 5) && (nextNakshatra == 26 || nextNakshatra == 16 || nextNakshatra == 0 || nextNakshatra == 6 || nextNakshatra == 21) || (weekdayIndex == 6) && (nextNakshatra == 21 || nextNakshatra == 3 || nextNakshatra == 14))
 						{
@@ -603,13 +603,13 @@ namespace DallaRa
 					thisdate = astronomy.Days(piday, noon);
 					searchDay = astronomy.SunRise(thisdate);
 					dayStart = searchDay;
-					weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+					weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
 					nextSunRiseDay = astronomy.SunRise(searchDay + 1.5f);
 					  
 
 					MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 
-					riseNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
+					riseNakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
 					yogaEnd = 0;
 					yogaStart = 0;
  
@@ -630,7 +630,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = astronomy.CalcDegreePanchang(2, nextSunRiseDay);
-						nextNakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
+						nextNakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
 						if ((weekdayIndex == 0) && (nextNakshatra == 12) || (weekdayIndex == 1) && (nextNakshatra == 4) || (weekdayIndex == 2) && (nextNakshatra == 0) || (weekdayIndex == 3) && (nextNakshatra == 16) || (weekdayIndex == 4) && (nextNakshatra == 7) || (weekdayIndex == 5) && (nextNakshatra == 26) || (weekdayIndex == 6) && (nextNakshatra == 3))
 						{
 							yogaEnd = nextSunRiseDay;

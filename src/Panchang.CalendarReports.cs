@@ -90,12 +90,12 @@ namespace DallaRa
                     // Elongation divided by 12 gives the lunar-day index, and its remainder on 15
                     // plus one gives the number within the half. For example, elongation 200 gives
                     // index 16 and curTithi 2.
-                    ename = (Int16)(Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360.0D) / 12));
+                    ename = (Int16)(Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0D) / 12));
                     curTithi = (Int16)((ename % 15) + 1);
 
                     // Adj is folded to at most ±180, so the search below steps back when the Moon
                     // leads the Sun and forward when it trails.
-                    Adj = Astronomy.abb(MonDeg - SunDeg, 360);
+                    Adj = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (Adj > 180) Adj -= 360;
 
                     TareekANow1 = searchDay;
@@ -162,11 +162,11 @@ namespace DallaRa
 
                     SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
                     // The conjunction search is repeated from sunrise for the second set of month
-                    // and year columns. Here Adj is only taken through abb before the first step,
-                    // not folded to ±180, so the first move uses the full abb result.
+                    // and year columns. Here Adj is only taken through Modulo before the first step,
+                    // not folded to ±180, so the first move uses the full Modulo result.
                     this.MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
-                    Adj = Astronomy.abb(MonDeg - SunDeg, 360);
+                    Adj = Astronomy.Modulo(MonDeg - SunDeg, 360);
 
                     TareekANow1 = searchDay;
                     for (int j = 1; j <= 10; j++)
@@ -215,9 +215,9 @@ namespace DallaRa
                     kartikadiPaksh = (Int16)(kartikadiPaksh + 1);
                     kartikadiSaka = (Int16)(kartikadiSamvat - 135);
 
-                    // weekdayIndex is the sunrise value shifted by dZone/360 less one, taken through abb
+                    // weekdayIndex is the sunrise value shifted by dZone/360 less one, taken through Modulo
                     // against 7. It is copied to every row the date opens.
-                    weekdayIndex = (Int16)(Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
+                    weekdayIndex = (Int16)(Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
                     // Hashtable.Add throws on a duplicate key, and the catch below would then end
                     // the whole report, so each row key may be added only once per table.
                     pChSamvat.Add(added, chaitradiSamvat);
@@ -233,15 +233,15 @@ namespace DallaRa
                     pDay.Add(added, weekdayIndex);
 
                     tithiEndTime = searchDay;
-                    // alt is the Sun's longitude at noon plus Dayan, taken through abb against
+                    // alt is the Sun's longitude at noon plus Dayan, taken through Modulo against
                     // 360.
-                    double alt = Astronomy.abb(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
+                    double alt = Astronomy.Modulo(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
                     
                     // The +1 - 1 cancels. n and o are 0 or 1 and p runs 0 to 5. For alt 100:
-                    // abb(190)/180 gives n 1, 100/180 gives o 0, and 190/60 gives p 3.
-                    int n = Convert.ToInt32(Math.Floor(Astronomy.abb(alt + 90, 360) / 180 + 1 - 1));
+                    // Modulo(190)/180 gives n 1, 100/180 gives o 0, and 190/60 gives p 3.
+                    int n = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 180 + 1 - 1));
                     int o = Convert.ToInt32(Math.Floor(alt / 180 + 1 - 1));
-                    int p = Convert.ToInt32(Math.Floor(Astronomy.abb(alt + 90, 360) / 60 + 1 - 1));
+                    int p = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 60 + 1 - 1));
                     pAyan.Add(added, n);
                     pGola.Add(added, o);
                     pSeason.Add(added, p);
@@ -251,7 +251,7 @@ namespace DallaRa
                     // targets here, mode 2 with Moon-longitude targets and mode 4 with sum targets
                     // below. axf receives transitTime by ref and yields the value recorded as the
                     // ending.
-                    transitIndx = Astronomy.abb(ename + 1, 30);
+                    transitIndx = Astronomy.Modulo(ename + 1, 30);
                     transitTime = CalculateTransit(tithiEndTime, transitIndx * 12, 3, 1);
                     tithiEndTime = ToLocalHours(ref transitTime);
                     pPaksh.Add(added, curPaksh - 1);
@@ -272,7 +272,7 @@ namespace DallaRa
                         // longer holds sunrise after this loop.
                         searchDay = transitTime;
                         TransitDegEnding = transitIndx;
-                        transitIndx = Astronomy.abb(transitIndx + 1, 30);
+                        transitIndx = Astronomy.Modulo(transitIndx + 1, 30);
 
 
                         //++ending
@@ -410,17 +410,17 @@ namespace DallaRa
                     SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
                     MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
-                    ename = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 12));
+                    ename = (Int16)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0D) / 12));
                     // Multiplying by 3/40 splits 360 degrees into 27 parts of 13.33 degrees:
                     // MonDeg 100 gives xname 7. rname applies this to MonDeg + SunDeg, and mName
                     // splits the elongation into 60 parts of 6 degrees.
-                    xname = (Int16)(Math.Floor(Astronomy.abb(MonDeg, 360.0D) * 3 / 40));
-                    rname = (Int16)(Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360.0D) * 3 / 40));
-                    mName = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 6));
+                    xname = (Int16)(Math.Floor(Astronomy.Modulo(MonDeg, 360.0D) * 3 / 40));
+                    rname = (Int16)(Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360.0D) * 3 / 40));
+                    mName = (Int16)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0D) / 6));
                     curTithi = (Int16)((ename % 15) + 1);
                     // curNakshatra is xname + 1, with 0 shown as 27, so xname 26 gives 27. curNakshatra - 1 is
                     // stored, giving 0 to 26.
-                    curNakshatra = (Int16)(Astronomy.abb(xname + 1, 27.0D));
+                    curNakshatra = (Int16)(Astronomy.Modulo(xname + 1, 27.0D));
                     if (curNakshatra == 0) { curNakshatra = 27; }
                     curYoga = (Int16)(rname + 1);
                     // moonRasiNo is the Moon's 1-based sign, e.g. MonDeg 95 gives 4.
@@ -435,7 +435,7 @@ namespace DallaRa
 
                     // The same mapping applied to the following half-index, wrapping 59 to 0,
                     // gives secondKaran.
-                    mName = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 6));
+                    mName = (Int16)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0D) / 6));
                     mName = (Int16)((mName + 1) % 60);
                     if (mName == 0) mName = 10;
                     else if (mName > 56) mName = (Int16)(mName - 50);
@@ -444,9 +444,9 @@ namespace DallaRa
 
                     // mName is reset to the raw half-index because the karana transit target below
                     // is built from it.
-                    mName = (Int16)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0D) / 6));
+                    mName = (Int16)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0D) / 6));
 
-                    Adj = Astronomy.abb(MonDeg - SunDeg, 360);
+                    Adj = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (Adj > 180) Adj -= 360;
 
                     TareekANow1 = searchDay;
@@ -504,7 +504,7 @@ namespace DallaRa
                     SunDeg = pSwe.CalcDegreePanchang(1, searchDay);
                     MonDeg = pSwe.CalcDegreePanchang(2, searchDay);
 
-                    Adj = Astronomy.abb(MonDeg - SunDeg, 360);
+                    Adj = Astronomy.Modulo(MonDeg - SunDeg, 360);
 
                     TareekANow1 = searchDay;
                     for (int j = 1; j <= 10; j++)
@@ -551,7 +551,7 @@ namespace DallaRa
                     kartikadiPaksh = (Int16)(kartikadiPaksh + 1);
                     kartikadiSaka = (Int16)(kartikadiSamvat - 135);
 
-                    weekdayIndex = (Int16)(Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
+                    weekdayIndex = (Int16)(Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7));
                     pChSamvat.Add(added, chaitradiSamvat);
                     pChSaka.Add(added, chaitradiSaka);
                     pChMah.Add(added, chaitradiMah - 1);
@@ -580,17 +580,17 @@ namespace DallaRa
                     karanEndTime = searchDay;
                     // The Moon-sign search starts 0.00001 before sunrise, unlike the others.
                     moonRasiEndTime = searchDay - 0.00001D;
-                    double alt = Astronomy.abb(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
-                    int n = Convert.ToInt32(Math.Floor(Astronomy.abb(alt + 90, 360) / 180 + 1 - 1));
+                    double alt = Astronomy.Modulo(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
+                    int n = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 180 + 1 - 1));
                     int o = Convert.ToInt32(Math.Floor(alt / 180 + 1 - 1));
-                    int p = Convert.ToInt32(Math.Floor(Astronomy.abb(alt + 90, 360) / 60 + 1 - 1));
+                    int p = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 60 + 1 - 1));
                     pAyan.Add(added, n);
                     pGola.Add(added, o);
                     pSeason.Add(added, p);
 
                     // The lunar-day loop matches CallPanchang1Report and opens rows from added2
                     // upward.
-                    transitIndx = Astronomy.abb(ename + 1, 30);
+                    transitIndx = Astronomy.Modulo(ename + 1, 30);
                     transitTime = CalculateTransit(tithiEndTime, transitIndx * 12, 3, 1);
                     tithiEndTime = ToLocalHours(ref transitTime);
                     pPaksh.Add(added, curPaksh - 1);
@@ -602,7 +602,7 @@ namespace DallaRa
                         pTithiEnding.Add(added, tithiEndTime);
                         searchDay = transitTime;
                         TransitDegEnding = transitIndx;
-                        transitIndx = Astronomy.abb(transitIndx + 1, 30);
+                        transitIndx = Astronomy.Modulo(transitIndx + 1, 30);
 
 
                         //++ending
@@ -634,7 +634,7 @@ namespace DallaRa
                     // The target transitIndx*40/3 is the start of the next mansion: xname 7 gives
                     // index 8, at 106.67 degrees of Moon longitude. Rows this loop opens reuse the
                     // keys the lunar-day loop used for the same date.
-                    transitIndx = Astronomy.abb(xname + 1, 27);
+                    transitIndx = Astronomy.Modulo(xname + 1, 27);
                     transitTime = CalculateTransit(nakshatraEndTime, transitIndx * 40D / 3D, 2, 1);
                     nakshatraEndTime = ToLocalHours(ref transitTime);
                     pNakshatra.Add(added, curNakshatra-1);
@@ -645,7 +645,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref nakshatraEndTime);
                         pNEnding.Add(added, nakshatraEndTime);
                         searchDay = transitTime;
-                        transitIndx = Astronomy.abb(transitIndx + 1, 27);
+                        transitIndx = Astronomy.Modulo(transitIndx + 1, 27);
                         // curNakshatra becomes the mansion just entered, with 0 shown as 27, before that
                         // mansion's end is sought.
                         curNakshatra = (Int16)transitIndx;
@@ -673,7 +673,7 @@ namespace DallaRa
                     added = added2;
                     // Yoga targets are sums of Sun and Moon longitude at 40/3-degree steps,
                     // searched with mode 4.
-                    transitIndx = Astronomy.abb(rname + 1, 27);
+                    transitIndx = Astronomy.Modulo(rname + 1, 27);
                     transitTime = CalculateTransit(yogaEndTime, transitIndx * 40D / 3D, 4, 1);
                     yogaEndTime = ToLocalHours(ref transitTime);
                     // curYoga is rebuilt from transitIndx with 0 shown as 27, replacing the rname + 1
@@ -688,7 +688,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref yogaEndTime);
                         pYEnding.Add(added, yogaEndTime);
                         searchDay = transitTime;
-                        transitIndx = Astronomy.abb(transitIndx + 1, 27);
+                        transitIndx = Astronomy.Modulo(transitIndx + 1, 27);
                         transitTime = CalculateTransit(searchDay, transitIndx * 40D / 3D, 4, 1);
                         yogaEndTime = ToLocalHours(ref transitTime);
 
@@ -712,7 +712,7 @@ namespace DallaRa
                     // Only the karana in force at sunrise is recorded, with its end if that falls
                     // before nextSunRiseDay. The target is the next half-index times 6 degrees, e.g.
                     // half-index 8 gives 54 degrees.
-                    transitIndx = Astronomy.abb(mName + 1, 60);
+                    transitIndx = Astronomy.Modulo(mName + 1, 60);
                     transitTime = CalculateTransit(karanEndTime, transitIndx * 6, 3, 1);
                     karanEndTime = ToLocalHours(ref transitTime);
 
@@ -737,7 +737,7 @@ namespace DallaRa
                     // reached before nextSunRiseDay, the next sign is stored, wrapping: moonRasiNo 12 gives 0.
                     // Otherwise the current sign is stored: MonDeg 95 gives moonRasiNo 4 and either 4 or
                     // 3.
-                    transitIndx = Astronomy.abb(moonRasiNo, 12);
+                    transitIndx = Astronomy.Modulo(moonRasiNo, 12);
                     transitTime = CalculateTransit(moonRasiEndTime, transitIndx * 30, 2, 1);
                     moonRasiEndTime = ToLocalHours(ref transitTime);
                     int rasiValue = 0;
@@ -820,7 +820,7 @@ namespace DallaRa
             {
                 tob = pSwe.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-                weekdayIndex = (Int16)(Astronomy.abb(tob + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
+                weekdayIndex = (Int16)(Astronomy.Modulo(tob + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7));
                 pDayArr.Add(j, piday.Day);
                 pDay.Add(j, weekdayIndex);
 
@@ -842,14 +842,14 @@ namespace DallaRa
                                 if (i == 8)
                                     pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)8, tob, ref tt);
                                 else
-                                    pPlanetDeg[i] = Astronomy.abb(pSwe.CalcDegreeWithSpeed((byte)8, tob, ref tt) - 180, 360);
+                                    pPlanetDeg[i] = Astronomy.Modulo(pSwe.CalcDegreeWithSpeed((byte)8, tob, ref tt) - 180, 360);
                             }
                             else
                             {
                                 if (i == 8)
                                     pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)9, tob, ref tt);
                                 else
-                                    pPlanetDeg[i] = Astronomy.abb(pSwe.CalcDegreeWithSpeed((byte)9, tob,ref tt) - 180, 360);
+                                    pPlanetDeg[i] = Astronomy.Modulo(pSwe.CalcDegreeWithSpeed((byte)9, tob,ref tt) - 180, 360);
                             }
                         }
                         else
@@ -866,7 +866,7 @@ namespace DallaRa
                     // The sign is the 0-based 30-degree part, and the remainder is the degree
                     // within it: 95.5 gives sign 3 and 5.5.
                     pRashiDeg[i] = (int)(Math.Floor(pPlanetDeg[i] / 30) + 1 - 1);
-                    pPlanetDegMin[i] = Astronomy.abb(pPlanetDeg[i], 30);
+                    pPlanetDegMin[i] = Astronomy.Modulo(pPlanetDeg[i], 30);
 
                 }
                 pPlanetDegArr.Add(j, pPlanetDegMin);

@@ -154,7 +154,7 @@ namespace DallaRa
             // weekdayIndex is the weekday index of the first day; later days step it with (weekdayIndex + 1) % 7
             // instead of recomputing it from d.Days.
             searchDay = d.Days(piday, bakTOB);
-            weekdayIndex = (short)Astronomy.abb((searchDay + (GlobalFunction.ActiveSet.dZone / 360.0)) - 1.0, 7.0);
+            weekdayIndex = (short)Astronomy.Modulo((searchDay + (GlobalFunction.ActiveSet.dZone / 360.0)) - 1.0, 7.0);
             // Despite its name, month counts days of the span; piday is the date being processed
             // and is stepped at the end of each pass.
             for (int month = 0; month < TotalDaysInMonth; month++)
@@ -229,10 +229,10 @@ namespace DallaRa
                                 curThithi = curThithi + 15;
                             }
                             // The gap row is dated one day before piday through d.abi(piday, -1),
-                            // and its weekday is weekdayIndex - 1 passed through Astronomy.abb against 7.
+                            // and its weekday is weekdayIndex - 1 passed through Astronomy.Modulo against 7.
                             tday = d.AddDaystoDate(piday, -1);
                             val1 = tday.Day;
-                            val2 = (int)Astronomy.abb(weekdayIndex - 1, 7.0);
+                            val2 = (int)Astronomy.Modulo(weekdayIndex - 1, 7.0);
                             CalDate.Add(CMM, val1);
                             CalDay.Add(CMM, val2);
                             ChMah.Add(CMM, curDate);
@@ -271,7 +271,7 @@ namespace DallaRa
                                     }
                                     tday = d.AddDaystoDate(piday, -1);
                                     val1 = tday.Day;
-                                    val2 = (int)Astronomy.abb(weekdayIndex - 1, 7.0);
+                                    val2 = (int)Astronomy.Modulo(weekdayIndex - 1, 7.0);
                                     CalDate.Add(CMM, val1);
                                     CalDay.Add(CMM, val2);
                                     ChMah.Add(CMM, prevMah);
@@ -288,7 +288,7 @@ namespace DallaRa
                                     }
                                     tday = d.AddDaystoDate(piday, -1);
                                     val1 = tday.Day;
-                                    val2 = (int)Astronomy.abb(weekdayIndex - 1, 7.0);
+                                    val2 = (int)Astronomy.Modulo(weekdayIndex - 1, 7.0);
                                     CalDate.Add(CMM, val1);
                                     CalDay.Add(CMM, val2);
                                     ChMah.Add(CMM, curDate);
@@ -315,7 +315,7 @@ namespace DallaRa
                         // The reduced value becomes next day's tlast1. A result of 0 is stored as
                         // 15, so the 14-to-1 and 15-to-2 wrap checks can recognise the last day of
                         // a fortnight.
-                        tlast1 = (int)Astronomy.abb(curThithi, 15.0);
+                        tlast1 = (int)Astronomy.Modulo(curThithi, 15.0);
                         if (tlast1 == 0)
                         {
                             tlast1 = 15;
@@ -380,7 +380,7 @@ namespace DallaRa
                         KrSaka.Add(ast1, curSaka);
                         // Same reduction as tlast1: 0 becomes 15 so tomorrow's wrap checks behave
                         // as in mode 6.
-                        ipnk = (int)Astronomy.abb(curThithi, 15.0);
+                        ipnk = (int)Astronomy.Modulo(curThithi, 15.0);
                         if (ipnk == 0)
                         {
                             ipnk = 15;
@@ -399,7 +399,7 @@ namespace DallaRa
             // searchDay and weekdayIndex are fields. They are recomputed for piday, which is now the date after
             // the span, and keep those values after return.
             searchDay = d.Days(piday, bakTOB);
-            weekdayIndex = (short)Astronomy.abb(searchDay + (GlobalFunction.ActiveSet.dZone / 360.0) - 1.0, 7.0);
+            weekdayIndex = (short)Astronomy.Modulo(searchDay + (GlobalFunction.ActiveSet.dZone / 360.0) - 1.0, 7.0);
             // Rows are built in index order. A gap row therefore lands directly before the day it
             // was inserted for, and indices without a CalDate entry produce no row.
             for (ipmb = 0; ipmb < CMM; ipmb++)
@@ -513,10 +513,10 @@ namespace DallaRa
                 }
                 // MonDeg takes PlanetDegree[2] from the chart. Multiplying by 3/40 divides by one
                 // mansion's width, 360/27 degrees, and gives a 0-based mansion number. Example: an
-                // abb result of 100 degrees gives 7.5, floored to 7. A 0 is stored as 27 to match
+                // Modulo result of 100 degrees gives 7.5, floored to 7. A 0 is stored as 27 to match
                 // kf's numbering.
                 MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
-                short rownum = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3 / 40);
+                short rownum = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
                 if (rownum == 0)
                 {
                     rownum = 27;
@@ -539,13 +539,13 @@ namespace DallaRa
                 double dpimulpnt = d.Days(piday, cn);
                 dpimulpnt = d.SunRise(dpimulpnt);
                 MonDeg = d.CalcDegreePanchang(2, dpimulpnt);
-                ear = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3 / 40);
+                ear = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
                 bg = 13.333333f;
                 dr = 2;
                 // dy is the mansion after ear, and dy * 40/3 is that mansion's starting longitude.
                 // CalculateTransit with code 2 returns when the moon reaches it. Example: dy 8
                 // targets 8 * 40 / 3 = 106.67 degrees.
-                dy = Astronomy.abb(ear + 1, 27.0);
+                dy = Astronomy.Modulo(ear + 1, 27.0);
                 dx = CalculateTransit(dpimulpnt, dy * 40 / 3, dr, 1);
                 dt = dx;
                 // kf is the number of the mansion whose start dx marks. A 0 becomes 27, so kf
@@ -578,7 +578,7 @@ namespace DallaRa
                         {
                             usednk[used1] = dt;
                             used1 = used1 + 1;
-                            rownum = (short)(Astronomy.abb(rownum + 1, 27.0));
+                            rownum = (short)(Astronomy.Modulo(rownum + 1, 27.0));
                             if (rownum == 0)
                             {
                                 rownum = 27;
@@ -593,7 +593,7 @@ namespace DallaRa
                         // Continue from this crossing to the next boundary, one mansion further
                         // on. bg is 13.333333 as a float, close to 40/3.
                         dpimulpnt = dx;
-                        dy = Astronomy.abb(dy + 1.0, 27.0);
+                        dy = Astronomy.Modulo(dy + 1.0, 27.0);
                         kf = (short)dy;
                         if (kf == 0)
                         {
@@ -667,7 +667,7 @@ namespace DallaRa
                 // Uses the same mansion numbering as GetBhabhog; a change to either method's
                 // numbering must be mirrored in the other.
                 MonDeg = GlobalFunction.ActiveSet.PlanetDegree[2];
-                short rownum = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3 / 40);
+                short rownum = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
                 if (rownum == 0)
                 {
                     rownum = 27;
@@ -685,10 +685,10 @@ namespace DallaRa
                 double dpimulpnt = d.Days(piday, cn);
                 dpimulpnt = d.SunRise(dpimulpnt);
                 MonDeg = d.CalcDegreePanchang(2, dpimulpnt);
-                ear = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3 / 40);
+                ear = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3 / 40);
                 bg = 13.333333f;
                 dr = 2;
-                dy = Astronomy.abb(ear + 1, 27.0);
+                dy = Astronomy.Modulo(ear + 1, 27.0);
                 dx = CalculateTransit(dpimulpnt, dy * 40 / 3, dr, 1);
                 dt = dx;
                 kf = (short)dy;
@@ -714,7 +714,7 @@ namespace DallaRa
                         {
                             usednk[used1] = dt;
                             used1 = used1 + 1;
-                            rownum = (short)(Astronomy.abb(rownum + 1, 27.0));
+                            rownum = (short)(Astronomy.Modulo(rownum + 1, 27.0));
                             if (rownum == 0)
                             {
                                 rownum = 27;
@@ -727,7 +727,7 @@ namespace DallaRa
                         }
 
                         dpimulpnt = dx;
-                        dy = Astronomy.abb(dy + 1.0, 27.0);
+                        dy = Astronomy.Modulo(dy + 1.0, 27.0);
                         kf = (short)dy;
                         if (kf == 0)
                         {
@@ -844,12 +844,12 @@ namespace DallaRa
                 // The moon-minus-sun elongation, in 12-degree steps, gives a 0-based lunar-day
                 // number istj, and curTithi is its place in the fortnight, 1 to 15. Example: a reduced
                 // elongation of 200 degrees gives istj 16 and curTithi 2.
-                istj = (short)(Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0));
+                istj = (short)(Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0));
                 curTithi = (short)((istj % 15) + 1);
                 // Elongations above 180 are made negative, so the search below moves back to the
                 // previous conjunction when the moon leads by up to 180 degrees, and forward
                 // otherwise.
-                dal = Astronomy.abb(MonDeg - SunDeg, 360.0);
+                dal = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
                 if (dal > 180)
                 {
                     dal = dal - 360d;
@@ -943,7 +943,7 @@ namespace DallaRa
                 // The weekday and the d.zx degree below both use the day number at ActiveSet.TOB
                 // rather than at sunrise.
                 iRC = d.Days(piday, GlobalFunction.ActiveSet.TOB);
-                weekdayIndex = (short)(Astronomy.abb(iRC + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
+                weekdayIndex = (short)(Astronomy.Modulo(iRC + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
                 pDayArr[val2] = piday.Day.ToString();
                 pDay[val2] = weekdayIndex.ToString();
                 Paksharr[val2] = (curPaksh - 1).ToString();
@@ -959,7 +959,7 @@ namespace DallaRa
                 // The sign number is taken before the degree is reduced against 30, and the + 1.0
                 // - 1.0 leaves the 0-based value unchanged. Example: 95 degrees gives sign 3.
                 pRashiArr[val2] = (int)(Math.Floor(pPlanetDegArr[val2] / 30.0) + 1.0 - 1.0);
-                pPlanetDegArr[val2] = Astronomy.abb(pPlanetDegArr[val2], 30.0);
+                pPlanetDegArr[val2] = Astronomy.Modulo(pPlanetDegArr[val2], 30.0);
                 // piday moves through d.abi, while dtarr counts from dt, the checked start date,
                 // by val2 days.
                 piday = d.AddDaystoDate(piday, 1);
@@ -1011,12 +1011,12 @@ namespace DallaRa
                 d.TimeNum(rsdr);
                 SunDeg = d.CalcDegreePanchang(1, searchDay);
                 MonDeg = d.CalcDegreePanchang(2, searchDay);
-                istj = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);
+                istj = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
                 curPaksh = (short)Math.Floor(istj / 15.0);
                 curPaksh++;
                 tithiEndTime = searchDay;
                 // Below lunar day 15, the first target is dnk 15, or 180 degrees, which is filed
-                // under pFullMoon. Otherwise dnk is abb(30, 30), and a dnk of 0 is filed under
+                // under pFullMoon. Otherwise dnk is Modulo(30, 30), and a dnk of 0 is filed under
                 // pNewMoon.
                 if (istj < 15)
                 {
@@ -1027,7 +1027,7 @@ namespace DallaRa
                     istj = 29;
                 }
 
-                dnk = Astronomy.abb(istj + 1, 30.0);
+                dnk = Astronomy.Modulo(istj + 1, 30.0);
                 dal = CalculateTransit(tithiEndTime, dnk * 12.0, 3, 1);
                 // tithiEndTime, the value stored for each phase, is derived by axf from the crossing time
                 // found for the current target.
@@ -1094,7 +1094,7 @@ namespace DallaRa
                         // raised by 15, so targets alternate. If that crossing also falls before
                         // nextSunRiseDay, dr 1 keeps the current nextSunRiseDay for the next pass.
                         searchDay = dal + 12;
-                        dnk = Astronomy.abb(dnk + 15, 30.0);
+                        dnk = Astronomy.Modulo(dnk + 15, 30.0);
                         dal = CalculateTransit(searchDay, dnk * 12.0, 3, 1);
                         tithiEndTime = ToLocalHours(ref dal);
                         searchDay = dal;

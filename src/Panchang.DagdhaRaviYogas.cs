@@ -58,13 +58,13 @@ namespace DallaRa
 					searchDay = mAstro.SunRise(mDaysNo);
 				
 					Saray1 = searchDay;
-					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					weekdayIndex = (short) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
 					nextSunRiseDay = mAstro.SunRise(searchDay+1.5);//Sunrise Next
 					//Calculate Moon and Sun Degree
 					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
 					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 				
-					Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
+					Trash = (short) System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
 					BuildingIndex = (short) (Trash/15);
 					Trash %= 15;
 				
@@ -91,7 +91,7 @@ namespace DallaRa
 					{
 						SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
 						MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
-						BuildRemains = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
+						BuildRemains = (short) System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
 						NextBuildingIndex = (short) (BuildRemains/15);
 						BuildRemains %= 15;
 						if ((((((((weekdayIndex == 0) && (BuildRemains == 11)) || ((weekdayIndex == 1) && (BuildRemains == 10))) || ((weekdayIndex == 2) && (BuildRemains == 4))) || ((weekdayIndex == 3) && (BuildRemains == 2))) || ((weekdayIndex == 4) && (BuildRemains == 5))) || ((weekdayIndex == 5) && (BuildRemains == 7))) || ((weekdayIndex == 6) && (BuildRemains == 8)))
@@ -206,13 +206,13 @@ namespace DallaRa
 					searchDay = mAstro.SunRise(mDaysNo);
 					
 					SRise1 = searchDay;
-					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					weekdayIndex = (short) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
 					nextSunRiseDay = mAstro.SunRise(searchDay+1.5);//Sunrise Next
 					//Calculate Moon and Sun Degree
 					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
 					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 					
-					Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
+					Trash = (short) System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
 					BuildingIndex = (short) (Trash/15);
 					Trash %= 15;
 					
@@ -239,7 +239,7 @@ namespace DallaRa
 					{
 						SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
 						MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
-						BuildRemains = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
+						BuildRemains = (short) System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
 						NextBuildingIndex = (short) (BuildRemains/15);
 						BuildRemains %= 15;
 						if ((((((((weekdayIndex == 0) && (BuildRemains == 4)) || ((weekdayIndex == 1) && (BuildRemains == 5))) || ((weekdayIndex == 2) && (BuildRemains == 6))) || ((weekdayIndex == 3) && (BuildRemains == 7))) || ((weekdayIndex == 4) && (BuildRemains == 8))) || ((weekdayIndex == 5) && (BuildRemains == 9))) || ((weekdayIndex == 6) && (BuildRemains == 10)))
@@ -354,13 +354,13 @@ namespace DallaRa
 					searchDay = mAstro.SunRise(mDaysNo);
 					
 					SRise1 = searchDay;
-					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					weekdayIndex = (short) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
 					nextSunRiseDay = mAstro.SunRise(searchDay+1.5);//Sunrise Next
 					//Calculate Moon and Sun Degree
 					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
 					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 					
-					Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
+					Trash = (short) System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
 					BuildingIndex = (short) (Trash/15);
 					Trash %= 15;
 					
@@ -387,7 +387,7 @@ namespace DallaRa
 					{
 						SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
 						MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
-						BuildRemains = (short) System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360)/12);
+						BuildRemains = (short) System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360)/12);
 						NextBuildingIndex = (short) (BuildRemains/15);
 						BuildRemains %= 15;
 						if ((((((((weekdayIndex == 0) && (BuildRemains == 11)) || ((weekdayIndex == 1) && (BuildRemains == 5))) || ((weekdayIndex == 2) && (BuildRemains == 6))) || ((weekdayIndex == 3) && (BuildRemains == 7))) || ((weekdayIndex == 4) && (BuildRemains == 8))) || ((weekdayIndex == 5) && (BuildRemains == 9))) || ((weekdayIndex == 6) && (BuildRemains == 10)))
@@ -513,12 +513,12 @@ namespace DallaRa
 					SunDeg = mAstro.CalcDegreePanchang(1,searchDay);
 					MonDeg = mAstro.CalcDegreePanchang(2,searchDay);
 					
-					Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
-					Day1Builds = (short) System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3d / 40d);
+					Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
+					Day1Builds = (short) System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3d / 40d);
 					
-					weekdayIndex = (short) Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
+					weekdayIndex = (short) Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360 - 1,7);
 					
-					Day1BuildsDays = (short) Astronomy.abb(Day1Builds - Day2Builds, 27);
+					Day1BuildsDays = (short) Astronomy.Modulo(Day1Builds - Day2Builds, 27);
 					
 					//Start  Moon phases
 					TmpVar = 0;
@@ -553,7 +553,7 @@ namespace DallaRa
 							
 							//Sun Phases
 							SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-							Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360)* 3d / 40d);
+							Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360)* 3d / 40d);
 							mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 							
 							if (TmpVar > mYEnding)
@@ -566,10 +566,10 @@ namespace DallaRa
 							{
 								SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
 								MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
-								Day2Trash = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
-								Day1Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3d / 40d);
+								Day2Trash = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
+								Day1Trash = (short) System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3d / 40d);
 								
-								Day2BuildsDays = (short) Astronomy.abb(Day1Trash - Day2Trash, 27);
+								Day2BuildsDays = (short) Astronomy.Modulo(Day1Trash - Day2Trash, 27);
 								
 								switch (Day2BuildsDays)
 								{
@@ -622,7 +622,7 @@ namespace DallaRa
 										
 										//Sun Phases
 										SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-										Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+										Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 										mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 										
 										if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
@@ -639,10 +639,10 @@ namespace DallaRa
 						default:
 							SunDeg = mAstro.CalcDegreePanchang(1,nextSunRiseDay);
 							MonDeg = mAstro.CalcDegreePanchang(2,nextSunRiseDay);
-							Day2Trash = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
-							Day1Trash = (short) System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3d / 40d);
+							Day2Trash = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
+							Day1Trash = (short) System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3d / 40d);
 							
-							Day2BuildsDays = (short) Astronomy.abb(Day1Trash - Day2Trash, 27);
+							Day2BuildsDays = (short) Astronomy.Modulo(Day1Trash - Day2Trash, 27);
 							
 							SunMove = (short) ((Day2Trash - Day2Builds + 27) % 27);
 							MoonMove = (short) ((Day1Trash - Day1Builds + 27) % 27);
@@ -668,7 +668,7 @@ namespace DallaRa
 									
 									//Sun Phases
 									SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-									Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+									Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 									mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 									
 									if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
@@ -692,8 +692,8 @@ namespace DallaRa
 											TmpVar = mYEnding;
 										}
 										//Sun Phases
-										Day1BuildsDays = (short) Astronomy.abb(Day1Builds - Day2Trash, 27);
-										Day2BuildsDays = (short) Astronomy.abb(Day1Trash - Day2Builds, 27);
+										Day1BuildsDays = (short) Astronomy.Modulo(Day1Builds - Day2Trash, 27);
+										Day2BuildsDays = (short) Astronomy.Modulo(Day1Trash - Day2Builds, 27);
 										switch (Day1BuildsDays)
 										{
 											case   3:
@@ -703,7 +703,7 @@ namespace DallaRa
 											case  19:
 											case   9:
 												SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-												Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+												Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 												mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 												
 												if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
@@ -724,7 +724,7 @@ namespace DallaRa
 													case   9:
 														
 														SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-														Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+														Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 														mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 														
 														if ((TmpVar > mYEnding) && (nextSunRiseDay > mYEnding))
@@ -751,8 +751,8 @@ namespace DallaRa
 										}
 										
 										TmpVar = nextSunRiseDay;
-										Day1BuildsDays = (short) Astronomy.abb(Day1Builds - Day2Trash, 27);
-										Day2BuildsDays = (short) Astronomy.abb(Day1Trash - Day2Builds, 27);
+										Day1BuildsDays = (short) Astronomy.Modulo(Day1Builds - Day2Trash, 27);
+										Day2BuildsDays = (short) Astronomy.Modulo(Day1Trash - Day2Builds, 27);
 										
 										switch (Day1BuildsDays)
 										{
@@ -764,7 +764,7 @@ namespace DallaRa
 											case   9:
 												
 												SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-												Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+												Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 												mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 												
 												if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
@@ -785,7 +785,7 @@ namespace DallaRa
 													case  19:
 													case   9:
 														SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-														Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+														Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 														mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 														
 														if ((TmpVar > mYEnding) && (nextSunRiseDay > mYEnding))
@@ -828,8 +828,8 @@ namespace DallaRa
 												{
 													TmpVar = mYEnding;
 												}
-												Day1BuildsDays = (short) Astronomy.abb(Day1Builds - Day2Trash, 27);
-												Day2BuildsDays = (short) Astronomy.abb(Day1Trash - Day2Builds, 27);
+												Day1BuildsDays = (short) Astronomy.Modulo(Day1Builds - Day2Trash, 27);
+												Day2BuildsDays = (short) Astronomy.Modulo(Day1Trash - Day2Builds, 27);
 												
 												switch (Day1BuildsDays)
 												{
@@ -841,7 +841,7 @@ namespace DallaRa
 													case   9:
 														
 														SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-														Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+														Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 														mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 														
 														if ((RetVal < mYEnding) && (nextSunRiseDay > mYEnding))
@@ -860,7 +860,7 @@ namespace DallaRa
 															case   9:
 																
 																SunDeg = mAstro.CalcDegreePanchang(1,mYStart);
-																Day2Builds = (short) System.Math.Floor(Astronomy.abb(SunDeg, 360) * 3d / 40d);
+																Day2Builds = (short) System.Math.Floor(Astronomy.Modulo(SunDeg, 360) * 3d / 40d);
 																mYEnding = CalculateTransit(mYStart,(Day2Builds + 1) * 40f / 3f,1,1);
 																
 																if ((TmpVar > mYEnding) && (nextSunRiseDay > mYEnding))

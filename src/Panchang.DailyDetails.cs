@@ -37,14 +37,14 @@ namespace DallaRa
             GlobalFunction.OptAyanamsaName = 'Z';
             GlobalFunction.OptAyanamsaIndex = (byte)obj.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
             double PMD2 = obj.CalcDegreePanchang(1, SunRiseTime);
-            PMD2 = Astronomy.abb(PMD2, 360);
-            short ayan = (short)(Astronomy.abb(PMD2 + 90, 360) / 180 + 1);
+            PMD2 = Astronomy.Modulo(PMD2, 360);
+            short ayan = (short)(Astronomy.Modulo(PMD2 + 90, 360) / 180 + 1);
             short gola = (short)(PMD2 / 180 + 1);
-            short season = (short)(Astronomy.abb(PMD2 + 90, 360) / 60 + 1);
+            short season = (short)(Astronomy.Modulo(PMD2 + 90, 360) / 60 + 1);
             GlobalFunction.OptAyanamsaName = x;
             GlobalFunction.OptAyanamsaIndex = (byte)obj.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
 
-            short day = (short)(Astronomy.abb(SunRiseTime + GlobalFunction.ActiveSet.dZone / 360d - 1, 7) + 1);
+            short day = (short)(Astronomy.Modulo(SunRiseTime + GlobalFunction.ActiveSet.dZone / 360d - 1, 7) + 1);
             short[] num = new short[] { 2, 7, 1, 6, 4, 5, 3, 2 };
 
             double dd4 = 0;
@@ -61,8 +61,8 @@ namespace DallaRa
             dd2 = dd1 + Result / 8;
 
             obj.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref strMoonRiseTime, ref strMoonSetTime);
-            double PMD1 = Astronomy.abb(obj.CalcDegreePanchang(1, SunRiseTime), 360);
-            double PMD2nd = Astronomy.abb(obj.CalcDegreePanchang(2, SunRiseTime), 360);
+            double PMD1 = Astronomy.Modulo(obj.CalcDegreePanchang(1, SunRiseTime), 360);
+            double PMD2nd = Astronomy.Modulo(obj.CalcDegreePanchang(2, SunRiseTime), 360);
 
             TmType TempTmType = new TmType();
 
@@ -149,7 +149,7 @@ namespace DallaRa
                 {
                     if (MaasSuryaMoonNew < 13)
                     {
-                        MaasSuryaMoonNew = (int)Astronomy.abb(MaasSuryaMoonNew, 12) + 1;
+                        MaasSuryaMoonNew = (int)Astronomy.Modulo(MaasSuryaMoonNew, 12) + 1;
                     }
                 }
                 int YogaTmp = Convert.ToInt32(DTBinaryFile.Rows[0]["Yoga"]);
@@ -334,7 +334,7 @@ namespace DallaRa
 
                             if (PaksharingTmp > 15)
                             {
-                                PaksharingTmp = (int)Astronomy.abb(PaksharingTmp, 15);
+                                PaksharingTmp = (int)Astronomy.Modulo(PaksharingTmp, 15);
                                 if (PaksharingTmp == 0)
                                 {
                                     PaksharingTmp = 30;
@@ -360,7 +360,7 @@ namespace DallaRa
                             {
                                 if (PaksharingTmp > 15)
                                 {
-                                    PaksharingTmp = (int)Astronomy.abb(PaksharingTmp, 15);
+                                    PaksharingTmp = (int)Astronomy.Modulo(PaksharingTmp, 15);
                                     if (PaksharingTmp == 0)
                                     {
                                         PaksharingTmp = 30;
@@ -619,7 +619,7 @@ namespace DallaRa
                 PMD2nd = obj.CalcDegreePanchang(2, SunRiseTime);
                 int Tmp1 = (int)(Math.Floor(PMD2nd / 30) + 1);
                 double dPD = SunRiseTime - 0.00001;
-                double dMN = Astronomy.abb(Tmp1, 12);
+                double dMN = Astronomy.Modulo(Tmp1, 12);
                 i = CalculateTransit(dPD, dMN * 30, 2, 1);
                 dPD = ToLocalHours(ref i);
                 MonDeg = obj.CalcDegreePanchang(2, SunSetTimeNext);
@@ -673,8 +673,8 @@ namespace DallaRa
 
                 //----- -Bhadra-
                 short Tmp4;
-                Tmp4 = (short)Math.Floor(Astronomy.abb(PMD2nd - PMD1, 360) / 6);
-                dMN = Astronomy.abb(Tmp4 + 1, 60);
+                Tmp4 = (short)Math.Floor(Astronomy.Modulo(PMD2nd - PMD1, 360) / 6);
+                dMN = Astronomy.Modulo(Tmp4 + 1, 60);
 
                 i = CalculateTransit(SunRiseTime, dMN * 6, 3, 1);
                 dPD = ToLocalHours(ref i);
@@ -716,16 +716,16 @@ namespace DallaRa
 
                     }
 
-                    dMN = Astronomy.abb(dMN + 1, 60);
+                    dMN = Astronomy.Modulo(dMN + 1, 60);
                     i = CalculateTransit(i, dMN * 6, 3, 1);
                     dPD = ToLocalHours(ref i);
 
                 } while (i < SunSetTimeNext);
 
                 // ----- Gandmool
-                Tmp4 = (short)Math.Floor(Astronomy.abb(PMD2nd, 360) * 3 / 40);
+                Tmp4 = (short)Math.Floor(Astronomy.Modulo(PMD2nd, 360) * 3 / 40);
                 dPD = SunRiseTime;
-                dMN = Astronomy.abb(Tmp4 + 1, 27);
+                dMN = Astronomy.Modulo(Tmp4 + 1, 27);
 
                 i = CalculateTransit(dPD, dMN * 40 / 3, 2, 1);
                 dPD = ToLocalHours(ref i);
@@ -783,7 +783,7 @@ namespace DallaRa
 
 
                     dPD = i;
-                    dMN = Astronomy.abb(dMN + 1, 27);
+                    dMN = Astronomy.Modulo(dMN + 1, 27);
                     i = CalculateTransit(dPD, dMN * 40 / 3, 2, 1);
                     dPD = ToLocalHours(ref i);
 
@@ -864,15 +864,15 @@ namespace DallaRa
                 double da1 = ToLocalHours(ref SunRiseTime);
                 PMD1 = obj.CalcDegreePanchang(1, SunRiseTime);
                 PMD2nd = obj.CalcDegreePanchang(2, SunRiseTime);
-                day = (short)Astronomy.abb(SunRiseTime + GlobalFunction.ActiveSet.dZone / 360d - 1, 7);
+                day = (short)Astronomy.Modulo(SunRiseTime + GlobalFunction.ActiveSet.dZone / 360d - 1, 7);
                 double PMD1_2 = obj.CalcDegreePanchang(1, SunSetTimeNext);
                 double PMD2_2 = obj.CalcDegreePanchang(2, SunSetTimeNext);
-                int NO1 = (short)(Math.Floor(Astronomy.abb(PMD2nd, 360) * 3 / 40));
-                int NO2 = (int)(Math.Floor(Astronomy.abb(PMD2_2, 360) * 3 / 40));
-                short NN1 = (short)(Math.Floor(Astronomy.abb(PMD2nd - PMD1, 360) / 12));
+                int NO1 = (short)(Math.Floor(Astronomy.Modulo(PMD2nd, 360) * 3 / 40));
+                int NO2 = (int)(Math.Floor(Astronomy.Modulo(PMD2_2, 360) * 3 / 40));
+                short NN1 = (short)(Math.Floor(Astronomy.Modulo(PMD2nd - PMD1, 360) / 12));
                 short PP1 = (short)(NN1 / 15);
                 NN1 = (short)(NN1 % 15);
-                short NN2 = (short)(Math.Floor(Astronomy.abb(PMD2_2 - PMD1_2, 360) / 12));
+                short NN2 = (short)(Math.Floor(Astronomy.Modulo(PMD2_2 - PMD1_2, 360) / 12));
                 short PP2 = (short)(NN2 / 15);
                 NN2 = (short)(NN2 % 15);
                 short NN = 0;
@@ -1201,7 +1201,7 @@ namespace DallaRa
                     {
                         dur1 = obj.CalcDegreePanchang(1, startTime);
                         dur2 = obj.CalcDegreePanchang(2, startTime);
-                        NN5 = (short)Math.Floor(Astronomy.abb(dur2 - dur1, 360) / 12);
+                        NN5 = (short)Math.Floor(Astronomy.Modulo(dur2 - dur1, 360) / 12);
 
                         PP5 = (short)(NN5 / 15);
                         NN5 = (short)(NN5 % 15);
@@ -1225,7 +1225,7 @@ namespace DallaRa
                                 {
                                     dur1 = obj.CalcDegreePanchang(1, endTime);
                                     dur2 = obj.CalcDegreePanchang(2, endTime);
-                                    NN = (short)Math.Floor(Astronomy.abb(dur2 - dur1, 360) / 12);
+                                    NN = (short)Math.Floor(Astronomy.Modulo(dur2 - dur1, 360) / 12);
                                     PP = (short)(NN / 15);
                                     NN = (short)(NN % 15);
 
@@ -1350,7 +1350,7 @@ namespace DallaRa
                     {
                         dur1 = obj.CalcDegreePanchang(1, startTime);
                         dur2 = obj.CalcDegreePanchang(2, startTime);
-                        NN5 = (short)Math.Floor(Astronomy.abb(dur2 - dur1, 360) / 12);
+                        NN5 = (short)Math.Floor(Astronomy.Modulo(dur2 - dur1, 360) / 12);
                         PP5 = (short)(NN5 / 15);
                         NN5 = (short)(NN5 % 15);
                         switch (NN5)
@@ -1371,7 +1371,7 @@ namespace DallaRa
                                 {
                                     dur1 = obj.CalcDegreePanchang(1, endTime);
                                     dur2 = obj.CalcDegreePanchang(2, endTime);
-                                    NN = (short)Math.Floor(Astronomy.abb(dur2 - dur1, 360) / 12);
+                                    NN = (short)Math.Floor(Astronomy.Modulo(dur2 - dur1, 360) / 12);
                                     PP = (short)(NN / 15);
                                     NN = (short)(NN % 15);
 

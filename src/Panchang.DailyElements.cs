@@ -29,10 +29,10 @@ namespace DallaRa
                 MonDeg = am.CalcDegreePanchang(2, searchDay);
                 double af;
                 short j, jn, jy, n;
-                j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);
-                jn = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3.0 / 40.0);
-                jy = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360.0) * 3.0 / 40.0);
-                n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                j = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
+                jn = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3.0 / 40.0);
+                jy = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360.0) * 3.0 / 40.0);
+                n = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6.0);
                 curTithi = (short)(j % 15 + 1);
                 curNakshatra = (short)(jn + 1);
                 curYoga = (short)(jy + 1);
@@ -44,7 +44,7 @@ namespace DallaRa
 
                 curKaran = (short)(n + 1);
 
-                n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                n = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6.0);
                 n = (short)((n + 1) % 60);
 
                 if (n == 0) n = 10;
@@ -53,9 +53,9 @@ namespace DallaRa
 
                 secondKaran = (short)(n + 1);
 
-                n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                n = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6.0);
 
-                double ap = Astronomy.abb(MonDeg - SunDeg, 360.0);
+                double ap = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
                 if (ap > 180.0) ap = ap - 360.0;
                 ty = searchDay;
                 for (int i = 1; i <= 10; i++)
@@ -121,14 +121,14 @@ namespace DallaRa
                 pVal1[4] = curTithi;
 
                 am.Days(piday, tx);
-                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 tithiEndTime = searchDay;
                 nakshatraEndTime = searchDay;
                 yogaEndTime = searchDay;
                 karanEndTime = searchDay;
                 moonRasiEndTime = searchDay - 0.00001;
 
-                af = Astronomy.abb(j + 1, 30.0);
+                af = Astronomy.Modulo(j + 1, 30.0);
                 ap = CalculateTransit(tithiEndTime, af * 12.0, 3, 1);
                 tithiEndTime = ToLocalHours(ref ap);
                 if (ap < nextSunRiseDay)
@@ -143,7 +143,7 @@ namespace DallaRa
                 pVal1[5] = weekdayIndex;
                 pTithi[3] = ad;
 
-                af = Astronomy.abb(jn + 1, 27.0);
+                af = Astronomy.Modulo(jn + 1, 27.0);
                 ap = CalculateTransit(nakshatraEndTime, af * 40.0 / 3.0, 2, 1);
                 nakshatraEndTime = ToLocalHours(ref ap);
 
@@ -157,7 +157,7 @@ namespace DallaRa
                 }
                 else pTithi[4] = 0;
 
-                af = Astronomy.abb(jy + 1, 27.0);
+                af = Astronomy.Modulo(jy + 1, 27.0);
                 ap = CalculateTransit(yogaEndTime, af * 40.0 / 3.0, 4, 1);
                 yogaEndTime = ToLocalHours(ref ap);
                 pVal1[7] = (short)(curYoga - 1);
@@ -168,7 +168,7 @@ namespace DallaRa
                     pTithi[5] = yogaEndTime;
                 }
                 else pTithi[5] = 0;
-                af = Astronomy.abb(n + 1, 60.0);
+                af = Astronomy.Modulo(n + 1, 60.0);
                 ap = CalculateTransit(karanEndTime, af * 6.0, 3, 1);
                 karanEndTime = ToLocalHours(ref ap);
                 pVal1[8] = (short)(curKaran - 1);
@@ -178,7 +178,7 @@ namespace DallaRa
                     pTithi[6] = karanEndTime;
                 }
                 else pTithi[6] = 0;
-                af = Astronomy.abb(n + 2, 60.0);
+                af = Astronomy.Modulo(n + 2, 60.0);
                 ap = CalculateTransit(ap, af * 6.0, 3, 1);
                 secondKaranEndTime = ToLocalHours(ref ap);
                 pVal1[9] = (short)(secondKaran - 1);
@@ -189,7 +189,7 @@ namespace DallaRa
                 }
                 else pTithi[7] = 0;
 
-                af = Astronomy.abb(moonRasiNo, 12.0);
+                af = Astronomy.Modulo(moonRasiNo, 12.0);
                 ap = CalculateTransit(moonRasiEndTime, af * 30.0, 2, 1);
                 moonRasiEndTime = ToLocalHours(ref ap);
                 if (ap < nextSunRiseDay )
@@ -204,7 +204,7 @@ namespace DallaRa
                 else pTithi[8] = 0;
                 SunDeg = am.CalcDegreePanchang(1, nextSunRiseDay);
                 MonDeg = am.CalcDegreePanchang(2, nextSunRiseDay);
-                n = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                n = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6.0);
 
                 if (n == 0) n = 10;
                 else if (n > 56) n = (short)(n - 50);
@@ -273,7 +273,7 @@ namespace DallaRa
                 {
                     ty = am.Days(piday, tx);
                     pDayArr[i][0] = (short)piday.Day;
-                    pDayArr[i][1] = (short)Astronomy.abb(ty + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+                    pDayArr[i][1] = (short)Astronomy.Modulo(ty + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
                     pRiseSet[i][0] = am.SunRise(ty);
                     pRiseSet[i][1] = am.SunSet(ty);
                     piday = am.AddDaystoDate(piday, 1);
@@ -313,7 +313,7 @@ namespace DallaRa
                 {
                     ty = am.Days(piday, tx);
                     pDayArr[i][0] = (short)piday.Day;
-                    pDayArr[i][1] = (short)Astronomy.abb(ty + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+                    pDayArr[i][1] = (short)Astronomy.Modulo(ty + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
                     am.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref pmoonrise, ref pmoonset);
                     pRiseSet[i][0] = pmoonrise;
                     pRiseSet[i][1] = pmoonset;
@@ -348,11 +348,11 @@ namespace DallaRa
                 GlobalFunction.Lmt1 = 10964.0;
                 searchDay = am.Days(piday, PanchtxtTime);
                 searchDay = am.SunRise(searchDay);
-                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 SunDeg = am.CalcDegreePanchang(1, searchDay);
                 MonDeg = am.CalcDegreePanchang(2, searchDay);
-                j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 12.0);
-                xn = Astronomy.abb(MonDeg - SunDeg, 360.0);
+                j = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 12.0);
+                xn = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
                 if (xn > 180) xn -= 360;
                 ww = searchDay;
 
@@ -408,7 +408,7 @@ namespace DallaRa
                 ffs = j;
 
 
-                xx = Astronomy.abb(j + 1, 30.0);
+                xx = Astronomy.Modulo(j + 1, 30.0);
                 xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                 x = ToLocalHours(ref xn);
 
@@ -436,7 +436,7 @@ namespace DallaRa
                         pEnding[i] = x;
                         searchDay = xn;
                         ffs = (short)xx;
-                        xx = Astronomy.abb(xx + 1, 30.0);
+                        xx = Astronomy.Modulo(xx + 1, 30.0);
                         xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
                         if (xn < nextSunRiseDay) mq = 1; else mq = 0;
@@ -503,14 +503,14 @@ namespace DallaRa
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
                 searchDay = am.Days(piday, tx);
-                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 searchDay = am.SunRise(searchDay);
                 SunDeg = am.CalcDegreePanchang(1, searchDay);
                 MonDeg = am.CalcDegreePanchang(2, searchDay);
-                j = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0) * 3.0 / 40.0);
+                j = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0) * 3.0 / 40.0);
                 trmult = 13.333333f;
                 n = 2;
-                xx = Astronomy.abb(j + 1, 27);
+                xx = Astronomy.Modulo(j + 1, 27);
                 xn = CalculateTransit(searchDay, xx * 40.0 / 3.0, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
@@ -530,7 +530,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
                         searchDay = xn;
-                        xx = Astronomy.abb(xx + 1, 27);
+                        xx = Astronomy.Modulo(xx + 1, 27);
                         m = (short)xx;
                         if (m == 0) m = 27;
                         xn = CalculateTransit(searchDay, xx * trmult, n, 1);
@@ -581,15 +581,15 @@ namespace DallaRa
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
                 searchDay = am.Days(piday, tx);
-                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 searchDay = am.SunRise(searchDay);
                 SunDeg = am.CalcDegreePanchang(1, searchDay);
                 MonDeg = am.CalcDegreePanchang(2, searchDay);
-                j = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360.0) * 3.0 / 40.0);
+                j = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360.0) * 3.0 / 40.0);
                 trmult = 13.333333f;
                 n = 4;
 
-                xx = Astronomy.abb(j + 1, 27);
+                xx = Astronomy.Modulo(j + 1, 27);
                 xn = CalculateTransit(searchDay, xx * 40.0 / 3.0, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
@@ -612,7 +612,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref x);
                         pEnding[i] = x;
                         searchDay = xn;
-                        xx = Astronomy.abb(xx + 1, 27);
+                        xx = Astronomy.Modulo(xx + 1, 27);
                         m = (short)xx;
                         if (m == 0) m = 27;
                         xn = CalculateTransit(searchDay, xx * trmult, n, 1);
@@ -663,14 +663,14 @@ namespace DallaRa
                 tx.Second = 0;
                 GlobalFunction.Lmt1 = 10964.0;
                 searchDay = am.Days(piday, tx);
-                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7));
                 searchDay = am.SunRise(searchDay);
                 SunDeg = am.CalcDegreePanchang(1, searchDay);
                 MonDeg = am.CalcDegreePanchang(2, searchDay);
-                j = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6);
+                j = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6);
                 n = 3;
                 trmult = 6.0f;
-                xx = Astronomy.abb(j + 1, 60.0);
+                xx = Astronomy.Modulo(j + 1, 60.0);
                 xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
@@ -704,7 +704,7 @@ namespace DallaRa
                         pEnding[i] = x;
                         searchDay = xn;
                         m = (short)xx;
-                        xx = Astronomy.abb(xx + 1, 60.0);
+                        xx = Astronomy.Modulo(xx + 1, 60.0);
                         xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
                         if (xn < nextSunRiseDay) mq = 1; else mq = 0;
@@ -760,12 +760,12 @@ namespace DallaRa
                 MonDeg = am.CalcDegreePanchang(2, searchDay);
                 moonRasiNo = (short)Math.Floor(MonDeg / 30.0);
 
-                weekdayIndex = (short)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
+                weekdayIndex = (short)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0));
                 n = 2;
                 trmult = 30.0f;
 
                 j = (short)moonRasiNo;
-                xx = Astronomy.abb(moonRasiNo + 1, 12.0);
+                xx = Astronomy.Modulo(moonRasiNo + 1, 12.0);
                 xn = CalculateTransit(searchDay, xx * 30.0, n, 1);
                 x = ToLocalHours(ref xn);
                 uint mq;
@@ -791,7 +791,7 @@ namespace DallaRa
                         pEnding[i] = x;
                         searchDay = xn;
                         j = (short)xx;
-                        xx = Astronomy.abb(xx + 1, 12);
+                        xx = Astronomy.Modulo(xx + 1, 12);
                         xn = CalculateTransit(searchDay, xx * trmult, n, 1);
                         x = ToLocalHours(ref xn);
                         if (xn < nextSunRiseDay) mq = 1; else mq = 0;
@@ -862,7 +862,7 @@ namespace DallaRa
                     
                 for (ushort i = 0; i < 10; i++)
                 {
-                    xx = (int)Astronomy.abb(xx + 1, n);
+                    xx = (int)Astronomy.Modulo(xx + 1, n);
                     xn = CalculateTransit(xn, xx * trmult, 1, 1);
 
                     searchDay = am.SunRise(xn);

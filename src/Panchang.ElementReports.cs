@@ -81,24 +81,24 @@ namespace DallaRa
                     SunDeg = astro.CalcDegreePanchang(1, searchDay);
                     MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // Yoga index from the summed longitudes in 40/3-degree steps: a sum of 100
-                    // degrees after abb gives 100 * 3 / 40 = 7.5, floored to 7.
-                    yogaNumber = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
+                    // degrees after Modulo gives 100 * 3 / 40 = 7.5, floored to 7.
+                    yogaNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360d) * 3d / 40d);
                     curYoga = (short)(yogaNumber + 1);
-                    // weekdayIndex comes from searchDay offset by dZone / 360 and passed through abb with 7. It
+                    // weekdayIndex comes from searchDay offset by dZone / 360 and passed through Modulo with 7. It
                     // is copied into pDay for every row of this date, including rows added by the
                     // loop.
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     pDayArr.Add(rowIndex, piday.Day);
                     pDay.Add(rowIndex, weekdayIndex);
                     yogaEndTime = searchDay;
-                    // The next boundary is the yoga index + 1 passed through abb with 27, and its
+                    // The next boundary is the yoga index + 1 passed through Modulo with 27, and its
                     // longitude target is that index times 40/3; yoga 7 seeks 8 * 40 / 3 ≈ 106.67
                     // degrees.
-                    nextYoga = Astronomy.abb(yogaNumber + 1, 27d);
+                    nextYoga = Astronomy.Modulo(yogaNumber + 1, 27d);
                     transitTime = CalculateTransit(yogaEndTime, nextYoga * 40d / 3d, 4, 1);
                     yogaEndTime = ToLocalHours(ref transitTime);
                     // The first row stores nextYoga with 0 read as 27, minus one. Index 8 stores
-                    // 7, the yoga at searchDay, and an abb result of 0 stores 26.
+                    // 7, the yoga at searchDay, and an Modulo result of 0 stores 26.
                     curYoga = (short)nextYoga;
                     if (curYoga == 0)
                     {
@@ -119,7 +119,7 @@ namespace DallaRa
                             AdjustAfterMidnight(ref yogaEndTime);
                             pYEnding.Add(rowIndex, yogaEndTime);
                             searchDay = transitTime;
-                            nextYoga = Astronomy.abb(nextYoga + 1d, 27d);
+                            nextYoga = Astronomy.Modulo(nextYoga + 1d, 27d);
                             transitTime = CalculateTransit(searchDay, nextYoga * 40d / 3d, 4, 1);
                             yogaEndTime = ToLocalHours(ref transitTime);
                             if (!(transitTime < nextSunRiseDay))
@@ -218,7 +218,7 @@ namespace DallaRa
                     MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // Raw index 0 to 59: a difference of 50 degrees gives 50 / 6 ≈ 8.33, floored
                     // to 8.
-                    karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    karanNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
                     if (karanNumber == 0)
                     {
                         karanNumber = 60;
@@ -244,13 +244,13 @@ namespace DallaRa
                     curKaran = (short)(karanNumber + 1);
                     // The raw index is recomputed because the mapping overwrote it, and the
                     // boundary target below needs the raw 0-59 value.
-                    karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    karanNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     pDayArr.Add(rowIndex, piday.Day);
                     pDay.Add(rowIndex, weekdayIndex);
-                    // The next boundary is raw index + 1, passed through abb with 60, times 6
+                    // The next boundary is raw index + 1, passed through Modulo with 60, times 6
                     // degrees; raw 8 seeks 54 degrees.
-                    nextKaran = Astronomy.abb(karanNumber + 1, 60d);
+                    nextKaran = Astronomy.Modulo(karanNumber + 1, 60d);
                     transitTime = CalculateTransit(searchDay, nextKaran * 6d, 3, 1);
                     karanEndTime = ToLocalHours(ref transitTime);
                     pKaran.Add(rowIndex, curKaran - 1);
@@ -275,7 +275,7 @@ namespace DallaRa
                             // starting there, and the new row maps it exactly as the first row was
                             // mapped.
                             karanNumber = (short)nextKaran;
-                            nextKaran = Astronomy.abb(nextKaran + 1d, 60d);
+                            nextKaran = Astronomy.Modulo(nextKaran + 1d, 60d);
                             transitTime = CalculateTransit(searchDay, nextKaran * 6d, 3, 1);
                             karanEndTime = ToLocalHours(ref transitTime);
                             if (!(transitTime < nextSunRiseDay))
@@ -375,14 +375,14 @@ namespace DallaRa
                     MonDeg = astro.CalcDegreePanchang(2, searchDay);
                     // The Moon at 75 degrees gives floor(75 / 30) + 1 = 3.
                     moonRasiNo = (short)Math.Floor(MonDeg / 30d) + 1;
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     pDayArr.Add(rowIndex, piday.Day);
                     pDay.Add(rowIndex, weekdayIndex);
                     // The sign search starts 1e-05 before searchDay rather than at searchDay itself.
                     moonRasiEndTime = searchDay - 1e-05;
-                    // The target is moonRasiNo passed through abb with 12, times 30 degrees; sign 3 seeks
+                    // The target is moonRasiNo passed through Modulo with 12, times 30 degrees; sign 3 seeks
                     // 90 degrees.
-                    nextRashi = Astronomy.abb(moonRasiNo, 12d);
+                    nextRashi = Astronomy.Modulo(moonRasiNo, 12d);
                     transitTime = CalculateTransit(moonRasiEndTime, nextRashi * 30d, 2, 1);
                     moonRasiEndTime = ToLocalHours(ref transitTime);
                     int rashiNumber = 0;
@@ -408,7 +408,7 @@ namespace DallaRa
                             // moonRasiNo becomes the index of the boundary just crossed, so rows opened
                             // below store the sign entered there as moonRasiNo % 12.
                             moonRasiNo = (short)nextRashi;
-                            nextRashi = Astronomy.abb(nextRashi + 1d, 12d);
+                            nextRashi = Astronomy.Modulo(nextRashi + 1d, 12d);
                             transitTime = CalculateTransit(searchDay, nextRashi * 30d, 2, 1);
                             moonRasiEndTime = ToLocalHours(ref transitTime);
                             if (!(transitTime < nextSunRiseDay))
@@ -535,15 +535,15 @@ namespace DallaRa
                     // Index steps: tithi uses 12 degrees of Moon minus Sun (0-29), nakshatra the
                     // Moon's longitude and yoga the summed longitudes in 40/3 degrees (0-26), and
                     // karan 6 degrees (0-59).
-                    tithiNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
-                    nakshatraNumber = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
-                    yogaNumber = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
-                    karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    tithiNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
+                    nakshatraNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
+                    yogaNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360d) * 3d / 40d);
+                    karanNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
                     // curTithi is the tithi within its half: a difference of 200 degrees gives tithi
                     // 16, and 16 % 15 + 1 = 2.
                     curTithi = (short)(tithiNumber % 15 + 1);
-                    // curNakshatra is the one-based nakshatra, with an abb result of 0 read as 27.
-                    curNakshatra = (short)Astronomy.abb(nakshatraNumber + 1, 27d);
+                    // curNakshatra is the one-based nakshatra, with an Modulo result of 0 read as 27.
+                    curNakshatra = (short)Astronomy.Modulo(nakshatraNumber + 1, 27d);
                     if (curNakshatra == 0)
                     {
                         curNakshatra = 27;
@@ -567,7 +567,7 @@ namespace DallaRa
                     curKaran = (short)(karanNumber + 1);
                     // secondKaran is the same mapping plus one, applied to the following karan (raw + 1) %
                     // 60; raw 59 wraps to 0 and so maps to 10.
-                    karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    karanNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
                     karanNumber = (short)((karanNumber + 1) % 60);
                     if (karanNumber == 0)
                     {
@@ -583,7 +583,7 @@ namespace DallaRa
                     }
                     secondKaran = (short)(karanNumber + 1);
                     // The raw index is restored for the karan boundary search further down.
-                    karanNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    karanNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
                     // axo sets transitTime through ref and returns adhikFlag, which is stored in pAdhik.
                     // transitTime is later reused as the search-time variable.
                     adhikFlag = CalcAdhikFlag(ref transitTime, MonDeg, SunDeg, searchDay);
@@ -597,7 +597,7 @@ namespace DallaRa
                     curPaksh++;
                     // pChSaka is samvat minus 135: a samvat of 1000 stores 865.
                     chaitradiSaka = samvat - 135;
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     if (!JainTithiFlag)
                     {
                         punjabiDate = CalcSolarDay(julianDay);
@@ -610,7 +610,7 @@ namespace DallaRa
                         jainTime = searchDay + 2.4000000000000004 / 24d;
                         SunDeg = astro.CalcDegreePanchang(1, jainTime);
                         MonDeg = astro.CalcDegreePanchang(2, jainTime);
-                        jainTithiNumber = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                        jainTithiNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
                         jainTithi = (short)(jainTithiNumber % 15 + 1);
                         pPunjabiDate.Add(rowIndex, jainTithi);
                     }
@@ -642,7 +642,7 @@ namespace DallaRa
 
                     // The tithi boundary target is (tithi + 1) * 12 degrees: tithi 16 seeks 204
                     // degrees.
-                    nextIndex = Astronomy.abb(tithiNumber + 1, 30d);
+                    nextIndex = Astronomy.Modulo(tithiNumber + 1, 30d);
                     transitTime = CalculateTransit(tithiEndTime, nextIndex * 12d, 3, 1);
                     tithiEndTime = ToLocalHours(ref transitTime);
                     pPaksh.Add(rowIndex, curPaksh - 1);
@@ -662,7 +662,7 @@ namespace DallaRa
                             pTithiEnding.Add(rowIndex, tithiEndTime);
                             searchDay = transitTime;
                             previousTithi = nextIndex;
-                            nextIndex = Astronomy.abb(nextIndex + 1d, 30d);
+                            nextIndex = Astronomy.Modulo(nextIndex + 1d, 30d);
                             transitTime = CalculateTransit(searchDay, nextIndex * 12d, 3, 1);
                             tithiEndTime = ToLocalHours(ref transitTime);
                             if (!(transitTime < nextSunRiseDay))
@@ -713,7 +713,7 @@ namespace DallaRa
 
                     // The first nakshatra row shows the one at searchDay, zero-based.
                     pNakshatra.Add(rowIndex, curNakshatra - 1);
-                    nextIndex = Astronomy.abb(nakshatraNumber + 1, 27d);
+                    nextIndex = Astronomy.Modulo(nakshatraNumber + 1, 27d);
                     // The target is (nakshatra + 1) * 40 / 3 degrees: nakshatra 5 seeks 80
                     // degrees.
                     transitTime = CalculateTransit(nakshatraEndTime, nextIndex * 40d / 3d, 2, 1);
@@ -726,7 +726,7 @@ namespace DallaRa
                             AdjustAfterMidnight(ref nakshatraEndTime);
                             pNEnding.Add(rowIndex, nakshatraEndTime);
                             searchDay = transitTime;
-                            nextIndex = Astronomy.abb(nextIndex + 1d, 27d);
+                            nextIndex = Astronomy.Modulo(nextIndex + 1d, 27d);
                             // curNakshatra is the nakshatra entered at the boundary, with 0 read as 27, and
                             // it is stored in the row opened below.
                             curNakshatra = (short)nextIndex;
@@ -765,7 +765,7 @@ namespace DallaRa
 
                     // Same yoga search as CallYogaReport, but starting from the yogaEndTime cursor taken
                     // at searchDay.
-                    nextIndex = Astronomy.abb(yogaNumber + 1, 27d);
+                    nextIndex = Astronomy.Modulo(yogaNumber + 1, 27d);
                     transitTime = CalculateTransit(yogaEndTime, nextIndex * 40d / 3d, 4, 1);
                     yogaEndTime = ToLocalHours(ref transitTime);
                     curYoga = (short)nextIndex;
@@ -782,7 +782,7 @@ namespace DallaRa
                             AdjustAfterMidnight(ref yogaEndTime);
                             pYEnding.Add(rowIndex, yogaEndTime);
                             searchDay = transitTime;
-                            nextIndex = Astronomy.abb(nextIndex + 1d, 27d);
+                            nextIndex = Astronomy.Modulo(nextIndex + 1d, 27d);
                             transitTime = CalculateTransit(searchDay, nextIndex * 40d / 3d, 4, 1);
                             yogaEndTime = ToLocalHours(ref transitTime);
                             if (!(transitTime < nextSunRiseDay))
@@ -819,7 +819,7 @@ namespace DallaRa
                     // Karans fill two table pairs. pKaran/pKEnding get only the karan at searchDay and
                     // at most one ending. pKaran2/pKEnding2 start with the following karan and
                     // list any later ones through their own loop.
-                    nextIndex = Astronomy.abb(karanNumber + 1, 60d);
+                    nextIndex = Astronomy.Modulo(karanNumber + 1, 60d);
                     transitTime = CalculateTransit(karanEndTime, nextIndex * 6d, 3, 1);
                     karanEndTime = ToLocalHours(ref transitTime);
                     pKaran.Add(rowIndex, curKaran - 1);
@@ -854,7 +854,7 @@ namespace DallaRa
                     curKaran = (short)(secondKaran + 1);
                     // The second column's boundary is the one after the first boundary: raw 8
                     // first seeks 54 degrees, then 60.
-                    nextIndex = Astronomy.abb(nextIndex + 1d, 60d);
+                    nextIndex = Astronomy.Modulo(nextIndex + 1d, 60d);
                     transitTime = CalculateTransit(searchDay, nextIndex * 6d, 3, 1);
                     karanEndTime = ToLocalHours(ref transitTime);
                     dayStartRow = rowIndex;
@@ -891,7 +891,7 @@ namespace DallaRa
                                 secondKaran = (short)((secondKaran - 1) % 7);
                             }
                             curKaran = (short)(secondKaran + 1);
-                            nextIndex = Astronomy.abb(nextIndex + 1d, 60d);
+                            nextIndex = Astronomy.Modulo(nextIndex + 1d, 60d);
                             transitTime = CalculateTransit(searchDay, nextIndex * 6d, 3, 1);
                             karanEndTime = ToLocalHours(ref transitTime);
                             if (!(transitTime < nextSunRiseDay))
@@ -925,7 +925,7 @@ namespace DallaRa
                     // The Moon sign takes a single boundary per date: the row shows the sign
                     // entered if the boundary falls before nextSunRiseDay, else the sign at searchDay, with at most
                     // one ending.
-                    nextIndex = Astronomy.abb(moonRasiNo, 12d);
+                    nextIndex = Astronomy.Modulo(moonRasiNo, 12d);
                     transitTime = CalculateTransit(moonRasiEndTime, nextIndex * 30d, 2, 1);
                     moonRasiEndTime = ToLocalHours(ref transitTime);
                     int rashiNumber = 0;

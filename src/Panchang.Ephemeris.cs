@@ -43,13 +43,13 @@ namespace DallaRa
                                 if (i == 8)
                                     degree[i] = calc.CalcDegreeWithSpeed(8, days, ref xx);
                                 else
-                                    degree[i] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, days, ref xx) - 180, 360);
+                                    degree[i] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(8, days, ref xx) - 180, 360);
                             }
                             else
                                 if (i == 8)
                                     degree[i] = calc.CalcDegreeWithSpeed(9, days, ref xx);
                                 else
-                                    degree[i] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, days, ref xx) - 180, 360);
+                                    degree[i] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(9, days, ref xx) - 180, 360);
                         }
                         else
                             degree[i] = calc.CalcDegreeWithSpeed((byte)i, days, ref xx);
@@ -57,13 +57,13 @@ namespace DallaRa
                             degree[i] = degree[i] + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                     }
                     Nakshatra[i] = (byte)(Math.Floor(degree[i] * 3.0d / 40.0d) + 1);
-                    subLord[i] = (Astronomy.nLord((int)(Astronomy.abb(Nakshatra[i] - 1, 9) + 1)));
+                    subLord[i] = (Astronomy.nLord((int)(Astronomy.Modulo(Nakshatra[i] - 1, 9) + 1)));
                     Combust[i] = calc.CalcCombustionAt(days, (byte)i, ref MonDeg);
                     secslp(degree, Nakshatra, ref pSubLord, ref subsubLord);
                     calcSpeed(days, ref Retro);
                     Rasi[i] = (byte)(Math.Floor(degree[i] / 30.0d) + 1 - 1);
-                    pPlnDeg[i] = Astronomy.abb(degree[i], 30);
-                    Charan[i] = (int)(Astronomy.abb(Math.Floor(degree[i] * 3.0d / 10.0d), 4) + 1);
+                    pPlnDeg[i] = Astronomy.Modulo(degree[i], 30);
+                    Charan[i] = (int)(Astronomy.Modulo(Math.Floor(degree[i] * 3.0d / 10.0d), 4) + 1);
                 }
             }
             catch (Exception e)
@@ -121,13 +121,13 @@ namespace DallaRa
                                     if (plnSubIndex == 8)
                                         degree[plnSubIndex] = calc.CalcDegreeWithSpeed(8, days, ref xx);
                                     else
-                                        degree[plnSubIndex] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, days, ref xx) - 180, 360);
+                                        degree[plnSubIndex] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(8, days, ref xx) - 180, 360);
                                 }
                                 else
                                     if (plnSubIndex == 8)
                                         degree[plnSubIndex] = calc.CalcDegreeWithSpeed(9, days, ref xx);
                                     else
-                                        degree[plnSubIndex] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, days, ref xx) - 180, 360);
+                                        degree[plnSubIndex] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(9, days, ref xx) - 180, 360);
                             }
                             else
                                 degree[plnSubIndex] = calc.CalcDegreeWithSpeed((byte)plnSubIndex, days, ref xx);
@@ -135,7 +135,7 @@ namespace DallaRa
                                 degree[plnSubIndex] = degree[plnSubIndex] + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                         }
                         nak[plnSubIndex] = (byte)(Math.Floor(degree[plnSubIndex] * 3.0d / 40.0d) + 1);
-                        nakSublord[plnSubIndex] = (Astronomy.nLord((int)(Astronomy.abb(nak[plnSubIndex] - 1, 9) + 1)));
+                        nakSublord[plnSubIndex] = (Astronomy.nLord((int)(Astronomy.Modulo(nak[plnSubIndex] - 1, 9) + 1)));
                     }
                     secslp(degree, nak, ref subLord, ref subsubLord);
                     if ((OptSub > 0 && OptSub < 14 && x == 0) || OptSub == 14)
@@ -147,13 +147,13 @@ namespace DallaRa
                     }
 
                     pDate[x] = (byte)piday.Day;
-                    pDay[x] = (byte)((Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1) - 1);
+                    pDay[x] = (byte)((Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1) - 1);
                     if (plnSubIndex < 13)
                     {
                         Rasi[x] = (byte)(Math.Floor(degree[plnSubIndex] / 30.0d) + 1 - 1);
-                        pPlnDeg[x] = Astronomy.abb(degree[plnSubIndex], 30);
+                        pPlnDeg[x] = Astronomy.Modulo(degree[plnSubIndex], 30);
                         pNakshatra[x] = nak[plnSubIndex];
-                        Charan[x] = (int)(Astronomy.abb(Math.Floor(degree[plnSubIndex] * 3.0d / 10.0d), 4) + 1);
+                        Charan[x] = (int)(Astronomy.Modulo(Math.Floor(degree[plnSubIndex] * 3.0d / 10.0d), 4) + 1);
                         pSubLord[x] = subLord[plnSubIndex];
                     }
                     piday = calc.AddDaystoDate(piday, 1);
@@ -185,7 +185,7 @@ namespace DallaRa
                     else
                         pAyanDeg[x] = calc.CalcAyanamsa(days) + calc.CalcNutation(days);
                     pDate[x] = (byte)piday.Day;
-                    pDay[x] = (byte)((Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1) - 1);
+                    pDay[x] = (byte)((Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1) - 1);
                     piday = calc.AddDaystoDate(piday, 1);
                 }
             }
@@ -217,10 +217,10 @@ namespace DallaRa
             for (int i = 0; i < cnt - 2; i++)
             {
                 if (RetroArr[i] == 0)
-                    DegArr[i] = Astronomy.abb(DegArr[i] - 0.0001, 360);
+                    DegArr[i] = Astronomy.Modulo(DegArr[i] - 0.0001, 360);
                 pSign[i] = Convert.ToByte(Math.Floor(DegArr[i] / 30));
                 pNak[i] = Convert.ToByte(Math.Floor(DegArr[i] * 3 / 40));
-                DegArr[i] = Astronomy.abb(DegArr[i], 30);
+                DegArr[i] = Astronomy.Modulo(DegArr[i], 30);
             }
             if (PlnNo > 0)
                 bakDOB.NumToDateType(MyDaysArr[cnt - 3] + 1);
@@ -240,17 +240,17 @@ namespace DallaRa
             {
                 for (i = 0; i < 13; i++)
                 {
-                    deg = Astronomy.abb(ddeg[i], 13.3333333d);
+                    deg = Astronomy.Modulo(ddeg[i], 13.3333333d);
                     for (j = 0; j <= 8; j++)
                     {
-                        tmp = (int)Astronomy.abb(MyNak[i] - 1 + j, 9);
+                        tmp = (int)Astronomy.Modulo(MyNak[i] - 1 + j, 9);
                         if (deg <= dir[tmp] / 9) { j = 8; }
                         else { deg = deg - (dir[tmp]) / 9; }
                     }
                     nak[i] = Astronomy.nLord(tmp + 1);
                     for (j = 0; j <= 8; j++)
                     {
-                        no = (int)Astronomy.abb(tmp + j, 9);
+                        no = (int)Astronomy.Modulo(tmp + j, 9);
                         xx = (dir[tmp] * dir[no] / 9.0d) / 120.0d;
                         if (deg <= (xx)) { j = 8; }
                         else { deg = deg - (xx); }
@@ -324,9 +324,9 @@ namespace DallaRa
             days = days - 1;
             dhere = MonDeg1;
             if (tend < 0)
-                MonDeg1 = Astronomy.abb(MonDeg1 + 1, 360);
+                MonDeg1 = Astronomy.Modulo(MonDeg1 + 1, 360);
             else
-                MonDeg1 = Astronomy.abb(MonDeg1 - 1, 360);
+                MonDeg1 = Astronomy.Modulo(MonDeg1 - 1, 360);
             while (arg < ctr)
             {
                 calc.CalcRetroLag(plnnext, days + 1, ref EndType, ref deg, ref foo);
@@ -398,7 +398,7 @@ namespace DallaRa
                 MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
-            double prn = Astronomy.abb(MonDeg1 - 0.1, 360);
+            double prn = Astronomy.Modulo(MonDeg1 - 0.1, 360);
             for (; arg < ctr; arg++)
             {
                 prn = nextnum2(prn, RasiNakFlag);
@@ -413,12 +413,12 @@ namespace DallaRa
         private double nextnum1(double mydeg, byte RasiNakFlag)
         {
             if (RasiNakFlag == 3)
-            { mydeg = Convert.ToInt32(Astronomy.abb(mydeg - 1, 360)); }
+            { mydeg = Convert.ToInt32(Astronomy.Modulo(mydeg - 1, 360)); }
             else
             {
-                mydeg = Astronomy.abb(mydeg - 0.1, 360);
-                double Nak = Astronomy.abb((((Int16)((mydeg) * 3 / 40)) * 40.0 / 3), 360);
-                double Rasi = Astronomy.abb((((Int16)((mydeg) / 30)) * 30), 360);
+                mydeg = Astronomy.Modulo(mydeg - 0.1, 360);
+                double Nak = Astronomy.Modulo((((Int16)((mydeg) * 3 / 40)) * 40.0 / 3), 360);
+                double Rasi = Astronomy.Modulo((((Int16)((mydeg) / 30)) * 30), 360);
 
                 if (RasiNakFlag == 0) { mydeg = Rasi; }
                 if (RasiNakFlag == 1) { mydeg = Nak; }
@@ -428,7 +428,7 @@ namespace DallaRa
                     else { mydeg = Rasi; }
                 }
 
-                if (RasiNakFlag == 4) { mydeg = Astronomy.abb((((Int16)((mydeg) * 3 / 10)) * 10.0 / 3), 360); }
+                if (RasiNakFlag == 4) { mydeg = Astronomy.Modulo((((Int16)((mydeg) * 3 / 10)) * 10.0 / 3), 360); }
             }
             return mydeg;
         }
@@ -447,7 +447,7 @@ namespace DallaRa
             MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
-            double prn = Astronomy.abb(MonDeg1 + 0.1, 360);
+            double prn = Astronomy.Modulo(MonDeg1 + 0.1, 360);
             for (; arg < ctr; arg++)
             {
                 prn = nextnum1(prn, RasiNakFlag);
@@ -462,12 +462,12 @@ namespace DallaRa
         private double nextnum2(double mydeg, byte RasiNakFlag)
         {
             if (RasiNakFlag == 3)
-            { mydeg = Astronomy.abb(Convert.ToInt32(mydeg) + 1, 360); }
+            { mydeg = Astronomy.Modulo(Convert.ToInt32(mydeg) + 1, 360); }
             else
             {
-                mydeg = Astronomy.abb(mydeg + 0.1, 360);
-                double Nak = Astronomy.abb((Math.Floor((mydeg) * 3 / 40) + 1) * 40 / 3, 360);
-                double Rasi = Astronomy.abb((Math.Floor((mydeg) / 30) + 1) * 30, 360);
+                mydeg = Astronomy.Modulo(mydeg + 0.1, 360);
+                double Nak = Astronomy.Modulo((Math.Floor((mydeg) * 3 / 40) + 1) * 40 / 3, 360);
+                double Rasi = Astronomy.Modulo((Math.Floor((mydeg) / 30) + 1) * 30, 360);
                 if (RasiNakFlag == 0) { mydeg = Rasi; }
                 if (RasiNakFlag == 1) { mydeg = Nak; }
                 if (RasiNakFlag == 2)
@@ -478,7 +478,7 @@ namespace DallaRa
                     else { mydeg = Rasi; }
                 }
 
-                if (RasiNakFlag == 4) { mydeg = Astronomy.abb((Math.Floor((mydeg) * 3 / 10) + 1) * 10 / 3, 360); }
+                if (RasiNakFlag == 4) { mydeg = Astronomy.Modulo((Math.Floor((mydeg) * 3 / 10) + 1) * 10 / 3, 360); }
             }
             return mydeg;
         }
@@ -550,7 +550,7 @@ namespace DallaRa
                     double day = calc.SunRise(days);
                     double max = calc.SunSet(days);
                     double fr = calc.TimeNum(max) - calc.TimeNum(day);
-                    short j = (Int16)(Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                    short j = (Int16)(Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
                     RahuKalStart[DayOfMonth] = fr / 8 * (dRahu[j]) + calc.TimeNum(calc.SunRise(days));
                     RahuKalEnd[DayOfMonth] = RahuKalStart[DayOfMonth] + fr / 8;
                     GulikKalStart[DayOfMonth] = fr / 8 * (7 - j) + calc.TimeNum(calc.SunRise(days));
@@ -581,12 +581,12 @@ namespace DallaRa
                 days = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
                 start = calc.TimeNum(calc.SunRise(days));
                 t = start;
-                int day = (Int32)(Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                int day = (Int32)(Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
                 spani = (t + 24 - start) / 24;
                 for (horaNo = 1; horaNo <= 24; horaNo++)
                 {
                     short ii = horaNo;
-                    ii = (Int16)Astronomy.abb(day + 5 * (ii - 1), 7);
+                    ii = (Int16)Astronomy.Modulo(day + 5 * (ii - 1), 7);
 
                     if (ii == 0) ii = 7;
                     pHoraNo[horaNo] = (byte)ii;
@@ -617,7 +617,7 @@ namespace DallaRa
                 start = calc.TimeNum(calc.SunRise(days));
                 max = calc.TimeNum(calc.SunSet(days));
                 v = start;
-                int day = (Int32)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                int day = (Int32)Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 int inc = 0;
                 for (k = 0; k < 2; k++)
                 {
@@ -631,7 +631,7 @@ namespace DallaRa
                         spani = (v + 24 - max) / 8;
                         start = max;
                         upmar = 4;
-                        day = (Int32)Astronomy.abb(day - 3, 7);
+                        day = (Int32)Astronomy.Modulo(day - 3, 7);
                         if (day == 0) day = 7;
                     }
                     for (i = 1; i <= 8; i++)
@@ -639,7 +639,7 @@ namespace DallaRa
                         j = i;
                         start = (start + spani);
                         if (j == 0) j = 7;
-                        j = (Int16)Astronomy.abb(day + upmar * (j - 1), 7);
+                        j = (Int16)Astronomy.Modulo(day + upmar * (j - 1), 7);
                         pChaugharia[inc] = (byte)j;
                         pSunRise[inc] = start;
                         inc++;
@@ -663,10 +663,10 @@ namespace DallaRa
             try
             {
                 Mah = (ushort)(Mah + 1); Paksh = (ushort)(Paksh + 1); Tithi = (ushort)(Tithi + 1);
-                days = (Samvat - 2057) * 365.2564 + 104 + 30.5 * Astronomy.abb(Mah - 2, 12);
+                days = (Samvat - 2057) * 365.2564 + 104 + 30.5 * Astronomy.Modulo(Mah - 2, 12);
                 if (Mah == 1 && Paksh == 1)
                     days = days - 365.256;
-                fino = 30 * Astronomy.abb(Mah - 2, 12);
+                fino = 30 * Astronomy.Modulo(Mah - 2, 12);
                 SunDeg = calc.CalcDegreePanchang(1, days);
                 mxDeg = SunDeg - fino;
                 for (i = 1; i <= 10; i++)
@@ -683,11 +683,11 @@ namespace DallaRa
                         i = 99;
                 }
                 MonDeg = calc.CalcDegreePanchang(2, days);
-                mnDeg = Astronomy.abb(SunDeg - MonDeg, 360);
+                mnDeg = Astronomy.Modulo(SunDeg - MonDeg, 360);
                 startpd = days;
                 if (Adhik == 0 && mnDeg < 30)
                 {
-                    fino = Astronomy.abb(fino + 30, 360); mxDeg = -30;
+                    fino = Astronomy.Modulo(fino + 30, 360); mxDeg = -30;
                     for (i = 1; i <= 10; i++)
                     {
                         days = days - (mxDeg * 365.2564 / (360));
@@ -702,7 +702,7 @@ namespace DallaRa
                             i = 99;
                     }
                     MonDeg = calc.CalcDegreePanchang(2, days);
-                    mxDeg = Astronomy.abb(MonDeg - SunDeg, 360);
+                    mxDeg = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (mxDeg < 60) Adhik = 1;
                 }
                 fino = (Tithi - 1) * 12 - (Paksh - 1) * (180);
@@ -714,7 +714,7 @@ namespace DallaRa
                     days = days - (mxDeg * (29.53) / (360));
                     SunDeg = calc.CalcDegreePanchang(1, days);
                     MonDeg = calc.CalcDegreePanchang(2, days);
-                    mxDeg = -Astronomy.abb(SunDeg - MonDeg, 360) - fino;
+                    mxDeg = -Astronomy.Modulo(SunDeg - MonDeg, 360) - fino;
                     if (mxDeg > 180)
                         mxDeg = 360 - mxDeg;
                     else

@@ -117,7 +117,7 @@ namespace DallaRa
                                 {
                                     newRow = festivalTable.NewRow();
                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
                                     newRow["Month"] = workDate.Month;
                                     newRow["Year"] = workDate.Year;
@@ -526,7 +526,7 @@ namespace DallaRa
                                                             vamanDate.Year = calcDate.Year;
                                                             sunRise = astro.SunRise(astro.Days(vamanDate, noonTime));
                                                             nakshatra = 22;
-                                                            var vamanTransit = Astronomy.abb(nakshatra, 27.0);
+                                                            var vamanTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                             vamanTransit = CalculateTransit(sunRise, vamanTransit * 40.0 / 3.0, 2, 1);
                                                             shift = 0;
                                                             if (vamanTransit < tithiStart && vamanTransit > nextTithiStart)
@@ -608,9 +608,9 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "Dash")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (tithiStart < windowStart && tithiEnd > astro.SunRise(astro.SunRise(astro.Days(workDate, noonTime)) + 1.5d) + 3.0 * nextDayMuhurta && nextNakshatra == 22 && nakshatra != nextNakshatra)
                                                         {
                                                             dayOffset += 1;
@@ -633,9 +633,9 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "Rath")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (nakshatra == 8 && nakshatra != nextNakshatra)
                                                         {
                                                             // Leave as is
@@ -649,9 +649,9 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "Krish")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, tithiStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, tithiEnd);
-                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (nakshatra == 4 || nextNakshatra == 4)
                                                         {
                                                             calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
@@ -661,7 +661,7 @@ namespace DallaRa
                                                             workDate.Year = calcDate.Year;
                                                             sunRise = astro.SunRise(astro.Days(workDate, noonTime));
                                                             nakshatra = 3;
-                                                            var krishTransit = Astronomy.abb(nakshatra, 27.0);
+                                                            var krishTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                             krishTransit = CalculateTransit(sunRise, krishTransit * 40.0 / 3.0, 2, 1);
                                                             if (krishTransit > tithiStart && krishTransit < tithiEnd)
                                                             {
@@ -733,7 +733,7 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "SAva")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -743,7 +743,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 18;
-                                                        var avaTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var avaTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         avaTransit = CalculateTransit(sunRise, avaTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(avaTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -756,7 +756,7 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "SPuja")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -766,7 +766,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 19;
-                                                        var pujaTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var pujaTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         pujaTransit = CalculateTransit(sunRise, pujaTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(pujaTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -779,7 +779,7 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "SBali")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -789,7 +789,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 20;
-                                                        var baliTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var baliTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         baliTransit = CalculateTransit(sunRise, baliTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(baliTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -802,7 +802,7 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "SVisar")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -812,7 +812,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 21;
-                                                        var visarTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var visarTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         visarTransit = CalculateTransit(sunRise, visarTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(visarTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -835,7 +835,7 @@ namespace DallaRa
 
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -1092,7 +1092,7 @@ namespace DallaRa
                                                             vamanLeftDate.Year = calcDate.Year;
                                                             sunRise = astro.SunRise(astro.Days(vamanLeftDate, noonTime));
                                                             nakshatra = 22;
-                                                            vamanLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                            vamanLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                             vamanLeftTransit = CalculateTransit(sunRise, vamanLeftTransit * 40.0 / 3.0, 2, 1);
                                                             shift = 0;
                                                             if (vamanLeftTransit < tithiStart && vamanLeftTransit > nextTithiStart)
@@ -1116,7 +1116,7 @@ namespace DallaRa
                                                         vamanLeftDate.Year = calcDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(vamanLeftDate, noonTime));
                                                         nakshatra = 21;
-                                                        vamanLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        vamanLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         vamanLeftTransit = CalculateTransit(sunRise, vamanLeftTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(tithiStart);
                                                         sunRise = astro.SunRise(sunRise + 1.5d);
@@ -1128,9 +1128,9 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "Janma")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (nakshatra == 4 && nakshatra != nextNakshatra)
                                                         {
                                                             leftChoice = 1;
@@ -1143,15 +1143,15 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "Krish")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, tithiStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, tithiEnd);
-                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (nakshatra != 4 && nextNakshatra != 4)
                                                         {
                                                             moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                            nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                            nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                             nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                            nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                            nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                             if (nakshatra == 4 && nakshatra != nextNakshatra)
                                                             {
                                                                 leftChoice = 1;
@@ -1170,7 +1170,7 @@ namespace DallaRa
                                                             workDate.Year = calcDate.Year;
                                                             sunRise = astro.SunRise(astro.Days(workDate, noonTime));
                                                             nakshatra = 3;
-                                                            var krishLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                            var krishLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                             krishLeftTransit = CalculateTransit(sunRise, krishLeftTransit * 40.0 / 3.0, 2, 1);
                                                             if (krishLeftTransit > tithiStart && krishLeftTransit < tithiEnd)
                                                             {
@@ -1187,9 +1187,9 @@ namespace DallaRa
                                                     else if (ruleParts[0] == "Dash")
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (nextNakshatra == 22 && nakshatra != nextNakshatra)
                                                         {
                                                             leftChoice = 2;
@@ -1203,7 +1203,7 @@ namespace DallaRa
                                                     {
                                                         leftChoice = 1;
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -1213,7 +1213,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 18;
-                                                        var avaLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var avaLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         avaLeftTransit = CalculateTransit(sunRise, avaLeftTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(avaLeftTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -1227,7 +1227,7 @@ namespace DallaRa
                                                     {
                                                         leftChoice = 1;
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -1237,7 +1237,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 19;
-                                                        var pujaLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var pujaLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         pujaLeftTransit = CalculateTransit(sunRise, pujaLeftTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(pujaLeftTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -1251,7 +1251,7 @@ namespace DallaRa
                                                     {
                                                         leftChoice = 1;
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -1261,7 +1261,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 20;
-                                                        var baliLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var baliLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         baliLeftTransit = CalculateTransit(sunRise, baliLeftTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(baliLeftTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -1275,7 +1275,7 @@ namespace DallaRa
                                                     {
                                                         leftChoice = 1;
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                         calcDate = calcDate.AddDays(-3.0);
                                                         workDate.Day = calcDate.Day;
@@ -1285,7 +1285,7 @@ namespace DallaRa
                                                         sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                         dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                         nakshatra = 21;
-                                                        var visarLeftTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var visarLeftTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         visarLeftTransit = CalculateTransit(sunRise, visarLeftTransit * 40.0 / 3.0, 2, 1);
                                                         sunRise = astro.SunRise(visarLeftTransit);
                                                         sunSet = astro.SunSet(sunRise);
@@ -1309,7 +1309,7 @@ namespace DallaRa
 
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -1444,7 +1444,7 @@ namespace DallaRa
                                                         vamanRightDate.Year = calcDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(vamanRightDate, noonTime));
                                                         nakshatra = 22;
-                                                        var vamanRightTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var vamanRightTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         vamanRightTransit = CalculateTransit(sunRise, vamanRightTransit * 40.0 / 3.0, 2, 1);
                                                         shift = 0;
                                                         if (vamanRightTransit < tithiStart && vamanRightTransit > nextTithiStart)
@@ -1464,9 +1464,9 @@ namespace DallaRa
                                                 else if (ruleParts[0] == "Krish")
                                                 {
                                                     moonDegree = astro.CalcDegreePanchang(2, tithiStart);
-                                                    nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, tithiEnd);
-                                                    nextNakshatra = (byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    nextNakshatra = (byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                     if (nakshatra == 4 || nextNakshatra == 4)
                                                     {
                                                         calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
@@ -1476,7 +1476,7 @@ namespace DallaRa
                                                         workDate.Year = calcDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(workDate, noonTime));
                                                         nakshatra = 3;
-                                                        var krishRightTransit = Astronomy.abb(nakshatra, 27.0);
+                                                        var krishRightTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                         krishRightTransit = CalculateTransit(sunRise, krishRightTransit * 40.0 / 3.0, 2, 1);
                                                         if (krishRightTransit > tithiStart && krishRightTransit < tithiEnd)
                                                         {
@@ -1494,7 +1494,7 @@ namespace DallaRa
                                                 {
                                                     rightChoice = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                     calcDate = calcDate.AddDays(-3.0);
                                                     workDate.Day = calcDate.Day;
@@ -1504,7 +1504,7 @@ namespace DallaRa
                                                     sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                     dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                     nakshatra = 18;
-                                                    var avaRightTransit = Astronomy.abb(nakshatra, 27.0);
+                                                    var avaRightTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                     avaRightTransit = CalculateTransit(sunRise, avaRightTransit * 40.0 / 3.0, 2, 1);
                                                     sunRise = astro.SunRise(avaRightTransit);
                                                     sunSet = astro.SunSet(sunRise);
@@ -1518,7 +1518,7 @@ namespace DallaRa
                                                 {
                                                     rightChoice = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                     calcDate = calcDate.AddDays(-3.0);
                                                     workDate.Day = calcDate.Day;
@@ -1528,7 +1528,7 @@ namespace DallaRa
                                                     sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                     dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                     nakshatra = 19;
-                                                    var pujaRightTransit = Astronomy.abb(nakshatra, 27.0);
+                                                    var pujaRightTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                     pujaRightTransit = CalculateTransit(sunRise, pujaRightTransit * 40.0 / 3.0, 2, 1);
                                                     sunRise = astro.SunRise(pujaRightTransit);
                                                     sunSet = astro.SunSet(sunRise);
@@ -1542,7 +1542,7 @@ namespace DallaRa
                                                 {
                                                     rightChoice = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                     calcDate = calcDate.AddDays(-3.0);
                                                     workDate.Day = calcDate.Day;
@@ -1552,7 +1552,7 @@ namespace DallaRa
                                                     sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                     dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                     nakshatra = 20;
-                                                    var baliRightTransit = Astronomy.abb(nakshatra, 27.0);
+                                                    var baliRightTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                     baliRightTransit = CalculateTransit(sunRise, baliRightTransit * 40.0 / 3.0, 2, 1);
                                                     sunRise = astro.SunRise(baliRightTransit);
                                                     sunSet = astro.SunSet(sunRise);
@@ -1566,7 +1566,7 @@ namespace DallaRa
                                                 {
                                                     rightChoice = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
                                                     calcDate = calcDate.AddDays(-3.0);
                                                     workDate.Day = calcDate.Day;
@@ -1576,7 +1576,7 @@ namespace DallaRa
                                                     sunSet = astro.SunSet(astro.Days(workDate, noonTime));
                                                     dayMuhurta = (astro.TimeNum(sunSet) - astro.TimeNum(sunRise)) / 15.0 / 24.0;
                                                     nakshatra = 21;
-                                                    var visarRightTransit = Astronomy.abb(nakshatra, 27.0);
+                                                    var visarRightTransit = Astronomy.Modulo(nakshatra, 27.0);
                                                     visarRightTransit = CalculateTransit(sunRise, visarRightTransit * 40.0 / 3.0, 2, 1);
                                                     sunRise = astro.SunRise(visarRightTransit);
                                                     sunSet = astro.SunSet(sunRise);
@@ -1597,7 +1597,7 @@ namespace DallaRa
                                                 {
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -1896,7 +1896,7 @@ namespace DallaRa
 
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -1920,7 +1920,7 @@ namespace DallaRa
 
                                                     if (Convert.ToInt32(tithiRows[tithiIndex]["Tithi"]) > 15)
                                                     {
-                                                        newRow["Rule"] = Convert.ToInt32(Astronomy.abb(masamIndex + 1, 12.0));
+                                                        newRow["Rule"] = Convert.ToInt32(Astronomy.Modulo(masamIndex + 1, 12.0));
                                                     }
                                                     else
                                                     {
@@ -2076,7 +2076,7 @@ namespace DallaRa
 
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -2100,7 +2100,7 @@ namespace DallaRa
 
                                                     if (Convert.ToInt32(tithiRows[tithiIndex]["Tithi"]) > 15)
                                                     {
-                                                        newRow["Rule"] = Convert.ToInt32(Astronomy.abb(masamIndex + 1, 12.0));
+                                                        newRow["Rule"] = Convert.ToInt32(Astronomy.Modulo(masamIndex + 1, 12.0));
                                                     }
                                                     else
                                                     {
@@ -2143,7 +2143,7 @@ namespace DallaRa
                                                 {
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -2167,7 +2167,7 @@ namespace DallaRa
 
                                                     if (Convert.ToInt32(tithiRows[tithiIndex]["Tithi"]) > 15)
                                                     {
-                                                        newRow["Rule"] = Convert.ToInt32(Astronomy.abb(masamIndex + 1, 12.0));
+                                                        newRow["Rule"] = Convert.ToInt32(Astronomy.Modulo(masamIndex + 1, 12.0));
                                                     }
                                                     else
                                                     {
@@ -2567,7 +2567,7 @@ namespace DallaRa
                                             {
                                                 newRow = festivalTable.NewRow();
                                                 newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                 newRow["Day"] = workDate.Day;
                                                 newRow["Month"] = workDate.Month;
                                                 newRow["Year"] = workDate.Year;
@@ -2841,7 +2841,7 @@ namespace DallaRa
                                     {
                                         newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                        newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
                                         newRow["Month"] = workDate.Month;
                                         newRow["Year"] = workDate.Year;
@@ -2871,7 +2871,7 @@ namespace DallaRa
                                     {
                                         newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                        newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
                                         newRow["Month"] = workDate.Month;
                                         newRow["Year"] = workDate.Year;
@@ -3148,8 +3148,8 @@ namespace DallaRa
 
                                 dayNumber = astro.Days(workDate, noonTime);
                                 lunarMonthCount = Convert.ToInt32(dayNumber / 29.531) + 9 + 17040;
-                                monthIndex = Convert.ToInt32(Astronomy.abb(lunarMonthCount, 12.0)) + 1;
-                                dayNumber = dayNumber + (Astronomy.abb(masam - monthIndex, 12.0) - 1.0) * 29.531 + 10.0;
+                                monthIndex = Convert.ToInt32(Astronomy.Modulo(lunarMonthCount, 12.0)) + 1;
+                                dayNumber = dayNumber + (Astronomy.Modulo(masam - monthIndex, 12.0) - 1.0) * 29.531 + 10.0;
                                 tithiStart = CalculateTransit(dayNumber, transitDegree, 3, 1);
                                 workDate.NumToDateType(tithiStart);
                                 sunSet = astro.SunSet(astro.Days(workDate, noonTime));
@@ -3167,9 +3167,9 @@ namespace DallaRa
                                 tithiDegree = astro.CalcDegreePanchang(1, sunSet);
                                 nakshatraDegree = astro.CalcDegreePanchang(2, sunSet);
                                 extraMinutes = 0.0;
-                                if ((int)Astronomy.abb(nakshatraDegree - tithiDegree, 360.0) < 12)
+                                if ((int)Astronomy.Modulo(nakshatraDegree - tithiDegree, 360.0) < 12)
                                 {
-                                    extraMinutes = 12 - Convert.ToInt32(Astronomy.abb(nakshatraDegree - tithiDegree, 360.0)) * 15;
+                                    extraMinutes = 12 - Convert.ToInt32(Astronomy.Modulo(nakshatraDegree - tithiDegree, 360.0)) * 15;
                                 }
 
                                 moonSet = astro.MoonSetInDouble(workDate);
@@ -3194,7 +3194,7 @@ namespace DallaRa
                                 {
                                     newRow = festivalTable.NewRow();
                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
                                     newRow["Month"] = workDate.Month;
                                     newRow["Year"] = workDate.Year;
@@ -3876,8 +3876,8 @@ namespace DallaRa
                                                         tithi += extraDays;
                                                         if (tithi > 30)
                                                         {
-                                                            masam = Convert.ToInt32(Astronomy.abb(masam + 1, 12.0));
-                                                            tithi = Convert.ToInt32(Astronomy.abb(tithi, 30.0));
+                                                            masam = Convert.ToInt32(Astronomy.Modulo(masam + 1, 12.0));
+                                                            tithi = Convert.ToInt32(Astronomy.Modulo(tithi, 30.0));
                                                         }
 
                                                         firstDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
@@ -3901,7 +3901,7 @@ namespace DallaRa
                                                 {
                                                     newRow = festivalTable.NewRow();
                                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                                     newRow["Day"] = workDate.Day;
                                                     newRow["Month"] = workDate.Month;
                                                     newRow["Year"] = workDate.Year;
@@ -3969,7 +3969,7 @@ namespace DallaRa
                             {
                                 sunRise = astro.SunRise(astro.Days(workDate, noonTime));
                                 moonDegree = astro.CalcDegreePanchang(2, sunRise);
-                                nakshatra = (byte)(Math.Floor(Astronomy.abb(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
+                                nakshatra = (byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360.0) * 3.0 / 40.0) + 1.0);
                                 if (nakshatra == 4)
                                 {
                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
@@ -3981,9 +3981,9 @@ namespace DallaRa
 
                                 sunRise = astro.SunRise(astro.Days(workDate, noonTime));
                                 nakshatra = 3;
-                                var nakStart = Astronomy.abb(nakshatra, 27.0);
+                                var nakStart = Astronomy.Modulo(nakshatra, 27.0);
                                 nakStart = CalculateTransit(sunRise, nakStart * 40.0 / 3.0, 2, 1);
-                                var nakEnd = Astronomy.abb(nakshatra + 1, 27.0);
+                                var nakEnd = Astronomy.Modulo(nakshatra + 1, 27.0);
                                 nakEnd = CalculateTransit(sunRise, nakEnd * 40.0 / 3.0, 2, 1);
                                 scanDaySunRise = astro.SunRise(nakStart);
                                 DataRow[] transitRows = null;
@@ -4197,7 +4197,7 @@ namespace DallaRa
 
                                         newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                        newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
                                         newRow["Month"] = workDate.Month;
                                         newRow["Year"] = workDate.Year;
@@ -4221,7 +4221,7 @@ namespace DallaRa
 
                                         if (Convert.ToInt32(transitRows[0]["Tithi"]) > 15)
                                         {
-                                            newRow["Rule"] = Convert.ToInt32(Astronomy.abb(masamIndex + 1, 12.0));
+                                            newRow["Rule"] = Convert.ToInt32(Astronomy.Modulo(masamIndex + 1, 12.0));
                                         }
                                         else
                                         {
@@ -4267,7 +4267,7 @@ namespace DallaRa
                                     {
                                         newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                        newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
                                         newRow["Month"] = workDate.Month;
                                         newRow["Year"] = workDate.Year;
@@ -4291,7 +4291,7 @@ namespace DallaRa
 
                                         if (Convert.ToInt32(transitRows[0]["Tithi"]) > 15)
                                         {
-                                            newRow["Rule"] = Convert.ToInt32(Astronomy.abb(masamIndex + 1, 12.0));
+                                            newRow["Rule"] = Convert.ToInt32(Astronomy.Modulo(masamIndex + 1, 12.0));
                                         }
                                         else
                                         {
@@ -4321,7 +4321,7 @@ namespace DallaRa
                                     {
                                         newRow = festivalTable.NewRow();
                                         newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                        newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                        newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                         newRow["Day"] = workDate.Day;
                                         newRow["Month"] = workDate.Month;
                                         newRow["Year"] = workDate.Year;
@@ -4345,7 +4345,7 @@ namespace DallaRa
 
                                         if (Convert.ToInt32(transitRows[0]["Tithi"]) > 15)
                                         {
-                                            newRow["Rule"] = Convert.ToInt32(Astronomy.abb(masamIndex + 1, 12.0));
+                                            newRow["Rule"] = Convert.ToInt32(Astronomy.Modulo(masamIndex + 1, 12.0));
                                         }
                                         else
                                         {
@@ -4609,9 +4609,9 @@ namespace DallaRa
 
                                 dayNumber = astro.Days(workDate, noonTime);
                                 lunarMonthCount = Convert.ToInt32(dayNumber / 29.531) + 9 + 17040;
-                                monthIndex = Convert.ToInt32(Astronomy.abb(lunarMonthCount, 12.0)) + 1;
-                                masam = Convert.ToInt32(Astronomy.abb(masam, 12.0)) + 1;
-                                dayNumber = dayNumber + (Astronomy.abb(masam - monthIndex, 12.0) - 1.0) * 29.531 + 10.0;
+                                monthIndex = Convert.ToInt32(Astronomy.Modulo(lunarMonthCount, 12.0)) + 1;
+                                masam = Convert.ToInt32(Astronomy.Modulo(masam, 12.0)) + 1;
+                                dayNumber = dayNumber + (Astronomy.Modulo(masam - monthIndex, 12.0) - 1.0) * 29.531 + 10.0;
                                 tithiStart = CalculateTransit(dayNumber, transitDegree, 3, 1);
                                 workDate.NumToDateType(tithiStart);
                                 sunSet = astro.SunSet(astro.Days(workDate, noonTime));
@@ -4675,7 +4675,7 @@ namespace DallaRa
                                     weekday = 7;
                                 }
 
-                                shift = Convert.ToInt32(Astronomy.abb(weekday - weekdayRule, 7.0));
+                                shift = Convert.ToInt32(Astronomy.Modulo(weekday - weekdayRule, 7.0));
                                 if (shift == 0)
                                 {
                                     shift = 7;
@@ -4690,7 +4690,7 @@ namespace DallaRa
                                 {
                                     newRow = festivalTable.NewRow();
                                     newRow["GroupID"] = eventRows[eventIndex].ItemArray[0];
-                                    newRow["Vaar"] = (int)Astronomy.abb(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+                                    newRow["Vaar"] = (int)Astronomy.Modulo(astro.SunRise(astro.Days(workDate, noonTime)) + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
                                     newRow["Day"] = workDate.Day;
                                     newRow["Month"] = workDate.Month;
                                     newRow["Year"] = workDate.Year;

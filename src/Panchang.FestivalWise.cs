@@ -710,14 +710,14 @@ namespace DallaRa
                                                             tmpDt.Year = dv2.Year;
                                                             ev = astro.SunRise(astro.Days(tmpDt, rt));
 
-                                                            // The target passed to CalculateTransit is abb(22,
-                                                            // 27) × 40/3. If abb returns 22 unchanged, this is
+                                                            // The target passed to CalculateTransit is Modulo(22,
+                                                            // 27) × 40/3. If Modulo returns 22 unchanged, this is
                                                             // 293.33, the lower edge of arc 23 in the arc index
                                                             // formula. The result is compared with SRDays values
                                                             // and passed to SunRise, so it is a day number on
                                                             // the same scale.
                                                             ek1 = 22;
-                                                            dv1 = Astronomy.abb(ek1, 27);
+                                                            dv1 = Astronomy.Modulo(ek1, 27);
                                                             dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
                                                             adjust = 0;
                                                             // When the crossing falls after the previous Tithi
@@ -802,9 +802,9 @@ namespace DallaRa
                                                         // floor plus one numbers 27 arcs of 40/3 each, from
                                                         // 1 to 27. A reduced value of 100 gives floor(7.5) +
                                                         // 1 = 8, and 300 gives floor(22.5) + 1 = 23.
-                                                        ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                         is2 = astro.CalcDegreePanchang(2, greetq);
-                                                        ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                         // Dash moves one day later when ot1 precedes the
                                                         // moment, the span outlasts the next sunrise by more
                                                         // than three fifteenths of tomorrow's daylight, and
@@ -841,9 +841,9 @@ namespace DallaRa
                                                         // counterpart moment. The combined condition is true
                                                         // exactly when ek2 is 8, whatever ek1 is.
                                                         is1 = astro.CalcDegreePanchang(2, evntNo);
-                                                        ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                         is2 = astro.CalcDegreePanchang(2, greetq);
-                                                        ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if ((ek2 == 8 && ek1 != ek2) || (ek1 == 8 && ek2 == 8))
                                                         {
                                                             eventIN++;
@@ -854,9 +854,9 @@ namespace DallaRa
                                                         // Krish reads the arc indexes at the ends of the
                                                         // span, ot1 and ot2, rather than at the moments.
                                                         is1 = astro.CalcDegreePanchang(2, ot1);
-                                                        ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                         is2 = astro.CalcDegreePanchang(2, ot2);
-                                                        ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                         // If arc 4 holds at either end of the span, the day
                                                         // is re-chosen from the crossing into arc 4.
                                                         if (ek1 == 4 || ek2 == 4)
@@ -871,12 +871,12 @@ namespace DallaRa
                                                             di2.Year = dv2.Year;
                                                             ev = astro.SunRise(astro.Days(di2, rt));
 
-                                                            // The target is abb(3, 27) × 40/3. With abb
+                                                            // The target is Modulo(3, 27) × 40/3. With Modulo
                                                             // returning 3 this is 40, the lower edge of arc 4 in
                                                             // the index formula, so dv1 marks where that arc
                                                             // begins.
                                                             ek1 = 3;
-                                                            dv1 = Astronomy.abb(ek1, 27);
+                                                            dv1 = Astronomy.Modulo(ek1, 27);
                                                             dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                             // A crossing inside the span gives the day of the
@@ -961,9 +961,9 @@ namespace DallaRa
                                                         cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                         // SAva searches for boundary 18, which is the lower
-                                                        // edge of arc 19 if abb leaves 18 unchanged.
+                                                        // edge of arc 19 if Modulo leaves 18 unchanged.
                                                         ek1 = 18;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         // di2 becomes the day of the crossing. The next day
@@ -993,7 +993,7 @@ namespace DallaRa
 
                                                         // SPuja follows the same steps with boundary 19.
                                                         ek1 = 19;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1017,7 +1017,7 @@ namespace DallaRa
 
                                                         // SBali follows the same steps with boundary 20.
                                                         ek1 = 20;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1041,7 +1041,7 @@ namespace DallaRa
 
                                                         // SVisar follows the same steps with boundary 21.
                                                         ek1 = 21;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1290,7 +1290,7 @@ namespace DallaRa
                                                             ev = astro.SunRise(astro.Days(tmpDt, rt));
 
                                                             ek1 = 22;
-                                                            dv1 = Astronomy.abb(ek1, 27);
+                                                            dv1 = Astronomy.Modulo(ek1, 27);
                                                             dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
                                                             adjust = 0;
                                                             if (dv1 < ot1 && dv1 > kv)
@@ -1314,10 +1314,10 @@ namespace DallaRa
                                                         tmpDt.Month = dv2.Month;
                                                         tmpDt.Year = dv2.Year;
                                                         ev = astro.SunRise(astro.Days(tmpDt, rt));
-                                                        // The target is abb(21, 27) × 40/3, which is the
-                                                        // lower edge of arc 22 if abb leaves 21 unchanged.
+                                                        // The target is Modulo(21, 27) × 40/3, which is the
+                                                        // lower edge of arc 22 if Modulo leaves 21 unchanged.
                                                         ek1 = 21;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
                                                         // ev becomes the sunrise that follows ot1's sunrise.
                                                         // If the boundary-21 crossing falls after it and
@@ -1335,9 +1335,9 @@ namespace DallaRa
                                                         // moment but not at tomorrow's. Otherwise igap stays
                                                         // as resolved above.
                                                         is1 = astro.CalcDegreePanchang(2, evntNo);
-                                                        ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                         is2 = astro.CalcDegreePanchang(2, greetq);
-                                                        ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                         if (ek1 == 4 && ek1 != ek2)
                                                         {
                                                             igap = 1;
@@ -1346,18 +1346,18 @@ namespace DallaRa
                                                     else if (retArray[0] == "Krish")
                                                     {
                                                         is1 = astro.CalcDegreePanchang(2, ot1);
-                                                        ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                         is2 = astro.CalcDegreePanchang(2, ot2);
-                                                        ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                         // If neither end of the span lies in arc 4, Krish
                                                         // lets the arcs at the two moments decide: today if
                                                         // arc 4 holds now and not tomorrow, else tomorrow.
                                                         if (ek1 != 4 && ek2 != 4)
                                                         {
                                                             is1 = astro.CalcDegreePanchang(2, evntNo);
-                                                            ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                            ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                             is2 = astro.CalcDegreePanchang(2, greetq);
-                                                            ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                            ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
 
                                                             if (ek1 == 4 && ek1 != ek2)
                                                             {
@@ -1381,7 +1381,7 @@ namespace DallaRa
                                                             ev = astro.SunRise(astro.Days(di2, rt));
 
                                                             ek1 = 3;
-                                                            dv1 = Astronomy.abb(ek1, 27);
+                                                            dv1 = Astronomy.Modulo(ek1, 27);
                                                             dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                             if (dv1 > ot1 && dv1 < ot2)
@@ -1398,9 +1398,9 @@ namespace DallaRa
                                                     else if (retArray[0] == "Dash")
                                                     {
                                                         is1 = astro.CalcDegreePanchang(2, evntNo);
-                                                        ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                         is2 = astro.CalcDegreePanchang(2, greetq);
-                                                        ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                        ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                         // Dash chooses tomorrow when the arc changes to 22
                                                         // between the two moments, else today.
                                                         if (ek2 == 22 && ek1 != ek2)
@@ -1428,7 +1428,7 @@ namespace DallaRa
                                                         cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                         ek1 = 18;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1456,7 +1456,7 @@ namespace DallaRa
                                                         cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                         ek1 = 19;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1482,7 +1482,7 @@ namespace DallaRa
                                                         cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                         ek1 = 20;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1508,7 +1508,7 @@ namespace DallaRa
                                                         cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                         ek1 = 21;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         ev = astro.SunRise(dv1);
@@ -1642,7 +1642,7 @@ namespace DallaRa
                                                         ev = astro.SunRise(astro.Days(tmpDt, rt));
 
                                                         ek1 = 22;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
                                                         adjust = 0;
                                                         if (dv1 < ot1 && dv1 > kv)
@@ -1663,9 +1663,9 @@ namespace DallaRa
                                                     // Krish runs the same arc-4 relocation here from the
                                                     // ends of the span.
                                                     is1 = astro.CalcDegreePanchang(2, ot1);
-                                                    ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                                     is2 = astro.CalcDegreePanchang(2, ot2);
-                                                    ek2 = (byte)(Math.Floor(Astronomy.abb(is2, 360.0) * 3.0 / 40.0) + 1.0);
+                                                    ek2 = (byte)(Math.Floor(Astronomy.Modulo(is2, 360.0) * 3.0 / 40.0) + 1.0);
                                                     if (ek1 == 4 || ek2 == 4)
                                                     {
                                                         dv2 = new DateTime(di2.Year, di2.Month, di2.Day);
@@ -1676,7 +1676,7 @@ namespace DallaRa
                                                         ev = astro.SunRise(astro.Days(di2, rt));
 
                                                         ek1 = 3;
-                                                        dv1 = Astronomy.abb(ek1, 27);
+                                                        dv1 = Astronomy.Modulo(ek1, 27);
                                                         dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                         if (dv1 > ot1 && dv1 < ot2)
@@ -1706,7 +1706,7 @@ namespace DallaRa
                                                     cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                     ek1 = 18;
-                                                    dv1 = Astronomy.abb(ek1, 27);
+                                                    dv1 = Astronomy.Modulo(ek1, 27);
                                                     dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                     ev = astro.SunRise(dv1);
@@ -1731,7 +1731,7 @@ namespace DallaRa
                                                     cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                     ek1 = 19;
-                                                    dv1 = Astronomy.abb(ek1, 27);
+                                                    dv1 = Astronomy.Modulo(ek1, 27);
                                                     dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                     ev = astro.SunRise(dv1);
@@ -1756,7 +1756,7 @@ namespace DallaRa
                                                     cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                     ek1 = 20;
-                                                    dv1 = Astronomy.abb(ek1, 27);
+                                                    dv1 = Astronomy.Modulo(ek1, 27);
                                                     dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                     ev = astro.SunRise(dv1);
@@ -1782,7 +1782,7 @@ namespace DallaRa
                                                     cm2 = (astro.TimeNum(sev) - astro.TimeNum(ev)) / 15.0 / 24.0;
 
                                                     ek1 = 21;
-                                                    dv1 = Astronomy.abb(ek1, 27);
+                                                    dv1 = Astronomy.Modulo(ek1, 27);
                                                     dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
 
                                                     ev = astro.SunRise(dv1);
@@ -3329,12 +3329,12 @@ namespace DallaRa
                             // the nearest integer, halves to even, rather than truncating), and
                             // adds 9 + 17040 to give lunation.
                             lunation = Convert.ToInt32(startDays / 29.531) + 9 + 17040;
-                            // lunarMonth is abb(lunation, 12) + 1.
-                            lunarMonth = Convert.ToInt32(Astronomy.abb(lunation, 12.0)) + 1;
-                            // Moves startDays ahead by (abb(mahmas − lunarMonth, 12) − 1) × 29.531
-                            // + 10. For mahmas 5 and lunarMonth 3, if abb gives 2, the shift is 1
+                            // lunarMonth is Modulo(lunation, 12) + 1.
+                            lunarMonth = Convert.ToInt32(Astronomy.Modulo(lunation, 12.0)) + 1;
+                            // Moves startDays ahead by (Modulo(mahmas − lunarMonth, 12) − 1) × 29.531
+                            // + 10. For mahmas 5 and lunarMonth 3, if Modulo gives 2, the shift is 1
                             // × 29.531 + 10 = 39.531 days.
-                            startDays = startDays + (Astronomy.abb(mahmas - lunarMonth, 12.0) - 1.0) * 29.531 + 10.0;
+                            startDays = startDays + (Astronomy.Modulo(mahmas - lunarMonth, 12.0) - 1.0) * 29.531 + 10.0;
                             // The second search starts from the shifted start, and its day becomes
                             // the candidate.
                             ot1 = CalculateTransit(startDays, transitDeg, 3, 1);
@@ -3782,13 +3782,13 @@ namespace DallaRa
                                 }
                                 // Before the second search, the Tithi advances by shiftDays and
                                 // wraps into the next Mah past 30. drbk 29 with shiftDays 2 gives
-                                // 31, after which mahmas = abb(mahmas + 1, 12) and drbk = abb(31,
+                                // 31, after which mahmas = Modulo(mahmas + 1, 12) and drbk = Modulo(31,
                                 // 30).
                                 drbk += shiftDays;
                                 if (drbk > 30)
                                 {
-                                    mahmas = Convert.ToInt32(Astronomy.abb(mahmas + 1, 12.0));
-                                    drbk = Convert.ToInt32(Astronomy.abb(drbk, 30.0));
+                                    mahmas = Convert.ToInt32(Astronomy.Modulo(mahmas + 1, 12.0));
+                                    drbk = Convert.ToInt32(Astronomy.Modulo(drbk, 30.0));
                                 }
                                 // Remembers the first day before searching again.
                                 firstDate = new DateTime(di2.Year, di2.Month, di2.Day);
@@ -3848,7 +3848,7 @@ namespace DallaRa
                                 is1 = astro.CalcDegreePanchang(2, ev);
                                 // Arc index at today's sunrise, computed with the same formula as
                                 // the named rules.
-                                ek1 = (byte)(Math.Floor(Astronomy.abb(is1, 360.0) * 3.0 / 40.0) + 1.0);
+                                ek1 = (byte)(Math.Floor(Astronomy.Modulo(is1, 360.0) * 3.0 / 40.0) + 1.0);
                                 // If today's sunrise already lies in arc 4, the search point moves
                                 // three days back.
                                 if (ek1 == 4)
@@ -3861,12 +3861,12 @@ namespace DallaRa
                                 }
                                 ev = astro.SunRise(astro.Days(di2, rt));
                                 ek1 = 3;
-                                dv1 = Astronomy.abb(ek1, 27);
-                                // dv1 is the result for boundary abb(3, 27) × 40/3, and nakEnd for
-                                // abb(4, 27) × 40/3, both searched from ev. If abb keeps 3 and 4,
+                                dv1 = Astronomy.Modulo(ek1, 27);
+                                // dv1 is the result for boundary Modulo(3, 27) × 40/3, and nakEnd for
+                                // Modulo(4, 27) × 40/3, both searched from ev. If Modulo keeps 3 and 4,
                                 // these are 40 and 53.33, the edges of arc 4 in the index formula.
                                 dv1 = CalculateTransit(ev, dv1 * 40.0 / 3.0, 2, 1);
-                                nakEnd = Astronomy.abb(ek1 + 1, 27);
+                                nakEnd = Astronomy.Modulo(ek1 + 1, 27);
                                 nakEnd = CalculateTransit(ev, nakEnd * 40.0 / 3.0, 2, 1);
                                 // The walk starts at the sunrise for dv1.
                                 sunrise = astro.SunRise(dv1);

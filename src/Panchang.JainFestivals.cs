@@ -831,14 +831,14 @@ namespace DallaRa
                                                         shiftedDate.Month = workDate.Month;
                                                         shiftedDate.Year = workDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(shiftedDate, noon));
-                                                        // Value 22 is turned back into a degree as abb(22,
-                                                        // 27) × 40/3; for an abb result of 22 that is
+                                                        // Value 22 is turned back into a degree as Modulo(22,
+                                                        // 27) × 40/3; for an Modulo result of 22 that is
                                                         // 293.33. By the floor(d × 3/40) + 1 mapping, 293.33
                                                         // is the boundary between values 22 and 23.
                                                         // CalculateTransit receives that degree with
                                                         // arguments 2 and 1.
                                                         nakshatra = 22;
-                                                        transitTime = Astronomy.abb(nakshatra, 27d);
+                                                        transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                         transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                         shift = 0;
                                                         // A crossing after the previous tithi began and
@@ -933,12 +933,12 @@ namespace DallaRa
                                                     // its D4 window using CalcDegreePanchang with
                                                     // argument 2.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    // Mansion value = floor(abb(degree, 360) × 3/40) +
-                                                    // 1. An abb result of 100 gives 7.5, floor 7, value
+                                                    // Mansion value = floor(Modulo(degree, 360) × 3/40) +
+                                                    // 1. An Modulo result of 100 gives 7.5, floor 7, value
                                                     // 8; results from 0 up to 360 give 1 to 27.
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                     // One day is added when the tithi began before the
                                                     // window, lasts past the next sunrise plus three of
                                                     // that day's parts, and the mansion value turns to
@@ -985,9 +985,9 @@ namespace DallaRa
                                                     // Rath compares mansion values at the start and end
                                                     // of the sunrise-to-sunrise window.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                     // Value 8 at the window start that has changed by
                                                     // its end keeps the day. A value that becomes 8
                                                     // during the window, or is 8 at both ends, adds one
@@ -1006,12 +1006,12 @@ namespace DallaRa
                                                     // Krish reads mansion values at the tithi's own
                                                     // start and end, not at the window.
                                                     moonDegree = astro.CalcDegreePanchang(2, tithiStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, tithiEnd);
-                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                     // When either end has value 4, curDate moves back
                                                     // three days and CalculateTransit finds the time of
-                                                    // degree abb(3, 27) × 40/3, which is 40 for a result
+                                                    // degree Modulo(3, 27) × 40/3, which is 40 for a result
                                                     // of 3, the point where value 4 begins. A crossing
                                                     // inside the tithi puts curDate on that crossing's
                                                     // sunrise day. A tithi that starts after the
@@ -1026,7 +1026,7 @@ namespace DallaRa
                                                         curDate.Year = workDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(curDate, noon));
                                                         nakshatra = 3;
-                                                        transitTime = Astronomy.abb(nakshatra, 27d);
+                                                        transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                         transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                         // Here sunRise holds the SunRise value of the chosen
                                                         // moment, and NumToDateType turns it back into
@@ -1109,13 +1109,13 @@ namespace DallaRa
                                                 else if (rule[0] == "SAva")
                                                 {
                                                     // SAva searches from the sunrise three days before
-                                                    // curDate for degree abb(18, 27) × 40/3, which is
+                                                    // curDate for degree Modulo(18, 27) × 40/3, which is
                                                     // 240 for a result of 18, the boundary where value
                                                     // 19 begins. curDate becomes that crossing's sunrise
                                                     // day, and dayPart is recomputed for the day three
                                                     // days back.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1125,7 +1125,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 18;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     // The crossing time decides everything that follows:
                                                     // its sunrise day becomes curDate, and the sunset
                                                     // for that day is taken from SunSet of that sunrise.
@@ -1147,11 +1147,11 @@ namespace DallaRa
                                                 }
                                                 else if (rule[0] == "SPuja")
                                                 {
-                                                    // SPuja repeats the SAva steps with abb(19, 27) ×
+                                                    // SPuja repeats the SAva steps with Modulo(19, 27) ×
                                                     // 40/3, 253.33 for a result of 19, where value 20
                                                     // begins.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1161,7 +1161,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 19;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1177,11 +1177,11 @@ namespace DallaRa
                                                 }
                                                 else if (rule[0] == "SBali")
                                                 {
-                                                    // SBali repeats the same steps with abb(20, 27) ×
+                                                    // SBali repeats the same steps with Modulo(20, 27) ×
                                                     // 40/3, 266.67 for a result of 20, where value 21
                                                     // begins.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1191,7 +1191,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 20;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1207,10 +1207,10 @@ namespace DallaRa
                                                 }
                                                 else if (rule[0] == "SVisar")
                                                 {
-                                                    // SVisar repeats the steps with abb(21, 27) × 40/3,
+                                                    // SVisar repeats the steps with Modulo(21, 27) × 40/3,
                                                     // 280 for a result of 21, where value 22 begins.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1220,7 +1220,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 21;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1528,7 +1528,7 @@ namespace DallaRa
                                                         shiftedDate.Year = workDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(shiftedDate, noon));
                                                         nakshatra = 22;
-                                                        transitTime = Astronomy.abb(nakshatra, 27d);
+                                                        transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                         transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                         shift = 0;
                                                         if (transitTime < tithiStart && transitTime > nextTithiStart)
@@ -1545,7 +1545,7 @@ namespace DallaRa
                                                     }
                                                     // A second search runs from three days before
                                                     // curDate, as left by the first test, for degree
-                                                    // abb(21, 27) × 40/3, 280 for a result of 21.
+                                                    // Modulo(21, 27) × 40/3, 280 for a result of 21.
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     shiftedDate.Day = workDate.Day;
@@ -1553,7 +1553,7 @@ namespace DallaRa
                                                     shiftedDate.Year = workDate.Year;
                                                     sunRise = astro.SunRise(astro.Days(shiftedDate, noon));
                                                     nakshatra = 21;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     // The reference is the sunrise after the one at
                                                     // tithiStart: SunRise of tithiStart, then SunRise
@@ -1575,9 +1575,9 @@ namespace DallaRa
                                                     // end. Otherwise overlapDay keeps the value resolved
                                                     // above.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                     if (nakshatra == 4 && nakshatra != nextNakshatra)
                                                     {
                                                         overlapDay = 1;
@@ -1588,9 +1588,9 @@ namespace DallaRa
                                                     // Krish first reads mansion values at the tithi's
                                                     // own start and end.
                                                     moonDegree = astro.CalcDegreePanchang(2, tithiStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, tithiEnd);
-                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                     // When neither end has value 4, Krish decides from
                                                     // the Mid window alone: value 4 at its start that
                                                     // changes by its end gives day 1, anything else day
@@ -1598,9 +1598,9 @@ namespace DallaRa
                                                     if ((nakshatra != 4 && nextNakshatra != 4))
                                                     {
                                                         moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                        nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                        nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                         nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                        nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                        nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                         if (nakshatra == 4 && nakshatra != nextNakshatra)
                                                         {
                                                             overlapDay = 1;
@@ -1623,7 +1623,7 @@ namespace DallaRa
                                                         curDate.Year = workDate.Year;
                                                         sunRise = astro.SunRise(astro.Days(curDate, noon));
                                                         nakshatra = 3;
-                                                        transitTime = Astronomy.abb(nakshatra, 27d);
+                                                        transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                         transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                         if (transitTime > tithiStart && transitTime < tithiEnd)
                                                         {
@@ -1641,9 +1641,9 @@ namespace DallaRa
                                                     // Dash sets day 2 when the mansion value turns to 22
                                                     // within the D4 window, and day 1 otherwise.
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     nextMoonDegree = astro.CalcDegreePanchang(2, windowEnd);
-                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                    nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                     if (nextNakshatra == 22 && nakshatra != nextNakshatra)
                                                     {
                                                         overlapDay = 2;
@@ -1663,7 +1663,7 @@ namespace DallaRa
                                                     // 18.
                                                     overlapDay = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1673,7 +1673,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 18;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1689,12 +1689,12 @@ namespace DallaRa
                                                 }
                                                 else if (rule[0] == "SPuja")
                                                 {
-                                                    // SPuja pins day 1 and searches for 253.33 (an abb
+                                                    // SPuja pins day 1 and searches for 253.33 (an Modulo
                                                     // result of 19), with the cutoff three day parts
                                                     // before sunset.
                                                     overlapDay = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1704,7 +1704,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 19;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1720,11 +1720,11 @@ namespace DallaRa
                                                 }
                                                 else if (rule[0] == "SBali")
                                                 {
-                                                    // SBali pins day 1 and searches for 266.67 (an abb
+                                                    // SBali pins day 1 and searches for 266.67 (an Modulo
                                                     // result of 20), with the same cutoff.
                                                     overlapDay = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1734,7 +1734,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 20;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1750,12 +1750,12 @@ namespace DallaRa
                                                 }
                                                 else if (rule[0] == "SVisar")
                                                 {
-                                                    // SVisar pins day 1 and searches for 280 (an abb
+                                                    // SVisar pins day 1 and searches for 280 (an Modulo
                                                     // result of 21), with the cutoff 0.375 day after
                                                     // sunset.
                                                     overlapDay = 1;
                                                     moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                    nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                    nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                     workDate = workDate.AddDays(-3);
                                                     curDate.Day = workDate.Day;
@@ -1765,7 +1765,7 @@ namespace DallaRa
                                                     todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                     dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                     nakshatra = 21;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     sunRise = astro.SunRise(transitTime);
                                                     todaySunSet = astro.SunSet(sunRise);
@@ -1924,7 +1924,7 @@ namespace DallaRa
                                                     shiftedDate.Year = workDate.Year;
                                                     sunRise = astro.SunRise(astro.Days(shiftedDate, noon));
                                                     nakshatra = 22;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     shift = 0;
                                                     if (transitTime < tithiStart && transitTime > nextTithiStart)
@@ -1946,9 +1946,9 @@ namespace DallaRa
                                                 // crossing search as in its first branch; curDate
                                                 // may move, while gapDay stays.
                                                 moonDegree = astro.CalcDegreePanchang(2, tithiStart);
-                                                nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                 nextMoonDegree = astro.CalcDegreePanchang(2, tithiEnd);
-                                                nextNakshatra = (Byte)(Math.Floor(Astronomy.abb(nextMoonDegree, 360d) * 3 / 40) + 1);
+                                                nextNakshatra = (Byte)(Math.Floor(Astronomy.Modulo(nextMoonDegree, 360d) * 3 / 40) + 1);
                                                 if (nakshatra == 4 || nextNakshatra == 4)
                                                 {
                                                     workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
@@ -1958,7 +1958,7 @@ namespace DallaRa
                                                     curDate.Year = workDate.Year;
                                                     sunRise = astro.SunRise(astro.Days(curDate, noon));
                                                     nakshatra = 3;
-                                                    transitTime = Astronomy.abb(nakshatra, 27d);
+                                                    transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                     transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                     if (transitTime > tithiStart && transitTime < tithiEnd)
                                                     {
@@ -1978,7 +1978,7 @@ namespace DallaRa
                                                 // two branches.
                                                 gapDay = 1;
                                                 moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                 workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                 workDate = workDate.AddDays(-3);
                                                 curDate.Day = workDate.Day;
@@ -1988,7 +1988,7 @@ namespace DallaRa
                                                 todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                 dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                 nakshatra = 18;
-                                                transitTime = Astronomy.abb(nakshatra, 27d);
+                                                transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                 transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                 sunRise = astro.SunRise(transitTime);
                                                 todaySunSet = astro.SunSet(sunRise);
@@ -2008,7 +2008,7 @@ namespace DallaRa
                                                 // with the three-part cutoff before sunset.
                                                 gapDay = 1;
                                                 moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                 workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                 workDate = workDate.AddDays(-3);
                                                 curDate.Day = workDate.Day;
@@ -2018,7 +2018,7 @@ namespace DallaRa
                                                 todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                 dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                 nakshatra = 19;
-                                                transitTime = Astronomy.abb(nakshatra, 27d);
+                                                transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                 transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                 sunRise = astro.SunRise(transitTime);
                                                 todaySunSet = astro.SunSet(sunRise);
@@ -2038,7 +2038,7 @@ namespace DallaRa
                                                 // with the same cutoff.
                                                 gapDay = 1;
                                                 moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                 workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                 workDate = workDate.AddDays(-3);
                                                 curDate.Day = workDate.Day;
@@ -2048,7 +2048,7 @@ namespace DallaRa
                                                 todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                 dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                 nakshatra = 20;
-                                                transitTime = Astronomy.abb(nakshatra, 27d);
+                                                transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                 transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                 sunRise = astro.SunRise(transitTime);
                                                 todaySunSet = astro.SunSet(sunRise);
@@ -2068,7 +2068,7 @@ namespace DallaRa
                                                 // with the 0.375-day cutoff after sunset.
                                                 gapDay = 1;
                                                 moonDegree = astro.CalcDegreePanchang(2, windowStart);
-                                                nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                                                nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                                                 workDate = new DateTime(curDate.Year, curDate.Month, curDate.Day);
                                                 workDate = workDate.AddDays(-3);
                                                 curDate.Day = workDate.Day;
@@ -2078,7 +2078,7 @@ namespace DallaRa
                                                 todaySunSet = astro.SunSet(astro.Days(curDate, noon));
                                                 dayPart = (astro.TimeNum(todaySunSet) - astro.TimeNum(sunRise)) / 15d / 24d;
                                                 nakshatra = 21;
-                                                transitTime = Astronomy.abb(nakshatra, 27d);
+                                                transitTime = Astronomy.Modulo(nakshatra, 27d);
                                                 transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
                                                 sunRise = astro.SunRise(transitTime);
                                                 todaySunSet = astro.SunSet(sunRise);
@@ -3912,12 +3912,12 @@ namespace DallaRa
                         // 9 + 17040 is added to that count; Convert.ToInt32 rounds to the nearest
                         // whole number.
                         lunations = Convert.ToInt32(transitDays / 29.531) + 9 + 17040;
-                        // lunarMonth is abb(lunations, 12) + 1.
-                        lunarMonth = Convert.ToInt32(Astronomy.abb(lunations, 12d)) + 1;
-                        // The search point moves forward by (abb(month − lunarMonth, 12) − 1)
-                        // lunations plus 10 days. For month 5 and lunarMonth 3, with an abb result
+                        // lunarMonth is Modulo(lunations, 12) + 1.
+                        lunarMonth = Convert.ToInt32(Astronomy.Modulo(lunations, 12d)) + 1;
+                        // The search point moves forward by (Modulo(month − lunarMonth, 12) − 1)
+                        // lunations plus 10 days. For month 5 and lunarMonth 3, with an Modulo result
                         // of 2, that is 29.531 + 10 = 39.531 days ahead.
-                        transitDays = transitDays + (Astronomy.abb(month - lunarMonth, 12d) - 1) * 29.531 + 10.0;
+                        transitDays = transitDays + (Astronomy.Modulo(month - lunarMonth, 12d) - 1) * 29.531 + 10.0;
                         // The second search for degree 8 from that point gives the moment whose
                         // civil day is examined next.
                         tithiStart = CalculateTransit(transitDays, transitDegree, 3, 1);
@@ -4441,12 +4441,12 @@ namespace DallaRa
                             // The tithi moves on by extraDays for the second search.
                             tithi += extraDays;
                             // A tithi past 30 wraps into the next month: tithi 29 with extraDays 3
-                            // gives 32, month becomes abb(month + 1, 12) and tithi becomes abb(32,
+                            // gives 32, month becomes Modulo(month + 1, 12) and tithi becomes Modulo(32,
                             // 30).
                             if (tithi > 30)
                             {
-                                month = Convert.ToInt32(Astronomy.abb(month + 1, 12d));
-                                tithi = Convert.ToInt32(Astronomy.abb(tithi, 30d));
+                                month = Convert.ToInt32(Astronomy.Modulo(month + 1, 12d));
+                                tithi = Convert.ToInt32(Astronomy.Modulo(tithi, 30d));
                             }
                             // firstDate is taken from curDate as the first pass left it, so it
                             // already includes that pass's dayOffset shift.
@@ -4534,7 +4534,7 @@ namespace DallaRa
                             // The mansion value at this search point's sunrise is read first.
                             sunRise = astro.SunRise(astro.Days(curDate, noon));
                             moonDegree = astro.CalcDegreePanchang(2, sunRise);
-                            nakshatra = (Byte)(Math.Floor(Astronomy.abb(moonDegree, 360d) * 3 / 40) + 1);
+                            nakshatra = (Byte)(Math.Floor(Astronomy.Modulo(moonDegree, 360d) * 3 / 40) + 1);
                             // If the value is already 4 at this sunrise, the search point moves
                             // back three days so the crossing into 4 is found from before it
                             // began.
@@ -4549,13 +4549,13 @@ namespace DallaRa
                             // Sunrise is recomputed for the possibly moved search point.
                             sunRise = astro.SunRise(astro.Days(curDate, noon));
                             nakshatra = 3;
-                            // abb(3, 27) × 40/3 gives 40 for a result of 3; by the floor(d × 3/40)
+                            // Modulo(3, 27) × 40/3 gives 40 for a result of 3; by the floor(d × 3/40)
                             // + 1 mapping, 40 is where value 4 begins.
-                            transitTime = Astronomy.abb(nakshatra, 27d);
+                            transitTime = Astronomy.Modulo(nakshatra, 27d);
                             transitTime = CalculateTransit(sunRise, transitTime * 40 / 3, 2, 1);
-                            // abb(4, 27) × 40/3 gives 53.33 for a result of 4, where value 5
+                            // Modulo(4, 27) × 40/3 gives 53.33 for a result of 4, where value 5
                             // begins, so transitTime to nextTransitTime is the span of value 4.
-                            nextTransitTime = Astronomy.abb(nakshatra + 1, 27d);
+                            nextTransitTime = Astronomy.Modulo(nakshatra + 1, 27d);
                             nextTransitTime = CalculateTransit(sunRise, nextTransitTime * 40 / 3, 2, 1);
                             // The walk starts on the sunrise day of the crossing, found through
                             // SunRise(transitTime), while curDate still holds the search point.

@@ -88,12 +88,12 @@ namespace DallaRa
                     bz = ai.TimeNum(by) - ai.TimeNum(bx);
                     SunDeg = ai.CalcDegreePanchang((int)1, searchDay);
                     MonDeg = ai.CalcDegreePanchang((int)2, searchDay);
-                    tithiIdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
-                    cf = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
-                    cb = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360d) * 3d / 40d);
-                    cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    tithiIdx = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
+                    cf = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
+                    cb = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360d) * 3d / 40d);
+                    cc = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
                     curTithi = (short)((tithiIdx % 15) + 1);
-                    curNakshatra = (short)Astronomy.abb(cf + 1d, 27d);
+                    curNakshatra = (short)Astronomy.Modulo(cf + 1d, 27d);
                     l5 = cf;
                     if (l5 > 20)
                     {
@@ -126,7 +126,7 @@ namespace DallaRa
                     }
                     curKaran = (short)(cc + 1);
 
-                    cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    cc = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
                     cc = (short)((cc + 1) % 60);
 
                     if (cc == 0)
@@ -142,7 +142,7 @@ namespace DallaRa
                         cc = (short)((cc - 1) % 7);
                     }
                     secondKaran = (short)(cc + 1);
-                    cc = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 6d);
+                    cc = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
 
                     adhikFlag = CalcAdhikFlag(ref pd, MonDeg, SunDeg, searchDay);
 
@@ -154,10 +154,10 @@ namespace DallaRa
                     curPaksh++;
 
                     chaitradiSaka = chaitradiSamvat - 135;
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360d - 1d, 7d);
                     short lt = 0;
                     lt = (short)(l5 - (weekdayIndex * 4));
-                    lt = (short)Astronomy.abb(lt, 28d);
+                    lt = (short)Astronomy.Modulo(lt, 28d);
                     pJainYoga.Add(row, lt);
 
                     //''===========================  Punjabi Tithi
@@ -168,7 +168,7 @@ namespace DallaRa
                     ltb = searchDay + 2.4d / 24d;
                     SunDeg = ai.CalcDegreePanchang((int)1, ltb);
                     MonDeg = ai.CalcDegreePanchang((int)2, ltb);
-                    cn = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                    cn = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
                     l4 = (short)((cn % 15) + 1);
                     //' jain tithi
                     pJainTithi.Add(row, l4);
@@ -192,7 +192,7 @@ namespace DallaRa
                     karanEndTime = searchDay;
                     moonRasiEndTime = searchDay - 0.00001d;
 
-                    transitIdx = Astronomy.abb(tithiIdx + 1d, 30d);
+                    transitIdx = Astronomy.Modulo(tithiIdx + 1d, 30d);
                     pd = CalculateTransit(tithiEndTime, transitIdx * 12d, 3, 1);
                     tithiEndTime = ToLocalHours(ref pd);
                     pPaksh.Add(row, curPaksh - 1);
@@ -209,7 +209,7 @@ namespace DallaRa
                         pTithiEnding.Add(row, tithiEndTime);
                         searchDay = pd;
                         prevIdx = transitIdx;
-                        transitIdx = Astronomy.abb(transitIdx + 1d, 30d);
+                        transitIdx = Astronomy.Modulo(transitIdx + 1d, 30d);
                         pd = CalculateTransit(searchDay, transitIdx * 12d, 3, 1);
                         tithiEndTime = ToLocalHours(ref pd);
                         if (pd >= nextSunRiseDay)
@@ -248,7 +248,7 @@ namespace DallaRa
 
                     //"------------------------------  Nakshtra -------------------------------
                     pNakshatra.Add(row, curNakshatra - 1);
-                    transitIdx = Astronomy.abb(cf + 1d, 27d);
+                    transitIdx = Astronomy.Modulo(cf + 1d, 27d);
                     pd = CalculateTransit(nakshatraEndTime, transitIdx * 40d / 3d, 2, 1);
                     nakshatraEndTime = ToLocalHours(ref pd);
                     if (pd >= nextSunRiseDay)
@@ -260,7 +260,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref nakshatraEndTime);
                         pNEnding.Add(row, nakshatraEndTime);
                         searchDay = pd;
-                        transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
+                        transitIdx = Astronomy.Modulo(transitIdx + 1d, 27d);
                         curNakshatra = (short)transitIdx;
                         if (curNakshatra == 0)
                         {
@@ -287,7 +287,7 @@ namespace DallaRa
                     row = l2;
 
                     // "-------------------------- Yoga -----------------------------
-                    transitIdx = Astronomy.abb(cb + 1d, 27d);
+                    transitIdx = Astronomy.Modulo(cb + 1d, 27d);
                     pd = CalculateTransit(yogaEndTime, transitIdx * 40d / 3d, 4, 1);
                     yogaEndTime = ToLocalHours(ref pd);
                     curYoga = (short)transitIdx;
@@ -306,7 +306,7 @@ namespace DallaRa
                         pYEnding.Add(row, yogaEndTime);
 
                         searchDay = pd;
-                        transitIdx = Astronomy.abb(transitIdx + 1d, 27d);
+                        transitIdx = Astronomy.Modulo(transitIdx + 1d, 27d);
                         pd = CalculateTransit(searchDay, transitIdx * 40d / 3d, 4, 1);
                         yogaEndTime = ToLocalHours(ref pd);
                         if (pd >= nextSunRiseDay)
@@ -332,7 +332,7 @@ namespace DallaRa
                     }
                     row = l2;
 
-                    transitIdx = Astronomy.abb(cc + 1d, 60d);
+                    transitIdx = Astronomy.Modulo(cc + 1d, 60d);
                     pd = CalculateTransit(karanEndTime, transitIdx * 6d, 3, 1);
                     karanEndTime = ToLocalHours(ref pd);
 
@@ -366,7 +366,7 @@ namespace DallaRa
                     }
                     curKaran = (short)(secondKaran + 1);
 
-                    transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
+                    transitIdx = Astronomy.Modulo(transitIdx + 1d, 60d);
                     pd = CalculateTransit(searchDay, transitIdx * 6d, 3, 1);
                     karanEndTime = ToLocalHours(ref pd);
 
@@ -405,7 +405,7 @@ namespace DallaRa
                         }
                         curKaran = (short)(secondKaran + 1);
 
-                        transitIdx = Astronomy.abb(transitIdx + 1d, 60d);
+                        transitIdx = Astronomy.Modulo(transitIdx + 1d, 60d);
                         pd = CalculateTransit(searchDay, transitIdx * 6d, 3, 1);
 
                         karanEndTime = ToLocalHours(ref pd);
@@ -432,7 +432,7 @@ namespace DallaRa
                     row = l2;
 
                     //'Rashi
-                    transitIdx = Astronomy.abb(moonRasiNo, 12d);
+                    transitIdx = Astronomy.Modulo(moonRasiNo, 12d);
                     pd = CalculateTransit(moonRasiEndTime, transitIdx * 30d, 2, 1);
                     moonRasiEndTime = ToLocalHours(ref pd);
                     int l15 = 0;
@@ -473,7 +473,7 @@ namespace DallaRa
         private short CalcAdhikFlag(ref double monthNum, double moonDeg, double sunDeg, double startTime)
         {
             double tp = 0;
-            monthNum = Astronomy.abb(moonDeg - sunDeg, 360d);
+            monthNum = Astronomy.Modulo(moonDeg - sunDeg, 360d);
             if (monthNum >= 180)
             {
                 monthNum = monthNum - 360d;
@@ -484,7 +484,7 @@ namespace DallaRa
 
             double time = startTime;
             FindNewMoon(ref time, ref monthNum);
-            tp = Astronomy.abb(monthNum, 30d);
+            tp = Astronomy.Modulo(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
             adhikFlag = 0;
@@ -493,14 +493,14 @@ namespace DallaRa
                 shift = -360;
                 double savedTime = time;
                 FindNewMoon(ref time, ref shift);
-                if (Astronomy.abb(shift, 30d) > 27)
+                if (Astronomy.Modulo(shift, 30d) > 27)
                 {
                     adhikFlag = 1;
                 }
                 time = savedTime;
                 shift = 360d;
                 FindNewMoon(ref time, ref shift);
-                if (Astronomy.abb(shift, 30d) > 27)
+                if (Astronomy.Modulo(shift, 30d) > 27)
                 {
                     adhikFlag = (short)(adhikFlag + 3);
                 }
@@ -510,7 +510,7 @@ namespace DallaRa
                 shift = 360;
                 double savedTime = time;
                 FindNewMoon(ref time, ref shift);
-                if (Astronomy.abb(shift, 30d) < 3)
+                if (Astronomy.Modulo(shift, 30d) < 3)
                 {
                     adhikFlag = 2;
                 }
@@ -523,10 +523,10 @@ namespace DallaRa
             double tp = 0;
             double shift; double time; double savedTime;
             short dt = 0;
-            monthNum = Astronomy.abb(moonDeg - sunDeg, 360d);
+            monthNum = Astronomy.Modulo(moonDeg - sunDeg, 360d);
             time = startTime;
             FindNewMoon(ref time, ref monthNum);
-            tp = Astronomy.abb(monthNum, 30d);
+            tp = Astronomy.Modulo(monthNum, 30d);
             monthNum = Math.Floor((monthNum / 30d));
 
             dt = 0;
@@ -536,7 +536,7 @@ namespace DallaRa
                 savedTime = time;
 
                 FindNewMoon(ref time, ref shift);
-                if (Astronomy.abb(shift, 30d) > 27)
+                if (Astronomy.Modulo(shift, 30d) > 27)
                 {
                     dt = 1;
                 }
@@ -546,7 +546,7 @@ namespace DallaRa
                 shift = 360;
                 savedTime = time;
                 FindNewMoon(ref time, ref shift);
-                if (Astronomy.abb(shift, 30d) < 3d)
+                if (Astronomy.Modulo(shift, 30d) < 3d)
                 {
                     dt = 2;
                 }
@@ -554,7 +554,7 @@ namespace DallaRa
                 time = savedTime;
                 shift = -360;
                 FindNewMoon(ref time, ref shift);
-                if (Astronomy.abb(shift, 30d) < 3d)
+                if (Astronomy.Modulo(shift, 30d) < 3d)
                 {
                     dt = (short)(dt + 3);
                 }
@@ -663,13 +663,13 @@ namespace DallaRa
             {
                 if (PlnNo == 8 | PlnNo == 9)
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12.0d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27.0d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12.0d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27.0d));
                 }
                 else
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12.0d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27.0d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12.0d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27.0d));
                 }
                 l2 = 0;
             }
@@ -679,11 +679,11 @@ namespace DallaRa
                 {
                     if (Convert.ToInt32(RetroArr[(object)l1]) == 0)
                     {
-                        pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]) - 0.0001d, 360d);
+                        pDeg[(object)l1] = Astronomy.Modulo(Convert.ToDouble(pDeg[(object)l1]) - 0.0001d, 360d);
                     }
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
-                    pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]), 30d); 
+                    pDeg[(object)l1] = Astronomy.Modulo(Convert.ToDouble(pDeg[(object)l1]), 30d); 
                 }
             }
             return l2;
@@ -730,14 +730,14 @@ namespace DallaRa
             {
                 if (PlnNo == 8 | PlnNo == 9)
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27d));
                     pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
                 }
                 else
                 {
-                    pSign[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12d));
-                    pNak[(object)0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27d));
+                    pSign[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12d));
+                    pNak[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27d));
                     pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
                 }
                 l2 = 0;
@@ -748,12 +748,12 @@ namespace DallaRa
                 {
                     if (Convert.ToInt32(RetroArr[(object)l1]) == 0)
                     {
-                        pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]) - 0.0001d, 360d);
+                        pDeg[(object)l1] = Astronomy.Modulo(Convert.ToDouble(pDeg[(object)l1]) - 0.0001d, 360d);
                     }
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
                     pCharanNo[(object)l1] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)l1]) - Convert.ToByte(pNak[(object)l1]) * 40 / 3) * 3d / 10d);
-                    pDeg[(object)l1] = Astronomy.abb(Convert.ToDouble(pDeg[(object)l1]), 30d);
+                    pDeg[(object)l1] = Astronomy.Modulo(Convert.ToDouble(pDeg[(object)l1]), 30d);
                 }
             }
             return l2;

@@ -40,14 +40,14 @@ namespace DallaRa
                 calendarMah = pCalendarMah;
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(calendarMah - 2, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.Modulo(calendarMah - 2, 12);
                     if (calendarMah == 1 && calendarPaksh == 1) d = d - 365.2560;
                 }
                 else
                 {
-                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(calendarMah - 1, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.Modulo(calendarMah - 1, 12);
                 }
-                calendarScratch = Astronomy.abb(calendarMah - 2, 12) * 30;
+                calendarScratch = Astronomy.Modulo(calendarMah - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
                 D = (SunDeg - calendarScratch);
                 for (short x1 = 1; x1 <= 10; x1++)
@@ -60,11 +60,11 @@ namespace DallaRa
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 MonDeg = L2.CalcDegree(2, d);
-                n = Astronomy.abb(MonDeg - SunDeg, 360);
+                n = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 x = d;
                 if (calendarAdhik == 0 && n < 30 )
                 {
-                    calendarScratch = Astronomy.abb(calendarScratch + 30, 360);
+                    calendarScratch = Astronomy.Modulo(calendarScratch + 30, 360);
                     D = -30;
                     for (short x1 = 1; x1 <= 10; x1++)
                     {
@@ -76,7 +76,7 @@ namespace DallaRa
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
-                    D = Astronomy.abb(MonDeg - SunDeg, 360);
+                    D = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (D < 60) calendarAdhik = 1;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
@@ -95,13 +95,13 @@ namespace DallaRa
                     d = d - (D * 29.53 / 360);
                     SunDeg = L2.CalcDegree(1, d);
                     MonDeg = L2.CalcDegree(2, d);
-                    D = -Astronomy.abb(SunDeg - MonDeg, 360) - calendarScratch;
+                    D = -Astronomy.Modulo(SunDeg - MonDeg, 360) - calendarScratch;
                     if (D > 180) D = 360 - D;
                     else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
-                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - calendarScratch, 360) >= 12) y = d;
+                if (Astronomy.Modulo(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - calendarScratch, 360) >= 12) y = d;
                 GregorianDate.NumToDateType(y);
             }
             catch (Exception)
@@ -130,15 +130,15 @@ namespace DallaRa
                 //to calculate months based on hindu calender
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(calendarMah - 2, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.Modulo(calendarMah - 2, 12);
                     if (calendarMah == 1 && calendarPaksh == 1) d = d - 365.2560;
                 }
                 else
                 {
-                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(calendarMah - 1, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.Modulo(calendarMah - 1, 12);
                 }
 
-                calendarScratch = Astronomy.abb(calendarMah - 2, 12) * 30;
+                calendarScratch = Astronomy.Modulo(calendarMah - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
                 D = SunDeg - calendarScratch;
                 x1 = 1;
@@ -151,11 +151,11 @@ namespace DallaRa
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 MonDeg = L2.CalcDegree(2, d);
-                n = Astronomy.abb(MonDeg - SunDeg, 360);
+                n = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 x = d;
                 if (calendarAdhik == 0 && n < 30)
                 {
-                    calendarScratch = Astronomy.abb(calendarScratch + 30, 360);
+                    calendarScratch = Astronomy.Modulo(calendarScratch + 30, 360);
                     D = -30; x1 = 1;
                     for (; x1 <= 10; x1++)
                     {
@@ -166,7 +166,7 @@ namespace DallaRa
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
-                    D = Astronomy.abb(MonDeg - SunDeg, 360.0);
+                    D = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
                     if (D < 60) calendarAdhik = 1;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
@@ -185,12 +185,12 @@ namespace DallaRa
                     d = d - (D * 29.53 / 360);
                     SunDeg = L2.CalcDegree(1, d);
                     MonDeg = L2.CalcDegree(2, d);
-                    D = -Astronomy.abb(SunDeg - MonDeg, 360.0) - calendarScratch;
+                    D = -Astronomy.Modulo(SunDeg - MonDeg, 360.0) - calendarScratch;
                     if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 y = L2.SunRise(d) > d ? L2.SunRise(d) : L2.SunRise(d) + 1;
-                if (Astronomy.abb(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - calendarScratch, 360) >= 12) y = d;
+                if (Astronomy.Modulo(L2.CalcDegree(2, y) - L2.CalcDegree(1, y) - calendarScratch, 360) >= 12) y = d;
 								GregorianDate.NumToDateType(y);
                 
             }
@@ -219,14 +219,14 @@ namespace DallaRa
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
                 {
-                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.abb(calendarMah - 2, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 104 + 30.5 * Astronomy.Modulo(calendarMah - 2, 12);
                     if (calendarMah == 1 && calendarPaksh == 1) d = d - 365.2560;
                 }
                 else
                 {
-                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.abb(calendarMah - 1, 12);
+                    d = ((calendarSamvat - 2057) * 365.2564) + 74 + 30.5 * Astronomy.Modulo(calendarMah - 1, 12);
                 }
-                calendarScratch = Astronomy.abb(calendarMah - 2, 12) * 30;
+                calendarScratch = Astronomy.Modulo(calendarMah - 2, 12) * 30;
                 SunDeg = L2.CalcDegree(1, d);
                 D = SunDeg - calendarScratch;
                 x1 = 1;
@@ -240,12 +240,12 @@ namespace DallaRa
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
                 MonDeg = L2.CalcDegree(2, d);
-                n = Astronomy.abb(MonDeg - SunDeg, 360.0);
+                n = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
                 x = d;
 
                 if (calendarAdhik == 0 && n < 30)
                 {
-                    calendarScratch = Astronomy.abb(calendarScratch + 30, 360);
+                    calendarScratch = Astronomy.Modulo(calendarScratch + 30, 360);
                     D = -30;
                     x1 = 1;
                     for (; x1 <= 10; x1++)
@@ -257,7 +257,7 @@ namespace DallaRa
                         if (Math.Abs(D) < 0.0001) x1 = 99;
                     }
                     MonDeg = L2.CalcDegree(2, d);
-                    D = Astronomy.abb(MonDeg - SunDeg, 360.0);
+                    D = Astronomy.Modulo(MonDeg - SunDeg, 360.0);
                     if (D < 60) calendarAdhik = 1;
                 }
                 if (GlobalFunction.OptCalanderMode == 6)
@@ -277,7 +277,7 @@ namespace DallaRa
                     d = d - (D * 29.53 / 360);
                     SunDeg = L2.CalcDegree(1, d);
                     MonDeg = L2.CalcDegree(2, d);
-                    D = -Astronomy.abb(SunDeg - MonDeg, 360.0) - calendarScratch;
+                    D = -Astronomy.Modulo(SunDeg - MonDeg, 360.0) - calendarScratch;
                     if (D > 180) D = 360 - D; else if (D < -180) D = D + 360;
                     if (Math.Abs(D) < 0.0001) x1 = 99;
                 }
@@ -383,16 +383,16 @@ namespace DallaRa
                     margin = 15 - calendarTithi;
                     currUTCDay = k.Days(aDt, ptm);
                     prevUTCDay = k.SunRise(currUTCDay + margin);
-                    calendarScratch = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay) - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
-                    calendarScratch = Astronomy.abb((calendarTithi - 1) + margin - calendarScratch, 15);
+                    calendarScratch = (int)(Astronomy.Modulo(k.CalcDegreePanchang(2, prevUTCDay) - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
+                    calendarScratch = Astronomy.Modulo((calendarTithi - 1) + margin - calendarScratch, 15);
                     if (calendarScratch > 7.0) calendarScratch = calendarScratch - 15;
                     aDt.Day=aDt.Day+(margin +(int)calendarScratch);
                     if (calendarScratch == 1)
                     {
                         currUTCDay = k.Days(aDt, ptm);
                         prevUTCDay = k.SunRise(currUTCDay);
-                        calendarScratch = (int)(Astronomy.abb(k.CalcDegreePanchang(2, prevUTCDay)  - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
-                        calendarScratch = Astronomy.abb((calendarTithi - 1) + margin - calendarScratch, 15);
+                        calendarScratch = (int)(Astronomy.Modulo(k.CalcDegreePanchang(2, prevUTCDay)  - k.CalcDegreePanchang(1, prevUTCDay), 360) / 12);
+                        calendarScratch = Astronomy.Modulo((calendarTithi - 1) + margin - calendarScratch, 15);
                         if (calendarScratch > 0) aDt.Day = aDt.Day - 1;
                     }
                     GlobalFunction.NormalDate(ref aDt.Day, ref aDt.Month, ref aDt.Year);

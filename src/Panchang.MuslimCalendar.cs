@@ -128,9 +128,9 @@ namespace DallaRa
                     // rounding, and adds a fixed offset. Example: dMoonDay 2953.1 gives 100 + 9 +
                     // 17040 = 17149.
                     MoonMonth2 = Convert.ToInt32(dMoonDay / 29.531) + 9 + 17040;
-                    // The first month index is taken from Astronomy.abb of the count with 12, plus
+                    // The first month index is taken from Astronomy.Modulo of the count with 12, plus
                     // one; the loop below then starts one index further on.
-                    iFirstMonth = Convert.ToInt32(Astronomy.abb(MoonMonth2, 12)) + 1;
+                    iFirstMonth = Convert.ToInt32(Astronomy.Modulo(MoonMonth2, 12)) + 1;
 
                     // The found instant replaces dMoonDay, so the +27 step further down is
                     // measured from this result rather than from MyDayNum.
@@ -170,17 +170,17 @@ namespace DallaRa
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
 
-                                // The weekday value is Astronomy.abb of the day's sunrise shifted
+                                // The weekday value is Astronomy.Modulo of the day's sunrise shifted
                                 // by ActiveSet.dZone / 360 minus one, taken with 7 and truncated
                                 // to int.
-                                row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                                row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                                 row["Day"] = pryday.Day;
                                 row["Month"] = pryday.Month;
                                 row["Year"] = pryday.Year;
-                                // FestName holds Astronomy.abb of the month count with 12. Rule
+                                // FestName holds Astronomy.Modulo of the month count with 12. Rule
                                 // holds the count divided by 12 using integer division, e.g. 17149
                                 // / 12 = 1429. Type 100 marks these rows.
-                                row["FestName"] = Astronomy.abb(MoonMonth2, 12);
+                                row["FestName"] = Astronomy.Modulo(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
                                 festivalTable.Rows.Add(row);
@@ -202,11 +202,11 @@ namespace DallaRa
                                 DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
-                                row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                                row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                                 row["Day"] = pryday.Day;
                                 row["Month"] = pryday.Month;
                                 row["Year"] = pryday.Year;
-                                row["FestName"] = Astronomy.abb(MoonMonth2, 12);
+                                row["FestName"] = Astronomy.Modulo(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
                                 festivalTable.Rows.Add(row);
@@ -243,11 +243,11 @@ namespace DallaRa
                             DataRow row = festivalTable.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                            row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                             row["Day"] = pryday.Day;
                             row["Month"] = pryday.Month;
                             row["Year"] = pryday.Year;
-                            row["FestName"] = Astronomy.abb(MoonMonth2, 12);
+                            row["FestName"] = Astronomy.Modulo(MoonMonth2, 12);
                             row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                             row["Type"] = 100;
                             festivalTable.Rows.Add(row);
@@ -260,14 +260,14 @@ namespace DallaRa
                     // A continuing call starts 27 days after the supplied day and takes its month
                     // index from the StartMuslimMonth passed in.
                     dMoonDay = MyDayNum + 27;
-                    iStartYMonth = Convert.ToInt32(Astronomy.abb(StartMuslimMonth, 12) + 1);
+                    iStartYMonth = Convert.ToInt32(Astronomy.Modulo(StartMuslimMonth, 12) + 1);
 
                 }
                 else
                 {
                     // After the first month, the loop starts at the next month index, and the
                     // search resumes 27 days past the first found instant.
-                    iStartYMonth = Convert.ToInt32(Astronomy.abb(iFirstMonth, 12) + 1);
+                    iStartYMonth = Convert.ToInt32(Astronomy.Modulo(iFirstMonth, 12) + 1);
                     dMoonDay = dMoonDay + 27;
                 }
                 // Runs from iStartYMonth up to 12, so a later starting index gives fewer months; a
@@ -299,11 +299,11 @@ namespace DallaRa
                                 DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
-                                row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                                row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                                 row["Day"] = pryday.Day;
                                 row["Month"] = pryday.Month;
                                 row["Year"] = pryday.Year;
-                                row["FestName"] = Astronomy.abb(MoonMonth2, 12);
+                                row["FestName"] = Astronomy.Modulo(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
                                 festivalTable.Rows.Add(row);
@@ -323,11 +323,11 @@ namespace DallaRa
                                 DataRow row = festivalTable.NewRow();
                                 row["GroupID"] = 1;
                                 row["GroupName"] = "Muslim";
-                                row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                                row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                                 row["Day"] = pryday.Day;
                                 row["Month"] = pryday.Month;
                                 row["Year"] = pryday.Year;
-                                row["FestName"] = Astronomy.abb(MoonMonth2, 12);
+                                row["FestName"] = Astronomy.Modulo(MoonMonth2, 12);
                                 row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                                 row["Type"] = 100;
                                 festivalTable.Rows.Add(row);
@@ -359,11 +359,11 @@ namespace DallaRa
                             DataRow row = festivalTable.NewRow();
                             row["GroupID"] = 1;
                             row["GroupName"] = "Muslim";
-                            row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                            row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                             row["Day"] = pryday.Day;
                             row["Month"] = pryday.Month;
                             row["Year"] = pryday.Year;
-                            row["FestName"] = Astronomy.abb(MoonMonth2, 12);
+                            row["FestName"] = Astronomy.Modulo(MoonMonth2, 12);
                             row["Rule"] = Convert.ToInt32((MoonMonth2 / 12));
                             row["Type"] = 100;
                             festivalTable.Rows.Add(row);
@@ -374,7 +374,7 @@ namespace DallaRa
                     // after the last pass iStartYMonth holds the month just handled.
                     if (j < 12)
                     {
-                        iStartYMonth = Convert.ToInt32(Astronomy.abb(iStartYMonth, 12) + 1);
+                        iStartYMonth = Convert.ToInt32(Astronomy.Modulo(iStartYMonth, 12) + 1);
                         dMoonDay = dMoonDay + 27;
                         MoonMonth2 = Convert.ToInt32(dMoonDay / 29.531) + 9 + 17040;
 
@@ -505,7 +505,7 @@ namespace DallaRa
                     dMoonDay = Julday1;
                     // Same period count as in the loop below, taken from the found instant.
                     MoonMonth = Convert.ToInt32(dMoonDay / 29.531) + 9 + 17040;
-                    iFirstMonth = Convert.ToInt32(Astronomy.abb(MoonMonth, 12)) + 1;
+                    iFirstMonth = Convert.ToInt32(Astronomy.Modulo(MoonMonth, 12)) + 1;
                     pryday.NumToDateType(Julday1);
                     moonrise = Ast.SunSet(Ast.Days(pryday, TtSummerPanchang));
 
@@ -524,13 +524,13 @@ namespace DallaRa
                     double tmpMoonSun = Ast.CalcDegreePanchang(2, moonrise);
                     double tmpMinutes = 0;
 
-                    // When the value difference at sunset, run through Astronomy.abb with 360 and
+                    // When the value difference at sunset, run through Astronomy.Modulo with 360 and
                     // truncated, is under 12, tmpMinutes moves the threshold below. Example: a
                     // difference of 0.4 gives 12 - 0 * 15 = 12, so the threshold becomes (45 + 12) /
                     // 60 = 0.95 hours.
-                    if ((int)(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) < 12)
+                    if ((int)(Astronomy.Modulo(tmpMoonSun - MoonTithi, 360)) < 12)
                     {
-                        tmpMinutes = 12 - Convert.ToInt32(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) * 15;
+                        tmpMinutes = 12 - Convert.ToInt32(Astronomy.Modulo(tmpMoonSun - MoonTithi, 360)) * 15;
                     }
                     // dMoonSet is compared with the sunset value after axf has replaced it. A gap
                     // below the threshold pushes the start one more day.
@@ -555,11 +555,11 @@ namespace DallaRa
                     DataRow row = festivalTable.NewRow();
                     row["GroupID"] = 1;
                     row["GroupName"] = "Muslim";
-                    row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                    row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                     row["Day"] = pryday.Day;
                     row["Month"] = pryday.Month;
                     row["Year"] = pryday.Year;
-                    row["FestName"] = Astronomy.abb(MoonMonth, 12);
+                    row["FestName"] = Astronomy.Modulo(MoonMonth, 12);
                     row["Rule"] = Convert.ToInt32((MoonMonth / 12));
                     row["Type"] = 100;
                     festivalTable.Rows.Add(row);
@@ -570,12 +570,12 @@ namespace DallaRa
                     // A continuing call starts 15 days after the supplied day, with the month
                     // index taken from StartMuslimMonth.
                     dMoonDay = MyDayNum + 15;
-                    iStartYMonth = Convert.ToInt32(Astronomy.abb(StartMuslimMonth, 12) + 1);
+                    iStartYMonth = Convert.ToInt32(Astronomy.Modulo(StartMuslimMonth, 12) + 1);
 
                 }
                 else
                 {
-                    iStartYMonth = Convert.ToInt32(Astronomy.abb(iFirstMonth, 12) + 1);
+                    iStartYMonth = Convert.ToInt32(Astronomy.Modulo(iFirstMonth, 12) + 1);
                     dMoonDay = dMoonDay + 15;
                 }
                 for (j = iStartYMonth; j <= 12; j++)
@@ -600,9 +600,9 @@ namespace DallaRa
                     double tmpMoonSun = Ast.CalcDegreePanchang(2, moonrise);
                     double tmpMinutes = 0;
 
-                    if ((int)(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) < 12)
+                    if ((int)(Astronomy.Modulo(tmpMoonSun - MoonTithi, 360)) < 12)
                     {
-                        tmpMinutes = 12 - Convert.ToInt32(Astronomy.abb(tmpMoonSun - MoonTithi, 360)) * 15;
+                        tmpMinutes = 12 - Convert.ToInt32(Astronomy.Modulo(tmpMoonSun - MoonTithi, 360)) * 15;
                     }
                     double dMoonSet = Ast.MoonSetInDouble(pryday);
                     moonrise = ToLocalHours(ref moonrise);
@@ -623,11 +623,11 @@ namespace DallaRa
                     DataRow row = festivalTable.NewRow();
                     row["GroupID"] = 1;
                     row["GroupName"] = "Muslim";
-                    row["Vaar"] = (int)Astronomy.abb((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
+                    row["Vaar"] = (int)Astronomy.Modulo((Ast.SunRise(Ast.Days(pryday, TtSummerPanchang)) + GlobalFunction.ActiveSet.dZone / 360d) - 1, 7);
                     row["Day"] = pryday.Day;
                     row["Month"] = pryday.Month;
                     row["Year"] = pryday.Year;
-                    row["FestName"] = Astronomy.abb(MoonMonth, 12);
+                    row["FestName"] = Astronomy.Modulo(MoonMonth, 12);
                     row["Rule"] = Convert.ToInt32((MoonMonth / 12));
                     row["Type"] = 100;
                     festivalTable.Rows.Add(row);
@@ -636,7 +636,7 @@ namespace DallaRa
                     // month index moves on only between months.
                     if (j < 12)
                     {
-                        iStartYMonth = Convert.ToInt32(Astronomy.abb(iStartYMonth, 12) + 1);
+                        iStartYMonth = Convert.ToInt32(Astronomy.Modulo(iStartYMonth, 12) + 1);
                         dMoonDay = dMoonDay + 15;
                     }
                 }

@@ -5,7 +5,7 @@
  * FillBinaryData supplies the day rows in DTBinaryFile. For each event, runs of rows with Tithi 2
  * are turned by CalculateTransit into a start and end day number, and that span is matched against
  * a daily window named by the event's SpecialRule, so that a rule can pick the calendar day.
- * Matching days become rows of festivalTable. In a year request, the first one whose Astronomy.abb(nComp, 12)
+ * Matching days become rows of festivalTable. In a year request, the first one whose Astronomy.Modulo(nComp, 12)
  * is 0 fixes the date range, reloads the day data and restarts the scan. Finally, rows from the
  * previous year onward are copied into the outputs in date order, and repeats are dropped.
  */
@@ -540,10 +540,10 @@ namespace DallaRa
                                                     // 17049 = 18049.
                                                     nComp = Convert.ToInt32(dDayNumTime / 29.531) + 9 + 17040;
                                                     // In a year request, the first day whose
-                                                    // Astronomy.abb(nComp, 12) is 0 is accepted. It becomes
+                                                    // Astronomy.Modulo(nComp, 12) is 0 is accepted. It becomes
                                                     // the new range start, and later days are then
                                                     // recorded only while that value is above 0.
-                                                    if (((Convert.ToInt32(Astronomy.abb((nComp), 12))) == 0) & bDateAccepted == false)
+                                                    if (((Convert.ToInt32(Astronomy.Modulo((nComp), 12))) == 0) & bDateAccepted == false)
                                                     {
                                                         bDateAccepted = true;
                                                         curStdate = new DateTime(StDate.Year, StDate.Month, StDate.Day);
@@ -584,17 +584,17 @@ namespace DallaRa
                                                         dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
-                                                        // The weekday is Astronomy.abb, with divisor 7, of
+                                                        // The weekday is Astronomy.Modulo, with divisor 7, of
                                                         // the sunrise day number plus dZone / 360 minus 1,
                                                         // cast to int.
-                                                        dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
+                                                        dRow["Vaar"] = (int)Astronomy.Modulo((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
                                                         dRow["Day"] = StDate.Day; // Day
                                                         dRow["Month"] = StDate.Month; // Month
                                                         dRow["Year"] = StDate.Year; // Year
-                                                        // FestName stores the Astronomy.abb(nComp, 12)
+                                                        // FestName stores the Astronomy.Modulo(nComp, 12)
                                                         // value. The final loop returns it through
                                                         // strFestival.
-                                                        dRow["FestName"] = Astronomy.abb((nComp), 12);
+                                                        dRow["FestName"] = Astronomy.Modulo((nComp), 12);
                                                         // Rule stores the integer division nComp / 12.
                                                         // Example: 18049 / 12 = 1504.
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
@@ -606,16 +606,16 @@ namespace DallaRa
                                                         // the scan restarts on the reloaded data.
                                                         bReload = true;
                                                     }
-                                                    else if (((bDateAccepted == true) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2)))
+                                                    else if (((bDateAccepted == true) & (Convert.ToInt32(Astronomy.Modulo((nComp), 12)) > 0 || pMonthYearFlag < 2)))
                                                     {
                                                         dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
-                                                        dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
+                                                        dRow["Vaar"] = (int)Astronomy.Modulo((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
                                                         dRow["Day"] = (int)StDate.Day; // Day
                                                         dRow["Month"] = (int)StDate.Month; // Month
                                                         dRow["Year"] = (int)StDate.Year; // Year
-                                                        dRow["FestName"] = Astronomy.abb((nComp), 12);
+                                                        dRow["FestName"] = Astronomy.Modulo((nComp), 12);
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                         dRow["Type"] = 100;
                                                         festivalTable.Rows.Add(dRow);
@@ -787,7 +787,7 @@ namespace DallaRa
                                                 {
                                                     dDayNumTime = ast.Days(StDate, tNoon);
                                                     nComp = Convert.ToInt32(dDayNumTime / 29.531) + 9 + 17040;
-                                                    if ((Convert.ToInt32(Astronomy.abb((nComp), 12))) == 0 && bDateAccepted == false)
+                                                    if ((Convert.ToInt32(Astronomy.Modulo((nComp), 12))) == 0 && bDateAccepted == false)
                                                     {
                                                         bDateAccepted = true;
                                                         curStdate = new DateTime(StDate.Year, StDate.Month, StDate.Day);
@@ -824,26 +824,26 @@ namespace DallaRa
                                                         dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
-                                                        dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
+                                                        dRow["Vaar"] = (int)Astronomy.Modulo((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
                                                         dRow["Day"] = StDate.Day; // Day
                                                         dRow["Month"] = StDate.Month; // Month
                                                         dRow["Year"] = StDate.Year; // Year
-                                                        dRow["FestName"] = Astronomy.abb((nComp), 12);
+                                                        dRow["FestName"] = Astronomy.Modulo((nComp), 12);
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                         dRow["Type"] = 100;
                                                         festivalTable.Rows.Add(dRow);
                                                         bReload = true;
                                                     }
-                                                    else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2))
+                                                    else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.Modulo((nComp), 12)) > 0 || pMonthYearFlag < 2))
                                                     {
                                                         dRow = festivalTable.NewRow();
                                                         dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                         dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
-                                                        dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
+                                                        dRow["Vaar"] = (int)Astronomy.Modulo((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
                                                         dRow["Day"] = (int)StDate.Day; // Day
                                                         dRow["Month"] = (int)StDate.Month; // Month
                                                         dRow["Year"] = (int)StDate.Year; // Year
-                                                        dRow["FestName"] = Astronomy.abb((nComp), 12);
+                                                        dRow["FestName"] = Astronomy.Modulo((nComp), 12);
                                                         dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                         dRow["Type"] = 100;
                                                         festivalTable.Rows.Add(dRow);
@@ -886,7 +886,7 @@ namespace DallaRa
                                             {
                                                 dDayNumTime = ast.Days(StDate, tNoon);
                                                 nComp = Convert.ToInt32(dDayNumTime / 29.531) + 9 + 17040;
-                                                if ((Convert.ToInt32(Astronomy.abb((nComp), 12))) == 0 && bDateAccepted == false)
+                                                if ((Convert.ToInt32(Astronomy.Modulo((nComp), 12))) == 0 && bDateAccepted == false)
                                                 {
                                                     bDateAccepted = true;
                                                     curStdate = new DateTime(StDate.Year, StDate.Month, StDate.Day);
@@ -923,26 +923,26 @@ namespace DallaRa
                                                     dRow = festivalTable.NewRow();
                                                     dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                     dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
-                                                    dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
+                                                    dRow["Vaar"] = (int)Astronomy.Modulo((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
                                                     dRow["Day"] = StDate.Day; // Day
                                                     dRow["Month"] = StDate.Month; // Month
                                                     dRow["Year"] = StDate.Year; // Year
-                                                    dRow["FestName"] = Astronomy.abb((nComp), 12);
+                                                    dRow["FestName"] = Astronomy.Modulo((nComp), 12);
                                                     dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                     dRow["Type"] = 100;
                                                     festivalTable.Rows.Add(dRow);
                                                     bReload = true;
                                                 }
-                                                else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.abb((nComp), 12)) > 0 || pMonthYearFlag < 2))
+                                                else if (((bDateAccepted == true)) & (Convert.ToInt32(Astronomy.Modulo((nComp), 12)) > 0 || pMonthYearFlag < 2))
                                                 {
                                                     dRow = festivalTable.NewRow();
                                                     dRow["GroupID"] = dRowEvents[i].ItemArray[0];
                                                     dRow["GroupName"] = dRowEvents[i].ItemArray[2].ToString();
-                                                    dRow["Vaar"] = (int)Astronomy.abb((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
+                                                    dRow["Vaar"] = (int)Astronomy.Modulo((ast.SunRise(ast.Days(StDate, tNoon)) + (GlobalFunction.ActiveSet.dZone / 360.0) - 1), 7);
                                                     dRow["Day"] = (int)StDate.Day; // Day
                                                     dRow["Month"] = (int)StDate.Month; // Month
                                                     dRow["Year"] = (int)StDate.Year; // Year
-                                                    dRow["FestName"] = Astronomy.abb((nComp), 12);
+                                                    dRow["FestName"] = Astronomy.Modulo((nComp), 12);
                                                     dRow["Rule"] = (Convert.ToInt32(nComp / 12));
                                                     dRow["Type"] = 100;
                                                     festivalTable.Rows.Add(dRow);

@@ -38,11 +38,11 @@ namespace DallaRa
 					dAyu = ast.Days(piday, objTm);
 					searchDay = ast.SunRise(dAyu);
 					yd1 = searchDay;
-					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
 					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
 					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
-					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+					int K1 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
 					if ((((((weekdayIndex == 0 && K1 == 18) || (weekdayIndex == 1 && K1 == 21)) || (weekdayIndex == 2 && K1 == 25)) || (weekdayIndex == 3 && K1 == 2)) || (weekdayIndex == 4 && K1 == 6)) || (weekdayIndex == 5 && K1 == 10)
@@ -58,7 +58,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
-						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+						int K2 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 						if ((((((weekdayIndex == 0 && K2 == 18) || (weekdayIndex == 1 && K2 == 21)) || (weekdayIndex == 2 && K2 == 25)) || (weekdayIndex == 3 && K2 == 2)) || (weekdayIndex == 4 && K2 == 6)) || (weekdayIndex == 5 && K2 == 10)
 						    || (weekdayIndex == 6 && K2 == 14))
 						{
@@ -148,11 +148,11 @@ namespace DallaRa
 					dAyu = ast.Days(piday, objTm);
 					searchDay = ast.SunRise(dAyu);
 					yd1 = searchDay;
-					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
 					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
 					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
-					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+					int K1 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
 					if ((((((weekdayIndex == 0 && K1 == 26) || (weekdayIndex == 1 && K1 == 12)) || (weekdayIndex == 2 && K1 == 7)) || (weekdayIndex == 3 && K1 == 3)) || (weekdayIndex == 4 && K1 == 14)) || (weekdayIndex == 5 && K1 == 11)
@@ -168,7 +168,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
-						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+						int K2 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 						if ((((((weekdayIndex == 0 && K2 == 26) || (weekdayIndex == 1 && K2 == 12)) || (weekdayIndex == 2 && K2 == 7)) || (weekdayIndex == 3 && K2 == 3)) || (weekdayIndex == 4 && K2 == 14)) || (weekdayIndex == 5 && K2 == 11)
 						    || (weekdayIndex == 6 && K2 == 18))
 						{
@@ -258,13 +258,13 @@ namespace DallaRa
 					dAyu = ast.Days(piday, objTm);
 					searchDay = ast.SunRise(dAyu);
 					yd1 = searchDay;
-					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
 					if (weekdayIndex == 0)
 					{
 						nextSunRiseDay = ast.SunRise(searchDay + 1.5);
 						MonDeg = ast.CalcDegreePanchang(2, searchDay);
 						// 'Now find which part(40/3 deg) of entire N
-						int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+						int K1 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 						double BTime = 0;
 						double ATime = 0;
 						if (K1 == 7)
@@ -279,7 +279,7 @@ namespace DallaRa
 						else
 						{
 							MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
-							int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+							int K2 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 							if (K2 == 7)
 							{
 								BTime = nextSunRiseDay;
@@ -360,13 +360,13 @@ namespace DallaRa
 					dAyu = ast.Days(piday, objTm);
 					searchDay = ast.SunRise(dAyu);
 					yd1 = searchDay;
-					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
 					if (weekdayIndex == 4)
 					{
 						nextSunRiseDay = ast.SunRise(searchDay + 1.5);
 						MonDeg = ast.CalcDegreePanchang(2, searchDay);
 						// 'Now find which part(40/3 deg) of entire N
-						int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+						int K1 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 						double BTime = 0;
 						double ATime = 0;
 						if (K1 == 7)
@@ -381,7 +381,7 @@ namespace DallaRa
 						else
 						{
 							MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
-							int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+							int K2 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 							if (K2 == 7)
 							{
 								BTime = nextSunRiseDay;
@@ -462,11 +462,11 @@ namespace DallaRa
 					dAyu = ast.Days(piday, objTm);
 					searchDay = ast.SunRise(dAyu);
 					yd1 = searchDay;
-					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
 					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
 					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
-					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+					int K1 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
 					if ((((((weekdayIndex == 0 && K1 == 1) || (weekdayIndex == 1 && K1 == 5)) || (weekdayIndex == 2 && K1 == 9)) || (weekdayIndex == 3 && K1 == 13)) || (weekdayIndex == 4 && K1 == 17)) || (weekdayIndex == 6 && K1 == 24))
@@ -481,7 +481,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
-						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+						int K2 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 						if ((((((weekdayIndex == 0 && K2 == 1) || (weekdayIndex == 1 && K2 == 5)) || (weekdayIndex == 2 && K2 == 9)) || (weekdayIndex == 3 && K2 == 13)) || (weekdayIndex == 4 && K2 == 17)) || (weekdayIndex == 6 && K2 == 24))
 						{
 							BTime = nextSunRiseDay;
@@ -569,11 +569,11 @@ namespace DallaRa
 					dAyu = ast.Days(piday, objTm);
 					searchDay = ast.SunRise(dAyu);
 					yd1 = searchDay;
-					weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
+					weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone/360d - 1d, 7);
 					nextSunRiseDay = ast.SunRise(searchDay + 1.5);
 					MonDeg = ast.CalcDegreePanchang(2, searchDay);
 					// 'Now find which part(40/3 deg) of entire N
-					int K1 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+					int K1 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 					double BTime = 0;
 					double ATime = 0;
 					if ((((((weekdayIndex == 0 && K1 == 9) || (weekdayIndex == 1 && K1 == 15)) || (weekdayIndex == 2 && K1 == 5)) || (weekdayIndex == 3 && K1 == 18)) || (weekdayIndex == 4 && K1 == 2)) || (weekdayIndex == 5 && K1 == 3) || (weekdayIndex == 6 && K1 == 12))
@@ -588,7 +588,7 @@ namespace DallaRa
 					else
 					{
 						MonDeg = ast.CalcDegreePanchang(2, nextSunRiseDay);
-						int K2 = (int)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3 / 40);
+						int K2 = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3 / 40);
 						if ((((((weekdayIndex == 0 && K2 == 9) || (weekdayIndex == 1 && K2 == 15)) || (weekdayIndex == 2 && K2 == 5)) || (weekdayIndex == 3 && K2 == 18)) || (weekdayIndex == 4 && K2 == 2)) || (weekdayIndex == 5 && K2 == 3) || (weekdayIndex == 6 && K2 == 12))
 						{
 							BTime = nextSunRiseDay;

@@ -44,9 +44,9 @@ namespace DallaRa
                     else
                     {
                         if (Dir == 1)
-                            Diff = Astronomy.abb(EndDegree - AscDeg, 360) * JewishDept;
+                            Diff = Astronomy.Modulo(EndDegree - AscDeg, 360) * JewishDept;
                         else
-                            Diff = Astronomy.abb(AscDeg - EndDegree, 360) * JewishDept * -1;
+                            Diff = Astronomy.Modulo(AscDeg - EndDegree, 360) * JewishDept * -1;
                         if (GlobalFunction.ActiveSet.Tr360 != 0)
                             Diff = GlobalFunction.ActiveSet.Tr360 * JewishDept * Dir;
                     }
@@ -196,12 +196,12 @@ namespace DallaRa
 
                     SunDeg = GetAstronomy.CalcDegreePanchang(1, searchDay);
                     MonDeg = GetAstronomy.CalcDegreePanchang(2, searchDay);
-                    tithiNo = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
-                    moonSign = (short)Math.Floor(Astronomy.abb(MonDeg, 360) * 3.0 / 40);
-                    sunSign = (short)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3.0 / 40);
-                    jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
+                    tithiNo = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
+                    moonSign = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3.0 / 40);
+                    sunSign = (short)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3.0 / 40);
+                    jdx = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
                     curTithi = (short)(tithiNo % 15 + 1);
-                    curNakshatra = (short)Astronomy.abb(moonSign + 1, 27);
+                    curNakshatra = (short)Astronomy.Modulo(moonSign + 1, 27);
                     if (curNakshatra == 0) curNakshatra = 27;
                     curYoga = (short)(sunSign + 1);
                     moonRasiNo = (short)Math.Floor(MonDeg / 30) + 1;
@@ -212,7 +212,7 @@ namespace DallaRa
                     else
                         jdx = (short)((jdx - 1) % 7);
                     curKaran = (short)(jdx + 1);
-                    jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
+                    jdx = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6.0);
                     jdx = (short)((jdx + 1) % 60);
                     if (jdx == 0)
                         jdx = 10;
@@ -221,8 +221,8 @@ namespace DallaRa
                     else
                         jdx = (short)((jdx - 1) % 7);
                     secondKaran = (short)(jdx + 1);
-                    jdx = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360.0) / 6.0);
-                    DegDiff = Astronomy.abb(MonDeg - SunDeg, 360);
+                    jdx = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360.0) / 6.0);
+                    DegDiff = Astronomy.Modulo(MonDeg - SunDeg, 360);
                     if (DegDiff > 180)
                         DegDiff -= 360;
                     StartDeg = searchDay;
@@ -267,7 +267,7 @@ namespace DallaRa
                     curPaksh++;
                     chaitradiSaka = chaitradiSamvat - 135;
 
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                     pTithi.Add(anRetVal, curTithi);
                     pDayArr.Add(anRetVal, piday.Day);
@@ -282,7 +282,7 @@ namespace DallaRa
                     karanEndTime = searchDay;
                     moonRasiEndTime = searchDay - 0.00001;
 
-                    DegDiff = Astronomy.abb(tithiNo + 1, 30);
+                    DegDiff = Astronomy.Modulo(tithiNo + 1, 30);
                     deg = CalculateTransit(tithiEndTime, DegDiff * 12, 3, 1);
                     tithiEndTime = ToLocalHours(ref deg);
                     pPaksh.Add(anRetVal, curPaksh - 1);
@@ -296,7 +296,7 @@ namespace DallaRa
                         pTithiEnding.Add(anRetVal, tithiEndTime);
                         searchDay = deg;
                         Double o1 = DegDiff;
-                        DegDiff = Astronomy.abb(DegDiff + 1, 30);
+                        DegDiff = Astronomy.Modulo(DegDiff + 1, 30);
                         deg = CalculateTransit(searchDay, DegDiff * 12, 3, 1);
                         tithiEndTime = ToLocalHours(ref deg);
                         if (deg < nextSunRiseDay)
@@ -321,7 +321,7 @@ namespace DallaRa
 
 
                     pNakshatra.Add(anRetVal, (curNakshatra - 1));
-                    DegDiff = Astronomy.abb(moonSign + 1, 27);
+                    DegDiff = Astronomy.Modulo(moonSign + 1, 27);
                     deg = CalculateTransit(nakshatraEndTime, (DegDiff) * 40 / 3, 2, 1);
                     nakshatraEndTime = ToLocalHours(ref deg);
                     OldP = anRetVal;
@@ -332,7 +332,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref nakshatraEndTime);
                         pNEnding.Add(anRetVal, nakshatraEndTime);
                         searchDay = deg;
-                        DegDiff = Astronomy.abb(DegDiff + 1, 27);
+                        DegDiff = Astronomy.Modulo(DegDiff + 1, 27);
                         curNakshatra = (short)DegDiff;
                         if (curNakshatra == 0) curNakshatra = 27;
                         deg = CalculateTransit(searchDay, (DegDiff) * 40 / 3, 2, 1);
@@ -352,7 +352,7 @@ namespace DallaRa
                     }
                     anRetVal = OldP;
 
-                    DegDiff = Astronomy.abb(sunSign + 1, 27);
+                    DegDiff = Astronomy.Modulo(sunSign + 1, 27);
 
                     deg = CalculateTransit(yogaEndTime, DegDiff * 40 / 3, 4, 1);
                     yogaEndTime = ToLocalHours(ref deg);
@@ -368,7 +368,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref yogaEndTime);
                         pYEnding.Add(anRetVal, yogaEndTime);
                         searchDay = deg;
-                        DegDiff = Astronomy.abb(DegDiff + 1, 27);
+                        DegDiff = Astronomy.Modulo(DegDiff + 1, 27);
                         deg = CalculateTransit(searchDay, DegDiff * 40 / 3, 4, 1);
                         yogaEndTime = ToLocalHours(ref deg);
                         if (deg < nextSunRiseDay)
@@ -388,7 +388,7 @@ namespace DallaRa
                     }
                     anRetVal = OldP;
 
-                    DegDiff = Astronomy.abb(jdx + 1, 60);
+                    DegDiff = Astronomy.Modulo(jdx + 1, 60);
                     deg = CalculateTransit(karanEndTime, DegDiff * 6, 3, 1);
                     karanEndTime = ToLocalHours(ref deg);
 
@@ -407,7 +407,7 @@ namespace DallaRa
                         pKEnding.Add(anRetVal, 0);
                     }
 
-                    DegDiff = Astronomy.abb(moonRasiNo, 12);
+                    DegDiff = Astronomy.Modulo(moonRasiNo, 12);
                     deg = CalculateTransit(moonRasiEndTime, DegDiff * 30, 2, 1);
                     moonRasiEndTime = ToLocalHours(ref deg);
                     int RashiNo = 0;
@@ -499,7 +499,7 @@ namespace DallaRa
                     SunSetVal = GetAstronomy.SunSet(Days);
                     DurationVal = GetAstronomy.TimeNum(SunSetVal) - GetAstronomy.TimeNum(SunRiseVal);
 
-                    weekdayIndex = (short)(Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
+                    weekdayIndex = (short)(Astronomy.Modulo(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7) + 1);
 
                    
                     RahuKalVal = ((DurationVal / 8) * SubstTable[weekdayIndex]) + GetAstronomy.TimeNum(GetAstronomy.SunRise(Days));
@@ -576,7 +576,7 @@ namespace DallaRa
             {
                 Days = GetAstronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-                weekdayIndex = (short)Astronomy.abb(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.Modulo(Days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                 pDayArr.Add(Index, piday.DateToStr());
                 pDay.Add(Index, weekdayIndex);
@@ -585,7 +585,7 @@ namespace DallaRa
                 Rash = new Double[12];
                 for (index2 = 1; index2 <= 12; index2++)
                 {
-                    Rash[index2 - 1] = GetAstronomy.abh(piday, (UInt16)index2);
+                    Rash[index2 - 1] = GetAstronomy.AscendantSignEndTime(piday, (UInt16)index2);
                 }
                 pRashiArr.Add(Index, Rash);
                 piday = GetAstronomy.AddDaystoDate(piday, 1);

@@ -48,9 +48,9 @@ namespace DallaRa
                 if ((nNums > 0) && (Convert.ToDouble(MyDaysArr[0]) > todayoutStart))
                 {
               
-                    pSign[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDegArr[0]) / 30.0d) - 1.0d, 12.0d));
+                    pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDegArr[0]) / 30.0d) - 1.0d, 12.0d));
                
-                    pNak[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDegArr[0]) * 3.0d / 40.0d) - 1.0d, 27.0d));
+                    pNak[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDegArr[0]) * 3.0d / 40.0d) - 1.0d, 27.0d));
                     nNums = 0;
 
                 }
@@ -65,7 +65,7 @@ namespace DallaRa
                         }
                         pSign[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDegArr[i]) / 30.0d));
                         pNak[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDegArr[i]) * 3.0d / 40.0d));
-                        pDegArr[i] = Astronomy.abb(Convert.ToDouble(pDegArr[i]),30.0d);
+                        pDegArr[i] = Astronomy.Modulo(Convert.ToDouble(pDegArr[i]),30.0d);
                     }
 
                 }
@@ -139,15 +139,15 @@ namespace DallaRa
                 this.SunDeg = Oast.CalcDegreePanchang(1, sunRise);
                 this.MonDeg = Oast.CalcDegreePanchang(2, sunRise);
 
-                short result = (short)Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360) / 12.0d);
+                short result = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360) / 12.0d);
 
-                short loc_tdow = (short)Astronomy.abb(sunRise + (GlobalFunction.ActiveSet.dZone / 360.0d) - 1.0d, 7);
+                short loc_tdow = (short)Astronomy.Modulo(sunRise + (GlobalFunction.ActiveSet.dZone / 360.0d) - 1.0d, 7);
                 transSec = sunRise;
                 
-                AgnShare = (short)Astronomy.abb(result + loc_tdow + 3,4.0d);
+                AgnShare = (short)Astronomy.Modulo(result + loc_tdow + 3,4.0d);
 
                 transSec = sunRise;
-                double tt1 = Astronomy.abb(result + 1.0d,30.0d);  
+                double tt1 = Astronomy.Modulo(result + 1.0d,30.0d);  
 
                 double newnewnewJD = CalculateTransit(transSec, tt1 * 12.0d, 3, 1);
                 MyJD = ToLocalHours(ref newnewnewJD);
@@ -163,8 +163,8 @@ namespace DallaRa
 
                         sunRise = newnewnewJD;
                         transSec = tt1;
-                        IndeY = (short)Astronomy.abb(transSec + loc_tdow + 3d, 4.0d);
-                        tt1 = Astronomy.abb(transSec + 1.0d,30.0d);
+                        IndeY = (short)Astronomy.Modulo(transSec + loc_tdow + 3d, 4.0d);
+                        tt1 = Astronomy.Modulo(transSec + 1.0d,30.0d);
                         newnewnewJD = CalculateTransit(sunRise, tt1 * 12.0d, 3, 1);
                         MyJD = ToLocalHours(ref newnewnewJD);
 
@@ -206,8 +206,8 @@ namespace DallaRa
                 this.birthSunDeg = SunDeg;
                 this.birthMonDeg = MonDeg;
 
-                result = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0d);
-                AgnivaasAtBirth = (short)Astronomy.abb(result + loc_tdow + 3, 4.0d);
+                result = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0d);
+                AgnivaasAtBirth = (short)Astronomy.Modulo(result + loc_tdow + 3, 4.0d);
             }
             catch (Exception)
             {
@@ -238,7 +238,7 @@ namespace DallaRa
 
 
                 searchDay = Oast.Days(piday, xtob);
-                weekdayIndex = (short)Astronomy.abb(searchDay + (GlobalFunction.ActiveSet.dZone / 360.0d) - 1.0d, 7);
+                weekdayIndex = (short)Astronomy.Modulo(searchDay + (GlobalFunction.ActiveSet.dZone / 360.0d) - 1.0d, 7);
      
 
                 searchDay = Oast.SunRise(searchDay);
@@ -249,7 +249,7 @@ namespace DallaRa
                     nextSunRiseDay = Oast.SunRise(searchDay + 1.5d);
 
                     MonDeg = Oast.CalcDegreePanchang(2, searchDay);
-                    k = (short)Math.Floor(Astronomy.abb(MonDeg, 360.0d) * 3.0d / 40.0d);
+                    k = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360.0d) * 3.0d / 40.0d);
                     j = k;
                     if (j > 20)
                         j++;
@@ -261,7 +261,7 @@ namespace DallaRa
 
                     pDayArr[lpCount][0] = (short)(piday.Day);
                     pDayArr[lpCount][1] = weekdayIndex;
-                    k = (short)Astronomy.abb(j - (weekdayIndex * 4), 28);
+                    k = (short)Astronomy.Modulo(j - (weekdayIndex * 4), 28);
                     pDayArr[lpCount][2] = k; //Janma Nadi
                     pDayArr[lpCount][3] = (short)(k + 1); //Madhya Nadi
 
@@ -318,11 +318,11 @@ namespace DallaRa
                 if (PlnNo == 8 || PlnNo == 9)
                 {
                     //TODAY'S DEGREE DATA
-                    pSign[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDegArr[0]) / 30.0d), 12.0d));
+                    pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDegArr[0]) / 30.0d), 12.0d));
                 }
                 else
                 {
-                    pSign[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(pDegArr[0]) / 30.0d) - 1.0d, 12.0d));
+                    pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDegArr[0]) / 30.0d) - 1.0d, 12.0d));
                 }
 
                 nNums = 0;
@@ -339,12 +339,12 @@ namespace DallaRa
                     else if ((Convert.ToDouble(pDays[i]) >= todayoutStart) && (Convert.ToDouble(pDays[i]) <= todayoutEnd))
                     {
                         if ((Convert.ToInt32(pRetro[i]) == 0)) // retrogression stopper
-                            pDegArr[i] = Astronomy.abb(Convert.ToDouble(pDegArr[i]) - 0.0001d, 360d);
+                            pDegArr[i] = Astronomy.Modulo(Convert.ToDouble(pDegArr[i]) - 0.0001d, 360d);
                         RetroArr[k] = pRetro[i];
                         MyDaysArr[k] = pDays[i];
                         //TODAY'S DEGREE DATA
                         pSign[k] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDegArr[i]) / 30.0d));
-                        pDegArr[i] = Astronomy.abb(Convert.ToDouble(pDegArr[i]), 30.0d);
+                        pDegArr[i] = Astronomy.Modulo(Convert.ToDouble(pDegArr[i]), 30.0d);
 
                         k++;                        
                     }

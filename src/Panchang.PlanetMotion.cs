@@ -81,11 +81,11 @@ namespace DallaRa
 			// 123.4° a speed of 0.2 gives 122.4°, while a speed of −0.1 gives 124.4°.
 			if (speed < 0.0)
 			{
-				targetDegree = Astronomy.abb(targetDegree + 1.0, 360.0);
+				targetDegree = Astronomy.Modulo(targetDegree + 1.0, 360.0);
 			}
 			else
 			{
-				targetDegree = Astronomy.abb(targetDegree - 1.0, 360.0);
+				targetDegree = Astronomy.Modulo(targetDegree - 1.0, 360.0);
 			}
 			// Each pass covers one stretch, from previousDegree at day to the next station abk
 			// reports from day+1, then moves day and previousDegree onto that station.
@@ -358,11 +358,11 @@ namespace DallaRa
 				previousDegree = targetDegree;
 				if (speed < 0.0)
 				{
-					targetDegree = Astronomy.abb(targetDegree + 1.0, 360.0);
+					targetDegree = Astronomy.Modulo(targetDegree + 1.0, 360.0);
 				}
 				else
 				{
-					targetDegree = Astronomy.abb(targetDegree - 1.0, 360.0);
+					targetDegree = Astronomy.Modulo(targetDegree - 1.0, 360.0);
 				}
 				while (day < endDay)
 				{
@@ -593,7 +593,7 @@ namespace DallaRa
 			int count = 0;
 			// The seed sits 0.1° behind the current degree before the first axk call: at 200.05°
 			// the seed is 199.95°.
-			targetDegree = Astronomy.abb(previousDegree - 0.1, 360.0);
+			targetDegree = Astronomy.Modulo(previousDegree - 0.1, 360.0);
 			// The end test runs only after a row is added, so the last row is the first crossing
 			// on or after endDay.
 			while (day < endDay)
@@ -632,7 +632,7 @@ namespace DallaRa
 			}
 			int count = 0;
 			int result;
-			targetDegree = Astronomy.abb(previousDegree + 0.1, 360.0);
+			targetDegree = Astronomy.Modulo(previousDegree + 0.1, 360.0);
 			while (day < endDay)
 			{
 				targetDegree = this.nextnum1(targetDegree, step);
@@ -752,9 +752,9 @@ namespace DallaRa
 					dayNumber = astronomy.Days(piday, time);
 					searchDay = astronomy.SunRise(dayNumber);
 					double degree = searchDay;
-					// weekdayIndex is the integer part of abb applied to the sunrise shifted by dZone/360
+					// weekdayIndex is the integer part of Modulo applied to the sunrise shifted by dZone/360
 					// less one day, against 7.
-					this.weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					if ((int)this.weekdayIndex == 0 || (int)this.weekdayIndex == 2 || (int)this.weekdayIndex == 6)
 					{
 						// SunRise called a day and a half after this sunrise gives nextSunRiseDay, the end of
@@ -763,7 +763,7 @@ namespace DallaRa
 						this.MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
 						// Moon longitude times 3/40 splits the circle into 27 parts of 13⅓°: 100°
 						// gives floor(7.5) = 7.
-						short nakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
+						short nakshatra = (short)Math.Floor(Astronomy.Modulo(this.MonDeg, 360.0) * 3.0 / 40.0);
 						yogaEnd = 0.0;
 						yogaStart = 0.0;
 						switch ((int)nakshatra)
@@ -790,7 +790,7 @@ namespace DallaRa
 							// Otherwise the part at nextSunRiseDay decides: if the Moon enters a qualifying
 							// part during the day, the window opens at that entry and runs to nextSunRiseDay.
 							this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDay);
-							short nextNakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
+							short nextNakshatra = (short)Math.Floor(Astronomy.Modulo(this.MonDeg, 360.0) * 3.0 / 40.0);
 							if (nextNakshatra == 4 || nextNakshatra == 13 || nextNakshatra == 22)
 							{
 								yogaEnd = this.nextSunRiseDay;
@@ -826,7 +826,7 @@ namespace DallaRa
 						{
 							this.SunDeg = astronomy.CalcDegreePanchang(1, yogaStart);
 							this.MonDeg = astronomy.CalcDegreePanchang(2, yogaStart);
-							short tithi = (short)Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+							short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 							short paksha = (short)(tithi / 15);
 							tithi = (short)(tithi % 15);
 							// A qualifying tithi at the start cuts the end back to where that
@@ -851,7 +851,7 @@ namespace DallaRa
 								// (index+paksha·15)·12°.
 								this.SunDeg = astronomy.CalcDegreePanchang(1, yogaEnd);
 								this.MonDeg = astronomy.CalcDegreePanchang(2, yogaEnd);
-								short endTithi = (short)Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+								short endTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 								short endPaksha = (short)(endTithi / 15);
 								endTithi = (short)(endTithi % 15);
 								switch ((int)endTithi)
@@ -968,12 +968,12 @@ namespace DallaRa
 					dayNumber = astronomy.Days(piday, time);
 					searchDay = astronomy.SunRise(dayNumber);
 					double degree = this.searchDay;
-					this.weekdayIndex = (short)Astronomy.abb(this.searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
+					this.weekdayIndex = (short)Astronomy.Modulo(this.searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1.0, 7.0);
 					if ((int)this.weekdayIndex == 0 || (int)this.weekdayIndex == 2 || (int)this.weekdayIndex == 6)
 					{
 						this.nextSunRiseDay = astronomy.SunRise(this.searchDay + 1.5);
 						this.MonDeg = astronomy.CalcDegreePanchang(2, this.searchDay);
-						short nakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
+						short nakshatra = (short)Math.Floor(Astronomy.Modulo(this.MonDeg, 360.0) * 3.0 / 40.0);
 						yogaEnd = 0.0;
 						yogaStart = 0.0;
 						switch ((int)nakshatra)
@@ -1000,7 +1000,7 @@ namespace DallaRa
 						default:
 						{
 							this.MonDeg = astronomy.CalcDegreePanchang(2, this.nextSunRiseDay);
-							short nextNakshatra = (short)Math.Floor(Astronomy.abb(this.MonDeg, 360.0) * 3.0 / 40.0);
+							short nextNakshatra = (short)Math.Floor(Astronomy.Modulo(this.MonDeg, 360.0) * 3.0 / 40.0);
 							if (nextNakshatra == 2 || nextNakshatra == 6 || nextNakshatra == 11 || nextNakshatra == 15 || nextNakshatra == 20 || nextNakshatra == 24)
 							{
 								yogaEnd = this.nextSunRiseDay;
@@ -1032,7 +1032,7 @@ namespace DallaRa
 						{
 							this.SunDeg = astronomy.CalcDegreePanchang(1, yogaStart);
 							this.MonDeg = astronomy.CalcDegreePanchang(2, yogaStart);
-							short tithi = (short)Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+							short tithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 							short paksha = (short)(tithi / 15);
 							tithi = (short)(tithi % 15);
 							switch ((int)tithi)
@@ -1052,7 +1052,7 @@ namespace DallaRa
 							{
 								this.SunDeg = astronomy.CalcDegreePanchang(1, yogaEnd);
 								this.MonDeg = astronomy.CalcDegreePanchang(2, yogaEnd);
-								short endTithi = (short)Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360.0) / 12.0);
+								short endTithi = (short)Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360.0) / 12.0);
 								short endPaksha = (short)(endTithi / 15);
 								endTithi = (short)(endTithi % 15);
 								switch ((int)endTithi)

@@ -42,12 +42,12 @@ namespace DallaRa
                     julianDay = astro.Days(pidayFrom, noon);
                     searchDay = astro.SunRise(julianDay);
                     sunriseTime = searchDay;
-                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
 
                     nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
                     MonDeg = astro.CalcDegreePanchang(2, searchDay);
-                    nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                    nakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                     yogaEnd = 0;
                     yogaStart = 0;
                     if ((weekdayIndex == 0 && nakshatra == 12) || (weekdayIndex == 1 && nakshatra == 4) || (weekdayIndex == 2 && nakshatra == 0) || (weekdayIndex == 3 && nakshatra == 16) || (weekdayIndex == 4 && nakshatra == 7) || (weekdayIndex == 5 && nakshatra == 26) || (weekdayIndex == 6 && nakshatra == 3))
@@ -60,7 +60,7 @@ namespace DallaRa
                     else
                     {
                         MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
-                        nextNakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                        nextNakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                         if ((weekdayIndex == 0 && nextNakshatra == 12) || (weekdayIndex == 1 && nextNakshatra == 4) || (weekdayIndex == 2 && nextNakshatra == 0) || (weekdayIndex == 3 && nextNakshatra == 16) || (weekdayIndex == 4 && nextNakshatra == 7) || (weekdayIndex == 5 && nextNakshatra == 26) || (weekdayIndex == 6 && nextNakshatra == 3))
                         {
                             yogaEnd = nextSunRiseDay;
@@ -141,13 +141,13 @@ namespace DallaRa
                     julianDay = astro.Days(pidayFrom, noon);
                     searchDay = astro.SunRise(julianDay);
                     sunriseTime = searchDay;
-                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                     if (weekdayIndex == 0 || weekdayIndex == 2 || weekdayIndex == 6)
                     {
 
                         nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
                         MonDeg = astro.CalcDegreePanchang(2, searchDay);
-                        nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                        nakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                         yogaEnd = 0;
                         yogaStart = 0;
                         switch (nakshatra)
@@ -161,7 +161,7 @@ namespace DallaRa
                                 break;
                             default:
                                 MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
-                                nextIndex = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                                nextIndex = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                                 switch (nextIndex)
                                 {
                                     case 4:
@@ -203,7 +203,7 @@ namespace DallaRa
                         {
                             SunDeg = astro.CalcDegreePanchang(1, yogaStart);
                             MonDeg = astro.CalcDegreePanchang(2, yogaStart);
-                            tithi = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                            tithi = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
                             paksha = (short)(tithi / 15);
                             tithi = (short)(tithi % 15);
                             switch (tithi)
@@ -217,7 +217,7 @@ namespace DallaRa
                                 default:
                                     SunDeg = astro.CalcDegreePanchang(1, yogaEnd);
                                     MonDeg = astro.CalcDegreePanchang(2, yogaEnd);
-                                    nextIndex = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                                    nextIndex = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
                                     nextPaksha = (short)(nextIndex / 15);
                                     nextIndex = (short)(nextIndex % 15);
                                     switch (nextIndex)
@@ -317,7 +317,7 @@ namespace DallaRa
                     julianDay = astro.Days(pidayFrom, noon);
                     searchDay = astro.SunRise(julianDay);
                     sunriseTime = searchDay;
-                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                     while (done == 0)
                     {
                         if (weekdayIndex == 0 || weekdayIndex == 2 || weekdayIndex == 6)
@@ -327,7 +327,7 @@ namespace DallaRa
 
                             nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
                             MonDeg = astro.CalcDegreePanchang(2, searchDay);
-                            nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                            nakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
 
                             switch (nakshatra)
                             {
@@ -343,7 +343,7 @@ namespace DallaRa
                                     break;
                                 default:
                                     MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
-                                    nextIndex = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                                    nextIndex = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                                     switch (nextIndex)
                                     {
                                         case 2:
@@ -392,7 +392,7 @@ namespace DallaRa
                             {
                                 SunDeg = astro.CalcDegreePanchang(1, yogaStart);
                                 MonDeg = astro.CalcDegreePanchang(2, yogaStart);
-                                tithi = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                                tithi = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
                                 paksha = (short)(tithi / 15);
                                 tithi = (short)(tithi % 15);
                                 switch (tithi)
@@ -406,7 +406,7 @@ namespace DallaRa
                                     default:
                                         SunDeg = astro.CalcDegreePanchang(1, yogaEnd);
                                         MonDeg = astro.CalcDegreePanchang(2, yogaEnd);
-                                        nextIndex = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360d) / 12d);
+                                        nextIndex = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 12d);
                                         nextPaksha = (short)(nextIndex / 15);
                                         nextIndex = (short)(nextIndex % 15);
                                         switch (nextIndex)
@@ -507,7 +507,7 @@ namespace DallaRa
                     julianDay = astro.Days(pidayFrom, noon);
                     searchDay = astro.SunRise(julianDay);
                     sunriseTime = searchDay;
-                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                     if (weekdayIndex == 0)
                     {
                         yogaEnd = 0;
@@ -515,7 +515,7 @@ namespace DallaRa
 
                         nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
                         MonDeg = astro.CalcDegreePanchang(2, searchDay);
-                        nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                        nakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
 
                         switch (nakshatra)
                         {
@@ -526,7 +526,7 @@ namespace DallaRa
                                 break;
                             default:
                                 MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
-                                nextNakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                                nextNakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                                 switch (nextNakshatra)
                                 {
                                     case 7:
@@ -621,7 +621,7 @@ namespace DallaRa
                     julianDay = astro.Days(pidayFrom, noon);
                     searchDay = astro.SunRise(julianDay);
                     sunriseTime = searchDay;
-                    weekdayIndex = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                     if (weekdayIndex == 4)
                     {
                         yogaEnd = 0;
@@ -629,7 +629,7 @@ namespace DallaRa
 
                         nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
                         MonDeg = astro.CalcDegreePanchang(2, searchDay);
-                        nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                        nakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
 
                         switch (nakshatra)
                         {
@@ -640,7 +640,7 @@ namespace DallaRa
                                 break;
                             default:
                                 MonDeg = astro.CalcDegreePanchang(2, nextSunRiseDay);
-                                nextNakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
+                                nextNakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
                                 switch (nextNakshatra)
                                 {
                                     case 7:
@@ -735,14 +735,14 @@ namespace DallaRa
                     julianDay = astro.Days(pidayFrom, noon);
                     searchDay = astro.SunRise(julianDay);
                     nextSunRiseDay = astro.SunRise(searchDay + 1.5d);
-                    weekday = (short)Astronomy.abb((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                    weekday = (short)Astronomy.Modulo((searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                     SunDeg = astro.CalcDegreePanchang(1, searchDay);
                     MonDeg = astro.CalcDegreePanchang(2, searchDay);
-                    nakshatra = (short)Math.Floor(Astronomy.abb(MonDeg, 360d) * 3d / 40d);
-                    curNakshatra = (short)Astronomy.abb(nakshatra + 1, 27);
+                    nakshatra = (short)Math.Floor(Astronomy.Modulo(MonDeg, 360d) * 3d / 40d);
+                    curNakshatra = (short)Astronomy.Modulo(nakshatra + 1, 27);
                     if (curNakshatra == 0) curNakshatra = (short)27;
                     nakshatraEndTime = searchDay;
-                    nextNakshatra = Astronomy.abb(nakshatra + 1, 27);
+                    nextNakshatra = Astronomy.Modulo(nakshatra + 1, 27);
                     transit = CalculateTransit(nakshatraEndTime, nextNakshatra * 40d / 3d, 2, 1);
                     nakshatraEndTime = ToLocalHours(ref transit);
                     while (transit < nextSunRiseDay)
@@ -763,7 +763,7 @@ namespace DallaRa
                             count++;
                         }
                         nakshatraEndTime = transit;
-                        nextNakshatra = Astronomy.abb(nextNakshatra + 1, 27);
+                        nextNakshatra = Astronomy.Modulo(nextNakshatra + 1, 27);
                         curNakshatra = (short)nextNakshatra;
                         if (curNakshatra == 0) curNakshatra = (short)27;
                         transit = CalculateTransit(nakshatraEndTime, nextNakshatra * 40d / 3d, 2, 1);

@@ -32,14 +32,14 @@ namespace DallaRa
             for (dayIndex = 0; dayIndex < dayCount; dayIndex++)
             {
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.weekdayIndex = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.Modulo((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 pDayArr.Add(dayIndex, piday.DateToStr());
                 pDay.Add(dayIndex, this.weekdayIndex);
                 rashiValues = null;
                 rashiValues = new double[12];
                 for (int rashi = 0; rashi < 12; rashi++)
                 {
-                    rashiValues[rashi] = astro.abh(piday, (ushort)(rashi + 1));
+                    rashiValues[rashi] = astro.AscendantSignEndTime(piday, (ushort)(rashi + 1));
                 }
                 pRashiArr.Add(dayIndex, rashiValues);
                 piday = astro.AddDaystoDate(piday, 1);
@@ -60,10 +60,10 @@ namespace DallaRa
             bool savedCalcMode = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-            this.weekdayIndex = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+            this.weekdayIndex = (short)Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
             for (int rashi = 0; rashi < 12; rashi++)
             {
-                pAscDeg[rashi] = astro.abh(piday, (ushort)(rashi + 1));
+                pAscDeg[rashi] = astro.AscendantSignEndTime(piday, (ushort)(rashi + 1));
             }
             GlobalFunction.OptCalculationMode = savedCalcMode;
         }
@@ -120,14 +120,14 @@ namespace DallaRa
                 sunset = astro.SunSet(this.searchDay);
                 astro.TimeNum(sunset);
                 astro.TimeNum(sunrise);
-                tithiIndex = (short)(Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360) / 12));
-                this.weekdayIndex = (short)Astronomy.abb((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                tithiIndex = (short)(Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360) / 12));
+                this.weekdayIndex = (short)Astronomy.Modulo((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
                 this.axy(piday);
 
                 pDayArr.Add(dayIndex, piday);
                 tithiEndTime = this.searchDay;
-                tithi = Astronomy.abb(tithiIndex + 1, 30);
+                tithi = Astronomy.Modulo(tithiIndex + 1, 30);
                 transit = this.CalculateTransit(tithiEndTime, tithi * 12, 3, 1);
                 tithiEndTime = this.ToLocalHours(ref transit);
                 while (transit < this.nextSunRiseDay)
@@ -136,7 +136,7 @@ namespace DallaRa
 
                     this.searchDay = transit;
                     previousTithi = tithi;
-                    tithi = Astronomy.abb(tithi + 1, 30);
+                    tithi = Astronomy.Modulo(tithi + 1, 30);
                     transit = this.CalculateTransit(this.searchDay, tithi * 12, 3, 1);
                     tithiEndTime = this.ToLocalHours(ref transit);
                     if (!(transit < this.nextSunRiseDay))
@@ -146,7 +146,7 @@ namespace DallaRa
                 }
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.weekdayIndex = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.Modulo((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 double Deg = 0;
                 int SignNumber = 0;
                 Deg = astro.CalcDegreeWithSpeed(2, days, ref moonData);
@@ -156,7 +156,7 @@ namespace DallaRa
                 // Rashi
                 SignNumber = (int)(Math.Floor(Deg / 30) + 1 - 1);
                 // Moon Degree at given solar time.
-                Deg = Astronomy.abb(Deg, 30);
+                Deg = Astronomy.Modulo(Deg, 30);
                 pRashiArr.Add(dayIndex, SignNumber);
                 pPlanetDegArr.Add(dayIndex, Deg);
                 tithiarr.Add(dayIndex, calendarTithi);
@@ -233,8 +233,8 @@ namespace DallaRa
                 sunset = astro.SunSet(this.searchDay);
                 astro.TimeNum(sunset);
                 astro.TimeNum(sunrise);
-                tithiIndex = (short)(Math.Floor(Astronomy.abb(this.MonDeg - this.SunDeg, 360) / 12));
-                this.weekdayIndex = (short)Astronomy.abb((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                tithiIndex = (short)(Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360) / 12));
+                this.weekdayIndex = (short)Astronomy.Modulo((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
                 // Calendar mode 5 is Nepali, 0 is Indian
                 GlobalFunction.OptCalanderMode = 5;
@@ -245,7 +245,7 @@ namespace DallaRa
 
                 pDayArr.Add(dayIndex, piday);
                 tithiEndTime = this.searchDay;
-                tithi = Astronomy.abb(tithiIndex + 1, 30);
+                tithi = Astronomy.Modulo(tithiIndex + 1, 30);
                 transit = this.CalculateTransit(tithiEndTime, tithi * 12, 3, 1);
                 tithiEndTime = this.ToLocalHours(ref transit);
                 while (transit < this.nextSunRiseDay)
@@ -254,7 +254,7 @@ namespace DallaRa
 
                     this.searchDay = transit;
                     previousTithi = tithi;
-                    tithi = Astronomy.abb(tithi + 1, 30);
+                    tithi = Astronomy.Modulo(tithi + 1, 30);
                     transit = this.CalculateTransit(this.searchDay, tithi * 12, 3, 1);
                     tithiEndTime = this.ToLocalHours(ref transit);
                     if (!(transit < this.nextSunRiseDay))
@@ -264,7 +264,7 @@ namespace DallaRa
                 }
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.weekdayIndex = (short)Astronomy.abb((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
+                this.weekdayIndex = (short)Astronomy.Modulo((days + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
                 double Deg = 0;
                 int SignNumber = 0;
                 Deg = astro.CalcDegreeWithSpeed(2, days, ref moonData);
@@ -274,7 +274,7 @@ namespace DallaRa
                 // Rashi
                 SignNumber = (int)(Math.Floor(Deg / 30) + 1 - 1);
                 // Moon Degree at given solar time.
-                Deg = Astronomy.abb(Deg, 30);
+                Deg = Astronomy.Modulo(Deg, 30);
                 pRashiArr.Add(dayIndex, SignNumber);
                 pPlanetDegArr.Add(dayIndex, Deg);
                 tithiarr.Add(dayIndex, calendarTithi);
@@ -352,7 +352,7 @@ namespace DallaRa
                 dtarr[dayIndex] = new DateTime(piday.Year, piday.Month, piday.Day);
 
                 days = astro.Days(piday, GlobalFunction.ActiveSet.TOB);
-                this.weekdayIndex = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                this.weekdayIndex = (short)Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 pDayArr.Add(dayIndex, piday.Day);
                 pDay.Add(dayIndex, this.weekdayIndex);
 
@@ -379,7 +379,7 @@ namespace DallaRa
                                 }
                                 else
                                 {
-                                    longitudes[planet] = Astronomy.abb(astro.CalcDegreeWithSpeed(8, days, ref planetData) - 180, 360);
+                                    longitudes[planet] = Astronomy.Modulo(astro.CalcDegreeWithSpeed(8, days, ref planetData) - 180, 360);
                                 }
                             }
                             else
@@ -390,7 +390,7 @@ namespace DallaRa
                                 }
                                 else
                                 {
-                                    longitudes[planet] = Astronomy.abb(astro.CalcDegreeWithSpeed(9, days, ref planetData) - 180, 360);
+                                    longitudes[planet] = Astronomy.Modulo(astro.CalcDegreeWithSpeed(9, days, ref planetData) - 180, 360);
                                 }
                             }
                         }
@@ -407,7 +407,7 @@ namespace DallaRa
                     signs[planet] = (int)(Math.Floor(longitudes[planet] / 30) + 1 - 1);
 
                     // Planet degree
-                    degrees[planet] = Astronomy.abb(longitudes[planet], 30);
+                    degrees[planet] = Astronomy.Modulo(longitudes[planet], 30);
                 }
                 pPlanetDegArr.Add(dayIndex, degrees);
                 pRashiArr.Add(dayIndex, signs);
@@ -477,7 +477,7 @@ namespace DallaRa
                 if (GlobalFunction.OptAyanamsaIndex > 0) ayanDeg = astro.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
                 else ayanDeg = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
                 pAyanDeg.Add(dayIndex, ayanDeg);
-                this.weekdayIndex = (short)Astronomy.abb(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                this.weekdayIndex = (short)Astronomy.Modulo(days + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 pDayArr.Add(dayIndex, piday.Day);
                 pDay.Add(dayIndex, this.weekdayIndex);
 
@@ -518,7 +518,7 @@ namespace DallaRa
                     signs[planet] = (int)(Math.Floor(longitudes[planet] / 30) + 1 - 1);
 
                     // Planet degree
-                    degrees[planet] = Astronomy.abb(longitudes[planet], 30);
+                    degrees[planet] = Astronomy.Modulo(longitudes[planet], 30);
                 }
                 GlobalFunction.OptRahu = savedRahu;
                 pPlanetDegArr.Add(dayIndex, degrees);

@@ -117,13 +117,13 @@ namespace DallaRa
                 // entry at 90° reports sign 2, and an entry at 0° wraps to sign 11.
                 if (PlnNo == 8 || PlnNo == 9)
                 {
-                    pSign[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(MyResultArr[0]) / 30), 12));
-                    pNak[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(MyResultArr[0]) * 3 / 40), 27));
+                    pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(MyResultArr[0]) / 30), 12));
+                    pNak[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(MyResultArr[0]) * 3 / 40), 27));
                 }
                 else
                 {
-                    pSign[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(MyResultArr[0]) / 30) - 1, 12));
-                    pNak[0] = Convert.ToByte(Astronomy.abb(Math.Floor(Convert.ToDouble(MyResultArr[0]) * 3 / 40) - 1, 27));
+                    pSign[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(MyResultArr[0]) / 30) - 1, 12));
+                    pNak[0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(MyResultArr[0]) * 3 / 40) - 1, 27));
                 }
                 // Returning 0 tells the caller to read only key 0, as in the no-entry case.
                 dayNum = 0;
@@ -133,12 +133,12 @@ namespace DallaRa
                 for (int i = 0; i < dayNum; i++)
                 {
                     if (Convert.ToInt32(RetroArr[i]) == 0) // if it is a retro planet then
-                        MyResultArr[i] = Astronomy.abb(Convert.ToDouble(MyResultArr[i]) - 0.0001, 360);   // its closer to prev sign, left edge
+                        MyResultArr[i] = Astronomy.Modulo(Convert.ToDouble(MyResultArr[i]) - 0.0001, 360);   // its closer to prev sign, left edge
                     // Each entry's longitude is split into a 0-based sign and nakshatra with the
                     // same floor formulas as above.
                     pSign[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyResultArr[i]) / 30));
                     pNak[i] = Convert.ToByte(Math.Floor(Convert.ToDouble(MyResultArr[i]) * 3 / 40));
-                    MyResultArr[i] = Astronomy.abb((Convert.ToDouble(MyResultArr[i])), 30);
+                    MyResultArr[i] = Astronomy.Modulo((Convert.ToDouble(MyResultArr[i])), 30);
                 }
             }
             return (dayNum);
@@ -212,7 +212,7 @@ namespace DallaRa
                 d = r.Days(piday, GlobalFunction.ActiveSet.TOB);
                 // weekdayIndex is a class member. Each row's value is boxed into pDay, so later changes to
                 // weekdayIndex do not alter stored rows.
-                weekdayIndex = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                 pDayArr.Add(i, piday.Day);
                 pDay.Add(i, weekdayIndex);
                 // New arrays are made for every row, because the Hashtables store references and a
@@ -238,7 +238,7 @@ namespace DallaRa
                                 {
                                     // The opposite point lies 180° away and is wrapped at 360. For
                                     // example, 100 becomes -80, which wraps to 280.
-                                    SResult[j] = Astronomy.abb(r.CalcDegreeWithSpeed(8, d, ref tempda) - 180, 360);
+                                    SResult[j] = Astronomy.Modulo(r.CalcDegreeWithSpeed(8, d, ref tempda) - 180, 360);
                                 }
                             }
                             else if ((j == 8))
@@ -247,7 +247,7 @@ namespace DallaRa
                             }
                             else
                             {
-                                SResult[j] = Astronomy.abb(r.CalcDegreeWithSpeed(9, d, ref tempda) - 180, 360);
+                                SResult[j] = Astronomy.Modulo(r.CalcDegreeWithSpeed(9, d, ref tempda) - 180, 360);
                             }
                         }
                         else
@@ -264,7 +264,7 @@ namespace DallaRa
                     // The +1 - 1 cancels out, so the sign stays 0-based: 95.5° gives 3.
                     // MyPlanetDeg keeps the degrees within that sign.
                     MyRashiArr[j] = (int)(Math.Floor(SResult[j] / 30) + 1 - 1);       // 0 based rashi value
-                    MyPlanetDeg[j] = Astronomy.abb(SResult[j], 30);
+                    MyPlanetDeg[j] = Astronomy.Modulo(SResult[j], 30);
                 }
 
                 pPlanetDegArr.Add(i, MyPlanetDeg);
@@ -365,7 +365,7 @@ namespace DallaRa
                     aydeg = r.CalcAyanamsa(d) + r.CalcNutation(d);
                 }
                 pAyanDeg.Add(i, aydeg);
-                weekdayIndex = (short)(Astronomy.abb(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                weekdayIndex = (short)(Astronomy.Modulo(d + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                 pDayArr.Add(i, piday.Day);
                 pDay.Add(i, weekdayIndex);
                 SResult = new double[13];          // initialize array with null value
@@ -398,7 +398,7 @@ namespace DallaRa
                         }
                     }
                     MyRashiArr[j] = (int)(Math.Floor(SResult[j] / 30) + 1 - 1);       // 0 based rashi value
-                    MyPlanetDeg[j] = Astronomy.abb(SResult[j], 30);
+                    MyPlanetDeg[j] = Astronomy.Modulo(SResult[j], 30);
                 }
                 // OptRahu was changed inside the planet loop, so the saved value is put back after
                 // every row.
@@ -493,7 +493,7 @@ namespace DallaRa
                 MonDeg = asr.CalcDegreePanchang(2, searchDay);
                 // Each tithi spans 12° of Moon-minus-Sun elongation. For example, 100° gives tit
                 // 8, stored tithi 8 % 15 + 1 = 9, and paksha floor(8/15) + 1 = 1.
-                tit = (short)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                tit = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                 curTithi = (short)(tit % 15 + 1);
                 // axo sets q, from which the month is derived as ((q + 1) % 12) + 1; the month and
                 // paksha are stored 0-based.
@@ -503,7 +503,7 @@ namespace DallaRa
                 chaitradiMah = (short)(chaitradiMah + 1);
                 curPaksh = (short)(curPaksh + 1);
                 chaitradiSaka = chaitradiSamvat - 135;
-                weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 calendarTithi = CalcSolarDay(lTob);
                 Paksharr.Add(rowCount, curPaksh - 1);
                 Maharr.Add(rowCount, chaitradiMah - 1);
@@ -511,7 +511,7 @@ namespace DallaRa
                 tithiarr.Add(rowCount, curTithi);
                 pDayArr.Add(rowCount, piday);
                 tithiEndTime = searchDay;
-                vara = Astronomy.abb(tit + 1, 30);
+                vara = Astronomy.Modulo(tit + 1, 30);
                 // vara * 12 is the elongation at which the current tithi ends. In the example, tit
                 // 8 gives vara 9, so the tithi ends at 108°.
                 q = CalculateTransit(tithiEndTime, vara * 12, 3, 1);
@@ -524,7 +524,7 @@ namespace DallaRa
                     AdjustAfterMidnight(ref tithiEndTime);
                     searchDay = q;
                     q1 = vara;
-                    vara = Astronomy.abb(vara + 1, 30);
+                    vara = Astronomy.Modulo(vara + 1, 30);
                     q = CalculateTransit(searchDay, vara * 12, 3, 1);
                     tithiEndTime = ToLocalHours(ref q);
                     if (!(q < nextSunRiseDay))
@@ -546,14 +546,14 @@ namespace DallaRa
                 // The Moon's position is taken at ActiveSet.TOB rather than at sunrise, and the
                 // weekday value weekdayIndex is set from that time.
                 lTob = asr.Days(piday, GlobalFunction.ActiveSet.TOB);
-                weekdayIndex = (short)Astronomy.abb(lTob + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.Modulo(lTob + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 q1 = asr.CalcDegreeWithSpeed(2, lTob, ref tempda);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
                     q1 = q1 + asr.CalcAyanamsa(lTob) + asr.CalcNutation(lTob) - asr.CalcCustomAyanamsa(lTob, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
                 }
                 MyRashiArr[1] = (int)(Math.Floor(q1 / 30) + 1 - 1);       // 0 based rashi value
-                MyPlanetDeg[1] = Astronomy.abb(q1, 30);
+                MyPlanetDeg[1] = Astronomy.Modulo(q1, 30);
                 pRashiArr.Add(rowCount, MyRashiArr[1]);
                 pPlanetDegArr.Add(rowCount, MyPlanetDeg[1]);
                 // Moves on one day; rowCount equals the number of rows added.
@@ -641,16 +641,16 @@ namespace DallaRa
                     asr.TimeNum(RiseTime);
                     SunDeg = asr.CalcDegreePanchang(1, searchDay);
                     MonDeg = asr.CalcDegreePanchang(2, searchDay);
-                    tit = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                    tit = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                     // The nakshatra comes from the Moon alone and the yoga from Moon+Sun, both in
                     // 40/3° spans. The karana span is 6° of elongation, which gives 60 karanas per
                     // lunar month.
-                    int x1new = (int)Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40);
-                    int x2new = (int)Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3 / 40);
-                    kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
+                    int x1new = (int)Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40);
+                    int x2new = (int)Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3 / 40);
+                    kan = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
                     curTithi = (Int16)(tit % 15 + 1);
                     // This gives a 1-based nakshatra, with the wrapped value 0 shown as 27.
-                    curNakshatra = (Int16)(Astronomy.abb(x1new + 1, 27)); // Nak diff
+                    curNakshatra = (Int16)(Astronomy.Modulo(x1new + 1, 27)); // Nak diff
                     if (curNakshatra == 0) curNakshatra = 27;
                     curYoga = (Int16)(x2new + 1);
                     moonRasiNo = (Int16)(Math.Floor(MonDeg / 30) + 1); // uday rashi
@@ -663,7 +663,7 @@ namespace DallaRa
                     else
                         kan = (Int16)((kan - 1) % 7);
                     curKaran = (Int16)(kan + 1);  // first ending karan
-                    kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
+                    kan = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
                     // The next karana position is mapped in the same way, wrapping 59 back to 0.
                     kan = (Int16)((kan + 1) % 60);
                     if (kan == 0)
@@ -675,7 +675,7 @@ namespace DallaRa
                     secondKaran = (Int16)(kan + 1); // uday karan // 0 based array problem
                     // kan is reset to the raw sunrise position, because the karana ending search
                     // below starts from it.
-                    kan = (Int16)Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
+                    kan = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
                     adhikFlag = CalcAdhikFlag(ref q, MonDeg, SunDeg, searchDay); // chn mah
 
                     curPaksh = (Int16)(Math.Floor((tit / 15.0))); // pak
@@ -694,7 +694,7 @@ namespace DallaRa
                     k5 = (Int16)(k5 + 1); // 1 based sun mahana
                     SunDeg = asr.CalcDegreePanchang(1, searchDay);
                     MonDeg = asr.CalcDegreePanchang(2, searchDay);
-                    weekdayIndex = (Int16)(Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+                    weekdayIndex = (Int16)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                     pChMah.Add(rowCount, chaitradiMah - 1);
                     pAdhik.Add(rowCount, adhikFlag);
                     pTithi.Add(rowCount, curTithi);
@@ -710,8 +710,8 @@ namespace DallaRa
                     karanEndTime = searchDay; // first karan ending
                     moonRasiEndTime = searchDay - 0.00001; // first tithi ending body
 
-                    Astronomy.abb(asr.CalcDegreePanchang(1, dt) + GlobalFunction.ActiveSet.Dayan, 360);
-                    vara = Astronomy.abb(tit + 1, 30);
+                    Astronomy.Modulo(asr.CalcDegreePanchang(1, dt) + GlobalFunction.ActiveSet.Dayan, 360);
+                    vara = Astronomy.Modulo(tit + 1, 30);
                     q = CalculateTransit(tithiEndTime, vara * 12, 3, 1); // SunMoon
                     tithiEndTime = ToLocalHours(ref q);
                     pPaksh.Add(rowCount, curPaksh - 1);
@@ -731,7 +731,7 @@ namespace DallaRa
 
                         searchDay = q;
                         q1 = vara;
-                        vara = Astronomy.abb(vara + 1, 30); // next tithi
+                        vara = Astronomy.Modulo(vara + 1, 30); // next tithi
                         q = CalculateTransit(searchDay, vara * 12, 3, 1);
                         tithiEndTime = ToLocalHours(ref q); // next to next tithi ending
                         if (!(q < nextSunRiseDay))
@@ -801,7 +801,7 @@ namespace DallaRa
                     pNakshatra.Add(rowCount, curNakshatra - 1);
                     // The current nakshatra ends at vara * 40/3 degrees. For example, Moon 95.5°
                     // gives x1new 7 and an end at 106.67°, after which curNakshatra becomes 9.
-                    vara = Astronomy.abb(x1new + 1, 27);
+                    vara = Astronomy.Modulo(x1new + 1, 27);
                     q = CalculateTransit(nakshatraEndTime, vara * 40 / 3, 2, 1);
                     nakshatraEndTime = ToLocalHours(ref q);
                     while (q < nextSunRiseDay)
@@ -809,7 +809,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref nakshatraEndTime);
                         pNEnding.Add(rowCount, nakshatraEndTime); // current Nak ending
                         searchDay = q;
-                        vara = Astronomy.abb(vara + 1, 27); // next Nak
+                        vara = Astronomy.Modulo(vara + 1, 27); // next Nak
                         curNakshatra = (Int16)vara;
                         if (curNakshatra == 0) curNakshatra = 27;
                         q = CalculateTransit(searchDay, vara * 40 / 3, 2, 1);
@@ -838,7 +838,7 @@ namespace DallaRa
                     rowCount = parentPos;
                     // The yoga search uses mode 4 with the Moon+Sun span. curYoga is taken from vara,
                     // so the stored yoga index matches the boundary being searched.
-                    vara = Astronomy.abb(x2new + 1, 27);
+                    vara = Astronomy.Modulo(x2new + 1, 27);
                     q = CalculateTransit(yogaEndTime, vara * 40 / 3, 4, 1); // sun and moon, RM
                     yogaEndTime = ToLocalHours(ref q);
                     curYoga = (Int16)vara;
@@ -850,7 +850,7 @@ namespace DallaRa
                         AdjustAfterMidnight(ref yogaEndTime);
                         pYEnding.Add(rowCount, yogaEndTime); // current yoga ending
                         searchDay = q;
-                        vara = Astronomy.abb(vara + 1, 27); // next yoga
+                        vara = Astronomy.Modulo(vara + 1, 27); // next yoga
                         q = CalculateTransit(searchDay, vara * 40 / 3, 4, 1);
                         yogaEndTime = ToLocalHours(ref q);
                         if (!(q < nextSunRiseDay))
@@ -878,7 +878,7 @@ namespace DallaRa
                     rowCount = parentPos;
                     // Only the first karana ending is searched, at vara * 6 degrees, and it is
                     // stored in the day's first row. No extra karana rows are added.
-                    vara = Astronomy.abb(kan + 1, 60);
+                    vara = Astronomy.Modulo(kan + 1, 60);
                     q = CalculateTransit(karanEndTime, vara * 6, 3, 1);
                     karanEndTime = ToLocalHours(ref q);
                     pKaran.Add(rowCount, curKaran - 1);

@@ -67,10 +67,10 @@ namespace DallaRa
                     JD = _with100.Days(pidayFrom, _Tm);
                     searchDay = _with100.SunRise(JD);
                     Dummy = searchDay;
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
                     nextSunRiseDay = _with100.SunRise(searchDay + 1.5);
                     MonDeg = _with100.CalcDegreePanchang(2, searchDay);
-                    S = (Int16)Floor(Astronomy.abb(MonDeg, 360) * 3 / 40);
+                    S = (Int16)Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40);
 
                     LPry = 0.0;
                     y = 0.0;
@@ -96,7 +96,7 @@ namespace DallaRa
                         if (!(weekdayIndex == 0 && S == 11 || weekdayIndex == 1 && S == 3 || weekdayIndex == 3 && (S == 2 || S == 3) || weekdayIndex == 4 && (S == 6 || S == 26) || weekdayIndex == 5 && S == 26))
                         {
                             MonDeg = _with100.CalcDegreePanchang(2, nextSunRiseDay);
-                            P = (Int16)Floor(Astronomy.abb(MonDeg, 360) * 3 / 40);
+                            P = (Int16)Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40);
                             //Sarvarth Siddhi yoga
                             if (weekdayIndex == 0 && (P == 12 || P == 18 || P == 11 || P == 20 || P == 25 || P == 7 || P == 0) || weekdayIndex == 1 && (P == 21 || P == 3 || P == 4 || P == 7 || P == 16) || weekdayIndex == 2 && (P == 0 || P == 25 || P == 2 || P == 8) || weekdayIndex == 3 && (P == 3 || P == 16 || P == 12 || P == 2 || P == 4) || weekdayIndex == 4 && (P == 26 || P == 16 || P == 0 || P == 6 || P == 7) || weekdayIndex == 5 && (P == 26 || P == 16 || P == 0 || P == 6 || P == 21) || weekdayIndex == 6 && (P == 21 || P == 3 || P == 14))
                             {
@@ -127,7 +127,7 @@ namespace DallaRa
                     {
                         //Sarvarth Siddhi Yoga
                         MonDeg = _with100.CalcDegreePanchang(2, nextSunRiseDay);
-                        P = (Int16)Floor(Astronomy.abb(MonDeg, 360) * 3 / 40);
+                        P = (Int16)Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40);
                         if (weekdayIndex == 0  //'Sunday
                             && (P == 12 || P == 18 || P == 11 || P == 20 || P == 25 || P == 7 || P == 0) || weekdayIndex == 1  //'Monday
                             && (P == 21 || P == 3 || P == 4 || P == 7 || P == 16) || weekdayIndex == 2  //'Tuesday
@@ -241,14 +241,14 @@ namespace DallaRa
                     JD = _with102.Days(pidayFrom, _Tm);
                     searchDay = _with102.SunRise(JD);
                     Dummy = searchDay;
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
                     nextSunRiseDay = _with102.SunRise(searchDay + 1.5);
 
                     SunDeg = _with102.CalcDegreePanchang(1, searchDay);
                     MonDeg = _with102.CalcDegreePanchang(2, searchDay);
                     LPry = 0;
                     qU = 0;
-                    dd = (Int16)Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                    dd = (Int16)Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                     P = (Int16)(dd / 15);
                     dd %= 15;
 
@@ -265,7 +265,7 @@ namespace DallaRa
                     {
                         SunDeg = _with102.CalcDegreePanchang(1, nextSunRiseDay);
                         MonDeg = _with102.CalcDegreePanchang(2, nextSunRiseDay);
-                        S = (Int16)Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                        S = (Int16)Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                         FD = (Int16)(S / 15);
                         S %= 15;
 
@@ -370,14 +370,14 @@ namespace DallaRa
                     JD = _with104.Days(pidayFrom, _Tm);
                     searchDay = _with104.SunRise(JD);
                     Dummy = searchDay;
-                    weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
+                    weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360.0 - 1, 7);
                     nextSunRiseDay = _with104.SunRise(searchDay + 1.5);
 
                     SunDeg = _with104.CalcDegreePanchang(1, searchDay);
                     MonDeg = _with104.CalcDegreePanchang(2, searchDay);
                     LPry = 0;
                     qU = 0;
-                    dd = (Int16)Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                    dd = (Int16)Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                     P = (Int16)(dd / 15);
                     dd %= 15;
                     if (weekdayIndex == 0 && (dd == 4 || dd == 9 || dd == 14) || weekdayIndex == 1 && (dd == 4 || dd == 9 || dd == 14) || weekdayIndex == 2 && (dd == 1 || dd == 6 || dd == 11) || weekdayIndex == 3 && (dd == 0 || dd == 5 || dd == 10) || weekdayIndex == 4 && (dd == 2 || dd == 7 || dd == 12) || weekdayIndex == 5 && (dd == 3 || dd == 8 || dd == 13) || weekdayIndex == 6 && (dd == 0 || dd == 5 || dd == 10))
@@ -393,7 +393,7 @@ namespace DallaRa
                     {
                         SunDeg = _with104.CalcDegreePanchang(1, nextSunRiseDay);
                         MonDeg = _with104.CalcDegreePanchang(2, nextSunRiseDay);
-                        S = (Int16)Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12);
+                        S = (Int16)Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                         FD = (Int16)(S / 15);
                         S %= 15;
 

@@ -183,11 +183,11 @@ namespace DallaRa
                 calendarSamvat = d.Year + 57;
                 if (GlobalFunction.OptCalanderMode == 3 || GlobalFunction.OptCalanderMode == 4)
                 {
-                    calendarMah = Convert.ToInt32(Astronomy.abb(calendarScratch, 12.0) + 1.0);
+                    calendarMah = Convert.ToInt32(Astronomy.Modulo(calendarScratch, 12.0) + 1.0);
                 }
                 else
                 {
-                    calendarMah = Convert.ToInt32(Astronomy.abb(calendarScratch + 1.0, 12.0) + 1.0);
+                    calendarMah = Convert.ToInt32(Astronomy.Modulo(calendarScratch + 1.0, 12.0) + 1.0);
                     if (calendarMah == 1)
                     {
                         calendarSamvat--;
@@ -332,7 +332,7 @@ namespace DallaRa
                 double num3 = n.SunRise(y);
                 x = num3;
                 Panchang panchang2 = this;
-                double num4 = Astronomy.abb(n.CalcDegree(2, x) - n.CalcDegree(1, x), 360.0);
+                double num4 = Astronomy.Modulo(n.CalcDegree(2, x) - n.CalcDegree(1, x), 360.0);
                 panchang2.calendarScratch = num4;
                 z = x;
                 Panchang panchang3 = this;
@@ -344,7 +344,7 @@ namespace DallaRa
                 if (calendarScratch - calendarTithi < 0.2)
                 {
                     double num7 = n.SunRise(y + 1.0);
-                    double num8 = Astronomy.abb(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
+                    double num8 = Astronomy.Modulo(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
                     int num9 = Convert.ToInt32(Math.Floor(num8));
                     if (calendarTithi == num9)
                     {
@@ -354,7 +354,7 @@ namespace DallaRa
                 else if (calendarScratch - calendarTithi > 0.8)
                 {
                     double num7 = n.SunRise(y - 1.0);
-                    double num8 = Astronomy.abb(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
+                    double num8 = Astronomy.Modulo(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
                     int num9 = Convert.ToInt32(Math.Floor(num8));
                     if (calendarTithi == num9)
                     {
@@ -363,13 +363,13 @@ namespace DallaRa
                     else
                     {
                         num7 = n.SunRise(y + 1.0);
-                        num8 = Astronomy.abb(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
+                        num8 = Astronomy.Modulo(n.CalcDegree(2, num7) - n.CalcDegree(1, num7), 360.0) / 12.0;
                         num9 = Convert.ToInt32(Math.Floor(num8));
-                        if (calendarTithi == Astronomy.abb(num9 - 2, 30.0))
+                        if (calendarTithi == Astronomy.Modulo(num9 - 2, 30.0))
                         {
                             tithiRepeatKind = 3;
                             z += 0.5;
-                            num8 = Astronomy.abb(n.CalcDegree(2, z) - n.CalcDegree(1, z), 360.0);
+                            num8 = Astronomy.Modulo(n.CalcDegree(2, z) - n.CalcDegree(1, z), 360.0);
                         }
                     }
                 }
@@ -382,13 +382,13 @@ namespace DallaRa
 
                 FindNewMoon(ref x, ref calendarScratch);
                 i.NumToDateType(x);
-                y = Astronomy.abb(calendarScratch, 30.0);
+                y = Astronomy.Modulo(calendarScratch, 30.0);
                 calendarScratch = Math.Floor(calendarScratch / 30.0);
                 if (GlobalFunction.OptCalanderMode == 6 && calendarTithi >= 15)
                 {
                     y = 360.0;
                     FindNewMoon(ref x, ref y);
-                    y = Astronomy.abb(y, 30.0);
+                    y = Astronomy.Modulo(y, 30.0);
                 }
                 calendarAdhik = 0;
                 if (y < 3.0)
@@ -396,7 +396,7 @@ namespace DallaRa
                     double num10 = -360.0;
                     z = x;
                     FindNewMoon(ref x, ref num10);
-                    if (Astronomy.abb(num10, 30.0) > 27.0)
+                    if (Astronomy.Modulo(num10, 30.0) > 27.0)
                     {
                         calendarAdhik = 1;
                     }
@@ -406,7 +406,7 @@ namespace DallaRa
                         x = z;
                         num10 = 360.0;
                         FindNewMoon(ref x, ref num10);
-                        if (Astronomy.abb(num10, 30.0) > 27.0)
+                        if (Astronomy.Modulo(num10, 30.0) > 27.0)
                         {
                             calendarAdhik += 3;
                         }
@@ -417,7 +417,7 @@ namespace DallaRa
                     double num10 = 360.0;
                     z = x;
                     FindNewMoon(ref x, ref num10);
-                    if (Astronomy.abb(num10, 30.0) < 3.0)
+                    if (Astronomy.Modulo(num10, 30.0) < 3.0)
                     {
                         calendarAdhik = 2;
                     }
@@ -427,7 +427,7 @@ namespace DallaRa
                         x = z;
                         num10 = -360.0;
                         FindNewMoon(ref x, ref num10);
-                        if (Astronomy.abb(num10, 30.0) < 3.0)
+                        if (Astronomy.Modulo(num10, 30.0) < 3.0)
                         {
                             calendarAdhik += 3;
                         }

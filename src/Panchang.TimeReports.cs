@@ -82,8 +82,8 @@ namespace DallaRa
 				jd = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
 				
 				// weekdayIndex is an instance field; the stored value is jd shifted by dZone / 360 minus
-				// one, reduced by abb with 7 and truncated to short.
-				weekdayIndex = (short) (Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+				// one, reduced by Modulo with 7 and truncated to short.
+				weekdayIndex = (short) (Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 				pDayArr.Add(i, piday.Day);
 				pDay.Add(i, weekdayIndex);
 
@@ -101,7 +101,7 @@ namespace DallaRa
 
 					// Slots 8 and 9 form a pair. With OptRahu both come from zx body 8, otherwise
 					// both come from zx body 9, and slot 9 is slot 8's value moved by 180 degrees
-					// and reduced by abb with 360.
+					// and reduced by Modulo with 360.
 					if (j == 8 || j == 9)
 					{
 						if (GlobalFunction.OptRahu)
@@ -109,12 +109,12 @@ namespace DallaRa
                             if (j == 8)
                                 p[j] = calc.CalcDegreeWithSpeed(8, jd, ref PAry);
                             else
-                                p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, jd, ref PAry) - 180, 360);
+                                p[j] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(8, jd, ref PAry) - 180, 360);
 						}
 						else if (j == 8)
                             p[j] = calc.CalcDegreeWithSpeed(9, jd, ref PAry);
                         else
-                            p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, jd, ref PAry) - 180, 360);
+                            p[j] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(9, jd, ref PAry) - 180, 360);
 					}
 					else
                         p[j] = calc.CalcDegreeWithSpeed((byte)j, jd, ref PAry);
@@ -126,12 +126,12 @@ namespace DallaRa
 					
 					// xNak is the 0-based 30-degree sign and xAns the 1-based segment of 40/3
 					// degrees: p = 75.5 gives sign 2 and segment floor(5.6625) + 1 = 6. xNL sends
-					// that segment through abb by 9 to nLord, and planetDeg keeps the position
+					// that segment through Modulo by 9 to nLord, and planetDeg keeps the position
 					// within its sign.
 					xNak[j] = (byte)(System.Math.Floor(p[j] / 30.0) + 1 - 1);
 					xAns[j] = (byte) (System.Math.Floor(p[j] * 3 / 40.0) + 1);
-					xNL[j] = Astronomy.nLord((int)(Astronomy.abb((double) xAns[j] - 1, 9) + 1));
-					planetDeg[j] = Astronomy.abb(p[j], 30.0);
+					xNL[j] = Astronomy.nLord((int)(Astronomy.Modulo((double) xAns[j] - 1, 9) + 1));
+					planetDeg[j] = Astronomy.Modulo(p[j], 30.0);
 				}
 				
                 // calcPartLord fills SubLord and SubLord1 from the full positions and segments,
@@ -203,7 +203,7 @@ namespace DallaRa
 			{
 				jd = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
 				
-				weekdayIndex = (short) (Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+				weekdayIndex = (short) (Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 				pDayArr.Add(i, piday.Day);
 				pDay.Add(i, weekdayIndex);
 
@@ -224,12 +224,12 @@ namespace DallaRa
                             if (j == 8)
                                 p[j] = calc.CalcDegreeWithSpeed(8, jd, ref PAry);
                             else
-                                p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(8, jd, ref PAry) - 180, 360);
+                                p[j] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(8, jd, ref PAry) - 180, 360);
 						}
 						else if (j == 8)
                             p[j] = calc.CalcDegreeWithSpeed(9, jd, ref PAry);
                         else
-                            p[j] = Astronomy.abb(calc.CalcDegreeWithSpeed(9, jd, ref PAry) - 180, 360);
+                            p[j] = Astronomy.Modulo(calc.CalcDegreeWithSpeed(9, jd, ref PAry) - 180, 360);
 					}
 					else
                         p[j] = calc.CalcDegreeWithSpeed((byte)j, jd, ref PAry);
@@ -240,8 +240,8 @@ namespace DallaRa
 					
 					xNak[j] = (byte) (System.Math.Floor((double) p[j] / 30) + 1 - 1);
 					xAns[j] = (byte) (System.Math.Floor((double) p[j] * 3 / 40) + 1);
-					xNL[j] = Astronomy.nLord((int) (Astronomy.abb((double) xAns[j] - 1, 9) + 1));
-					planetDeg[j] = Astronomy.abb(p[j], 30);
+					xNL[j] = Astronomy.nLord((int) (Astronomy.Modulo((double) xAns[j] - 1, 9) + 1));
+					planetDeg[j] = Astronomy.Modulo(p[j], 30);
 				}
 				
                 secslp(p, xAns, ref SubLord, ref SubLord1);
@@ -258,7 +258,7 @@ namespace DallaRa
 		
 		/// <summary>
 		/// For each day from the start date, returns the day number as text and three times in
-		/// hours, each reduced by abb with 24. The first is tied to jd with TOB's hours removed,
+		/// hours, each reduced by Modulo with 24. The first is tied to jd with TOB's hours removed,
 		/// the second to half a day later, and the third to TOB's clock time. The values advance
 		/// through the loop index i added to the day numbers; piday only labels the rows.
 		/// </summary>
@@ -297,18 +297,18 @@ namespace DallaRa
 
                 // Each further day adds 24 / 365.2422 = 0.0657 hours, close to 3 minutes 57
                 // seconds, before the reduction by 24.
-                pVal1[i] = Astronomy.abb((jd0 + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
+                pVal1[i] = Astronomy.Modulo((jd0 + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
                 
                 
                 // Twelve hours go into the offset here, while jd2 is already half a day past jd0,
                 // so both shifts enter pVal2.
                 temp = 12 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
-                pVal2[i] = Astronomy.abb((jd2 + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
+                pVal2[i] = Astronomy.Modulo((jd2 + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
 				
 				// Uses TOB's own hour, minute and second together with jd, which already includes
 				// that time.
 				temp = tm.Hour + tm.Minute / 60.0 + tm.Second / 3600.0 + (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15 + GlobalFunction.ActiveSet.TCor;
-				pVal3[i] = Astronomy.abb((jd + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
+				pVal3[i] = Astronomy.Modulo((jd + i + 1) / 365.2422 * 24 - 17.401211 + temp, 24);
 				
 				piday = calc.AddDaystoDate(piday, 1);
 			}
@@ -349,7 +349,7 @@ namespace DallaRa
             
 			for (int i = 0; i < iNum; i++)
 			{
-				x2 = Astronomy.abb(x2, 24);
+				x2 = Astronomy.Modulo(x2, 24);
 				pSidTime[i] = x2;
 				// x1 turns hours into degrees at 15 per hour, and x3 turns those degrees into
 				// radians.
@@ -370,7 +370,7 @@ namespace DallaRa
 				else
 					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
-				pDeg[i] = Astronomy.abb(LonMH - Ayan, 360);
+				pDeg[i] = Astronomy.Modulo(LonMH - Ayan, 360);
 				
 				// x2 grows by MinNextSet / 60 hours, and the reduction by 24 at the top of the
 				// next pass keeps rows within one day.
@@ -405,7 +405,7 @@ namespace DallaRa
 			
 			for (int i = 0; i < iNum; i++)
 			{
-				x2 = Astronomy.abb(x2, 24);
+				x2 = Astronomy.Modulo(x2, 24);
 				pSidTime[i] = x2;
 				x1 = x2 * 15;
 				
@@ -436,7 +436,7 @@ namespace DallaRa
 				// Worked case: a sidereal time of 6 hours gives x1 = 90 and LonMH = 180, so MHS is
 				// pi and SnxDn and LatCos are about zero. The row then reads 180 degrees before
 				// Ayan is taken off, whatever the latitude.
-				pDeg[i] = Astronomy.abb((MHS + LatCos) * 57.2957795130824 - Ayan, 360);
+				pDeg[i] = Astronomy.Modulo((MHS + LatCos) * 57.2957795130824 - Ayan, 360);
 				SidTmBack = x2;
 				x2 = x2 + (1 / 60.0) * MinNextSet;
 			}
@@ -465,7 +465,7 @@ namespace DallaRa
 			
 			for (int i = 0; i < pSidTime.Length; i++)
 			{
-				x2 = Astronomy.abb(x2, 24);
+				x2 = Astronomy.Modulo(x2, 24);
 				pSidTime[i] = x2;
 				x1 = x2 * 15;
 
@@ -489,7 +489,7 @@ namespace DallaRa
 				else
 					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
-				pDeg[i] = Astronomy.abb((MHS + LatCos) * 57.2957795130824 - Ayan, 360);
+				pDeg[i] = Astronomy.Modulo((MHS + LatCos) * 57.2957795130824 - Ayan, 360);
 				SidTmBack = x2;
 				x2 = x2 + (1 / 60.0) * 10;
 			}
@@ -517,7 +517,7 @@ namespace DallaRa
 			jd = calc.Days(piday, tm);
 			for (int i = 0; i < pSidTime.Length; i++)
 			{
-				x2 = Astronomy.abb(x2, 24);
+				x2 = Astronomy.Modulo(x2, 24);
 				pSidTime[i] = x2;
 				x1 = x2 * 15;
 				x3 = x1 * 0.0174532925199433;
@@ -534,14 +534,14 @@ namespace DallaRa
 				else
 					Ayan = calc.CalcAyanamsa(jd) + calc.CalcNutation(jd);
 				
-				pDeg[i] = Astronomy.abb(LonMH - Ayan, 360);
+				pDeg[i] = Astronomy.Modulo(LonMH - Ayan, 360);
 				x2 = x2 + (1 / 60.0) * 10;
 			}
 		}
 		
 		/// <summary>
 		/// For each day from the start date, pDayArr[i] holds the day number and the value reduced
-		/// by abb with 7, and pRiseSet[i] holds SunRise and SunSet for the noon jd. All rows are
+		/// by Modulo with 7, and pRiseSet[i] holds SunRise and SunSet for the noon jd. All rows are
 		/// allocated before the try, so if a step throws, the loop stops and later rows keep zeros.
 		/// </summary>
 		public void CallSunRiseReport(DtType piday, byte PlnNo, out short[][] pDayArr, out double[][] pRiseSet)
@@ -579,7 +579,7 @@ namespace DallaRa
 					jd = calc.Days(piday, Dmmy);
 					pDayArr[i][0] = (short) piday.Day;
 
-                    pDayArr[i][1] = (short)Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    pDayArr[i][1] = (short)Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 					
 					pRiseSet[i][0] = calc.SunRise(jd);
 					pRiseSet[i][1] = calc.SunSet(jd);
@@ -630,7 +630,7 @@ namespace DallaRa
 					jd = calc.Days(piday, Dmmy);
 					pDayArr[i][0] = (short) piday.Day;
 
-                    pDayArr[i][1] = (short)Astronomy.abb(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                    pDayArr[i][1] = (short)Astronomy.Modulo(jd + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 					
 					// RiseStr and SetStr are passed by ref and reused from one day to the next.
 					calc.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref RiseStr, ref SetStr);
@@ -706,15 +706,15 @@ namespace DallaRa
                     SunDeg = calc.CalcDegreePanchang(1, searchDay);
                     MonDeg = calc.CalcDegreePanchang(2, searchDay);
 					
-					// Moon minus Sun, reduced by abb with 360, taken in 12-degree steps gives
+					// Moon minus Sun, reduced by Modulo with 360, taken in 12-degree steps gives
 					// Lmhora from 0 to 29. curTithi is the 1-to-15 count within a half: an elongation
 					// of 200 gives Lmhora 16, curTithi 2 and a stored half of 1.
-					Lmhora = (short) (System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 12.0));
+					Lmhora = (short) (System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12.0));
 					
 					curTithi = (short) ((Lmhora % 15) + 1);
 					// Folding into -180 to 180 makes the search below move toward the nearer
 					// Sun-Moon conjunction.
-					double arr = Astronomy.abb(MonDeg - SunDeg, 360);
+					double arr = Astronomy.Modulo(MonDeg - SunDeg, 360);
 					if (arr > 180)
 						arr = arr - 360;
 					
@@ -775,7 +775,7 @@ namespace DallaRa
 					chaitradiMah = (short) (chaitradiMah + 1);
 					curPaksh = (short) (curPaksh + 1);
                     chaitradiSaka = chaitradiSamvat - 135;
-					weekdayIndex = (short) (Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+					weekdayIndex = (short) (Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 					
 					pChMah.Add(tithiPointer, (chaitradiMah - 1)	);
 					pTithi.Add(tithiPointer, curTithi);
@@ -785,7 +785,7 @@ namespace DallaRa
 					tithiEndTime = searchDay;
 					// xTime is the index of the next 12-degree boundary: Lmhora 5 gives 6, so
 					// CalculateTransit looks for an elongation of 72 degrees after tithiEndTime.
-					xTime = Astronomy.abb(Lmhora + 1, 30);
+					xTime = Astronomy.Modulo(Lmhora + 1, 30);
                     xR2 = CalculateTransit(tithiEndTime, xTime * 12, 3, 1);
                     tithiEndTime = ToLocalHours(ref xR2);
 					pPaksh.Add(tithiPointer, (curPaksh - 1));
@@ -806,7 +806,7 @@ namespace DallaRa
 						
                         searchDay = xR2;
 						arr = xTime;
-						xTime = Astronomy.abb(xTime + 1, 30);
+						xTime = Astronomy.Modulo(xTime + 1, 30);
                         xR2 = CalculateTransit(searchDay, xTime * 12, 3, 1);
                         tithiEndTime = ToLocalHours(ref xR2);
 						if (xR2 < nextSunRiseDay)
@@ -911,13 +911,13 @@ namespace DallaRa
                     MonDeg = calc.CalcDegreePanchang(2, searchDay);
 					
 					// Moon at 100 degrees gives floor(7.5) = 7, so curNakshatra is 8 and pNakshatra stores
-					// 7; a zero from abb with 27 is shown as 27.
-					Lmhora = (short) (System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40.0));
-					curNakshatra = (short) (Astronomy.abb(Lmhora + 1, 27));
+					// 7; a zero from Modulo with 27 is shown as 27.
+					Lmhora = (short) (System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40.0));
+					curNakshatra = (short) (Astronomy.Modulo(Lmhora + 1, 27));
 					if (curNakshatra == 0)
 						curNakshatra = 27;
 					
-					weekdayIndex = (short) (Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
+					weekdayIndex = (short) (Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
 					
 					pDayArr.Add(tithiPointer, piday.Day);
 					pDay.Add(tithiPointer, weekdayIndex);
@@ -927,7 +927,7 @@ namespace DallaRa
 					
 					// arr is the next segment index and arr * 40 / 3 its starting longitude: 8
 					// gives 106.67 degrees as the target for CalculateTransit.
-					double arr = Astronomy.abb(Lmhora + 1, 27);
+					double arr = Astronomy.Modulo(Lmhora + 1, 27);
                     xR2 = CalculateTransit(nakshatraEndTime, arr * 40 / 3, 2, 1);
                     nakshatraEndTime = ToLocalHours(ref xR2);
 					
@@ -942,7 +942,7 @@ namespace DallaRa
 						// Once boundary arr is passed, arr moves on one, and curNakshatra takes the index
 						// of the segment just entered under the same zero-to-27 rule; arr 9 stores
 						// 8.
-						arr = Astronomy.abb(arr + 1, 27);
+						arr = Astronomy.Modulo(arr + 1, 27);
 						curNakshatra = (short) arr;
 						if (curNakshatra == 0)
 							curNakshatra = 27;

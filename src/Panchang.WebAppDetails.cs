@@ -101,18 +101,18 @@ namespace DallaRa
             GlobalFunction.OptAyanamsaName = 'Z';
             GlobalFunction.OptAyanamsaIndex = (byte)uno.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
             double Degree = uno.CalcDegreePanchang(1, Phase);
-            Degree = Astronomy.abb(Degree, 360d);
-            Ayan = (short)((Astronomy.abb(Degree + 90d, 360d) / 180d) + 1d);
+            Degree = Astronomy.Modulo(Degree, 360d);
+            Ayan = (short)((Astronomy.Modulo(Degree + 90d, 360d) / 180d) + 1d);
             Month = (short)((Degree / 180d) + 1d);
-            Season = (short)((Astronomy.abb(Degree + 90d, 360d) / 60d) + 1d);
+            Season = (short)((Astronomy.Modulo(Degree + 90d, 360d) / 60d) + 1d);
 
             GlobalFunction.OptAyanamsaName = AyanCode;
             GlobalFunction.OptAyanamsaIndex = (byte)uno.GetAyanamsaIndex(GlobalFunction.OptAyanamsaName);
-            season1 = (short)(Astronomy.abb(Phase + (GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7d) + 1d);
+            season1 = (short)(Astronomy.Modulo(Phase + (GlobalFunction.ActiveSet.dZone / 360d) - 1d, 7d) + 1d);
 
             uno.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, GlobalFunction.ActiveSet.DOB, ref MoonRise, ref MoonSet);
-            double SunDeg = Astronomy.abb(uno.CalcDegreePanchang(1, Phase), 360d);
-            double MoonDeg = Astronomy.abb(uno.CalcDegreePanchang(2, Phase), 360d);
+            double SunDeg = Astronomy.Modulo(uno.CalcDegreePanchang(1, Phase), 360d);
+            double MoonDeg = Astronomy.Modulo(uno.CalcDegreePanchang(2, Phase), 360d);
             TmType ToB = new TmType();
 
             #region National
@@ -171,7 +171,7 @@ namespace DallaRa
                 Mah = Convert.ToInt32(DTBinaryFile.Rows[0]["Mah"]) + 1;
                 if ((fValue > 15 && Mah < 13))
                 {
-                    Mah = (int)Astronomy.abb(Mah, 12d) + 1;
+                    Mah = (int)Astronomy.Modulo(Mah, 12d) + 1;
                 }
                 int Yog = Convert.ToInt32(DTBinaryFile.Rows[0]["Yoga"]);
                 int Kar = Convert.ToInt32(DTBinaryFile.Rows[0]["Karan"]);
@@ -299,7 +299,7 @@ namespace DallaRa
                             axx(durat3, out string CLType);
                             if (fValue > 15)
                             {
-                                fValue = (int)Astronomy.abb(fValue, 15d);
+                                fValue = (int)Astronomy.Modulo(fValue, 15d);
                                 if (fValue == 0)
                                 {
                                     fValue = 30;
@@ -317,7 +317,7 @@ namespace DallaRa
                         {
                             if (fValue > 15)
                             {
-                                fValue = (int)Astronomy.abb(fValue, 15d);
+                                fValue = (int)Astronomy.Modulo(fValue, 15d);
                                 if (fValue == 0)
                                 {
                                     fValue = 30;
@@ -489,15 +489,15 @@ namespace DallaRa
                 cls3 = "Season$" + x;
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
-                SunDeg = Astronomy.abb(SunDeg, 30d);
+                SunDeg = Astronomy.Modulo(SunDeg, 30d);
                 axx(SunDeg, out x);
                 cls3 = "SunDegNiryan$" + x;
                 p.Add(i, cls3); i = i + 1;
-                Degree = Astronomy.abb(Degree, 30d);
+                Degree = Astronomy.Modulo(Degree, 30d);
                 axx(Degree, out x);
                 cls3 = "SunDegSayan$" + x;
                 p.Add(i, cls3); i = i + 1;
-                MoonDeg = Astronomy.abb(MoonDeg, 30d);
+                MoonDeg = Astronomy.Modulo(MoonDeg, 30d);
                 axx(MoonDeg, out x);
                 cls3 = "MoonDeg$" + x;
                 p.Add(i, cls3); i = i + 1;
@@ -505,7 +505,7 @@ namespace DallaRa
                 MoonDeg = uno.CalcDegreePanchang(2, Phase);
                 int s1 = (int)(Math.Floor(MoonDeg / 30) + 1);
                 double durat = Phase - 0.00001d;
-                double s3 = Astronomy.abb(s1, 12d);
+                double s3 = Astronomy.Modulo(s1, 12d);
                 double duration3 = CalculateTransit(durat, s3 * 30d, 2, 1);
                 durat = ToLocalHours(ref duration3);
                 MonDeg = uno.CalcDegreePanchang(2, SunJay);
@@ -530,8 +530,8 @@ namespace DallaRa
                 }
 
                 p.Add(i, cls3); i = i + 1;
-                int BhadraNo = (int)Math.Floor((Astronomy.abb((MoonDeg - SunDeg), 360) / 6));
-                s3 = Astronomy.abb((BhadraNo + 1), 60);
+                int BhadraNo = (int)Math.Floor((Astronomy.Modulo((MoonDeg - SunDeg), 360) / 6));
+                s3 = Astronomy.Modulo((BhadraNo + 1), 60);
                 duration3 = CalculateTransit(Phase, s3 * 6, 3, 1);
                 durat = ToLocalHours(ref duration3);
                 cls3 = "Bhadra$";
@@ -556,7 +556,7 @@ namespace DallaRa
                             cls3 = cls3 + ",BhadraEnd@" + x;
                         }
                     }
-                    s3 = Astronomy.abb((s3 + 1), 60d);
+                    s3 = Astronomy.Modulo((s3 + 1), 60d);
                     duration3 = CalculateTransit(duration3, s3 * 6, 3, 1);
                     durat = ToLocalHours(ref duration3);
                     if (duration3 >= SunJay)
@@ -565,9 +565,9 @@ namespace DallaRa
                     }
                 }
                 p.Add(i, cls3); i = i + 1;
-                SunRasi = (byte)Math.Floor((Astronomy.abb(MoonDeg, 360) * 3 / 40));
+                SunRasi = (byte)Math.Floor((Astronomy.Modulo(MoonDeg, 360) * 3 / 40));
                 durat = Phase;
-                s3 = Astronomy.abb((SunRasi + 1), 27);
+                s3 = Astronomy.Modulo((SunRasi + 1), 27);
                 duration3 = CalculateTransit(durat, s3 * 40 / 3, 2, 1);
                 durat = ToLocalHours(ref duration3);
                 cls3 = "Gandmool$";
@@ -585,7 +585,7 @@ namespace DallaRa
                         cls3 = cls3 + "GandmoolEnd@" + x;
                     }
                     durat = duration3;
-                    s3 = Astronomy.abb((s3 + 1), 27);
+                    s3 = Astronomy.Modulo((s3 + 1), 27);
                     duration3 = CalculateTransit(durat, s3 * 40 / 3, 2, 1);
                     durat = ToLocalHours(ref duration3);
                 }

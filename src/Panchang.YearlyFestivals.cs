@@ -154,7 +154,7 @@ namespace DallaRa
       for (int index = 0; index < dataTable.Rows.Count; ++index)
       {
         Convert.ToDouble(dataTable.Rows[index]["Date"]);
-        Convert.ToInt32(Astronomy.abb(this.scanDaySunRise + 0.25, 7.0));
+        Convert.ToInt32(Astronomy.Modulo(this.scanDaySunRise + 0.25, 7.0));
         string[] strArray = dataTable.Rows[index]["Value"].ToString().Split(',');
         this.stateSunRasiNx = Convert.ToByte(strArray[0]);
         this.stateMonRasiNx = Convert.ToByte(strArray[1]);

@@ -90,7 +90,7 @@ namespace DallaRa
             long row = 0;
             foreach (AccessingBinaryFile.TransitRecord record in AccessingBinaryFile.Timeline(fromDay, toDay + 1.5))
             {
-                int vaar = (int)Astronomy.abb(record.Date + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                int vaar = (int)Astronomy.Modulo(record.Date + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
                 DTBinaryFile.Rows.Add(record.Date, record.Mah, record.Karan / 2 + 1, vaar, record.SunRasiNx, record.MonRasiNx, record.Eclipse, record.Yoga, record.Karan, row++, record.Sansarp);
             }
         }
@@ -115,13 +115,13 @@ namespace DallaRa
                 birthSunDeg = SunDeg;
                 birthMonDeg = MonDeg;
 
-                tithi = (short)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / (180 / 15)));
+                tithi = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / (180 / 15)));
 
-                nakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
+                nakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
 
-                short yoga = (short)(System.Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3 / 40));
+                short yoga = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3 / 40));
 
-                int karana = (int)System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6);
+                int karana = (int)System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6);
 
                 moonRasiNo = (short)(System.Math.Floor(MonDeg / (360 / 12)) + 1);
 
@@ -154,11 +154,11 @@ namespace DallaRa
                 SunDeg = astro.CalcDegreePanchang(1, searchDay);
                 MonDeg = astro.CalcDegreePanchang(2, searchDay);
 
-                tithi = (short)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / (180 / 15)));
-                nakshatra = (short)(System.Math.Floor(Astronomy.abb(MonDeg, 360) * 3 / 40));
-                yoga = (short)(System.Math.Floor(Astronomy.abb(MonDeg + SunDeg, 360) * 3 / 40));
+                tithi = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / (180 / 15)));
+                nakshatra = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg, 360) * 3 / 40));
+                yoga = (short)(System.Math.Floor(Astronomy.Modulo(MonDeg + SunDeg, 360) * 3 / 40));
 
-                karana = (int)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
+                karana = (int)(System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 
                 curTithi = (short)(tithi % 15 + 1);
                 curNakshatra = (short)(nakshatra + 1);
@@ -177,9 +177,9 @@ namespace DallaRa
                 }
                 curKaran = (short)(karana + 1);
 
-                karana = (int)(System.Math.Floor(Astronomy.abb(MonDeg - SunDeg, 360) / 6));
+                karana = (int)(System.Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 6));
 
-                double angle = Astronomy.abb(MonDeg - SunDeg, 360);
+                double angle = Astronomy.Modulo(MonDeg - SunDeg, 360);
                 if (angle > 180)
                 {
                     angle = angle - 360;
@@ -240,7 +240,7 @@ namespace DallaRa
 
                 chaitradiSaka = chaitradiSamvat - 135;
 
-                weekdayIndex = (short)Astronomy.abb(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
+                weekdayIndex = (short)Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
 
                 tithiEndTime = searchDay;
                 nakshatraEndTime = searchDay;
@@ -249,32 +249,32 @@ namespace DallaRa
                 moonRasiEndTime = searchDay - 0.00001;
 
 
-                double degree1 = Astronomy.abb(tithi + 1, 30);
+                double degree1 = Astronomy.Modulo(tithi + 1, 30);
                 double transit1 = CalculateTransit(tithiEndTime, degree1 * 360 / 30, 3, 1);
                 tithiEndTime = ToLocalHours(ref transit1);
                 AdjustAfterMidnight(ref tithiEndTime);
                 tithiEndGhati = (transit1 - searchDay) * 60.0;
 
-                double degree2 = Astronomy.abb(nakshatra + 1, 27);
+                double degree2 = Astronomy.Modulo(nakshatra + 1, 27);
                 double transit2 = CalculateTransit(nakshatraEndTime, degree2 * 40 / 3, 2, 1);
                 nakshatraEndTime = ToLocalHours(ref transit2);
                 AdjustAfterMidnight(ref nakshatraEndTime);
                 nakshatraEndGhati = (transit2 - searchDay) * 60.0;
 
 
-                double degree3 = Astronomy.abb(yoga + 1, 27);
+                double degree3 = Astronomy.Modulo(yoga + 1, 27);
                 double transit3 = CalculateTransit(yogaEndTime, degree3 * 40 / 3, 4, 1);
                 yogaEndTime = ToLocalHours(ref transit3);
                 AdjustAfterMidnight(ref yogaEndTime);
                 yogaEndGhati = (transit3 - searchDay) * 60.0;
 
-                double degree4 = Astronomy.abb(karana + 1, 60);
+                double degree4 = Astronomy.Modulo(karana + 1, 60);
                 double transit4 = CalculateTransit(karanEndTime, degree4 * 360 / 60.0, 3, 1);
                 karanEndTime = ToLocalHours(ref transit4);
                 AdjustAfterMidnight(ref karanEndTime);
                 karanEndGhati = (transit4 - searchDay) * 60.0f;
 
-                double degree5 = Astronomy.abb(moonRasiNo - 1d, 360 / 30.0);
+                double degree5 = Astronomy.Modulo(moonRasiNo - 1d, 360 / 30.0);
                 double transit5 = CalculateTransit(moonRasiEndTime, degree5 * 360 / 12.0, 2, 1);
                 moonRasiEndTime = ToLocalHours(ref transit5);
                 AdjustAfterMidnight(ref moonRasiEndTime);
@@ -337,7 +337,7 @@ namespace DallaRa
                     {
                         if (step >= 2)
                         {
-                            diff = EndDegree - Astronomy.abb(MonDeg - SunDeg, 360);
+                            diff = EndDegree - Astronomy.Modulo(MonDeg - SunDeg, 360);
                             if (diff > 180)
                             {
                                 diff = diff - 360;
@@ -350,14 +350,14 @@ namespace DallaRa
                         }
                         else
                         {
-                            minTransitTm = Astronomy.abb(EndDegree - Astronomy.abb(MonDeg - SunDeg, 360), 360);
+                            minTransitTm = Astronomy.Modulo(EndDegree - Astronomy.Modulo(MonDeg - SunDeg, 360), 360);
                         }
                     }
                     else if (Pno == 4)
                     {
                         if (step >= 2)
                         {
-                            diff = EndDegree - Astronomy.abb(MonDeg + SunDeg, 360);
+                            diff = EndDegree - Astronomy.Modulo(MonDeg + SunDeg, 360);
                             if (diff > 180)
                             {
                                 diff = diff - 360;
@@ -370,7 +370,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            minTransitTm = Astronomy.abb(EndDegree - Astronomy.abb(MonDeg + SunDeg, 360), 360);
+                            minTransitTm = Astronomy.Modulo(EndDegree - Astronomy.Modulo(MonDeg + SunDeg, 360), 360);
                         }
                     }
                     else if (Pno == 2)
@@ -390,7 +390,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            minTransitTm = Astronomy.abb(EndDegree - MonDeg, 360);
+                            minTransitTm = Astronomy.Modulo(EndDegree - MonDeg, 360);
                         }
                     }
                     else if (Pno == 1)
@@ -410,7 +410,7 @@ namespace DallaRa
                         }
                         else
                         {
-                            minTransitTm = Astronomy.abb(EndDegree - SunDeg, 360);
+                            minTransitTm = Astronomy.Modulo(EndDegree - SunDeg, 360);
                         }
                     }
 
@@ -465,7 +465,7 @@ namespace DallaRa
                 pPanchangArray[5] = tithiEndTime;
                 pPanchangArray[6] = birthTithi;
                 pPanchangArray[7] = weekdayIndex;
-                pPanchangArray[8] = (short)Astronomy.abb((GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - GlobalFunction.ActiveSet.TCor / 24.0) - 1), 7);
+                pPanchangArray[8] = (short)Astronomy.Modulo((GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - GlobalFunction.ActiveSet.TCor / 24.0) - 1), 7);
                 pPanchangArray[9] = curNakshatra - 1;
                 pPanchangArray[10] = nakshatraEndTime;
                 pPanchangArray[11] = birthNakshatra - 1;
@@ -502,7 +502,7 @@ namespace DallaRa
                 pPanchangArray[5] = tithiEndTime;
                 pPanchangArray[6] = birthTithi;
                 pPanchangArray[7] = weekdayIndex;
-                pPanchangArray[8] = (short)Astronomy.abb((GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - GlobalFunction.ActiveSet.TCor / 24.0) - 1), 7);
+                pPanchangArray[8] = (short)Astronomy.Modulo((GlobalFunction.ActiveSet.DayNum + (GlobalFunction.ActiveSet.dZone / 360.0 - GlobalFunction.ActiveSet.TCor / 24.0) - 1), 7);
                 pPanchangArray[9] = curNakshatra - 1;
                 pPanchangArray[10] = nakshatraEndTime;
                 pPanchangArray[11] = birthNakshatra - 1;
@@ -548,12 +548,12 @@ namespace DallaRa
                 pDates[month] = (piday.Day).ToString();
 
                 double lDiff = (GlobalFunction.ActiveSet.dLongitude - GlobalFunction.ActiveSet.dZone) / 15;
-                pVal1[month] = Astronomy.abb(((daysAtMidnight + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + lDiff + GlobalFunction.ActiveSet.TCor, 24);
+                pVal1[month] = Astronomy.Modulo(((daysAtMidnight + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + lDiff + GlobalFunction.ActiveSet.TCor, 24);
 
-                pVal2[month] = Astronomy.abb(((daysAtNoon + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + 12 + lDiff + GlobalFunction.ActiveSet.TCor, 24);
+                pVal2[month] = Astronomy.Modulo(((daysAtNoon + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + 12 + lDiff + GlobalFunction.ActiveSet.TCor, 24);
 
                 double tmHrs = Convert.ToDouble(birthTm.Hour) + Convert.ToDouble(birthTm.Minute) / 60 + Convert.ToDouble(birthTm.Second) / 3600 + lDiff + GlobalFunction.ActiveSet.TCor;
-                pVal3[month] = Astronomy.abb(((days + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + tmHrs, 24);
+                pVal3[month] = Astronomy.Modulo(((days + Convert.ToDouble(month) + 1) / 365.2422 * 24 - 17.401211) + tmHrs, 24);
 
                 piday = astro.AddDaystoDate(piday, 1);
             }
@@ -586,7 +586,7 @@ namespace DallaRa
                 for (; row < 12; row++)
                 {
                     #region fixup negative sid time april 2020
-                    BeginDeg = Astronomy.abb(BeginDeg, 24);
+                    BeginDeg = Astronomy.Modulo(BeginDeg, 24);
                     pSidTime[half * 12 + row] = BeginDeg;
                     #endregion
                     sidDeg = BeginDeg * 15;
@@ -619,7 +619,7 @@ namespace DallaRa
                         ayanamsa = astro.CalcAyanamsa(days) + astro.CalcNutation(days);
                     }
 
-                    pDeg[half * 12 + row] = Astronomy.abb(mcDeg - ayanamsa, 360);
+                    pDeg[half * 12 + row] = Astronomy.Modulo(mcDeg - ayanamsa, 360);
 
                     BeginDeg = BeginDeg + (24.0 / 1440) * MinNextSet;
                 }
@@ -651,7 +651,7 @@ namespace DallaRa
                 for (; row < 12; row++)
                 {
                     #region fixup negative sid time issue on 9 april 2020
-                    BeginDeg = Astronomy.abb(BeginDeg, 24);
+                    BeginDeg = Astronomy.Modulo(BeginDeg, 24);
 
                     pSidTime[half * 12 + row] = BeginDeg;
                     #endregion
@@ -690,7 +690,7 @@ namespace DallaRa
 
 
 
-                    pDeg[half * 12 + row] = Astronomy.abb((eastLon + ascCorrection) * (180 / Math.PI) - ayanamsa, 360);
+                    pDeg[half * 12 + row] = Astronomy.Modulo((eastLon + ascCorrection) * (180 / Math.PI) - ayanamsa, 360);
 
                     SidTmBack = BeginDeg;
 

@@ -139,7 +139,7 @@ namespace DallaRa
             double ayanamsa = 0;
 
             ayanamsa = ahargan / 365.258756481482 / 7200;
-            ayanamsa = (ayanamsa - astronomy.abg(ayanamsa)) * 108;
+            ayanamsa = (ayanamsa - astronomy.IntegerPart(ayanamsa)) * 108;
             if (ayanamsa > 0 & ayanamsa <= 27)
             {
                 ayanamsa = -ayanamsa;
@@ -233,7 +233,7 @@ namespace DallaRa
             double angle;
             int sign = 0;
             apogee = (1955880000.0 + ahargan / 365.2587564814815) / 4320000000.0 * 387;
-            apogee = (apogee - astronomy.abg(apogee)) * 360;
+            apogee = (apogee - astronomy.IntegerPart(apogee)) * 360;
             while (apogee >= 360)
             {
                 apogee -= 360;
@@ -291,7 +291,7 @@ namespace DallaRa
         internal double CalcSunMeanLongitude(double ahargan, double longitudeCorrection)
         {
             double meanLongitude;
-            meanLongitude = ahargan / 365.2587564814815 - astronomy.abg(ahargan / 365.2587564814815);
+            meanLongitude = ahargan / 365.2587564814815 - astronomy.IntegerPart(ahargan / 365.2587564814815);
             meanLongitude = meanLongitude * 360;
             while (meanLongitude < 0)
             {
@@ -316,9 +316,9 @@ namespace DallaRa
             double apogee;
             double meanLongitude;
             apogee = 488203000.0 * ((1955880000.0 + ahargan / 365.258756481482) / 4320000000.0);
-            apogee = (apogee - astronomy.abg(apogee)) * 360;
+            apogee = (apogee - astronomy.IntegerPart(apogee)) * 360;
             meanLongitude = ahargan / 27.321674162683866;
-            meanLongitude = (meanLongitude - astronomy.abg(meanLongitude)) * 360;
+            meanLongitude = (meanLongitude - astronomy.IntegerPart(meanLongitude)) * 360;
             drift = -(780.380064202824 * (1955880000.0 + ahargan / 365.2587564814815)) / 1E+12;
             meanLongitude -= longitudeCorrection / 360 * 13.368827777777778;
             apogee = apogee - longitudeCorrection / 360 * 0.1130099537037037 + drift;
@@ -399,7 +399,7 @@ namespace DallaRa
             double angle;
             int sign = 0;
             meanLongitude = ahargan / 686.9974939394784;
-            meanLongitude = (meanLongitude - astronomy.abg(meanLongitude)) * 360;
+            meanLongitude = (meanLongitude - astronomy.IntegerPart(meanLongitude)) * 360;
             yearFraction = ahargan / 365.2587564814815 - (3179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0));
             drift = 7.1151017357437E-10 * (1955883179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0) + yearFraction);
             meanLongitude = meanLongitude - longitudeCorrection / 360 * 0.5316740740740741 + drift;
@@ -412,7 +412,7 @@ namespace DallaRa
                 meanLongitude -= 360;
             }
             mandaApogee = (1955880000.0 + ahargan / 365.2587564814815) / 4320000000.0 * 204;
-            mandaApogee = (mandaApogee - astronomy.abg(mandaApogee)) * 360;
+            mandaApogee = (mandaApogee - astronomy.IntegerPart(mandaApogee)) * 360;
             if (mandaApogee >= 360)
             {
                 mandaApogee -= 360;
@@ -590,7 +590,7 @@ namespace DallaRa
             double angle;
             int sign = 0;
             meanLongitude = ahargan / 87.96970228119882;
-            meanLongitude = (meanLongitude - astronomy.abg(meanLongitude)) * 360;
+            meanLongitude = (meanLongitude - astronomy.IntegerPart(meanLongitude)) * 360;
             yearFraction = ahargan / 365.2587564814815 - (3179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0));
             drift = 3.1215202568113E-09 * (1955883179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0) + yearFraction);
             meanLongitude = meanLongitude - longitudeCorrection / 360 * 4.152097222222222 + drift;
@@ -603,7 +603,7 @@ namespace DallaRa
                 meanLongitude -= 360;
             }
             mandaApogee = (1955880000.0 + ahargan / 365.2587564814815) / 4320000000.0 * 368;
-            mandaApogee = (mandaApogee - astronomy.abg(mandaApogee)) * 360;
+            mandaApogee = (mandaApogee - astronomy.IntegerPart(mandaApogee)) * 360;
             if (mandaApogee >= 360)
             {
                 mandaApogee -= 360;
@@ -781,7 +781,7 @@ namespace DallaRa
             double angle;
             int sign = 0;
             meanLongitude = ahargan / 4332.320652352973;
-            meanLongitude = (meanLongitude - astronomy.abg(meanLongitude)) * 360;
+            meanLongitude = (meanLongitude - astronomy.IntegerPart(meanLongitude)) * 360;
             yearFraction = ahargan / 365.2587564814815 - (3179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0));
             drift = -1.56076012840565E-09 * (1955883179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0) + yearFraction);
             meanLongitude = meanLongitude - longitudeCorrection / 360 * 0.08431018518518518 + drift;
@@ -794,7 +794,7 @@ namespace DallaRa
                 meanLongitude -= 360;
             }
             mandaApogee = (1955880000.0 + ahargan / 365.2587564814815) / 4320000000.0 * 900;
-            mandaApogee = (mandaApogee - astronomy.abg(mandaApogee)) * 360;
+            mandaApogee = (mandaApogee - astronomy.IntegerPart(mandaApogee)) * 360;
             if (mandaApogee >= 360)
             {
                 mandaApogee -= 360;
@@ -980,7 +980,7 @@ namespace DallaRa
             double angle;
             int sign = 0;
             meanLongitude = ahargan / 224.6985675503562;
-            meanLongitude = (meanLongitude - astronomy.abg(meanLongitude)) * 360;
+            meanLongitude = (meanLongitude - astronomy.IntegerPart(meanLongitude)) * 360;
             yearFraction = ahargan / 365.2587564814815 - (3179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0));
             drift = -2.34114019260847E-09 * (1955883179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0) + yearFraction);
             meanLongitude = meanLongitude - longitudeCorrection / 360 * 1.62555 + drift;
@@ -993,7 +993,7 @@ namespace DallaRa
                 meanLongitude -= 360;
             }
             mandaApogee = (1955880000.0 + ahargan / 365.2587564814815) / 4320000000.0 * 535;
-            mandaApogee = (mandaApogee - astronomy.abg(mandaApogee)) * 360;
+            mandaApogee = (mandaApogee - astronomy.IntegerPart(mandaApogee)) * 360;
             if (mandaApogee >= 360)
             {
                 mandaApogee -= 360;
@@ -1166,7 +1166,7 @@ namespace DallaRa
             double trueLongitude;
             int sign = 0;
             meanLongitude = ahargan / 10765.773074613831;
-            meanLongitude = (meanLongitude - astronomy.abg(meanLongitude)) * 360;
+            meanLongitude = (meanLongitude - astronomy.IntegerPart(meanLongitude)) * 360;
             yearFraction = ahargan / 365.2587564814815 - (3179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0));
             drift = 2.34114019260847E-09 * (1955883179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0) + yearFraction);
             meanLongitude = meanLongitude - longitudeCorrection / 360 * 0.03392777777777778 + drift;
@@ -1179,7 +1179,7 @@ namespace DallaRa
                 meanLongitude -= 360;
             }
             mandaApogee = (1955880000.0 + ahargan / 365.2587564814815) / 4320000000.0 * 39;
-            mandaApogee = (mandaApogee - astronomy.abg(mandaApogee)) * 360;
+            mandaApogee = (mandaApogee - astronomy.IntegerPart(mandaApogee)) * 360;
             if (mandaApogee >= 360)
             {
                 mandaApogee -= 360;
@@ -1356,7 +1356,7 @@ namespace DallaRa
         {
             double yearFraction;
             nodeLongitude = ahargan / -6794.39983120764;
-            nodeLongitude = (nodeLongitude - astronomy.abg(nodeLongitude)) * 360;
+            nodeLongitude = (nodeLongitude - astronomy.IntegerPart(nodeLongitude)) * 360;
             yearFraction = ahargan / 365.2587564814815 - (3179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0));
             double drift = -7.80380064202824E-10 * (1955883179.0 + Convert.ToInt64(ahargan / 365.258756481482 - 3179.0) + yearFraction);
             nodeLongitude = nodeLongitude - longitudeCorrection / 360 * -0.0537587962962963 + drift;
@@ -1382,7 +1382,7 @@ namespace DallaRa
         {
             double node = 0;
             CalcNodeLongitude(ahargan, longitudeCorrection, ref node);
-            nodeLongitude = Astronomy.abb(node - 180, 360);
+            nodeLongitude = Astronomy.Modulo(node - 180, 360);
         }
 
         internal double CalcSunRise(double ahargan, double latitude, double longitudeCorrection)
@@ -1402,7 +1402,7 @@ namespace DallaRa
             double startAhargan = ahargan;
             do
             {
-                ahargan = astronomy.abg(ahargan) + offset / 60;
+                ahargan = astronomy.IntegerPart(ahargan) + offset / 60;
                 if (ahargan > startAhargan)
                 {
                     ahargan -= 1;
@@ -1566,7 +1566,7 @@ namespace DallaRa
             {
                 tropicalSun -= 360;
             }
-            double signNumber = 1 + astronomy.abg(tropicalSun / 30);
+            double signNumber = 1 + astronomy.IntegerPart(tropicalSun / 30);
             double elapsed = timeFromSunrise * 24;
             if (signNumber <= 3 | signNumber > 9)
             {
@@ -1588,7 +1588,7 @@ namespace DallaRa
             {
                 startLongitude -= 360;
             }
-            double startSign = 1 + astronomy.abg(startLongitude / 30);
+            double startSign = 1 + astronomy.IntegerPart(startLongitude / 30);
             if (startSign <= 3 | startSign > 9)
             {
                 direction = -1;
@@ -1641,7 +1641,7 @@ namespace DallaRa
             {
                 double[] signs = new double[13];
                 double[] durations = new double[13];
-                signs[1] = 1 + astronomy.abg(startLongitude / 30);
+                signs[1] = 1 + astronomy.IntegerPart(startLongitude / 30);
                 if (signs[1] > 12)
                 {
                     signs[1] = signs[1] - 12;

@@ -132,7 +132,7 @@ namespace DallaRa
         {
             double[] xx = Calc(tjd_ut, ipl == 8 || ipl == 9 ? (trueNode ? 8 : 9) : ipl, SEFLG_SIDEREAL);
             speed = xx[3];
-            return ipl == 9 ? Astronomy.abb(xx[0] + 180, 360) : xx[0];
+            return ipl == 9 ? Astronomy.Modulo(xx[0] + 180, 360) : xx[0];
         }
 
         public double GetNutation(double tjd_ut)

@@ -52,28 +52,28 @@ namespace DallaRa
 				}
 
 
-				if (Rasi[1] == 5 && Astronomy.abb(plnDegree[1], 30) < 20)
+				if (Rasi[1] == 5 && Astronomy.Modulo(plnDegree[1], 30) < 20)
 					Placement[1] = 2;
 
-				if (Rasi[2] == 2 && Astronomy.abb(plnDegree[2], 30) >= 3)
+				if (Rasi[2] == 2 && Astronomy.Modulo(plnDegree[2], 30) >= 3)
 					Placement[2] = 2;
 
-				if (Rasi[3] == 1 && Astronomy.abb(plnDegree[3], 30) < 12)
+				if (Rasi[3] == 1 && Astronomy.Modulo(plnDegree[3], 30) < 12)
 					Placement[3] = 2;
 
-				if (Rasi[4] == 6 && Astronomy.abb(plnDegree[4], 30) >= 15)
+				if (Rasi[4] == 6 && Astronomy.Modulo(plnDegree[4], 30) >= 15)
 					Placement[4] = 2;
 
-				if (Rasi[4] == 6 && Astronomy.abb(plnDegree[4], 30) >= 20)
+				if (Rasi[4] == 6 && Astronomy.Modulo(plnDegree[4], 30) >= 20)
 					Placement[4] = 3;
 
-				if (Rasi[5] == 9 && Astronomy.abb(plnDegree[5], 30) < 5)
+				if (Rasi[5] == 9 && Astronomy.Modulo(plnDegree[5], 30) < 5)
 					Placement[5] = 2;
 
-				if (Rasi[6] == 7 && Astronomy.abb(plnDegree[6], 30) < 20)
+				if (Rasi[6] == 7 && Astronomy.Modulo(plnDegree[6], 30) < 20)
 					Placement[6] = 2;
 
-				if (Rasi[7] == 11 && Astronomy.abb(plnDegree[7], 30) < 20)
+				if (Rasi[7] == 11 && Astronomy.Modulo(plnDegree[7], 30) < 20)
 					Placement[7] = 2;
 
 
@@ -135,8 +135,8 @@ namespace DallaRa
 				for (iPlanets = 0; iPlanets <= iPlnCount; iPlanets++)
 				{
 					pRasi[iPlanets] = (byte)(GlobalFunction.ActiveSet.Rasi[iPlanets] - 1);
-					pPlanetDeg[iPlanets] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[iPlanets], 30);
-					pCharan[iPlanets] = (int)(Astronomy.abb(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[iPlanets] * 3 / 10), 4) + 1);
+					pPlanetDeg[iPlanets] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[iPlanets], 30);
+					pCharan[iPlanets] = (int)(Astronomy.Modulo(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[iPlanets] * 3 / 10), 4) + 1);
 					pNakshatra[iPlanets] = (byte)(GlobalFunction.ActiveSet.Nakshatra[iPlanets] - 1);
 				}
 
@@ -212,8 +212,8 @@ namespace DallaRa
 				for (iPlanets = 0; iPlanets <= iPlnCount; iPlanets++)
 				{
 					pRasi[iPlanets] = (byte)(GlobalFunction.ActiveSet.Rasi[iPlanets] - 1);
-					pPlanetDeg[iPlanets] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[iPlanets], 30);
-					pCharan[iPlanets] = (int)(Astronomy.abb(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[iPlanets] * 3 / 10), 4) + 1);
+					pPlanetDeg[iPlanets] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[iPlanets], 30);
+					pCharan[iPlanets] = (int)(Astronomy.Modulo(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[iPlanets] * 3 / 10), 4) + 1);
 					pNakshatra[iPlanets] = (byte)(GlobalFunction.ActiveSet.Nakshatra[iPlanets] - 1);
 					pRasiLord[iPlanets] = Astronomy.RLord(GlobalFunction.ActiveSet.Rasi[iPlanets]);
 				}
@@ -389,9 +389,9 @@ namespace DallaRa
 				var mon = (byte)(GlobalFunction.ActiveSet.Rasi[2] - 1);
 
 				//'Algorithm
-				yogaNumber = (short)(Math.Floor(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.PlanetDegree[2], 360d) * 3d / 40d) + 1);
+				yogaNumber = (short)(Math.Floor(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.PlanetDegree[2], 360d) * 3d / 40d) + 1);
 
-				bnav = (byte)(Math.Floor(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360) / 6d));
+				bnav = (byte)(Math.Floor(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[2] - GlobalFunction.ActiveSet.PlanetDegree[1], 360) / 6d));
 				byte nav;
 				nav = (byte)((bnav - 1) % 7);
 				if (bnav == 0)
@@ -430,7 +430,7 @@ namespace DallaRa
 				moonHouse = (short)((mon - bq + 12) % 12 + 1);
 				nakshatraClass = (short)(tbl6[bn] + 1);
 
-				nav = (byte)(Math.Floor(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.Dayan, 360) / 30d) + 1);
+				nav = (byte)(Math.Floor(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.Dayan, 360) / 30d) + 1);
 				sunSign = nav;
 
 				//'Results
@@ -538,11 +538,11 @@ namespace DallaRa
 
 
 				int i2;
-				i2 = (int)Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, (double)7) + 1;
+				i2 = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, (double)7) + 1;
 				if (Tst < Nrterz)
 				{
 					Tst = Tst + 24d;
-					i2 = (int)Astronomy.abb(i2 - 2, 7d) + 1;
+					i2 = (int)Astronomy.Modulo(i2 - 2, 7d) + 1;
 				}
 
 				Tdnz = (Nrterz + 24d - Strz) / 24d;
@@ -559,7 +559,7 @@ namespace DallaRa
 					}
 				}
 
-				tmznNum = (byte)Astronomy.abb(i2 + 5 * (tmznNum - 1), 7d);
+				tmznNum = (byte)Astronomy.Modulo(i2 + 5 * (tmznNum - 1), 7d);
 				if (tmznNum == 0)
 					tmznNum = 7;
 			}
@@ -604,7 +604,7 @@ namespace DallaRa
 				Nrterz = Strz;
 
 				byte hvDay;
-				hvDay = (byte)Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, (double)7);
+				hvDay = (byte)Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, (double)7);
 
 				//'Time Correction: both Tst & Nrtrz
 
@@ -613,7 +613,7 @@ namespace DallaRa
 				if (Tst < Nrterz)
 				{
 					Tst = Tst + 24d;
-					cs = (int)Astronomy.abb(hvDay - 1, 7d) + 1;
+					cs = (int)Astronomy.Modulo(hvDay - 1, 7d) + 1;
 				}
 
 				if (Tst <= Dnd)
@@ -625,7 +625,7 @@ namespace DallaRa
 					Tdnz = (Nrterz + 24d - Dnd) / 8d;
 					Strz = Dnd;
 					nt = 4;
-					cs = (int)Astronomy.abb(cs - 3, (double)7);
+					cs = (int)Astronomy.Modulo(cs - 3, (double)7);
 					if (cs == 0)
 						cs = 7;
 				}
@@ -643,7 +643,7 @@ namespace DallaRa
 				}
 
 				//'Day Number Conversion
-				chvt2 = (byte)Astronomy.abb(cs + nt * (chvt2 - 1), 7);
+				chvt2 = (byte)Astronomy.Modulo(cs + nt * (chvt2 - 1), 7);
 				if (chvt2 == 0)
 					chvt2 = 7;
 			}
@@ -676,7 +676,7 @@ namespace DallaRa
 				pAvakhadaArray[2] = (byte)(GlobalFunction.ActiveSet.Rasi[2] - 1);
 				pAvakhadaArray[3] = Astronomy.RLord((byte)GlobalFunction.ActiveSet.Rasi[2]);
 				pAvakhadaArray[4] = (byte)(GlobalFunction.ActiveSet.Nakshatra[2] - 1);
-				pAvakhadaArray[5] = (byte)(Astronomy.abb(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[2] * 3 / 10), 4) + 1);
+				pAvakhadaArray[5] = (byte)(Astronomy.Modulo(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[2] * 3 / 10), 4) + 1);
 				pAvakhadaArray[6] = Astronomy.nLord((byte)GlobalFunction.ActiveSet.Nakshatra[2]);
 				pAvakhadaArray[7] = (byte)(yogaNumber - 1);
 				pAvakhadaArray[8] = (byte)(karanaNumber - 1);
@@ -759,7 +759,7 @@ namespace DallaRa
 
 				objAstro = new Astronomy();
 
-				pBirthDetailArray[0] = (short)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, 7d));
+				pBirthDetailArray[0] = (short)(Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, 7d));
 				pBirthDetailArray[1] = objAstro.TimeToGhati(GlobalFunction.ActiveSet.DOB, GlobalFunction.ActiveSet.TOB);
 
 				pSRDays = objAstro.SunRise(GlobalFunction.ActiveSet.DayNum);
@@ -801,11 +801,11 @@ namespace DallaRa
 				pSunPosArray[5] = objAstro.SunSet(GlobalFunction.ActiveSet.DayNum);
 				pSunPosArray[6] = calcValue;
 
-				sunLongitude = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.Dayan, 360);
+				sunLongitude = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] + GlobalFunction.ActiveSet.Dayan, 360);
 
-				pSunPosArray[7] = (short)(Astronomy.abb(sunLongitude + 90, 360) / 180d + 1 - 1);
+				pSunPosArray[7] = (short)(Astronomy.Modulo(sunLongitude + 90, 360) / 180d + 1 - 1);
 				pSunPosArray[8] = (short)(sunLongitude / 180d + 1 - 1);
-				pSunPosArray[9] = (short)(Astronomy.abb(sunLongitude + 90, 360) / 60d + 1 - 1);
+				pSunPosArray[9] = (short)(Astronomy.Modulo(sunLongitude + 90, 360) / 60d + 1 - 1);
 
 				if (GlobalFunction.OptAyanamsaIndex > 0)
 					calcValue = objAstro.CalcCustomAyanamsa(GlobalFunction.ActiveSet.DayNum, GlobalFunction.OptAyanamsaIndex);
@@ -859,7 +859,7 @@ namespace DallaRa
 
 				for (iCount = 1; iCount <= 9; iCount++)
 				{
-					pTara[iCount] = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.Nakshatra[iCount] - GlobalFunction.ActiveSet.Nakshatra[2], 9));
+					pTara[iCount] = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Nakshatra[iCount] - GlobalFunction.ActiveSet.Nakshatra[2], 9));
 				}
 			}
 			catch (Exception ex)
@@ -914,7 +914,7 @@ namespace DallaRa
 				SS = objAstro.SunSet(GlobalFunction.ActiveSet.DayNum);
 				DayDur = objAstro.TimeNum(SS) - objAstro.TimeNum(SR);
 
-				DayNumber = (byte)(Astronomy.abb(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, 7d) + 1d);
+				DayNumber = (byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.DayNum + GlobalFunction.ActiveSet.dZone / 360d - GlobalFunction.ActiveSet.TCor / 24d - 1d, 7d) + 1d);
 
 				RahuKalStart = DayDur / 8d * rahuKaalPart[DayNumber] + objAstro.TimeNum(objAstro.SunRise(GlobalFunction.ActiveSet.DayNum));
 				RahuKalEnd = RahuKalStart + DayDur / 8d;
@@ -1059,7 +1059,7 @@ namespace DallaRa
 							else
 							{
 
-								var aspdeg = Astronomy.abb(DegVal[e] - GlobalFunction.ActiveSet.PlanetDegree[d], 360);
+								var aspdeg = Astronomy.Modulo(DegVal[e] - GlobalFunction.ActiveSet.PlanetDegree[d], 360);
 
 								switch (d)
 								{
@@ -1280,7 +1280,7 @@ namespace DallaRa
 						else
 						{
 
-							var aspdeg = Astronomy.abb(DegVal[e] - GlobalFunction.ActiveSet.PlanetDegree[d], 360);
+							var aspdeg = Astronomy.Modulo(DegVal[e] - GlobalFunction.ActiveSet.PlanetDegree[d], 360);
 							switch (d)
 							{
 								//'Special Aspects
@@ -1288,7 +1288,7 @@ namespace DallaRa
 									if (aspdeg >= 75 & aspdeg <= 105)
 									{
 										k = 11;
-										var aspIndex = Astronomy.abb(aspdeg - 90, 360);
+										var aspIndex = Astronomy.Modulo(aspdeg - 90, 360);
 										var aspConv = aspIndex * 90 / 15 * Math.PI / 180;
 										//'Strength - 10 for special aspects
 										pStrnth[d][e] = Math.Cos(aspConv) * 10;
@@ -1296,7 +1296,7 @@ namespace DallaRa
 									else if (aspdeg >= 195 & aspdeg <= 225)
 									{
 										k = 12;
-										var aspIndex = Astronomy.abb(aspdeg - 210, 360);
+										var aspIndex = Astronomy.Modulo(aspdeg - 210, 360);
 										var aspConv = aspIndex * 90 / 15 * Math.PI / 180;
 										//'Strength - 10 for special aspects
 										pStrnth[d][e] = Math.Cos(aspConv) * 10;
@@ -1312,7 +1312,7 @@ namespace DallaRa
 									if (aspdeg >= 105 & aspdeg <= 135)
 									{
 										k = 13;
-										var aspIndex = Astronomy.abb(aspdeg - 120, 360);
+										var aspIndex = Astronomy.Modulo(aspdeg - 120, 360);
 										var aspConv = aspIndex * 90 / 15 * Math.PI / 180;
 										//'Strength - 10 for special aspects
 										pStrnth[d][e] = Math.Cos(aspConv) * 10;
@@ -1320,7 +1320,7 @@ namespace DallaRa
 									else if (aspdeg >= 225 & aspdeg <= 255)
 									{
 										k = 14;
-										var aspIndex = Astronomy.abb(aspdeg - 240, 360);
+										var aspIndex = Astronomy.Modulo(aspdeg - 240, 360);
 										var aspConv = aspIndex * 90 / 15 * Math.PI / 180;
 										//'Strength - 10 for special aspects
 
@@ -1336,7 +1336,7 @@ namespace DallaRa
 									if (aspdeg >= 45 & aspdeg <= 75)
 									{
 										k = 15;
-										var aspIndex = Astronomy.abb(aspdeg - 60, 360);
+										var aspIndex = Astronomy.Modulo(aspdeg - 60, 360);
 										var aspConv = aspIndex * 90 / 15 * Math.PI / 180;
 										//'Strength - 10 for special aspects
 										pStrnth[d][e] = Math.Cos(aspConv) * 10;
@@ -1344,7 +1344,7 @@ namespace DallaRa
 									else if (aspdeg >= 255 & aspdeg <= 285)
 									{
 										k = 16;
-										var aspIndex = Astronomy.abb(aspdeg - 270, 360);
+										var aspIndex = Astronomy.Modulo(aspdeg - 270, 360);
 										var aspConv = aspIndex * 90 / 15 * Math.PI / 180;
 										//'Strength - 10 for special aspects
 										pStrnth[d][e] = Math.Cos(aspConv) * 10;
@@ -1382,7 +1382,7 @@ namespace DallaRa
 
 								if (k > 0)
 								{
-									var aspIndex = Astronomy.abb(aspdeg - aa[k], 360);
+									var aspIndex = Astronomy.Modulo(aspdeg - aa[k], 360);
 									var aspConv = aspIndex * 90 / a[k] * Math.PI / 180;
 									//'Strength - multiple 10 with aspect strength for normal aspects
 									pStrnth[d][e] = Math.Cos(aspConv) * Str[k];

@@ -36,7 +36,7 @@ namespace DallaRa
 					om = ast.CalcCustomAyanamsa(od, GlobalFunction.OptAyanamsaIndex);				
 				else
 					om = ast.CalcAyanamsa(od) + ast.CalcNutation(od);				
-				ast.aaw(GlobalFunction.ActiveSet.TOB, od, om);
+				ast.CalcPlanetValues(GlobalFunction.ActiveSet.TOB, od, om);
 			}
 			catch(Exception ex)
 			{
@@ -55,8 +55,8 @@ namespace DallaRa
 			{
 				od = this.ast.Days(this.cDOB, this.cTOB);
 				om = GlobalFunction.OptAyanamsaIndex > 0 ? ast.CalcCustomAyanamsa(od, GlobalFunction.OptAyanamsaIndex) : ast.CalcAyanamsa(od) + ast.CalcNutation(od);
-				ast.aaw(this.cTOB, od, om);
-				pDayOfWeek = (short)Astronomy.abb(od + GlobalFunction.ActiveSet.dZone/360 - 1, 7);
+				ast.CalcPlanetValues(this.cTOB, od, om);
+				pDayOfWeek = (short)Astronomy.Modulo(od + GlobalFunction.ActiveSet.dZone/360 - 1, 7);
 			}
 			catch(Exception ex)
 			{

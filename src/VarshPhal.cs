@@ -253,15 +253,15 @@ namespace DallaRa
         byte planet = 0;
         while (planet <= lastPlanet) {
           pRasi[planet] = (byte)(GlobalFunction.ActiveSet.Rasi[planet] - 1);
-          pPlanetDeg[planet] = Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[planet], 30.0);
-          pCharan[planet] = (int)Astronomy.abb(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[planet] * 3.0 / 10.0), 4.0) + 1;
+          pPlanetDeg[planet] = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[planet], 30.0);
+          pCharan[planet] = (int)Astronomy.Modulo(Math.Floor(GlobalFunction.ActiveSet.PlanetDegree[planet] * 3.0 / 10.0), 4.0) + 1;
           pNakshatra[planet] = (byte)(GlobalFunction.ActiveSet.Nakshatra[planet] - 1);
           planet += 1;
         }
         GlobalFunction.ActiveSet = null;
         GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
         this.VarshphalInit();
-        astronomy.aax();
+        astronomy.CalcActiveSetLords();
       } catch (Exception) {
       }
     }
@@ -275,7 +275,7 @@ namespace DallaRa
           if (first == second) {
             friendship[first][second] = 0;
           } else {
-            byte house = (byte)Astronomy.abb(this.varshRasi[second] - this.varshRasi[first], 12.0);
+            byte house = (byte)Astronomy.Modulo(this.varshRasi[second] - this.varshRasi[first], 12.0);
             friendship[first][second] = relation[house];
           }
         }
@@ -352,7 +352,7 @@ namespace DallaRa
           }
         }
         for (index = 1; index <= 7; index++) {
-          pPanchb[1][index] = (float)Astronomy.abb(GlobalFunction.VarshPhalSet.PlanetDegree[index] - exaltDegree[index] - 180.0, 360.0);
+          pPanchb[1][index] = (float)Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[index] - exaltDegree[index] - 180.0, 360.0);
           if (pPanchb[1][index] > 180f) {
             pPanchb[1][index] = 360f - pPanchb[1][index];
           }
@@ -360,7 +360,7 @@ namespace DallaRa
         }
         for (planet = 1; planet <= 7; planet++) {
           sign = this.varshRasi[planet];
-          double degInSign = Astronomy.abb(GlobalFunction.VarshPhalSet.PlanetDegree[planet], 30.0);
+          double degInSign = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[planet], 30.0);
           for (index = 0; index <= 4; index++) {
             if (degInSign >= haddaBounds[sign][index] && degInSign < haddaBounds[sign][index + 1]) {
               lord = haddaLords[sign][index];
@@ -370,7 +370,7 @@ namespace DallaRa
           }
         }
         for (planet = 1; planet <= 7; planet++) {
-          sign = drekkanaSign[this.varshRasi[planet] * 3 + (short)Math.Floor(Astronomy.abb(GlobalFunction.VarshPhalSet.PlanetDegree[planet], 30.0) / 10.0)];
+          sign = drekkanaSign[this.varshRasi[planet] * 3 + (short)Math.Floor(Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[planet], 30.0) / 10.0)];
           for (index = 0; index <= 6; index++) {
             if (sign == ownSignA[index] || sign == ownSignB[index]) {
               sign = index + 1;
@@ -381,7 +381,7 @@ namespace DallaRa
           pPanchb[3][planet] = (4 - relation) * 2.5f;
         }
         for (planet = 1; planet <= 7; planet++) {
-          sign = (int)Astronomy.abb(Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[planet] * 0.3), 12.0);
+          sign = (int)Astronomy.Modulo(Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[planet] * 0.3), 12.0);
           for (index = 0; index <= 6; index++) {
             if (sign == ownSignA[index] || sign == ownSignB[index]) {
               sign = index + 1;
@@ -409,8 +409,8 @@ namespace DallaRa
       this.VarshphalInit();
       for (planet = 0; planet <= 10; planet++) {
         pDwad[0][planet] = this.varshRasi[planet];
-        byte oddSign = (byte)Astronomy.abb(this.varshRasi[planet] + 1, 2.0);
-        double degInSign = Astronomy.abb(GlobalFunction.VarshPhalSet.PlanetDegree[planet], 30.0);
+        byte oddSign = (byte)Astronomy.Modulo(this.varshRasi[planet] + 1, 2.0);
+        double degInSign = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[planet], 30.0);
         byte part = (byte)Math.Floor(degInSign / 15.0 + oddSign);
         pDwad[1][planet] = 4;
         if (part != 1) {
@@ -419,9 +419,9 @@ namespace DallaRa
         part = (byte)Math.Floor(degInSign / 10.0);
         pDwad[2][planet] = drekkanaSign[this.varshRasi[planet] * 3 + part];
         byte step = (byte)Math.Floor(degInSign / 7.5);
-        pDwad[3][planet] = (byte)Astronomy.abb(this.varshRasi[planet] + step * 3, 12.0);
+        pDwad[3][planet] = (byte)Astronomy.Modulo(this.varshRasi[planet] + step * 3, 12.0);
         byte index = (byte)Math.Floor(degInSign / 6.0);
-        step = (byte)Astronomy.abb(this.varshRasi[planet] + 1, 2.0);
+        step = (byte)Astronomy.Modulo(this.varshRasi[planet] + 1, 2.0);
         if (step == 1) {
           pDwad[4][planet] = trimsamsaSign[index];
         } else {
@@ -433,7 +433,7 @@ namespace DallaRa
         } else {
           pDwad[5][planet] = (byte)(index + 6);
         }
-        pDwad[6][planet] = (byte)Astronomy.abb((byte)Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[planet] * 7.0 / 30.0), 12.0);
+        pDwad[6][planet] = (byte)Astronomy.Modulo((byte)Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[planet] * 7.0 / 30.0), 12.0);
         step = (byte)Math.Floor(degInSign / 3.75);
         for (byte k = 0; k <= 3; k++) {
           if (this.varshRasi[planet] == movableSigns[k]) {
@@ -441,7 +441,7 @@ namespace DallaRa
             k = 3;
           }
           if (this.varshRasi[planet] == fixedSigns[k]) {
-            pDwad[7][planet] = (byte)Astronomy.abb(step + 4, 12.0);
+            pDwad[7][planet] = (byte)Astronomy.Modulo(step + 4, 12.0);
             k = 3;
           }
           if (this.varshRasi[planet] == dualSigns[k]) {
@@ -449,11 +449,11 @@ namespace DallaRa
             k = 3;
           }
         }
-        pDwad[8][planet] = (byte)Astronomy.abb(Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[planet] * 0.3), 12.0);
-        pDwad[9][planet] = (byte)Astronomy.abb(Math.Floor(degInSign / 3.0 + this.varshRasi[planet] + 8.0 * Astronomy.abb(this.varshRasi[planet], 2.0)), 12.0);
+        pDwad[8][planet] = (byte)Astronomy.Modulo(Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[planet] * 0.3), 12.0);
+        pDwad[9][planet] = (byte)Astronomy.Modulo(Math.Floor(degInSign / 3.0 + this.varshRasi[planet] + 8.0 * Astronomy.Modulo(this.varshRasi[planet], 2.0)), 12.0);
         index = (byte)Math.Floor(degInSign / 2.7272727272727271);
-        pDwad[10][planet] = (byte)Astronomy.abb(this.varshRasi[planet] + index - 1, 12.0);
-        pDwad[11][planet] = (byte)Astronomy.abb(this.varshRasi[planet] + (byte)Math.Floor(0.4 * degInSign), 12.0);
+        pDwad[10][planet] = (byte)Astronomy.Modulo(this.varshRasi[planet] + index - 1, 12.0);
+        pDwad[11][planet] = (byte)Astronomy.Modulo(this.varshRasi[planet] + (byte)Math.Floor(0.4 * degInSign), 12.0);
       }
     }
     public void CallDwadasvargeeya(out byte[][] pDwadasvargeeya)
@@ -562,7 +562,7 @@ namespace DallaRa
         this.VarshphalInit();
         short house;
         for (planet = 1; planet <= 7; planet++) {
-          house = (byte)Astronomy.abb(this.varshRasi[planet] - this.varshRasi[0], 12.0);
+          house = (byte)Astronomy.Modulo(this.varshRasi[planet] - this.varshRasi[0], 12.0);
           if (house == joyHouses[planet - 1]) {
             pHarsh[0][planet] = 5;
           }
@@ -574,7 +574,7 @@ namespace DallaRa
         double sunRise = astronomy.TimeNum(astronomy.SunRise(GlobalFunction.VarshPhalSet.DayNum)) + GlobalFunction.VarshPhalSet.TotCor;
         double sunSet = astronomy.TimeNum(astronomy.SunSet(GlobalFunction.VarshPhalSet.DayNum)) + GlobalFunction.VarshPhalSet.TotCor;
         for (planet = 1; planet <= 5; planet += 2) {
-          house = (byte)Astronomy.abb(this.varshRasi[planet] - this.varshRasi[0], 12.0);
+          house = (byte)Astronomy.Modulo(this.varshRasi[planet] - this.varshRasi[0], 12.0);
           if (GlobalFunction.VarshPhalSet.TOB.Hour + (GlobalFunction.VarshPhalSet.TOB.Minute / 60.0) + (GlobalFunction.VarshPhalSet.TOB.Second / 3600.0) >= sunRise && GlobalFunction.VarshPhalSet.TOB.Hour + (GlobalFunction.VarshPhalSet.TOB.Minute / 60.0) + (GlobalFunction.VarshPhalSet.TOB.Second / 3600.0) <= sunSet) {
             pHarsh[3][planet] = 5;
             dayFound = 1;
@@ -592,7 +592,7 @@ namespace DallaRa
           pHarsh[3][7] = 5;
         }
         for (planet = 2; planet <= 7; planet += 2) {
-          house = (short)Astronomy.abb(this.varshRasi[planet] - this.varshRasi[0], 12.0);
+          house = (short)Astronomy.Modulo(this.varshRasi[planet] - this.varshRasi[0], 12.0);
           for (row = 0; row <= 5; row++) {
             if (house == femaleHouses[row]) {
               pHarsh[2][planet] = 5;
@@ -651,7 +651,7 @@ namespace DallaRa
           pLORD[4] = nightTriplicityLord[this.varshRasi[0]];
         }
         for (b = 0; b <= 4; b++) {
-          short house = (short)(Astronomy.abb(this.varshRasi[pLORD[b]] - this.varshRasi[0], 12.0) + 1.0);
+          short house = (short)(Astronomy.Modulo(this.varshRasi[pLORD[b]] - this.varshRasi[0], 12.0) + 1.0);
           pAspect[b] = 4;
           if (house == 5 || house == 9) {
             pAspect[b] = 0;
@@ -999,7 +999,7 @@ namespace DallaRa
         pSAHAM[49] = this.resultDegree;
         this.sahamDate.Day = GlobalFunction.VarshPhalSet.DOB.Day;
         this.sahamDate.Month = GlobalFunction.VarshPhalSet.DOB.Month;
-        this.sahamDate.Year = GlobalFunction.VarshPhalSet.DOB.Year - GlobalFunction.aiy;
+        this.sahamDate.Year = GlobalFunction.VarshPhalSet.DOB.Year - GlobalFunction.SahamYearOffset;
         DateTime value = new DateTime(GlobalFunction.VarshPhalSet.OptPredictionYear, 1, 1);
         DateTime value2 = new DateTime(GlobalFunction.VarshPhalSet.DOB.Year, GlobalFunction.VarshPhalSet.DOB.Month, GlobalFunction.VarshPhalSet.DOB.Day);
         TimeSpan timeSpan = value2.Subtract(value);
@@ -1009,23 +1009,23 @@ namespace DallaRa
         byte i = 0;
         while (i <= 11) {
           this.dayValue = startDay;
-          this.signStart = (short)(Astronomy.abb(i + this.varshRasi[0], 12.0) * 30.0);
+          this.signStart = (short)(Astronomy.Modulo(i + this.varshRasi[0], 12.0) * 30.0);
           this.CalcSignRising();
-          decl[(int)Astronomy.abb(i + this.varshRasi[0], 12.0)] = (this.dayValue - Math.Floor(this.dayValue)) * 24.0 * 2.5 * 60.0;
+          decl[(int)Astronomy.Modulo(i + this.varshRasi[0], 12.0)] = (this.dayValue - Math.Floor(this.dayValue)) * 24.0 * 2.5 * 60.0;
           i += 1;
         }
         this.dayValue = decl[0];
         i = 0;
         while (i <= 10) {
-          decl[i] = Astronomy.abb(decl[(int)Astronomy.abb(i + 1, 12.0)] - decl[i], 3600.0);
+          decl[i] = Astronomy.Modulo(decl[(int)Astronomy.Modulo(i + 1, 12.0)] - decl[i], 3600.0);
           i += 1;
         }
-        decl[11] = Astronomy.abb(this.dayValue - decl[11], 3600.0);
+        decl[11] = Astronomy.Modulo(this.dayValue - decl[11], 3600.0);
         i = 0;
         while (i <= 49) {
           pRasi1[i] = (short)Math.Floor(pSAHAM[i] / 30.0);
-          this.houseOffset = (byte)Astronomy.abb(pRasi1[i] - this.varshRasi[0], 12.0);
-          offset = Astronomy.abb(pSAHAM[i] - GlobalFunction.VarshPhalSet.PlanetDegree[(int)this.signLord[pRasi1[i]]], 360.0) * decl[this.houseOffset] / 300.0;
+          this.houseOffset = (byte)Astronomy.Modulo(pRasi1[i] - this.varshRasi[0], 12.0);
+          offset = Astronomy.Modulo(pSAHAM[i] - GlobalFunction.VarshPhalSet.PlanetDegree[(int)this.signLord[pRasi1[i]]], 360.0) * decl[this.houseOffset] / 300.0;
           pDOF[i] = startDay + offset;
           i += 1;
         }
@@ -1064,7 +1064,7 @@ namespace DallaRa
         } else {
           count = 30;
         }
-        this.resultDegree = Astronomy.abb(this.pointA - this.pointB + this.pointC + count, 360.0);
+        this.resultDegree = Astronomy.Modulo(this.pointA - this.pointB + this.pointC + count, 360.0);
       } catch (Exception) {
       }
     }
@@ -1074,7 +1074,7 @@ namespace DallaRa
         double centuries = (29218.5 + this.dayValue) / 36525.0;
         double toRadian = 0.01745329277777778;
         double toDegree = 57.29577866666166;
-        double longitude = Astronomy.abb(this.signStart + GlobalFunction.VarshPhalSet.Dayan, 360.0);
+        double longitude = Astronomy.Modulo(this.signStart + GlobalFunction.VarshPhalSet.Dayan, 360.0);
         double obliquity = 23.4522944 - (0.0130125 * centuries);
         double latitude = GlobalFunction.VarshPhalSet.dLatitude * toRadian;
         double rightAscension = Math.Atan(Math.Tan(longitude * toRadian) * Math.Cos(obliquity * toRadian));
@@ -1087,23 +1087,23 @@ namespace DallaRa
         double ascDiff = Math.Atan(sinAscDiff / Math.Sqrt(1.0 - sinAscDiff * sinAscDiff));
         double riseHour = (((rightAscension - ascDiff) * toDegree) - 90.0) / 15.0;
         double longitudeHour = GlobalFunction.VarshPhalSet.dLongitude / 15.0;
-        short yearsFrom1980 = (short)(this.sahamDate.Year + GlobalFunction.aiy - 1980);
+        short yearsFrom1980 = (short)(this.sahamDate.Year + GlobalFunction.SahamYearOffset - 1980);
         short leapDays = (short)Math.Floor((yearsFrom1980 + 3) / 4.0);
         if (yearsFrom1980 < 0) {
           leapDays = (short)Math.Floor(yearsFrom1980 / 4.0);
         }
-        if (this.sahamDate.Year + GlobalFunction.aiy < 1900 || this.sahamDate.Year + GlobalFunction.aiy == 1900) {
+        if (this.sahamDate.Year + GlobalFunction.SahamYearOffset < 1900 || this.sahamDate.Year + GlobalFunction.SahamYearOffset == 1900) {
           leapDays++;
         }
         double daysFrom1980 = 365 * yearsFrom1980 + leapDays;
-        double siderealBase = Astronomy.abb(17.411472 - (daysFrom1980 / 365.2422 * 24.0), 24.0);
+        double siderealBase = Astronomy.Modulo(17.411472 - (daysFrom1980 / 365.2422 * 24.0), 24.0);
         double riseTime = (riseHour + longitudeHour * 0.002738 + siderealBase - this.dayOfYear * 0.0657098) / 1.002738;
-        this.localTime = Astronomy.abb(Math.Floor(riseTime / 24.0) * 0.0657098 / 1.002738 + riseTime - GlobalFunction.VarshPhalSet.TCor + 0.0001, 24.0);
+        this.localTime = Astronomy.Modulo(Math.Floor(riseTime / 24.0) * 0.0657098 / 1.002738 + riseTime - GlobalFunction.VarshPhalSet.TCor + 0.0001, 24.0);
         this.dayValue += this.localTime / 24.0;
         riseTime = GlobalFunction.VarshPhalSet.TOB.Hour + (GlobalFunction.VarshPhalSet.TOB.Minute / 60.0) + (GlobalFunction.VarshPhalSet.TOB.Second / 3600.0);
         if (this.localTime < riseTime) {
           this.dayValue += 0.9972696;
-          this.localTime = Astronomy.abb(this.localTime + 23.93447, 24.0);
+          this.localTime = Astronomy.Modulo(this.localTime + 23.93447, 24.0);
         }
       } catch (Exception) {
       }
@@ -1112,8 +1112,8 @@ namespace DallaRa
     {
       try {
         this.VarshphalInit();
-        house = (short)(Astronomy.abb((double)GlobalFunction.VarshPhalSet.Rasi[10] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
-        lordHouse = (short)(Astronomy.abb((double)GlobalFunction.VarshPhalSet.Rasi[(int)Astronomy.RLord((short)GlobalFunction.VarshPhalSet.Rasi[10])] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
+        house = (short)(Astronomy.Modulo((double)GlobalFunction.VarshPhalSet.Rasi[10] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
+        lordHouse = (short)(Astronomy.Modulo((double)GlobalFunction.VarshPhalSet.Rasi[(int)Astronomy.RLord((short)GlobalFunction.VarshPhalSet.Rasi[10])] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
         if (house == 7 | house == 8 | house == 12 | house == 4 | house == 6) {
           nature = 1;
         } else {
@@ -1130,8 +1130,8 @@ namespace DallaRa
         byte[] aspects;
         byte yearLord;
         this.CallVarshphalVarsheshwar(out lords, out vimsopak, out aspects, out yearLord);
-        house = (short)(Astronomy.abb((double)GlobalFunction.VarshPhalSet.Rasi[10] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
-        lordHouse = (short)(Astronomy.abb((double)GlobalFunction.VarshPhalSet.Rasi[(int)Astronomy.RLord((short)GlobalFunction.VarshPhalSet.Rasi[0])] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
+        house = (short)(Astronomy.Modulo((double)GlobalFunction.VarshPhalSet.Rasi[10] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
+        lordHouse = (short)(Astronomy.Modulo((double)GlobalFunction.VarshPhalSet.Rasi[(int)Astronomy.RLord((short)GlobalFunction.VarshPhalSet.Rasi[0])] - (double)GlobalFunction.VarshPhalSet.Rasi[0], 12.0) + 1.0);
         if (option == 3) {
           if (house == 7 | house == 8 | house == 12) {
             nature = 2;
@@ -1165,19 +1165,19 @@ namespace DallaRa
         switch (OptSub) {
           case 0:
             text = "Muntha";
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 1:
             text = "Munthesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 2:
             text = "Varshesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 3:
             text = "Varsh_Lagnesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, 0, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
         }
         GlobalFunction.PredictionFromDBFlag = true;
@@ -1196,24 +1196,24 @@ namespace DallaRa
           case 0:
             this.GetMunthaReading(1, ref house, ref lordHouse, ref nature);
             text = "Muntha";
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 1:
             this.GetMunthaReading(2, ref house, ref lordHouse, ref nature);
             text = "Munthesh";
             house = lordHouse;
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 2:
             this.GetVarsheshReading(3, ref house, ref lordHouse, ref nature);
             text = "Varshesh";
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
           case 3:
             this.GetVarsheshReading(4, ref house, ref lordHouse, ref nature);
             text = "Varsh_Lagnesh";
             house = lordHouse;
-            GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
+            GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, GlobalFunction.VarshPhalSet.Sex, (ushort)house, 0, 0, 0, 0, 0, 0, (ushort)nature);
             break;
         }
         GlobalFunction.PredictionFromDBFlag = true;
@@ -1272,7 +1272,7 @@ namespace DallaRa
         teva.GetPlacement(ref placement, GlobalFunction.VarshPhalSet.Rasi, GlobalFunction.VarshPhalSet.PlanetDegree);
         for (int n = 0; n <= 12; n++) {
           this.planetRasi[n] = (short)(GlobalFunction.VarshPhalSet.Rasi[n] - 1);
-          this.planetSignDeg[n] = Astronomy.abb(GlobalFunction.VarshPhalSet.PlanetDegree[n], 30.0);
+          this.planetSignDeg[n] = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[n], 30.0);
           this.planetRetro[n] = GlobalFunction.VarshPhalSet.Retro[n];
           if (n < 10) {
             this.planetPlacement[n] = placement[n];
@@ -1281,13 +1281,13 @@ namespace DallaRa
         this.yogaFlags[1][1] = 1;
         int planet;
         for (planet = 1; planet <= 7; planet++) {
-          if (this.planetRasi[planet] == (short)Astronomy.abb(this.planetRasi[0] + 2, 12.0) || this.planetRasi[planet] == (short)Astronomy.abb(this.planetRasi[0] + 5, 12.0) || this.planetRasi[planet] == (short)Astronomy.abb(this.planetRasi[0] + 8, 12.0) || this.planetRasi[planet] == (short)Astronomy.abb(this.planetRasi[0] + 11, 12.0)) {
+          if (this.planetRasi[planet] == (short)Astronomy.Modulo(this.planetRasi[0] + 2, 12.0) || this.planetRasi[planet] == (short)Astronomy.Modulo(this.planetRasi[0] + 5, 12.0) || this.planetRasi[planet] == (short)Astronomy.Modulo(this.planetRasi[0] + 8, 12.0) || this.planetRasi[planet] == (short)Astronomy.Modulo(this.planetRasi[0] + 11, 12.0)) {
             this.yogaFlags[1][1] = 0;
           }
         }
         this.yogaFlags[2][1] = 1;
         for (planet = 1; planet <= 7; planet++) {
-          if (this.planetRasi[planet] != (short)Astronomy.abb(this.planetRasi[0] + 2, 12.0) && this.planetRasi[planet] != (short)Astronomy.abb(this.planetRasi[0] + 5, 12.0) && this.planetRasi[planet] != (short)Astronomy.abb(this.planetRasi[0] + 8, 12.0) && this.planetRasi[planet] != (short)Astronomy.abb(this.planetRasi[0] + 11, 12.0)) {
+          if (this.planetRasi[planet] != (short)Astronomy.Modulo(this.planetRasi[0] + 2, 12.0) && this.planetRasi[planet] != (short)Astronomy.Modulo(this.planetRasi[0] + 5, 12.0) && this.planetRasi[planet] != (short)Astronomy.Modulo(this.planetRasi[0] + 8, 12.0) && this.planetRasi[planet] != (short)Astronomy.Modulo(this.planetRasi[0] + 11, 12.0)) {
             this.yogaFlags[2][1] = 0;
           }
         }
@@ -1743,7 +1743,7 @@ namespace DallaRa
       string text = "";
       try {
         GlobalFunction.SetLanguageChanges(currentLangCode);
-        string details = GlobalFunction.air.fillJoinPredictionText(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
+        string details = GlobalFunction.PredictionDB.fillJoinPredictionText(TableName, optsub, 0, 0, 0, 0, 0, 0, 0, 0);
         text = details;
       } catch (Exception) {
       }
@@ -1758,39 +1758,39 @@ namespace DallaRa
       short step;
       short planet;
       for (planet = 1; planet <= 9; planet++) {
-        step = (short)Astronomy.abb(yearNo, 4.0);
+        step = (short)Astronomy.Modulo(yearNo, 4.0);
         if (step == 0) {
           step = 3;
-          progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] + step, 12.0);
+          progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] + step, 12.0);
         } else {
           step -= 1;
-          progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] + step, 12.0);
+          progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] + step, 12.0);
         }
         if (planet == 2) {
-          step = (short)Astronomy.abb(yearNo, 9.0);
+          step = (short)Astronomy.Modulo(yearNo, 9.0);
           if (step == 0) {
             step = 8;
-            progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] + step, 12.0);
+            progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] + step, 12.0);
           } else {
             step -= 1;
-            progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] + step, 12.0);
+            progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] + step, 12.0);
           }
         }
         if (planet == 3 || planet == 8 || planet == 9) {
-          step = (short)Astronomy.abb(yearNo, 6.0);
+          step = (short)Astronomy.Modulo(yearNo, 6.0);
           if (step == 0) {
             step = 5;
             if (planet == 3) {
-              progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] + step, 12.0);
+              progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] + step, 12.0);
             } else {
-              progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] - step, 12.0);
+              progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] - step, 12.0);
             }
           } else {
             step -= 1;
             if (planet == 3) {
-              progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] + step, 12.0);
+              progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] + step, 12.0);
             } else {
-              progressed[planet] = (short)Astronomy.abb(this.natalRasi[planet] - step, 12.0);
+              progressed[planet] = (short)Astronomy.Modulo(this.natalRasi[planet] - step, 12.0);
             }
           }
         }
@@ -1809,12 +1809,12 @@ namespace DallaRa
           this.natalRasi[i] = (byte)(Math.Floor(GlobalFunction.MaleSet.PlanetDegree[i] / 30.0) + 1.0 - 1.0);
           i += 1;
         } while (i <= 12);
-        GlobalFunction.VarshPhalSet.PlanetDegree[10] = Astronomy.abb(GlobalFunction.MaleSet.PlanetDegree[0] + 30.0 * (GlobalFunction.VarshPhalSet.OptPredictionYear - GlobalFunction.MaleSet.DOB.Year) + 2.5 * this.monthNo, 360.0);
+        GlobalFunction.VarshPhalSet.PlanetDegree[10] = Astronomy.Modulo(GlobalFunction.MaleSet.PlanetDegree[0] + 30.0 * (GlobalFunction.VarshPhalSet.OptPredictionYear - GlobalFunction.MaleSet.DOB.Year) + 2.5 * this.monthNo, 360.0);
         GlobalFunction.VarshPhalSet.Rasi[10] = (byte)(Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[10] / 30.0) + 1.0);
         GlobalFunction.VarshPhalSet.Retro[10] = 0;
         GlobalFunction.VarshPhalSet.Nakshatra[10] = (byte)(Math.Floor(GlobalFunction.VarshPhalSet.PlanetDegree[10] * 3.0 / 40.0) + 1.0);
         GlobalFunction.VarshPhalSet.Combust[10] = 0;
-        this.resultDegree = Astronomy.abb(GlobalFunction.VarshPhalSet.PlanetDegree[10] - GlobalFunction.VarshPhalSet.PlanetDegree[1], 360.0);
+        this.resultDegree = Astronomy.Modulo(GlobalFunction.VarshPhalSet.PlanetDegree[10] - GlobalFunction.VarshPhalSet.PlanetDegree[1], 360.0);
         if (this.resultDegree > 180.0) {
           this.resultDegree = 360 - this.resultDegree;
         }
@@ -1837,7 +1837,7 @@ namespace DallaRa
       double[] orb = new double[]{0, 15, 12, 8, 7, 9, 7, 9};
       this.aspectFlag = 0;
       this.conjunctFlag = 0;
-      this.pointC = Astronomy.abb(this.planetRasi[this.secondPlanet] * 30 + this.planetSignDeg[this.secondPlanet] - this.planetRasi[this.firstPlanet] * 30 - this.planetSignDeg[this.firstPlanet], 360.0);
+      this.pointC = Astronomy.Modulo(this.planetRasi[this.secondPlanet] * 30 + this.planetSignDeg[this.secondPlanet] - this.planetRasi[this.firstPlanet] * 30 - this.planetSignDeg[this.firstPlanet], 360.0);
       if (this.pointC > 180.0) {
         this.pointC = 360 - this.pointC;
       }
@@ -2382,7 +2382,7 @@ namespace DallaRa
         dayNum = varshDays + (pMonthNo * monthSpan);
         if (GlobalFunction.VarshPhalSet.OptVarshphalMethod == 3) {
           dayNum += (25 * pMonthNo);
-          sunDegree = Astronomy.abb(astronomy.CalcDegree(1, varshDays) + (30 * pMonthNo), 360);
+          sunDegree = Astronomy.Modulo(astronomy.CalcDegree(1, varshDays) + (30 * pMonthNo), 360);
           GlobalFunction.ActiveSet = null;
           GlobalFunction.ActiveSet = GlobalFunction.VarshPhalSet;
           dayNum = panchang.CalculateTransit(dayNum, sunDegree, 1, 1);
@@ -2420,7 +2420,7 @@ namespace DallaRa
         dayNum = varshDays + (pMonthNo * monthSpan);
         if (GlobalFunction.VarshPhalSet.OptVarshphalMethod == 3) {
           dayNum += 25 * pMonthNo;
-          sunDegree = Astronomy.abb(astronomy.CalcDegree(1, varshDays) + (30 * pMonthNo), 360);
+          sunDegree = Astronomy.Modulo(astronomy.CalcDegree(1, varshDays) + (30 * pMonthNo), 360);
           dayNum = panchang.CalculateTransit(dayNum, sunDegree, 1, 1);
         } else {
           dayNum = (((GlobalFunction.VarshPhalSet.OptPredictionYear - GlobalFunction.VarshPhalSet.VarshDOB.Year) * days_in_a_year) + varshDays);
@@ -2440,7 +2440,7 @@ namespace DallaRa
         GlobalFunction.SetLanguageChanges(currentLangCode);
         text = "Monthly_Prediction";
         int monthIndex = MonthNo + 1;
-        GlobalFunction.gPredictionText = GlobalFunction.air.fillJoinPredictionText(text, (ushort)monthIndex, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
+        GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillJoinPredictionText(text, (ushort)monthIndex, (ushort)HouseNo, 0, 0, 0, 0, 0, 0, 0);
         GlobalFunction.PredictionFromDBFlag = true;
       } catch (Exception) {
       }

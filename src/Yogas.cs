@@ -273,7 +273,7 @@ public class Yogas
 		for (short i = 0; i < count; i++)
 		{
 			short house = houses[i];
-			houses[i] = (sbyte)(Astronomy.abb(house + (offset - 2), 12.0) + 1.0);
+			houses[i] = (sbyte)(Astronomy.Modulo(house + (offset - 2), 12.0) + 1.0);
 		}
 	}
 
@@ -537,7 +537,7 @@ public class Yogas
 
 	private bool IsFullMoon()
 	{
-		int num = (int)Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[1] - GlobalFunction.ActiveSet.PlanetDegree[2], 360.0);
+		int num = (int)Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[1] - GlobalFunction.ActiveSet.PlanetDegree[2], 360.0);
 		if (num >= 168 && num <= 192)
 		{
 			return true;
@@ -617,7 +617,7 @@ public class Yogas
 					{
 						break;
 					}
-					sbyte distance = System.Convert.ToSByte(Astronomy.abb(housePos[planet] - housePos[other], 12.0) + 1.0);
+					sbyte distance = System.Convert.ToSByte(Astronomy.Modulo(housePos[planet] - housePos[other], 12.0) + 1.0);
 					if (HasAspect(other, distance))
 					{
 						listC[found] = other;
@@ -690,7 +690,7 @@ public class Yogas
 
 	private sbyte HouseLord(sbyte house)
 	{
-		byte sign = (byte)Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + (house - 1), 12.0);
+		byte sign = (byte)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + (house - 1), 12.0);
 		if (sign == 0)
 		{
 			sign = 12;
@@ -706,7 +706,7 @@ public class Yogas
 			for (sbyte i = 0; i < count; i++)
 			{
 				sbyte planet = planets[i];
-				sbyte distance = System.Convert.ToSByte(Astronomy.abb(house - housePos[planet], 12.0) + 1.0);
+				sbyte distance = System.Convert.ToSByte(Astronomy.Modulo(house - housePos[planet], 12.0) + 1.0);
 				if (HasAspect(planet, distance))
 				{
 					planets[found] = planet;
@@ -775,14 +775,14 @@ public class Yogas
 				}
 			}
 			arrayList.Sort();
-			int num = System.Convert.ToInt32(Astronomy.abb(System.Convert.ToInt32(arrayList[0]), 12.0) + 1.0);
+			int num = System.Convert.ToInt32(Astronomy.Modulo(System.Convert.ToInt32(arrayList[0]), 12.0) + 1.0);
 			for (int k = 1; k < arrayList.Count; k++)
 			{
 				if (System.Convert.ToInt32(arrayList[k]) == num)
 				{
 					result++;
 				}
-				num = System.Convert.ToInt32(Astronomy.abb(num, 12.0) + 1.0);
+				num = System.Convert.ToInt32(Astronomy.Modulo(num, 12.0) + 1.0);
 			}
 		}
 		catch (Exception)
@@ -846,7 +846,7 @@ public class Yogas
 
 	private sbyte HouseFromMoon(sbyte planet)
 	{
-		return System.Convert.ToSByte(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[2], 12.0) + 1.0);
+		return System.Convert.ToSByte(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet] - GlobalFunction.ActiveSet.Rasi[2], 12.0) + 1.0);
 	}
 
 	private sbyte ExaltationSignLord(sbyte planet)
@@ -870,7 +870,7 @@ public class Yogas
 					{
 						break;
 					}
-					sbyte distance = System.Convert.ToSByte(Astronomy.abb(housePos[planet] - housePos[other], 12.0) + 1.0);
+					sbyte distance = System.Convert.ToSByte(Astronomy.Modulo(housePos[planet] - housePos[other], 12.0) + 1.0);
 					if (HasAspect(other, distance))
 					{
 						result = true;
@@ -891,7 +891,7 @@ public class Yogas
 			for (sbyte b = 0; b < count; b++)
 			{
 				sbyte planet = planets[b];
-				sbyte distance = System.Convert.ToSByte(Astronomy.abb(house - housePos[planet], 12.0) + 1.0);
+				sbyte distance = System.Convert.ToSByte(Astronomy.Modulo(house - housePos[planet], 12.0) + 1.0);
 				if (HasAspect(planet, distance))
 				{
 					return false;
@@ -1081,7 +1081,7 @@ public class Yogas
 		try
 		{
 			double middle = houseKp.BhavaMiddle[house];
-			sbyte sign = System.Convert.ToSByte(Astronomy.abb(middle * 3.0 / 10.0, 12.0) + 1.0);
+			sbyte sign = System.Convert.ToSByte(Astronomy.Modulo(middle * 3.0 / 10.0, 12.0) + 1.0);
 			if (sign == navamsaSign[planet])
 			{
 				result = true;
@@ -1105,7 +1105,7 @@ public class Yogas
 
 	private sbyte HouseSign(sbyte house)
 	{
-		sbyte sign = (sbyte)Astronomy.abb(GlobalFunction.ActiveSet.Rasi[0] + (house - 1), 12.0);
+		sbyte sign = (sbyte)Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + (house - 1), 12.0);
 		if (sign == 0)
 		{
 			sign = 12;
@@ -1207,12 +1207,12 @@ public class Yogas
 
 	private bool IsInOddSign(sbyte planet)
 	{
-		return Astronomy.abb(GlobalFunction.ActiveSet.Rasi[planet], 2.0) == 1.0;
+		return Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet], 2.0) == 1.0;
 	}
 
 	private bool IsInEvenSign(sbyte planet)
 	{
-		return Astronomy.abb(GlobalFunction.ActiveSet.Rasi[planet], 2.0) == 0.0;
+		return Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[planet], 2.0) == 0.0;
 	}
 
 	private bool AnyAspectOnHouse(sbyte house, sbyte[] planets, sbyte count)
@@ -1222,7 +1222,7 @@ public class Yogas
 			for (sbyte b = 0; b < count; b++)
 			{
 				sbyte planet = planets[b];
-				sbyte distance = System.Convert.ToSByte(Astronomy.abb(house - housePos[planet], 12.0) + 1.0);
+				sbyte distance = System.Convert.ToSByte(Astronomy.Modulo(house - housePos[planet], 12.0) + 1.0);
 				if (HasAspect(planet, distance))
 				{
 					return true;
@@ -1326,7 +1326,7 @@ public class Yogas
 			{
 				for (sbyte b2 = 0; b2 < houseCount; b2++)
 				{
-					sbyte house = System.Convert.ToSByte(Astronomy.abb(navamsaSign[planets[b]] - navamsaSign[0], 12.0) + 1.0);
+					sbyte house = System.Convert.ToSByte(Astronomy.Modulo(navamsaSign[planets[b]] - navamsaSign[0], 12.0) + 1.0);
 					if (house == houses[b2])
 					{
 						matched++;
@@ -1373,7 +1373,7 @@ public class Yogas
 		sbyte sign = 0;
 		try
 		{
-			sign = (sbyte)Astronomy.abb(navamsaSign[0] + (house - 1), 12.0);
+			sign = (sbyte)Astronomy.Modulo(navamsaSign[0] + (house - 1), 12.0);
 			if (sign == 0)
 			{
 				sign = 12;
@@ -1569,7 +1569,7 @@ public class Yogas
 			houseKp.FillBhava(GlobalFunction.ActiveSet.Cusp[1], GlobalFunction.ActiveSet.Cusp[10]);
 			for (idx = 0; idx <= 12; idx++)
 			{
-				housePos[idx] = System.Convert.ToSByte(Astronomy.abb(GlobalFunction.ActiveSet.Rasi[idx] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1.0);
+				housePos[idx] = System.Convert.ToSByte(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[idx] - GlobalFunction.ActiveSet.Rasi[0], 12.0) + 1.0);
 			}
 			Teva teva = new Teva();
 			teva.GetPlacement(ref placement, GlobalFunction.ActiveSet.Rasi, GlobalFunction.ActiveSet.PlanetDegree);
@@ -1580,11 +1580,11 @@ public class Yogas
 			}
 			for (idx = 0; idx <= 9; idx++)
 			{
-				navamsaSign[idx] = System.Convert.ToSByte(Astronomy.abb((sbyte)(GlobalFunction.ActiveSet.PlanetDegree[idx] * 9.0 / 30.0), 12.0) + 1.0);
+				navamsaSign[idx] = System.Convert.ToSByte(Astronomy.Modulo((sbyte)(GlobalFunction.ActiveSet.PlanetDegree[idx] * 9.0 / 30.0), 12.0) + 1.0);
 			}
 			for (idx = 0; idx <= 9; idx++)
 			{
-				panchamsaSign[idx] = System.Convert.ToSByte(Astronomy.abb((sbyte)(Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[idx], 30.0) * 5.0 / 30.0) + ((GlobalFunction.ActiveSet.Rasi[idx] - 1) % 2 == 0 ? 6 : 1), 12.0) + 1.0);
+				panchamsaSign[idx] = System.Convert.ToSByte(Astronomy.Modulo((sbyte)(Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[idx], 30.0) * 5.0 / 30.0) + ((GlobalFunction.ActiveSet.Rasi[idx] - 1) % 2 == 0 ? 6 : 1), 12.0) + 1.0);
 			}
 			FillNavamsaDignity(ref navamsaDignity);
 			yogaNames.Clear();
@@ -1712,7 +1712,7 @@ public class Yogas
 				AddYoga(0, 80, listA, 6);
 			}
 			groupTable[20].CopyTo(listA, 0);
-			total = (sbyte)Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30.0);
+			total = (sbyte)Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30.0);
 			if (total > 15 && IsInSign(saturn, capricorn) && IsInSign(sun, leo) && IsInSign(venus, libra) && IsInSign(mars, aries) && IsInSign(moon, cancer) && IsInSign(mercury, virgo))
 			{
 				AddYoga(0, 88, listA, 6);
@@ -1773,13 +1773,13 @@ public class Yogas
 			probe[0] = idx;
 			if (!AnyInHouse(listA, 9, probe[0]))
 			{
-				idx = (sbyte)(Astronomy.abb(idx - 2, 12.0) + 1.0);
+				idx = (sbyte)(Astronomy.Modulo(idx - 2, 12.0) + 1.0);
 				while (!done)
 				{
 					probe[0] = idx;
 					if (!AnyInHouse(listA, 9, probe[0]))
 					{
-						idx = (sbyte)(Astronomy.abb(idx - 2, 12.0) + 1.0);
+						idx = (sbyte)(Astronomy.Modulo(idx - 2, 12.0) + 1.0);
 					}
 					else
 					{
@@ -1794,14 +1794,14 @@ public class Yogas
 					probe[0] = idx;
 					if (AnyInHouse(listA, 9, probe[0]))
 					{
-						idx = (sbyte)(Astronomy.abb(idx, 12.0) + 1.0);
+						idx = (sbyte)(Astronomy.Modulo(idx, 12.0) + 1.0);
 					}
 					else
 					{
 						done = true;
 					}
 				}
-				idx = (sbyte)(Astronomy.abb(idx - 2, 12.0) + 1.0);
+				idx = (sbyte)(Astronomy.Modulo(idx - 2, 12.0) + 1.0);
 			}
 			found = 0;
 			done = false;
@@ -1810,7 +1810,7 @@ public class Yogas
 				probe[0] = idx;
 				if (AnyInHouse(listA, 9, probe[0]))
 				{
-					idx = (sbyte)(Astronomy.abb(idx - 2, 12.0) + 1.0);
+					idx = (sbyte)(Astronomy.Modulo(idx - 2, 12.0) + 1.0);
 					found++;
 				}
 				else
@@ -2995,7 +2995,7 @@ public class Yogas
 			}
 			listA[0] = saturn;
 			total = HouseSign(housePos[saturn]);
-			if (total == capricorn && Astronomy.abb(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30.0) < 6.67)
+			if (total == capricorn && Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[saturn], 30.0) < 6.67)
 			{
 				AddYoga(24, 292, listA, 1);
 			}
@@ -4029,7 +4029,7 @@ public class Yogas
 		{
 			yogaIdList = yogaIdList + "," + yogaIds[i].ToString();
 		}
-		GlobalFunction.air.fillYogaNameList(yogaIdList, ref yogaNames);
+		GlobalFunction.PredictionDB.fillYogaNameList(yogaIdList, ref yogaNames);
 		pYogaNameStr = new string[yogaNames.Count];
 		yogaNames.CopyTo(pYogaNameStr);
 	}
@@ -4038,6 +4038,6 @@ public class Yogas
 	{
 		GlobalFunction.SetLanguageChanges(currentLangCode);
 		selectedYogaId = (short)yogaIds[YogaSerialNo];
-		GlobalFunction.gPredictionText = GlobalFunction.air.fillYogaDetails(ScrNo, (ushort)selectedYogaId, YogaSerialNo, out tProbability);
+		GlobalFunction.gPredictionText = GlobalFunction.PredictionDB.fillYogaDetails(ScrNo, (ushort)selectedYogaId, YogaSerialNo, out tProbability);
 	}
 }

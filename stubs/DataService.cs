@@ -1,5 +1,5 @@
 // Stand-in for the project's data service, the SOAP service that src/WebHoroMultiLangService1Test/Service.cs
-// calls and that is not in the repository. It answers only the operations that DBModule and Astronomy.aan()
+// calls and that is not in the repository. It answers only the operations that DBModule and Astronomy.CalcChartFromService()
 // call. Its databases are SQLite files in the site's App_Data, each made on first use from db/<name>.sql;
 // the master database's astronomical rows are computed here from the ephemeris. Served on 127.0.0.1 by
 // fastcgi-mono-server4 behind nginx: stubs/start starts it, stubs/stop stops it.

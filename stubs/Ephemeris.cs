@@ -75,16 +75,16 @@ namespace DataServiceStandIn
             double jd = days + GlobalFunction.DayNumberOffset;
             double[] cusps = new double[13];
             double[] points = new double[10];
-            GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.aij, jd, "P", ref cusps, ref points, 3);
+            GlobalFunction.Ephemeris.swe_houses_ex(ref GlobalFunction.EphemerisSettings, jd, "P", ref cusps, ref points, 3);
 
             StringBuilder[] lists = { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
             for (int body = 0; body <= 12; body++)
             {
                 double[] values = body == 0 ? new double[] { points[0], 0, 0, 0 }
-                    : GlobalFunction.Ephemeris.swissephOther(jd, body == 8 || body == 9 ? (trueNode ? 8 : 9) : body, 3, ref GlobalFunction.aij);
+                    : GlobalFunction.Ephemeris.swissephOther(jd, body == 8 || body == 9 ? (trueNode ? 8 : 9) : body, 3, ref GlobalFunction.EphemerisSettings);
                 if (body == 9)
                 {
-                    values[0] = Astronomy.abb(values[0] - 180, 360);
+                    values[0] = Astronomy.Modulo(values[0] - 180, 360);
                 }
                 for (int i = 0; i < 4; i++)
                 {

@@ -100,8 +100,8 @@ namespace DallaRa.Tests
         [Fact]
         public void PositiveRemainderOfANegativeNumber()
         {
-            Assert.Equal(6, Astronomy.abb(-1, 7));
-            Assert.Equal(350, Astronomy.abb(-370, 360), 9);
+            Assert.Equal(6, Astronomy.Modulo(-1, 7));
+            Assert.Equal(350, Astronomy.Modulo(-370, 360), 9);
         }
     }
 
@@ -161,7 +161,7 @@ namespace DallaRa.Tests
         {
             // SunCalculation's Ascendant at 16:00 stays within 2 degrees of libswe's 56.11.
             SetClass set = Cast("16:00:00");
-            Assert.InRange(GlobalFunction.aik.CalcAscendant(set.DayNum), 54.1, 58.1);
+            Assert.InRange(GlobalFunction.SunCalculator.CalcAscendant(set.DayNum), 54.1, 58.1);
         }
     }
 }

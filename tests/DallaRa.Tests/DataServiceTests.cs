@@ -57,7 +57,7 @@ namespace DallaRa.Tests
             {
                 Assert.Equal(local[body], chart.PlanetDegree[body], 9);
             }
-            Assert.Equal(180, Astronomy.abb(chart.PlanetDegree[8] - chart.PlanetDegree[9], 360), 9);
+            Assert.Equal(180, Astronomy.Modulo(chart.PlanetDegree[8] - chart.PlanetDegree[9], 360), 9);
         }
 
         [Fact]
@@ -65,7 +65,7 @@ namespace DallaRa.Tests
         {
             GlobalFunction.SetLanguageChanges(1);
             GlobalFunction.PredictionFontFamily = 0;
-            string text = GlobalFunction.air.fillJoinPredictionText("Lalkitab", 0, 5, 3, 0, 0, 0, 0, 0, 0);
+            string text = GlobalFunction.PredictionDB.fillJoinPredictionText("Lalkitab", 0, 5, 3, 0, 0, 0, 0, 0, 0);
             Assert.Equal("Lal Kitab: planet 3 in house 5", text);
             Assert.Equal(("Hindi", "English", 2, 1), (GlobalFunction.LanguageName, GlobalFunction.TableLangName, (int)GlobalFunction.LanguageFontCode, (int)GlobalFunction.PredictionFontFamily));
         }
@@ -74,16 +74,16 @@ namespace DallaRa.Tests
         public void YogaNamesComeInTheOrderOfTheirNumbers()
         {
             List<string> names = new List<string> { "left from before" };
-            GlobalFunction.air.fillYogaNameList("3022,5", ref names);
+            GlobalFunction.PredictionDB.fillYogaNameList("3022,5", ref names);
             Assert.Equal(new[] { "Yoga 3022", "Yoga 5" }, names);
         }
 
         [Fact]
         public void YogaDetailsComeWithTheirProbabilityAndAYogaWithoutARowGivesEmptyTexts()
         {
-            string text = GlobalFunction.air.fillYogaDetails(1, 3022, 0, out string probability);
+            string text = GlobalFunction.PredictionDB.fillYogaDetails(1, 3022, 0, out string probability);
             Assert.Equal(("Details of yoga 3022 (screen 1)", "Probability of yoga 3022"), (text, probability));
-            text = GlobalFunction.air.fillYogaDetails(1, 6001, 0, out probability);
+            text = GlobalFunction.PredictionDB.fillYogaDetails(1, 6001, 0, out probability);
             Assert.Equal(("", ""), (text, probability));
         }
 
