@@ -221,7 +221,7 @@ namespace DallaRa
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
                             i = ToLocalHours(ref i);
                             AdjustAfterMidnight(ref i);
-                            axx(i, out strRet);
+                            HoursToText(i, out strRet);
 
                             Str = Str + ",";
 
@@ -267,7 +267,7 @@ namespace DallaRa
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
                             i = ToLocalHours(ref i);
                             AdjustAfterMidnight(ref i);
-                            axx(i, out strRet);
+                            HoursToText(i, out strRet);
 
                             Str = Str + ",";
 
@@ -329,7 +329,7 @@ namespace DallaRa
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
                             i = ToLocalHours(ref i);
                             AdjustAfterMidnight(ref i);
-                            axx(i, out Str);
+                            HoursToText(i, out Str);
 
 
                             if (PaksharingTmp > 15)
@@ -393,7 +393,7 @@ namespace DallaRa
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
                             i = ToLocalHours(ref i);
                             AdjustAfterMidnight(ref i);
-                            axx(i, out Str);
+                            HoursToText(i, out Str);
 
                             //------YOGA
                             RowNumber += 1;
@@ -438,7 +438,7 @@ namespace DallaRa
                             i = Convert.ToDouble(DTBinaryFile.Rows[k - 1]["SRDays"]);
                             i = ToLocalHours(ref i);
                             AdjustAfterMidnight(ref i);
-                            axx(i, out Str);
+                            HoursToText(i, out Str);
 
 
                             if (KaranTmp == 0)
@@ -529,7 +529,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(Result, out Str);
+                HoursToText(Result, out Str);
                 //-----Duration---
                 RowNumber += 1;
                 dtRow = dtPanchang.NewRow();
@@ -628,7 +628,7 @@ namespace DallaRa
                 if (Tmp1 == 10 & Tmp2 == 11)
                 {
                     AdjustAfterMidnight(ref dPD);
-                    axx(dPD, out Str);
+                    HoursToText(dPD, out Str);
 
                     //-----PANCHAK START--
                     RowNumber += 1;
@@ -645,7 +645,7 @@ namespace DallaRa
                 if (Tmp1 == 12 & Tmp2 == 1)
                 {
                     AdjustAfterMidnight(ref dPD);
-                    axx(dPD, out Str);
+                    HoursToText(dPD, out Str);
 
                     //-----PANCHAK END--
                     RowNumber += 1;
@@ -688,7 +688,7 @@ namespace DallaRa
 
                     if (dMN % 7 == 0 & dMN > 5)
                     {
-                        axx(dPD, out Str);
+                        HoursToText(dPD, out Str);
 
                         //-----Bhadra-Start---
                         RowNumber += 1;
@@ -702,7 +702,7 @@ namespace DallaRa
                     }
                     else if (dMN % 7 == 1 & dMN > 5)
                     {
-                        axx(dPD, out Str);
+                        HoursToText(dPD, out Str);
 
                         //-----Bhadra-End---
                         RowNumber += 1;
@@ -740,7 +740,7 @@ namespace DallaRa
 
                     if (dMN == 26 | dMN == 8 | dMN == 17)
                     {
-                        axx(dPD, out Str);
+                        HoursToText(dPD, out Str);
 
                         //-----Gandmool-Start
                         RowNumber += 1;
@@ -756,7 +756,7 @@ namespace DallaRa
 
                     if (dMN == 1 | dMN == 10 | dMN == 19)
                     {
-                        axx(dPD, out Str);
+                        HoursToText(dPD, out Str);
 
                         //-----Gandmool-End
                         RowNumber += 1;
@@ -791,7 +791,7 @@ namespace DallaRa
 
 
 
-                axx(dd3, out Str);
+                HoursToText(dd3, out Str);
                 //----Rahu Kaal-Start
                 RowNumber += 1;
                 dtRow = dtPanchang.NewRow();
@@ -802,7 +802,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(dd4, out Str);
+                HoursToText(dd4, out Str);
                 //----Rahu Kaal-End
                 RowNumber += 1;
                 dtRow = dtPanchang.NewRow();
@@ -813,7 +813,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(dd6, out Str);
+                HoursToText(dd6, out Str);
 
                 //-----Gulik Kaal Start
                 RowNumber += 1;
@@ -825,7 +825,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(dd5, out Str);
+                HoursToText(dd5, out Str);
 
                 //-----Gulik Kaal End
                 RowNumber += 1;
@@ -837,7 +837,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(dd1, out Str);
+                HoursToText(dd1, out Str);
 
                 //-----Yam Kaal Start
                 RowNumber += 1;
@@ -849,7 +849,7 @@ namespace DallaRa
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(dd2, out Str);
+                HoursToText(dd2, out Str);
 
                 //-----Yam Kaal End
                 RowNumber += 1;
@@ -948,7 +948,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------SarvSiddhi
                     RowNumber += 1;
@@ -965,7 +965,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //------SarvSiddhi-END
                     RowNumber += 1;
@@ -1039,7 +1039,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------SID--- 
                     RowNumber += 1;
@@ -1055,7 +1055,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----SID END
                     RowNumber += 1;
@@ -1129,7 +1129,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Amrit
                     RowNumber += 1;
@@ -1145,7 +1145,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Amrit End 
                     RowNumber += 1;
@@ -1279,7 +1279,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Trip
                     RowNumber += 1;
@@ -1295,7 +1295,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Trip End 
                     RowNumber += 1;
@@ -1424,7 +1424,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Dwip
                     RowNumber += 1;
@@ -1440,7 +1440,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----DWIP END 
                     RowNumber += 1;
@@ -1505,7 +1505,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------AmritSiddhi 
                     RowNumber += 1;
@@ -1520,7 +1520,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----AmritSiddhi End 
                     RowNumber += 1;
@@ -1578,7 +1578,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------RaviPu
                     RowNumber += 1;
@@ -1593,7 +1593,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----RaviPu End 
                     RowNumber += 1;
@@ -1651,7 +1651,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------GuruPu
                     RowNumber += 1;
@@ -1666,7 +1666,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----GuruPu End 
                     RowNumber += 1;
@@ -1753,7 +1753,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------RajPrad
                     RowNumber += 1;
@@ -1769,7 +1769,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----RajPrad End 
                     RowNumber += 1;
@@ -1826,7 +1826,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Prashast
                     RowNumber += 1;
@@ -1842,7 +1842,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Prashast End 
                     RowNumber += 1;
@@ -1915,7 +1915,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Mrityu
                     RowNumber += 1;
@@ -1931,7 +1931,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Mrityu End 
                     RowNumber += 1;
@@ -1996,7 +1996,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------KAALYO
                     RowNumber += 1;
@@ -2012,7 +2012,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----KAALYO End 
                     RowNumber += 1;
@@ -2070,7 +2070,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Dagdha
                     RowNumber += 1;
@@ -2086,7 +2086,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Dagdha End 
                     RowNumber += 1;
@@ -2145,7 +2145,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Vish
                     RowNumber += 1;
@@ -2161,7 +2161,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Vish End 
                     RowNumber += 1;
@@ -2219,7 +2219,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Huta
                     RowNumber += 1;
@@ -2234,7 +2234,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Huta End 
                     RowNumber += 1;
@@ -2299,7 +2299,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------Yam
                     RowNumber += 1;
@@ -2315,7 +2315,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----Yam End 
                     RowNumber += 1;
@@ -2380,7 +2380,7 @@ namespace DallaRa
                 if (startTime > 0)
                 {
                     startTime = (startTime - SunRiseTime) * 24 + da1;
-                    axx(startTime, out Str);
+                    HoursToText(startTime, out Str);
 
                     //------SIDHI
                     RowNumber += 1;
@@ -2396,7 +2396,7 @@ namespace DallaRa
                 if (endTime > 0)
                 {
                     endTime = (endTime - SunRiseTime) * 24 + da1;
-                    axx(endTime, out Str);
+                    HoursToText(endTime, out Str);
 
                     //-----SIDHI End 
                     RowNumber += 1;
@@ -2414,7 +2414,7 @@ namespace DallaRa
                 double a2 = 0;
                 double b2 = 0;
                 CallAbhijitMuhurat(GlobalFunction.ActiveSet.DOB, out a1, out b1, out a2, out b2);
-                axx(a1, out Str);
+                HoursToText(a1, out Str);
 
 
                 //------Abhijit Day
@@ -2424,11 +2424,11 @@ namespace DallaRa
                 dtRow["Category"] = "Abhijit";
                 dtRow["Name"] = "Day";
                 dtRow["Value"] = Str;
-                axx(b1, out Str);
+                HoursToText(b1, out Str);
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
-                axx(a2, out Str);
+                HoursToText(a2, out Str);
 
                 //-----Abhijit Night 
                 RowNumber += 1;
@@ -2437,7 +2437,7 @@ namespace DallaRa
                 dtRow["Category"] = "Abhijit";
                 dtRow["Name"] = "Night";
                 dtRow["Value"] = Str;
-                axx(b2, out Str);
+                HoursToText(b2, out Str);
                 dtRow["Time"] = Str;
                 dtPanchang.Rows.Add(dtRow);
 
@@ -2457,7 +2457,7 @@ namespace DallaRa
                         dtRow["Category"] = "Agnivaas";
                         dtRow["Name"] = "Agnivaas";
                         dtRow["Value"] = agnivaasString[i1];
-                        axx(Convert.ToDouble(agnivaasVal[i1]), out Str);
+                        HoursToText(Convert.ToDouble(agnivaasVal[i1]), out Str);
                         dtRow["Time"] = Str;
                         dtPanchang.Rows.Add(dtRow);
                     }

@@ -211,7 +211,7 @@ namespace DallaRa
                 ht.Add(ic, x);
                 ic++;
                 x = x + ",";
-                axx(t1, out y);
+                HoursToText(t1, out y);
                 x = "Duration$" + y;
                 ht.Add(ic, x);
                 ic++;
@@ -251,7 +251,7 @@ namespace DallaRa
                 ht.Add(ic, x);
                 ic++;
                 x = x + ",";
-                axx(rd[5], out y);
+                HoursToText(rd[5], out y);
                 x = "TithiEnd$" + y;
                 ht.Add(ic, x);
                 ic++;
@@ -261,7 +261,7 @@ namespace DallaRa
                 ht.Add(ic, x);
                 ic++;
                 x = x + ",";
-                axx(rd[10], out y);
+                HoursToText(rd[10], out y);
                 x = "NakshatraEnd$" + y;
                 ht.Add(ic, x);
                 ic++;
@@ -271,7 +271,7 @@ namespace DallaRa
                 ht.Add(ic, x);
                 ic++;
                 x = x + ",";
-                axx(rd[13], out y);
+                HoursToText(rd[13], out y);
                 x = "YogaEnd$" + y;
                 ht.Add(ic, x);
                 ic++;
@@ -281,17 +281,17 @@ namespace DallaRa
                 ht.Add(ic, x);
                 ic++;
                 x = x + ",";
-                axx(rd[16], out y);
+                HoursToText(rd[16], out y);
                 x = "KaranEnd$" + y;
                 ht.Add(ic, x);
                 ic++;
                 sunDegree = Astronomy.Modulo(sunDegree, 30);
-                axx(sunDegree, out y);
+                HoursToText(sunDegree, out y);
                 x = "SunDeg$" + y;
                 ht.Add(ic, x);
                 ic++;
                 moonDegree = Astronomy.Modulo(moonDegree, 30);
-                axx(moonDegree, out y);
+                HoursToText(moonDegree, out y);
                 x = "MoonDeg$" + y;
                 ht.Add(ic, x);
                 ic++;

@@ -96,7 +96,7 @@ namespace DallaRa
                 FillBinaryData(StartDate, tempDate);
                 string groups = eventGroupIds;
                 eventGroupIds = groupID.ToString();
-                count = axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref StartDate, StartDatesp, EndDate, EndDatesp, BaseDate);
+                count = CalcFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref StartDate, StartDatesp, EndDate, EndDatesp, BaseDate);
                 eventGroupIds = groups;
             }
             catch (Exception)
@@ -128,7 +128,7 @@ namespace DallaRa
             Hashtable RasiNo = new Hashtable();
             Hashtable TithiVal = new Hashtable();
             double retValue = 0;
-            count = axs(pLanguageCode, daysnoEndDate, daysnoStDate, out StartDateOfRasi, out EndDateOfRasi, out TithiVal, false, 0);
+            count = ListStepsWithStations(pLanguageCode, daysnoEndDate, daysnoStDate, out StartDateOfRasi, out EndDateOfRasi, out TithiVal, false, 0);
             for (int i = 0; i < count; i++)
             {
 

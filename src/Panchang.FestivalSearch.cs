@@ -7,7 +7,7 @@ namespace DallaRa
 {
     public partial class Panchang
     {
-        private int axv(ref DtType startDate, out Hashtable festivalNames, out Hashtable festivalDates, out Hashtable festivalRules, out Hashtable festivalTypes, out Hashtable festivalWeekdays, byte language, ref DtType workDate, DateTime baseDate, DateTime referenceDate, DateTime fromDate, DateTime toDate)
+        private int CalcFestivals(ref DtType startDate, out Hashtable festivalNames, out Hashtable festivalDates, out Hashtable festivalRules, out Hashtable festivalTypes, out Hashtable festivalWeekdays, byte language, ref DtType workDate, DateTime baseDate, DateTime referenceDate, DateTime fromDate, DateTime toDate)
         {
             var count = 0;
             festivalNames = new Hashtable();

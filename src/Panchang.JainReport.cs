@@ -653,7 +653,7 @@ namespace DallaRa
             pSign = new Hashtable();
             pNak = new Hashtable();
             Hashtable pDeg = new Hashtable();
-            l2 = axs(PlnNo, yr2, pd, out MyDaysArr, out pDeg, out RetroArr, RetroFlag, RasiNakFlag);
+            l2 = ListStepsWithStations(PlnNo, yr2, pd, out MyDaysArr, out pDeg, out RetroArr, RetroFlag, RasiNakFlag);
             if (l2 == 0)
             {
                 pSign[(object)0] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d));
@@ -719,7 +719,7 @@ namespace DallaRa
             pNak = new Hashtable();
             pCharanNo = new Hashtable();
             Hashtable pDeg = new Hashtable();
-            l2 = axr(PlnNo, yr2, pd, out MyDaysArr, out pDeg, out RetroArr, RetroFlag, RasiNakFlag);
+            l2 = ListStepsWithStations2(PlnNo, yr2, pd, out MyDaysArr, out pDeg, out RetroArr, RetroFlag, RasiNakFlag);
             if (l2 == 0)
             {
                 pSign[(object)0] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d));

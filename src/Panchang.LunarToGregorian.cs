@@ -413,7 +413,7 @@ namespace DallaRa
                 pEndDate.Month =preEDate.Month ;
                 pEndDate.Year =preEDate.Year ;
 	
-                retValue=axv(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
+                retValue=CalcFestivals(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
 
             }
             catch (Exception)
@@ -507,7 +507,7 @@ namespace DallaRa
                 piday.Month =currDate.Month ;
                 piday.Year =currDate.Year ;
 
-                retValue=axv(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
+                retValue=CalcFestivals(ref  piday,out  strFestival,out  strDate,out  strFestivalEventVal,out  strFestivalType,out  strFestivalVaar,langcode,ref aDt,preSDate,postEDate,currDate,preEDate);
 
             }
             catch (Exception)

@@ -36,7 +36,7 @@ namespace DallaRa
             pSign = new Hashtable();
             pNak = new Hashtable();
             Hashtable pDegArr = new Hashtable();
-            nNums = this.axt(PlnNo, todayoutEnd, todayout, ref MyDaysArr, ref pDegArr, RasiNakFlag);
+            nNums = this.ListDirectSteps(PlnNo, todayoutEnd, todayout, ref MyDaysArr, ref pDegArr, RasiNakFlag);
 
             if (nNums == 0)
             {
@@ -303,7 +303,7 @@ namespace DallaRa
             pSign = new Hashtable();
     
             Hashtable pDegArr = new Hashtable();
-            nNums = axs(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);//RASI
+            nNums = ListStepsWithStations(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);//RASI
 
             int k = 0;
             if (nNums == 0)
@@ -381,7 +381,7 @@ namespace DallaRa
             Hashtable pDegArr = new Hashtable();
             Hashtable pDays = new Hashtable();
 
-            nNums = axr(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);
+            nNums = ListStepsWithStations2(PlnNo, todayoutExEnd, todayoutExStart, out pDays, out pDegArr, out pRetro, RetroFlag, RasiNakFlag);
 
             int k = 0;
             for (int i = 0; i < nNums; i++)
@@ -543,7 +543,7 @@ namespace DallaRa
 
                 FillBinaryData(tPrevDt, exStartDate);
 
-                k = axv(ref pidayFrom, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref tPrevDt, varPrevDate, temp3Ex, temp2Ex, temp3Ex2);
+                k = CalcFestivals(ref pidayFrom, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref tPrevDt, varPrevDate, temp3Ex, temp2Ex, temp3Ex2);
 
             }
             catch (Exception)

@@ -1,8 +1,8 @@
 /*
  * Finds the days a planet reaches each successive degree step, along with its stations, then the
- * days it rises out of or sets into the Sun's glare, and then the daily yoga windows. axr and axs
+ * days it rises out of or sets into the Sun's glare, and then the daily yoga windows. ListStepsWithStations2 and ListStepsWithStations
  * walk a planet from one station to the next and record every step crossed on the way. They hand
- * planets numbered below 3 to axt, and planets 8 and 9 (when OptRahu is off) to axu; these two
+ * planets numbered below 3 to ListDirectSteps, and planets 8 and 9 (when OptRahu is off) to ListRetrogradeSteps; these two
  * just step in one direction until the end day. All four fill Hashtables keyed 0, 1, 2… in time
  * order and return the row count. The two yoga reports scan day by day from sunrise to next
  * sunrise, narrowing first to a qualifying Moon part and then to a qualifying tithi, and they
@@ -20,7 +20,7 @@ namespace DallaRa
 		/// station row holds the station degree and day, with flag 2 or 3. When withStations is set
 		/// and step is above 2, only stations are listed.
 		/// </summary>
-		private int axr(byte planet, double endDay, double day, out System.Collections.Hashtable dayTable, out System.Collections.Hashtable degreeTable, out System.Collections.Hashtable flagTable, bool withStations, byte step)
+		private int ListStepsWithStations2(byte planet, double endDay, double day, out System.Collections.Hashtable dayTable, out System.Collections.Hashtable degreeTable, out System.Collections.Hashtable flagTable, bool withStations, byte step)
 		{
 			int result;
 			Astronomy astronomy = new Astronomy();
@@ -35,11 +35,11 @@ namespace DallaRa
 			dayTable = new System.Collections.Hashtable();
 			int mode = 1;
 			int count = 0;
-			// Planets numbered below 3 skip the station walk: axt lists every step in one
+			// Planets numbered below 3 skip the station walk: ListDirectSteps lists every step in one
 			// direction and each row is flagged 1.
 			if (planetNo < 3)
 			{
-				count = this.axt(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
+				count = this.ListDirectSteps(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
 				for (int i = 0; i < count; i++)
 				{
 					flagTable.Add(i, 1);
@@ -47,13 +47,13 @@ namespace DallaRa
 				result = count;
 				return result;
 			}
-			// With OptRahu off, planets 8 and 9 go to axu, whose rows are all flagged 0; with it
+			// With OptRahu off, planets 8 and 9 go to ListRetrogradeSteps, whose rows are all flagged 0; with it
 			// on, they fall through to the station walk below.
 			if (planetNo == 8 || planetNo == 9)
 			{
 				if (!GlobalFunction.OptRahu)
 				{
-					count = this.axu(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
+					count = this.ListRetrogradeSteps(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
 					for (int i = 0; i < count; i++)
 					{
 						flagTable.Add(i, 0);
@@ -306,10 +306,10 @@ namespace DallaRa
 			return result;
 		}
 		/// <summary>
-		/// Same walk and flag scheme as axr, except that each next station comes from abl rather
+		/// Same walk and flag scheme as ListStepsWithStations2, except that each next station comes from abl rather
 		/// than abk.
 		/// </summary>
-		private int axs(byte planet, double endDay, double day, out System.Collections.Hashtable dayTable, out System.Collections.Hashtable degreeTable, out System.Collections.Hashtable flagTable, bool withStations, byte step)
+		private int ListStepsWithStations(byte planet, double endDay, double day, out System.Collections.Hashtable dayTable, out System.Collections.Hashtable degreeTable, out System.Collections.Hashtable flagTable, bool withStations, byte step)
 		{
 			Astronomy astronomy = new Astronomy();
 			byte planetNo = planet;
@@ -326,7 +326,7 @@ namespace DallaRa
 			int result;
 			if (planetNo < 3)
 			{
-				count = this.axt(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
+				count = this.ListDirectSteps(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
 				for (int i = 0; i < count; i++)
 				{
 					flagTable.Add(i, 1);
@@ -339,7 +339,7 @@ namespace DallaRa
 				{
 					if (!GlobalFunction.OptRahu)
 					{
-						count = this.axu(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
+						count = this.ListRetrogradeSteps(planetNo, endDay, day, ref dayTable, ref degreeTable, step);
 						for (int i = 0; i < count; i++)
 						{
 							flagTable.Add(i, 0);
@@ -412,7 +412,7 @@ namespace DallaRa
 						if (direction == 1)
 						{
 							targetDegree = astronomy.DegUpNormalize(targetDegree, step);
-							// As in axr, planets 3 and 6 keep stepping while stationDay is more
+							// As in ListStepsWithStations2, planets 3 and 6 keep stepping while stationDay is more
 							// than 90 days past transitDay.
 							while (day < endDay && (((((stationDegree - targetDegree > 0.0 && stationDegree - targetDegree < 180.0) || stationDegree - targetDegree < -180.0) && ((previousDegree - targetDegree < 0.0 && previousDegree - targetDegree > -180.0) || previousDegree - targetDegree > 180.0))) || (((int)planetNo == 3 || (int)planetNo == 6) && stationDay - transitDay > 90.0)))
 							{
@@ -564,9 +564,9 @@ namespace DallaRa
 		/// <summary>
 		/// Lists successive step degrees in one direction and the day each is reached, from day
 		/// until endDay, and returns how many it wrote. The start degree comes from zz for planet 0
-		/// and from CalcPlanetDegreeRetro otherwise, with the same ayanamsa shift as in axr.
+		/// and from CalcPlanetDegreeRetro otherwise, with the same ayanamsa shift as in ListStepsWithStations2.
 		/// </summary>
-		private int axt(byte planet, double endDay, double day, ref System.Collections.Hashtable dayTable, ref System.Collections.Hashtable degreeTable, byte step)
+		private int ListDirectSteps(byte planet, double endDay, double day, ref System.Collections.Hashtable dayTable, ref System.Collections.Hashtable degreeTable, byte step)
 		{
 			Astronomy astronomy = new Astronomy();
 			byte planetNo = planet;
@@ -612,10 +612,10 @@ namespace DallaRa
 			return result;
 		}
 		/// <summary>
-		/// Counterpart of axt that seeds 0.1° ahead, steps with axm and stops once a crossing falls
+		/// Counterpart of ListDirectSteps that seeds 0.1° ahead, steps with axm and stops once a crossing falls
 		/// after endDay.
 		/// </summary>
-		private int axu(byte planet, double endDay, double day, ref System.Collections.Hashtable dayTable, ref System.Collections.Hashtable degreeTable, byte step)
+		private int ListRetrogradeSteps(byte planet, double endDay, double day, ref System.Collections.Hashtable dayTable, ref System.Collections.Hashtable degreeTable, byte step)
 		{
 			Astronomy astronomy = new Astronomy();
 			byte planetNo = planet;

@@ -77,7 +77,7 @@ namespace DallaRa
             int startYear = piday.Year;
 
             System.DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-            startDate = axw(startDate);
+            startDate = SundayBeforeNewYear(startDate);
             piday.Year = startDate.Year;
             piday.Month = startDate.Month;
             piday.Day = startDate.Day;
@@ -123,7 +123,7 @@ namespace DallaRa
                 tithiIndex = (short)(Math.Floor(Astronomy.Modulo(this.MonDeg - this.SunDeg, 360) / 12));
                 this.weekdayIndex = (short)Astronomy.Modulo((this.searchDay + GlobalFunction.ActiveSet.dZone / 360) - 1, 7);
 
-                this.axy(piday);
+                this.CalcNationalCalendarDate(piday);
 
                 pDayArr.Add(dayIndex, piday);
                 tithiEndTime = this.searchDay;
@@ -182,7 +182,7 @@ namespace DallaRa
             int startYear = piday.Year;
 
             System.DateTime startDate = new DateTime(piday.Year, piday.Month, piday.Day);
-            startDate = axw(startDate);
+            startDate = SundayBeforeNewYear(startDate);
             piday.Year = startDate.Year;
             piday.Month = startDate.Month;
             piday.Day = startDate.Day;
@@ -241,7 +241,7 @@ namespace DallaRa
                 this.CallAfterCalanderChange(piday, out nepaliPaksh, out nepaliTithi, out nepaliSamvat, out nepaliSaka, out nepaliMah, out nepaliAdhik);
 
                 GlobalFunction.OptCalanderMode = 0;
-                this.axy(piday);
+                this.CalcNationalCalendarDate(piday);
 
                 pDayArr.Add(dayIndex, piday);
                 tithiEndTime = this.searchDay;
@@ -567,7 +567,7 @@ namespace DallaRa
             return dayCount;
         }
 
-        private void axx(double value, out string text)
+        private void HoursToText(double value, out string text)
         {
             text = "";
             try
@@ -698,7 +698,7 @@ namespace DallaRa
             }
             if (GlobalFunction.OptCalanderMode == 0)
             {
-                this.axy(piday);
+                this.CalcNationalCalendarDate(piday);
             }
             else if (GlobalFunction.OptCalanderMode <= 5)
             {
@@ -741,7 +741,7 @@ namespace DallaRa
 
             if (GlobalFunction.OptCalanderMode == 0)
             {
-                this.axy(piday);
+                this.CalcNationalCalendarDate(piday);
             }
             else if (GlobalFunction.OptCalanderMode <= 5)
             {
@@ -763,7 +763,7 @@ namespace DallaRa
             pCalendarSamvat = calendarSamvat;
         }
 
-        private void axy(DtType date)
+        private void CalcNationalCalendarDate(DtType date)
         {
             try
             {

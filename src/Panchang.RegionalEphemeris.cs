@@ -69,7 +69,7 @@ namespace DallaRa
 
         /// <summary>
         /// Lists the dates in piday's year when planet PlnNo enters a new sign and nakshatra, with
-        /// the sign and nakshatra entered, as found by axs. The entry dates are in MyDaysArr and
+        /// the sign and nakshatra entered, as found by ListStepsWithStations. The entry dates are in MyDaysArr and
         /// the retro flags in RetroArr. pSign and pNak use the same 0-based keys. A return of 0
         /// means only key 0 is filled and it holds the sign the planet stays in.
         /// </summary>
@@ -88,7 +88,7 @@ namespace DallaRa
             dtd1 = dtd1.AddDays(-1);
             DtType padhyatha = default(DtType);
             padhyatha.Day = dtd1.Day; padhyatha.Month = dtd1.Month; padhyatha.Year = dtd1.Year;
-            // d3 is the day number of 31 December of piday's year, the limit handed to axs.
+            // d3 is the day number of 31 December of piday's year, the limit handed to ListStepsWithStations.
             double d3 = r.Days(padhyatha, tob);
             int dayNum = 12;
             MyDaysArr = new Hashtable();
@@ -96,9 +96,9 @@ namespace DallaRa
             pSign = new Hashtable();
             pNak = new Hashtable();
             Hashtable MyResultArr = new Hashtable();
-            // axs overwrites all four tables and dayNum, so the initial dayNum of 12 is never
+            // ListStepsWithStations overwrites all four tables and dayNum, so the initial dayNum of 12 is never
             // used.
-            dayNum = axs(PlnNo, d3, plDays, out MyDaysArr, out MyResultArr, out RetroArr, RetroFlag, RasiNakFlag);
+            dayNum = ListStepsWithStations(PlnNo, d3, plDays, out MyDaysArr, out MyResultArr, out RetroArr, RetroFlag, RasiNakFlag);
             if ((dayNum == 0))
             {
                 // Sign spans are 30° and nakshatra spans are 40/3°, which gives the factor 3/40.
@@ -280,7 +280,7 @@ namespace DallaRa
         /// Returns the Sunday on or before 1 January of d's year. For example, if 1 January is a
         /// Wednesday, weekDay is 3 and the result is 29 December of the year before.
         /// </summary>
-        private DateTime axw(DateTime d)
+        private DateTime SundayBeforeNewYear(DateTime d)
         {
             DateTime dtf = new DateTime(d.Year, 1, 1);
             String weekname = dtf.DayOfWeek.ToString();
@@ -427,7 +427,7 @@ namespace DallaRa
             DateTime MynewDate = new DateTime(piday.Year, piday.Month, piday.Day);
             // The start is moved back to that Sunday, so the rows begin on a week boundary.
             // tempYear keeps the original year for the stop test.
-            MynewDate = axw(MynewDate);
+            MynewDate = SundayBeforeNewYear(MynewDate);
             piday.Year = MynewDate.Year;
             piday.Month = MynewDate.Month;
             piday.Day = MynewDate.Day;

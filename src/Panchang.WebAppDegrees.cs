@@ -111,7 +111,7 @@ namespace DallaRa
 
             for (int l = 0; l < 10; l++)
             {
-                    axx(porfy[l], out st);
+                    HoursToText(porfy[l], out st);
                     DataRow dr = dt.NewRow();
                     dr["Pln"] = l;
                     dr["R"] = GlobalFunction.ActiveSet.Retro[l];

@@ -213,7 +213,7 @@ namespace DallaRa
                             double Duration3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
                             Duration3 = ToLocalHours(ref Duration3);
                             AdjustAfterMidnight(ref Duration3);
-                            axx(Duration3, out string CLType);
+                            HoursToText(Duration3, out string CLType);
                             string cls4d = cls4;
                             cl = cls4d + "MoonNakshatra@" + MoonRasi1 + ";";
                             cls4 = cl + CLType + ",";
@@ -251,7 +251,7 @@ namespace DallaRa
                             double Duration3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
                             Duration3 = ToLocalHours(ref Duration3);
                             AdjustAfterMidnight(ref Duration3);
-                            axx(Duration3, out string CLType);
+                            HoursToText(Duration3, out string CLType);
                             string cls4d = cls4;
                             cl = cls4d + "MoonRasi@" + MoonRasi + ";";
                             cls4 = cl + CLType + ",";
@@ -296,7 +296,7 @@ namespace DallaRa
                             double durat3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
                             durat3 = ToLocalHours(ref durat3);
                             AdjustAfterMidnight(ref durat3);
-                            axx(durat3, out string CLType);
+                            HoursToText(durat3, out string CLType);
                             if (fValue > 15)
                             {
                                 fValue = (int)Astronomy.Modulo(fValue, 15d);
@@ -353,7 +353,7 @@ namespace DallaRa
                             double durat3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
                             durat3 = ToLocalHours(ref durat3);
                             AdjustAfterMidnight(ref durat3);
-                            axx(durat3, out string CLType);
+                            HoursToText(durat3, out string CLType);
                             string cls4d = cls4;
                             cl = cls4d + "Yoga@" + Yog + ';' + CLType;
                             cls4 = cl + ",";
@@ -388,7 +388,7 @@ namespace DallaRa
                             double durat3 = Convert.ToDouble(DTBinaryFile.Rows[(i1 - 1)]["SRDays"]);
                             durat3 = ToLocalHours(ref durat3);
                             AdjustAfterMidnight(ref durat3);
-                            axx(durat3, out string CLType);
+                            HoursToText(durat3, out string CLType);
                             if (Kar == 0)
                             {
                                 durat3 = 10d;
@@ -448,7 +448,7 @@ namespace DallaRa
                 cls3 = "SunSet$" + x;
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
-                axx(SolarDay, out x);
+                HoursToText(SolarDay, out x);
                 cls3 = "Duration$" + x;
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
@@ -490,15 +490,15 @@ namespace DallaRa
                 p.Add(i, cls3); i = i + 1;
                 cls3 = cls3 + ",";
                 SunDeg = Astronomy.Modulo(SunDeg, 30d);
-                axx(SunDeg, out x);
+                HoursToText(SunDeg, out x);
                 cls3 = "SunDegNiryan$" + x;
                 p.Add(i, cls3); i = i + 1;
                 Degree = Astronomy.Modulo(Degree, 30d);
-                axx(Degree, out x);
+                HoursToText(Degree, out x);
                 cls3 = "SunDegSayan$" + x;
                 p.Add(i, cls3); i = i + 1;
                 MoonDeg = Astronomy.Modulo(MoonDeg, 30d);
-                axx(MoonDeg, out x);
+                HoursToText(MoonDeg, out x);
                 cls3 = "MoonDeg$" + x;
                 p.Add(i, cls3); i = i + 1;
                 SunDeg = uno.CalcDegreePanchang(1, Phase);
@@ -514,13 +514,13 @@ namespace DallaRa
                 if (s1 == 10 && fValue == 11)
                 {
                     AdjustAfterMidnight(ref durat);
-                    axx(durat, out x);
+                    HoursToText(durat, out x);
                     cls3 = cls3 + "PanchakStart@" + x;
                 }
                 if (s1 == 12 && fValue == 1)
                 {
                     AdjustAfterMidnight(ref durat);
-                    axx(durat, out x);
+                    HoursToText(durat, out x);
                     cls3 = cls3 + "PanchakEnd@" + x;
                 }
 
@@ -540,13 +540,13 @@ namespace DallaRa
                     AdjustAfterMidnight(ref durat);
                     if (s3 % 7 == 0 && s3 > 5)
                     {
-                        axx(durat, out x);
+                        HoursToText(durat, out x);
                         cls3 = cls3 + "BhadraStart@" + x;
 
                     }
                     else if (s3 % 7 == 1 && s3 > 5)
                     {
-                        axx(durat, out x);
+                        HoursToText(durat, out x);
                         if (!cls3.Contains("@"))
                         {
                             cls3 = cls3 + "BhadraEnd@" + x;
@@ -576,12 +576,12 @@ namespace DallaRa
                     AdjustAfterMidnight(ref durat);
                     if (s3 == 26 || s3 == 8 || s3 == 17)
                     {
-                        axx(durat, out x);
+                        HoursToText(durat, out x);
                         cls3 = cls3 + "GandmoolStart@" + x;
                     }
                     if (s3 == 1 || s3 == 10 || s3 == 19)
                     {
-                        axx(durat, out x);
+                        HoursToText(durat, out x);
                         cls3 = cls3 + "GandmoolEnd@" + x;
                     }
                     durat = duration3;

@@ -95,7 +95,7 @@ namespace DallaRa
         toDate.Month = rangeEnd.Month;
         toDate.Year = rangeEnd.Year;
         this.FillBinaryData(fromDate, toDate);
-        result = this.axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref fromDate, rangeStart, rangeEnd, reportStart, reportEnd);
+        result = this.CalcFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref fromDate, rangeStart, rangeEnd, reportStart, reportEnd);
       }
       catch (Exception)
       {

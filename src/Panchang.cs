@@ -99,7 +99,7 @@ namespace DallaRa
         internal static DtType awl = default(DtType);
         internal static DtType awm = default(DtType);
 
-        internal void axd(DtType d)
+        internal void CalcPanchang(DtType d)
         {
             short tithi = 0, nakshatra = 0;
             TmType sunriseTm = default(TmType);
@@ -455,7 +455,7 @@ namespace DallaRa
             {
                 if (GlobalFunction.ActiveSet.PlanetDegree[1] != birthSunDeg || GlobalFunction.ActiveSet.PlanetDegree[2] != birthMonDeg)
                 {
-                    axd(piday);
+                    CalcPanchang(piday);
                 }
                 pPanchangArray[0] = (double)Math.Abs(chaitradiSamvat);
                 pPanchangArray[1] = (double)Math.Abs(chaitradiSaka); ;
@@ -492,7 +492,7 @@ namespace DallaRa
             {
                 if (GlobalFunction.ActiveSet.PlanetDegree[1] != birthSunDeg || GlobalFunction.ActiveSet.PlanetDegree[2] != birthMonDeg)
                 {
-                    axd(piday);
+                    CalcPanchang(piday);
                 }
                 pPanchangArray[0] = (double)Math.Abs(chaitradiSamvat);
                 pPanchangArray[1] = (double)Math.Abs(chaitradiSaka); ;

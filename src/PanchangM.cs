@@ -389,7 +389,7 @@ namespace DallaRa
             string Result = string.Empty;
             try
             {
-                axx(Days, out Result);
+                HoursToText(Days, out Result);
             }
             catch (Exception)
             {
@@ -572,7 +572,7 @@ namespace DallaRa
 
                 FillBinaryData(piday1, piday3);
 
-                Msti = axv(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref piday1, dtStartDate, dtEndDate, dtStartDate1, dtEndDate1);
+                Msti = CalcFestivals(ref piday, out strFestival, out strDate, out strFestivalEventVal, out strFestivalType, out strFestivalVaar, langcode, ref piday1, dtStartDate, dtEndDate, dtStartDate1, dtEndDate1);
             }
             catch (Exception)
             {
