@@ -609,19 +609,19 @@ namespace DallaRa
             L5 = GlobalFunction.ActiveSet.Rasi[(Astronomy.RLord((byte)(Astronomy.Modulo(GlobalFunction.ActiveSet.Rasi[0] + 6, 12) + 1)))];
             double D = 0;
             ADK1(ref L6, ref D);
-            byte aaa = (byte)2;
-            byte bbb = 0;
+            byte rowStart = (byte)2;
+            byte cellValue = 0;
             byte[][] ar = new byte[12][];
             for (int i = 0; i < 12; i++)
             {
                 ar[i] = new byte[12];
-                bbb = aaa;
+                cellValue = rowStart;
                 for (int j = 0; j < 12; j++)
                 {
-                    bbb = (byte)Astronomy.Modulo(bbb + 1, 3);
-                    ar[i][j] = bbb;
+                    cellValue = (byte)Astronomy.Modulo(cellValue + 1, 3);
+                    ar[i][j] = cellValue;
                 }
-                aaa = (byte)Astronomy.Modulo(aaa + 1, 3);
+                rowStart = (byte)Astronomy.Modulo(rowStart + 1, 3);
             }
             byte[] LL = new byte[3];
             LL[0] = ar[L1 - 1][L6 - 1];

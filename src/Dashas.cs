@@ -1356,9 +1356,9 @@ namespace DallaRa
 			pv4[7] = 16;
 			pv4[8] = 19;
 			pv4[9] = 17;
-			double anl = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[2], 120);
-			long dblidx = (long) (anl * 3 / 40) + 1 % maxser;
-			double anlmn = dblidx * 40.0d / 3 - anl;
+			double moonCycleDegree = Astronomy.Modulo(GlobalFunction.ActiveSet.PlanetDegree[2], 120);
+			long dblidx = (long) (moonCycleDegree * 3 / 40) + 1 % maxser;
+			double anlmn = dblidx * 40.0d / 3 - moonCycleDegree;
 			double entrdashavalue = anlmn * 3 / 40 * pv4[dblidx] * 365.25d;
 
 			double[] retval;

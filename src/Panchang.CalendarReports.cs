@@ -233,15 +233,15 @@ namespace DallaRa
                     pDay.Add(added, weekdayIndex);
 
                     tithiEndTime = searchDay;
-                    // alt is the Sun's longitude at noon plus Dayan, taken through Modulo against
+                    // sunLongitude is the Sun's longitude at noon plus Dayan, taken through Modulo against
                     // 360.
-                    double alt = Astronomy.Modulo(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
+                    double sunLongitude = Astronomy.Modulo(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
                     
-                    // The +1 - 1 cancels. n and o are 0 or 1 and p runs 0 to 5. For alt 100:
+                    // The +1 - 1 cancels. n and o are 0 or 1 and p runs 0 to 5. For sunLongitude 100:
                     // Modulo(190)/180 gives n 1, 100/180 gives o 0, and 190/60 gives p 3.
-                    int n = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 180 + 1 - 1));
-                    int o = Convert.ToInt32(Math.Floor(alt / 180 + 1 - 1));
-                    int p = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 60 + 1 - 1));
+                    int n = Convert.ToInt32(Math.Floor(Astronomy.Modulo(sunLongitude + 90, 360) / 180 + 1 - 1));
+                    int o = Convert.ToInt32(Math.Floor(sunLongitude / 180 + 1 - 1));
+                    int p = Convert.ToInt32(Math.Floor(Astronomy.Modulo(sunLongitude + 90, 360) / 60 + 1 - 1));
                     pAyan.Add(added, n);
                     pGola.Add(added, o);
                     pSeason.Add(added, p);
@@ -580,10 +580,10 @@ namespace DallaRa
                     karanEndTime = searchDay;
                     // The Moon-sign search starts 0.00001 before sunrise, unlike the others.
                     moonRasiEndTime = searchDay - 0.00001D;
-                    double alt = Astronomy.Modulo(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
-                    int n = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 180 + 1 - 1));
-                    int o = Convert.ToInt32(Math.Floor(alt / 180 + 1 - 1));
-                    int p = Convert.ToInt32(Math.Floor(Astronomy.Modulo(alt + 90, 360) / 60 + 1 - 1));
+                    double sunLongitude = Astronomy.Modulo(pSwe.CalcDegreePanchang(1, TareekANow) + GlobalFunction.ActiveSet.Dayan, 360D);
+                    int n = Convert.ToInt32(Math.Floor(Astronomy.Modulo(sunLongitude + 90, 360) / 180 + 1 - 1));
+                    int o = Convert.ToInt32(Math.Floor(sunLongitude / 180 + 1 - 1));
+                    int p = Convert.ToInt32(Math.Floor(Astronomy.Modulo(sunLongitude + 90, 360) / 60 + 1 - 1));
                     pAyan.Add(added, n);
                     pGola.Add(added, o);
                     pSeason.Add(added, p);
@@ -808,7 +808,7 @@ namespace DallaRa
             tob = pSwe.Days(piday, GlobalFunction.ActiveSet.TOB);
 
             // A positive OptAyanamsaIndex selects aab with that index; otherwise the ayanamsa is
-            // aaa plus aac.
+            // CalcAyanamsa plus aac.
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 pAyanDeg = pSwe.CalcCustomAyanamsa(tob, GlobalFunction.OptAyanamsaIndex);
             else
@@ -857,7 +857,7 @@ namespace DallaRa
                             pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)i, tob, ref tt);
                         }
                     
-                        // With a selected index, each position gains aaa + aac and loses aab,
+                        // With a selected index, each position gains CalcAyanamsa + aac and loses aab,
                         // swapping the default correction for the selected one.
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                             pPlanetDeg[i] = pPlanetDeg[i] + pSwe.CalcAyanamsa(tob) + pSwe.CalcNutation(tob) - pSwe.CalcCustomAyanamsa(tob, GlobalFunction.OptAyanamsaIndex);

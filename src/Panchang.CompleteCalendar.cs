@@ -816,7 +816,7 @@ namespace DallaRa
             bool CurrCalcMode = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             // pAyanDeg uses the start date at ActiveSet.TOB. A positive OptAyanamsaIndex selects
-            // d.aab; otherwise the sum of d.aaa and d.aac is used.
+            // d.aab; otherwise the sum of d.CalcAyanamsa and d.aac is used.
             iRC = d.Days(piday, GlobalFunction.ActiveSet.TOB);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
@@ -948,7 +948,7 @@ namespace DallaRa
                 pDay[val2] = weekdayIndex.ToString();
                 Paksharr[val2] = (curPaksh - 1).ToString();
                 dtarr[val2] = dt.AddDays(val2);
-                // With a positive ayanamsa index, the degree is shifted by d.aaa + d.aac - d.aab,
+                // With a positive ayanamsa index, the degree is shifted by d.CalcAyanamsa + d.aac - d.aab,
                 // the difference between the two choices used for pAyanDeg.
                 pPlanetDegArr[val2] = d.CalcDegreeWithSpeed(2, iRC, ref xbuf);
                 if (GlobalFunction.OptAyanamsaIndex > 0)

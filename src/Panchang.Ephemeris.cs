@@ -316,7 +316,7 @@ namespace DallaRa
                 }
             }
 
-            short arg = 0;
+            short resultCount = 0;
             double MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(start + GlobalFunction.DayNumberOffset, plnnext, ref tend, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.CalcAyanamsa(start) + calc.CalcNutation(start) - calc.CalcCustomAyanamsa(start, GlobalFunction.OptAyanamsaIndex);
@@ -327,16 +327,16 @@ namespace DallaRa
                 MonDeg1 = Astronomy.Modulo(MonDeg1 + 1, 360);
             else
                 MonDeg1 = Astronomy.Modulo(MonDeg1 - 1, 360);
-            while (arg < ctr)
+            while (resultCount < ctr)
             {
                 calc.CalcRetroLag(plnnext, days + 1, ref EndType, ref deg, ref foo);
                 if (RetroFlag && RasiNakFlag > 2)
                 {
-                    ResDeg[arg] = foo; ResEr[arg] = deg;
+                    ResDeg[resultCount] = foo; ResEr[resultCount] = deg;
                     if (EndType == 0) EndType = 1;
                     else EndType = 0;
-                    Retro[arg] = (byte)(EndType + 2);
-                    dhere = foo; days = deg; arg++;
+                    Retro[resultCount] = (byte)(EndType + 2);
+                    dhere = foo; days = deg; resultCount++;
                     continue;
                 }
                 if (EndType == 1)
@@ -345,17 +345,17 @@ namespace DallaRa
                     while ((((foo - MonDeg1) > 0 && (foo - MonDeg1) < 180) || ((foo - MonDeg1) < -180)) && (((dhere - MonDeg1) < 0 && (dhere - MonDeg1) > -180) || ((dhere - MonDeg1) > 180)) || (((plnnext == 3) || (plnnext == 6)) && (deg - start) > 90))
                     {
                         calc.FindDegreeDay(days, dhere, deg, foo, ref start, MonDeg1, plnnext);
-                        ResDeg[arg] = MonDeg1; ResEr[arg] = start;
+                        ResDeg[resultCount] = MonDeg1; ResEr[resultCount] = start;
                         if ((plnnext == 3) || (plnnext == 6)) { dhere = MonDeg1; days = start; }
-                        Retro[arg] = (byte)EndType; arg++;
+                        Retro[resultCount] = (byte)EndType; resultCount++;
                         MonDeg1 = calc.DegUpNormalize(MonDeg1, RasiNakFlag);
-                        if (arg >= ctr) break;
+                        if (resultCount >= ctr) break;
                     }
-                    if (arg < ctr)
+                    if (resultCount < ctr)
                         if (RetroFlag)
                         {
-                            ResDeg[arg] = foo; ResEr[arg] = deg; Retro[arg] = 2;
-                            arg++;
+                            ResDeg[resultCount] = foo; ResEr[resultCount] = deg; Retro[resultCount] = 2;
+                            resultCount++;
                         }
                 }
                 else
@@ -364,16 +364,16 @@ namespace DallaRa
                     while ((((foo - MonDeg1) < 0 && (foo - MonDeg1) > -180) || ((foo - MonDeg1) > 180)) && (((dhere - MonDeg1) > 0 && (dhere - MonDeg1) < 180) || ((dhere - MonDeg1) < -180)))
                     {
                         calc.FindDegreeDay(days, dhere, deg, foo, ref start, MonDeg1, plnnext);
-                        ResDeg[arg] = MonDeg1; ResEr[arg] = start; Retro[arg] = (byte)EndType;
-                        arg++;
+                        ResDeg[resultCount] = MonDeg1; ResEr[resultCount] = start; Retro[resultCount] = (byte)EndType;
+                        resultCount++;
                         MonDeg1 = calc.DegNormalize(MonDeg1, RasiNakFlag);
-                        if (arg >= ctr) break;
+                        if (resultCount >= ctr) break;
                     }
-                    if (arg < ctr)
+                    if (resultCount < ctr)
                         if (RetroFlag)
                         {
-                            ResDeg[arg] = foo; ResEr[arg] = deg; Retro[arg] = 3;
-                            arg++;
+                            ResDeg[resultCount] = foo; ResEr[resultCount] = deg; Retro[resultCount] = 3;
+                            resultCount++;
                         }
                 }
                 dhere = foo;
@@ -391,7 +391,7 @@ namespace DallaRa
             double MonDeg1 = 0; // Longi degree
             int plus = 1;
             double tmp = 0;
-            short arg = 0;
+            short resultCount = 0;
             if (plnnext == 0)
                 MonDeg1 = calc.CalcHouseCusps(days);
             else
@@ -399,12 +399,12 @@ namespace DallaRa
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
             double prn = Astronomy.Modulo(MonDeg1 - 0.1, 360);
-            for (; arg < ctr; arg++)
+            for (; resultCount < ctr; resultCount++)
             {
                 prn = nextnum2(prn, RasiNakFlag);
-                ResDeg[arg] = prn;
+                ResDeg[resultCount] = prn;
                 calc.FindDegreeDay(start, MonDeg1, dhere, foo, ref days, prn, plnnext);
-                ResEr[arg] = days;
+                ResEr[resultCount] = days;
                 start = days;
                 MonDeg1 = prn;
             }
@@ -443,17 +443,17 @@ namespace DallaRa
             double MonDeg1 = 0; // Longi degree
             int plus = 1;
             double tmp = 0;
-            short arg = 0;
+            short resultCount = 0;
             MonDeg1 = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(days + GlobalFunction.DayNumberOffset, plnnext, ref tmp, plus, GlobalFunction.OptRahu);
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 MonDeg1 = MonDeg1 + calc.CalcAyanamsa(days) + calc.CalcNutation(days) - calc.CalcCustomAyanamsa(days, GlobalFunction.OptAyanamsaIndex);
             double prn = Astronomy.Modulo(MonDeg1 + 0.1, 360);
-            for (; arg < ctr; arg++)
+            for (; resultCount < ctr; resultCount++)
             {
                 prn = nextnum1(prn, RasiNakFlag);
-                ResDeg[arg] = prn;
+                ResDeg[resultCount] = prn;
                 calc.FindDegreeDay(start, MonDeg1, dhere, foo, ref days, prn, plnnext);
-                ResEr[arg] = days;
+                ResEr[resultCount] = days;
                 start = days;
                 MonDeg1 = prn;
             }

@@ -681,7 +681,7 @@ namespace DallaRa
             // the given day. It also returns that day's sign index in MoonRasi. Five entries are
             // asked for from a point five days earlier, and the first whose degree value falls in
             // the current sign is used. Returns 0 when none matches.
-            Astronomy abc = new Astronomy();
+            Astronomy astronomy = new Astronomy();
             TmType TtSummerPanchang;
             TtSummerPanchang = new TmType();
             TtSummerPanchang.StrToTmType("12:00:00");
@@ -691,8 +691,8 @@ namespace DallaRa
             GlobalFunction.Lmt1 = GlobalFunction.Lmt - 2000;
             // jd is the given day at 12:00:00; all the distances below are measured from this
             // noon.
-            double jd = abc.Days(piday, TtSummerPanchang);
-            double trHere = abc.CalcDegreePanchang(2, jd);
+            double jd = astronomy.Days(piday, TtSummerPanchang);
+            double trHere = astronomy.CalcDegreePanchang(2, jd);
             // Example: a value of 95.2 degrees gives Math.Floor(3.17) = 3; the sign index is the
             // degree value divided into 30-degree parts.
             MoonRasi = Convert.ToByte(Math.Floor(trHere / 30));
@@ -705,7 +705,7 @@ namespace DallaRa
             ptoday = new DtType { Day = tmpT1.Day, Month = tmpT1.Month, Year = tmpT1.Year };
 
             // -------------SelectedFuturerasi-----------
-            double jdstart = abc.Days(ptoday, TtSummerPanchang);
+            double jdstart = astronomy.Days(ptoday, TtSummerPanchang);
             // lst sets both how many entries axi is asked for and the size of the three arrays it
             // fills.
             short lst = 5;

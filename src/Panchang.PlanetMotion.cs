@@ -65,7 +65,7 @@ namespace DallaRa
 			// CalcPlanetDegreeRetro returns the degree and fills speed, whose sign decides on
 			// which side the first target is placed.
 			double targetDegree = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
-			// A positive OptAyanamsaIndex adds aaa and aac for the day and subtracts aab for that
+			// A positive OptAyanamsaIndex adds CalcAyanamsa and aac for the day and subtracts aab for that
 			// index, so every later degree sits on the same shifted scale; index 0 leaves the
 			// degree as returned.
 			if (GlobalFunction.OptAyanamsaIndex > 0)

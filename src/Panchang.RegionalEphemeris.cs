@@ -184,7 +184,7 @@ namespace DallaRa
             Boolean tmpCalFlag = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             d = r.Days(piday, GlobalFunction.ActiveSet.TOB);
-            // A positive OptAyanamsaIndex selects the aab ayanamsa. Otherwise aaa+aac is used, and
+            // A positive OptAyanamsaIndex selects the aab ayanamsa. Otherwise CalcAyanamsa+aac is used, and
             // that same sum is treated below as the value the raw zx longitudes already carry.
             if ((GlobalFunction.OptAyanamsaIndex > 0))
             {
@@ -256,7 +256,7 @@ namespace DallaRa
                         }
                         if ((GlobalFunction.OptAyanamsaIndex > 0))
                         {
-                            // Adding aaa+aac and then subtracting the chosen aab moves the
+                            // Adding CalcAyanamsa+aac and then subtracting the chosen aab moves the
                             // longitude from the default ayanamsa to the selected one.
                             SResult[j] = SResult[j] + r.CalcAyanamsa(d) + r.CalcNutation(d) - r.CalcCustomAyanamsa(d, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
                         }
@@ -422,7 +422,7 @@ namespace DallaRa
         public int CallEphemeriesMoonDegree(DtType piday, out Hashtable pDayArr, out Hashtable pPlanetDegArr,
                                             out Hashtable pRashiArr, out Hashtable Paksharr, out Hashtable tithiarr, out Hashtable Maharr, out Hashtable pAdhik)
         {
-            Astronomy asr = new Astronomy();
+            Astronomy astronomy = new Astronomy();
             int tempYear = piday.Year;
             DateTime MynewDate = new DateTime(piday.Year, piday.Month, piday.Day);
             // The start is moved back to that Sunday, so the rows begin on a week boundary.
@@ -444,7 +444,7 @@ namespace DallaRa
             double pDf;
             double RiseTime;
             double lTob;
-            asr.GregorianCalendar(piday.Year); // get days in month
+            astronomy.GregorianCalendar(piday.Year); // get days in month
             // 400 is only an upper bound on the loop; the usual exit is the weekday test below.
             int dayNum = 400;
             int totalrowprocess = dayNum;
@@ -480,17 +480,17 @@ namespace DallaRa
                 {
                     break;
                 }
-                lTob = asr.Days(piday, tob);
+                lTob = astronomy.Days(piday, tob);
                 // searchDay is the sunrise found from noon. nextSunRiseDay is the next sunrise, found 1.5 days
                 // later, and it bounds the transit search.
-                searchDay = asr.SunRise(lTob);
+                searchDay = astronomy.SunRise(lTob);
                 RiseTime = searchDay;
-                nextSunRiseDay = asr.SunRise(searchDay + 1.5);
-                pDf = asr.SunSet(searchDay);
-                asr.TimeNum(pDf);
-                asr.TimeNum(RiseTime);
-                SunDeg = asr.CalcDegreePanchang(1, searchDay);
-                MonDeg = asr.CalcDegreePanchang(2, searchDay);
+                nextSunRiseDay = astronomy.SunRise(searchDay + 1.5);
+                pDf = astronomy.SunSet(searchDay);
+                astronomy.TimeNum(pDf);
+                astronomy.TimeNum(RiseTime);
+                SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+                MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
                 // Each tithi spans 12° of Moon-minus-Sun elongation. For example, 100° gives tit
                 // 8, stored tithi 8 % 15 + 1 = 9, and paksha floor(8/15) + 1 = 1.
                 tit = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
@@ -536,8 +536,8 @@ namespace DallaRa
                     curPaksh = (short)(curPaksh + 1);
                     if (curPaksh != PrevPaksh)
                     {
-                        sunDeg = asr.CalcDegreePanchang(1, q);
-                        monDeg = asr.CalcDegreePanchang(2, q);
+                        sunDeg = astronomy.CalcDegreePanchang(1, q);
+                        monDeg = astronomy.CalcDegreePanchang(2, q);
                         adhikFlag = CalcAdhikFlag(ref du, monDeg, sunDeg, nextSunRiseDay);
                     }
                     PrevPaksh = curPaksh;
@@ -545,19 +545,19 @@ namespace DallaRa
 
                 // The Moon's position is taken at ActiveSet.TOB rather than at sunrise, and the
                 // weekday value weekdayIndex is set from that time.
-                lTob = asr.Days(piday, GlobalFunction.ActiveSet.TOB);
+                lTob = astronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
                 weekdayIndex = (short)Astronomy.Modulo(lTob + GlobalFunction.ActiveSet.dZone / 360 - 1, 7);
-                q1 = asr.CalcDegreeWithSpeed(2, lTob, ref tempda);
+                q1 = astronomy.CalcDegreeWithSpeed(2, lTob, ref tempda);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
                 {
-                    q1 = q1 + asr.CalcAyanamsa(lTob) + asr.CalcNutation(lTob) - asr.CalcCustomAyanamsa(lTob, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
+                    q1 = q1 + astronomy.CalcAyanamsa(lTob) + astronomy.CalcNutation(lTob) - astronomy.CalcCustomAyanamsa(lTob, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
                 }
                 MyRashiArr[1] = (int)(Math.Floor(q1 / 30) + 1 - 1);       // 0 based rashi value
                 MyPlanetDeg[1] = Astronomy.Modulo(q1, 30);
                 pRashiArr.Add(rowCount, MyRashiArr[1]);
                 pPlanetDegArr.Add(rowCount, MyPlanetDeg[1]);
                 // Moves on one day; rowCount equals the number of rows added.
-                piday = asr.AddDaystoDate(piday, 1); // To increment date further step of single day
+                piday = astronomy.AddDaystoDate(piday, 1); // To increment date further step of single day
                 rowCount = rowCount + 1;
             }
             GlobalFunction.OptCalanderMode = tmpTo2Loc1;
@@ -579,7 +579,7 @@ namespace DallaRa
                                         out Hashtable pChMah, out Hashtable pAdhik, out Hashtable pKMah,
                                         out Hashtable pKAdhik)
         {
-            Astronomy asr = new Astronomy();
+            Astronomy astronomy = new Astronomy();
             String PakString = string.Empty;
             String ThithiString = string.Empty;
             TmType tob;
@@ -619,8 +619,8 @@ namespace DallaRa
             Int32 parentPos = 0;
             try
             {
-                asr.GregorianCalendar(piday.Year);
-                int daysInMonth = asr.daysInMonth[piday.Month];
+                astronomy.GregorianCalendar(piday.Year);
+                int daysInMonth = astronomy.daysInMonth[piday.Month];
                 // Covers the days left in the month, counting piday. For example, starting on the
                 // 20th of a 31-day month gives 12 days.
                 int dayNum = daysInMonth - piday.Day + 1;
@@ -629,18 +629,18 @@ namespace DallaRa
                 Int16 PrevChMah = 0;
                 for (day = 0; day < dayNum; day++)
                 {
-                    dt = Convert.ToDouble(asr.Days(piday, tob));
+                    dt = Convert.ToDouble(astronomy.Days(piday, tob));
                     // The sunrise is searched from noon of the day, and nextSunRiseDay is the sunrise after
                     // it. Every ending is tested against nextSunRiseDay, so events up to the next sunrise
                     // belong to this day.
-                    searchDay = asr.SunRise(dt); // noon Sunrise
+                    searchDay = astronomy.SunRise(dt); // noon Sunrise
                     RiseTime = searchDay;
-                    nextSunRiseDay = asr.SunRise(searchDay + 1.5); // next day sunrise
-                    pDf = asr.SunSet(searchDay);
-                    asr.TimeNum(pDf);
-                    asr.TimeNum(RiseTime);
-                    SunDeg = asr.CalcDegreePanchang(1, searchDay);
-                    MonDeg = asr.CalcDegreePanchang(2, searchDay);
+                    nextSunRiseDay = astronomy.SunRise(searchDay + 1.5); // next day sunrise
+                    pDf = astronomy.SunSet(searchDay);
+                    astronomy.TimeNum(pDf);
+                    astronomy.TimeNum(RiseTime);
+                    SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
                     tit = (Int16)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                     // The nakshatra comes from the Moon alone and the yoga from Moon+Sun, both in
                     // 40/3° spans. The karana span is 6° of elongation, which gives 60 karanas per
@@ -684,16 +684,16 @@ namespace DallaRa
                     curPaksh = (Int16)(curPaksh + 1);
                     chaitradiSaka = chaitradiSamvat - 135;
                     q = 0.0;
-                    SunDeg = asr.CalcDegreePanchang(1, searchDay);
-                    MonDeg = asr.CalcDegreePanchang(2, searchDay);
+                    SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
                     // axp sets q, and k5 = ((q + 1) % 12) + 1 is the second month series. That
                     // month goes into pKMah and axp's result goes into pKAdhik, both 0-based where
                     // shown.
                     yog = CalcAdhikFlagAlt(ref q, MonDeg, SunDeg, searchDay);
                     Int16 k5 = (Int16)((q + 1) % 12);
                     k5 = (Int16)(k5 + 1); // 1 based sun mahana
-                    SunDeg = asr.CalcDegreePanchang(1, searchDay);
-                    MonDeg = asr.CalcDegreePanchang(2, searchDay);
+                    SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
+                    MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
                     weekdayIndex = (Int16)(Astronomy.Modulo(searchDay + GlobalFunction.ActiveSet.dZone / 360 - 1, 7));
                     pChMah.Add(rowCount, chaitradiMah - 1);
                     pAdhik.Add(rowCount, adhikFlag);
@@ -710,7 +710,7 @@ namespace DallaRa
                     karanEndTime = searchDay; // first karan ending
                     moonRasiEndTime = searchDay - 0.00001; // first tithi ending body
 
-                    Astronomy.Modulo(asr.CalcDegreePanchang(1, dt) + GlobalFunction.ActiveSet.Dayan, 360);
+                    Astronomy.Modulo(astronomy.CalcDegreePanchang(1, dt) + GlobalFunction.ActiveSet.Dayan, 360);
                     vara = Astronomy.Modulo(tit + 1, 30);
                     q = CalculateTransit(tithiEndTime, vara * 12, 3, 1); // SunMoon
                     tithiEndTime = ToLocalHours(ref q);
@@ -776,12 +776,12 @@ namespace DallaRa
                                 PrevTithi = (Int16)(chaitradiMah % 12);
                                 PrevChMah = (Int16)(k5 - 1);
                             }
-                            sunDeg = asr.CalcDegreePanchang(1, q);
-                            monDeg = asr.CalcDegreePanchang(2, q);
+                            sunDeg = astronomy.CalcDegreePanchang(1, q);
+                            monDeg = astronomy.CalcDegreePanchang(2, q);
                             adhikFlag = CalcAdhikFlag(ref du, monDeg, sunDeg, nextSunRiseDay);
                             du = 0;
-                            sunDeg = asr.CalcDegreePanchang(1, q);
-                            monDeg = asr.CalcDegreePanchang(2, q);
+                            sunDeg = astronomy.CalcDegreePanchang(1, q);
+                            monDeg = astronomy.CalcDegreePanchang(2, q);
                             yog = CalcAdhikFlag(ref du, monDeg, sunDeg, nextSunRiseDay);
                         }
                         pChMah.Add(rowCount, PrevTithi);
@@ -898,7 +898,7 @@ namespace DallaRa
                     {
                         pKEnding.Add(rowCount, 0);
                     }
-                    piday = asr.AddDaystoDate(piday, 1);
+                    piday = astronomy.AddDaystoDate(piday, 1);
                     // The next day begins after the last row index reached in the loops above.
                     if ((rowCount > tmprowCount))
                         rowCount = rowCount;

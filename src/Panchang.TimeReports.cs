@@ -68,7 +68,7 @@ namespace DallaRa
 			// pAyanDeg is taken once, at the start date's jd, and is not updated for later days.
 			jd = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
 			
-			// A positive index picks aab's value for that index, and zero picks the sum aaa + aac;
+			// A positive index picks aab's value for that index, and zero picks the sum CalcAyanamsa + aac;
 			// the per-planet correction below switches between the same two choices.
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 				pAyanDeg = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
@@ -119,7 +119,7 @@ namespace DallaRa
 					else
                         p[j] = calc.CalcDegreeWithSpeed((byte)j, jd, ref PAry);
 
-					// With a chosen index, aaa + aac is added back to the position and aab for
+					// With a chosen index, CalcAyanamsa + aac is added back to the position and aab for
 					// that index is taken off, swapping one correction for the other.
 					if (GlobalFunction.OptAyanamsaIndex > 0)
 						p[j] = p[j] + calc.CalcAyanamsa(jd) + calc.CalcNutation(jd) - calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);

@@ -55,18 +55,18 @@ namespace DallaRa
 		public double NumToHours(double mydaynum)
 		{
 			double em;
-			double asp = 0;
+			double hours = 0;
 
 			try
 			{
 				em = mydaynum + GlobalFunction.ActiveSet.dZone/360 + 0.000001;
 				double jo = (em - Math.Floor(em)) * 24;
-				asp = jo;
+				hours = jo;
 			}
 			catch(Exception ex)
 			{}
 
-			return asp;
+			return hours;
 
 		}
 
