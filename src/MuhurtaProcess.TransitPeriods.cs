@@ -1,10 +1,10 @@
 /*
  * Reads planetary transit records and uses them, along with sunrise and sunset times, to mark
  * periods on the shared MuhurtaArray timeline. At each period boundary it may insert an entry,
- * then sets a flag field on the entries that fall inside the period. arr queries
+ * then sets a flag field on the entries that fall inside the period. GetTransitRows queries
  * TransitMasterRec1_2000 in the LeoMaster database between two day numbers and decodes each
  * record's comma-separated Value into a DataTable; ars walks back to an earlier starting record
- * before calling arr. art and aru look for runs of consecutive rows with chosen yoga or month and
+ * before calling GetTransitRows. art and aru look for runs of consecutive rows with chosen yoga or month and
  * fortnight values, and flag the matching timeline span. arv computes eighth-of-day and
  * eighth-of-night segments from sunrise and sunset and sets RahuKaal, GulikKaal, YumghantakKaal
  * and Chaughariya. All of them share MuhurtaArray, its last index Cntr and the cursor apd, and
@@ -28,7 +28,7 @@ namespace DallaRa
         /// can have gaps. Callers that look up the row at SrNo - 1 must therefore allow for an
         /// empty result.
         /// </summary>
-        private DataTable arr(double d, double e)
+        private DataTable GetTransitRows(double d, double e)
         {
             DataTable tbl = new DataTable();
 
@@ -125,7 +125,7 @@ namespace DallaRa
         /// <summary>
         /// Starts at the first record on or after d and steps back one Sno at a time until field 2
         /// / 2 + 1 is a multiple of 15. For example, field 2 values 28 or 29 give 15, and 58 or 59
-        /// give 30. It then returns arr's table from that record's Date to e. The loop has no other
+        /// give 30. It then returns GetTransitRows's table from that record's Date to e. The loop has no other
         /// exit, so a query that returns no row throws at Rows[0].
         /// </summary>
         private DataTable ars(double d, double e, int n)
@@ -156,7 +156,7 @@ namespace DallaRa
                 dt = "Select * from TransitMasterRec1_2000  where Sno=" + (Convert.ToDouble(dyn_tbl.Rows[0]["SNo"]) - 1) + " Order By Sno";
 
             }
-            tbl = arr(SR, e);
+            tbl = GetTransitRows(SR, e);
             return tbl;
         }
         /// <summary>
@@ -185,7 +185,7 @@ namespace DallaRa
                         // sunrise of the last, so every timeline entry has transit rows around it.
                         double temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
                         double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
-                        DataTable tbl = this.arr(temp, temp2);
+                        DataTable tbl = this.GetTransitRows(temp, temp2);
                         Yoga = Convert.ToByte(tbl.Rows[0]["Yoga"]);
                         // When the first row already has yoga 16, 18 or 26, the table is rebuilt
                         // from one day earlier. The run in progress at the start then has a preceding row
@@ -194,7 +194,7 @@ namespace DallaRa
                         if (Yoga == 16 || Yoga == 18 || Yoga == 26)
                         {
                             temp = aox.SunRise(MuhurtaArray[0].MuDayNum - 1);
-                            tbl = this.arr(temp, temp2);
+                            tbl = this.GetTransitRows(temp, temp2);
                         }
                         // Each yoga is handled on its own, with its rows sorted by date so that
                         // consecutive SrNo values form one run.
@@ -313,7 +313,7 @@ namespace DallaRa
                         int counter4;
                         double temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
                         double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
-                        DataTable tbl = this.arr(temp, temp2);
+                        DataTable tbl = this.GetTransitRows(temp, temp2);
                         Yoga = Convert.ToByte(tbl.Rows[0]["Yoga"]);
                         // If the first row's yoga belongs to this group, the table is rebuilt from
                         // a day earlier, for the same reason as for the first group above.
@@ -326,7 +326,7 @@ namespace DallaRa
                             case 14:
                             case 0:
                                 temp = aox.SunRise(MuhurtaArray[0].MuDayNum - 1);
-                                tbl = this.arr(temp, temp2);
+                                tbl = this.GetTransitRows(temp, temp2);
                                 break;
                             default:
                                 break;
@@ -436,7 +436,7 @@ namespace DallaRa
             {
                     double temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
                     double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
-                    DataTable tbl = this.arr(temp, temp2);
+                    DataTable tbl = this.GetTransitRows(temp, temp2);
                     int j;
                     // The elements at indexes 24, 25 and 26 are read as settings elsewhere in this
                     // method.

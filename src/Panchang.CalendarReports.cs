@@ -3,7 +3,7 @@
  * Hashtable by a shared row counter, and an ephemeris variant keys by day number. For each day the
  * panchang methods take the sunrise searchDay and the later sunrise nextSunRiseDay as a window. They search back
  * for the preceding Sun–Moon conjunction to fix month indices, then find element endings with
- * CalculateTransit and axf until one falls past nextSunRiseDay, opening an extra row whenever an element ends
+ * CalculateTransit and ToLocalHours until one falls past nextSunRiseDay, opening an extra row whenever an element ends
  * inside the window. Intermediate values live in members of the class and in GlobalFunction
  * settings, which every call overwrites.
  */
@@ -66,7 +66,7 @@ namespace DallaRa
 
             try
             {
-                // abe is called with the year before zo is read. The loop then runs zo[Month] -
+                // GregorianCalendar is called with the year before zo is read. The loop then runs zo[Month] -
                 // Day + 1 times: starting on day 20 with zo giving 30, there are 11 passes.
                 pSwe.GregorianCalendar(piday.Year);
                 daysCount = pSwe.daysInMonth[piday.Month] - piday.Day + 1;
@@ -249,7 +249,7 @@ namespace DallaRa
                     // transitIndx is the next lunar-day index, wrapping 29 to 0, and the target is
                     // its start at transitIndx*12 degrees. Mode 3 is paired with elongation
                     // targets here, mode 2 with Moon-longitude targets and mode 4 with sum targets
-                    // below. axf receives transitTime by ref and yields the value recorded as the
+                    // below. ToLocalHours receives transitTime by ref and yields the value recorded as the
                     // ending.
                     transitIndx = Astronomy.Modulo(ename + 1, 30);
                     transitTime = CalculateTransit(tithiEndTime, transitIndx * 12, 3, 1);
@@ -265,7 +265,7 @@ namespace DallaRa
                     // A lunar day that ends after nextSunRiseDay gets no row on this date.
                     while (transitTime < nextSunRiseDay)
                     {
-                        // axe adjusts tithiEndTime in place before it is stored.
+                        // AdjustAfterMidnight adjusts tithiEndTime in place before it is stored.
                         AdjustAfterMidnight(ref tithiEndTime);
                         pTithiEnding.Add(added, tithiEndTime);
                         // searchDay is moved to each ending so the next search starts there; it no
@@ -306,7 +306,7 @@ namespace DallaRa
                     //----ending
                     added = added2;
 
-                    // piday is moved on via abi for the next pass.
+                    // piday is moved on via AddDaystoDate for the next pass.
                     piday = pSwe.AddDaystoDate(piday, 1);
 
                     // added1 is not reset per date, but after each date added ends above it, so
@@ -565,7 +565,7 @@ namespace DallaRa
                     pDay.Add(added, weekdayIndex);
                     pDayDuration.Add(added, dt);
 
-                    // abj takes latitude, longitude and the date and returns through AdjYear and
+                    // CalcMoonRiseSet takes latitude, longitude and the date and returns through AdjYear and
                     // DayInfo the strings stored as moonrise and moonset. The two locals are
                     // reused for every date.
                     pSwe.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref AdjYear, ref DayInfo);
@@ -807,8 +807,8 @@ namespace DallaRa
 
             tob = pSwe.Days(piday, GlobalFunction.ActiveSet.TOB);
 
-            // A positive OptAyanamsaIndex selects aab with that index; otherwise the ayanamsa is
-            // CalcAyanamsa plus aac.
+            // A positive OptAyanamsaIndex selects CalcCustomAyanamsa with that index; otherwise the ayanamsa is
+            // CalcAyanamsa plus CalcNutation.
             if (GlobalFunction.OptAyanamsaIndex > 0)
                 pAyanDeg = pSwe.CalcCustomAyanamsa(tob, GlobalFunction.OptAyanamsaIndex);
             else
@@ -857,7 +857,7 @@ namespace DallaRa
                             pPlanetDeg[i] = pSwe.CalcDegreeWithSpeed((byte)i, tob, ref tt);
                         }
                     
-                        // With a selected index, each position gains CalcAyanamsa + aac and loses aab,
+                        // With a selected index, each position gains CalcAyanamsa + CalcNutation and loses CalcCustomAyanamsa,
                         // swapping the default correction for the selected one.
                         if (GlobalFunction.OptAyanamsaIndex > 0)
                             pPlanetDeg[i] = pPlanetDeg[i] + pSwe.CalcAyanamsa(tob) + pSwe.CalcNutation(tob) - pSwe.CalcCustomAyanamsa(tob, GlobalFunction.OptAyanamsaIndex);

@@ -228,7 +228,7 @@ namespace DallaRa
                             {
                                 curThithi = curThithi + 15;
                             }
-                            // The gap row is dated one day before piday through d.abi(piday, -1),
+                            // The gap row is dated one day before piday through d.AddDaystoDate(piday, -1),
                             // and its weekday is weekdayIndex - 1 passed through Astronomy.Modulo against 7.
                             tday = d.AddDaystoDate(piday, -1);
                             val1 = tday.Day;
@@ -387,7 +387,7 @@ namespace DallaRa
                         }
                     }
                 }
-                // Advance one day: piday by d.abi(piday, 1), weekdayIndex by one weekday, and CMM by one
+                // Advance one day: piday by d.AddDaystoDate(piday, 1), weekdayIndex by one weekday, and CMM by one
                 // row.
                 piday = d.AddDaystoDate(piday, 1);
                 weekdayIndex = (short)((weekdayIndex + 1) % 7);
@@ -816,7 +816,7 @@ namespace DallaRa
             bool CurrCalcMode = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             // pAyanDeg uses the start date at ActiveSet.TOB. A positive OptAyanamsaIndex selects
-            // d.aab; otherwise the sum of d.CalcAyanamsa and d.aac is used.
+            // d.CalcCustomAyanamsa; otherwise the sum of d.CalcAyanamsa and d.CalcNutation is used.
             iRC = d.Days(piday, GlobalFunction.ActiveSet.TOB);
             if (GlobalFunction.OptAyanamsaIndex > 0)
             {
@@ -948,7 +948,7 @@ namespace DallaRa
                 pDay[val2] = weekdayIndex.ToString();
                 Paksharr[val2] = (curPaksh - 1).ToString();
                 dtarr[val2] = dt.AddDays(val2);
-                // With a positive ayanamsa index, the degree is shifted by d.CalcAyanamsa + d.aac - d.aab,
+                // With a positive ayanamsa index, the degree is shifted by d.CalcAyanamsa + d.CalcNutation - d.CalcCustomAyanamsa,
                 // the difference between the two choices used for pAyanDeg.
                 pPlanetDegArr[val2] = d.CalcDegreeWithSpeed(2, iRC, ref xbuf);
                 if (GlobalFunction.OptAyanamsaIndex > 0)
@@ -960,7 +960,7 @@ namespace DallaRa
                 // - 1.0 leaves the 0-based value unchanged. Example: 95 degrees gives sign 3.
                 pRashiArr[val2] = (int)(Math.Floor(pPlanetDegArr[val2] / 30.0) + 1.0 - 1.0);
                 pPlanetDegArr[val2] = Astronomy.Modulo(pPlanetDegArr[val2], 30.0);
-                // piday moves through d.abi, while dtarr counts from dt, the checked start date,
+                // piday moves through d.AddDaystoDate, while dtarr counts from dt, the checked start date,
                 // by val2 days.
                 piday = d.AddDaystoDate(piday, 1);
             }
@@ -1029,7 +1029,7 @@ namespace DallaRa
 
                 dnk = Astronomy.Modulo(istj + 1, 30.0);
                 dal = CalculateTransit(tithiEndTime, dnk * 12.0, 3, 1);
-                // tithiEndTime, the value stored for each phase, is derived by axf from the crossing time
+                // tithiEndTime, the value stored for each phase, is derived by ToLocalHours from the crossing time
                 // found for the current target.
                 tithiEndTime = ToLocalHours(ref dal);
                 searchDay = dal;

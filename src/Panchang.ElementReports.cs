@@ -20,7 +20,7 @@ namespace DallaRa
     {
         /// <summary>
         /// Lists the yogas of each remaining day of piday's month. pDayArr holds the day of month,
-        /// pDay the weekdayIndex value, pYoga the zero-based yoga index, and pYEnding its ending after axe,
+        /// pDay the weekdayIndex value, pYoga the zero-based yoga index, and pYEnding its ending after AdjustAfterMidnight,
         /// or 0 when no boundary falls before nextSunRiseDay. Returns one past the last row filled; the empty
         /// catch ends the month at the first exception and returns the row reached.
         /// </summary>
@@ -58,7 +58,7 @@ namespace DallaRa
             int dayStartRow = 0;
             try
             {
-                // abe is called with the year before zo is indexed by month. The pass count runs
+                // GregorianCalendar is called with the year before zo is indexed by month. The pass count runs
                 // from piday.Day to the month's last day inclusive; a 30-day month started on day
                 // 12 gives 30 - 12 + 1 = 19 passes.
                 astro.GregorianCalendar(piday.Year);
@@ -114,7 +114,7 @@ namespace DallaRa
                     {
                         while (true)
                         {
-                            // The value stored is yogaEndTime after axe has modified it through ref, not
+                            // The value stored is yogaEndTime after AdjustAfterMidnight has modified it through ref, not
                             // transitTime itself.
                             AdjustAfterMidnight(ref yogaEndTime);
                             pYEnding.Add(rowIndex, yogaEndTime);
@@ -154,7 +154,7 @@ namespace DallaRa
                     // that is larger, and steps one on. A date starting at row 4 that opened rows
                     // 5 and 6 leaves the next date at row 7.
                     rowIndex = dayStartRow;
-                    // piday is replaced by abi(piday, 1), and Days uses the new value on the next
+                    // piday is replaced by AddDaystoDate(piday, 1), and Days uses the new value on the next
                     // pass.
                     piday = astro.AddDaystoDate(piday, 1);
                     if (lastRowIndex > rowIndex)
@@ -455,7 +455,7 @@ namespace DallaRa
 
         /// <summary>
         /// Fills the full daily table. It stores sunrise, sunset and the difference of their
-        /// TimeNum values; tithi with paksha, month and the axo result; nakshatra, yoga, two karan
+        /// TimeNum values; tithi with paksha, month and the CalcAdhikFlag result; nakshatra, yoga, two karan
         /// columns and the Moon sign; samvat and samvat minus 135; and the moonrise and moonset
         /// strings. pPunjabiDate takes the axq value, or when JainTithiFlag is set, the tithi at
         /// searchDay + 0.1. Each element runs its own boundary loop from the date's first row, so one row
@@ -584,7 +584,7 @@ namespace DallaRa
                     secondKaran = (short)(karanNumber + 1);
                     // The raw index is restored for the karan boundary search further down.
                     karanNumber = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360d) / 6d);
-                    // axo sets transitTime through ref and returns adhikFlag, which is stored in pAdhik.
+                    // CalcAdhikFlag sets transitTime through ref and returns adhikFlag, which is stored in pAdhik.
                     // transitTime is later reused as the search-time variable.
                     adhikFlag = CalcAdhikFlag(ref transitTime, MonDeg, SunDeg, searchDay);
                     // curPaksh is 0 for tithis 0-14 and 1 for 15-29 before its increment. chaitradiMah is
@@ -626,7 +626,7 @@ namespace DallaRa
                     pSunSet.Add(rowIndex, sunSet);
                     pDay.Add(rowIndex, weekdayIndex);
                     pDayDuration.Add(rowIndex, dayDuration);
-                    // abj fills moonRise and moonSet through ref for piday at the active latitude
+                    // CalcMoonRiseSet fills moonRise and moonSet through ref for piday at the active latitude
                     // and longitude, and the strings are stored as returned.
                     astro.CalcMoonRiseSet(GlobalFunction.ActiveSet.Latitude, GlobalFunction.ActiveSet.Longitude, piday, ref moonRise, ref moonSet);
                     pMoonRise.Add(rowIndex, moonRise);
@@ -685,7 +685,7 @@ namespace DallaRa
                             pPaksh.Add(rowIndex, curPaksh - 1);
                             // While the paksha is unchanged the month stays at chaitradiMah - 1. On a
                             // change, the month and adhikFlag are recomputed from longitudes at the
-                            // boundary and axo with nextSunRiseDay; a monthNumber of 11 gives (11 + 1) % 12 =
+                            // boundary and CalcAdhikFlag with nextSunRiseDay; a monthNumber of 11 gives (11 + 1) % 12 =
                             // 0.
                             if (previousPaksh == curPaksh)
                             {
@@ -909,8 +909,8 @@ namespace DallaRa
                                 pAdhik.Add(rowIndex, adhikFlag);
                             }
                             pKaran2.Add(rowIndex, curKaran - 1);
-                            // The row just opened gets the next raw axf result here. The following
-                            // pass always runs axe on it and replaces it at the Contains check
+                            // The row just opened gets the next raw ToLocalHours result here. The following
+                            // pass always runs AdjustAfterMidnight on it and replaces it at the Contains check
                             // above.
                             pKEnding2.Add(rowIndex, karanEndTime);
                         }

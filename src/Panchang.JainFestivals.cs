@@ -7,7 +7,7 @@
  * branches read runs of consecutive rows from DTBinaryFile to get a tithi's start and end as day
  * numbers. They then walk forward one civil day at a time, comparing that span with a daily window
  * built from sunrise, sunset, moon times or fifteenths of day and night. Each branch first reads
- * one EventMaster row, whose Place string goes to ayh before the search and is followed by ayi
+ * one EventMaster row, whose Place string goes to SetTemporaryLocation before the search and is followed by RestoreLocation
  * after it, and whose comma-separated SpecialRule chooses the window and the overlap, gap and
  * offset days.
  */
@@ -180,7 +180,7 @@ namespace DallaRa
                 ruleParts = null;
                 placeParts = null;
                 // Place strings are split on the three-character separator *#*; fields 2, 3 and 4
-                // of the split go to ayh, so a Place value needs at least five fields, otherwise
+                // of the split go to SetTemporaryLocation, so a Place value needs at least five fields, otherwise
                 // the index access throws and the catch ends the method with the count reached so
                 // far.
                 placeSeparator = "*#*";
@@ -318,8 +318,8 @@ namespace DallaRa
                         query = "Select * from EventMaster where Eventid=" + eventID + " order by EventId";
                         eventTable.Rows.Clear();
                         eventTable = DBModule.GetDataTable(query, "LeoMaster", true);
-                        // A non-empty Place is split and handed to ayh before any sun or moon time
-                        // is computed; the matching ayi call sits at the end of this case under
+                        // A non-empty Place is split and handed to SetTemporaryLocation before any sun or moon time
+                        // is computed; the matching RestoreLocation call sits at the end of this case under
                         // the same test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
@@ -366,7 +366,7 @@ namespace DallaRa
                         {
                             monthlyFlag = 1;
                         }
-                        // With no matching rows nothing is added, but the ayi step at the end of
+                        // With no matching rows nothing is added, but the RestoreLocation step at the end of
                         // the case still runs when a Place was set.
                         if (matches.Length > 0)
                         {
@@ -2119,7 +2119,7 @@ namespace DallaRa
                                 }
                             }
                         }
-                        // ayi follows under the same non-empty Place test that guarded the ayh
+                        // RestoreLocation follows under the same non-empty Place test that guarded the SetTemporaryLocation
                         // call at the top of the case.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
@@ -3054,7 +3054,7 @@ namespace DallaRa
                                 }
                             }
                         }
-                        // ayi follows the search when a Place was set.
+                        // RestoreLocation follows the search when a Place was set.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
                             RestoreLocation();
@@ -3442,7 +3442,7 @@ namespace DallaRa
                         }
                         break;
 
-                    // Case 6 dates a single moment computed by ayg. While that moment is computed,
+                    // Case 6 dates a single moment computed by findDate. While that moment is computed,
                     // the ayanamsa setting on GlobalFunction is switched to the one named by field
                     // 4, default 'L', and it is written back at the end of the case. The result is
                     // the sunrise day of the moment if that day's window opens after it, otherwise
@@ -3462,7 +3462,7 @@ namespace DallaRa
                         query = "Select * from EventMaster where Eventid=" + eventID + " order by EventId";
                         eventTable.Rows.Clear();
                         eventTable = DBModule.GetDataTable(query, "LeoMaster", true);
-                        // Place is applied before ayg, so the computation and the sun times below
+                        // Place is applied before findDate, so the computation and the sun times below
                         // use it.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
@@ -3495,7 +3495,7 @@ namespace DallaRa
                         // describe the same choice during the computation.
                         GlobalFunction.OptAyanamsaIndex = Convert.ToByte(astro.GetAyanamsaIndex(ayanamsaChar));
                         GlobalFunction.OptAyanamsaName = ayanamsaChar;
-                        // ayg receives rangeStart, rangeEnd and the EventMaster row's EventVal
+                        // findDate receives rangeStart, rangeEnd and the EventMaster row's EventVal
                         // column rather than the eventVal argument; its result, converted to
                         // double, is the event moment on the day-number scale.
                         eventTime = Convert.ToDouble(findDate(rangeStart, rangeEnd, Convert.ToInt32(eventTable.Rows[0]["EventVal"])));
@@ -3685,7 +3685,7 @@ namespace DallaRa
                                 count += 1;
                             }
                         }
-                        // ayi follows under the same non-empty Place test.
+                        // RestoreLocation follows under the same non-empty Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
                             RestoreLocation();
@@ -3936,7 +3936,7 @@ namespace DallaRa
                         }
                         // MoonSetInDouble gives curDate's moonset as a number.
                         moonSetTime = astro.MoonSetInDouble(curDate);
-                        // todaySunSet is replaced by axf's result before the comparison.
+                        // todaySunSet is replaced by ToLocalHours's result before the comparison.
                         todaySunSet = ToLocalHours(ref todaySunSet);
                         // When the moonset comes less than 0.75 after that value, one more day is
                         // added.
@@ -3962,7 +3962,7 @@ namespace DallaRa
                             strDate.Add(count, dateText);
                             count += 1;
                         }
-                        // ayi follows under the same Place test.
+                        // RestoreLocation follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
                             RestoreLocation();
@@ -4478,7 +4478,7 @@ namespace DallaRa
                             strDate.Add(count, dateText);
                             count += 1;
                         }
-                        // ayi follows under the same Place test.
+                        // RestoreLocation follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
                             RestoreLocation();
@@ -4832,7 +4832,7 @@ namespace DallaRa
                             curDate.Month = workDate.Month;
                             curDate.Year = workDate.Year;
                         }
-                        // ayi follows under the same Place test.
+                        // RestoreLocation follows under the same Place test.
                         if (eventTable.Rows[0]["Place"].ToString() != "")
                         {
                             RestoreLocation();

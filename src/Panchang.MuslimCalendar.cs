@@ -532,7 +532,7 @@ namespace DallaRa
                     {
                         tmpMinutes = 12 - Convert.ToInt32(Astronomy.Modulo(tmpMoonSun - MoonTithi, 360)) * 15;
                     }
-                    // dMoonSet is compared with the sunset value after axf has replaced it. A gap
+                    // dMoonSet is compared with the sunset value after ToLocalHours has replaced it. A gap
                     // below the threshold pushes the start one more day.
                     double dMoonSet = Ast.MoonSetInDouble(pryday);
                     moonrise = ToLocalHours(ref moonrise);

@@ -65,7 +65,7 @@ namespace DallaRa
 			// CalcPlanetDegreeRetro returns the degree and fills speed, whose sign decides on
 			// which side the first target is placed.
 			double targetDegree = GlobalFunction.Ephemeris.CalcPlanetDegreeRetro(transitDay + GlobalFunction.DayNumberOffset, (int)planetNo, ref speed, mode, GlobalFunction.OptRahu);
-			// A positive OptAyanamsaIndex adds CalcAyanamsa and aac for the day and subtracts aab for that
+			// A positive OptAyanamsaIndex adds CalcAyanamsa and CalcNutation for the day and subtracts CalcCustomAyanamsa for that
 			// index, so every later degree sits on the same shifted scale; index 0 leaves the
 			// degree as returned.
 			if (GlobalFunction.OptAyanamsaIndex > 0)
@@ -87,7 +87,7 @@ namespace DallaRa
 			{
 				targetDegree = Astronomy.Modulo(targetDegree - 1.0, 360.0);
 			}
-			// Each pass covers one stretch, from previousDegree at day to the next station abk
+			// Each pass covers one stretch, from previousDegree at day to the next station CalcRetroLag2
 			// reports from day+1, then moves day and previousDegree onto that station.
 			while (day < endDay)
 			{
@@ -135,7 +135,7 @@ namespace DallaRa
 				}
 				else
 				{
-					// Direction 1 steps targets with abn; direction 0 steps them with abm.
+					// Direction 1 steps targets with DegUpNormalize; direction 0 steps them with DegNormalize.
 					if (direction == 1)
 					{
 						targetDegree = astronomy.DegUpNormalize(targetDegree, step);
@@ -147,7 +147,7 @@ namespace DallaRa
 						// past transitDay.
 						while (day < endDay && (((((stationDegree - targetDegree > 0.0 && stationDegree - targetDegree < 180.0) || stationDegree - targetDegree < -180.0) && ((previousDegree - targetDegree < 0.0 && previousDegree - targetDegree > -180.0) || previousDegree - targetDegree > 180.0))) || (((int)planetNo == 3 || (int)planetNo == 6) && stationDay - transitDay > 90.0)))
 						{
-							// abp is given both end points of the stretch and the target, and
+							// FindDegreeDay is given both end points of the stretch and the target, and
 							// writes the crossing day into transitDay.
 							astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 							if (!degreeTable.Contains(count))
@@ -175,7 +175,7 @@ namespace DallaRa
 								flagTable[count] = direction;
 							}
 							// For planets 3 and 6 only, the search window moves up to each
-							// crossing, so the next abp call starts there and the endDay check
+							// crossing, so the next FindDegreeDay call starts there and the endDay check
 							// below can stop mid-stretch; for other planets day is not changed
 							// here and that check never fires.
 							if ((int)planetNo == 3 || (int)planetNo == 6)
@@ -306,8 +306,8 @@ namespace DallaRa
 			return result;
 		}
 		/// <summary>
-		/// Same walk and flag scheme as ListStepsWithStations2, except that each next station comes from abl rather
-		/// than abk.
+		/// Same walk and flag scheme as ListStepsWithStations2, except that each next station comes from CalcRetroLag rather
+		/// than CalcRetroLag2.
 		/// </summary>
 		private int ListStepsWithStations(byte planet, double endDay, double day, out System.Collections.Hashtable dayTable, out System.Collections.Hashtable degreeTable, out System.Collections.Hashtable flagTable, bool withStations, byte step)
 		{
@@ -366,7 +366,7 @@ namespace DallaRa
 				}
 				while (day < endDay)
 				{
-					// abl supplies the station day, degree and direction for the stretch starting
+					// CalcRetroLag supplies the station day, degree and direction for the stretch starting
 					// at day+1.
 					astronomy.CalcRetroLag(planetNo, day + 1.0, ref direction, ref stationDay, ref stationDegree);
 					if (withStations && step > 2)
@@ -591,7 +591,7 @@ namespace DallaRa
 				previousDegree = previousDegree + astronomy.CalcAyanamsa(transitDay) + astronomy.CalcNutation(transitDay) - astronomy.CalcCustomAyanamsa(transitDay, GlobalFunction.OptAyanamsaIndex);
 			}
 			int count = 0;
-			// The seed sits 0.1° behind the current degree before the first axk call: at 200.05°
+			// The seed sits 0.1° behind the current degree before the first nextnum2 call: at 200.05°
 			// the seed is 199.95°.
 			targetDegree = Astronomy.Modulo(previousDegree - 0.1, 360.0);
 			// The end test runs only after a row is added, so the last row is the first crossing
@@ -600,7 +600,7 @@ namespace DallaRa
 			{
 				targetDegree = this.nextnum2(targetDegree, step);
 				degreeTable.Add(count, targetDegree);
-				// Zero station day and degree are passed to abp here, and each found day becomes
+				// Zero station day and degree are passed to FindDegreeDay here, and each found day becomes
 				// the start of the next search.
 				astronomy.FindDegreeDay(day, previousDegree, stationDay, stationDegree, ref transitDay, targetDegree, (int)planetNo);
 				dayTable.Add(count, transitDay);
@@ -612,7 +612,7 @@ namespace DallaRa
 			return result;
 		}
 		/// <summary>
-		/// Counterpart of ListDirectSteps that seeds 0.1° ahead, steps with axm and stops once a crossing falls
+		/// Counterpart of ListDirectSteps that seeds 0.1° ahead, steps with nextnum1 and stops once a crossing falls
 		/// after endDay.
 		/// </summary>
 		private int ListRetrogradeSteps(byte planet, double endDay, double day, ref System.Collections.Hashtable dayTable, ref System.Collections.Hashtable degreeTable, byte step)
@@ -668,10 +668,10 @@ namespace DallaRa
 			double dayNumber = astronomy.Days(piday, GlobalFunction.ActiveSet.TOB);
 			double degree = 0.0;
 			double offset = 0.0;
-			// aag returns a flag and a degree for the start day; both are passed unchanged to
+			// CalcCombustionAt returns a flag and a degree for the start day; both are passed unchanged to
 			// every NextRiseSet call.
 			byte plnRet = astronomy.CalcCombustionAt(dayNumber, PlnNo, ref degree);
-			// When aag's flag is 1, the first approximation starts 25 days before the requested
+			// When CalcCombustionAt's flag is 1, the first approximation starts 25 days before the requested
 			// day.
 			if ((int)plnRet == 1)
 			{
@@ -895,7 +895,7 @@ namespace DallaRa
 							}
 							}
 						}
-						// axf receives degree by ref, and whatever value it leaves there is the
+						// ToLocalHours receives degree by ref, and whatever value it leaves there is the
 						// base subtracted below.
 						correction = this.ToLocalHours(ref degree);
 						if (yogaStart > 0.0)
@@ -917,7 +917,7 @@ namespace DallaRa
 							count++;
 						}
 					}
-					// abi moves piday on by one day for the next pass.
+					// AddDaystoDate moves piday on by one day for the next pass.
 					piday = astronomy.AddDaystoDate(piday, 1);
 					searchDay = this.nextSunRiseDay;
 					this.weekdayIndex = (short)((this.weekdayIndex + 1) % 7);
@@ -1093,7 +1093,7 @@ namespace DallaRa
 							}
 							}
 						}
-						// Times become hours after the base degree that axf leaves, plus its
+						// Times become hours after the base degree that ToLocalHours leaves, plus its
 						// correction.
 						correction = this.ToLocalHours(ref degree);
 						if (yogaStart > 0.0)

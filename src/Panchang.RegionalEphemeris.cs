@@ -32,7 +32,7 @@ namespace DallaRa
             GlobalFunction.Lmt1 = 10964.0;
             double piTob = r.Days(piday, GlobalFunction.ActiveSet.TOB);
             double save = 0.0;
-            // When aag returns 1, the start is moved back 25 days before FirstAproxDayNum refines
+            // When CalcCombustionAt returns 1, the start is moved back 25 days before FirstAproxDayNum refines
             // it. Any other result starts the search from piday's own day number.
             byte rc = r.CalcCombustionAt(piTob, PlnNo, ref save);
             double pOffset = 0.0;
@@ -184,7 +184,7 @@ namespace DallaRa
             Boolean tmpCalFlag = GlobalFunction.OptCalculationMode;
             GlobalFunction.OptCalculationMode = true;
             d = r.Days(piday, GlobalFunction.ActiveSet.TOB);
-            // A positive OptAyanamsaIndex selects the aab ayanamsa. Otherwise CalcAyanamsa+aac is used, and
+            // A positive OptAyanamsaIndex selects the CalcCustomAyanamsa ayanamsa. Otherwise CalcAyanamsa+CalcNutation is used, and
             // that same sum is treated below as the value the raw zx longitudes already carry.
             if ((GlobalFunction.OptAyanamsaIndex > 0))
             {
@@ -256,7 +256,7 @@ namespace DallaRa
                         }
                         if ((GlobalFunction.OptAyanamsaIndex > 0))
                         {
-                            // Adding CalcAyanamsa+aac and then subtracting the chosen aab moves the
+                            // Adding CalcAyanamsa+CalcNutation and then subtracting the chosen CalcCustomAyanamsa moves the
                             // longitude from the default ayanamsa to the selected one.
                             SResult[j] = SResult[j] + r.CalcAyanamsa(d) + r.CalcNutation(d) - r.CalcCustomAyanamsa(d, GlobalFunction.OptAyanamsaIndex); // from true to desired ayanmsa deg
                         }
@@ -269,7 +269,7 @@ namespace DallaRa
 
                 pPlanetDegArr.Add(i, MyPlanetDeg);
                 pRashiArr.Add(i, MyRashiArr);
-                // abi moves the date forward by 5 days for the next row.
+                // AddDaystoDate moves the date forward by 5 days for the next row.
                 piday = r.AddDaystoDate(piday, 5); // To increment date further step of 5
             }
             GlobalFunction.OptCalculationMode = tmpCalFlag;
@@ -495,7 +495,7 @@ namespace DallaRa
                 // 8, stored tithi 8 % 15 + 1 = 9, and paksha floor(8/15) + 1 = 1.
                 tit = (short)Math.Floor(Astronomy.Modulo(MonDeg - SunDeg, 360) / 12);
                 curTithi = (short)(tit % 15 + 1);
-                // axo sets q, from which the month is derived as ((q + 1) % 12) + 1; the month and
+                // CalcAdhikFlag sets q, from which the month is derived as ((q + 1) % 12) + 1; the month and
                 // paksha are stored 0-based.
                 adhikFlag = CalcAdhikFlag(ref q, MonDeg, SunDeg, searchDay);
                 curPaksh = (short)(Math.Floor(tit / 15.0));
@@ -686,8 +686,8 @@ namespace DallaRa
                     q = 0.0;
                     SunDeg = astronomy.CalcDegreePanchang(1, searchDay);
                     MonDeg = astronomy.CalcDegreePanchang(2, searchDay);
-                    // axp sets q, and k5 = ((q + 1) % 12) + 1 is the second month series. That
-                    // month goes into pKMah and axp's result goes into pKAdhik, both 0-based where
+                    // CalcAdhikFlagAlt sets q, and k5 = ((q + 1) % 12) + 1 is the second month series. That
+                    // month goes into pKMah and CalcAdhikFlagAlt's result goes into pKAdhik, both 0-based where
                     // shown.
                     yog = CalcAdhikFlagAlt(ref q, MonDeg, SunDeg, searchDay);
                     Int16 k5 = (Int16)((q + 1) % 12);

@@ -2,8 +2,8 @@
  * Builds day-by-day or step-by-step tables for the month of a start date. These cover planet
  * positions with sign index, mansion lord and sub lord; three sidereal times a day; sun and moon
  * rise and set; lunar-day and mansion rows with ending times; and midheaven and ascendant
- * longitudes across one day of sidereal time. The monthly reports set their day count with abe and
- * zo, then move the date forward with abi, taking each day's positions from a jd value returned by
+ * longitudes across one day of sidereal time. The monthly reports set their day count with GregorianCalendar and
+ * zo, then move the date forward with AddDaystoDate, taking each day's positions from a jd value returned by
  * calc.Days. Most methods first write shared GlobalFunction settings such as Lmt, Lmt1, OptSunRise
  * and OptCalculationMode, and they leave results in instance fields such as weekdayIndex, searchDay and
  * SidTmBack, so one call can change what a later call sees. CallAscTableReport stores each row's
@@ -68,7 +68,7 @@ namespace DallaRa
 			// pAyanDeg is taken once, at the start date's jd, and is not updated for later days.
 			jd = calc.Days(piday, GlobalFunction.ActiveSet.TOB);
 			
-			// A positive index picks aab's value for that index, and zero picks the sum CalcAyanamsa + aac;
+			// A positive index picks CalcCustomAyanamsa's value for that index, and zero picks the sum CalcAyanamsa + CalcNutation;
 			// the per-planet correction below switches between the same two choices.
 			if (GlobalFunction.OptAyanamsaIndex > 0)
 				pAyanDeg = calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
@@ -119,7 +119,7 @@ namespace DallaRa
 					else
                         p[j] = calc.CalcDegreeWithSpeed((byte)j, jd, ref PAry);
 
-					// With a chosen index, CalcAyanamsa + aac is added back to the position and aab for
+					// With a chosen index, CalcAyanamsa + CalcNutation is added back to the position and CalcCustomAyanamsa for
 					// that index is taken off, swapping one correction for the other.
 					if (GlobalFunction.OptAyanamsaIndex > 0)
 						p[j] = p[j] + calc.CalcAyanamsa(jd) + calc.CalcNutation(jd) - calc.CalcCustomAyanamsa(jd, GlobalFunction.OptAyanamsaIndex);
@@ -143,7 +143,7 @@ namespace DallaRa
 				pNakLordArr.Add(i, xNL);
 				pSubLordArr.Add(i, SubLord);
 				
-				// abi(piday, 1) moves to the next date, and the next pass recomputes jd from it.
+				// AddDaystoDate(piday, 1) moves to the next date, and the next pass recomputes jd from it.
 				piday = calc.AddDaystoDate(piday, 1);
 			}
 			GlobalFunction.OptCalculationMode = OldMode;
@@ -592,7 +592,7 @@ namespace DallaRa
 		}
 		
 		/// <summary>
-		/// Works like CallSunRiseReport, except rise and set come as strings from abj for the
+		/// Works like CallSunRiseReport, except rise and set come as strings from CalcMoonRiseSet for the
 		/// site's Latitude and Longitude and the date itself; jd only feeds the day value. Rows
 		/// left unfilled after an exception hold nulls.
 		/// </summary>
