@@ -570,20 +570,20 @@ namespace DallaRa
                 {
                     if (strmd == "SR")
                     {
-                        MuFt = TimeToFloat(TimeStr(aox.SunRise((apr(gmd) + 0.5))));
+                        MuFt = TimeToFloat(TimeStr(astronomy.SunRise((IntegerPart(gmd) + 0.5))));
                         if (fromSpec.Length > 2)
                             MuFt = MuFt + System.Convert.ToInt16(fromSpec.Substring(2).Trim());
                     }
                     else if (strmd == "SS")
                     {
-                        MuFt = TimeToFloat(TimeStr(aox.SunSet((apr(gmd) + 0.5))));
+                        MuFt = TimeToFloat(TimeStr(astronomy.SunSet((IntegerPart(gmd) + 0.5))));
                         if (fromSpec.Length > 2)
                             MuFt = MuFt + System.Convert.ToInt16(fromSpec.Substring(2).Trim());
                     }
                 }
                 else
                 {
-                    MuFt = TimeToFloat(TimeStr(aox.SunRise((apr(gmd) + 0.5))));
+                    MuFt = TimeToFloat(TimeStr(astronomy.SunRise((IntegerPart(gmd) + 0.5))));
                 }
 
 
@@ -595,20 +595,20 @@ namespace DallaRa
                 {
                     if (stmdd == "SR")
                     {
-                        MuTt = TimeToFloat(TimeStr(aox.SunRise((apr(gmd) + 1.6)))) + 24;
+                        MuTt = TimeToFloat(TimeStr(astronomy.SunRise((IntegerPart(gmd) + 1.6)))) + 24;
                         if (toSpec.Length > 2)
                             MuTt = MuTt + System.Convert.ToInt16(toSpec.Substring(2).Trim());
                     }
                     else if (stmdd == "SS")
                     {
-                        MuTt = TimeToFloat(TimeStr(aox.SunSet((apr(gmd) + 0.5))));
+                        MuTt = TimeToFloat(TimeStr(astronomy.SunSet((IntegerPart(gmd) + 0.5))));
                         if (toSpec.Length > 2)
                             MuTt = MuTt + System.Convert.ToInt16(toSpec.Substring(2).Trim());
                     }
                 }
                 else
                 {
-                    MuTt = TimeToFloat(TimeStr(aox.SunRise((apr(gmd) + 1.6)))) + 24;
+                    MuTt = TimeToFloat(TimeStr(astronomy.SunRise((IntegerPart(gmd) + 1.6)))) + 24;
                 }
 
 
@@ -648,11 +648,11 @@ namespace DallaRa
 
                 var mof = myear - 1980;
 
-                double LpDay = System.Convert.ToInt32(apr((mof + 3) / 4.0));
+                double LpDay = System.Convert.ToInt32(IntegerPart((mof + 3) / 4.0));
 
                 if (mof < 0)
 
-                    LpDay = System.Convert.ToInt32(apr(mof / 4.0));
+                    LpDay = System.Convert.ToInt32(IntegerPart(mof / 4.0));
 
 
                 if (myear <= 1900)
@@ -704,11 +704,11 @@ namespace DallaRa
 
             var c3 = c4 - 1980.0;
 
-            double di8 = apr((c3 + 3.0) / 4.0);
+            double di8 = IntegerPart((c3 + 3.0) / 4.0);
 
             if (c3 < 0)
 
-                di8 = apr(c3 / 4.0);
+                di8 = IntegerPart(c3 / 4.0);
 
 
             if (c4 <= 1900)
@@ -734,16 +734,16 @@ namespace DallaRa
         public string MyDegStr(double mDeg)
         {
             var md = System.Math.Abs(mDeg);
-            var ad1 = aox.IntegerPart(md);
+            var ad1 = astronomy.IntegerPart(md);
             var md1 = md - ad1;
             md1 = (md1 + 0.0) * 60;
-            var sd = aox.IntegerPart(md1);
+            var sd = astronomy.IntegerPart(md1);
 
             var sd1 = md1 - sd;
 
             sd1 = sd1 * 60.0;
 
-            var sd2 = aox.IntegerPart(sd1);
+            var sd2 = astronomy.IntegerPart(sd1);
 
             if (GlobalFunction.OptCalculationMode)
 

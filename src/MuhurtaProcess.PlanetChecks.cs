@@ -34,13 +34,13 @@ namespace DallaRa
                 double horaLength = default;
                 double dayStart = default;
 
-                sunRise = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                dayLord = (byte)(Astronomy.Modulo(apr(sunRise + Zone / 360d) - 2d, 7d) + 1);
+                sunRise = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                dayLord = (byte)(Astronomy.Modulo(IntegerPart(sunRise + Zone / 360d) - 2d, 7d) + 1);
 
-                nextSunRise = aox.SunRise(sunRise + Zone / 360d + 1.5d);
+                nextSunRise = astronomy.SunRise(sunRise + Zone / 360d + 1.5d);
                 dayStart = sunRise;
                 horaLength = (nextSunRise - sunRise) / 24d;
-                apd = 0;
+                insertIndex = 0;
                 for (int index = 1; index <= Cntr; index++)
                 {
                     if (MuhurtaArray[index].MuDayNum >= nextSunRise)
@@ -50,38 +50,38 @@ namespace DallaRa
                             horaLord = hour;
                             sunRise = sunRise + horaLength;
                             horaLord = (byte)Astronomy.Modulo(dayLord + 5 * (horaLord - 1), 7.0d);
-                            while (sunRise >= MuhurtaArray[apd].MuDayNum && apd < index)
+                            while (sunRise >= MuhurtaArray[insertIndex].MuDayNum && insertIndex < index)
                             {
-                                MuhurtaArray[apd].Hora = (byte)(horaLord + 1);
-                                apd++;
+                                MuhurtaArray[insertIndex].Hora = (byte)(horaLord + 1);
+                                insertIndex++;
                             }
 
-                            if (apd > 0)
+                            if (insertIndex > 0)
                             {
-                                if (((sunRise < MuhurtaArray[apd].MuDayNum) && ((MuhurtaArray[apd].MuDayNum - sunRise) < 0.000001) && (sunRise > MuhurtaArray[apd - 1].MuDayNum) && ((sunRise - MuhurtaArray[apd - 1].MuDayNum) < 0.000001)))
+                                if (((sunRise < MuhurtaArray[insertIndex].MuDayNum) && ((MuhurtaArray[insertIndex].MuDayNum - sunRise) < 0.000001) && (sunRise > MuhurtaArray[insertIndex - 1].MuDayNum) && ((sunRise - MuhurtaArray[insertIndex - 1].MuDayNum) < 0.000001)))
                                 {
-                                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                    MuhurtaArray[apd].MuDayNum = sunRise;
-                                    MuhurtaArray[apd].Hora = (byte)(horaLord + 1);
+                                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                    MuhurtaArray[insertIndex].MuDayNum = sunRise;
+                                    MuhurtaArray[insertIndex].Hora = (byte)(horaLord + 1);
                                     Cntr++;
                                     index++;
-                                    apd++;
+                                    insertIndex++;
                                 }
                             }
-                            else if (((sunRise < MuhurtaArray[apd].MuDayNum) && ((MuhurtaArray[apd].MuDayNum - sunRise) < 0.000001)))
+                            else if (((sunRise < MuhurtaArray[insertIndex].MuDayNum) && ((MuhurtaArray[insertIndex].MuDayNum - sunRise) < 0.000001)))
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = sunRise;
-                                MuhurtaArray[apd].Hora = (byte)(horaLord + 1);
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = sunRise;
+                                MuhurtaArray[insertIndex].Hora = (byte)(horaLord + 1);
                                 Cntr++;
                                 index++;
-                                apd++;
+                                insertIndex++;
                             }
                         }
-                        apd = index;
-                        sunRise = aox.SunRise(MuhurtaArray[index].MuDayNum + 0.001d);
-                        dayLord = (byte)(Astronomy.Modulo(apr(sunRise + Zone / 360d) - 2d, 7.0d) + 1);
-                        nextSunRise = aox.SunRise(sunRise + Zone / 360d + 1.5d);
+                        insertIndex = index;
+                        sunRise = astronomy.SunRise(MuhurtaArray[index].MuDayNum + 0.001d);
+                        dayLord = (byte)(Astronomy.Modulo(IntegerPart(sunRise + Zone / 360d) - 2d, 7.0d) + 1);
+                        nextSunRise = astronomy.SunRise(sunRise + Zone / 360d + 1.5d);
                         dayStart = sunRise;
                         horaLength = (nextSunRise - sunRise) / 24d;
                     }
@@ -334,37 +334,37 @@ namespace DallaRa
                             stepCount = 0;
                             if (MuhurtaArray[entryIndex].MuDayNum >= JupEnt)
                             {
-                                apd = entryIndex;
-                                if (JupExt > MuhurtaArray[apd].MuDayNum && apd < Cntr && apd > 0 && JupEnt < MuhurtaArray[apd].MuDayNum && JupEnt > MuhurtaArray[apd - 1].MuDayNum && (MuhurtaArray[apd].MuDayNum - JupEnt) > 0.0001d)
+                                insertIndex = entryIndex;
+                                if (JupExt > MuhurtaArray[insertIndex].MuDayNum && insertIndex < Cntr && insertIndex > 0 && JupEnt < MuhurtaArray[insertIndex].MuDayNum && JupEnt > MuhurtaArray[insertIndex - 1].MuDayNum && (MuhurtaArray[insertIndex].MuDayNum - JupEnt) > 0.0001d)
                                 {
-                                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                    MuhurtaArray[apd].MuDayNum = JupEnt;
+                                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                    MuhurtaArray[insertIndex].MuDayNum = JupEnt;
                                     Cntr += 1;
-                                    apd += 1;
+                                    insertIndex += 1;
                                 }
 
-                                while (JupExt > MuhurtaArray[apd].MuDayNum)
+                                while (JupExt > MuhurtaArray[insertIndex].MuDayNum)
                                 {
-                                    if (apd == Cntr)
+                                    if (insertIndex == Cntr)
                                     {
                                         entryIndex = Cntr;
                                         break;
                                     }
-                                    apd += 1;
-                                    stepCount = apd - entryIndex;
+                                    insertIndex += 1;
+                                    stepCount = insertIndex - entryIndex;
                                 }
 
-                                if (JupExt != MuhurtaArray[apd].MuDayNum && apd > entryIndex && (MuhurtaArray[apd].MuDayNum - JupExt) > 0.0001d)
+                                if (JupExt != MuhurtaArray[insertIndex].MuDayNum && insertIndex > entryIndex && (MuhurtaArray[insertIndex].MuDayNum - JupExt) > 0.0001d)
                                 {
-                                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                    MuhurtaArray[apd].MuDayNum = JupExt;
+                                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                    MuhurtaArray[insertIndex].MuDayNum = JupExt;
                                     Cntr += 1;
                                 }
 
-                                while (apd > entryIndex)
+                                while (insertIndex > entryIndex)
                                 {
-                                    MuhurtaArray[apd].JupInLeo = 1;
-                                    apd -= 1;
+                                    MuhurtaArray[insertIndex].JupInLeo = 1;
+                                    insertIndex -= 1;
                                 }
                                 entryIndex += stepCount;
                             }

@@ -113,13 +113,13 @@ namespace DallaRa
                     row[0] = dateText;
                     row[1] = vaar;
                     time.NumToTimeType(startDayNum);
-                    if (startDayNum - aox.SunRise(startDayNum + 0.0001) > 0.5 && time.Hour < 12)
+                    if (startDayNum - astronomy.SunRise(startDayNum + 0.0001) > 0.5 && time.Hour < 12)
                     {
                         time.Hour += 24;
                     }
                     row[2] = time.TimeToStr();
                     time.NumToTimeType(endDayNum);
-                    if (endDayNum - aox.SunRise(endDayNum - 0.0001) > 0.5 && time.Hour < 12)
+                    if (endDayNum - astronomy.SunRise(endDayNum - 0.0001) > 0.5 && time.Hour < 12)
                     {
                         time.Hour += 24;
                     }
@@ -154,13 +154,13 @@ namespace DallaRa
                 row[0] = dateText;
                 row[1] = vaar;
                 time.NumToTimeType(startDayNum);
-                if (startDayNum - aox.SunRise(startDayNum + 0.0001) > 0.5 && time.Hour < 12)
+                if (startDayNum - astronomy.SunRise(startDayNum + 0.0001) > 0.5 && time.Hour < 12)
                 {
                     time.Hour += 24;
                 }
                 row[2] = time.TimeToStr();
                 time.NumToTimeType(endDayNum);
-                if (endDayNum - aox.SunRise(endDayNum - 0.0001) > 0.5 && time.Hour < 12)
+                if (endDayNum - astronomy.SunRise(endDayNum - 0.0001) > 0.5 && time.Hour < 12)
                 {
                     time.Hour += 24;
                 }
@@ -278,7 +278,7 @@ namespace DallaRa
             pDetailRecordNo = null;
             try
             {
-                dateText = ape.Rows[pDateCntr][0].ToString();
+                dateText = dateTable.Rows[pDateCntr][0].ToString();
                 int year = System.Convert.ToInt32(dateText.Split(new char[] { '/' })[2]);
                 int month = System.Convert.ToInt32(dateText.Split(new char[] { '/' })[1]);
                 System.DateTime date = new System.DateTime(year, month, System.Convert.ToInt32(dateText.Split(new char[] { '/' })[0]));
@@ -288,7 +288,7 @@ namespace DallaRa
                 int column = 0;
                 maxGrade = -1000;
                 detailRecords = new System.Collections.Generic.List<int>();
-                apf.Rows.Clear();
+                timeTable.Rows.Clear();
                 double previousToTime = 0.0;
                 pMyFlagRej = new byte[Alf.Count];
                 rowCount = 0;
@@ -310,11 +310,11 @@ namespace DallaRa
                     {
                         if (prefix == "SR")
                         {
-                            MuFt = MyTimeToDecTime(TimeStr(aox.SunRise(MyDayNum(dayNum) + 0.5)));
+                            MuFt = MyTimeToDecTime(TimeStr(astronomy.SunRise(MyDayNum(dayNum) + 0.5)));
                         }
                         else if (prefix == "SS")
                         {
-                            MuFt = MyTimeToDecTime(TimeStr(aox.SunSet(MyDayNum(dayNum) + 0.5)));
+                            MuFt = MyTimeToDecTime(TimeStr(astronomy.SunSet(MyDayNum(dayNum) + 0.5)));
                         }
                         if (fromTime.Length > 2)
                         {
@@ -323,18 +323,18 @@ namespace DallaRa
                     }
                     else
                     {
-                        MuFt = MyTimeToDecTime(TimeStr(aox.SunRise(MyDayNum(dayNum) + 0.5)));
+                        MuFt = MyTimeToDecTime(TimeStr(astronomy.SunRise(MyDayNum(dayNum) + 0.5)));
                     }
                     prefix = toTime.Substring(0, 2).ToUpper();
                     if (prefix == "SS" || prefix == "SR")
                     {
                         if (prefix == "SR")
                         {
-                            MuTt = MyTimeToDecTime(TimeStr(aox.SunRise(MyDayNum(dayNum) + 1.6))) + 24;
+                            MuTt = MyTimeToDecTime(TimeStr(astronomy.SunRise(MyDayNum(dayNum) + 1.6))) + 24;
                         }
                         else if (prefix == "SS")
                         {
-                            MuTt = MyTimeToDecTime(TimeStr(aox.SunSet(MyDayNum(dayNum) + 0.5)));
+                            MuTt = MyTimeToDecTime(TimeStr(astronomy.SunSet(MyDayNum(dayNum) + 0.5)));
                         }
                         if (toTime.Length > 2)
                         {
@@ -343,7 +343,7 @@ namespace DallaRa
                     }
                     else
                     {
-                        MuTt = MyTimeToDecTime(TimeStr(aox.SunRise(MyDayNum(dayNum) + 1.6))) + 24;
+                        MuTt = MyTimeToDecTime(TimeStr(astronomy.SunRise(MyDayNum(dayNum) + 1.6))) + 24;
                     }
                     previousToTime = Alf[index].ToTime;
                     startToTime = Alf[index].ToTime;
@@ -356,7 +356,7 @@ namespace DallaRa
                     {
                         if (Alf[index].ToTime != previousToTime)
                         {
-                            newRow = apf.NewRow();
+                            newRow = timeTable.NewRow();
                             columnIndex = 0;
                             newRow[columnIndex++] = MyDegStr(previousToTime);
                             newRow[columnIndex++] = MyDegStr(Alf[index].ToTime);
@@ -368,15 +368,15 @@ namespace DallaRa
                             newRow[columnIndex++] = grade;
                             newRow[columnIndex++] = Alf[index].Lagna;
                             newRow[columnIndex++] = Alf[index].MuArr.FlagReject;
-                            if (apf.Rows.Count == 0)
+                            if (timeTable.Rows.Count == 0)
                             {
-                                apf.Rows.Add(newRow);
+                                timeTable.Rows.Add(newRow);
                                 detailRecords.Add(index);
                                 pMyFlagRej[rowCount++] = Alf[index].MuArr.FlagReject;
                             }
                             else
                             {
-                                lastRow = apf.Rows[apf.Rows.Count - 1];
+                                lastRow = timeTable.Rows[timeTable.Rows.Count - 1];
                                 column = 2;
                                 for (; column < lastRow.ItemArray.Length; column++)
                                 {
@@ -395,7 +395,7 @@ namespace DallaRa
                                 }
                                 if (column != lastRow.ItemArray.Length)
                                 {
-                                    apf.Rows.Add(newRow);
+                                    timeTable.Rows.Add(newRow);
                                     detailRecords.Add(index);
                                     pMyFlagRej[rowCount++] = Alf[index].MuArr.FlagReject;
                                 }
@@ -419,7 +419,7 @@ namespace DallaRa
             {
                 pDetailRecordNo = detailRecords != null ? detailRecords.ToArray() : new int[0];
             }
-            return apf;
+            return timeTable;
         }
         public int SetRecForMuArr(byte ScFlag, int pDateCntr, int pTimeCntr)
         {
@@ -429,8 +429,8 @@ namespace DallaRa
             int record = 0;
             try
             {
-                date.StrToDtType(ape.Rows[pDateCntr][0].ToString());
-                double sunRise = aox.SunRise(aox.Days(date, time)) + 0.0001;
+                date.StrToDtType(dateTable.Rows[pDateCntr][0].ToString());
+                double sunRise = astronomy.SunRise(astronomy.Days(date, time)) + 0.0001;
                 double high;
                 double low;
                 double middle;
@@ -463,7 +463,7 @@ namespace DallaRa
                 }
                 else if (ScFlag == 7)
                 {
-                    time.StrToTmType(apf.Rows[pTimeCntr][0].ToString());
+                    time.StrToTmType(timeTable.Rows[pTimeCntr][0].ToString());
                     TmType entryTime = default(TmType);
                     entryTime.Hour = 12;
                     for (int i = 0; i < Alf.Count; i++)
@@ -506,37 +506,37 @@ namespace DallaRa
             byte[] rasi = new byte[13];
             try
             {
-                if (apf.Rows.Count > 0)
+                if (timeTable.Rows.Count > 0)
                 {
-                    apk = SetRecForMuArr(7, pDateCntr, pTimeCntr);
+                    alfIndex = SetRecForMuArr(7, pDateCntr, pTimeCntr);
                 }
                 else
                 {
-                    apk = -1;
+                    alfIndex = -1;
                 }
 
-                apk++;
-                if (apk >= Alf.Count)
+                alfIndex++;
+                if (alfIndex >= Alf.Count)
                 {
-                    apk = Alf.Count - 1;
+                    alfIndex = Alf.Count - 1;
                 }
-                else if (apk <= 0)
+                else if (alfIndex <= 0)
                 {
-                    apk = 1;
+                    alfIndex = 1;
                 }
 
                 int i;
-                for (i = 0; i < Alf[apk].MuArr.Rasi.Length; i++)
+                for (i = 0; i < Alf[alfIndex].MuArr.Rasi.Length; i++)
                 {
-                    rasi[i] = (byte)(Alf[apk].MuArr.Rasi[i] + 1);
+                    rasi[i] = (byte)(Alf[alfIndex].MuArr.Rasi[i] + 1);
                 }
-                rasi[0] = (byte)(Alf[apk].Lagna + 1);
+                rasi[0] = (byte)(Alf[alfIndex].Lagna + 1);
             }
             catch (Exception)
             {
             }
             lRasi = rasi;
-            lCounter = apk;
+            lCounter = alfIndex;
         }
         private void MarkSpecialDays()
         {
@@ -547,21 +547,21 @@ namespace DallaRa
                     byte previousTithi = MuhurtaArray[0].Tithi;
                     byte nextVaar = MuhurtaArray[0].Vaar;
                     nextVaar = Convert.ToByte((nextVaar + 1) % 7);
-                    apd = 1;
+                    insertIndex = 1;
                     int k;
                     int i;
-                    for (i = apd; i <= Cntr; i++)
+                    for (i = insertIndex; i <= Cntr; i++)
                     {
                         if (nextVaar != MuhurtaArray[i].Vaar)
                         {
                             if (MuhurtaArray[i - 1].Tithi == previousTithi)
                             {
-                                for (k = apd; k < i; k++)
+                                for (k = insertIndex; k < i; k++)
 
                                     MuhurtaArray[k].TithiAdhik_Kshay = 1;
                             }
                             previousTithi = MuhurtaArray[i - 1].Tithi;
-                            apd = i;
+                            insertIndex = i;
                             nextVaar = MuhurtaArray[i].Vaar;
                         }
                     }
@@ -571,20 +571,20 @@ namespace DallaRa
                     byte previousTithi = MuhurtaArray[0].Tithi;
                     byte nextVaar = MuhurtaArray[0].Vaar;
                     nextVaar = Convert.ToByte((nextVaar + 1) % 7);
-                    apd = 1;
+                    insertIndex = 1;
                     int k;
                     int i;
-                    for (i = apd; i <= Cntr; i++)
+                    for (i = insertIndex; i <= Cntr; i++)
                     {
                         if (nextVaar != MuhurtaArray[i].Vaar)
                         {
                             if (Astronomy.Modulo(MuhurtaArray[i - 1].Tithi - previousTithi, 30) > 1)
                             {
-                                for (k = apd; k < i; k++)
+                                for (k = insertIndex; k < i; k++)
                                     MuhurtaArray[k].TithiAdhik_Kshay = 2;
                             }
                             previousTithi = MuhurtaArray[i - 1].Tithi;
-                            apd = i;
+                            insertIndex = i;
                             nextVaar = MuhurtaArray[i].Vaar;
                         }
                     }

@@ -14,24 +14,24 @@ namespace DallaRa
                 {
                     byte tithi = MuhurtaArray[0].Tithi;
                     double d = 0;
-                    apd = 1;
+                    insertIndex = 1;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (tithi != MuhurtaArray[i].Tithi)
                         {
                             d = MuhurtaArray[i - 1].MuDayNum - 1d / 30d;
-                            apd = i - 1;
-                            while (d < MuhurtaArray[apd].MuDayNum && apd > 0)
-                                apd--;
+                            insertIndex = i - 1;
+                            while (d < MuhurtaArray[insertIndex].MuDayNum && insertIndex > 0)
+                                insertIndex--;
 
-                            apd++;
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = d;
+                            insertIndex++;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = d;
 
-                            while (apd < i)
+                            while (insertIndex < i)
                             {
-                                apd++;
-                                MuhurtaArray[apd].TithiEnd = tithi;
+                                insertIndex++;
+                                MuhurtaArray[insertIndex].TithiEnd = tithi;
                             }
                             Cntr++;
                             i++;
@@ -44,24 +44,24 @@ namespace DallaRa
                 {
                     byte nakDeti = MuhurtaArray[0].Nakshatra[2];
                     double d = 0;
-                    apd = 1;
+                    insertIndex = 1;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (nakDeti != MuhurtaArray[i].Nakshatra[2])
                         {
                             d = MuhurtaArray[i - 1].MuDayNum - 3d / 4d / 15d;
-                            apd = i - 1;
-                            while (d < MuhurtaArray[apd].MuDayNum && apd > 0)
-                                apd--;
+                            insertIndex = i - 1;
+                            while (d < MuhurtaArray[insertIndex].MuDayNum && insertIndex > 0)
+                                insertIndex--;
 
-                            apd++;
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = d;
+                            insertIndex++;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = d;
 
-                            while (apd < i)
+                            while (insertIndex < i)
                             {
-                                apd++;
-                                MuhurtaArray[apd].NakshatraEnd = (byte)(nakDeti + 1);
+                                insertIndex++;
+                                MuhurtaArray[insertIndex].NakshatraEnd = (byte)(nakDeti + 1);
                             }
                             Cntr++;
                             i++;
@@ -135,7 +135,7 @@ namespace DallaRa
                 byte nakDeti = MuhurtaArray[0].Nakshatra[2];
                 double d = 0;
                 double h = 0;
-                apd = 1;
+                insertIndex = 1;
                 for (int i = 1; i <= Cntr; i++)
                 {
                     if (nakDeti != MuhurtaArray[i].Nakshatra[2])
@@ -144,30 +144,30 @@ namespace DallaRa
                         {
                             d = MuhurtaArray[i - 1].MuDayNum - 1d / 30d;
                             h = MuhurtaArray[i - 1].MuDayNum + 1d / 30d;
-                            apd = i - 1;
-                            while (d < MuhurtaArray[apd].MuDayNum && apd > 0)
-                                apd--;
+                            insertIndex = i - 1;
+                            while (d < MuhurtaArray[insertIndex].MuDayNum && insertIndex > 0)
+                                insertIndex--;
 
-                            apd++;
-                            if (MuhurtaArray[apd].MuDayNum > d && apd < Cntr)
+                            insertIndex++;
+                            if (MuhurtaArray[insertIndex].MuDayNum > d && insertIndex < Cntr)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = d;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = d;
                                 Cntr++;
-                                apd++;
+                                insertIndex++;
                             }
 
-                            while (MuhurtaArray[apd].MuDayNum < h && apd < Cntr)
+                            while (MuhurtaArray[insertIndex].MuDayNum < h && insertIndex < Cntr)
                             {
-                                MuhurtaArray[apd].NakshatraGandaant = (byte)(nakDeti + 1);
-                                apd++;
+                                MuhurtaArray[insertIndex].NakshatraGandaant = (byte)(nakDeti + 1);
+                                insertIndex++;
                             }
 
-                            if (MuhurtaArray[apd].MuDayNum > h && MuhurtaArray[apd - 1].MuDayNum < h)
+                            if (MuhurtaArray[insertIndex].MuDayNum > h && MuhurtaArray[insertIndex - 1].MuDayNum < h)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = h;
-                                MuhurtaArray[apd].NakshatraGandaant = (byte)(nakDeti + 1);
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = h;
+                                MuhurtaArray[insertIndex].NakshatraGandaant = (byte)(nakDeti + 1);
                                 Cntr++;
                             }
 
@@ -187,7 +187,7 @@ namespace DallaRa
                 byte tithi = MuhurtaArray[0].Tithi;
                 double d = 0;
                 double h = 0;
-                apd = 1;
+                insertIndex = 1;
                 for (int i = 1; i <= Cntr; i++)
                 {
                     if (tithi != MuhurtaArray[i].Tithi)
@@ -196,30 +196,30 @@ namespace DallaRa
                         {
                             d = MuhurtaArray[i - 1].MuDayNum - 1d / 60d;
                             h = MuhurtaArray[i - 1].MuDayNum + 1d / 60d;
-                            apd = i - 1;
-                            while (d < MuhurtaArray[apd].MuDayNum && apd > 0)
-                                apd--;
+                            insertIndex = i - 1;
+                            while (d < MuhurtaArray[insertIndex].MuDayNum && insertIndex > 0)
+                                insertIndex--;
 
-                            apd++;
-                            if (MuhurtaArray[apd].MuDayNum > d)
+                            insertIndex++;
+                            if (MuhurtaArray[insertIndex].MuDayNum > d)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = d;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = d;
                                 Cntr++;
-                                apd++;
+                                insertIndex++;
                             }
 
-                            while (MuhurtaArray[apd].MuDayNum < h && apd < Cntr)
+                            while (MuhurtaArray[insertIndex].MuDayNum < h && insertIndex < Cntr)
                             {
-                                MuhurtaArray[apd].TithiGandaant = tithi;
-                                apd++;
+                                MuhurtaArray[insertIndex].TithiGandaant = tithi;
+                                insertIndex++;
                             }
 
-                            if (MuhurtaArray[apd].MuDayNum > h && MuhurtaArray[apd - 1].MuDayNum < h)
+                            if (MuhurtaArray[insertIndex].MuDayNum > h && MuhurtaArray[insertIndex - 1].MuDayNum < h)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = h;
-                                MuhurtaArray[apd].TithiGandaant = tithi;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = h;
+                                MuhurtaArray[insertIndex].TithiGandaant = tithi;
                                 Cntr++;
                             }
 
@@ -453,8 +453,8 @@ namespace DallaRa
           Hashtable htMonth = new Hashtable();
           Hashtable htDay = new Hashtable();
 
-                double SunSet1 = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                double SunSet2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
+                double SunSet1 = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                double SunSet2 = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
                 DataTable dt = MonthDayVaarListCreate(
                     SunSet1, SunSet2, MuhurtaArray[0].Tithi);
 
@@ -463,13 +463,13 @@ namespace DallaRa
                 double d2 = 0;
                 double d3 = 0;
 
-                d1 = aox.SunRise(Convert.ToDouble(dt.Rows[0]["SRDays"]) + 1.5d);
+                d1 = astronomy.SunRise(Convert.ToDouble(dt.Rows[0]["SRDays"]) + 1.5d);
                 for (int i = 1; i < dt.Rows.Count; i++)
                 {
                     if ((Convert.ToInt32(dt.Rows[i]["Tithi"]) % 15) == 1 &&
                     (Convert.ToInt32(dt.Rows[(i - 1)]["Tithi"]) % 15) == 0)
                     {
-                        d2 = aox.SunRise(Convert.ToDouble(dt.Rows[(i - 1)]["SRDays"]) + 1.5d);
+                        d2 = astronomy.SunRise(Convert.ToDouble(dt.Rows[(i - 1)]["SRDays"]) + 1.5d);
                         d3 = Math.Round(d2 - d1);
                         if (d3 == 13d)
                         {

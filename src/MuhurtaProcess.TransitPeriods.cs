@@ -3,11 +3,11 @@
  * periods on the shared MuhurtaArray timeline. At each period boundary it may insert an entry,
  * then sets a flag field on the entries that fall inside the period. GetTransitRows queries
  * TransitMasterRec1_2000 in the LeoMaster database between two day numbers and decodes each
- * record's comma-separated Value into a DataTable; ars walks back to an earlier starting record
- * before calling GetTransitRows. art and aru look for runs of consecutive rows with chosen yoga or month and
- * fortnight values, and flag the matching timeline span. arv computes eighth-of-day and
+ * record's comma-separated Value into a DataTable; GetTransitRowsFromFortnightStart walks back to an earlier starting record
+ * before calling GetTransitRows. MarkParighVishkumbhYoga and MarkMahPaksh look for runs of consecutive rows with chosen yoga or month and
+ * fortnight values, and flag the matching timeline span. MarkKaalAndChaughariya computes eighth-of-day and
  * eighth-of-night segments from sunrise and sunset and sets RahuKaal, GulikKaal, YumghantakKaal
- * and Chaughariya. All of them share MuhurtaArray, its last index Cntr and the cursor apd, and
+ * and Chaughariya. All of them share MuhurtaArray, its last index Cntr and the cursor insertIndex, and
  * every insertion must raise Cntr, or the loops, which run up to Cntr, would miss the last entry.
  */
 using System;
@@ -62,7 +62,7 @@ namespace DallaRa
                 // Vaar is taken from the sunrise computed for the record's Date, passed to
                 // Astronomy.Modulo with 7. It is not taken from the Date itself.
                 double DSR = Convert.ToDouble(dyn_tbl.Rows[row]["Date"]);
-                double temp = aox.SunRise(DSR);
+                double temp = astronomy.SunRise(DSR);
                 Vaar = Convert.ToInt32(Astronomy.Modulo(temp, 7));
                 // Value is read by position: 0 sun index, 1 moon index, 2 karan, 3 yoga, 4 the
                 // value stored as Mah, 5 eclipse, 6 Sansarp. Fewer than seven parts throws
@@ -80,7 +80,7 @@ namespace DallaRa
                 ecl = Convert.ToByte(ary[5]);
                 Sansarp = Convert.ToByte(ary[6]);
                 // The Mah column receives field 4, and the Tithi column receives the karan-derived
-                // value. aru filters on these two columns.
+                // value. MarkMahPaksh filters on these two columns.
                 Pksh = Tithi;
                 DataRow dr;
                 dr = tbl.NewRow();
@@ -128,7 +128,7 @@ namespace DallaRa
         /// give 30. It then returns GetTransitRows's table from that record's Date to e. The loop has no other
         /// exit, so a query that returns no row throws at Rows[0].
         /// </summary>
-        private DataTable ars(double d, double e, int n)
+        private DataTable GetTransitRowsFromFortnightStart(double d, double e, int n)
         {
             String dt;
             DataTable tbl = new DataTable();
@@ -166,7 +166,7 @@ namespace DallaRa
         /// when mmSpecialCheck[20] is not 4. Each run starts at the Date of the row just before it
         /// and ends at a point computed from the yoga.
         /// </summary>
-        private void art()
+        private void MarkParighVishkumbhYoga()
         {
             byte Yoga = 0;
             double toExtrapolate;
@@ -178,13 +178,13 @@ namespace DallaRa
                     {
                         Yoga = MuhurtaArray[0].Yoga;
                         double lDate, rDate;
-                        // apd is a shared field, so each section resets it before its own scan.
-                        apd = 1;
+                        // insertIndex is a shared field, so each section resets it before its own scan.
+                        insertIndex = 1;
                         int counter4;
                         // The table spans from the sunrise of the first timeline day to the
                         // sunrise of the last, so every timeline entry has transit rows around it.
-                        double temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                        double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
+                        double temp = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                        double temp2 = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
                         DataTable tbl = this.GetTransitRows(temp, temp2);
                         Yoga = Convert.ToByte(tbl.Rows[0]["Yoga"]);
                         // When the first row already has yoga 16, 18 or 26, the table is rebuilt
@@ -193,7 +193,7 @@ namespace DallaRa
                         // the run would be skipped.
                         if (Yoga == 16 || Yoga == 18 || Yoga == 26)
                         {
-                            temp = aox.SunRise(MuhurtaArray[0].MuDayNum - 1);
+                            temp = astronomy.SunRise(MuhurtaArray[0].MuDayNum - 1);
                             tbl = this.GetTransitRows(temp, temp2);
                         }
                         // Each yoga is handled on its own, with its rows sorted by date so that
@@ -257,37 +257,37 @@ namespace DallaRa
                                                 counter4 = 0;
                                                 if (MuhurtaArray[i1].MuDayNum >= lDate)
                                                 {
-                                                    apd = i1;
-                                                    // Advances apd to the first entry at or past chk. If
+                                                    insertIndex = i1;
+                                                    // Advances insertIndex to the first entry at or past chk. If
                                                     // it reaches Cntr first, i1 is set to Cntr so that
                                                     // the outer loop ends after this pass.
-                                                    while (chk > MuhurtaArray[apd].MuDayNum)
+                                                    while (chk > MuhurtaArray[insertIndex].MuDayNum)
                                                     {
-                                                        if (apd == Cntr)
+                                                        if (insertIndex == Cntr)
                                                         {
                                                             i1 = Cntr;
                                                             break;
                                                         }
-                                                        apd++;
-                                                        counter4 = apd - i1;
+                                                        insertIndex++;
+                                                        counter4 = insertIndex - i1;
                                                     }
-                                                    // If chk falls strictly before entry apd, a copy of
-                                                    // that entry is inserted at apd and given day number
+                                                    // If chk falls strictly before entry insertIndex, a copy of
+                                                    // that entry is inserted at insertIndex and given day number
                                                     // chk, so the flagged span ends exactly at chk. The
                                                     // copy carries the following entry's other fields.
-                                                    if (chk < MuhurtaArray[apd].MuDayNum && apd > i1)
+                                                    if (chk < MuhurtaArray[insertIndex].MuDayNum && insertIndex > i1)
                                                     {
-                                                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                                        MuhurtaArray[apd].MuDayNum = chk;
+                                                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                                        MuhurtaArray[insertIndex].MuDayNum = chk;
                                                         Cntr++;
                                                     }
-                                                    // Flags entries from apd down to i1 + 1. Entry i1
+                                                    // Flags entries from insertIndex down to i1 + 1. Entry i1
                                                     // itself, the first at or after lDate, is left
                                                     // unflagged.
-                                                    while (apd > i1)
+                                                    while (insertIndex > i1)
                                                     {
-                                                        MuhurtaArray[apd].Parigh_VishkumbhYoga = 1;
-                                                        apd--;
+                                                        MuhurtaArray[insertIndex].Parigh_VishkumbhYoga = 1;
+                                                        insertIndex--;
                                                     }
 
                                                     // Skips past the entries just flagged. Later entries
@@ -309,10 +309,10 @@ namespace DallaRa
                         // value 2.
                         Yoga = MuhurtaArray[0].Yoga;
                         double lDate, rDate;
-                        apd = 1;
+                        insertIndex = 1;
                         int counter4;
-                        double temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                        double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
+                        double temp = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                        double temp2 = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
                         DataTable tbl = this.GetTransitRows(temp, temp2);
                         Yoga = Convert.ToByte(tbl.Rows[0]["Yoga"]);
                         // If the first row's yoga belongs to this group, the table is rebuilt from
@@ -325,7 +325,7 @@ namespace DallaRa
                             case 12:
                             case 14:
                             case 0:
-                                temp = aox.SunRise(MuhurtaArray[0].MuDayNum - 1);
+                                temp = astronomy.SunRise(MuhurtaArray[0].MuDayNum - 1);
                                 tbl = this.GetTransitRows(temp, temp2);
                                 break;
                             default:
@@ -387,28 +387,28 @@ namespace DallaRa
                                                 counter4 = 0;
                                                 if (MuhurtaArray[i1].MuDayNum >= lDate)
                                                 {
-                                                    apd = i1;
-                                                    while (chk > MuhurtaArray[apd].MuDayNum)
+                                                    insertIndex = i1;
+                                                    while (chk > MuhurtaArray[insertIndex].MuDayNum)
                                                     {
-                                                        if (apd == Cntr)
+                                                        if (insertIndex == Cntr)
                                                         {
                                                             i1 = Cntr;
                                                             break;
                                                         }
-                                                        apd++;
+                                                        insertIndex++;
 
-                                                        counter4 = apd - i1;
+                                                        counter4 = insertIndex - i1;
                                                     }
-                                                    if (chk < MuhurtaArray[apd].MuDayNum && apd > i1)
+                                                    if (chk < MuhurtaArray[insertIndex].MuDayNum && insertIndex > i1)
                                                     {
-                                                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                                        MuhurtaArray[apd].MuDayNum = chk;
+                                                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                                        MuhurtaArray[insertIndex].MuDayNum = chk;
                                                         Cntr++;
                                                     }
-                                                    while (apd > i1)
+                                                    while (insertIndex > i1)
                                                     {
-                                                        MuhurtaArray[apd].Parigh_VishkumbhYoga = 2;
-                                                        apd--;
+                                                        MuhurtaArray[insertIndex].Parigh_VishkumbhYoga = 2;
+                                                        insertIndex--;
                                                     }
 
                                                     i1 = i1 + counter4;
@@ -429,13 +429,13 @@ namespace DallaRa
         /// Tithi 1–15 and odd slots cover 16–30. mmMahPaksh[26] equal to 4 turns the whole method
         /// off.
         /// </summary>
-        private void aru()
+        private void MarkMahPaksh()
         {
             // Compulsary Muhurta Feature : Check for MahaPaksha
             if (mmMahPaksh[26] != 4)
             {
-                    double temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                    double temp2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
+                    double temp = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                    double temp2 = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
                     DataTable tbl = this.GetTransitRows(temp, temp2);
                     int j;
                     // The elements at indexes 24, 25 and 26 are read as settings elsewhere in this
@@ -466,7 +466,7 @@ namespace DallaRa
                                 Pksh = (byte)(Mah + 1 + 12);
                             }
                             double lm, rm;
-                            apd = 1;
+                            insertIndex = 1;
                             int counter4, counter5, counter6;
                             byte sunrasino1 = 0, sunrasino2 = 0;
                             // dt1 refers to the same table as tbl, not a copy.
@@ -477,7 +477,7 @@ namespace DallaRa
                             {
                                 for (int i = 0; i < drs.Length; i++)
                                 {
-                                    // As in art, the row before the run supplies the start date
+                                    // As in MarkParighVishkumbhYoga, the row before the run supplies the start date
                                     // lm. A run whose preceding row is absent is skipped.
                                     j = Convert.ToInt32(drs[i]["SrNo"]) - 1;
                                     drNew = tbl.Select("SrNo=" + j);
@@ -515,7 +515,7 @@ namespace DallaRa
                                             (Mah == 9 && (sunrasino1 == 10 || sunrasino2 == 10))))
                                             {
                                                 // The span ends at rm, the Date of the run's last
-                                                // row, and the same insert-and-flag walk as in art
+                                                // row, and the same insert-and-flag walk as in MarkParighVishkumbhYoga
                                                 // follows.
                                                 double chk = rm;
 
@@ -524,27 +524,27 @@ namespace DallaRa
                                                     counter5 = 0;
                                                     if (MuhurtaArray[i1].MuDayNum >= lm)
                                                     {
-                                                        apd = i1;
-                                                        while (chk > MuhurtaArray[apd].MuDayNum)
+                                                        insertIndex = i1;
+                                                        while (chk > MuhurtaArray[insertIndex].MuDayNum)
                                                         {
-                                                            if (apd == Cntr)
+                                                            if (insertIndex == Cntr)
                                                             {
                                                                 i1 = Cntr;
                                                                 break;
                                                             }
-                                                            apd++;
-                                                            counter5 = apd - i1;
+                                                            insertIndex++;
+                                                            counter5 = insertIndex - i1;
                                                         }
-                                                        if (chk < MuhurtaArray[apd].MuDayNum && apd > i1)
+                                                        if (chk < MuhurtaArray[insertIndex].MuDayNum && insertIndex > i1)
                                                         {
-                                                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                                            MuhurtaArray[apd].MuDayNum = chk;
+                                                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                                            MuhurtaArray[insertIndex].MuDayNum = chk;
                                                             Cntr++;
                                                         }
-                                                        while (apd > i1)
+                                                        while (insertIndex > i1)
                                                         {
-                                                            MuhurtaArray[apd].MahPakshFlag = 1;
-                                                            apd--;
+                                                            MuhurtaArray[insertIndex].MahPakshFlag = 1;
+                                                            insertIndex--;
                                                         }
 
                                                         i1 = i1 + counter5;
@@ -566,7 +566,7 @@ namespace DallaRa
         /// one eighth-part given by a weekday-dependent slot, insert boundary entries and flag the
         /// entries inside. The last labels every daytime and nighttime eighth.
         /// </summary>
-        private void arv()
+        private void MarkKaalAndChaughariya()
         {
             double kal, kalEnd;
             double n, i1;
@@ -583,70 +583,70 @@ namespace DallaRa
                     // 24 = kal + 0.125 and ends at kal + 0.1875. The eighth element covers index
                     // 7.
                     byte[] vaar = new byte[8] { 2, 7, 1, 6, 4, 5, 3, 2 };
-                    kal = aox.SunRise(MuhurtaArray[0].MuDayNum);
+                    kal = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
                     // kalEnd is the sunrise computed from 1.5 days after kal, shifted by Zone /
                     // 360. Entries before it are skipped, so each day's period is handled once, at
                     // the first timeline index at or past kalEnd.
-                    kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
-                    i1 = aox.SunSet(kal);
+                    kalEnd = astronomy.SunRise(kal + Zone / 360 + 1.5);
+                    i1 = astronomy.SunSet(kal);
                     // The day length is taken as the difference of TimeNum values, and n / 8 / 24
                     // is the eighth-part that is added to day numbers.
-                    n = aox.TimeNum(i1) - aox.TimeNum(kal);
+                    n = astronomy.TimeNum(i1) - astronomy.TimeNum(kal);
                     VaarDayNum = (byte)(Astronomy.Modulo(kal + Zone / 360, 7));
                     chaughariaStartDayNum = (n / 8) * vaar[VaarDayNum] / 24 + kal;
                     double ed = chaughariaStartDayNum + (n / 8) / 24;
-                    apd = 0;
+                    insertIndex = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (kalEnd > MuhurtaArray[i].MuDayNum)
                             continue;
 
-                        // apd moves to the first entry not before the period start, but never past
+                        // insertIndex moves to the first entry not before the period start, but never past
                         // i.
-                        while (chaughariaStartDayNum > MuhurtaArray[apd].MuDayNum && apd < i)
+                        while (chaughariaStartDayNum > MuhurtaArray[insertIndex].MuDayNum && insertIndex < i)
                         {
-                            apd++;
+                            insertIndex++;
                         }
-                        // Inserting at apd moves the entry at i one place along, so i and apd are
+                        // Inserting at insertIndex moves the entry at i one place along, so i and insertIndex are
                         // both incremented to keep pointing at the same entries.
-                        if (chaughariaStartDayNum < MuhurtaArray[apd].MuDayNum)
+                        if (chaughariaStartDayNum < MuhurtaArray[insertIndex].MuDayNum)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = chaughariaStartDayNum;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = chaughariaStartDayNum;
                             Cntr++;
                             i++;
-                            apd++;
+                            insertIndex++;
                         }
 
-                        // Flags every entry from apd whose day number is at most ed, the end of
+                        // Flags every entry from insertIndex whose day number is at most ed, the end of
                         // the period.
-                        while (MuhurtaArray[apd].MuDayNum <= ed)
+                        while (MuhurtaArray[insertIndex].MuDayNum <= ed)
                         {
-                            MuhurtaArray[apd].RahuKaal = 1;
-                            apd++;
+                            MuhurtaArray[insertIndex].RahuKaal = 1;
+                            insertIndex++;
                         }
 
                         // An extra entry at exactly ed is added only when ed lies strictly between
-                        // entries apd - 1 and apd and within 0.000001 of both. When apd is 0, only
+                        // entries insertIndex - 1 and insertIndex and within 0.000001 of both. When insertIndex is 0, only
                         // the upper side is checked; otherwise no entry is added at ed.
-                        if (apd > 0)
+                        if (insertIndex > 0)
                         {
 
-                            if (ed < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - ed < 0.000001 && ed > MuhurtaArray[apd - 1].MuDayNum && ed - MuhurtaArray[apd - 1].MuDayNum < 0.000001)
+                            if (ed < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - ed < 0.000001 && ed > MuhurtaArray[insertIndex - 1].MuDayNum && ed - MuhurtaArray[insertIndex - 1].MuDayNum < 0.000001)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = ed;
-                                MuhurtaArray[apd].RahuKaal = 1;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = ed;
+                                MuhurtaArray[insertIndex].RahuKaal = 1;
                                 Cntr++;
                                 i++;
 
                             }
                         }
-                        else if (ed < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - ed < 0.000001)
+                        else if (ed < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - ed < 0.000001)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = ed;
-                            MuhurtaArray[apd].RahuKaal = 1;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = ed;
+                            MuhurtaArray[insertIndex].RahuKaal = 1;
                             Cntr++;
                             i++;
                         }
@@ -654,11 +654,11 @@ namespace DallaRa
                         // The next day's values are computed from the sunrise found just after
                         // entry i. The 0.001 offset moves the lookup point past that entry's own
                         // day number.
-                        apd = i;
-                        kal = aox.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-                        kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
-                        i1 = aox.SunSet(kal);
-                        n = aox.TimeNum(i1) - aox.TimeNum(kal);
+                        insertIndex = i;
+                        kal = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+                        kalEnd = astronomy.SunRise(kal + Zone / 360 + 1.5);
+                        i1 = astronomy.SunSet(kal);
+                        n = astronomy.TimeNum(i1) - astronomy.TimeNum(kal);
                         VaarDayNum = (byte)(Astronomy.Modulo(kal + Zone / 360, 7));
                         chaughariaStartDayNum = (n / 8) * vaar[VaarDayNum] / 24 + kal;
                         ed = chaughariaStartDayNum + (n / 8) / 24;
@@ -666,68 +666,68 @@ namespace DallaRa
                 }
                 if (mmChaugharia[8] != 4)
                 {
-                    kal = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                    kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
-                    i1 = aox.SunSet(kal);
-                    n = aox.TimeNum(i1) - aox.TimeNum(kal);
+                    kal = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                    kalEnd = astronomy.SunRise(kal + Zone / 360 + 1.5);
+                    i1 = astronomy.SunSet(kal);
+                    n = astronomy.TimeNum(i1) - astronomy.TimeNum(kal);
                     // Gulik uses slot (7 - VaarDayNum - 1 + 7) % 7. For example, VaarDayNum 3 gives slot 3,
                     // and the period starts at kal + 3 * (n / 8) / 24.
-                    VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
+                    VaarDayNum = (byte)(Astronomy.Modulo(IntegerPart(kal + Zone / 360) - 2, 7) + 1);
                     chaughariaStartDayNum = (n / 8) * ((7 - VaarDayNum - 1 + 7) % 7) / 24 + kal;
 
                     double ed = chaughariaStartDayNum + (n / 8) / 24;
-                    apd = 0;
+                    insertIndex = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (kalEnd > MuhurtaArray[i].MuDayNum)
                             continue;
 
-                        while (chaughariaStartDayNum > MuhurtaArray[apd].MuDayNum && apd < i)
+                        while (chaughariaStartDayNum > MuhurtaArray[insertIndex].MuDayNum && insertIndex < i)
                         {
-                            apd++;
+                            insertIndex++;
                         }
-                        if (chaughariaStartDayNum < MuhurtaArray[apd].MuDayNum)
+                        if (chaughariaStartDayNum < MuhurtaArray[insertIndex].MuDayNum)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = chaughariaStartDayNum;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = chaughariaStartDayNum;
                             Cntr++;
                             i++;
-                            apd++;
+                            insertIndex++;
                         }
 
-                        while (MuhurtaArray[apd].MuDayNum <= ed)
+                        while (MuhurtaArray[insertIndex].MuDayNum <= ed)
                         {
-                            MuhurtaArray[apd].GulikKaal = 1;
-                            apd++;
+                            MuhurtaArray[insertIndex].GulikKaal = 1;
+                            insertIndex++;
                         }
 
-                        if (apd > 0)
+                        if (insertIndex > 0)
                         {
 
-                            if (ed < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - ed < 0.000001 && ed > MuhurtaArray[apd - 1].MuDayNum && ed - MuhurtaArray[apd - 1].MuDayNum < 0.000001)
+                            if (ed < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - ed < 0.000001 && ed > MuhurtaArray[insertIndex - 1].MuDayNum && ed - MuhurtaArray[insertIndex - 1].MuDayNum < 0.000001)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = ed;
-                                MuhurtaArray[apd].GulikKaal = 1;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = ed;
+                                MuhurtaArray[insertIndex].GulikKaal = 1;
                                 Cntr++;
                                 i++;
                             }
                         }
-                        else if (ed < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - ed < 0.000001)
+                        else if (ed < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - ed < 0.000001)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = ed;
-                            MuhurtaArray[apd].GulikKaal = 1;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = ed;
+                            MuhurtaArray[insertIndex].GulikKaal = 1;
                             Cntr++;
                             i++;
                         }
 
-                        apd = i;
-                        kal = aox.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-                        kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
-                        i1 = aox.SunSet(kal);
-                        n = aox.TimeNum(i1) - aox.TimeNum(kal);
-                        VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
+                        insertIndex = i;
+                        kal = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+                        kalEnd = astronomy.SunRise(kal + Zone / 360 + 1.5);
+                        i1 = astronomy.SunSet(kal);
+                        n = astronomy.TimeNum(i1) - astronomy.TimeNum(kal);
+                        VaarDayNum = (byte)(Astronomy.Modulo(IntegerPart(kal + Zone / 360) - 2, 7) + 1);
                         chaughariaStartDayNum = (n / 8) * ((7 - VaarDayNum - 1 + 7) % 7) / 24 + kal;
                         ed = chaughariaStartDayNum + (n / 8) / 24;
                     }
@@ -735,12 +735,12 @@ namespace DallaRa
                 if (mmChaugharia[9] != 4)
                 {
                     double dt1 = 0.0;
-                    temp = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                    double temp2x = aox.SunRise(temp + Zone / 360 + 1.5);
+                    temp = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                    double temp2x = astronomy.SunRise(temp + Zone / 360 + 1.5);
 
-                    temp3 = aox.SunSet(temp);
-                    temp3 = aox.TimeNum(temp3) - aox.TimeNum(temp);
-                    VaarDayNum = (byte)(Astronomy.Modulo(apr(temp + Zone / 360) - 2, 7) + 1);
+                    temp3 = astronomy.SunSet(temp);
+                    temp3 = astronomy.TimeNum(temp3) - astronomy.TimeNum(temp);
+                    VaarDayNum = (byte)(Astronomy.Modulo(IntegerPart(temp + Zone / 360) - 2, 7) + 1);
                     double startTime1;
 
                     // Here the slot is (12 - VaarDayNum - 1) % 7. For example, VaarDayNum 3 gives
@@ -749,60 +749,60 @@ namespace DallaRa
                     startTime1 = temp3 / 8 * ((12 - VaarDayNum - 1) % 7) / 24;
                     chaughariaStartDayNum = startTime1 + temp;
                     dt1 = chaughariaStartDayNum;
-                    apd = 0;
+                    insertIndex = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (temp2x > MuhurtaArray[i].MuDayNum)
                             continue;
 
-                        while (dt1 > MuhurtaArray[apd].MuDayNum && apd < i)
+                        while (dt1 > MuhurtaArray[insertIndex].MuDayNum && insertIndex < i)
                         {
-                            apd++;
+                            insertIndex++;
                         }
-                        if (dt1 < MuhurtaArray[apd].MuDayNum)
+                        if (dt1 < MuhurtaArray[insertIndex].MuDayNum)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = dt1;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = dt1;
                             Cntr++;
                             i++;
-                            apd++;
+                            insertIndex++;
                         }
 
-                        while (MuhurtaArray[apd].MuDayNum <= dt1 + temp3 / 8 / 24)
+                        while (MuhurtaArray[insertIndex].MuDayNum <= dt1 + temp3 / 8 / 24)
                         {
-                            MuhurtaArray[apd].YumghantakKaal = 1;
-                            apd++;
+                            MuhurtaArray[insertIndex].YumghantakKaal = 1;
+                            insertIndex++;
                         }
 
-                        if (apd > 0)
+                        if (insertIndex > 0)
                         {
 
-                            if (dt1 + temp3 / 8 / 24 < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - (dt1 + temp3 / 8 / 24) < 0.000001 && (dt1 + temp3 / 8 / 24) > MuhurtaArray[apd - 1].MuDayNum && (dt1 + temp3 / 8 / 24) - MuhurtaArray[apd - 1].MuDayNum < 0.000001)
+                            if (dt1 + temp3 / 8 / 24 < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - (dt1 + temp3 / 8 / 24) < 0.000001 && (dt1 + temp3 / 8 / 24) > MuhurtaArray[insertIndex - 1].MuDayNum && (dt1 + temp3 / 8 / 24) - MuhurtaArray[insertIndex - 1].MuDayNum < 0.000001)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = dt1 + temp3 / 8 / 24;
-                                MuhurtaArray[apd].YumghantakKaal = 1;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = dt1 + temp3 / 8 / 24;
+                                MuhurtaArray[insertIndex].YumghantakKaal = 1;
                                 Cntr++;
                                 i++;
 
                             }
                         }
                         else
-                            if (dt1 + temp3 / 8 / 24 < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - (dt1 + temp3 / 8 / 24) < 0.000001)
+                            if (dt1 + temp3 / 8 / 24 < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - (dt1 + temp3 / 8 / 24) < 0.000001)
                             {
-                                MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                MuhurtaArray[apd].MuDayNum = dt1 + temp3 / 8 / 24;
-                                MuhurtaArray[apd].YumghantakKaal = 1;
+                                MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                MuhurtaArray[insertIndex].MuDayNum = dt1 + temp3 / 8 / 24;
+                                MuhurtaArray[insertIndex].YumghantakKaal = 1;
                                 Cntr++;
                                 i++;
                             }
-                        apd = i;
-                        temp = aox.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-                        temp2x = aox.SunRise(temp + Zone / 360 + 1.5);
+                        insertIndex = i;
+                        temp = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+                        temp2x = astronomy.SunRise(temp + Zone / 360 + 1.5);
 
-                        temp3 = aox.SunSet(temp);
-                        temp3 = aox.TimeNum(temp3) - aox.TimeNum(temp);
-                        VaarDayNum = (byte)(Astronomy.Modulo(apr(temp + Zone / 360) - 2, 7) + 1);
+                        temp3 = astronomy.SunSet(temp);
+                        temp3 = astronomy.TimeNum(temp3) - astronomy.TimeNum(temp);
+                        VaarDayNum = (byte)(Astronomy.Modulo(IntegerPart(temp + Zone / 360) - 2, 7) + 1);
                         startTime1 = temp3 / 8 * ((12 - VaarDayNum - 1) % 7) / 24;
 
                         chaughariaStartDayNum = startTime1 + temp;
@@ -819,12 +819,12 @@ namespace DallaRa
                     byte EndVar = 0;
                     byte chCounter;
                     double inc = 0;
-                    kal = aox.SunRise(MuhurtaArray[0].MuDayNum);
-                    i1 = aox.SunSet(kal);
-                    VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
-                    kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
+                    kal = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+                    i1 = astronomy.SunSet(kal);
+                    VaarDayNum = (byte)(Astronomy.Modulo(IntegerPart(kal + Zone / 360) - 2, 7) + 1);
+                    kalEnd = astronomy.SunRise(kal + Zone / 360 + 1.5);
                     double kal1 = kal;
-                    apd = 0;
+                    insertIndex = 0;
                     for (int i = 1; i <= Cntr; i++)
                     {
                         if (MuhurtaArray[i].MuDayNum < kalEnd)
@@ -865,40 +865,40 @@ namespace DallaRa
                                 // Entries up to the part's end, and below index i, get the stored
                                 // label EndVar + 1. Entries after i are left for the next day's
                                 // pass.
-                                while (chaughariaStartDayNum >= MuhurtaArray[apd].MuDayNum && apd < i)
+                                while (chaughariaStartDayNum >= MuhurtaArray[insertIndex].MuDayNum && insertIndex < i)
                                 {
-                                    MuhurtaArray[apd].Chaughariya = (byte)(EndVar + 1);
-                                    apd++;
+                                    MuhurtaArray[insertIndex].Chaughariya = (byte)(EndVar + 1);
+                                    insertIndex++;
                                 }
 
-                                if (apd > 0)
+                                if (insertIndex > 0)
                                 {
                                     // As for the other periods, an entry at the part boundary is
                                     // added only when the boundary lies within 0.000001 of the
-                                    // neighbouring entries. apd then moves past the new entry.
-                                    if (chaughariaStartDayNum < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - chaughariaStartDayNum < 0.000001 && chaughariaStartDayNum > MuhurtaArray[apd - 1].MuDayNum && chaughariaStartDayNum - MuhurtaArray[apd - 1].MuDayNum < 0.000001)
+                                    // neighbouring entries. insertIndex then moves past the new entry.
+                                    if (chaughariaStartDayNum < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - chaughariaStartDayNum < 0.000001 && chaughariaStartDayNum > MuhurtaArray[insertIndex - 1].MuDayNum && chaughariaStartDayNum - MuhurtaArray[insertIndex - 1].MuDayNum < 0.000001)
                                     {
-                                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                        MuhurtaArray[apd].MuDayNum = chaughariaStartDayNum;
-                                        MuhurtaArray[apd].Chaughariya = (byte)(EndVar + 1);
+                                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                        MuhurtaArray[insertIndex].MuDayNum = chaughariaStartDayNum;
+                                        MuhurtaArray[insertIndex].Chaughariya = (byte)(EndVar + 1);
 
                                         Cntr++;
                                         i++;
-                                        apd++;
+                                        insertIndex++;
                                     }
 
                                 }
                                 else
                                 {
-                                    if (chaughariaStartDayNum < MuhurtaArray[apd].MuDayNum && MuhurtaArray[apd].MuDayNum - chaughariaStartDayNum < 0.000001)
+                                    if (chaughariaStartDayNum < MuhurtaArray[insertIndex].MuDayNum && MuhurtaArray[insertIndex].MuDayNum - chaughariaStartDayNum < 0.000001)
                                     {
-                                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                                        MuhurtaArray[apd].MuDayNum = chaughariaStartDayNum;
-                                        MuhurtaArray[apd].Chaughariya = (byte)(EndVar + 1);
+                                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                                        MuhurtaArray[insertIndex].MuDayNum = chaughariaStartDayNum;
+                                        MuhurtaArray[insertIndex].Chaughariya = (byte)(EndVar + 1);
 
                                         Cntr++;
                                         i++;
-                                        apd++;
+                                        insertIndex++;
                                     }
 
                                 }
@@ -907,11 +907,11 @@ namespace DallaRa
                         // Restarts the scan at i and recomputes the sunrise, sunset, weekday and
                         // kalEnd for the day after entry i. kal1 keeps this sunrise for the
                         // nighttime span.
-                        apd = i;
-                        kal = aox.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
-                        i1 = aox.SunSet(kal);
-                        VaarDayNum = (byte)(Astronomy.Modulo(apr(kal + Zone / 360) - 2, 7) + 1);
-                        kalEnd = aox.SunRise(kal + Zone / 360 + 1.5);
+                        insertIndex = i;
+                        kal = astronomy.SunRise(MuhurtaArray[i].MuDayNum + 0.001);
+                        i1 = astronomy.SunSet(kal);
+                        VaarDayNum = (byte)(Astronomy.Modulo(IntegerPart(kal + Zone / 360) - 2, 7) + 1);
+                        kalEnd = astronomy.SunRise(kal + Zone / 360 + 1.5);
                         kal1 = kal;
                     }
                 }

@@ -5,8 +5,8 @@
  * it, gives the copy the new boundary time and raises Cntr by one, then flags the entries covering
  * the affected stretch. CalcVedhPaaya sets PaadVedh from transit times it computes,
  * CalcKrantiSamya sets KrantiSamya from periods held in the TransitKrantiSamya table, and the five
- * Baan methods set their flags from Sun records read through the shared apj reader. The fields apd
- * and aox are reused across methods as a working index and an Astronomy instance.
+ * Baan methods set their flags from Sun records read through the shared apj reader. The fields insertIndex
+ * and astronomy are reused across methods as a working index and an Astronomy instance.
  */
 using System;
 using System.Linq;
@@ -38,42 +38,42 @@ namespace DallaRa
             // 46.67 and 50.
             double rd = PlanetNak * 40 / 3.0;
             Panchang pan = new Panchang();
-            // Replaces the shared aox field, which CalcKrantiSamya also uses for its sunrise
+            // Replaces the shared astronomy field, which CalcKrantiSamya also uses for its sunrise
             // times.
-            aox = new Astronomy();
+            astronomy = new Astronomy();
             // Each CalculateTransit call starts from the previous result, so p, p2, p4, p6l and p7
             // come out in time order; after each time, the planet's degree at that moment is
             // taken.
             p = pan.CalculateTransit(d - 2, rd, (byte)2, 1);
-            p1 = aox.CalcDegreePanchang(PlanetNum, p);
+            p1 = astronomy.CalcDegreePanchang(PlanetNum, p);
             // deg * 3 / 10 counts 10/3-degree quarters from zero, and mod 4 gives the quarter
             // within its nakshatra (0 to 3). For example, deg 50 gives 15 % 4 = 3, and 50 * 3 / 40
             // = 3.75 gives nakshatra 3, so 50 is the start of nakshatra 3's fourth quarter.
             int Nak1 = (System.Convert.ToInt32(Math.Floor(p1 * 3 / 10)) % 4);
 
             p2 = pan.CalculateTransit(p, rd + 10.0 / 3.0, (byte)2, 1);
-            p3 = aox.CalcDegreePanchang(PlanetNum, p2);
+            p3 = astronomy.CalcDegreePanchang(PlanetNum, p2);
             int Nak2 = (System.Convert.ToInt32(Math.Floor(p3 * 3 / 10)) % 4);
 
             p4 = pan.CalculateTransit(p2, rd + 10.0 / 3.0 * 2, (byte)2, 1);
-            p5 = aox.CalcDegreePanchang(PlanetNum, p4);
+            p5 = astronomy.CalcDegreePanchang(PlanetNum, p4);
             int Nak3 = (System.Convert.ToInt32(Math.Floor(p5 * 3 / 10)) % 4);
 
             // p6l is the crossing into the fourth quarter and p7 (at rd + 40/3) the end of the
             // nakshatra, so the four quarters run over (p, p2], (p2, p4], (p4, p6l] and (p6l, p7].
             double p6l = pan.CalculateTransit(p4, rd + 10.0, (byte)2, 1);
-            double aal = aox.CalcDegreePanchang(PlanetNum, p6l);
+            double aal = astronomy.CalcDegreePanchang(PlanetNum, p6l);
             int Nak4 = (System.Convert.ToInt32(Math.Floor(aal * 3 / 10)) % 4);
 
             double p7 = pan.CalculateTransit(p6l, rd + 10.0 / 3.0 * 4, (byte)2, 1);
-            double aa = aox.CalcDegreePanchang(PlanetNum, p7);
+            double aa = astronomy.CalcDegreePanchang(PlanetNum, p7);
             int Nak5 = (System.Convert.ToInt32(Math.Floor(aa * 3 / 10)) % 4);
 
             md = "";
-            // apd starts at Indx and carries over from block to block, so later blocks start their
+            // insertIndex starts at Indx and carries over from block to block, so later blocks start their
             // search from where the earlier one stopped; the four blocks must therefore stay in
             // time order.
-            apd = Indx;
+            insertIndex = Indx;
             // The first quarter (p to p2) is paired with the planet in quarter index 3 of
             // UnwantedNakshatra at either end of it. The later blocks pair the second quarter with
             // index 2, the third with index 1 and the fourth with index 0.
@@ -82,56 +82,56 @@ namespace DallaRa
                 // The walk back stops at the first entry not after p, or at index 0. The walk
                 // forward then stops on the first entry that is at or past p, or within 0.0002
                 // below it. Both walks stay short of Cntr - 1.
-                while (MuhurtaArray[apd].MuDayNum > p && apd < Cntr - 1 && apd > 0)
+                while (MuhurtaArray[insertIndex].MuDayNum > p && insertIndex < Cntr - 1 && insertIndex > 0)
                 {
-                    apd--;
+                    insertIndex--;
                 }
-                while (MuhurtaArray[apd].MuDayNum < p && apd < Cntr - 1 && (p - MuhurtaArray[apd].MuDayNum) > 0.0002)
+                while (MuhurtaArray[insertIndex].MuDayNum < p && insertIndex < Cntr - 1 && (p - MuhurtaArray[insertIndex].MuDayNum) > 0.0002)
                 {
-                    apd++;
+                    insertIndex++;
                 }
-                if (apd > 0)
+                if (insertIndex > 0)
                 {
                     // A boundary is inserted only when p falls strictly inside a span and lies
                     // more than 0.0002 from both of its ends; otherwise the existing nearby entry
                     // serves as the boundary, so no sliver spans are created.
-                    if (MuhurtaArray[apd].MuDayNum > p && MuhurtaArray[apd - 1].MuDayNum < p && (MuhurtaArray[apd].MuDayNum - p) > 0.0002 && (p - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p && MuhurtaArray[insertIndex - 1].MuDayNum < p && (MuhurtaArray[insertIndex].MuDayNum - p) > 0.0002 && (p - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        // The copy of the span's closing entry goes in at apd and is given time p,
-                        // so both halves keep the span's flags; the original entry moves to apd +
+                        // The copy of the span's closing entry goes in at insertIndex and is given time p,
+                        // so both halves keep the span's flags; the original entry moves to insertIndex +
                         // 1.
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p;
                         Cntr += 1;
                     }
                 }
-                else if (MuhurtaArray[apd].MuDayNum > p && (MuhurtaArray[apd].MuDayNum - p) > 0.0002)
+                else if (MuhurtaArray[insertIndex].MuDayNum > p && (MuhurtaArray[insertIndex].MuDayNum - p) > 0.0002)
                 {
                     // At index 0 there is no earlier entry, so only the gap to the first entry is
                     // checked before inserting.
-                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                    MuhurtaArray[apd].MuDayNum = p;
+                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                    MuhurtaArray[insertIndex].MuDayNum = p;
                     Cntr += 1;
                 }
-                if (apd < Cntr - 1)
+                if (insertIndex < Cntr - 1)
                 {
                     // Steps past the p boundary. Because an entry's flag covers the span ending at
                     // it, flagging from here up to p2 marks exactly the stretch after p.
-                    apd = apd + 1;
-                    MuhurtaArray[apd].PaadVedh = PlanetNum;
-                    while (MuhurtaArray[apd].MuDayNum < p2 && apd < Cntr - 1)
+                    insertIndex = insertIndex + 1;
+                    MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                    while (MuhurtaArray[insertIndex].MuDayNum < p2 && insertIndex < Cntr - 1)
                     {
-                        MuhurtaArray[apd].PaadVedh = PlanetNum;
-                        apd++;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                        insertIndex++;
                     }
                     // Splits at p2 in the same way. The copy ends the flagged piece, so it gets
-                    // PaadVedh. apd then moves past it, leaving the original entry, which now
+                    // PaadVedh. insertIndex then moves past it, leaving the original entry, which now
                     // covers only the part after p2, with its own flags.
-                    if (MuhurtaArray[apd].MuDayNum > p2 && MuhurtaArray[apd - 1].MuDayNum < p2 && (MuhurtaArray[apd].MuDayNum - p2) > 0.0002 && (p2 - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p2 && MuhurtaArray[insertIndex - 1].MuDayNum < p2 && (MuhurtaArray[insertIndex].MuDayNum - p2) > 0.0002 && (p2 - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p2;
-                        MuhurtaArray[apd].PaadVedh = PlanetNum; Cntr += 1; apd = apd + 1;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p2;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum; Cntr += 1; insertIndex = insertIndex + 1;
                     }
                 }
 
@@ -150,45 +150,45 @@ namespace DallaRa
             {
                 // Like the first block, this one walks back to the first entry not after p2, or to
                 // index 0, before walking forward.
-                while (MuhurtaArray[apd].MuDayNum > p2 && apd > 0)
+                while (MuhurtaArray[insertIndex].MuDayNum > p2 && insertIndex > 0)
                 {
-                    apd--;
+                    insertIndex--;
                 }
-                while (MuhurtaArray[apd].MuDayNum < p2 && apd < Cntr - 1)
+                while (MuhurtaArray[insertIndex].MuDayNum < p2 && insertIndex < Cntr - 1)
                 {
-                    apd++;
+                    insertIndex++;
                 }
-                if (apd > 0)
+                if (insertIndex > 0)
                 {
-                    if (MuhurtaArray[apd].MuDayNum > p2 && MuhurtaArray[apd - 1].MuDayNum < p2 && (MuhurtaArray[apd].MuDayNum - p2) > 0.0002 && (p2 - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p2 && MuhurtaArray[insertIndex - 1].MuDayNum < p2 && (MuhurtaArray[insertIndex].MuDayNum - p2) > 0.0002 && (p2 - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p2;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p2;
                         Cntr += 1;
                     }
                 }
-                else if (MuhurtaArray[apd].MuDayNum > p2 && (MuhurtaArray[apd].MuDayNum - p2) > 0.0002)
+                else if (MuhurtaArray[insertIndex].MuDayNum > p2 && (MuhurtaArray[insertIndex].MuDayNum - p2) > 0.0002)
                 {
-                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                    MuhurtaArray[apd].MuDayNum = p2;
+                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                    MuhurtaArray[insertIndex].MuDayNum = p2;
                     Cntr += 1;
                 }
-                if (apd < Cntr - 1)
+                if (insertIndex < Cntr - 1)
                 {
-                    apd = apd + 1;
-                    MuhurtaArray[apd].PaadVedh = PlanetNum;
-                    while (MuhurtaArray[apd].MuDayNum < p4 && apd < Cntr - 1)
+                    insertIndex = insertIndex + 1;
+                    MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                    while (MuhurtaArray[insertIndex].MuDayNum < p4 && insertIndex < Cntr - 1)
                     {
-                        MuhurtaArray[apd].PaadVedh = PlanetNum;
-                        apd++;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                        insertIndex++;
                     }
-                    if (MuhurtaArray[apd].MuDayNum > p4 && MuhurtaArray[apd - 1].MuDayNum < p4 && (MuhurtaArray[apd].MuDayNum - p4) > 0.0002 && (p4 - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p4 && MuhurtaArray[insertIndex - 1].MuDayNum < p4 && (MuhurtaArray[insertIndex].MuDayNum - p4) > 0.0002 && (p4 - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p4;
-                        MuhurtaArray[apd].PaadVedh = PlanetNum;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p4;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
                         Cntr += 1;
-                        apd++;
+                        insertIndex++;
                     }
                 }
 
@@ -204,42 +204,42 @@ namespace DallaRa
             // Third quarter (p4 to p6l) paired with the planet in quarter index 1.
             if ((Nak3 == 1 && System.Convert.ToByte(Math.Floor(p5 * 3 / 40)) == UnwantedNakshatra) || (Nak4 == 1 && System.Convert.ToByte(Math.Floor(aal * 3 / 40)) == UnwantedNakshatra))
             {
-                while (MuhurtaArray[apd].MuDayNum > p4 && apd > 0)
+                while (MuhurtaArray[insertIndex].MuDayNum > p4 && insertIndex > 0)
                 {
-                    apd--;
+                    insertIndex--;
                 }
-                while (MuhurtaArray[apd].MuDayNum < p4 && apd < Cntr - 1)
+                while (MuhurtaArray[insertIndex].MuDayNum < p4 && insertIndex < Cntr - 1)
                 {
-                    apd++;
+                    insertIndex++;
                 }
-                if (apd > 0)
+                if (insertIndex > 0)
                 {
-                    if (MuhurtaArray[apd].MuDayNum > p4 && MuhurtaArray[apd - 1].MuDayNum < p4 && (MuhurtaArray[apd].MuDayNum - p4) > 0.0002 && (p4 - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p4 && MuhurtaArray[insertIndex - 1].MuDayNum < p4 && (MuhurtaArray[insertIndex].MuDayNum - p4) > 0.0002 && (p4 - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p4;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p4;
                         Cntr += 1;
                     }
                 }
-                else if (MuhurtaArray[apd].MuDayNum > p4 && (MuhurtaArray[apd].MuDayNum - p4) > 0.0002)
+                else if (MuhurtaArray[insertIndex].MuDayNum > p4 && (MuhurtaArray[insertIndex].MuDayNum - p4) > 0.0002)
                 {
-                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                    MuhurtaArray[apd].MuDayNum = p4;
+                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                    MuhurtaArray[insertIndex].MuDayNum = p4;
                     Cntr += 1;
                 }
-                if (apd < Cntr - 1)
+                if (insertIndex < Cntr - 1)
                 {
-                    apd = apd + 1;
-                    MuhurtaArray[apd].PaadVedh = PlanetNum;
-                    while (MuhurtaArray[apd].MuDayNum < p6l && apd < Cntr - 1)
+                    insertIndex = insertIndex + 1;
+                    MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                    while (MuhurtaArray[insertIndex].MuDayNum < p6l && insertIndex < Cntr - 1)
                     {
-                        MuhurtaArray[apd].PaadVedh = PlanetNum; apd++;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum; insertIndex++;
                     }
-                    if (MuhurtaArray[apd].MuDayNum > p6l && MuhurtaArray[apd - 1].MuDayNum < p6l && (MuhurtaArray[apd].MuDayNum - p6l) > 0.0002 && (p6l - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p6l && MuhurtaArray[insertIndex - 1].MuDayNum < p6l && (MuhurtaArray[insertIndex].MuDayNum - p6l) > 0.0002 && (p6l - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p6l;
-                        MuhurtaArray[apd].PaadVedh = PlanetNum; Cntr += 1; apd++;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p6l;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum; Cntr += 1; insertIndex++;
                     }
                 }
 
@@ -255,46 +255,46 @@ namespace DallaRa
             // Fourth quarter (p6l to p7) paired with the planet in quarter index 0.
             if ((Nak4 == 0 && System.Convert.ToByte(Math.Floor(aal * 3 / 40)) == UnwantedNakshatra) || (Nak5 == 0 && System.Convert.ToByte(Math.Floor(aa * 3 / 40)) == UnwantedNakshatra))
             {
-                while (MuhurtaArray[apd].MuDayNum > p6l && apd > 0)
+                while (MuhurtaArray[insertIndex].MuDayNum > p6l && insertIndex > 0)
                 {
-                    apd--;
+                    insertIndex--;
                 }
-                while (MuhurtaArray[apd].MuDayNum < p6l && apd < Cntr - 1)
+                while (MuhurtaArray[insertIndex].MuDayNum < p6l && insertIndex < Cntr - 1)
                 {
-                    apd++;
+                    insertIndex++;
                 }
-                if (apd > 0)
+                if (insertIndex > 0)
                 {
-                    if (MuhurtaArray[apd].MuDayNum > p6l && MuhurtaArray[apd - 1].MuDayNum < p6l && (MuhurtaArray[apd].MuDayNum - p6l) > 0.0002 && (p6l - MuhurtaArray[apd - 1].MuDayNum) > 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p6l && MuhurtaArray[insertIndex - 1].MuDayNum < p6l && (MuhurtaArray[insertIndex].MuDayNum - p6l) > 0.0002 && (p6l - MuhurtaArray[insertIndex - 1].MuDayNum) > 0.0002)
                     {
-                        MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                        MuhurtaArray[apd].MuDayNum = p6l;
+                        MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                        MuhurtaArray[insertIndex].MuDayNum = p6l;
                         Cntr += 1;
                     }
                 }
-                else if (MuhurtaArray[apd].MuDayNum > p6l && (MuhurtaArray[apd].MuDayNum - p6l) > 0.0002)
+                else if (MuhurtaArray[insertIndex].MuDayNum > p6l && (MuhurtaArray[insertIndex].MuDayNum - p6l) > 0.0002)
                 {
-                    MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                    MuhurtaArray[apd].MuDayNum = p6l;
+                    MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                    MuhurtaArray[insertIndex].MuDayNum = p6l;
                     Cntr += 1;
                 }
-                if (apd < Cntr - 1)
+                if (insertIndex < Cntr - 1)
                 {
-                    apd++;
-                    MuhurtaArray[apd].PaadVedh = PlanetNum;
+                    insertIndex++;
+                    MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
                     // This block uses <= p7 and inserts no boundary at p7, so an entry lying
                     // exactly on p7 is flagged as part of the stretch.
-                    while (MuhurtaArray[apd].MuDayNum <= p7 && apd < Cntr - 1)
+                    while (MuhurtaArray[insertIndex].MuDayNum <= p7 && insertIndex < Cntr - 1)
                     {
-                        MuhurtaArray[apd].PaadVedh = PlanetNum;
-                        apd++;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                        insertIndex++;
                     }
                     // The entry just after p7 is also flagged when it lies no more than 0.0002
                     // past p7, so it is treated as if it ended at p7.
-                    if (MuhurtaArray[apd].MuDayNum > p7 && MuhurtaArray[apd - 1].MuDayNum < p7 && (MuhurtaArray[apd].MuDayNum - p7) <= 0.0002)
+                    if (MuhurtaArray[insertIndex].MuDayNum > p7 && MuhurtaArray[insertIndex - 1].MuDayNum < p7 && (MuhurtaArray[insertIndex].MuDayNum - p7) <= 0.0002)
                     {
-                        MuhurtaArray[apd].PaadVedh = PlanetNum;
-                        apd += 1;
+                        MuhurtaArray[insertIndex].PaadVedh = PlanetNum;
+                        insertIndex += 1;
                     }
                 }
 
@@ -317,8 +317,8 @@ namespace DallaRa
             double d1, d2;
             // Uses the sunrise of the first and last entries' days as the range to cover, which
             // requires entry Cntr to exist.
-            d1 = aox.SunRise(MuhurtaArray[0].MuDayNum);
-            d2 = aox.SunRise(MuhurtaArray[Cntr].MuDayNum);
+            d1 = astronomy.SunRise(MuhurtaArray[0].MuDayNum);
+            d2 = astronomy.SunRise(MuhurtaArray[Cntr].MuDayNum);
 
             string Sqlst = "";
             // InvariantCulture keeps a '.' decimal point in the SQL text whatever the machine's
@@ -350,52 +350,52 @@ namespace DallaRa
                     Cnt = 0;
                     if (MuhurtaArray[k].MuDayNum >= SD)
                     {
-                        apd = k;
+                        insertIndex = k;
                         // SD is inserted only when it falls strictly inside a span that is neither
                         // the first nor the last and whose end is still before ED. After the
-                        // insert, apd moves back onto the original entry.
-                        if (ED > MuhurtaArray[apd].MuDayNum && apd < Cntr && SD < MuhurtaArray[apd].MuDayNum && apd > 0 && SD > MuhurtaArray[apd - 1].MuDayNum)
+                        // insert, insertIndex moves back onto the original entry.
+                        if (ED > MuhurtaArray[insertIndex].MuDayNum && insertIndex < Cntr && SD < MuhurtaArray[insertIndex].MuDayNum && insertIndex > 0 && SD > MuhurtaArray[insertIndex - 1].MuDayNum)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = SD;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = SD;
                             Cntr += 1;
-                            apd++;
+                            insertIndex++;
                         }
 
                         // Walks to the first entry not before ED. Cnt counts the entries stepped
                         // over. Reaching the last entry flags the entries from k + 1 to it, sets k
                         // to Cntr and leaves the walk, which ends the scan.
-                        while (ED > MuhurtaArray[apd].MuDayNum)
+                        while (ED > MuhurtaArray[insertIndex].MuDayNum)
                         {
-                            if (apd == Cntr)
+                            if (insertIndex == Cntr)
                             {
-                                while (apd > k)
+                                while (insertIndex > k)
                                 {
-                                    MuhurtaArray[apd].KrantiSamya = 1;
-                                    apd--;
+                                    MuhurtaArray[insertIndex].KrantiSamya = 1;
+                                    insertIndex--;
                                 }
                                 k = Cntr;
                                 break;
                             }
-                            apd = apd + 1;
-                            Cnt = apd - k;
+                            insertIndex = insertIndex + 1;
+                            Cnt = insertIndex - k;
                         }
 
                         // Splits at ED unless an entry already sits exactly on it; the inserted
                         // copy ends at ED and is flagged by the loop below.
-                        if (ED != MuhurtaArray[apd].MuDayNum && apd > k)
+                        if (ED != MuhurtaArray[insertIndex].MuDayNum && insertIndex > k)
                         {
-                            MuhurtaArray.Insert(apd, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[apd]));
-                            MuhurtaArray[apd].MuDayNum = ED;
+                            MuhurtaArray.Insert(insertIndex, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[insertIndex]));
+                            MuhurtaArray[insertIndex].MuDayNum = ED;
                             Cntr += 1;
                         }
-                        // Flags the entries from k + 1 to apd. Entry k's span starts before SD, so
+                        // Flags the entries from k + 1 to insertIndex. Entry k's span starts before SD, so
                         // it stays unflagged. For example, entries 10, 20, 30 with period 15 to 25
                         // become 10, 15, 20, 25, 30, with the entries at 20 and 25 flagged.
-                        while (apd > k)
+                        while (insertIndex > k)
                         {
-                            MuhurtaArray[apd].KrantiSamya = 1;
-                            apd--;
+                            MuhurtaArray[insertIndex].KrantiSamya = 1;
+                            insertIndex--;
                         }
                         // Skips k past the entries just handled. In the example above, Cnt is 2,
                         // so the scan resumes at index 4.

@@ -1,7 +1,7 @@
 /*
  * Scores every candidate day held in MuhurtaArray, from index 0 through Cntr, against a long
  * series of configurable checks. ProcessMarks walks the days once. For each rule that applies to a
- * day, it calls MarkVaar, MarkSpecial, MarkAuspicious or apy with a mode byte from one of the mm
+ * day, it calls MarkVaar, MarkSpecial, MarkAuspicious or MarkInauspiciousYoga with a mode byte from one of the mm
  * settings arrays and a fixed slot number, and the Mark helpers write that slot's Marks, MaxMarks
  * and FlagRej. After all checks, the day's slots are summed into Points and TotMaxMarks, and any
  * slot holding FlagRej 1 rejects the whole day. The settings arrays, including mmDirection, and
@@ -613,7 +613,7 @@ namespace DallaRa
                 #endregion
                 #region Tithi, Rikta Teetihi
                 // mmYogaInausp[6] gates the inauspicious group, and entries 0 to 5 are passed to
-                // apy together with slots 34 to 39. The group runs whatever the auspicious gate
+                // MarkInauspiciousYoga together with slots 34 to 39. The group runs whatever the auspicious gate
                 // holds, because p and t were computed outside that block.
                 if (mmYogaInausp[6] != 4)
                 {
@@ -685,7 +685,7 @@ namespace DallaRa
                         }
                         if (TF == true)
                         {
-                            apy(mmYogaInausp[0], (short)(34), s);
+                            MarkInauspiciousYoga(mmYogaInausp[0], (short)(34), s);
                         }
                     }
                     #endregion
@@ -748,7 +748,7 @@ namespace DallaRa
                         }
                         if (TF == true)
                         {
-                            apy(mmYogaInausp[1], (short)(35), s);
+                            MarkInauspiciousYoga(mmYogaInausp[1], (short)(35), s);
                         }
                     }
                     // Each weekday paired with a single t value, so the rule fires in either
@@ -817,7 +817,7 @@ namespace DallaRa
                         }
                         if (TF == true)
                         {
-                            apy(mmYogaInausp[2], (short)(36), s);
+                            MarkInauspiciousYoga(mmYogaInausp[2], (short)(36), s);
                         }
                     }
                     // Fires when t equals the weekday plus 5, so weekday 0 needs t 5 and weekday 6
@@ -826,7 +826,7 @@ namespace DallaRa
                     {
                         if (t == MuhurtaArray[s].Vaar + 5)
                         {
-                            apy(mmYogaInausp[3], (short)(37), s);
+                            MarkInauspiciousYoga(mmYogaInausp[3], (short)(37), s);
                         }
                     }
                     // Same test with weekday 0 moved to 7, so weekday 0 needs t 12 while weekday 1
@@ -843,7 +843,7 @@ namespace DallaRa
                         }
                         if (t == n + 5)
                         {
-                            apy(mmYogaInausp[4], (short)(38), s);
+                            MarkInauspiciousYoga(mmYogaInausp[4], (short)(38), s);
                         }
 
                     }
@@ -912,7 +912,7 @@ namespace DallaRa
                         }
                         if (TF == true)
                         {
-                            apy(mmYogaInausp[5], (short)(39), s);
+                            MarkInauspiciousYoga(mmYogaInausp[5], (short)(39), s);
                         }
 
                     }
