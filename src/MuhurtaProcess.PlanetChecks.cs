@@ -22,7 +22,7 @@ namespace DallaRa
             Ket =8
         }
 
-        private void arw()
+        private void MarkHora()
         {
             if (mmHora[7] != 4)
             {
@@ -89,7 +89,7 @@ namespace DallaRa
             }
         }
 
-        private void arx()
+        private void MarkPlanetCombust()
         {
             if (mmPlanetCombust[(byte)Planets.Sat] != 4)
             {
@@ -306,7 +306,7 @@ namespace DallaRa
             }
         }
 
-        private void ary()
+        private void MarkJupiterInLeo()
         {
             /// Jupiter Tranis In Leo
             if (mmSpecialCheck[20] != 4)

@@ -592,19 +592,19 @@ namespace DallaRa
 
                 if (mmSpecialCheck[0] != 4)
                 {
-                    apj.ReadForward(2, MuFromDate, MuToDate);
+                    binaryFileReader.ReadForward(2, MuFromDate, MuToDate);
                     System.Collections.Hashtable signs = new System.Collections.Hashtable();
                     System.Collections.Hashtable dates = new System.Collections.Hashtable();
                     System.Collections.Hashtable records = new System.Collections.Hashtable();
                     int count = 0;
-                    for (int row = 0; row < apj.xm.Rows.Count; row++)
+                    for (int row = 0; row < binaryFileReader.xm.Rows.Count; row++)
                     {
-                        string value = apj.xm.Rows[row]["Value"].ToString();
+                        string value = binaryFileReader.xm.Rows[row]["Value"].ToString();
                         string[] parts = value.Split(new char[] { ',' });
                         if (System.Convert.ToDouble(parts[0]) % 30d == 0d)
                         {
                             signs.Add(count, (System.Convert.ToDouble(parts[0]) / 30d + 1d));
-                            dates.Add(count, System.Convert.ToDouble(apj.xm.Rows[row]["Date"]));
+                            dates.Add(count, System.Convert.ToDouble(binaryFileReader.xm.Rows[row]["Date"]));
                             count = count + 1;
                         }
                     }
@@ -668,19 +668,19 @@ namespace DallaRa
 
                 if (mmSpecialCheck[2] != 4)
                 {
-                    apj.ReadForward(4, MuFromDate, MuToDate);
+                    binaryFileReader.ReadForward(4, MuFromDate, MuToDate);
 
                     System.Collections.Hashtable quarters = new System.Collections.Hashtable();
                     System.Collections.Hashtable dates = new System.Collections.Hashtable();
                     System.Collections.Hashtable records = new System.Collections.Hashtable();
                     int count = 0;
-                    for (int row = 0; row < apj.xm.Rows.Count; row++)
+                    for (int row = 0; row < binaryFileReader.xm.Rows.Count; row++)
                     {
-                        string value = apj.xm.Rows[row]["Value"].ToString();
+                        string value = binaryFileReader.xm.Rows[row]["Value"].ToString();
                         if (System.Convert.ToDouble(value) % 90 == 0)
                         {
                             quarters.Add(count, (System.Convert.ToDouble(value) / 90.0d + 1.0d));
-                            dates.Add(count, System.Convert.ToDouble(apj.xm.Rows[row]["Date"]));
+                            dates.Add(count, System.Convert.ToDouble(binaryFileReader.xm.Rows[row]["Date"]));
                             count = count + 1;
                         }
                     }

@@ -46,7 +46,7 @@ namespace DallaRa
                new DataColumn("Sansarp",typeof(Int32))});
 
             byte Yoga = 0;
-            String[] ary;
+            String[] recordValues;
             Boolean aa = false;
             byte Tithi = 0, Pksh = 0, Tithi_even = 0, Karan = 0;
             byte sunrasinx, moonrasinx, ecl, Sansarp;
@@ -68,17 +68,17 @@ namespace DallaRa
                 // value stored as Mah, 5 eclipse, 6 Sansarp. Fewer than seven parts throws
                 // IndexOutOfRangeException, and a part above 255 makes Convert.ToByte throw
                 // OverflowException.
-                ary = dyn_tbl.Rows[row]["Value"].ToString().Split(',');
-                sunrasinx = Convert.ToByte(ary[0]);
-                moonrasinx = Convert.ToByte(ary[1]);
-                Karan = Convert.ToByte(ary[2]);
+                recordValues = dyn_tbl.Rows[row]["Value"].ToString().Split(',');
+                sunrasinx = Convert.ToByte(recordValues[0]);
+                moonrasinx = Convert.ToByte(recordValues[1]);
+                Karan = Convert.ToByte(recordValues[2]);
                 // Integer division pairs karan values into one tithi number. For example, karan 6
                 // and 7 both give 6 / 2 + 1 = 4 and 7 / 2 + 1 = 4, and karan 0 gives 1.
                 Tithi_even = (byte)(Karan / 2 + 1);
-                Yoga = Convert.ToByte(ary[3]);
-                Tithi = Convert.ToByte(ary[4]);
-                ecl = Convert.ToByte(ary[5]);
-                Sansarp = Convert.ToByte(ary[6]);
+                Yoga = Convert.ToByte(recordValues[3]);
+                Tithi = Convert.ToByte(recordValues[4]);
+                ecl = Convert.ToByte(recordValues[5]);
+                Sansarp = Convert.ToByte(recordValues[6]);
                 // The Mah column receives field 4, and the Tithi column receives the karan-derived
                 // value. MarkMahPaksh filters on these two columns.
                 Pksh = Tithi;
@@ -132,7 +132,7 @@ namespace DallaRa
         {
             String dt;
             DataTable tbl = new DataTable();
-            String[] ary;
+            String[] recordValues;
             byte Pksh = 0, Tithi = 0;
             double SR;
             dt = "Select top 1 * from TransitMasterRec1_2000  where Date>=" + d + " Order By Sno";
@@ -144,8 +144,8 @@ namespace DallaRa
                 // SR keeps the Date of the row just read, so after the loop it holds the Date of
                 // the record that ended the search.
                 SR = Convert.ToDouble(dyn_tbl.Rows[0]["Date"]);
-                ary = dyn_tbl.Rows[0]["Value"].ToString().Split(',');
-                Tithi = Convert.ToByte(ary[2]);
+                recordValues = dyn_tbl.Rows[0]["Value"].ToString().Split(',');
+                Tithi = Convert.ToByte(recordValues[2]);
                 Pksh = (byte)(Tithi / 2 + 1);
 
                 if (Pksh % 15 == 0)

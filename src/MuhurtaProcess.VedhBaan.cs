@@ -5,7 +5,7 @@
  * it, gives the copy the new boundary time and raises Cntr by one, then flags the entries covering
  * the affected stretch. CalcVedhPaaya sets PaadVedh from transit times it computes,
  * CalcKrantiSamya sets KrantiSamya from periods held in the TransitKrantiSamya table, and the five
- * Baan methods set their flags from Sun records read through the shared apj reader. The fields insertIndex
+ * Baan methods set their flags from Sun records read through the shared binaryFileReader. The fields insertIndex
  * and astronomy are reused across methods as a working index and an Astronomy instance.
  */
 using System;
@@ -414,8 +414,8 @@ namespace DallaRa
         {
             // Positions reader 2 on the date range, and saves the record number so the reader can
             // be put back there at the end.
-            apj.ReadForward(2, MuFromDate, MuToDate);
-            long nn = apj.CurrRec;
+            binaryFileReader.ReadForward(2, MuFromDate, MuToDate);
+            long nn = binaryFileReader.CurrRec;
             int i;
             double s;
             i = 0;
@@ -425,9 +425,9 @@ namespace DallaRa
             // For example, SunDeg 41 gives 41 % 30 = 11 and 11 % 9 = 2. A first record already at
             // 2 means the range opens inside a flagged stretch, so every entry before that
             // record's Date is flagged.
-            if ((apj.N2TD.SunDeg % 30) % 9 == 2)
+            if ((binaryFileReader.N2TD.SunDeg % 30) % 9 == 2)
             {
-                while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                 {
                     MuhurtaArray[i].MrityuBaan = 1;
                     i++;
@@ -438,30 +438,30 @@ namespace DallaRa
                 if (i < (Cntr + 1))
                 {
                     MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                    MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                    MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                     MuhurtaArray[i].MrityuBaan = 1;
                     i++; Cntr++;
                 }
             }
 
-            while (apj.N2TD.Date < s)
+            while (binaryFileReader.N2TD.Date < s)
             {
                 // A record with value 1 closes the stretch before the flagged one. Its Date gets
                 // an unflagged boundary, and the next record's Date closes the flagged stretch.
-                if (apj.N2TD.SunDeg % 30 % 9 == 1)
+                if (binaryFileReader.N2TD.SunDeg % 30 % 9 == 1)
                 {
                     // Needs no bound check, because the loop condition keeps this Date below s.
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                         i++;
                     MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                    MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                    MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                     i++;
                     Cntr++;
                     // When the reader has no further record, the method stops after the opening
                     // boundary with nothing flagged.
-                    if (!apj.ReadForward(2))
+                    if (!binaryFileReader.ReadForward(2))
                         break;
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                     {
                         MuhurtaArray[i].MrityuBaan = 1;
                         i++;
@@ -470,19 +470,19 @@ namespace DallaRa
                     if (i < (Cntr + 1))
                     {
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         MuhurtaArray[i].MrityuBaan = 1;
                         i++; Cntr++;
                     }
                 }
 
-                if (!apj.ReadForward(2))
+                if (!binaryFileReader.ReadForward(2))
                     break;
             }
 
             // Returns reader 2 to the saved record so the next Baan method starts from the same
             // place.
-            apj.SetPosToRecordNo(nn, 2);
+            binaryFileReader.SetPosToRecordNo(nn, 2);
         }
 
         /// <summary>
@@ -495,15 +495,15 @@ namespace DallaRa
             // mmVastuSpecial[4] equals 4.
             if (mmVastuSpecial[4] != 4 && mmVastuSpecial[3] != 4)
             {
-                apj.ReadForward(2, MuFromDate, MuToDate);
-                long nn = apj.CurrRec;
+                binaryFileReader.ReadForward(2, MuFromDate, MuToDate);
+                long nn = binaryFileReader.CurrRec;
                 int i;
                 double s;
                 i = 0;
                 s = MuhurtaArray[Cntr].MuDayNum;
-                if ((apj.N2TD.SunDeg % 30) % 9 == 3)
+                if ((binaryFileReader.N2TD.SunDeg % 30) % 9 == 3)
                 {
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                     {
                         MuhurtaArray[i].AgniBaan = 1;
                         i++;
@@ -512,25 +512,25 @@ namespace DallaRa
                     if (i < (Cntr + 1))
                     {
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         MuhurtaArray[i].AgniBaan = 1;
                         i++; Cntr++;
                     }
                 }
 
-                while (apj.N2TD.Date < s)
+                while (binaryFileReader.N2TD.Date < s)
                 {
-                    if (apj.N2TD.SunDeg % 30 % 9 == 2)
+                    if (binaryFileReader.N2TD.SunDeg % 30 % 9 == 2)
                     {
-                        while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                        while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                             i++;
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         i++;
                         Cntr++;
-                        if (!apj.ReadForward(2))
+                        if (!binaryFileReader.ReadForward(2))
                             break;
-                        while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                        while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                         {
                             MuhurtaArray[i].AgniBaan = 1;
                             i++;
@@ -539,17 +539,17 @@ namespace DallaRa
                         if (i < (Cntr + 1))
                         {
                             MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                            MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                            MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                             MuhurtaArray[i].AgniBaan = 1;
                             i++; Cntr++;
                         }
                     }
 
-                    if (!apj.ReadForward(2))
+                    if (!binaryFileReader.ReadForward(2))
                         break;
                 }
 
-                apj.SetPosToRecordNo(nn, 2);
+                binaryFileReader.SetPosToRecordNo(nn, 2);
             }
         }
 
@@ -559,15 +559,15 @@ namespace DallaRa
         /// </summary>
         private void CalcNripBaan()
         {
-            apj.ReadForward(2, MuFromDate, MuToDate);
-            long nn = apj.CurrRec;
+            binaryFileReader.ReadForward(2, MuFromDate, MuToDate);
+            long nn = binaryFileReader.CurrRec;
             int i;
             double s;
             i = 0;
             s = MuhurtaArray[Cntr].MuDayNum;
-            if ((apj.N2TD.SunDeg % 30) % 9 == 5)
+            if ((binaryFileReader.N2TD.SunDeg % 30) % 9 == 5)
             {
-                while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                 {
                     MuhurtaArray[i].NripBaan = 1;
                     i++;
@@ -576,25 +576,25 @@ namespace DallaRa
                 if (i < (Cntr + 1))
                 {
                     MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                    MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                    MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                     MuhurtaArray[i].NripBaan = 1;
                     i++; Cntr++;
                 }
             }
 
-            while (apj.N2TD.Date < s)
+            while (binaryFileReader.N2TD.Date < s)
             {
-                if (apj.N2TD.SunDeg % 30 % 9 == 4)
+                if (binaryFileReader.N2TD.SunDeg % 30 % 9 == 4)
                 {
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                         i++;
                     MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                    MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                    MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                     i++;
                     Cntr++;
-                    if (!apj.ReadForward(2))
+                    if (!binaryFileReader.ReadForward(2))
                         break;
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                     {
                         MuhurtaArray[i].NripBaan = 1;
                         i++;
@@ -603,17 +603,17 @@ namespace DallaRa
                     if (i < (Cntr + 1))
                     {
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         MuhurtaArray[i].NripBaan = 1;
                         i++; Cntr++;
                     }
                 }
 
-                if (!apj.ReadForward(2))
+                if (!binaryFileReader.ReadForward(2))
                     break;
             }
 
-            apj.SetPosToRecordNo(nn, 2);
+            binaryFileReader.SetPosToRecordNo(nn, 2);
         }
 
         /// <summary>
@@ -626,15 +626,15 @@ namespace DallaRa
             // 4.
             if (mmYatra[6] != 4 && mmYatra[5] != 4)
             {
-                apj.ReadForward(2, MuFromDate, MuToDate);
-                long nn = apj.CurrRec;
+                binaryFileReader.ReadForward(2, MuFromDate, MuToDate);
+                long nn = binaryFileReader.CurrRec;
                 int i;
                 double s;
                 i = 0;
                 s = MuhurtaArray[Cntr].MuDayNum;
-                if ((apj.N2TD.SunDeg % 30) % 9 == 7)
+                if ((binaryFileReader.N2TD.SunDeg % 30) % 9 == 7)
                 {
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                     {
                         MuhurtaArray[i].ChorBaan = 1;
                         i++;
@@ -643,25 +643,25 @@ namespace DallaRa
                     if (i < (Cntr + 1))
                     {
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         MuhurtaArray[i].ChorBaan = 1;
                         i++; Cntr++;
                     }
                 }
 
-                while (apj.N2TD.Date < s)
+                while (binaryFileReader.N2TD.Date < s)
                 {
-                    if (apj.N2TD.SunDeg % 30 % 9 == 6)
+                    if (binaryFileReader.N2TD.SunDeg % 30 % 9 == 6)
                     {
-                        while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                        while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                             i++;
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         i++;
                         Cntr++;
-                        if (!apj.ReadForward(2))
+                        if (!binaryFileReader.ReadForward(2))
                             break;
-                        while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                        while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                         {
                             MuhurtaArray[i].ChorBaan = 1;
                             i++;
@@ -670,17 +670,17 @@ namespace DallaRa
                         if (i < (Cntr + 1))
                         {
                             MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                            MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                            MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                             MuhurtaArray[i].ChorBaan = 1;
                             i++; Cntr++;
                         }
                     }
 
-                    if (!apj.ReadForward(2))
+                    if (!binaryFileReader.ReadForward(2))
                         break;
                 }
 
-                apj.SetPosToRecordNo(nn, 2);
+                binaryFileReader.SetPosToRecordNo(nn, 2);
             }
         }
 
@@ -690,15 +690,15 @@ namespace DallaRa
         /// </summary>
         private void CalcRogaBaan()
         {
-            apj.ReadForward(2, MuFromDate, MuToDate);
-            long nn = apj.CurrRec;
+            binaryFileReader.ReadForward(2, MuFromDate, MuToDate);
+            long nn = binaryFileReader.CurrRec;
             int i;
             double s;
             i = 0;
             s = MuhurtaArray[Cntr].MuDayNum;
-            if ((apj.N2TD.SunDeg % 30) % 9 == 0)
+            if ((binaryFileReader.N2TD.SunDeg % 30) % 9 == 0)
             {
-                while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                 {
                     MuhurtaArray[i].RogaBaan = 1;
                     i++;
@@ -707,27 +707,27 @@ namespace DallaRa
                 if (i < (Cntr + 1))
                 {
                     MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                    MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                    MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                     MuhurtaArray[i].RogaBaan = 1;
                     i++; Cntr++;
                 }
             }
 
-            while (apj.N2TD.Date < s)
+            while (binaryFileReader.N2TD.Date < s)
             {
                 // Each value-8 record triggers the same insert, read and flag sequence as the
                 // other Baan methods, and also restores the reader afterwards.
-                if (apj.N2TD.SunDeg % 30 % 9 == 8)
+                if (binaryFileReader.N2TD.SunDeg % 30 % 9 == 8)
                 {
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                         i++;
                     MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                    MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                    MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                     i++;
                     Cntr++;
-                    if (!apj.ReadForward(2))
+                    if (!binaryFileReader.ReadForward(2))
                         break;
-                    while (apj.N2TD.Date > MuhurtaArray[i].MuDayNum)
+                    while (binaryFileReader.N2TD.Date > MuhurtaArray[i].MuDayNum)
                     {
                         MuhurtaArray[i].RogaBaan = 1;
                         i++;
@@ -736,17 +736,17 @@ namespace DallaRa
                     if (i < (Cntr + 1))
                     {
                         MuhurtaArray.Insert(i, AccessingBinaryFile.CopyMuhurtaArrayObject(MuhurtaArray[i]));
-                        MuhurtaArray[i].MuDayNum = apj.N2TD.Date;
+                        MuhurtaArray[i].MuDayNum = binaryFileReader.N2TD.Date;
                         MuhurtaArray[i].RogaBaan = 1;
                         i++; Cntr++;
                     }
                 }
 
-                if (!apj.ReadForward(2))
+                if (!binaryFileReader.ReadForward(2))
                     break;
             }
 
-            apj.SetPosToRecordNo(nn, 2);
+            binaryFileReader.SetPosToRecordNo(nn, 2);
         }
     }
 }

@@ -920,17 +920,17 @@ namespace DallaRa
                 #endregion
 
                 #region Yatra
-                // aov and aow are read from mmDirection[0] and [1] on every day, so they hold the
+                // moonSignDirection and dayDirection are read from mmDirection[0] and [1] on every day, so they hold the
                 // same direction codes for every day in the run.
-                aov = mmDirection[0]; // Moon Sign Direction
-                aow = mmDirection[1]; // Sunrise's Day Direction
+                moonSignDirection = mmDirection[0]; // Moon Sign Direction
+                dayDirection = mmDirection[1]; // Sunrise's Day Direction
 
                 // mmYatra[6] gates the travel group. Entries 0 to 5 are the MarkSpecial modes for
                 // slots 40 to 44 and 116, so a mode of 0 in any of them rejects a day that hits
                 // that rule.
                 if (mmYatra[6] != 4)
                 {
-                    // Each weekday paired with a set of aow codes, with the codes listed in the
+                    // Each weekday paired with a set of dayDirection codes, with the codes listed in the
                     // case comments. Slot 40.
                     if (mmYatra[0] != 4) // Suryadi Disha Shul
                     {
@@ -939,7 +939,7 @@ namespace DallaRa
                         {
                             #region Ravi
                             case 0:
-                                if (aow == 8 || aow == 4) // North or South
+                                if (dayDirection == 8 || dayDirection == 4) // North or South
                                 {
                                     TF = true;
                                 }
@@ -947,7 +947,7 @@ namespace DallaRa
                             #endregion
                             #region Som
                             case 1:
-                                if (aow == 2 || aow == 6) // East or West
+                                if (dayDirection == 2 || dayDirection == 6) // East or West
                                 {
                                     TF = true;
                                 }
@@ -955,7 +955,7 @@ namespace DallaRa
                             #endregion
                             #region Mangal
                             case 2:
-                                if (aow == 7 || aow == 1) // South-East or North-West
+                                if (dayDirection == 7 || dayDirection == 1) // South-East or North-West
                                 {
                                     TF = true;
                                 }
@@ -963,7 +963,7 @@ namespace DallaRa
                             #endregion
                             #region Budh
                             case 3:
-                                if (aow == 5) // South-West
+                                if (dayDirection == 5) // South-West
                                 {
                                     TF = true;
                                 }
@@ -971,7 +971,7 @@ namespace DallaRa
                             #endregion
                             #region Guru
                             case 4:
-                                if (aow == 3 || aow == 6) // North-East or West
+                                if (dayDirection == 3 || dayDirection == 6) // North-East or West
                                 {
                                     TF = true;
                                 }
@@ -979,7 +979,7 @@ namespace DallaRa
                             #endregion
                             #region Shukra
                             case 5:
-                                if (aow == 8 || aow == 4 || aow == 5) // North, South or South-West
+                                if (dayDirection == 8 || dayDirection == 4 || dayDirection == 5) // North, South or South-West
                                 {
                                     TF = true;
                                 }
@@ -987,7 +987,7 @@ namespace DallaRa
                             #endregion
                             #region Sani
                             case 6:
-                                if (aow == 2) // East 
+                                if (dayDirection == 2) // East 
                                 {
                                     TF = true;
                                 }
@@ -999,7 +999,7 @@ namespace DallaRa
                             MarkSpecial(mmYatra[0], (short)(40), s);
                         }
                     }
-                    // A second weekday table against aow, with one code per weekday. Slot 41.
+                    // A second weekday table against dayDirection, with one code per weekday. Slot 41.
                     if (mmYatra[1] != 4) // Som Rasi Disha Shul
                     {
                         TF = false;
@@ -1007,7 +1007,7 @@ namespace DallaRa
                         {
                             #region Ravi
                             case 0:
-                                if (aow == 1) // North-West
+                                if (dayDirection == 1) // North-West
                                 {
                                     TF = true;
                                 }
@@ -1015,7 +1015,7 @@ namespace DallaRa
                             #endregion
                             #region Som
                             case 1:
-                                if (aow == 7) // South-East
+                                if (dayDirection == 7) // South-East
                                 {
                                     TF = true;
                                 }
@@ -1023,7 +1023,7 @@ namespace DallaRa
                             #endregion
                             #region Mangal
                             case 2:
-                                if (aow == 4) // South
+                                if (dayDirection == 4) // South
                                 {
                                     TF = true;
                                 }
@@ -1031,7 +1031,7 @@ namespace DallaRa
                             #endregion
                             #region Budh
                             case 3:
-                                if (aow == 8) // North
+                                if (dayDirection == 8) // North
                                 {
                                     TF = true;
                                 }
@@ -1039,7 +1039,7 @@ namespace DallaRa
                             #endregion
                             #region Guru
                             case 4:
-                                if (aow == 3) // North-East
+                                if (dayDirection == 3) // North-East
                                 {
                                     TF = true;
                                 }
@@ -1047,7 +1047,7 @@ namespace DallaRa
                             #endregion
                             #region Shukra
                             case 5:
-                                if (aow == 6) // West
+                                if (dayDirection == 6) // West
                                 {
                                     TF = true;
                                 }
@@ -1055,7 +1055,7 @@ namespace DallaRa
                             #endregion
                             #region Sani
                             case 6:
-                                if (aow == 2) // East
+                                if (dayDirection == 2) // East
                                 {
                                     TF = true;
                                 }
@@ -1067,12 +1067,12 @@ namespace DallaRa
                             MarkSpecial(mmYatra[1], (short)(41), s);
                         }
                     }
-                    // Switches on aov, not aow. Codes 1 to 4 each list stars, and code 3 also
-                    // accepts Rasi[2] 10 or 11; any other aov code never hits slot 42.
+                    // Switches on moonSignDirection, not dayDirection. Codes 1 to 4 each list stars, and code 3 also
+                    // accepts Rasi[2] 10 or 11; any other moonSignDirection code never hits slot 42.
                     if (mmYatra[2] != 4) // Rasi Shul
                     {
                         TF = false;
-                        switch (aov)
+                        switch (moonSignDirection)
                         {
                             #region N-E
                             case 1:
@@ -1117,13 +1117,13 @@ namespace DallaRa
                             MarkSpecial(mmYatra[2], (short)(42), s);
                         }
                     }
-                    // Switches on aow with codes 1 to 8, each matched to a pair of t values. Codes
+                    // Switches on dayDirection with codes 1 to 8, each matched to a pair of t values. Codes
                     // 5 and 7 test the raw Tithi for their second value, 29 and 14. Both of those
                     // give t 15, so using Tithi picks only one of the two halves of the month.
                     if (mmYatra[3] != 4) // Tithi Shul
                     {
                         TF = false;
-                        switch (aow)
+                        switch (dayDirection)
                         {
                             #region North
                             case 1:
@@ -1196,13 +1196,13 @@ namespace DallaRa
                         }
                     }
                     // n is the remainder of Rasi[2] by 4, so signs four apart share a class.
-                    // Example: Rasi[2] 5 gives 1, which hits when aov is 1, and Rasi[2] 8 gives 0,
-                    // which hits when aov is 4. Slot 44.
+                    // Example: Rasi[2] 5 gives 1, which hits when moonSignDirection is 1, and Rasi[2] 8 gives 0,
+                    // which hits when moonSignDirection is 4. Slot 44.
                     if (mmYatra[4] != 4) // Paad Shul
                     {
                         n = (byte)(MuhurtaArray[s].Rasi[2] % 4);
                         TF = false;
-                        switch (aov)
+                        switch (moonSignDirection)
                         {
                             #region North-East
                             case 1:
