@@ -859,7 +859,7 @@ namespace DallaRa
 			string strCompress = "Select * from [" + lagSubStr + "] Order by Length Desc";
 			sqlCompress = new SqlDataAdapter(strCompress, GlobalFunction.connLocal);
 			dTableCompress = new DataTable();
-			sqlCompress.Fill(dTableCompress);
+			if (lagSubStr != string.Empty) sqlCompress.Fill(dTableCompress);
 			for (int i = 0; i <= dTableCompress.Rows.Count - 1; i++) {
 				strText = strText.Replace(dTableCompress.Rows[i]["Find"].ToString(), dTableCompress.Rows[i]["Replace"].ToString());
 			}
@@ -957,7 +957,7 @@ namespace DallaRa
 					//'== For fixing Peshal font issue for Bengali language' for not compressing BLOB field.
 				} else {
 					dTableCompress = new DataTable();
-					sqlCompress.Fill(dTableCompress);
+					if (lagSubStr != string.Empty) sqlCompress.Fill(dTableCompress);
 					for (int i = 0; i <= dTableCompress.Rows.Count - 1; i++) {
 						text = text.Replace(dTableCompress.Rows[i]["Find"].ToString(), dTableCompress.Rows[i]["Replace"].ToString());
 					}
@@ -1047,7 +1047,7 @@ namespace DallaRa
 				SqlCommand cmd;
 
 				dTableCompress = new DataTable();
-				sqlCompress.Fill(dTableCompress);
+				if (lagSubStr != string.Empty) sqlCompress.Fill(dTableCompress);
 				for (int i = 0; i <= dTableCompress.Rows.Count - 1; i++) {
 					text = text.Replace(dTableCompress.Rows[i]["Find"].ToString(), dTableCompress.Rows[i]["Replace"].ToString());
 				}
@@ -1165,7 +1165,7 @@ namespace DallaRa
 			} else if (texts == 2) {
 
 				dTableCompress = new DataTable();
-				sqlCompress.Fill(dTableCompress);
+				if (lagSubStr != string.Empty) sqlCompress.Fill(dTableCompress);
 				for (int i = 0; i <= dTableCompress.Rows.Count - 1; i++) {
 					text = text.Replace(dTableCompress.Rows[i]["Find"].ToString(), dTableCompress.Rows[i]["Replace"].ToString());
 				}
@@ -1219,7 +1219,7 @@ namespace DallaRa
             try
             {
                 string connectionString;
-                connectionString = string.Format("Provider=Microsoft.Jet.OleDb.4.0.;Data Source=" + filename + ";Extended Properties=\"Excel 8.0;\"");
+                connectionString = string.Format("Provider=Microsoft.Jet.OleDb.4.0;Data Source=" + filename + ";Extended Properties=\"Excel 8.0;\"");
                 OleDbConnection DataConnectionExcel = new OleDbConnection(connectionString);
                 DataConnectionExcel.Open();
                 DataTable sheetNames = DataConnectionExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);

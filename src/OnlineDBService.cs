@@ -52,6 +52,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -134,6 +135,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -171,6 +173,7 @@ namespace DallaRa
             catch (Exception)
             {
                 transaction.Rollback();
+                throw;
             }
         }
 
@@ -207,6 +210,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

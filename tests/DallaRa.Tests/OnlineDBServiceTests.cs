@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -49,17 +50,19 @@ namespace DallaRa.Tests
         }
 
         [Fact]
-        public void TransactionWhoseSecondStatementFailsLeavesNoneOfItsRows()
+        public void FailedWritesAreReportedAndAFailedTransactionLeavesNoneOfItsRows()
         {
             OnlineDBService.GetConnection(Server);
+            OnlineDBService.GetExecuteNonQuery("drop table if exists [RolledBack]", Server);
             OnlineDBService.CreateTable("RolledBack", "[SrNo] numeric");
-            OnlineDBService.GetExecuteNonQuery("delete from [RolledBack]", Server);
-            OnlineDBService.GetExecuteTransaction(new List<OnlineTransation>
+            Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteTransaction(new List<OnlineTransation>
             {
                 new OnlineTransation { Querry = "insert into [RolledBack] ([SrNo]) values (@SrNo)", Para = new[] { "@SrNo" }, Values = new object[] { 1 } },
                 new OnlineTransation { Querry = "insert into [NoSuchTable] ([SrNo]) values (2)" }
-            }, Server);
+            }, Server));
             Assert.Equal("0", OnlineDBService.GetExecuteScalar("select count(*) from [RolledBack]", Server)?.ToString());
+            Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteNonQuery("insert into [NoSuchTable] ([SrNo]) values (2)", Server));
+            Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteNonQuery("insert into [NoSuchTable] ([SrNo]) values (@SrNo)", new[] { "@SrNo" }, new object[] { 2 }, Server));
         }
 
         [Fact]
