@@ -59,7 +59,7 @@ namespace DallaRa
                 char[] separator = new char[] { ',' };
                 foreach (string str_2 in degreeText.Split(separator))
                 {
-                    GlobalFunction.ActiveSet.PlanetDegree[i] = Convert.ToDouble(str_2);
+                    GlobalFunction.ActiveSet.PlanetDegree[i] = Convert.ToDouble(str_2, System.Globalization.CultureInfo.InvariantCulture);
                     i++;
                 }
 
@@ -68,7 +68,7 @@ namespace DallaRa
                 separator = new char[] { ',' };
                 foreach (string str_3 in latitudeText.Split(separator))
                 {
-                    GlobalFunction.ActiveSet.PlanetLat[i] = Convert.ToDouble(str_3);
+                    GlobalFunction.ActiveSet.PlanetLat[i] = Convert.ToDouble(str_3, System.Globalization.CultureInfo.InvariantCulture);
                     i++;
                 }
 
@@ -77,7 +77,7 @@ namespace DallaRa
                 separator = new char[] { ',' };
                 foreach (string str_4 in distanceText.Split(separator))
                 {
-                    GlobalFunction.ActiveSet.PlanetDistance[i] = Convert.ToDouble(str_4);
+                    GlobalFunction.ActiveSet.PlanetDistance[i] = Convert.ToDouble(str_4, System.Globalization.CultureInfo.InvariantCulture);
                     i++;
                 }
 
@@ -86,7 +86,7 @@ namespace DallaRa
                 separator = new char[] { ',' };
                 foreach (string str_5 in speedText.Split(separator))
                 {
-                    GlobalFunction.ActiveSet.PlanetSpeed[i] = Convert.ToDouble(str_5);
+                    GlobalFunction.ActiveSet.PlanetSpeed[i] = Convert.ToDouble(str_5, System.Globalization.CultureInfo.InvariantCulture);
                     i++;
                 }
 
@@ -135,9 +135,9 @@ namespace DallaRa
 
                 GlobalFunction.ActiveSet.PlanetDegreeCalcFlag = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-
+                throw;
             }
         }
 
@@ -288,9 +288,9 @@ namespace DallaRa
 
                 GlobalFunction.ActiveSet.InitReq = false;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-
+                throw;
             }
         }
 

@@ -107,7 +107,6 @@ namespace DallaRa
                 string[] dateList = new string[10];
                 short[] planetList = new short[9];
                 astro = new Astronomy();
-                DashaName = 0;
                 OffSet = 0;
                 SetBirth(ref astro, planetDegrees[2], birthDate, birthTime);
                 DtType date = new DtType();
@@ -136,7 +135,6 @@ namespace DallaRa
                 string[] dateList = new string[10];
                 short[] planetList = new short[9];
                 astro = new Astronomy();
-                DashaName = 0;
                 OffSet = 0;
                 SetBirth(ref astro, MoonDeg, birthDate, birthTime);
                 DtType date = new DtType();

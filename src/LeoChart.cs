@@ -460,11 +460,11 @@ namespace DallaRa
 		/// <summary>
 		/// Fills an Ashtakvarga chart from the given point tables.
 		/// </summary>
-		internal bool FillAshtakvargaChart(byte ChartNo, short[][][] dkc, int[][] pPlanet)
+		internal bool FillAshtakvargaChart(byte ChartNo, short[][][] dkc, int[][] pPlanet, out byte[] ChartArray)
 		{
 			byte i;
 			byte[] ActiveRasi;
-			byte[] ChartArray;
+			ChartArray = null;
 			byte ChartNo1;
 			try
 			{

@@ -208,6 +208,8 @@ namespace DallaRa
 					this.Second = Convert.ToInt32(hrs[2]);
 				if(dats.Length > 1 && this.Hour < 12 && dats[1] == "PM")
 					this.Hour = this.Hour + 12;
+				else if(dats.Length > 1 && this.Hour == 12 && dats[1] == "AM")
+					this.Hour = 0;
 			}
 			catch(Exception ex)
 			{}	

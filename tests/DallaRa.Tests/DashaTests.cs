@@ -75,6 +75,18 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void PredictionIsOfTheDashaSystemAskedFor()
+        {
+            // Shatabdika (5) runs Mercury's dasha at birth (see above); the default Vimshottari would run Saturn's (7).
+            SetClass set = AstrologyTests.Mumbai("15/08/1975", "14:20:00");
+            DashasApp app = new DashasApp();
+            app.CallDashaPredictionCalc(2, 5, set.PlanetDegree, set.Rasi, set.DOB, set.TOB, set.DOB, 0, out double[] values, out _, out _, out _);
+            Assert.Equal(4, values[14]);
+            app.CallDashaPredictionCalc(2, 5, set.PlanetDegree, set.Rasi, set.DOB, set.TOB, set.DOB, 0, out values, out _, out _, out _, 0);
+            Assert.Equal(4, values[14]);
+        }
+
+        [Fact]
         public void AntardashaLastsItsShareOfAYear()
         {
             // Mars's 7 years times the Moon's 10 / 120: 0.5833 years, 7 months.

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Net;
 using System.Reflection;
+using System.Threading;
 using DallaRa;
 using Xunit;
 
@@ -25,6 +29,51 @@ namespace DallaRa.Tests
         {
             object text = DBModule.GetExecuteScalar("Select EventText from EventMaster where EventID=101", "LeoMaster", true);
             Assert.Equal("Event on 14 January", text);
+        }
+
+        [Fact]
+        public void ChartIsReadAlikeUnderACommaCultureAndAnUnreachableServiceIsReported()
+        {
+            SetClass chart = AstronomyTests.Chart("15/08/1990", "10:30:00");
+            new Astronomy().SetAstroData();
+            double moon = chart.PlanetDegree[2];
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            string url = DallaRa.Properties.Settings.Default.DallaRa_WebHoroMultiLangService1_Service;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                chart.PlanetDegreeCalcFlag = false;
+                new Astronomy().SetAstroData();
+                Assert.Equal(moon, chart.PlanetDegree[2], 9);
+
+                DallaRa.Properties.Settings.Default["DallaRa_WebHoroMultiLangService1_Service"] = "http://127.0.0.1:1/Service.asmx";
+                chart.PlanetDegreeCalcFlag = false;
+                Assert.ThrowsAny<WebException>(() => new Astronomy().SetAstroData());
+                Assert.False(chart.PlanetDegreeCalcFlag);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                DallaRa.Properties.Settings.Default["DallaRa_WebHoroMultiLangService1_Service"] = url;
+            }
+        }
+
+        [Fact]
+        public void TextOfALanguageWithoutACompressionTableIsOnlyEncoded()
+        {
+            string language = GlobalFunction.TableLangName;
+            GlobalFunction.TableLangName = "Kannada";
+            GlobalFunction.connLocal = new SqlConnection(ConfigurationManager.AppSettings["OnlineDBConnectionString"]);
+            try
+            {
+                byte[] encoded = (byte[])DBModule.GetEncodedBytes("the planet").Clone();
+                Assert.Equal(encoded, DBModule.GetCompressedBytes("the planet"));
+            }
+            finally
+            {
+                GlobalFunction.TableLangName = language;
+                GlobalFunction.connLocal = null;
+            }
         }
 
         [Fact]

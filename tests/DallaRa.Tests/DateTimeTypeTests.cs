@@ -22,6 +22,16 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void TwelveAmIsTheHourAfterMidnightAndTwelvePmNoon()
+        {
+            TmType time = default(TmType);
+            time.StrToTmTypeAMPM("12:30 AM");
+            Assert.Equal((0, 30), (time.Hour, time.Minute));
+            time.StrToTmTypeAMPM("12:30 PM");
+            Assert.Equal((12, 30), (time.Hour, time.Minute));
+        }
+
+        [Fact]
         public void AMomentKeepsItsSecondsWhenTheyAreNotShown()
         {
             GlobalFunction.ActiveSet = new SetClass { dZone = 82.5 };

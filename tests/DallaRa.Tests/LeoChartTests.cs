@@ -38,6 +38,15 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void AshtakavargaChartIsFilledFromTheGivenTables()
+        {
+            SetClass set = Cast();
+            int[][] points = Enumerable.Range(0, 9).Select(row => Enumerable.Range(0, 13).Select(sign => row * 10 + sign).ToArray()).ToArray();
+            Assert.True(new LeoChart().FillAshtakvargaChart(70, null, points, out byte[] chart));
+            Assert.Equal(new[] { set.Rasi[0] }.Concat(Enumerable.Range(1, 12).Select(sign => (byte)(80 + sign))), chart);
+        }
+
+        [Fact]
         public void KpCuspalChartPutsTheAscendantInTheSignOfCusp1()
         {
             Cast();
