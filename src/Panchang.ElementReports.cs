@@ -669,7 +669,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            lastRowIndex = rowIndex + 1;
+                            lastRowIndex = Math.Max(lastRowIndex, rowIndex + 1);
                             rowIndex++;
                             if (!pDayArr.Contains(rowIndex))
                             {
@@ -740,7 +740,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            lastRowIndex = rowIndex + 1;
+                            lastRowIndex = Math.Max(lastRowIndex, rowIndex + 1);
                             rowIndex++;
                             // Rows not opened by the tithi loop get the date columns plus the
                             // paksha, month and adhikFlag state left by the tithi loop, so every table
@@ -789,7 +789,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            lastRowIndex = rowIndex + 1;
+                            lastRowIndex = Math.Max(lastRowIndex, rowIndex + 1);
                             rowIndex++;
                             // Rows opened only by the yoga loop receive the same copied columns as
                             // the nakshatra rows.
@@ -898,7 +898,7 @@ namespace DallaRa
                             {
                                 break;
                             }
-                            lastRowIndex = rowIndex + 1;
+                            lastRowIndex = Math.Max(lastRowIndex, rowIndex + 1);
                             rowIndex++;
                             if (!pDayArr.Contains(rowIndex))
                             {

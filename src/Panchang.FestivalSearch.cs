@@ -2602,6 +2602,7 @@ namespace DallaRa
                             yearDate.Day = baseDate.Day;
                             yearDate.Month = baseDate.Month;
                             yearDate.Year = baseDate.Year;
+                            savedAyanamsaIndex = GlobalFunction.OptAyanamsaIndex;
                             while (yearDate.Year <= toDate.Year)
                             {
                                 calcDate = new DateTime(yearDate.Year, yearDate.Month, yearDate.Day);
@@ -2611,7 +2612,6 @@ namespace DallaRa
                                 ruleParts = new[] { "" };
                                 dayOffset = 0;
                                 ayanamsaChar = 'L';
-                                savedAyanamsaIndex = GlobalFunction.OptAyanamsaIndex;
                                 if (eventRows[eventIndex]["Place"].ToString() != "")
                                 {
                                     placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
@@ -3174,7 +3174,7 @@ namespace DallaRa
 
                                 moonSet = astro.MoonSetInDouble(workDate);
                                 sunSet = ToLocalHours(ref sunSet);
-                                if (moonSet - sunSet < 45.0 + extraMinutes / 60.0)
+                                if (moonSet - sunSet < (45.0 + extraMinutes) / 60.0)
                                 {
                                     // The Moon does not set along the night
                                     calcDate = new DateTime(workDate.Year, workDate.Month, workDate.Day);
@@ -4382,6 +4382,7 @@ namespace DallaRa
                             repeatFlag = 0;
                             eventValue = Convert.ToDouble(eventRows[eventIndex].ItemArray[4]);
                             masam = Convert.ToInt32(Math.Floor(eventValue / 100.0));
+                            masam = Convert.ToInt32(Astronomy.Modulo(masam, 12.0)) + 1;
                             tithi = Convert.ToInt32(eventValue % 100.0);
                             ruleParts = new[] { "" };
                             dayOffset = 0;
@@ -4610,7 +4611,6 @@ namespace DallaRa
                                 dayNumber = astro.Days(workDate, noonTime);
                                 lunarMonthCount = Convert.ToInt32(dayNumber / 29.531) + 9 + 17040;
                                 monthIndex = Convert.ToInt32(Astronomy.Modulo(lunarMonthCount, 12.0)) + 1;
-                                masam = Convert.ToInt32(Astronomy.Modulo(masam, 12.0)) + 1;
                                 dayNumber = dayNumber + (Astronomy.Modulo(masam - monthIndex, 12.0) - 1.0) * 29.531 + 10.0;
                                 tithiStart = CalculateTransit(dayNumber, transitDegree, 3, 1);
                                 workDate.NumToDateType(tithiStart);

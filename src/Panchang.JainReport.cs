@@ -216,7 +216,7 @@ namespace DallaRa
                         {
                             break;
                         }
-                        l3 = (row + 1);
+                        l3 = Math.Max(l3, row + 1);
                         row = row + 1;
                         if (!pDayArr.Contains(row))
                         {
@@ -272,7 +272,7 @@ namespace DallaRa
                         {
                             break;
                         }
-                        l3 = (row + 1);
+                        l3 = Math.Max(l3, row + 1);
                         row = row + 1;
                         if (!pDayArr.Contains(row))
                         {
@@ -313,7 +313,7 @@ namespace DallaRa
                         {
                             break;
                         }
-                        l3 = (row + 1);
+                        l3 = Math.Max(l3, row + 1);
                         row = row + 1;
                         if (!pDayArr.Contains(row))
                         {
@@ -413,7 +413,7 @@ namespace DallaRa
                         {
                             break;
                         }
-                        l3 = (row + 1);
+                        l3 = Math.Max(l3, row + 1);
                         row = row + 1;
                         if (!pDayArr.Contains(row))
                         {

@@ -34,8 +34,8 @@ namespace DallaRa
             // Stays 0 on every early return. Only the copy loop at the end increases it, so a call
             // that finds nothing returns 0 with empty tables.
             int EventCount = 0;
-            // All out tables are created before any return. The early returns and the exception
-            // path therefore hand back empty tables rather than unassigned ones.
+            // All out tables are created before any return. The early returns therefore hand back
+            // empty tables rather than unassigned ones.
             strFestival = new Hashtable();
             strDate = new Hashtable();
             strFestivalEventVal = new Hashtable();
@@ -507,8 +507,8 @@ namespace DallaRa
                                             {
                                                 // These fields are parsed again in every pass.
                                                 // Convert.ToInt32 throws on text that is not a
-                                                // number, and the catch at the end then stops the
-                                                // whole calculation.
+                                                // number, and the catch at the end passes that on to
+                                                // the caller.
                                                 dRule = Convert.ToInt32(HoursArr[1]);
                                             }
                                             if (((HoursArr.Length >= 3)) && ((HoursArr[2] != "")))
@@ -994,9 +994,8 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
-            // Any exception in the try block ends the calculation. The count and the tables filled
-            // up to that point are returned.
             return EventCount;
         }
     }

@@ -301,7 +301,7 @@ namespace DallaRa
                         tithiEndTime = ToLocalHours(ref deg);
                         if (deg < nextSunRiseDay)
                         {
-                            Index1 = anRetVal + 1;
+                            Index1 = Math.Max(Index1, anRetVal + 1);
                             anRetVal += 1;
                             if (pDayArr.Contains(anRetVal) == false)
                             {
@@ -339,7 +339,7 @@ namespace DallaRa
                         nakshatraEndTime = ToLocalHours(ref deg);
                         if (deg < nextSunRiseDay)
                         {
-                            Index1 = anRetVal + 1;
+                            Index1 = Math.Max(Index1, anRetVal + 1);
                             anRetVal += 1;
                             if (pDayArr.Contains(anRetVal) == false)
                             {
@@ -373,7 +373,7 @@ namespace DallaRa
                         yogaEndTime = ToLocalHours(ref deg);
                         if (deg < nextSunRiseDay)
                         {
-                            Index1 = anRetVal + 1;
+                            Index1 = Math.Max(Index1, anRetVal + 1);
                             anRetVal += 1;
                             if (pDayArr.Contains(anRetVal) == false)
                             {

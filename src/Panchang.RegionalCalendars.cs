@@ -523,7 +523,8 @@ namespace DallaRa
                 GlobalFunction.OptRahu = savedRahu;
                 pPlanetDegArr.Add(dayIndex, degrees);
                 pRashiArr.Add(dayIndex, signs);
-                piday.Month = piday.Month + 1;
+                DateTime nextMonth = dtarr[0].AddMonths(dayIndex + 1);
+                piday = new DtType { Day = nextMonth.Day, Month = nextMonth.Month, Year = nextMonth.Year };
 
             }
             GlobalFunction.OptCalculationMode = savedCalcMode;

@@ -405,8 +405,9 @@ namespace DallaRa
                 GlobalFunction.OptRahu = tmpRahu; // restore back to orginal
                 pPlanetDegArr.Add(i, MyPlanetDeg);
                 pRashiArr.Add(i, MyRashiArr);
-                // Only the month field changes, so the day of month stays fixed from row to row.
-                piday.Month = piday.Month + 1; // To increment date further step of 1 month
+                // Each row is the start date plus i + 1 months; a day past the month's end falls on its last day.
+                DateTime nextMonth = dtarr[0].AddMonths(i + 1);
+                piday = new DtType { Day = nextMonth.Day, Month = nextMonth.Month, Year = nextMonth.Year };
             }
             GlobalFunction.OptCalculationMode = tmpCalFlag;
             GlobalFunction.OptCalanderMode = tmpTo2Loc;
@@ -738,10 +739,10 @@ namespace DallaRa
                         {
                             break;
                         }
-                        // tmprowCount tracks the last row index reached, which decides where the
+                        // tmprowCount tracks the highest row index reached, which decides where the
                         // next day begins. pDayArr is keyed only once per row, whichever loop
                         // reaches that row first.
-                        tmprowCount = rowCount + 1;
+                        tmprowCount = Math.Max(tmprowCount, rowCount + 1);
                         rowCount = rowCount + 1;
                         if (!(pDayArr.ContainsKey(rowCount)))
                         {
@@ -820,7 +821,7 @@ namespace DallaRa
                             break;
                         }
 
-                        tmprowCount = rowCount + 1;
+                        tmprowCount = Math.Max(tmprowCount, rowCount + 1);
                         rowCount = rowCount + 1;
                         if (!(pDayArr.ContainsKey(rowCount)))
                         {
@@ -857,7 +858,7 @@ namespace DallaRa
                         {
                             break;
                         }
-                        tmprowCount = rowCount + 1;
+                        tmprowCount = Math.Max(tmprowCount, rowCount + 1);
                         rowCount = rowCount + 1;
                         if (!(pDayArr.ContainsKey(rowCount)))
                         {
@@ -899,7 +900,7 @@ namespace DallaRa
                         pKEnding.Add(rowCount, 0);
                     }
                     piday = astronomy.AddDaystoDate(piday, 1);
-                    // The next day begins after the last row index reached in the loops above.
+                    // The next day begins after the highest row index reached in the loops above.
                     if ((rowCount > tmprowCount))
                         rowCount = rowCount;
                     else

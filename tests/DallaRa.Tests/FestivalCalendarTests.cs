@@ -82,12 +82,32 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void SixteenMonthReportLeavesTheProgramsAyanamsaAsItWas()
+        {
+            Panchang panchang = NewPanchang();
+            char name = GlobalFunction.OptAyanamsaName;
+            GlobalFunction.OptAyanamsaIndex = 2;
+            try
+            {
+                panchang.PanchangYearlyFestivalReport(Date(1, 1, 2024), "Festivals", 3, out _, out _, out _, out _, out _, 0);
+                Assert.Equal(2, GlobalFunction.OptAyanamsaIndex);
+            }
+            finally
+            {
+                GlobalFunction.OptAyanamsaIndex = 0;
+                GlobalFunction.OptAyanamsaName = name;
+            }
+        }
+
+        [Fact]
         public void HijriDateFestivalIsFoundFromTheStartOfTheReport()
         {
-            // Day 1 of Hijri month 1 of 1446 is 8 July 2024 (see the Muslim calendar below); the report starts on 1 July.
+            // Moon - Sun reaches 8 deg at 20:20 IST on 6 July 2024, after sunset; on 7 July the Moon sets 87 minutes after
+            // the Sun, more than 45, so day 1 of Hijri month 1 of 1446 is listed on 7 July, whose evening begins it.
+            // The report starts on 1 July.
             int count = NewPanchang().PanchangYearlyFestivalReport(Date(15, 7, 2024), "Muslim calendar", 2, out Hashtable names, out Hashtable dates, out Hashtable years, out _, out _, 0);
             Assert.Equal(1, count);
-            Assert.Equal(("08/07/2024", "1446"), (dates[0], years[0]));
+            Assert.Equal(("07/07/2024", "1446"), (dates[0], years[0]));
         }
 
         [Fact]

@@ -225,6 +225,18 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void MonthlyEphemeridesRunTwelveMonthsFromAnyDay()
+        {
+            SetClass set = AstronomyTests.Chart("31/03/2024");
+            Panchang panchang = new Panchang();
+            panchang.CallEphemeriesReportTamilKerala(set.DOB, out _, out _, out _, out _, out _, out _, out _, out _, out DateTime[] tamil, out _, out _);
+            panchang.CallEphemeriesReportBen(set.DOB, out _, out _, out _, out _, out _, out _, out _, out _, out DateTime[] bengali);
+            DateTime[] months = Enumerable.Range(0, 12).Select(i => new DateTime(2024, 3, 31).AddMonths(i)).ToArray();
+            Assert.Equal(months, tamil);
+            Assert.Equal(months, bengali);
+        }
+
+        [Fact]
         public void EphemerisOfTheAyanamsaAloneListsItsTenDays()
         {
             SetClass set = AstronomyTests.Chart("01/01/2024");
