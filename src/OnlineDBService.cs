@@ -81,7 +81,7 @@ namespace DallaRa
             {
                 if (servername == "SqlServer")
                 {
-                    if (sqlConnection.State == ConnectionState.Closed)
+                    if (sqlConnection == null || sqlConnection.State == ConnectionState.Closed)
                     {
                         GetConnection(servername);
                     }
@@ -93,7 +93,7 @@ namespace DallaRa
                 }
                 else if (servername == "MSAccess")
                 {
-                    if (oleDbConnection.State == ConnectionState.Closed)
+                    if (oleDbConnection == null || oleDbConnection.State == ConnectionState.Closed)
                     {
                         GetConnection(servername);
                     }
@@ -106,6 +106,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
             return obj2;
         }
@@ -116,7 +117,7 @@ namespace DallaRa
             {
                 if (servername == "SqlServer")
                 {
-                    if (sqlConnection.State == ConnectionState.Closed)
+                    if (sqlConnection == null || sqlConnection.State == ConnectionState.Closed)
                     {
                         GetConnection(servername);
                     }
@@ -125,7 +126,7 @@ namespace DallaRa
                 }
                 else if (servername == "MSAccess")
                 {
-                    if (oleDbConnection.State == ConnectionState.Closed)
+                    if (oleDbConnection == null || oleDbConnection.State == ConnectionState.Closed)
                     {
                         GetConnection(servername);
                     }
@@ -141,7 +142,7 @@ namespace DallaRa
 
         public static void GetExecuteTransaction(List<OnlineTransation> transactionList, string servername)
         {
-            if (sqlConnection.State == ConnectionState.Closed)
+            if (sqlConnection == null || sqlConnection.State == ConnectionState.Closed)
             {
                 GetConnection(servername);
             }
@@ -183,7 +184,7 @@ namespace DallaRa
             {
                 if (servername == "SqlServer")
                 {
-                    if (sqlConnection.State == ConnectionState.Closed)
+                    if (sqlConnection == null || sqlConnection.State == ConnectionState.Closed)
                     {
                         GetConnection(servername);
                     }
@@ -196,7 +197,7 @@ namespace DallaRa
                 }
                 else if (servername == "MSAccess")
                 {
-                    if (oleDbConnection.State == ConnectionState.Closed)
+                    if (oleDbConnection == null || oleDbConnection.State == ConnectionState.Closed)
                     {
                         GetConnection(servername);
                     }
@@ -232,6 +233,7 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
             return dataTable;
         }

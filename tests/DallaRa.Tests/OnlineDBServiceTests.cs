@@ -50,11 +50,13 @@ namespace DallaRa.Tests
         }
 
         [Fact]
-        public void FailedWritesAreReportedAndAFailedTransactionLeavesNoneOfItsRows()
+        public void FailedReadsAndWritesAreReportedAndAFailedTransactionLeavesNoneOfItsRows()
         {
             OnlineDBService.GetConnection(Server);
             OnlineDBService.GetExecuteNonQuery("drop table if exists [RolledBack]", Server);
             OnlineDBService.CreateTable("RolledBack", "[SrNo] numeric");
+            OnlineDBService.CloseConnection(Server);
+            OnlineDBService.sqlConnection = null;   // as before the first connection: the transaction opens one
             Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteTransaction(new List<OnlineTransation>
             {
                 new OnlineTransation { Querry = "insert into [RolledBack] ([SrNo]) values (@SrNo)", Para = new[] { "@SrNo" }, Values = new object[] { 1 } },
@@ -63,6 +65,8 @@ namespace DallaRa.Tests
             Assert.Equal("0", OnlineDBService.GetExecuteScalar("select count(*) from [RolledBack]", Server)?.ToString());
             Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteNonQuery("insert into [NoSuchTable] ([SrNo]) values (2)", Server));
             Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteNonQuery("insert into [NoSuchTable] ([SrNo]) values (@SrNo)", new[] { "@SrNo" }, new object[] { 2 }, Server));
+            Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetExecuteScalar("select count(*) from [NoSuchTable]", Server));
+            Assert.ThrowsAny<SqlException>(() => OnlineDBService.GetDataTable("select * from [NoSuchTable]", Server));
         }
 
         [Fact]
