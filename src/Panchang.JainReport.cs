@@ -724,7 +724,7 @@ namespace DallaRa
             {
                 pSign[(object)0] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d));
                 pNak[(object)0] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d));
-                pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
+                pCharanNo[(object)0] = Convert.ToInt32(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 10d) - Convert.ToByte(pNak[(object)0]) * 4);
             }
             if (l2 > 0 && Convert.ToDouble(MyDaysArr[(object)0]) > yr1)
             {
@@ -732,13 +732,13 @@ namespace DallaRa
                 {
                     pSign[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d), 12d));
                     pNak[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d), 27d));
-                    pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
+                    pCharanNo[(object)0] = Convert.ToInt32(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 10d) - Convert.ToByte(pNak[(object)0]) * 4);
                 }
                 else
                 {
                     pSign[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) / 30d) - 1d, 12d));
                     pNak[(object)0] = Convert.ToByte(Astronomy.Modulo(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 40d) - 1d, 27d));
-                    pCharanNo[(object)0] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)0]) - Convert.ToByte(pNak[(object)0]) * 40 / 3) * 3d / 10d);
+                    pCharanNo[(object)0] = Convert.ToInt32(Math.Floor(Convert.ToDouble(pDeg[(object)0]) * 3d / 10d) - Convert.ToByte(pNak[(object)0]) * 4);
                 }
                 l2 = 0;
             }
@@ -752,7 +752,7 @@ namespace DallaRa
                     }
                     pSign[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) / 30d));
                     pNak[(object)l1] = Convert.ToByte(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 40d));
-                    pCharanNo[(object)l1] = Convert.ToInt32((Convert.ToDouble(pDeg[(object)l1]) - Convert.ToByte(pNak[(object)l1]) * 40 / 3) * 3d / 10d);
+                    pCharanNo[(object)l1] = Convert.ToInt32(Math.Floor(Convert.ToDouble(pDeg[(object)l1]) * 3d / 10d) - Convert.ToByte(pNak[(object)l1]) * 4);
                     pDeg[(object)l1] = Astronomy.Modulo(Convert.ToDouble(pDeg[(object)l1]), 30d);
                 }
             }

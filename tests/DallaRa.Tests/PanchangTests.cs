@@ -95,6 +95,16 @@ namespace DallaRa.Tests
         }
 
         [Fact]
+        public void CharanReportGivesTheQuarterOfEachStation()
+        {
+            // Mercury stands still at 3.02 on 2 April 2024 (Ashwini, quarter 0 of 0-3) and at 351.79 on 25 April (Revati
+            // from 346.67, quarter 1).
+            SetClass set = AstronomyTests.Chart("15/03/2024");
+            new Panchang().CallPlanetCharanEntry(set.DOB, 4, true, 4, out _, out _, out _, out Hashtable nakshatra, out Hashtable charan);
+            Assert.Equal(((byte)0, 0, (byte)26, 1), ((byte)nakshatra[0], (int)charan[0], (byte)nakshatra[1], (int)charan[1]));
+        }
+
+        [Fact]
         public void TithiTableStartsOnTheDateAsked()
         {
             // Chennai, Friday 12 February 2027: Shukla 6 at sunrise until Moon - Sun 72.00 at 21:29:49 UT (26:59:49 here).
