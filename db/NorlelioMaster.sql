@@ -35,8 +35,9 @@ insert into MassOfPlanets values (0, 332950, 0.0123, 0.11, 0.06, 317.8, 0.82, 95
 -- SpecialRule field 1 is found, the event falling on weekday field 2 (0 Sunday) of that week; 6 the Sun's entry
 -- into sign EventVal (1 Mesha), on the first day whose sunrise follows it; 7 a Hijri date, EventVal Hijri month *
 -- 100 + day; 9 the Moon in Rohini, each month. SpecialRule field 0 names the part of the day that decides (SR
--- sunrise, SS sunset, Mid midnight, ...; category 9 needs one). Events groups them: Events lists the group rows
--- of EventMaster, SubEvents their events, one comma list per group, '#' between groups.
+-- sunrise, SS sunset, Mid midnight, ...; category 9 needs one). A Place, 'name*#*country*#*latitude*#*longitude*#*zone',
+-- computes the event there. Events groups them: Events lists the group rows of EventMaster, SubEvents their events,
+-- one comma list per group, '#' between groups.
 create table EventMaster (EventID integer, EventName text, EventVal real, EventText text, EventCategory integer, SpecialRule text, Place text, AdhikMahRule integer, MasikFestivalFlag integer, EventTextH text);
 insert into EventMaster values
     (1, 'Events on fixed dates', 0, 'Events on fixed dates', 0, '', '', 0, 0, 'Hindi text: events on fixed dates'),
@@ -56,11 +57,14 @@ insert into EventMaster values
     (501, 'Event on the day whose sunset has the Moon in Rohini', 4, 'Event on the day whose sunset has the Moon in Rohini', 9, 'SS', '', 0, 0, 'Hindi text: event on the day whose sunset has the Moon in Rohini'),
     (6, 'Hijri months', 0, 'Hijri months', 0, '', '', 0, 0, 'Hindi text: Hijri months'),
     (601, 'Event on day 1 of Hijri month 1', 101, 'Event on day 1 of Hijri month 1', 7, '', '', 0, 0, 'Hindi text: event on day 1 of Hijri month 1'),
+    (7, 'Events at Tokyo', 0, 'Events at Tokyo', 0, '', '', 0, 0, 'Hindi text: events at Tokyo'),
+    (701, 'Event on day 1 of Hijri month 1 at Tokyo', 101, 'Event on day 1 of Hijri month 1 at Tokyo', 7, '', 'Tokyo*#*Japan*#*35:41:00N*#*139:41:00E*#*135:00:00E', 0, 0, 'Hindi text: event on day 1 of Hijri month 1 at Tokyo'),
+    (702, 'Event on the Sun''s entry into sign 1 at Tokyo', 1, 'Event on the Sun''s entry into sign 1 at Tokyo', 6, '', 'Tokyo*#*Japan*#*35:41:00N*#*139:41:00E*#*135:00:00E', 0, 0, 'Hindi text: event on the Sun''s entry into sign 1 at Tokyo'),
     (1001, 'Tithi', 0, 'Tithi <V1> till <T1><,>Tithi <V1> till <T1>, then <V2> till <T2>', 0, '', '', 0, 0, 'Hindi text: tithi <V1> till <T1><,>tithi <V1> till <T1>, then <V2> till <T2>'),
     (1002, 'Samvatsar', 0, 'Samvatsar <V1> till <T1><,>Samvatsar <V1> till <T1>, then <V2> till <T2><,>Samvatsar <V1> till <T1>, <V2> till <T2>, then <V3> till <T3>', 0, '', '', 0, 0, 'Hindi text: samvatsar <V1> till <T1><,>samvatsar <V1> till <T1>, then <V2> till <T2><,>samvatsar <V1> till <T1>, <V2> till <T2>, then <V3> till <T3>'),
     (1003, 'Nakshatra', 0, 'Nakshatra <V1> till <T1><,>Nakshatra <V1> till <T1>, then <V2> till <T2>', 0, '', '', 0, 0, 'Hindi text: nakshatra <V1> till <T1><,>nakshatra <V1> till <T1>, then <V2> till <T2>');
 create table Events (Name text, Events text, SubEvents text);
-insert into Events values ('Festivals', '1,2,3,4,5', '101,102#201,202,203#301,302#401,402#501'), ('Muslim calendar', '6', '601');
+insert into Events values ('Festivals', '1,2,3,4,5', '101,102#201,202,203#301,302#401,402#501'), ('Muslim calendar', '6', '601'), ('Events at Tokyo', '7', '701,702');
 
 -- Glyph codes of the English font (code 2) for GlobalFunction.FontTable and DBModule.GetCompressedBytes: each Find
 -- text is stored as its two-character Replace code.

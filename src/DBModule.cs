@@ -1023,7 +1023,7 @@ namespace DallaRa
 				}
 			} else if (GlobalFunction.TableLangName == "Telugu") {
 				if (GlobalFunction.LanguageFontCode == 6) {
-					lagSubStr = "FindRepCompressLeo98";
+					lagSubStr = "FindRepCompressTelugu";
 				}
 			} else if (GlobalFunction.TableLangName == "Oriya" && GlobalFunction.LanguageFontCode == 10) {
 				lagSubStr = "FindRepCompressOriya";

@@ -2603,6 +2603,12 @@ namespace DallaRa
                             yearDate.Month = baseDate.Month;
                             yearDate.Year = baseDate.Year;
                             savedAyanamsaIndex = GlobalFunction.OptAyanamsaIndex;
+                            if (eventRows[eventIndex]["Place"].ToString() != "")
+                            {
+                                placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
+                                SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
+                            }
+
                             while (yearDate.Year <= toDate.Year)
                             {
                                 calcDate = new DateTime(yearDate.Year, yearDate.Month, yearDate.Day);
@@ -2612,12 +2618,6 @@ namespace DallaRa
                                 ruleParts = new[] { "" };
                                 dayOffset = 0;
                                 ayanamsaChar = 'L';
-                                if (eventRows[eventIndex]["Place"].ToString() != "")
-                                {
-                                    placeParts = eventRows[eventIndex]["Place"].ToString().Split(new[] { placeSeparator }, StringSplitOptions.None);
-                                    SetTemporaryLocation(placeParts[2], placeParts[3], placeParts[4]);
-                                }
-
                                 if (eventRows[eventIndex]["SpecialRule"].ToString() != "")
                                 {
                                     ruleParts = eventRows[eventIndex]["SpecialRule"].ToString().Split(',');
@@ -3219,12 +3219,12 @@ namespace DallaRa
                                     festivalTable.Rows.Add(newRow);
                                 }
 
-                                if (eventRows[eventIndex]["Place"].ToString() != "")
-                                {
-                                    RestoreLocation();
-                                }
-
                                 yearDate.Year += 1;
+                            }
+
+                            if (eventRows[eventIndex]["Place"].ToString() != "")
+                            {
+                                RestoreLocation();
                             }
                         }
 

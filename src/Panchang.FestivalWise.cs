@@ -23,7 +23,7 @@ namespace DallaRa
         /// cases as a Mah-related value and a Tithi, and case 4 uses the first to choose a weekday.
         /// eventCat picks the branch. eventID selects the EventMaster row whose Place, SpecialRule,
         /// AdhikMahRule, MasikFestivalFlag and EventVal columns steer that branch. Any exception
-        /// stops the work, and the count so far is returned with the dates already stored.
+        /// stops the work and is passed on to the caller.
         /// </summary>
         public int PanchangFestivalWise(DtType piday, double eventVal, int eventCat, int eventID, String eventText, out Hashtable strDate)
         {
@@ -34,7 +34,7 @@ namespace DallaRa
             // end, so the range test below compares a sunrise with a sunrise.
             double tptime = 0, tetime = 0;
             // The table is created before the try block, so the caller gets an empty table rather
-            // than an unassigned one when the method returns early or an exception is swallowed.
+            // than an unassigned one when the method returns early.
             strDate = new Hashtable();
             string dt = string.Empty;
             TmType rt, DT;
@@ -199,7 +199,7 @@ namespace DallaRa
                             di2.Day = Convert.ToInt32(eventVal % 100.0);
                             di2.Year = piday.Year;
                             // An impossible month and day pair, such as 230, makes the DateTime
-                            // constructor throw, and that ends the whole method through the catch.
+                            // constructor throw, and the catch passes that on to the caller.
                             // 29 February in a common year has no date, so that year's try stores nothing.
                             if (di2.Month == 2 && di2.Day == 29 && !DateTime.IsLeapYear(di2.Year))
                                 dv2 = d1;
@@ -246,7 +246,7 @@ namespace DallaRa
                             igap = 0;
                             secondSlot = 0;
                             // The EventMaster row is fetched again on every pass. Rows[0] is read
-                            // directly, so a missing row throws and the catch ends the method.
+                            // directly, so a missing row throws and the catch passes that on.
                             syn = "Select * from EventMaster where Eventid=" + eventID + " order by EventId";
                             dtEvent.Rows.Clear();
                             dtEvent = DBModule.GetDataTable(syn, "LeoMaster", true);
@@ -258,7 +258,7 @@ namespace DallaRa
                                 hut = dtEvent.Rows[0]["Place"].ToString().Split(new string[] { spar }, StringSplitOptions.None);
                                 // Place must split into at least five parts on the separator.
                                 // Parts 2, 3 and 4 go to Change_Place; fewer parts throw into the
-                                // catch, which leaves the method with the place still unchanged.
+                                // catch, which passes that on with the place still unchanged.
                                 SetTemporaryLocation(hut[2], hut[3], hut[4]);
                             }
                             // SpecialRule is comma-separated: field 0 is the rule name, followed
@@ -4130,9 +4130,9 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
-            // Returns the number of dates stored. An exception caught above also ends here,
-            // leaving the dates stored before it in strDate.
+            // Returns the number of dates stored.
             return cnt;
         }
     }

@@ -181,8 +181,7 @@ namespace DallaRa
                 placeParts = null;
                 // Place strings are split on the three-character separator *#*; fields 2, 3 and 4
                 // of the split go to SetTemporaryLocation, so a Place value needs at least five fields, otherwise
-                // the index access throws and the catch ends the method with the count reached so
-                // far.
+                // the index access throws and the catch passes that on to the caller.
                 placeSeparator = "*#*";
                 srNo = 0;
                 dayOffset = 0;
@@ -215,7 +214,7 @@ namespace DallaRa
                 tithi = Convert.ToInt32((eventVal % 100));
                 transitTime = 0;
                 // curDate takes piday's day, month and year. The DateTime built from them below
-                // throws for a combination the calendar rejects, and the catch then returns 0.
+                // throws for a combination the calendar rejects, and the catch passes that on.
                 curDate.Day = piday.Day;
                 curDate.Month = piday.Month;
                 curDate.Year = piday.Year;
@@ -262,7 +261,7 @@ namespace DallaRa
                     // falls outside the range, in the next year. Because the range spans one year
                     // starting at piday, a valid month and day lands in range in one of the two
                     // years. An impossible pair such as month 2, day 30 throws in the DateTime
-                    // constructor, and the catch returns the count.
+                    // constructor, and the catch passes that on.
                     case 1:
                         curDate.Month = Convert.ToInt32(Math.Floor(eventVal / 100));
                         curDate.Day = Convert.ToInt32((eventVal % 100));
@@ -314,7 +313,7 @@ namespace DallaRa
                         gapDay = 0;
                         // The EventMaster row for eventID supplies Place, SpecialRule,
                         // AdhikMahRule and MasikFestivalFlag. Rows[0] is read directly, so an
-                        // eventID with no row throws and the catch returns 0.
+                        // eventID with no row throws and the catch passes that on.
                         query = "Select * from EventMaster where Eventid=" + eventID + " order by EventId";
                         eventTable.Rows.Clear();
                         eventTable = DBModule.GetDataTable(query, "LeoMaster", true);
@@ -700,8 +699,8 @@ namespace DallaRa
                                             // array, so they hold the same numbers each time.
                                             // Empty or missing fields keep the zeros set at the
                                             // top of the run. A non-numeric field makes
-                                            // Convert.ToInt32 throw, and the catch ends the
-                                            // method.
+                                            // Convert.ToInt32 throw, and the catch passes that
+                                            // on.
                                             if (rule.Length >= 2 && rule[1] != "")
                                             {
                                                 overlapDay = Convert.ToInt32(rule[1]);
@@ -3093,8 +3092,8 @@ namespace DallaRa
                             rule = specialRule.Split(',');
                         }
                         // This case tests only rule.Length, not whether a field is empty, so a
-                        // present but empty field throws in Convert.ToInt32 and the catch returns
-                        // early.
+                        // present but empty field throws in Convert.ToInt32 and the catch passes
+                        // that on.
                         if (rule.Length > 1)
                         {
                             tithi = Convert.ToInt32(rule[1]);
@@ -3484,7 +3483,7 @@ namespace DallaRa
                                 dayOffset = Convert.ToInt32(rule[3]);
                             }
                             // Field 4 must be exactly one character for Convert.ToChar; a longer
-                            // value throws and the catch ends the method.
+                            // value throws and the catch passes that on.
                             if (rule.Length > 4 && rule[4] != "")
                             {
                                 ayanamsaChar = Convert.ToChar(rule[4]);
@@ -4842,10 +4841,8 @@ namespace DallaRa
             }
             catch (Exception)
             {
+                throw;
             }
-            // An exception anywhere in the switch lands in the catch and falls through to here, so
-            // the caller gets the number of dates added before the failure, and strDate holds
-            // exactly those entries.
             return count;
         }
 	}

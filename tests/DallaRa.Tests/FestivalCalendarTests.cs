@@ -110,6 +110,26 @@ namespace DallaRa.Tests
             Assert.Equal(("07/07/2024", "1446"), (dates[0], years[0]));
         }
 
+        static string[] HijriNewYearsFromJune2024(string set)
+        {
+            int count = new Panchang().PanchangYearlyFestivalReport(Date(1, 6, 2024), set, 3, out Hashtable names, out Hashtable dates, out _, out _, out _, 0);
+            return Enumerable.Range(0, count).Where(i => ((string)names[i]).StartsWith("Event on day 1 of Hijri month 1")).Select(i => (string)dates[i]).ToArray();
+        }
+
+        [Fact]
+        public void FestivalOfAPlaceIsFoundThereInEachYearOfTheReport()
+        {
+            // The events of the set "Events at Tokyo" (a Hijri date and a solar ingress) name Tokyo as their place. The
+            // program's place is Delhi, where the Hijri rule gives 07/07/2024 and 26/06/2025; it is Delhi again after.
+            NewPanchang();
+            string[] atItsPlace = HijriNewYearsFromJune2024("Events at Tokyo");
+            Assert.Equal(77.2, GlobalFunction.ActiveSet.dLongitude, 6);
+            AstronomyTests.Chart("01/01/2024", "12:00:00", "35:41:00N", "139:41:00E", "135:00:00E");
+            new Astronomy().SetAstroData();
+            Assert.Equal(new[] { "08/07/2024", "27/06/2025" }, HijriNewYearsFromJune2024("Muslim calendar"));
+            Assert.Equal(new[] { "08/07/2024", "27/06/2025" }, atItsPlace);
+        }
+
         [Fact]
         public void WeekdayFestivalMovesToItsWeekdayInTheWeekOfItsTithi()
         {
@@ -145,11 +165,13 @@ namespace DallaRa.Tests
         }
 
         [Fact]
-        public void TwentyNinthOfFebruaryFallsInTheLeapYearOfTheRange()
+        public void TwentyNinthOfFebruaryFallsInTheLeapYearOfTheRangeAndTheThirtiethIsReported()
         {
             // A fixed-date event (category 1) on 29 February: the year from 1 March 2023 holds 29 February 2024.
             int count = NewPanchang().PanchangFestivalWise_Jain(Date(1, 3, 2023), 229, 1, 101, "", out Hashtable dates);
             Assert.Equal((1, "29/02/2024"), (count, dates[0]));
+            Assert.Throws<ArgumentOutOfRangeException>(() => NewPanchang().PanchangFestivalWise_Jain(Date(1, 3, 2023), 230, 1, 101, "", out _));
+            Assert.Throws<ArgumentOutOfRangeException>(() => NewPanchang().PanchangFestivalWise(Date(1, 3, 2023), 230, 1, 101, "", out _));
         }
 
         [Fact]
